@@ -1,0 +1,27 @@
+namespace Common_Journal.General.Enumerals
+{
+    /// <summary>
+    /// Journal and security data formats. Unknown is 0 and so is the default.
+    /// </summary>
+    public enum FiscalDataModel
+    {
+        Unknown,
+        // Legacy Journal v1
+        IDEA,
+        IXNOVIK,
+        EJALL,
+        // Journal /Taxonomie
+        StandardJournal,
+        Taxonomie,
+        //Journal / AKO
+        AKO,
+        //Journal / BSI-TAr
+        BSITar,
+        DSFinVK,
+
+
+        // Security
+        SwissbitTSE,
+        SecurityStandardJournal
+    } 
+}

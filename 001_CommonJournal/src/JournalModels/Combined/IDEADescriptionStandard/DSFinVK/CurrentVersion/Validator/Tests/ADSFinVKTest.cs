@@ -1,0 +1,50 @@
+using System;
+
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.Validation;
+
+namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Validator.Tests
+{
+    /// <summary>
+    /// Base for checks on a DSFinVK model; it keeps a typed reference to the same model it hands to
+    /// the base test.
+    /// </summary>
+    public abstract class ADSFinVKTest : AIDEADescriptionModelTest
+    {
+        protected DSFinVK Model { get; set; }
+
+        protected ADSFinVKTest(string pName, string pDescription, DSFinVK pModel)
+            : base(pName, pDescription, pModel)
+        {
+            Model = pModel;
+
+        }
+
+        /// <summary>
+        /// Returns 0 for null, empty or unparsable text, so a bad value reads the same as a real
+        /// zero.
+        /// </summary>
+        protected decimal TryToGetDecimalFromString(string pRowZSeBarzahlungen)
+        {
+            decimal toReturn = 0;
+            if (string.IsNullOrEmpty(pRowZSeBarzahlungen))
+            {
+                return toReturn;
+            }
+
+
+            try
+            {
+                // Parses with the current culture, so the decimal separator follows the machine's
+                // settings.
+                toReturn = decimal.Parse(pRowZSeBarzahlungen);
+
+            }
+            catch (Exception)
+            {
+            }
+
+            return toReturn;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.General.Currency.General.Countable
+{
+    /// <summary>
+    /// Holds the counted denominations of one currency.
+    /// </summary>
+    public class CountableCurrencyUnitList : List<CountableCurrencyUnit>
+    {
+    }
+}

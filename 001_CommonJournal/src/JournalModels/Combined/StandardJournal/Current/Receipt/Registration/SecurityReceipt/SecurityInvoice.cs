@@ -1,0 +1,11 @@
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting;
+
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.SecurityReceipt
+{
+    /// <summary>
+    /// Class model of a SecurityInvoice
+    /// </summary>
+    public class SecurityInvoice : DirectRegistrationReceipt
+    {
+    }
+}

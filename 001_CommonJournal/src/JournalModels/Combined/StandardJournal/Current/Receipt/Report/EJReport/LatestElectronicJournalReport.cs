@@ -1,0 +1,21 @@
+using System;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.Currency.General.Countable;
+
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.EJReport
+{
+	/// <summary>
+	/// Both overrides throw NotImplementedException.
+	/// </summary>
+	public class LatestElectronicJournalReport : AElectronicJournalReport
+	{
+		public override bool SalesDataExists()
+		{
+			throw new NotImplementedException();
+		}
+
+		public override CountableCurrencyList GetExpectedCurrencies()
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.AccountableItems.General.ItemTaxes;
+
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.TaxMeasure.ByTaxrate
+{
+    /// <summary>
+    /// Always gets an Unknown tax classification; the rate is 0 unless given.
+    /// </summary>
+    public class SingleTaxrateGrossAmountMeasure : ASingleTaxrateMeasure
+    {
+        public SingleTaxrateGrossAmountMeasure(int pCounter, decimal pAmount, int pTaxID, decimal pRate) : base(pCounter, pAmount, pTaxID, pRate,TaxrateType.Unknown )
+        {
+        }
+
+        public SingleTaxrateGrossAmountMeasure(int pTaxID) : this(0,0,pTaxID,0)
+        {
+            
+        }
+
+        public SingleTaxrateGrossAmountMeasure(int pTaxID,decimal pAmount) :this(0,pAmount,pTaxID,0)
+        {}
+
+        public SingleTaxrateGrossAmountMeasure(int pTaxID, decimal pAmount,decimal pRate) : this(0, pAmount, pTaxID, pRate)
+        {}
+
+        public SingleTaxrateGrossAmountMeasure():this(0,0,0,0)
+        {}
+    }
+}

@@ -1,0 +1,15 @@
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.TaxMeasure.Total
+{
+    /// <summary>
+    /// Total including all taxes; the parameterless form starts at zero.
+    /// </summary>
+    public class WithAllTaxsMeasure : ATaxMeasure
+    {
+        public WithAllTaxsMeasure(int pCounter, decimal pAmount) : base(pCounter, pAmount)
+        {}
+
+        public WithAllTaxsMeasure() : base(0, 0)
+        {
+        }
+    }
+}

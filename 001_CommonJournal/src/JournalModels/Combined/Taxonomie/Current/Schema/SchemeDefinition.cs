@@ -1,0 +1,21 @@
+using System.IO;
+
+namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Schema
+{
+    public static class SchemeDefinition
+    {
+        /// <summary>
+        /// Provides a basic code-raw taxonomy format
+        /// </summary>
+        /// <returns></returns>
+        public static string Get()
+        {
+            // This is a relative path, so it is resolved against the current working directory.
+            // Reading throws if the file is not there.
+            string lFileName = @"JournalModels\Taxonomie\Current\Schema\taxonomie-schema.json";
+            return File.ReadAllText(lFileName);
+
+
+        }
+    }
+}

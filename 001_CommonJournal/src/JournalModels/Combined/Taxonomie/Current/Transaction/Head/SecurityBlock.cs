@@ -1,0 +1,9 @@
+namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Transaction.Head
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    class SecurityBlock
+    {
+    }
+}

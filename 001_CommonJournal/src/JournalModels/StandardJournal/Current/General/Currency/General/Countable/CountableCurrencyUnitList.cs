@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Common_Journal.JournalModels.StandardJournal.Current.General.Currency.General.Countable
+{
+    /// <summary>
+    /// Unit counts of one CountableCurrency.
+    /// </summary>
+    public class CountableCurrencyUnitList : List<CountableCurrencyUnit>
+    {
+    }
+}

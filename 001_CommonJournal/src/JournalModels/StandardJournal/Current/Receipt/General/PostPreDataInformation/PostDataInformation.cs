@@ -1,0 +1,9 @@
+namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.General.PostPreDataInformation
+{
+    /// <summary>
+    /// Receipt text block that comes after the receipt data.
+    /// </summary>
+    public class PostDataInformation : APostPreDataInformation
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.General.PostPreDataInformation
+{
+    /// <summary>
+    /// Receipt text block that comes before the receipt data.
+    /// </summary>
+    public class PreDataInformation : APostPreDataInformation
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.NoSale
+{
+    /// <summary>
+    /// Receipt with no data of its own beyond the base class.
+    /// </summary>
+    public class NoSaleReceipt : Abstract.ARegistrationReceipt
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract;
+
+namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Order
+{
+    /// <summary>
+    /// Order receipt with positions, tied to a table by TableID.
+    /// </summary>
+    public class OrderReceipt : RegistrationReceiptWithPositions
+    {
+        public long TableID { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using Common_Journal.JournalModels.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.General;
+
+namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.Invoice
+{
+    /// <summary>
+    /// An invoice with no members of its own.
+    /// </summary>
+    public class ProformaInvoice : TableInvoice
+    {
+
+    }
+}

@@ -1,0 +1,19 @@
+namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.Measures.Turnover.Negative.Return
+{
+    /// <summary>
+    /// Calling it with no arguments uses the explicit parameterless constructor, not the overload
+    /// with defaults.
+    /// </summary>
+    public class ReturnMeasure : ANegativeTurnoverMeasure
+    {
+        public ReturnMeasure() : base(0, 0.0m)
+        {
+            
+        }
+
+        public ReturnMeasure(int pCounter = 0, decimal pAmount = 0.0m)  : base(pCounter, pAmount)
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.PluReport
+{
+    /// <summary>
+    /// PLU report for one zone.
+    /// </summary>
+    public class ZonePluReport : PluReport
+    {
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using Common_Journal.JournalModels.General.ReceiptTypeEnum;
+using Common_Journal.JournalModels.StandardJournal.Current.Receipt.General;
+
+namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Service
+{
+    public class ServiceReceipt : AReceipt
+    {
+        /// <summary>
+        /// Fixes the main type for every service receipt, including derived kinds, so the
+        /// constructor of the subclass need not set it.
+        /// </summary>
+        public ServiceReceipt()
+        {
+            ReceiptMainType = ReceiptMainType.Service;
+        }
+
+        public List<string> Texts { get; set; }
+
+        /// <summary>
+        /// Texts is not initialized here, so it must be assigned before calling this or the loop
+        /// throws. Each line ends with CRLF, while the base part uses LF.
+        /// </summary>
+        public override string ToString()
+        {
+            string retVal = base.ToString();
+            foreach (var text in Texts)
+            {
+                retVal += text + "\r\n";
+            }
+            return retVal;
+        }
+    }
+}

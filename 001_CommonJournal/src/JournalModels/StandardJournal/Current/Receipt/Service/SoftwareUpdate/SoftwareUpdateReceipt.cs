@@ -1,0 +1,13 @@
+using System;
+
+namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Service.SoftwareUpdate
+{
+    /// <summary>
+    /// Service receipt that records a software change as the old and new version text.
+    /// </summary>
+    public class SoftwareUpdateReceipt : ServiceReceipt
+    {
+        public String OldVersionAsString { get; set; }
+        public String NewVersionAsString { get; set; }
+    }
+}

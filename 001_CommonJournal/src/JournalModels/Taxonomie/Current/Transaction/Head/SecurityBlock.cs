@@ -1,0 +1,9 @@
+namespace Common_Journal.JournalModels.Taxonomie.Current.Transaction.Head
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    internal class SecurityBlock
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using CytaNex.Commands.General.Result;
+using MDSec_Helper_Versioning.DataTypes;
+
+namespace CytaNex.Commands.AdditionalCommands.FirmwareUpdate
+{
+    /// <summary>
+    /// Reports the version before and after the update.
+    /// </summary>
+    public class FirmwareUpdateResult : AResult
+    {
+        public SoftwareVersionNumber OldVersion { get; set; }
+        public SoftwareVersionNumber NewVersion { get; set; }
+    }
+}

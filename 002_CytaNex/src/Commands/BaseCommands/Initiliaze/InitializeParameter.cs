@@ -1,0 +1,61 @@
+using CytaNex.Commands.General.Para;
+using MDSec_Helper_Versioning.DataTypes;
+using System;
+
+namespace CytaNex.Commands.BaseCommands.Initiliaze
+{
+    /// <summary>
+    /// Input for initialisation. Only AsString is copied; Description, Manufacturer and Version are
+    /// not.
+    /// </summary>
+    public class InitializeParameter : AParameter
+    {
+        public InitializeParameter(InitializeParameter pOther)
+        {
+            // A null source gives empty values.
+            if (pOther == null)
+            {
+                return;
+            }
+            AsString = pOther.AsString;
+        }
+
+        public InitializeParameter() : base()
+        {
+
+        }
+
+        public string AsString
+        {
+            get;
+            set;
+        }
+
+        public string Description
+        {
+            get;
+            set;
+        }
+
+        public string Manufacturer
+        {
+            get;
+            set;
+        }
+
+        public SoftwareVersionNumber Version
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Prints AsString under the label Description.
+        /// </summary>
+        public override string ToString()
+        {
+            return "" +
+                   "Description: " + AsString + "\n";
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using CytaNex.Commands.General;
+
+namespace CytaNex.Commands.BaseCommands.Service.ExportSerials
+{
+    /// <summary>
+    /// Exports the serial numbers of every TSE behind the interface.
+    /// </summary>
+    public class ExportSerialnumbersCommand : ABaseCommand
+    {
+        public ExportSerialnumbersCommand() : base(CommandNames.ExportSerialNumbers, "Exports the serialNumbers of the TSE(s) behind this interface")
+        {
+        }
+
+        public ExportSerialnumbersCommand(ExportSerialnumbersCommand pOther) : base(pOther)
+        {
+            // Copies the result list so the clone gets its own list.
+            Result = new ExportSerialnumbersResult(pOther.Result as ExportSerialnumbersResult);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using CytaNex.Commands.General.Result;
+
+namespace CytaNex.Commands.BaseCommands.Service.NumberTransactiokns
+{
+    /// <summary>
+    /// Upper limit of open transactions reported by the TSE.
+    /// </summary>
+    public class MaxNumberTransactionResult : AResult
+    {
+        public long MaxNumberTransactions
+        {
+            get;
+            set;
+        }
+
+        public MaxNumberTransactionResult() : base()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+
+using CytaNex.Commands.General;
+using CytaNex.Commands.General.Para;
+using CytaNex.Commands.General.Result;
+
+namespace CytaNex.Commands.ComposedCommands.DeRegisterOtherClients {
+    
+    
+    /// <summary>
+    /// Composed command; its constructor sets no Parameter.
+    /// </summary>
+    public class DeregisterOtherClientsCommand : AComposedCommand {
+        
+        public DeregisterOtherClientsCommand() : 
+                base(CommandNames.DeregisterOtherClients, 
+                "usefull in a 1:1 relation (cashregister : TSE) where no other clients are expected") {
+        }
+        
+        /// <summary>
+        /// Copying a command that holds a DeregisterOtherClientsParameter or result throws, because
+        /// the copy factories have no branch for those types.
+        /// </summary>
+        public DeregisterOtherClientsCommand(ACommand pOther) : 
+                base(pOther) {
+        }
+    }
+
+    public class DeregisterOtherClientsParameter : AParameter {
+        public string ClientID { get; set; }
+    }
+
+    public class DeRegisterOtherClientsResult : AResult {
+        public List<string> ClientsDeregistered { get; set; }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using CytaNex.Helper.ByteList;
+using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General;
+using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Helper;
+
+namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.MiscData
+{
+    /// <summary>
+    /// Process data of a misc transaction, holding its bytes in Data.
+    /// </summary>
+    public class ProcessDataMiscReceipt : CashregisterSpecificProcessData
+    {
+        public ByteList Data { get; set; }
+
+        public override String ToString()
+        {
+            return base.ToString() + Data;
+        }
+
+        public override void Add(AProcessData pData)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Data is not copied from the source, so the copy starts with Data set to null.
+        /// </summary>
+        public ProcessDataMiscReceipt(ProcessDataMiscReceipt pOther)
+            : base(pOther)
+        {
+        }
+
+        /// <summary>
+        /// Passes null to the base, which leaves PlainContent unset.
+        /// </summary>
+        public ProcessDataMiscReceipt()
+            : base(null)
+        {
+            Data = new ByteList();
+        }
+    }
+}

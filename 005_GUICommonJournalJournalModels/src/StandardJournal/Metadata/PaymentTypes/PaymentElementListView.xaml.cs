@@ -1,0 +1,22 @@
+namespace GUI_Common_Journal.JournalModels.StandardJournal.Metadata.PaymentTypes
+{
+    using System.Windows.Controls;
+
+    /// <summary>
+    /// Interaction logic for PaymentElementListView.xaml
+    /// </summary>
+    public partial class PaymentElementListView : UserControl
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Loads the XAML layout; this view has no further code-behind logic.
+        /// </summary>
+        public PaymentElementListView()
+        {
+            this.InitializeComponent();
+        }
+
+        #endregion
+    }
+}

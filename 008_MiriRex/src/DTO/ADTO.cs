@@ -1,0 +1,17 @@
+using System.ComponentModel;
+
+namespace MiriRex.DTO
+{
+    public abstract class ADTO : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public void OnPropertyChanged(PropertyChangedEventArgs pE)
+        {
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null) handler(this, pE);
+        }
+
+        public abstract override string ToString();
+    }
+}

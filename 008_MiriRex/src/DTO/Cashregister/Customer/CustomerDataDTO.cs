@@ -1,0 +1,16 @@
+namespace MiriRex.DTO.Cashregister.Customer
+{
+    /// <summary>
+    /// Marked serializable so instances can be binary-serialized along with the location they
+    /// reference.
+    /// </summary>
+    [System.Serializable]
+    public class CustomerDataDTO
+    {
+        public string Name { get; set; }
+
+        public LocationDTO Location { get; set; }
+
+        public string TaxID { get; set; }
+    }
+}

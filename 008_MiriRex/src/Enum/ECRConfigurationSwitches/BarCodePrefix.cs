@@ -1,0 +1,14 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Choice of barcode prefix digit, from two to six.
+    /// </summary>
+    public enum BarCodePrefix
+    {
+        Two,
+        Three,
+        Four,
+        Five,
+        Six
+    }
+}

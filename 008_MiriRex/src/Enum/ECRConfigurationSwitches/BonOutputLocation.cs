@@ -1,0 +1,12 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Where a receipt line is printed; Bon is the default.
+    /// </summary>
+    public enum BonOutputLocation
+    {
+        Bon,
+        KitchenPrinter1,
+        KitchenPrinter2
+    }
+}

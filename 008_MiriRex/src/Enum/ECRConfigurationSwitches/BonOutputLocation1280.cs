@@ -1,0 +1,11 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Same choice limited to one kitchen printer for the 1280 variant.
+    /// </summary>
+    public enum BonOutputLocation1280
+    {
+        Bon,
+        KitchenPrinter1
+    }
+}

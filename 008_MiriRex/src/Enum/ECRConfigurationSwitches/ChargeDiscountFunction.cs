@@ -1,0 +1,14 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Charge or discount key mode; Unknown covers unmatched values.
+    /// </summary>
+    public enum ChargeDiscountFunction
+    {
+        PlusMinus1,
+        PlusMinus2,
+        Percent1,
+        Percent2,
+        Unknown
+    }
+}

@@ -1,0 +1,15 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Device on a serial port; None is the default value.
+    /// </summary>
+    public enum ComportDevice
+    {
+        None,
+        BarcodeReader,
+        PrinterOne,
+        PrinterTwo,
+        Scale,
+        PcInterface
+    }
+}

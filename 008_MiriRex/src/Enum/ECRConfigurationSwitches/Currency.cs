@@ -1,0 +1,13 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// One of four configured currencies, numbered from zero.
+    /// </summary>
+    public enum Currency
+    {
+        Currency1,
+        Currency2,
+        Currency3,
+        Currency4,
+    }
+}

@@ -1,0 +1,14 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Symbol printed for amounts; Dollar is the default value.
+    /// </summary>
+    public enum CurrencySymbol
+    {
+        Dollar,
+        Star,
+        Euro,
+        Pound,
+        Space
+    }
+}

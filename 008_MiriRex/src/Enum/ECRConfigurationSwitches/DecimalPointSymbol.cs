@@ -1,0 +1,11 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Character used as decimal separator.
+    /// </summary>
+    public enum DecimalPointSymbol
+    {
+        Dot,
+        Comma,
+    }
+}

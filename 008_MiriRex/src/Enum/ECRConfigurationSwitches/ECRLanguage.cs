@@ -1,0 +1,13 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Display and print language; English is the default value.
+    /// </summary>
+    public enum ECRLanguage
+    {
+        English,
+        Spanish,
+        French,
+        German,
+    }
+}

@@ -1,0 +1,11 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Whether items are counted singly or as a mix.
+    /// </summary>
+    public enum EachMixed
+    {
+        Each,
+        Mixed
+    }
+}

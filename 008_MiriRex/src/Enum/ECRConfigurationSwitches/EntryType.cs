@@ -1,0 +1,11 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Whether a value is keyed in or comes from a button.
+    /// </summary>
+    public enum EntryType
+    {
+        ManualEntry,
+        Button,
+    }
+}

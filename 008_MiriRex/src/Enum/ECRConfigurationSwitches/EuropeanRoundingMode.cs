@@ -1,0 +1,12 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Rounding scheme; NoEuropeanRounding is the default value.
+    /// </summary>
+    public enum EuropeanRoundingMode
+    {
+        NoEuropeanRounding,
+        SwitzerlandRounding,
+        DanishRounding
+    }
+}

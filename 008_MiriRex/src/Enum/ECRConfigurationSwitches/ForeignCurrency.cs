@@ -1,0 +1,14 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Same members as Conversion, kept as a separate type.
+    /// </summary>
+    public enum ForeignCurrency
+    {
+        Domestic,
+        ForeignCurrency1,
+        ForeignCurrency2,
+        ForeignCurrency3,
+        ForeignCurrency4
+    }
+}

@@ -1,0 +1,14 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Five numbered half pint settings, numbered from zero.
+    /// </summary>
+    public enum HalfPint
+    {
+        HalfPint1,
+        HalfPint2,
+        HalfPint3,
+        HalfPint4,
+        HalfPint5,
+    }
+}

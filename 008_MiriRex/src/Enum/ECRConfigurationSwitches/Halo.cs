@@ -1,0 +1,17 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Digit limit for an entry; the value equals the digit count, NoLimit being zero.
+    /// </summary>
+    public enum Halo
+    {
+        NoLimit,
+        OneDigit,
+        TwoDigits,
+        ThreeDigits,
+        FourDigits,
+        FiveDigits,
+        SixDigits,
+        SevenDigits
+    }
+}

@@ -1,0 +1,13 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// What kind of quantity an entry records.
+    /// </summary>
+    public enum InformationType
+    {
+        Amount,
+        ItemCount,
+        Coupon,
+        Weight,
+    }
+}

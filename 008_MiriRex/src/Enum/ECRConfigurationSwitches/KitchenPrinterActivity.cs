@@ -1,0 +1,13 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Which kitchen printers are active; Inactive is the default.
+    /// </summary>
+    public enum KitchenPrinterActivity
+    {
+        Inactive,
+        KitchenPrinter1Active,
+        KitchenPrinter2Active,
+        Printer1And2Active
+    }
+}

@@ -1,0 +1,11 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Month printed as a number or as text.
+    /// </summary>
+    public enum MonthFormat
+    {
+        Numeric,
+        Alphanumeric
+    }
+}

@@ -1,0 +1,11 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Whether an action may repeat or happens only once.
+    /// </summary>
+    public enum NoLimitOnlyOnce
+    {
+        NoLimit,
+        OnlyOnce
+    }
+}

@@ -1,0 +1,12 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Print style; Normal is the default value.
+    /// </summary>
+    public enum NormalDoubleHeightCompressed
+    {
+        Normal,
+        DoubleHeight,
+        Compressed
+    }
+}

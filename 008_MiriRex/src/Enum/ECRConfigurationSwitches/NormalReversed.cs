@@ -1,0 +1,11 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Print direction; Normal is the default value.
+    /// </summary>
+    public enum NormalReversed
+    {
+        Normal,
+        Reversed
+    }
+}

@@ -1,0 +1,11 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Two-state answer; Ok is the default value.
+    /// </summary>
+    public enum OkNo
+    {
+        Ok,
+        No
+    }
+}

@@ -1,0 +1,11 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Off comes first, so the default value is Off, unlike ActiveInactive.
+    /// </summary>
+    public enum OnOff
+    {
+        Off,
+        On,
+    }
+}

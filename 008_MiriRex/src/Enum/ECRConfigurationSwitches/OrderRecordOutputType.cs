@@ -1,0 +1,12 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Where an order record is printed; Receipt is the default.
+    /// </summary>
+    public enum OrderRecordOutputType
+    {
+        Receipt,
+        KitchenPrinter1,
+        KitchenPrinter2,
+    }
+}

@@ -1,0 +1,13 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Output target; None is last, so the default is ReceiptPrinter, not None.
+    /// </summary>
+    public enum OutputLocation
+    {
+        ReceiptPrinter,
+        KitchenPrinterOne,
+        KitchenPrinterTwo,
+        None,
+    }
+}

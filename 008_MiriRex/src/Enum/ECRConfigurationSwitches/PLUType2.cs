@@ -1,0 +1,13 @@
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// PLU kind for condiment handling; Normal is the default.
+    /// </summary>
+    public enum PLUType2
+    {
+        Normal,
+        CondimentAllowed,
+        Condiment,
+        Preparation,
+    }
+}

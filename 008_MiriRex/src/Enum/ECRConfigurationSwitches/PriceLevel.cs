@@ -1,0 +1,14 @@
+using System;
+
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Price1 is 0, so each numeric value is one less than its level number.
+    /// </summary>
+    public enum PriceLevel
+    {
+        Price1,
+        Price2,
+        Price3
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// SdCardAndPrint is 0 and is the default, ahead of the two single outputs.
+    /// </summary>
+    public enum PrintOutputLocation
+    {
+        SdCardAndPrint,
+        SDCard,
+        Print
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Sound is 0, so a default-initialized field selects sound.
+    /// </summary>
+    public enum SoundNoSound
+    {
+        Sound,
+        NoSound
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Taxable is 0, so a default-initialized field marks an item taxable.
+    /// </summary>
+    public enum TaxStatus
+    {
+        Taxable,
+        NonTaxable
+    }
+}

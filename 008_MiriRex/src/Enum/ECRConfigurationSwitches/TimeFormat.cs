@@ -1,0 +1,16 @@
+using System;
+
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// TwentyFourHours is 0 and TwelveHours is 1, so a default value selects 24-hour time.
+    /// </summary>
+    public enum TimeFormat
+    {
+        // 0h-24h
+        TwentyFourHours,
+
+        //12h
+        TwelveHours    
+    }
+}

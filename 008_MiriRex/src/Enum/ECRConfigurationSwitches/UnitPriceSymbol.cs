@@ -1,0 +1,13 @@
+using System;
+
+namespace MiriRex.Enum.ECRConfigurationSwitches
+{
+    /// <summary>
+    /// Att is 0 and Space is 1 by declaration order, so keep this order.
+    /// </summary>
+    public enum UnitPriceSymbol
+    {
+        Att,
+        Space
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace MiriRex.Enum.SoftwareSwitches
+{
+    /// <summary>
+    /// General is 0, PluFix is 1 and DepartmentFix is 2, so keep this declaration order.
+    /// </summary>
+    public enum FunctionType   
+    {
+        General,
+        PluFix,
+        DepartmentFix
+    }
+}

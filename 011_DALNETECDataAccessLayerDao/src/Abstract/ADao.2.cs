@@ -1,0 +1,60 @@
+using System;
+using MiriRex.Helper;
+using log4net;
+using DALNETEC_DataAccessLayer.Exceptions;
+using MiriRex.DTO.Cashregister;
+using MiriRex.DTO.Configuration;
+using MiriRex.DTO.ConfigurationTypes;
+using System.Xml.Serialization;
+using MiriRex.Interface;
+using Helper_Versioning;
+using MiriRex.DTO;
+using DALNETEC_ECRWrapper.Model.Interface;
+using DALNETEC_ECRWrapper.Model.TransferModelHandling;
+
+namespace DALNETEC_DataAccessLayer.Dao.Abstract
+    {
+    public abstract partial class ADao
+    {
+        /// <summary>
+        /// All DAOs log through the one shared data-access logger, so log configuration applies to
+        /// every subclass at once.
+        /// </summary>
+        protected static ILog Log { get { return MiriRex.Helper.DALLogginHelper.Log; } }
+        
+        public ADao()
+        {
+        }
+        
+        public enum ConfigurationHandling
+        {
+            UseDatabase,
+            UseFile
+        }
+
+        /// <summary>
+        /// Forwards status events from a reporting component to ReportStatus, passing on only the
+        /// description and status, not the sender.
+        /// </summary>
+        protected void ReportMainStatusHandler(object pPsender, Common_Journal.General.StatusReporting.AStatusReportingComponent.StatusChangedEventArgs pPargs)
+        {
+            ReportStatus(pPargs.ProcessDescription, pPargs.Status);
+        }
+
+        protected void LogSuccessDataTransfer(int pCount)
+        {
+            Log.InfoFormat("Data of {0} cashregisters successfully transferred into Database", pCount);
+        }
+
+        /// <summary>
+        /// Duration is the end time minus the start time in milliseconds, so pET before pST logs a
+        /// negative number.
+        /// </summary>
+        protected void LogSuccessDataTransfer(int pCount, DateTime pST, DateTime pET)
+        {
+            Log.InfoFormat("Data of {0} cashregisters successfully transferred into Database in {1} Milliseconds.",
+                pCount,
+                (pET - pST).TotalMilliseconds);
+        }
+        }
+    }

@@ -1,0 +1,6 @@
+namespace DALNETEC_DataAccessLayer.Dao.Abstract
+{
+  internal abstract class ADatabaseDao<T>:ADao
+  {
+  }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace DALNETEC_DataAccessLayer.Dao.Exception
+{
+    public class ConfigurationNotCompleteException : System.Exception
+    {
+        /// <summary>
+        /// The message names the configuration key that was not found.
+        /// </summary>
+        public ConfigurationNotCompleteException(string pConfigurationKey)
+            : base("Value in App.Config is missing: " + pConfigurationKey)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace DALNETEC_DataAccessLayer.Dao.MemoryBased
+{
+    /// <summary>
+    /// Exception carrying only a message, for models that are not supported.
+    /// </summary>
+    public class UnsupportedModelException : Exception
+    {
+        public UnsupportedModelException(string pMessage) : base(pMessage) { }
+    }
+}

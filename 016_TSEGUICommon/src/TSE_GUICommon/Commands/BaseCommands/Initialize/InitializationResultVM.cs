@@ -1,0 +1,42 @@
+using CytaNex.Commands.BaseCommands.Initiliaze;
+using CytaNex.Commands.General.Result;
+using TSE_GUICommon.Commands.General.Response;
+using TSE_GUICommon.General;
+
+namespace TSE_GUICommon.Commands.BaseCommands.Initialize
+{
+    /// <summary>
+    /// Takes the general AResult type but stores it as an InitializeResult.
+    /// </summary>
+    public class InitializationResultVM : AResultVM, IConvertableViewModel<InitializeResult>
+    {
+        public InitializationResultVM(AResult pModel) : base(pModel)
+        {
+            Caption = "InitializationResult";
+            // Which SetValues overload runs for an AResult argument depends on members outside
+            // this class.
+            SetValues(pModel);
+        }
+
+        public InitializeResult Model { get; set; }
+
+        /// <summary>
+        /// A null result is replaced with an empty InitializeResult, so Model is never null after
+        /// this call.
+        /// </summary>
+        public void SetValues(InitializeResult pModel)
+        {
+            if (pModel == null)
+            {
+                pModel = new InitializeResult();
+            }
+
+            Model = pModel;
+        }
+
+        public InitializeResult ToDataTransferObject()
+        {
+            return Model;
+        }
+    }
+}
