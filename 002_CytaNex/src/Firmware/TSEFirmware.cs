@@ -1,4 +1,4 @@
-using MDSec_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using System;
 using System.IO;
 

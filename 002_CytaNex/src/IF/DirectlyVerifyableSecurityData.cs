@@ -1,13 +1,11 @@
 using CytaNex.Helper;
 using CytaNex.Helper.ByteList;
-using CytaNex.IF.HiLevEx;
 using CytaNex.LogMessages;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes;
 using CytaNex.LogMessages.General;
 using CytaNex.LogMessages.Helper;
-using CytaNex.LogMessages.MiscData;
 using CytaNex.LogMessages.Meta;
 
 namespace CytaNex.IF

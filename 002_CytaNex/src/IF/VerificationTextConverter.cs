@@ -6,7 +6,6 @@ using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoi
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General;
 using CytaNex.LogMessages.ApplicationData.Transaction;
 using CytaNex.LogMessages.Helper;
-using CytaNex.LogMessages.LogMessageStructure;
 using CytaNex.LogMessages.ProtocolData;
 using CytaNex.LogMessages.Sig;
 

@@ -311,6 +311,37 @@ namespace CytaNex.LogMessages
                     return publicKey.VerifyHash(hash, signature);
                 }
             }
+            catch (Exception lEx) when (lEx is NotImplementedException || lEx is PlatformNotSupportedException)
+            {
+                return VerifyPlainEcdsa(pCert);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The same check for a runtime without ECDSA (mono): the plain signature (r || s) over the
+        /// SHA-256 hash, verified through BouncyCastle. Any failure returns false.
+        /// </summary>
+        private bool VerifyPlainEcdsa(X509Certificate2 pCert)
+        {
+            try
+            {
+                var signedData = GetSignedData();
+                var signature = Signature?.SignatureValue?.ToArray();
+                if (signedData == null || signature == null || signature.Length % 2 != 0)
+                {
+                    return false;
+                }
+                var hash = new SHA256Managed().ComputeHash(signedData);
+                var verifier = new Org.BouncyCastle.Crypto.Signers.ECDsaSigner();
+                verifier.Init(false, Org.BouncyCastle.Security.DotNetUtilities.FromX509Certificate(pCert).GetPublicKey());
+                int half = signature.Length / 2;
+                return verifier.VerifySignature(hash, new Org.BouncyCastle.Math.BigInteger(1, signature, 0, half),
+                    new Org.BouncyCastle.Math.BigInteger(1, signature, half, half));
+            }
             catch (Exception)
             {
                 return false;
@@ -319,8 +350,15 @@ namespace CytaNex.LogMessages
 
         private byte[] GetSignedData()
         {
-            // The signed bytes come from the inherited TLVData, not from ToTLV.
-            return TLVData.ToPlainBytes().ToArray();
+            // Signed are the log message's entries from version to log time: the content of the
+            // container without the signature value that closes it.
+            var entries = TLVData[0].SubTlv;
+            var signed = new ByteList();
+            foreach (var entry in entries.Take(Signature != null ? entries.Count - 1 : entries.Count))
+            {
+                signed.AddRange(entry.ToPlainBytes());
+            }
+            return signed.ToArray();
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ using CytaNex.Certificate;
 using CytaNex.IF.LogMessageLink;
 using CytaNex.LogMessages;
 using CytaNex.Commands.BaseCommands.Initiliaze;
-using MDSec_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 
 namespace CytaNex.Helper.TarContainer
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BerTlv;
 using CytaNex.Helper.ByteList;
 using CytaNex.LogMessages.ApplicationData.General;
-using CytaNex.LogMessages.Exceptions;
 using CytaNex.LogMessages.Meta;
 using CytaNex.LogMessages.General;
 using CytaNex.LogMessages.TLV.Rich;

@@ -451,9 +451,9 @@ namespace CytaNex.LogMessages.ApplicationData
             return res;
         }
 
-        private static LogMessages.General.UserRole RoleString2Enum(int pRoleAsInt)
+        private static CytaNex.LogMessages.General.UserRole RoleString2Enum(int pRoleAsInt)
         {
-            return (LogMessages.General.UserRole) pRoleAsInt;
+            return (CytaNex.LogMessages.General.UserRole) pRoleAsInt;
         }
 
         /// <summary>

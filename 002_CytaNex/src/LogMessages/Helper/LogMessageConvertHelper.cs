@@ -6,6 +6,7 @@ using CytaNex.LogMessages.ApplicationData.General;
 using CytaNex.LogMessages.Meta;
 using CytaNex.LogMessages.ProtocolData;
 using CytaNex.LogMessages.Sig;
+using SignatureAlgorithm = CytaNex.LogMessages.Meta.SignatureAlgorithm;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -241,8 +242,8 @@ namespace CytaNex.LogMessages.Helper
             // identifier that matches neither yields Unknown rather than an exception.
             Dictionary<SignatureAlgorithm, ByteList.ByteList> lAlgorithm = new Dictionary<SignatureAlgorithm, ByteList.ByteList>
             {
-                {SignatureAlgorithm.SHA256, new ByteList.ByteList {0x04,  0x00, 0x7F, 0x00, 0x07, 0x01, 0x01, 0x04, 0x01, 0x03} },
-                {SignatureAlgorithm.SHA384, new ByteList.ByteList {0x04,  0x00, 0x7F, 0x00, 0x07, 0x01, 0x01, 0x04, 0x01, 0x04} }
+                {SignatureAlgorithm.ecdsa_plain_SHA256, new ByteList.ByteList {0x04,  0x00, 0x7F, 0x00, 0x07, 0x01, 0x01, 0x04, 0x01, 0x03} },
+                {SignatureAlgorithm.ecdsa_plain_SHA384, new ByteList.ByteList {0x04,  0x00, 0x7F, 0x00, 0x07, 0x01, 0x01, 0x04, 0x01, 0x04} }
             };
             
             foreach (KeyValuePair<SignatureAlgorithm, ByteList.ByteList> lClass in lAlgorithm)

@@ -2,7 +2,6 @@ using System;
 using CytaNex.Commands;
 using CytaNex.Commands.BaseCommands.Transaction;
 using CytaNex.LogMessages.General;
-using CytaNex.LogMessages.Interfaces;
 
 
 namespace CytaNex.LogMessages.Meta

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using BerTlv;
+using CytaNex.Helper;
 using CytaNex.Helper.ByteList;
 using CytaNex.LogMessages.General;
-using CytaNex.LogMessages.Interfaces;
 using CytaNex.LogMessages.Meta;
 using CytaNex.LogMessages.TLV.Plain;
 using CytaNex.LogMessages.TLV.Rich;
@@ -76,6 +78,38 @@ namespace CytaNex.LogMessages.ProtocolData
             };
             return lResult;
         }
+        /// <summary>
+        /// Reads the entries in the order ToTLV writes them: serial number (0x04), algorithm
+        /// sequence (0x30 wrapping 0x06), then the first 0x02 as counter and the second as log time.
+        /// </summary>
+        public override void FromTLV(List<Tlv> pTLVData)
+        {
+            if (pTLVData == null) return;
+            bool lCounterRead = false;
+            foreach (Tlv lTlv in pTLVData)
+            {
+                var lValue = new ByteList(lTlv.Value);
+                if (lTlv.Tag == 0x04) SerialNumber = lValue;
+                else if (lTlv.Tag == 0x30 && lTlv.Children.Count > 0)
+                {
+                    var lOid = new ByteList(lTlv.Children.First().Value);
+                    SignatureAlgorithm = Enum.GetValues(typeof(SignatureAlgorithm)).Cast<SignatureAlgorithm>()
+                        .FirstOrDefault(pA => pA != SignatureAlgorithm.Unknown && SignatureAlgorithm2ObjectIdentifier(pA).Equals(lOid));
+                }
+                else if (lTlv.Tag == 0x02 && !lCounterRead)
+                {
+                    SignatureCounter = lValue.GetRangeAsInt(0, lTlv.Length);
+                    lCounterRead = true;
+                }
+                else if (lTlv.Tag == 0x02) LogTime = ConvertHelper.UnixTimestampToDateTime((ulong)lValue.GetRangeAsInt(0, lTlv.Length));
+            }
+        }
+
+        public override void FromTLV(ByteList pPlainTLVData)
+        {
+            FromTLV(pPlainTLVData == null ? null : Tlv.ParseTlv(pPlainTLVData.ToArray())?.ToList());
+        }
+
         /// <summary>
         /// Little-endian BitConverter bytes have their high zero bytes trimmed and are then
         /// reversed to big-endian. This assumes a little-endian host.

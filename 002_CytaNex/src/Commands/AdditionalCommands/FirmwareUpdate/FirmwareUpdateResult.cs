@@ -1,5 +1,5 @@
 using CytaNex.Commands.General.Result;
-using MDSec_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 
 namespace CytaNex.Commands.AdditionalCommands.FirmwareUpdate
 {

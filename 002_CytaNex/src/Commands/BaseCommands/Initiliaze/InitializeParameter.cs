@@ -1,5 +1,5 @@
 using CytaNex.Commands.General.Para;
-using MDSec_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using System;
 
 namespace CytaNex.Commands.BaseCommands.Initiliaze

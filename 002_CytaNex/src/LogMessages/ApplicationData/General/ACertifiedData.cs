@@ -1,5 +1,4 @@
 using BerTlv;
-using CytaNex.Commands.BaseCommands.Systemoperation.UpdateTime;
 using CytaNex.Helper.ByteList;
 using CytaNex.LogMessages.ApplicationData.System;
 using CytaNex.LogMessages.General;

@@ -2,17 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using CytaNex.AppLog;
 using CytaNex.Commands;
 using CytaNex.Commands.BaseCommands.Transaction;
-using CytaNex.Enumerations;
 using CytaNex.Helper;
 using CytaNex.Helper.ByteList;
 using CytaNex.LogMessages.Helper;
-using CytaNex.SmartCard.CardData.CardAccess;
-using CytaNex.SmartCard.CardData.CardAccess.Cond;
-using CytaNex.SmartCard.CardData.CardAccess.Operations;
-using CytaNex.SmartCard.FunctionsSmartCards;
 
 
 namespace CytaNex.LogMessages.TLV.Rich

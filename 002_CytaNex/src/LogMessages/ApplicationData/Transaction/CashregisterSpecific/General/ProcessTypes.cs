@@ -8,7 +8,8 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.G
         Unknown = 0,
         Kassenbeleg = 1,
         Bestellung = 2,
-        SonstigerVorgang = 3
+        SonstigerVorgang = 3,
+        Other = 4
     }
 
     /// <summary>

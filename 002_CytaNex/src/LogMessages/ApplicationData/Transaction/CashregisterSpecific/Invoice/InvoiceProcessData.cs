@@ -1,7 +1,6 @@
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes;
-using CytaNex.LogMessages.ApplicationData.Transaction.PrintoutSpecific;
 
 namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice
 {

@@ -1,8 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
 using BerTlv;
 using CytaNex.Helper.ByteList;
 using CytaNex.LogMessages.General;
 using CytaNex.LogMessages.TLV.Rich;
-using LogProtocol.Helper.Text;
 
 namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.OrderReceipt
 {
@@ -42,6 +46,34 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.O
             lResult.Add(TAG_POSITION_CONTAINER, "SinglePositionContainer", lPositionData, false, false);
 
             return lResult;
+        }
+
+        /// <summary>
+        /// Reads a single position container (0x30) or its entries: amount (0x81), caption (0x82),
+        /// price per unit (0x83); the numbers as their digit text with the sign letter C or D.
+        /// </summary>
+        public override void FromTLV(List<Tlv> pTLVData)
+        {
+            if (pTLVData == null) return;
+            foreach (Tlv lTlv in pTLVData)
+            {
+                if (lTlv.Tag == TAG_POSITION_CONTAINER) FromTLV(lTlv.Children.ToList());
+                else if (lTlv.Tag == TAG_AMOUNT) Quantity = SignedTextToDecimal(lTlv.Value);
+                else if (lTlv.Tag == TAG_CAPTION) Caption = Encoding.ASCII.GetString(lTlv.Value);
+                else if (lTlv.Tag == TAG_PRICE_PER_UNIT) PricePerUnit = SignedTextToDecimal(lTlv.Value);
+            }
+        }
+
+        public override void FromTLV(ByteList pPlainTLVData)
+        {
+            FromTLV(pPlainTLVData == null ? null : Tlv.ParseTlv(pPlainTLVData.ToArray())?.ToList());
+        }
+
+        private static decimal SignedTextToDecimal(byte[] pValue)
+        {
+            string lText = Encoding.ASCII.GetString(pValue);
+            decimal lResult = decimal.Parse(lText.TrimEnd('C', 'D'), CultureInfo.InvariantCulture);
+            return lText.EndsWith("D") ? -lResult : lResult;
         }
 
         public override string ToString()

@@ -1,5 +1,3 @@
-using CytaNex.LogMessages.Interface;
-using LogProtocol.Helper.Text;
 using System.Collections.Generic;
 
 namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.OrderReceipt

@@ -1,5 +1,4 @@
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General;
-using CytaNex.LogMessages.ApplicationData.Transaction.PrintoutSpecific;
 
 namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.OrderReceipt
 {
