@@ -54,8 +54,12 @@ using BribeLix.FileInterpreter.WormInfo.Data;
 using BribeLix.Files;
 using BribeLix.Helper;
 using BribelixInfoFileInterpreter = BribeLix.FileInterpreter.WormInfo.TSEInfoFileInterpreter;
-using MDSec_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using StatusWordEnum = BribeLix.FileInterpreter.StatusWordEnum;
+using BribelixResponse = BribeLix.FileInterpreter.SwissbitResponse;
+using BribelixCommand = BribeLix.FileInterpreter.SwissbitCommand;
+using BribelixVersion = BribeLix.FileInterpreter.WormInfo.Data.SwissbitVersion;
+using BribelixConnectionHelper = BribeLix.Helper.SwissbitConnectionHelper;
 using System.Diagnostics;
 
 
@@ -64,6 +68,7 @@ namespace BribeLix
     public class BribelixTSE : ATSE
     {
         private TSEInfoContent mBribelixInfoCache;
+        private string mDriveRoot;
 
         protected TSEUserList TSEUsers { get; set; }
         protected Transactions OpenTransactions { get; set; }
@@ -96,6 +101,8 @@ namespace BribeLix
             if (!String.IsNullOrEmpty(pDriveLetter))
             {
                 DriveInfo = new DriveInfo(pDriveLetter);
+                // The given folder, not DriveInfo.Name: under mono DriveInfo names the mount point.
+                mDriveRoot = pDriveLetter.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
                 InitFiles();
                 InitUsers();
             }
@@ -186,7 +193,7 @@ namespace BribeLix
 
             //Create Outputfile
             String outputFilename = pPara.OutputFilename;
-            if (String.IsNullOrEmpty(outputFilename)) { outputFilename = DriveInfo.Name + "out.tar"; }
+            if (String.IsNullOrEmpty(outputFilename)) { outputFilename = mDriveRoot + "out.tar"; }
             // Chunks are appended to the output file, so any old file must be removed first or the
             // new data would land after stale data.
             if (File.Exists(outputFilename)) { File.Delete(outputFilename); }
@@ -215,7 +222,7 @@ namespace BribeLix
             var res = WriteCommand(cmd);
             SetGeneralResultInfosFromSBResult(res, expResult); LogResult(expResult, pPara);
             //Check state, if it is export is in progress resend and start export again
-            if (expResult.ReturnValue != ReturnValues.cORRECT && res != null)
+            if (expResult.ReturnValue != ReturnValues.EXECUTION_OK && res != null)
             {
                 // If an earlier export is still running on the module, it is aborted and the
                 // export is restarted by recursion. If the abort fails, the code falls through and
@@ -556,7 +563,7 @@ namespace BribeLix
         }
 
         /// <summary>
-        /// Each open transaction is finished with a LocalException process type and a fixed receipt
+        /// Each open transaction is finished with a SonstigerVorgang process type and a fixed receipt
         /// text, and the ID reported back by each finish is collected.
         /// </summary>
         public override CloseOpenTransactionsResult CloseOpenTransactions
@@ -578,7 +585,7 @@ namespace BribeLix
 
                 var finishPara = new FinishTransactionParameter()
                 {
-                    ProcessType =new ProcessDataDataType(AoProcessDataType.LocalException),
+                    ProcessType =new ProcessDataDataType(AoProcessDataType.SonstigerVorgang),
                     ClientID = pParameter.ClientID,
                     TransactionID = transId,
                     ProcessData = new ProcessDataMiscReceipt()
@@ -631,7 +638,7 @@ namespace BribeLix
                 "TSE_TAR", "TSE_INFO", "TSE_COMM"
             };
 
-            foreach (var file in Directory.GetFiles(DriveInfo.Name))
+            foreach (var file in Directory.GetFiles(mDriveRoot))
             {
                 var fileInfo = new FileInfo(file);
                 bool skip = false;
@@ -651,7 +658,7 @@ namespace BribeLix
                 }
             }
 
-            foreach (var directory in Directory.GetDirectories(DriveInfo.Name))
+            foreach (var directory in Directory.GetDirectories(mDriveRoot))
             {
                 Directory.Delete(directory, true);
             }
@@ -886,7 +893,7 @@ namespace BribeLix
 
             // The tool expects the drive without its trailing backslash, for example "E:" for
             // "E:\".
-            var para1 = DriveInfo.Name.Replace("\\","");
+            var para1 = mDriveRoot.Replace("\\","");
             var para2 = pPara.FileInfo.FullName;
 
             var para = para1 + " tseFirmwareUpdate \"" + para2 + "\"";
@@ -1080,7 +1087,7 @@ namespace BribeLix
         public override void WriteDummyData(long pByteLeft = 1)
         {
             if(DriveInfo == null) {return;}
-            var filename = DriveInfo.Name + "dummydata.dat";
+            var filename = mDriveRoot + "dummydata.dat";
             if (File.Exists(filename)) { File.Delete(filename); }
 
             var filesizeForDummyData = (DriveInfo.AvailableFreeSpace - pByteLeft);
@@ -1094,7 +1101,7 @@ namespace BribeLix
         {
             var result = new SupportedTransactionUpdateVariantsResult
             {
-                Variants = UpdateVariantsEnum.NotSupported
+                Variants = UpdateVariantsEnum.Signed
             };
 
             LogResult(result, null);
@@ -1130,10 +1137,10 @@ namespace BribeLix
             // count is 0.
             if (resultAuthenticateUser.Exception != null)
             {
-                resultAuthenticateUser.AuthResult = AuthenticationResultEnum.InvalidPin_Incorrect;
+                resultAuthenticateUser.AuthResult = AuthenticationResultEnum.Failed;
                 if (resultAuthenticateUser.RemainingRetries == 0)
                 {
-                    resultAuthenticateUser.AuthResult = AuthenticationResultEnum.InvalidPin_Blocked;
+                    resultAuthenticateUser.AuthResult = AuthenticationResultEnum.PinIsBlocked;
                 }
             }
 
@@ -1271,15 +1278,15 @@ namespace BribeLix
         /// </summary>
         private static SignatureAlgorithm GetSignatureAlgorithmByVersion(BribelixVersion pVersion)
         {
-            if (pVersion == null) { return SignatureAlgorithm.SignatureAlgorithm_NotSupportedBySWI; }
-            if (pVersion.Hardware == null) { return SignatureAlgorithm.SignatureAlgorithm_NotSupportedBySWI; }
+            if (pVersion == null) { return SignatureAlgorithm.Unknown; }
+            if (pVersion.Hardware == null) { return SignatureAlgorithm.Unknown; }
             if (pVersion.Hardware.SmallerThan(0, 6, 0))
             {
-                return SignatureAlgorithm.SignatureAlgorithm_ECDSA_Secp256k1_SHA256;
+                return SignatureAlgorithm.ecdsa_plain_SHA256;
             }
             else
             {
-                return SignatureAlgorithm.SignatureAlgorithm_ECDSA_prime256v1_SHA256;
+                return SignatureAlgorithm.ecdsa_plain_SHA256;
             }
         }
 
@@ -1502,8 +1509,8 @@ namespace BribeLix
         {
             this.TSEUsers = new TSEUserList();
             this.TSEUsers.AddUser("1", TSEUserType.Admin);
-            this.TSEUsers.AddUser("2", TSEUserType.Time);
-            this.TSEUsers.AddUser("-PUK-", TSEUserType.Puk);
+            this.TSEUsers.AddUser("2", TSEUserType.TimeAdmin);
+            this.TSEUsers.AddUser("-PUK-", TSEUserType.SuperUser);
         }
 
         /// <summary>
@@ -1562,7 +1569,7 @@ namespace BribeLix
         private void InitFiles()
         {
             if (this.DriveInfo == null) { return;}
-            this.SBFiles = new SBFileList(DriveInfo.Name);
+            this.SBFiles = new SBFileList(mDriveRoot);
         }
 
         public override string ToString()
@@ -1575,7 +1582,7 @@ namespace BribeLix
 
             if (DriveInfo != null)
             {
-                result = result + " on drive " + DriveInfo.Name;
+                result = result + " on drive " + mDriveRoot;
             }
 
             if (BribelixInfoCache != null && BribelixInfoCache.Version != null)

@@ -484,6 +484,30 @@ namespace CytaNex.Commands
             {
                 return new DisableSecureElementCommand();
             }
+            else if (pResult is UpdateTransactionResult)
+            {
+                return new UpdateTransactionCommand();
+            }
+            else if (pResult is MaxNumberClientsResult)
+            {
+                return new GetMaxNumberClientsCommand();
+            }
+            else if (pResult is CurrentNumberClientsResult)
+            {
+                return new GetCurrentNumberClientsCommand();
+            }
+            else if (pResult is MaxNumberTransactionResult)
+            {
+                return new GetMaxNumberTransactionsCommand();
+            }
+            else if (pResult is CurrentNumberTransactionResult)
+            {
+                return new GetCurrentNumberTransactionsCommand();
+            }
+            else if (pResult is SupportedTransactionUpdateVariantsResult)
+            {
+                return new GetSupportedUpdateVariantsCommand();
+            }
             else
             {
                 throw new NotImplementedException();

@@ -196,7 +196,7 @@ namespace BribeLix.Files
 
                 // While the file still holds what was written, the TSE has not answered yet, so
                 // polling continues without delay.
-                if (content == file.PlainContent)
+                if (content != null && content.Equals(file.PlainContent))
                 {
                     continue;
                 }

@@ -24,6 +24,7 @@ using CytaNex.TSE;
 using CytaNex.UserAuth;
 using log4net;
 using BribeLix.FileInterpreter.WormInfo.Data;
+using SwissbitTSE = BribeLix.BribelixTSE;
 
 namespace BribeLix.Helper
 {
@@ -43,7 +44,7 @@ namespace BribeLix.Helper
         public static bool Debug_DoNotFullyInitialze = false;
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        public static ConnectCommandResult Connect(BribeLix.SwissbitTSE pTse, DateTime pHostTime, String pClientID, CytaNex.Helper.ByteList.ByteList pLastknownSerial, String pAdminPin, String pPUK, Boolean pAcceptNewTSE, bool pForceValidTime)
+        public static ConnectCommandResult Connect(SwissbitTSE pTse, DateTime pHostTime, String pClientID, CytaNex.Helper.ByteList.ByteList pLastknownSerial, String pAdminPin, String pPUK, Boolean pAcceptNewTSE, bool pForceValidTime)
         {
             // CustomInfos is static and replaced on every Connect, so concurrent connects share
             // and overwrite one list. Every return path copies it into CustomFields.
@@ -67,7 +68,7 @@ namespace BribeLix.Helper
             TSEInfoContent tInfoContent;
             try
             {
-                tInfoContent = pTse.GetSwissbitInfo(true);
+                tInfoContent = pTse.GetBribelixInfo(true);
                 if (tInfoContent == null)
                 {
                     throw new Exception("Error parsing swissbit-info-content");
@@ -90,7 +91,7 @@ namespace BribeLix.Helper
                 {
                     String tCustomField = "TSE Deactivated";
                     tempConnectionResult.Exception = new Exception("TSE Deactivated");
-                    tempConnectionResult.ConnectionState = ConnectionState.IncompatibleTse;
+                    tempConnectionResult.ConnectionState = ConnectionState.NotConnected;
                     CustomInfos.Add(tCustomField);
                     tempConnectionResult.CustomFields = CustomInfos;
                     return tempConnectionResult;
@@ -99,7 +100,7 @@ namespace BribeLix.Helper
             catch (Exception ex)
             {
                 Log.Error("Error getting TSE-Info-Content", ex);
-                tempConnectionResult.ConnectionState = ConnectionState.IncompatibleTse;
+                tempConnectionResult.ConnectionState = ConnectionState.NotConnected;
                 tempConnectionResult.CustomFields = CustomInfos;
                 return tempConnectionResult;
             }
@@ -108,7 +109,7 @@ namespace BribeLix.Helper
             // serial, so the device is refused.
             if (tInfoContent.TSESerial == null || tInfoContent.TSESerial.AllBytesNotSet())
             {
-                tempConnectionResult.ConnectionState = ConnectionState.IncompatibleTse;
+                tempConnectionResult.ConnectionState = ConnectionState.NotConnected;
                 Log.Error("TSE serial not known");
                 tempConnectionResult.CustomFields = CustomInfos;
                 return tempConnectionResult;
@@ -126,7 +127,7 @@ namespace BribeLix.Helper
                     if (!pAcceptNewTSE)
                     {
                         Log.Info("TSE will not be connected");
-                        tempConnectionResult.ConnectionState = ConnectionState.IncompatibleTse;
+                        tempConnectionResult.ConnectionState = ConnectionState.NotConnected;
                         tempConnectionResult.Exception =
                             new TSEChangedException(tInfoContent.TSESerial, pLastknownSerial);
                         Log.Info(tempConnectionResult.ToString());
@@ -136,12 +137,12 @@ namespace BribeLix.Helper
                 }
                 else
                 {
-                    tempConnectionResult.ConnectionState = ConnectionState.SameTse;
+                    tempConnectionResult.ConnectionState = ConnectionState.Connected;
                 }
             }
             else
             {
-                tempConnectionResult.ConnectionState = ConnectionState.SameTse;
+                tempConnectionResult.ConnectionState = ConnectionState.Connected;
             }
 
             // Returns as soon as the device reports ready. Time setting, closing transactions,
@@ -181,7 +182,7 @@ namespace BribeLix.Helper
                     if (!HandleTSEAuthenticationException(ex, pPUK, pAdminPin, pTse))
                     {
                         tempConnectionResult.Exception = ex;
-                        tempConnectionResult.ConnectionState = ConnectionState.IncompatibleTse;
+                        tempConnectionResult.ConnectionState = ConnectionState.NotConnected;
                         return tempConnectionResult;
                     }
                 }
@@ -215,7 +216,7 @@ namespace BribeLix.Helper
                     if (!HandleTSEAuthenticationException(ex, pPUK, pAdminPin, pTse))
                     {
                         tempConnectionResult.Exception = ex;
-                        tempConnectionResult.ConnectionState = ConnectionState.IncompatibleTse;
+                        tempConnectionResult.ConnectionState = ConnectionState.NotConnected;
                         tempConnectionResult.CustomFields = CustomInfos;
                         return tempConnectionResult;
                     }
@@ -241,7 +242,7 @@ namespace BribeLix.Helper
 
             // The info is read again because the steps above change the device state. The earlier
             // tInfoContent is stale from here on.
-            tInfoContent = pTse.GetSwissbitInfo(true);
+            tInfoContent = pTse.GetBribelixInfo(true);
             Log.Info("Final TSE state after connecting procedure: " + tInfoContent);
 
             if (tInfoContent == null)
@@ -263,7 +264,7 @@ namespace BribeLix.Helper
             if (!String.IsNullOrEmpty(pPUK))
             {
                 tempConnectionResult.CurrentCredentials.Add(new TSEUser()
-                { Pin = pPUK, TSEUserType = TSEUserType.PUK, UserID = "PUK" });
+                { Pin = pPUK, TSEUserType = TSEUserType.SuperUser, UserID = "PUK" });
             }
 
             Log.Info("Returning result: " + tempConnectionResult);
@@ -278,7 +279,7 @@ namespace BribeLix.Helper
             if (!pInfoContent.TSESecurity.ExportAllowed)
             {
                 var res = pTse.SetExportAllowedIfCSPFails(new ExportEnabledCSPFailsParameter { EnableExportIfCSPFails = true });
-                if (res.ReturnValue == ReturnValues.Ok)
+                if (res.ReturnValue == ReturnValues.EXECUTION_OK)
                 {
                     CustomInfos.Add("Enabled export if CSP fails");
                 }
@@ -321,7 +322,7 @@ namespace BribeLix.Helper
             tNewPin = pUserType == TSEUserType.Admin ? pAdminPin : ConnectionStandardParameter.StandardParameter.TimeAdminPin;
             tResult = pTse.UnblockUser(new UnblockUserParameter()
             { PUK = pPUK, UserID = tUserId, NewPin = tNewPin });
-            if (tResult.UnblockResultEnum != UnblockResultEnum.Success)
+            if (tResult.UnblockResultEnum != UnblockResultEnum.Ok)
             {
                 throw new Exception("could not unblock user: " + tResult.Exception.Message);
             }
@@ -359,7 +360,7 @@ namespace BribeLix.Helper
                 if (client != pClientId)
                 {
                     var deregResult = pTse.DeregisterClient(new DeRegisterClientParameter { ClientID = client });
-                    if (deregResult != null && deregResult.ReturnValue == ReturnValues.Ok)
+                    if (deregResult != null && deregResult.ReturnValue == ReturnValues.EXECUTION_OK)
                         deregisteredClients.Add(client);
                 }
             }
@@ -420,7 +421,7 @@ namespace BribeLix.Helper
             var tUpdateTimeCommand = new UpdateTimeCommand();
             tUpdateTimeCommand.Parameter = new UpdateTimeParameter(pHostTime);
             var tResult = pTse.RunCommand(tUpdateTimeCommand);
-            if (tResult == null || tResult.ReturnValue != ReturnValues.Ok)
+            if (tResult == null || tResult.ReturnValue != ReturnValues.EXECUTION_OK)
             {
                 var tMsg = "Updating Time failed";
                 CustomInfos.Add(tMsg);
@@ -447,7 +448,7 @@ namespace BribeLix.Helper
 
             var tInitializeCommand = new InitializeCommand();
             var tResult = pTse.RunCommand(tInitializeCommand);
-            if (tResult == null || tResult.ReturnValue != ReturnValues.Ok)
+            if (tResult == null || tResult.ReturnValue != ReturnValues.EXECUTION_OK)
             {
                 var tMsg = "Initializing Failed";
                 CustomInfos.Add(tMsg);
@@ -480,7 +481,7 @@ namespace BribeLix.Helper
             {
                 //only offered by swissbit
                 var tInterfaceResult = pTse.RunCommand(new EnableAPICommand());
-                if (tInterfaceResult == null || tInterfaceResult.ReturnValue != ReturnValues.Ok)
+                if (tInterfaceResult == null || tInterfaceResult.ReturnValue != ReturnValues.EXECUTION_OK)
                 {
                     var tMsg = "Enabling API Failed";
                     CustomInfos.Add(tMsg);
@@ -505,7 +506,7 @@ namespace BribeLix.Helper
 
             var tSelfTestCommand = new RunSelfTestCommand(pClientID);
             var tResult = pTse.RunCommand(tSelfTestCommand) as RunSelfTestResult;
-            if (tResult == null || tResult.ReturnValue != ReturnValues.Ok)
+            if (tResult == null || tResult.ReturnValue != ReturnValues.EXECUTION_OK)
             {
                 CustomInfos.Add("SelfTestDone: Result->False");
                 return false;
@@ -535,7 +536,7 @@ namespace BribeLix.Helper
             RegisterClientCommand tRegisterCommand = new RegisterClientCommand();
             tRegisterCommand.Parameter = new RegisterClientParameter(pClientID);
             var tRegisterREsult = pTse.RunCommand(tRegisterCommand) as RegisterClientResult;
-            if (tRegisterREsult == null || tRegisterREsult.ReturnValue != ReturnValues.Ok)
+            if (tRegisterREsult == null || tRegisterREsult.ReturnValue != ReturnValues.EXECUTION_OK)
             {
                 var tMessage = "RegisterClient could not been done";
                 CustomInfos.Add("Register client failed");
@@ -560,7 +561,7 @@ namespace BribeLix.Helper
             }
 
             AuthenticateUserResult tAuthenticateResult = pTse.AuthenticateUser(tAuthenticateUserParameter);
-            if (tAuthenticateResult == null || tAuthenticateResult.AuthResult != AuthenticationResultEnum.Success)
+            if (tAuthenticateResult == null || tAuthenticateResult.AuthResult != AuthenticationResultEnum.Ok)
             {
                 string tRetryMessage = "";
                 if (tAuthenticateResult != null && tAuthenticateResult.RemainingRetries > 0)
@@ -585,7 +586,7 @@ namespace BribeLix.Helper
 
                 // A null result from the device is reported as 0 retries and UserNotAuthorized, so
                 // the caller treats it like a blocked user.
-                throw new TSEAuthenticationException(pType, 0, AuthenticationResultEnum.UserNotAuthorized);
+                throw new TSEAuthenticationException(pType, 0, AuthenticationResultEnum.Failed);
             }
             CustomInfos.Add("Login attempt " + pType + " success");
         }
@@ -705,7 +706,7 @@ namespace BribeLix.Helper
             tParameter.OldValue = pOldValue;
             tChangePuCommand.Parameter = tParameter;
             var tChangeResult = pTse.RunCommand(tChangePuCommand) as ChangePUKCommandResult;
-            if (tChangeResult == null || tChangeResult.ReturnValue != ReturnValues.Ok)
+            if (tChangeResult == null || tChangeResult.ReturnValue != ReturnValues.EXECUTION_OK)
             {
                 throw new Exception("PUK could not be changed");
             }
@@ -752,7 +753,7 @@ namespace BribeLix.Helper
             tParameter.UserID = tUserId;
             tChangePIN.Parameter = tParameter;
             var tChangeResult = pTse.RunCommand(tChangePIN) as ChangePINResult;
-            if (tChangeResult == null || tChangeResult.ReturnValue != ReturnValues.Ok)
+            if (tChangeResult == null || tChangeResult.ReturnValue != ReturnValues.EXECUTION_OK)
             {
                 // This message also appears when changing the TimeAdmin PIN.
                 throw new Exception("AdminPIN could not be changed");

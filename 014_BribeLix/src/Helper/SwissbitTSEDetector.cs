@@ -1,8 +1,10 @@
 using System;
+using System.Configuration;
 using System.IO;
 using CytaNex.TSE;
 using System.Reflection;
 using log4net;
+using SwissbitTSE = BribeLix.BribelixTSE;
 
 namespace BribeLix.Helper
 {
@@ -73,7 +75,7 @@ namespace BribeLix.Helper
             }
             // Reads the device info through the TSE, so this check costs a round trip over the
             // communication file.
-            var info = pTSE.GetSwissbitInfo(false);
+            var info = pTSE.GetBribelixInfo(false);
             if (info == null || info.Version == null || info.Version.Firmware == null)
             {
                 return false;
@@ -113,6 +115,13 @@ namespace BribeLix.Helper
             if (string.IsNullOrEmpty(pDriveLetter))
             {
                 return false;
+            }
+            // A folder standing for a removable volume (appSettings RemovableVolumeFolder, e.g. the
+            // stand-in TSE drive) has no volume label: it counts when it holds the communication file.
+            var volumeFolder = ConfigurationManager.AppSettings["RemovableVolumeFolder"];
+            if (!string.IsNullOrEmpty(volumeFolder) && Path.GetFullPath(volumeFolder).TrimEnd('/', '\\') == Path.GetFullPath(pDriveLetter).TrimEnd('/', '\\'))
+            {
+                return File.Exists(Path.Combine(pDriveLetter, "TSE_COMM.DAT"));
             }
             // DriveInfo may throw for a string it cannot parse; this overload does not catch that.
             return IsSwissbitTSE(new DriveInfo(pDriveLetter));

@@ -371,7 +371,7 @@ namespace CytaNex.LogMessages.ApplicationData
         {
             return pType.Equals(OperationType.FinishTransaction) ||
                    pType.Equals(OperationType.StartTransaction) ||
-                   pType.Equals(OperationType.UpdateTime);
+                   pType.Equals(OperationType.UpdateTransaction);
         }
         
         private static System.UpdateTimeData ParseUpdateTime(ByteList pData)
@@ -458,7 +458,7 @@ namespace CytaNex.LogMessages.ApplicationData
 
         /// <summary>
         /// Substring tests run in order, so a name containing several keywords takes the first
-        /// match; "UpdateTransaction" maps to UpdateTime.
+        /// match.
         /// </summary>
         private static OperationType OperationTypeString2Enum(String pAsString)
         {
@@ -480,7 +480,7 @@ namespace CytaNex.LogMessages.ApplicationData
             }
             else if (pAsString.Contains("UpdateTransaction"))
             {
-                return OperationType.UpdateTime;
+                return OperationType.UpdateTransaction;
             }
             else if (pAsString.Contains("FinishTransaction"))
             {

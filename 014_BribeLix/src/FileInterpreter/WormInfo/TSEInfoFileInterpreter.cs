@@ -325,9 +325,9 @@ namespace BribeLix.FileInterpreter.WormInfo
 
         #region privates
 
-        private static Data.BribelixVersion InterpreteVersionInformation(ByteList pPlainContent)
+        private static Data.SwissbitVersion InterpreteVersionInformation(ByteList pPlainContent)
         {
-            Data.BribelixVersion tRet = new Data.BribelixVersion();
+            Data.SwissbitVersion tRet = new Data.SwissbitVersion();
 
             // A null input gives a null version rather than an exception.
             if (pPlainContent == null)
@@ -379,7 +379,7 @@ namespace BribeLix.FileInterpreter.WormInfo
 
         }
 
-        private static MDSec_Helper_Versioning.DataTypes.SoftwareVersionNumber Bytes2SoftwareVersionNumber(ByteList pVersionBytes)
+        private static Helper_Versioning.DataTypes.SoftwareVersionNumber Bytes2SoftwareVersionNumber(ByteList pVersionBytes)
         {
             if (pVersionBytes == null)
             {
@@ -392,8 +392,8 @@ namespace BribeLix.FileInterpreter.WormInfo
                 throw new Exception("Version has unexpected length");
             }
 
-            MDSec_Helper_Versioning.DataTypes.SoftwareVersionNumber tRet =
-                            new MDSec_Helper_Versioning.DataTypes.SoftwareVersionNumber();
+            Helper_Versioning.DataTypes.SoftwareVersionNumber tRet =
+                            new Helper_Versioning.DataTypes.SoftwareVersionNumber();
 
             tRet.Major = pVersionBytes.GetRangeAsInt(0, 2); //2 bytes
             tRet.Minor = pVersionBytes.GetRangeAsInt(2, 1); //1 byte

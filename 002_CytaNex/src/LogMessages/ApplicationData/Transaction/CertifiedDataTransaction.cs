@@ -64,7 +64,7 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction
             if (ProcessData != null)
             {
                 ProcessProcessDataStringConverter tmp = new ProcessProcessDataStringConverter();
-                ByteList convertedProcess = tmp.Convert(ProcessData);
+                ByteList convertedProcess = ProcessData.PlainContent ?? tmp.Convert(ProcessData);
                 res.Add(0x82, "processData", convertedProcess);
             }
 

@@ -1,4 +1,4 @@
-using MDSec_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 
 namespace BribeLix.FileInterpreter.WormInfo.Data
 {
@@ -20,7 +20,7 @@ namespace BribeLix.FileInterpreter.WormInfo.Data
         /// <summary>
         /// defines the formfactor of the currenlty active swissbit tse
         /// </summary>
-        public SwissbitFormFactor FormFactor { get; set; }
+        public BribelixFormFactor FormFactor { get; set; }
 
 
 
