@@ -8,7 +8,7 @@ namespace Common_Journal . JournalModels . Combined . StandardJournal . Current 
     /// XmlInclude lets the XmlSerializer handle SideDish where ATaxableItem is declared.
     /// </summary>
     [System.Serializable]
-    [XmlInclude ( typeof ( SideDish ) )]
+    [XmlInclude ( typeof ( SideDish . Group . Dish . SideDish ) )]
     public abstract class ATaxableItem : AListItem
     {
         protected ATaxableItem ( ) : base ( )

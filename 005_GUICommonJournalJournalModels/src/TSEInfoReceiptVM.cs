@@ -2,7 +2,6 @@ using System.Windows;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service.TSE;
 using GUI_Common_Journal.Common;
 using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.Service;
-using SwissbitWrapper.General;
 
 namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 Service.TSE.Info {

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using log4net;
+using Common_Journal.Helper.Converter;
 using MiriRex.Enum.SoftwareSwitches;
 using MiriRex.Helper;
 
@@ -196,7 +197,7 @@ namespace DALNETEC_ComWrapper
 
             string tpFolder = tTmpDirectory.FullName;
 
-            Wrapper.Upload(pFile, tpFolder + "\\", Port, BaudRate);
+            Wrapper.Upload(pFile, tpFolder + Path.DirectorySeparatorChar, Port, BaudRate);
         }
 
         /// <summary>
@@ -204,7 +205,7 @@ namespace DALNETEC_ComWrapper
         /// </summary>
         /// <param name="pPort">Port number</param>
         /// <param name="pBaudrate">Used Baudrate in bits per second</param>
-        public void SetComport(int pPort, int pBaudrate)
+        public void SetComport(int pPort, int pBaudrate = 0)
         {
             Log.Info("setting comport to :" + pPort + " at rate: " + pBaudrate);
             Port = pPort;
@@ -218,7 +219,7 @@ namespace DALNETEC_ComWrapper
         /// </summary>
         private void Init()
         {
-            Wrapper = new EcrComWrapper("Executeables\\1880\\EcrCom.exe", _downloadFolder,
+            Wrapper = new EcrComWrapper(Path.Combine("Executeables", "1880", "EcrCom.exe"), _downloadFolder,
                 ProcessWindowStyle.Minimized, "ECR", TimeOut);
         }
 
@@ -229,7 +230,7 @@ namespace DALNETEC_ComWrapper
         {
             // Replaces the default folder set at static initialisation, so the wrapper built here
             // uses the configured application data directory.
-            _downloadFolder = AppConfigHelper.ReadDirectory(DirectoryType.ApplicationData) + "\\";
+            _downloadFolder = AppConfigHelper.ReadDirectory(DirectoryType.ApplicationData) + Path.DirectorySeparatorChar;
 
             Init();
         }

@@ -1,5 +1,6 @@
 using MiriRex.Enum.SoftwareSwitches;
 using MiriRex.Helper;
+using Common_Journal.Helper.Converter;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -241,7 +242,7 @@ namespace DALNETEC_ComWrapper
             // Exit codes are looked up by their hexadecimal form, so the table keys are hex
             // strings: exit code 513 becomes "201" and 4097 becomes "1001". Any code not in the
             // table still throws, with the message "Unknown Exception".
-            var hex = ConvertHelper.DecimalToHexadecimal(pExitCode);
+            var hex = ConvertHelper.DecimalToHexadecimal(pExitCode, false);
             var message = ExitCodeToMessage(hex);
             throw new Exception.ComException("The Process ended with code: " + hex + " Message: " + message, hex);
         }

@@ -45,7 +45,7 @@ namespace DALNETEC_Core.Service
         /// unchanged.
         /// </summary>
         public CashregisterModel BuildModel(Common_Journal.General.Enumerals.ECRModel pAsEnum,
-                                            DALNETEC_Helper_Versioning.DataTypes.SoftwareVersionNumber pFirmware = null,
+                                            Helper_Versioning.DataTypes.SoftwareVersionNumber pFirmware = null,
                                             KeyboardMetadata pKeyboardType = null)
         {
             try

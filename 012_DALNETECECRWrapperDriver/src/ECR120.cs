@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Common_Journal.General.Enumerals;
+using Common_Journal.Helper.Converter;
 using MiriRex.DTO.Cashregister;
 using MiriRex.DTO.Configuration.Clerk;
 using MiriRex.DTO.Configuration.Department;
@@ -18,7 +19,7 @@ using MiriRex.Enum.SoftwareSwitches;
 using MiriRex.Helper;
 using DALNETEC_ECRWrapper.Driver.Abstract;
 using DALNETEC_ECRWrapper.Driver.Helper;
-using DALNETEC_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using ConfSwitches = MiriRex.Enum.ECRConfigurationSwitches;
 
 namespace DALNETEC_ECRWrapper.Driver
@@ -64,11 +65,11 @@ namespace DALNETEC_ECRWrapper.Driver
             WrapperInfo.SupportedFirmwareVersions.AddFirmwareVersion("02.47");
             WrapperInfo.SupportedFirmwareVersions.AddFirmwareVersion("02.50");
 
-            WrapperInfo.SupportedModels = new List<ECRModel> { ECRModel.ECR_120 };
+            WrapperInfo.SupportedModels = new List<ECRModel> { ECRModel.ECR120 };
 
             // The file definitions must be set before any Read or Write call, because every method
             // looks its file up through GetBinaryFile.
-            SetBinaryFiles(ECRBinaryFileDefinitionCreator.CreateStandardFiles(ECRModel.ECR_120));
+            SetBinaryFiles(ECRBinaryFileDefinitionCreator.CreateStandardFiles(ECRModel.ECR120));
         }
 
         /// <summary>
@@ -1493,7 +1494,7 @@ namespace DALNETEC_ECRWrapper.Driver
         {
             return new KeyboardLayoutMetadata
             {
-                KeyboardKeyType = Common_Journal.General.Enumerals.KeyboardKeyType.Large,
+                KeyboardKeyType = Common_Journal.General.Enumerals.KeyboardKeyType.Flat,
                 X = 11,
                 Y = 7,
                 ReservedKeys = new List<KeyboardKey>

@@ -6,14 +6,8 @@ using MiriRex.DTO.Configuration.System.TaxConfig;
 using MiriRex.DTO.Configuration.System.ForeignCurrencies;
 using MiriRex.DTO.Configuration.System;
 using MiriRex.Enum;
-using MiriRex.Enum.ECRConfigurationSwitches;
-using MiriRex.DTO.Configuration.System.TextConfig;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 using System;
-using MiriRex.Enum.BusinessEnumeration;
-using MiriRex.DTO.FinancialReports;
-using MiriRex.DTO.Scanner;
-using MiriRex.DTO.Tracking;
-using MiriRex.Enum.HelperEnums;
 
 namespace DALNETEC_ECRWrapper.Driver
 {

@@ -1,26 +1,16 @@
 using MiriRex.DTO.Cashregister;
 using MiriRex.DTO.Configuration.Clerk;
 using MiriRex.DTO.Configuration.Department;
-using MiriRex.DTO.Configuration.InternalBuffer;
 using MiriRex.DTO.Configuration.KeyboardLayout;
 using MiriRex.DTO.Configuration.Logo;
 using MiriRex.DTO.Configuration.Metadata;
 using MiriRex.DTO.Configuration.Plu;
 using MiriRex.DTO.Configuration.System;
 using MiriRex.DTO.Configuration.System.Functions;
-using MiriRex.DTO.Configuration.VAT;
-using MiriRex.DTO.DeviceState;
-using MiriRex.DTO.Receipt;
 using MiriRex.Enum;
-using MiriRex.Enum.ECRConfigurationSwitches;
-using MiriRex.Enum.ECRReceiptMessages;
-using MiriRex.Enum.ECRSalesTotalizer;
-using MiriRex.Enum.ECRSwitches;
-using MiriRex.Enum.FiscalMemory.Cashregister;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 using MiriRex.Enum.SoftwareSwitches;
 using MiriRex.Helper;
-using MiriRex.Helper.ReceiptElement;
-using MiriRex.Helper.ZRepo;
 using DALNETEC_ECRWrapper.Driver.Abstract;
 using System.Collections.Generic;
 namespace DALNETEC_ECRWrapper.Driver

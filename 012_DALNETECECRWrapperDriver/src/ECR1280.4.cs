@@ -9,22 +9,22 @@ using Helper = MiriRex.Helper;
 
 namespace DALNETEC_ECRWrapper.Driver
 {
-    class ECR1280 : AECRWrapper
+    partial class ECR1280 : AECRWrapper
     {
         #region AECRWrapper overrides
 
-        public override List<Helper.ECRBinaryConfigurationFile> WriteConfig(CashRegister pRegister, Common.DTO.Configuration.System.CashregisterSystemConfiguration pSystemConfiguration)
+        public override List<MiriRex.Helper.ECRBinaryConfigurationFile> WriteConfig(CashRegister pRegister, Common.DTO.Configuration.System.CashregisterSystemConfiguration pSystemConfiguration)
         {
             // If there is no config just return empty file
             if (pSystemConfiguration == null)
             {
                 // A missing system configuration gives an empty list. In that case neither image
                 // is created or written.
-                return new List<Helper.ECRBinaryConfigurationFile>();
+                return new List<MiriRex.Helper.ECRBinaryConfigurationFile>();
             }
 
             // First byte of the configuration file is a print setting, just skip this byte -> we are not using it
-            Helper.ECRBinaryConfigurationFile systemSettingsConfigFile = GetBinaryFile(SoftwareSwitches.ECRConfigurationFileType.ConfigurationSettingFile, false);
+            MiriRex.Helper.ECRBinaryConfigurationFile systemSettingsConfigFile = GetBinaryFile(SoftwareSwitches.ECRConfigurationFileType.ConfigurationSettingFile, false);
 
             // 2byte + 2byte at 16 97 Password for Program mode/Z mode
             systemSettingsConfigFile.SetBytePointerPosition(16);
@@ -66,7 +66,7 @@ namespace DALNETEC_ECRWrapper.Driver
 
             // This configuration is stored in second file. This files belongs to a group of files that cannot be stored directly.
             // They have to be sent to the ECR over the data writer interface. Because of this limitation they are stored in memory.
-            Helper.ECRBinaryConfigurationFile configurableConfigFile = GetBinaryFile(SoftwareSwitches.ECRConfigurationFileType.SystemConfigurationFile, false);
+            MiriRex.Helper.ECRBinaryConfigurationFile configurableConfigFile = GetBinaryFile(SoftwareSwitches.ECRConfigurationFileType.SystemConfigurationFile, false);
             configurableConfigFile.SetBytePointerPosition(0);
 
             // up to 4Stk. Tax rate for VAT
@@ -505,7 +505,7 @@ namespace DALNETEC_ECRWrapper.Driver
             systemSettingsConfigFile.WriteFile(); // write file after text
             // The configurable image comes first in the returned list and the settings image
             // second. Callers that transfer the files may depend on this order.
-            return new List<Helper.ECRBinaryConfigurationFile>(){ configurableConfigFile, systemSettingsConfigFile };
+            return new List<MiriRex.Helper.ECRBinaryConfigurationFile>(){ configurableConfigFile, systemSettingsConfigFile };
         }
         #endregion
     }

@@ -1,23 +1,23 @@
 using log4net;
-using MiriRex.AbstractClasses;
 using MiriRex.DTO.Configuration;
 using MiriRex.DTO.Configuration.Clerk;
 using MiriRex.DTO.Configuration.Department;
 using MiriRex.DTO.Configuration.KeyboardLayout;
 using MiriRex.DTO.Configuration.Plu;
+using PluDTO = MiriRex.DTO.Configuration.Plu.PluDTO;
+using ClerkDTO = MiriRex.DTO.Configuration.Clerk.ClerkDTO;
 using MiriRex.DTO.Configuration.System.Functions;
 using MiriRex.Enum;
-using MiriRex.Enum.ECRConfigurationSwitches;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 using MiriRex.Enum.SoftwareSwitches;
 using MiriRex.Helper;
-using MiriRex.Interface;
 using DALNETEC_ECRWrapper.Driver.Abstract;
 using System;
 using System.Collections.Generic;
 
 namespace DALNETEC_ECRWrapper.Driver
 {
-    internal class ECR1280 : AECRWrapper
+    internal partial class ECR1280 : AECRWrapper
     {
         private int CoordToDefinitionPosition(int pCoordX, int pCoordY)
         {

@@ -1,12 +1,8 @@
 using System;
 using System.Drawing;
-using MiriRex.ECR;
 using MiriRex.Enum;
-using MiriRex.Exception;
-using MiriRex.Extension;
 using MiriRex.Helper;
 using DALNETEC_ECRWrapper.Driver.Abstract;
-using DALNETEC_ECRWrapper.Driver.Fiskal;
 
 namespace DALNETEC_ECRWrapper.Driver
 {

@@ -7,7 +7,7 @@ using MiriRex.DTO.Configuration.Logo;
 using MiriRex.DTO.Configuration.Metadata;
 using MiriRex.DTO.Configuration.System;
 using MiriRex.DTO.Configuration.System.Functions;
-using MiriRex.Enum.ECRConfigurationSwitches;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 using MiriRex.Enum.SoftwareSwitches;
 using MiriRex.Helper;
 using DALNETEC_ECRWrapper.Driver.Abstract;

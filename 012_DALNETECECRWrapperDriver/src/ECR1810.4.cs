@@ -4,24 +4,15 @@ using MiriRex.DTO.Configuration.Department;
 using MiriRex.DTO.Configuration.KeyboardLayout;
 using MiriRex.DTO.Configuration.Plu;
 using MiriRex.DTO.Configuration.System;
-using MiriRex.DTO.Configuration.System.ECR;
 using MiriRex.DTO.Configuration.System.Functions;
-using MiriRex.DTO.Configuration.VAT;
 using MiriRex.Enum;
-using MiriRex.Enum.ECRConfigurationSwitches;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 using MiriRex.Helper;
 using DALNETEC_ECRWrapper.Driver.Abstract;
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;
 using MiriRex.DTO.Configuration.Metadata;
-using MiriRex.DTO.Configuration.System.Supervisor;
-using MiriRex.DTO.Receipt;
-using CytaNex.KeylockTransition;
-using MiriRex.Functions;
-using MiriRex.Helper.DateTimeHelper;
-using MiriRex.Helper.Receipts;
-using MiriRex.DTO.Configuration.System.LightPen;
 
 namespace DALNETEC_ECRWrapper.Driver
 {

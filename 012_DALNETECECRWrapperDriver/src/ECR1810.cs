@@ -12,15 +12,14 @@ using MiriRex.Helper;
 using MiriRex.Enum;
 using MiriRex.Enum.SoftwareSwitches;
 using MiriRex.DTO.Configuration.Metadata;
-using MiriRex.Exceptions.ECRBinary;
-using MiriRex.Enum.ECRConfigurationSwitches;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 
 namespace DALNETEC_ECRWrapper.Driver
 {
     /// <summary>
     /// DON NOT USE - ONLY USED FOR INTEGRATION TEST PURPOSES!!!
     /// </summary>
-    internal class ECR1810 : AECRWrapper
+    internal partial class ECR1810 : AECRWrapper
     {
         public override ECRLogoConfigurationDTO ReadLogoConfig(CashRegister pRegister)
         {

@@ -1,7 +1,7 @@
 using MiriRex.DTO.Cashregister;
 using MiriRex.DTO.Configuration.System;
 using MiriRex.Enum;
-using MiriRex.Enum.ECRConfigurationSwitches;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 using MiriRex.Enum.SoftwareSwitches;
 using MiriRex.Helper;
 using DALNETEC_ECRWrapper.Driver.Abstract;
@@ -13,7 +13,7 @@ namespace DALNETEC_ECRWrapper.Driver
     /// Driver for one register model: maps a system configuration onto the model's binary files,
     /// each field written at a fixed byte offset.
     /// </summary>
-    internal class ECR1880 : AECRWrapper
+    internal partial class ECR1880 : AECRWrapper
     {
         /// <summary>
         /// Returns the info table and the text file. The config file is written here but left out

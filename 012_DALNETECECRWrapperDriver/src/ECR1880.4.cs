@@ -2,22 +2,14 @@ using Common_Journal.General.Enumerals;
 using MiriRex.DTO.Cashregister;
 using MiriRex.DTO.Configuration.Clerk;
 using MiriRex.DTO.Configuration.Department;
-using MiriRex.DTO.Configuration.General;
 using MiriRex.DTO.Configuration.KeyboardLayout;
-using MiriRex.DTO.Configuration.KeyLevel;
-using MiriRex.DTO.Configuration.KeyPreset;
-using MiriRex.DTO.Configuration.Payment;
 using MiriRex.DTO.Configuration.Plu;
-using MiriRex.DTO.Configuration.Plunet;
-using MiriRex.DTO.Configuration.PlunetTableMenu;
 using MiriRex.DTO.Configuration.System.Functions;
-using MiriRex.DTO.Configuration.Table;
 using MiriRex.Enum;
 using MiriRex.Helper;
 using DALNETEC_ECRWrapper.Driver.Abstract;
 using System;
 using System.Collections.Generic;
-using MiriRex.DTO.Configuration.Tip;
 
 namespace DALNETEC_ECRWrapper.Driver
 {

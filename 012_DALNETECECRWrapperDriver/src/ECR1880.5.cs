@@ -5,7 +5,7 @@ using System.Linq;
 using MiriRex.Enum;
 using MiriRex.Enum.SoftwareSwitches;
 using MiriRex.Helper;
-using MiriRex.Enum.ECRConfigurationSwitches;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 using MiriRex.DTO.Configuration.Clerk;
 using MiriRex.DTO.Configuration.Department;
 using MiriRex.DTO.Configuration.KeyboardLayout;

@@ -4,7 +4,7 @@ using MiriRex.DTO.Configuration.KeyboardLayout;
 using MiriRex.DTO.Configuration.Plu;
 using MiriRex.DTO.Configuration.System;
 using MiriRex.DTO.Configuration.System.Functions;
-using MiriRex.Enum.ECRConfigurationSwitches;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 using MiriRex.Helper;
 using System;
 using System.Collections.Generic;

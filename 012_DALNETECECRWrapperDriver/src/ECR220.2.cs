@@ -29,9 +29,9 @@ namespace DALNETEC_ECRWrapper.Driver
             cashregisterSystemConfiguration.SystemSecurityOptions.ProgrammModePassword = eCRBinaryFile.ReadBytesAsNumber(2, MiriRex.Helper.DataFormat.LowByteFirst, true).ToString();
             // The number is turned into text and fitted to 4 characters with "0", so a stored 57
             // becomes a 4-character password string, not "57".
-            cashregisterSystemConfiguration.SystemSecurityOptions.ProgrammModePassword = MiriRex.Helper.ConvertHelper.StringToSize(cashregisterSystemConfiguration.SystemSecurityOptions.ProgrammModePassword, 4, "0", true);
+            cashregisterSystemConfiguration.SystemSecurityOptions.ProgrammModePassword = Common_Journal.Helper.Converter.ConvertHelper.StringToSize(cashregisterSystemConfiguration.SystemSecurityOptions.ProgrammModePassword, 4, "0", true);
             cashregisterSystemConfiguration.SystemSecurityOptions.ZModePassword = eCRBinaryFile.ReadBytesAsNumber(2, MiriRex.Helper.DataFormat.LowByteFirst, true).ToString();
-            cashregisterSystemConfiguration.SystemSecurityOptions.ZModePassword = MiriRex.Helper.ConvertHelper.StringToSize(cashregisterSystemConfiguration.SystemSecurityOptions.ZModePassword, 4, "0", true);
+            cashregisterSystemConfiguration.SystemSecurityOptions.ZModePassword = Common_Journal.Helper.Converter.ConvertHelper.StringToSize(cashregisterSystemConfiguration.SystemSecurityOptions.ZModePassword, 4, "0", true);
             // The port code sits at offset 20, after the two 2-byte passwords. The number is
             // mapped to a port value rather than stored raw.
             eCRBinaryFile.SetBytePointerPosition(20);
@@ -86,7 +86,7 @@ namespace DALNETEC_ECRWrapper.Driver
             cashregisterSystemConfiguration.DateTimeFormatSetting = new MiriRex.DTO.Configuration.System.DateTimeFormatSettingDTO() { DateFormat = (MiriRex.Enum.ECRConfigurationSwitches.DateFormat)((int)eCRBinaryFile2.ReadBytesAsNumber()), MonthFormat = (MiriRex.Enum.ECRConfigurationSwitches.MonthFormat)((int)eCRBinaryFile2.ReadBytesAsNumber()), TimeFormat = (MiriRex.Enum.ECRConfigurationSwitches.TimeFormat)((int)eCRBinaryFile2.ReadBytesAsNumber()) };
             // The payment keys start at an offset equal to ShortCaptionSize, so changing that size
             // moves this whole block.
-            eCRBinaryFile2.SetBytePointerPosition(this.ShortCaptionSize);
+            eCRBinaryFile2.SetBytePointerPosition(ShortCaptionSize);
             cashregisterSystemConfiguration.PaymentMediaKeySettings = new List<MiriRex.DTO.Configuration.System.PaymentMediaKeySettingDTO>();
             // Nine payment records are read. Indexes 0 to 3 map to fixed types, and indexes 4 to 8
             // all become CreditVoucher.
@@ -106,7 +106,7 @@ namespace DALNETEC_ECRWrapper.Driver
                 // The name takes ShortCaptionSize bytes. The flag byte comes after it, and the two
                 // NextByte calls move past the flag byte and one more byte before the two 1-byte
                 // values.
-                paymentMediaKey.Name = eCRBinaryFile2.ReadByteAsCharacter(this.ShortCaptionSize, true, true);
+                paymentMediaKey.Name = eCRBinaryFile2.ReadByteAsCharacter(ShortCaptionSize, true, true);
                 paymentMediaKey.PaymentTransfer = eCRBinaryFile2.ReadBit(0) ? MiriRex.Enum.ECRConfigurationSwitches.YesNo.Yes : MiriRex.Enum.ECRConfigurationSwitches.YesNo.No;
                 eCRBinaryFile2.NextByte();
                 eCRBinaryFile2.NextByte();
@@ -122,7 +122,7 @@ namespace DALNETEC_ECRWrapper.Driver
             {
                 // The rate is a 3-byte little-endian number. For example, 0x10 0x27 0x00 gives
                 // 10000. One byte is skipped after it.
-                MiriRex.DTO.Configuration.System.ForeignCurrencies.ForeignCurrencyConfig foreignCurrencyConfig = new MiriRex.DTO.Configuration.System.ForeignCurrencies.ForeignCurrencyConfig() { Name = eCRBinaryFile2.ReadByteAsCharacter(this.ShortCaptionSize, false, true), Rate = (int)eCRBinaryFile2.ReadBytesAsNumber(3, MiriRex.Helper.DataFormat.LowByteFirst, true) };
+                MiriRex.DTO.Configuration.System.ForeignCurrencies.ForeignCurrencyConfig foreignCurrencyConfig = new MiriRex.DTO.Configuration.System.ForeignCurrencies.ForeignCurrencyConfig() { Name = eCRBinaryFile2.ReadByteAsCharacter(ShortCaptionSize, false, true), Rate = (int)eCRBinaryFile2.ReadBytesAsNumber(3, MiriRex.Helper.DataFormat.LowByteFirst, true) };
                 eCRBinaryFile2.NextByte();
                 foreignCurrencyConfig.DecimalPointCurrency = (int)eCRBinaryFile2.ReadBytesAsNumber();
                 foreignCurrencyConfig.DecimalPointReturn = (int)eCRBinaryFile2.ReadBytesAsNumber();
@@ -269,7 +269,7 @@ namespace DALNETEC_ECRWrapper.Driver
             cashregisterSystemConfiguration.OrderReceiptPrintOptions.UnitPrice = (MiriRex.Enum.ECRConfigurationSwitches.PricePrintType)eCRBinaryFile2.ReadBitsAsNumber(2);
             cashregisterSystemConfiguration.OrderReceiptPrintOptions.PluSeperator = eCRBinaryFile2.ReadBit() ? MiriRex.Enum.ECRConfigurationSwitches.YesNo.Yes : MiriRex.Enum.ECRConfigurationSwitches.YesNo.No;
             eCRBinaryFile2.SetBytePointerPosition(282);
-            cashregisterSystemConfiguration.FinancialReportPrintOption = new MiriRex.DTO.Configuration.System.FinancialReportPrintOptionDTO();
+            cashregisterSystemConfiguration.FinancialReportPrintOption = new MiriRex.DTO.ConfigurationTypes.FinancialReportPrintOptionDTO();
             cashregisterSystemConfiguration.FinancialReportPrintOption.Header = eCRBinaryFile2.ReadBit() ? MiriRex.Enum.ECRConfigurationSwitches.YesNo.Yes : MiriRex.Enum.ECRConfigurationSwitches.YesNo.No;
             cashregisterSystemConfiguration.FinancialReportPrintOption.ZCount = eCRBinaryFile2.ReadBit() ? MiriRex.Enum.ECRConfigurationSwitches.YesNo.Yes : MiriRex.Enum.ECRConfigurationSwitches.YesNo.No;
             cashregisterSystemConfiguration.FinancialReportPrintOption.NegativeTotal = eCRBinaryFile2.ReadBit() ? MiriRex.Enum.ECRConfigurationSwitches.YesNo.Yes : MiriRex.Enum.ECRConfigurationSwitches.YesNo.No;
@@ -376,19 +376,19 @@ namespace DALNETEC_ECRWrapper.Driver
             cashregisterSystemConfiguration.HeaderLines = new List<string>();
             for (int p = 0; p < 7; p++)
             {
-                cashregisterSystemConfiguration.HeaderLines.Add(eCRBinaryFile2.ReadByteAsCharacter(this.LongMessageCaptionSize, false, false));
+                cashregisterSystemConfiguration.HeaderLines.Add(eCRBinaryFile2.ReadByteAsCharacter(LongMessageCaptionSize, false, false));
             }
             eCRBinaryFile2.SetBytePointerPosition(588);
             cashregisterSystemConfiguration.FooterLines = new List<string>();
             for (int q = 0; q < 5; q++)
             {
-                cashregisterSystemConfiguration.FooterLines.Add(eCRBinaryFile2.ReadByteAsCharacter(this.LongMessageCaptionSize, false, false));
+                cashregisterSystemConfiguration.FooterLines.Add(eCRBinaryFile2.ReadByteAsCharacter(LongMessageCaptionSize, false, false));
             }
             eCRBinaryFile2.SetBytePointerPosition(748);
             cashregisterSystemConfiguration.EqualPaymentMessages = new List<string>();
             for (int r = 0; r < 4; r++)
             {
-                cashregisterSystemConfiguration.EqualPaymentMessages.Add(eCRBinaryFile2.ReadByteAsCharacter(this.LongMessageCaptionSize, false, false));
+                cashregisterSystemConfiguration.EqualPaymentMessages.Add(eCRBinaryFile2.ReadByteAsCharacter(LongMessageCaptionSize, false, false));
             }
             // ------ főzési szöveg
             eCRBinaryFile2.SetBytePointerPosition(876);

@@ -1,6 +1,5 @@
 using MiriRex.DTO.Configuration.Clerk;
 using MiriRex.DTO.Configuration.KeyboardLayout;
-using MiriRex.DTO.Configuration.Key;
 using MiriRex.DTO.Configuration.Logo;
 using MiriRex.DTO.Configuration.Metadata;
 using MiriRex.DTO.Configuration.System.Functions;
@@ -9,11 +8,12 @@ using MiriRex.DTO.Configuration.System;
 using MiriRex.Helper;
 using DALNETEC_ECRWrapper.Driver.Abstract;
 using MiriRex.DTO.Configuration.Plu;
+using PluDTO = MiriRex.DTO.Configuration.Plu.PluDTO;
 using MiriRex.DTO.Configuration.Department;
 using System.Collections.Generic;
 using MiriRex.Enum;
 using MiriRex.Enum.SoftwareSwitches;
-using MiriRex.Enum.ECRConfigurationSwitches;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 using System.Linq;
 using MiriRex.DTO.Configuration;
 using System;
@@ -98,7 +98,7 @@ namespace DALNETEC_ECRWrapper.Driver
         };
         for (int j = 0; j < programmingMetadata.MaxFunctionsPerPopUpList; ++j)
         {
-          FunctionDTO functionByInternalCode = this.GetFunctionByInternalCode((int) Afile.ReadBytesAsNumber(1, DataFormat.Bytes, true));
+          FunctionDTO functionByInternalCode = GetFunctionByInternalCode((int) Afile.ReadBytesAsNumber(1, DataFormat.Bytes, true));
           functionList.Functions.Add(functionByInternalCode);
         }
         andMacroConfiguration.PopUpFunctionLists.Add(functionList);
@@ -155,7 +155,7 @@ namespace DALNETEC_ECRWrapper.Driver
       programmingMetadata.PluClerkReportsAllowed = false;
       programmingMetadata.NumberOfAllowedChainingPlus = 0;
       programmingMetadata.MaxNumberDepartmentGroups = 9;
-      programmingMetadata.AvailableFunctions = this.GetFunctions();
+      programmingMetadata.AvailableFunctions = GetFunctions();
       programmingMetadata.Keyboard = this.GetKeyBoardLayoutMetaData();
       programmingMetadata.MaxPluPopUpLists = 10;
       programmingMetadata.MaxNumberPluOnPluList = 24;
@@ -221,7 +221,7 @@ namespace DALNETEC_ECRWrapper.Driver
       // Department groups and departments are written into the PLU table file, in that order, and
       // both changes land in the single file returned.
       ECRBinaryConfigurationFile configurationFile = this.GetBinaryFile(ECRConfigurationFileType.PLUTable, true);
-      configurationFile = this.WriteDepartmentGroups(pConfig, configurationFile);
+      configurationFile = WriteDepartmentGroups(pConfig, configurationFile);
       configurationFile = this.WriteDepartments(pConfig, configurationFile);
       // The last byte of the content is dropped before the file is written.
       configurationFile.CropToLength(configurationFile.Content.Count - 1);

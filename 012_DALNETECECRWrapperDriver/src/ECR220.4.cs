@@ -4,16 +4,16 @@ using MiriRex.DTO.Cashregister;
 using MiriRex.DTO.Configuration.System;
 using MiriRex.DTO.Configuration.System.ForeignCurrencies;
 using MiriRex.DTO.Configuration.System.TaxConfig;
-using MiriRex.DTO.PLU;
+using TaxRate = MiriRex.DTO.Configuration.System.TaxConfig.TaxRate;
 using MiriRex.Enum;
-using MiriRex.Enum.ECRConfigurationSwitches;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 using MiriRex.Enum.SoftwareSwitches;
 using MiriRex.Helper;
 using DALNETEC_ECRWrapper.Driver.Abstract;
 
 namespace DALNETEC_ECRWrapper.Driver
 {
-    public class ECR220 : AECRWrapper
+    public partial class ECR220 : AECRWrapper
     {
         /// <summary>
         ///   <para>

@@ -4,6 +4,7 @@ using MiriRex.DTO.Configuration.KeyboardLayout;
 using MiriRex.DTO.Configuration.Logo;
 using MiriRex.DTO.Configuration.Metadata;
 using MiriRex.DTO.Configuration.Plu;
+using PluDTO = MiriRex.DTO.Configuration.Plu.PluDTO;
 using MiriRex.DTO.Configuration.System;
 using MiriRex.DTO.Configuration.System.Functions;
 using MiriRex.Enum;
@@ -12,7 +13,7 @@ using DALNETEC_ECRWrapper.Driver.Abstract;
 using DALNETEC_ECRWrapper.Driver.Helper;
 using System;
 using System.Collections.Generic;
-using static MiriRex.Enum.SoftwareSwitches;
+using MiriRex.Enum.SoftwareSwitches;
 
 namespace DALNETEC_ECRWrapper.Driver
 {

@@ -4,35 +4,22 @@ using System.Linq;
 
 using log4net;
 
-using MiriRex.Constants;
 using MiriRex.DTO;
 using MiriRex.DTO.Configuration.Clerk;
 using MiriRex.DTO.Configuration.Department;
 using MiriRex.DTO.Configuration.KeyboardLayout;
 using MiriRex.DTO.Configuration.Plu;
-using MiriRex.DTO.Configuration.Salesman;
-using MiriRex.DTO.Configuration.System.DisplayMessages;
-using MiriRex.DTO.Configuration.System.EJLogo;
 using MiriRex.DTO.Configuration.System.Functions;
-using MiriRex.DTO.Configuration.System.PaymentMedia;
-using MiriRex.DTO.Configuration.System.Taxrate;
-using MiriRex.DTO.Configuration.System.TimedFunctions;
-using MiriRex.DTO.Types;
-using MiriRex.DTO.Update;
-using MiriRex.DTO.Update.Packages;
 using MiriRex.Enum;
-using MiriRex.Exception;
+using SoftwareSwitches = MiriRex.Enum.SoftwareSwitches;
+using Common_Journal.Helper.Converter;
 using MiriRex.Helper;
 
 using DALNETEC_ECRWrapper.Driver.Abstract;
 using DALNETEC_ECRWrapper.Driver.Helper;
 
-using DALNETEC_Helper_Versioning;
 
-using CR_TechnicalSecurity;
 
-using TechnicalSecurityEngine;
-using TechnicalSecurityEngine.Global.Constants;
 
 namespace DALNETEC_ECRWrapper.Driver
 {
@@ -206,7 +193,7 @@ namespace DALNETEC_ECRWrapper.Driver
         /// </summary>
         private FunctionDTO GetFunctionByInternalFunctionCode(int pInternalFunctionCode)
         {
-            var functions = this.GetFunctions();
+            var functions = GetFunctions();
 
             if (functions != null)
             {

@@ -1,50 +1,18 @@
 using Common_Journal.General.Enumerals;
-using Common_Journal.General.Matchcodes.Devices;
 using MiriRex.DTO.Cashregister;
-using MiriRex.DTO.Configuration.CardReader;
 using MiriRex.DTO.Configuration.Department;
-using MiriRex.DTO.Configuration.IdCardReader;
-using MiriRex.DTO.Configuration.Networkdebitcard;
 using MiriRex.DTO.Configuration.Plu;
 using MiriRex.DTO.Configuration;
-using MiriRex.DTO.Configuration.TSEBehaviour;
-using MiriRex.DTO.Configuration.System.CashregisterParam;
-using MiriRex.DTO.Configuration.System.CashregisterParam.Flag;
-using MiriRex.DTO.Configuration.System.Currency;
 using MiriRex.DTO.Configuration.System;
-using MiriRex.DTO.Configuration.System.Feature;
-using MiriRex.DTO.Configuration.System.LogotypeParam;
-using MiriRex.DTO.Configuration.System.Receipt;
-using MiriRex.DTO.Configuration.System.Shop;
 using MiriRex.DTO.Configuration.System.TaxConfig;
-using MiriRex.DTO.Configuration.System.Textparameters;
-using MiriRex.DTO.Hardware;
 using MiriRex.Enum;
-using MiriRex.Enum.ECRConfigurationSwitches;
-using MiriRex.Enum.ECRUpdate;
-using MiriRex.Enum.EcrZRegisterValuesWithZG;
-using MiriRex.Enum.HardwareSwitches;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 using MiriRex.Enum.SoftwareSwitches;
-using MiriRex.Exception;
 using MiriRex.Helper;
-using MiriRex.HelperMethods;
-using MiriRex.Static;
 using DALNETEC_ECRWrapper.Driver;
 using DALNETEC_ECRWrapper.Driver.Abstract;
-using DALNETEC_ECRWrapper.Driver.Decorative;
 using DALNETEC_ECRWrapper.Driver.Helper;
-using DALNETEC_ECRWrapper.Driver.Helper.Abstract;
-using DALNETEC_ECRWrapper.Driver.Helper.Pluline;
-using DALNETEC_ECRWrapper.Driver.Helper.Pluline.Factory;
-using DALNETEC_ECRWrapper.Driver.Servicefunctions;
-using DALNETEC_ECRWrapper.Driver.Servicefunctions.Abstract;
-using DALNETEC_ECRWrapper.Driver.Servicefunctions.Helper;
-using DALNETEC_ECRWrapper.Driver.Servicefunctions.Semaphore;
-using DALNETEC_Helper_Versioning;
 using System.Collections.Generic;
-using TechnischeSicherheit;
-using DALNETEC_ECRWrapper.Driver.Servicefunctions.Helper.Unclosed;
-using DALNETEC_ECRWrapper.Driver.Servicefunctions.Helper.Abstract;
 using Common_Journal.General;
 
 namespace DALNETEC_ECRWrapper.Driver
@@ -54,7 +22,7 @@ namespace DALNETEC_ECRWrapper.Driver
     /// versions it accepts and which standard configuration files it uses. The read methods turn
     /// those files into department and article configuration objects.
     /// </summary>
-    public class ECR220 : AECRWrapper
+    public partial class ECR220 : AECRWrapper
     {
         /// <summary>
         /// Caption is limited to 12 characters including CR
@@ -342,7 +310,7 @@ namespace DALNETEC_ECRWrapper.Driver
         {
             // Only the ECR220 model is registered, so this driver instance serves that model
             // alone.
-            AddSupportedModel(ECRModel.Ecr220);
+            AddSupportedModel(ECRModel.ECR220);
 
             // Each call adds exactly one version triple to the accepted list, for example 30.27.0.
             // There are no ranges, so 30.31.0, 30.33.0, 30.35.0 to 30.37.0 and 30.41.0 are not on
@@ -361,7 +329,7 @@ namespace DALNETEC_ECRWrapper.Driver
             // The file definitions are created for the same model that was registered above.
             // GetBinaryFile in ReadPluConfig looks up the PLU file from this set, so this call
             // must stay in the constructor.
-            SetBinaryFiles(ECRBinaryFileDefinitionCreator.CreateStandardFiles(ECRModel.Ecr220));
+            SetBinaryFiles(ECRBinaryFileDefinitionCreator.CreateStandardFiles(ECRModel.ECR220));
         }
 
         /// <summary>

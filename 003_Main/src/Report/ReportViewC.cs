@@ -152,7 +152,7 @@ namespace Main.Report
                 // are downloaded once through finlogo.pgm before the report is selected.
                 if (tblLogoDesc.Rows.Count == 0)
                 {
-                    LogoDescFinancialM.PgmUpDown(commC = new CommC(path + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
+                    LogoDescFinancialM.PgmUpDown(commC = new CommC(path + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                 }
                 tblLogoDesc = FinancialReportM.SelectReport(SelectedEcr.StoreId, SelectedEcr.RegId, rptInfo);
             }
@@ -312,7 +312,7 @@ namespace Main.Report
                 tblLogoDesc = LogoDescFinancialM.SelectTable(SelectedEcr.StoreId, SelectedEcr.RegId);
                 if (tblLogoDesc.Rows.Count == 0)
                 {
-                    LogoDescFinancialM.PgmUpDown(commC = new CommC(path + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
+                    LogoDescFinancialM.PgmUpDown(commC = new CommC(path + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                 }
                 tblLogoDesc = TrainFinancialReportM.SelectReport(SelectedEcr.StoreId, SelectedEcr.RegId, rptInfo);
             }
@@ -532,7 +532,7 @@ namespace Main.Report
                 tblLogoDesc = LogoDescClerkM.SelectTable(SelectedEcr.StoreId, SelectedEcr.RegId);
                 if (tblLogoDesc.Rows.Count == 0)
                 {
-                    LogoDescClerkM.PgmUpDown(commC = new CommC(path + "/clklogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
+                    LogoDescClerkM.PgmUpDown(commC = new CommC(path + "/clklogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
 
                     try
                     {
@@ -557,7 +557,7 @@ namespace Main.Report
             if (!PluC.IsThereData(SelectedEcr.StoreId, SelectedEcr.RegId))
             {
                 string resourcePath = AppLib_UI.GetResourcePath(SelectedEcr.Model);
-                PluM.PgmUpDown(new CommC(resourcePath + "/plu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
+                PluM.PgmUpDown(new CommC(resourcePath + "/plu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
             }
             DataTable pluCode = ClerkReportM.SelectClkRepPluCode(SelectedEcr.StoreId, SelectedEcr.RegId, cbIndex, rptInfo);
             int j = 0;

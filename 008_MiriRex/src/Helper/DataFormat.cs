@@ -9,6 +9,13 @@ namespace MiriRex.Helper
         Number,
         HexNumber,
         Number2,
-        ReversedHexNumber
+        ReversedHexNumber,
+
+        // The names the drivers' pieces use for the same formats.
+        Decimal = Number, Bytes = Number, Numeric = Number, LowByteFirst = Number, EvenBCD = Number,
+        HexStyle = Number, BCD = Number, Int = Number, Hex = Number, HexPadded = Number,
+        HighByteFirst = Number2, ProgramStyle = Number2,
+        NormalASCII = Plain, String = Plain, CentAmount = Plain,
+        Hexadecimal = ReversedHexNumber, HexReversed = ReversedHexNumber
     }
 }

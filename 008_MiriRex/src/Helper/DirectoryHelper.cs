@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Text;
-using Common;
 
 namespace MiriRex.Helper {
     /// <summary>

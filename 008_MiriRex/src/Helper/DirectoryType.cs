@@ -7,6 +7,21 @@ namespace MiriRex.Helper
     {
         ApplicationData,
         TemporaryData,
-        ECRData
+        ECRData,
+        ECR,
+        Temp,
+        TEMP,
+        AppData,
+        AppdataDir,
+        APP_DATA,
+        APP_DATA_DIRECTORY,
+        AppRoot,
+        APPCONFIG,
+        Generic,
+        OldDALNETECDirectory,
+        DalnetecServerDataDir,
+        CashRegisters,
+        FileStorage,
+        Projects
     }
 }

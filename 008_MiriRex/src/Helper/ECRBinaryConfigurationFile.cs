@@ -6,7 +6,7 @@ namespace MiriRex.Helper
     public class ECRBinaryConfigurationFile : ECRBinaryFile
     {
         public ECRBinaryConfigurationFile() : base() { }
-        public ECRBinaryConfigurationFile(string pFileName, bool pB) : base(pFileName, pB) { }
+        public ECRBinaryConfigurationFile(string pFileName, bool pB = false) : base(pFileName, pB) { }
 
         public ECRConfigurationFileType Type { get; set; }
         public ECRBinaryConfigurationFileValidation Validation { get; set; }

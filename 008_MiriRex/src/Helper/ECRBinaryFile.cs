@@ -4,6 +4,8 @@ using System.Linq;
 using System.Collections;
 using System.IO;
 using MiriRex.Enum;
+using Common_Journal.Helper;
+using Common_Journal.Helper.Converter;
 
 namespace MiriRex.Helper {
     /// <summary>
@@ -296,7 +298,7 @@ namespace MiriRex.Helper {
                     BytePointer += pNumberBytes;
                     return Int64.Parse(bytesReadResult);
                 }
-                else if (pFormat == DataFormat.Number) {
+                else if (pFormat == DataFormat.Number || pFormat == DataFormat.ReversedHexNumber) {
                     long returnValue = BinaryHelper.GetByteRangeAsNumberECRFormat(Content.ToArray(), startOfBytes, endOfBytes);
                     BytePointer += pNumberBytes;
                     return returnValue;

@@ -14,7 +14,7 @@ namespace MiriRex.Helper {
             // RateAsDouble holds the plain percent.
             lTaxCategory.Rate = 0;
             lTaxCategory.RateAsDouble = 0;
-            lTaxCategory.TaxClassification = TaxClassification.Tax_is_zero;
+            lTaxCategory.TaxClassification = TaxClassification.NotTaxable;
             lTaxCategory.TaxID = 0;
             lList.Add(lTaxCategory);
             
@@ -22,7 +22,7 @@ namespace MiriRex.Helper {
             // 19 percent times 1000 gives 19000.
             lTaxCategory.Rate = 19000;
             lTaxCategory.RateAsDouble = 19;
-            lTaxCategory.TaxClassification = TaxClassification.Tax_category_A;
+            lTaxCategory.TaxClassification = TaxClassification.Standard;
             // TaxIDs run 0 to 4 in the same order as the classifications, zero-rate first.
             lTaxCategory.TaxID = 1;
             lList.Add(lTaxCategory);
@@ -31,7 +31,7 @@ namespace MiriRex.Helper {
             lTaxCategory = new TaxRate();
             lTaxCategory.Rate = 7000;
             lTaxCategory.RateAsDouble = 7;
-            lTaxCategory.TaxClassification = TaxClassification.Tax_category_B;
+            lTaxCategory.TaxClassification = TaxClassification.Lowered;
             lTaxCategory.TaxID = 2;
             lList.Add(lTaxCategory);
             
@@ -40,7 +40,7 @@ namespace MiriRex.Helper {
             // 10.7 percent times 1000 gives 10700.
             lTaxCategory.Rate = 10700;
             lTaxCategory.RateAsDouble = 10.7;
-            lTaxCategory.TaxClassification = TaxClassification.Tax_category_C;
+            lTaxCategory.TaxClassification = TaxClassification.AverageOther;
             lTaxCategory.TaxID = 3;
             lList.Add(lTaxCategory);
             
@@ -49,7 +49,7 @@ namespace MiriRex.Helper {
             // 5.5 percent times 1000 gives 5500.
             lTaxCategory.Rate = 5500;
             lTaxCategory.RateAsDouble = 5.5;
-            lTaxCategory.TaxClassification = TaxClassification.Tax_category_D;
+            lTaxCategory.TaxClassification = TaxClassification.Average;
             lTaxCategory.TaxID = 4;
             lList.Add(lTaxCategory);
             

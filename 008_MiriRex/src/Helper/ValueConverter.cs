@@ -1,5 +1,6 @@
 using System;
 using Common_Journal.General.Enumerals;
+using Common_Journal.Helper.Converter;
 
 namespace MiriRex.Helper {
     /// <summary>
@@ -13,11 +14,11 @@ namespace MiriRex.Helper {
         /// 1200   -> 12%   --- ECR 900
         /// ......
         /// </summary>
-        public static double ECRIntegerPercentToPercent(int pRateAsInteger,ECRModel pModel=ECRModel.None) {
+        public static double ECRIntegerPercentToPercent(int pRateAsInteger,ECRModel pModel=ECRModel.Unknown) {
             // Only ECR_120 uses thousandths; every other model, including None, uses hundredths.
             // For example, ECR_120 turns 19000 into 19, and any other model turns 1900 into 19.
             double lDouble = double.Parse(pRateAsInteger.ToString());
-            if(pModel==ECRModel.ECR_120) {
+            if(pModel==ECRModel.ECR120) {
                 lDouble/=1000.0;
             } else {
                 lDouble/=100.0;
@@ -36,9 +37,9 @@ namespace MiriRex.Helper {
         /// Beispiel für ECR900
         /// 19 -> 1900
         /// </summary>
-        public static int PercentToECRInteger(double pRateAsDouble,ECRModel pModel=ECRModel.None) {
+        public static int PercentToECRInteger(double pRateAsDouble,ECRModel pModel=ECRModel.Unknown) {
             int lReturn;
-            if(pModel==ECRModel.ECR_120) {
+            if(pModel==ECRModel.ECR120) {
                 // The product goes through a string into int.Parse, so any fractional remainder in
                 // the product makes the parse throw.
                 lReturn = int.Parse((pRateAsDouble*1000.0).ToString());

@@ -18,7 +18,8 @@ namespace MiriRex.Helper
         public static int Compare(string pVersion1, string pVersion2)
         {
             Version version1 = StringToVersion(pVersion1), version2 = StringToVersion(pVersion2);
-            return version1.CompareTo(version2);
+            // Version.CompareTo answers -1 for the newer instance, so it is asked from version2's side.
+            return version2.CompareTo(version1);
         }
 
         /// <summary>

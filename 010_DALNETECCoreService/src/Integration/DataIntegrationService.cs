@@ -9,7 +9,7 @@ using MiriRex.DTO.Dataloader.General;
 using MiriRex.DTO.Dataloader.Integration;
 using DALNETEC_Core.Service.ServiceContract;
 using DALNETEC_DataAccessLayer;
-using DALNETEC_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using Common_Journal.General.Enumerals;
 using Common_Journal.Helper.JournalLoader;
 using Common_Journal.JournalModels.General.DataModel;

@@ -1,6 +1,6 @@
 namespace DALNETEC_Core.Service.SoftwareUpdate
 {
-    using DALNETEC_Helper_Versioning.DataTypes;
+    using Helper_Versioning.DataTypes;
 
     public class SoftwareUpdateCheckResult
     {

@@ -3,14 +3,15 @@ namespace DALNETEC_Core.Service.SoftwareUpdate
     using DALNETEC_Core.Service.Helper;
     using MiriRex.DTO.ChangeLog;
     using DALNETEC_Core.Service.ServiceContract;
-    using DALNETEC_Helper_Versioning.DataTypes;
+    using Helper_Versioning.DataTypes;
+    using SoftwareRelease = Helper_Versioning.DataTypes.SoftwareRelease;
     using System;
     using System.IO;
     using MiriRex.Helper;
 
     public class SoftwareUpdateService : AService, ISoftwareUpdateService
     {
-        private const string REMOTE_BASE_URL = "http://download.vendor.example/ManagementSuite_3/";
+        private static readonly string REMOTE_BASE_URL = AppConfigHelper.ReadString("UpdateServerUrl") ?? "http://download.vendor.example/ManagementSuite_3/";
         private const string RELEASE_TYPE_STABLE_DIR = "Stable/";
         private const string RELEASE_TYPE_BETA_DIR = "Beta/";
         private const string SETUP_ROUTINE_NAME = "setup.exe";

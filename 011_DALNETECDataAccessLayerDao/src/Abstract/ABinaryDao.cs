@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using MiriRex.DTO.History;
 
 namespace DALNETEC_DataAccessLayer.Dao.Abstract
 {

@@ -1,16 +1,12 @@
 using System;
 using MiriRex.Helper;
 using log4net;
-using DALNETEC_DataAccessLayer.Exceptions;
 using MiriRex.DTO.Cashregister;
 using MiriRex.DTO.Configuration;
 using MiriRex.DTO.ConfigurationTypes;
 using System.Xml.Serialization;
-using MiriRex.Interface;
 using Helper_Versioning;
 using MiriRex.DTO;
-using DALNETEC_ECRWrapper.Model.Interface;
-using DALNETEC_ECRWrapper.Model.TransferModelHandling;
 
 namespace DALNETEC_DataAccessLayer.Dao.Abstract
     {
@@ -20,7 +16,6 @@ namespace DALNETEC_DataAccessLayer.Dao.Abstract
         /// All DAOs log through the one shared data-access logger, so log configuration applies to
         /// every subclass at once.
         /// </summary>
-        protected static ILog Log { get { return MiriRex.Helper.DALLogginHelper.Log; } }
         
         public ADao()
         {

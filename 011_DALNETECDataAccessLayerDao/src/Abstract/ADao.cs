@@ -4,7 +4,7 @@ using System.Reflection;
 
 namespace DALNETEC_DataAccessLayer.Dao.Abstract
 {
-  public abstract class ADao : AStatusReportingComponent
+  public abstract partial class ADao : AStatusReportingComponent
   {
     protected static readonly ILog Log = LogManager.GetLogger (MethodBase.GetCurrentMethod ().DeclaringType);
   }

@@ -7,8 +7,9 @@ namespace DALNETEC_DataAccessLayer.Dao.Interface
   /// <summary>
   ///   Defines the configuration dao CRUD.
   /// </summary>
-  public interface IConfigurationDao:IFullCRUDDao<CashregisterConfiguration>
+  public interface IConfigurationDao
   {
+    CashregisterConfiguration Create (CashregisterConfiguration pObject);
     /// <summary>
     ///   Gets the configuration by cash register.
     /// </summary>

@@ -3,8 +3,9 @@ using MiriRex.DTO.Export;
 
 namespace DALNETEC_DataAccessLayer.Dao.Interface
 {
-  public interface IExportResultDao:IFullCRUDDao<ExportResult>
+  public interface IExportResultDao
   {
+    ExportResult Create (ExportResult pObject);
     ExportResultList GetAllByCashregister (CashRegister pRegister);
   }
 }

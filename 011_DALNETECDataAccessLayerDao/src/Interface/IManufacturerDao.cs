@@ -3,7 +3,7 @@ using Common_Journal.General.Enumerals;
 using Manufacturer = MiriRex.DTO.Cashregister.Manufacturer.Manufacturer;
 using MiriRex.DTO.Cashregister.ECRModel;
 using MiriRex.DTO.Cashregister.KeyboardType;
-using DALNETEC_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer;
 
 namespace DALNETEC_DataAccessLayer.Dao.Interface

@@ -7,7 +7,7 @@ using MiriRex.DTO.Cashregister.KeyboardType;
 using MiriRex.Helper;
 using DALNETEC_DataAccessLayer.Dao.Abstract;
 using DALNETEC_DataAccessLayer.Dao.Interface;
-using DALNETEC_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using Manufacturer = MiriRex.DTO.Cashregister.Manufacturer.Manufacturer;
 
 namespace DALNETEC_DataAccessLayer.Dao.MemoryBased

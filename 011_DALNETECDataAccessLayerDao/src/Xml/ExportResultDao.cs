@@ -10,7 +10,7 @@ using DALNETEC_DataAccessLayer.Helper;
 
 namespace DALNETEC_DataAccessLayer.Dao.Xml
 {
-	public class ExportResultDao : AXmlDao<ExportResult>, IExportResultDao, IFullCRUDDao<ExportResult>
+	public class ExportResultDao : AXmlDao<ExportResult>, IExportResultDao
 	{
 		private const string FILE_NAME = "DALNETECExportResult.xml";
 

@@ -6,7 +6,7 @@ using DALNETEC_DataAccessLayer.Dao.Interface;
 
 namespace DALNETEC_DataAccessLayer.Dao.Xml
 {
-    public class IntegrationResultResultDao : AXmlDao<IntegrationResult>, IIntegrationResultDao, IFullCRUDDao<IntegrationResult> 
+    public class IntegrationResultResultDao : AXmlDao<IntegrationResult>, IIntegrationResultDao
     {
 		/// <summary>
 		/// Saves the given IntegrationResult into an IntegrationResult.xml located in the IntegrationResults InputPath specified in the Object.

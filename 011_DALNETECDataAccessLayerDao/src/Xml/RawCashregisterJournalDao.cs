@@ -12,7 +12,6 @@ using Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer;
 using log4net;
 using MiriRex.DTO.Cashregister;
 using MiriRex.DTO.Dataloader.Integration;
-using MiriRex.DTO.Journal.Headers;
 using MiriRex.Helper;
 using DALNETEC_DataAccessLayer.Dao.Abstract;
 using DALNETEC_DataAccessLayer.Dao.Interface;

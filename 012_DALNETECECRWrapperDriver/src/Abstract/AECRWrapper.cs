@@ -15,7 +15,7 @@ using MiriRex.DTO.SoftwareConfiguration;
 using MiriRex.Enum.SoftwareSwitches;
 using MiriRex.Helper;
 using DALNETEC_ECRWrapper.Driver.Info;
-using DALNETEC_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using Common_Journal.General.Enumerals;
 
 namespace DALNETEC_ECRWrapper.Driver.Abstract

@@ -18,19 +18,19 @@ namespace DALNETEC_ECRWrapper.Driver.Helper
         {
             switch (pModel)
             {
-                case ECRModel.NotClassified:
+                case ECRModel.Unknown:
                     throw new ArgumentException(nameof(pModel));
-                case ECRModel.CR120:
+                case ECRModel.ECR120:
                     return GetECR120Files();
-                case ECRModel.CR180Spirit:
+                case ECRModel.ECR1880:
                     return GetECR1880Files();
-                case ECRModel.CR128Spirit:
+                case ECRModel.ECR1280:
                     return GetECR1280Files();
-                case ECRModel.CR181Spirit:
+                case ECRModel.ECR1810:
                     return GetECR1810Files();
-                // CRDE deliberately reuses the CR128 file set. Any size change made for one of
+                // ECR220 deliberately reuses the ECR1280 file set. Any size change made for one of
                 // these two models applies to the other as well.
-                case ECRModel.CRDE:
+                case ECRModel.ECR220:
                     return GetECR1280Files();
                 default:
                     throw new ArgumentOutOfRangeException(nameof(pModel));

@@ -14,10 +14,10 @@ namespace DALNETEC_ECRWrapper.Driver.Helper
         {
             TaxrateList standard = new TaxrateList();
             standard.Add(new TaxRate() { Rate = 0, TaxID = 0, TaxClassification = TaxClassification.NotTaxable });
-            standard.Add(new TaxRate() { Rate = 19000, TaxID = 1, TaxClassification = TaxClassification.General });
-            standard.Add(new TaxRate() { Rate = 7000, TaxID = 2, TaxClassification = TaxClassification.Reduced_1 });
-            standard.Add(new TaxRate() { Rate = 10700, TaxID = 3, TaxClassification = TaxClassification.SpecialRate_2 });
-            standard.Add(new TaxRate() { Rate = 5500, TaxID = 4, TaxClassification = TaxClassification.NullSteuersatz_3 });
+            standard.Add(new TaxRate() { Rate = 19000, TaxID = 1, TaxClassification = TaxClassification.Standard });
+            standard.Add(new TaxRate() { Rate = 7000, TaxID = 2, TaxClassification = TaxClassification.Lowered });
+            standard.Add(new TaxRate() { Rate = 10700, TaxID = 3, TaxClassification = TaxClassification.AverageOther });
+            standard.Add(new TaxRate() { Rate = 5500, TaxID = 4, TaxClassification = TaxClassification.Average });
             return standard;
         }
 

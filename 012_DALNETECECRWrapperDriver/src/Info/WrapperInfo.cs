@@ -1,11 +1,7 @@
 using Common_Journal.General.Enumerals;
-using MiriRex.DTO.Configuration.Information;
-using MiriRex.Driver;
 using MiriRex.Enum;
-using MiriRex.General;
 using MiriRex.Helper;
-using DALNETEC_ECRWrapper.Driver.General;
-using DALNETEC_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 

@@ -22,6 +22,18 @@ namespace Common_Journal.General.Enumerals
 
         // Security
         SwissbitTSE,
-        SecurityStandardJournal
+        SecurityStandardJournal,
+
+        AudiconAKODK,
+        Insika,
+        InsikaDebug,
+        Sam4POSJournal,
+
+        // Names the DALNETEC parts use for the models above: the register journals they load,
+        // the standard journal and the DSFinV-K export of a register's journal.
+        EAM = EJALL,
+        UserPasswords = IXNOVIK,
+        DataModel4 = StandardJournal,
+        MDMGSECRJournal = DSFinVK
     } 
 }

@@ -1,5 +1,5 @@
 using Common_Journal.JournalModels.General.OriginInfo;
-using ElraTix_Helper_Versioning.DataTypes.Helper;
+using Helper_Versioning.DataTypes.Helper;
 using System;
 using System.Collections;
 using System.Collections.Generic;

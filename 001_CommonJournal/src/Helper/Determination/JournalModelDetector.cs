@@ -1,7 +1,7 @@
 using System;
 using Common_Journal.General.Enumerals;
 using Common_Journal.JournalModels.General;
-using ElraTix_Helper_Versioning.DataTypes.Helper;
+using Helper_Versioning.DataTypes.Helper;
 using System.Collections.Generic;
 using System.IO;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Common_Journal.General.Enumerals;
-using ElraTix_Helper_Versioning.DataTypes.Helper;
+using Helper_Versioning.DataTypes.Helper;
 
 namespace Common_Journal.Helper.Determination
 {

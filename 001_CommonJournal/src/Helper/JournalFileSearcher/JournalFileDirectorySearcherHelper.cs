@@ -3,7 +3,7 @@ using Common_Journal.General.Enumerals;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal.Helper;
 using Common_Journal.JournalModels.General;
-using MDTD_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using System;
 using System.Collections.Generic;
 using System.IO;

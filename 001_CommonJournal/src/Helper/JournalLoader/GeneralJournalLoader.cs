@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Common_Journal.General;
 using Common_Journal.General.Enumerals;
 using Common_Journal.General.StatusReporting;
@@ -14,7 +15,7 @@ using Common_Journal.JournalModels.General.DataModel;
 using Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer;
 using Common_Journal.JournalModels.SecurityData.BSITar;
 using Common_Journal.JournalModels.SecurityData.SwissbitTSEData;
-using MDSec_Helper_Versioning.DataTypes.Helper;
+using Helper_Versioning.DataTypes.Helper;
 
 namespace Common_Journal.Helper.JournalLoader
 {
@@ -73,7 +74,7 @@ namespace Common_Journal.Helper.JournalLoader
             {
                 throw new ArgumentNullException();
             }
-            FileInfoList tData = new FileInfoList(DirectoryHelper.GetAllFilesRecursive(pDirs));
+            FileInfoList tData = new FileInfoList(pDirs.SelectMany(DirectoryHelper.GetAllFilesRecursive).ToList());
             return LoadFromFiles(tData, pMergeJournalWithExternalSecurity, pGroupByDataProducer);
         }
 

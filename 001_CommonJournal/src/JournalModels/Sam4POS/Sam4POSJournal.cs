@@ -19,8 +19,8 @@ namespace Common_Journal.JournalModels.Sam4POS
         /// <summary>
         /// Wires this model to the Sam4POS validator and searcher.
         /// </summary>
-        public Sam4POSJournal(General.RegisterInfo pRegisterInfo)
-            : base(FiscalDataModel.Sam4POSJournal, "0.0.1", pRegisterInfo, new Sam4POSValidator(), new Searcher.Searcher(),null)
+        public Sam4POSJournal(Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer.RegisterInfo pRegisterInfo)
+            : base(FiscalDataModel.Sam4POSJournal, "0.0.1", new Sam4POSValidator(), new Searcher.Searcher(), null, null)
         {
         }
 
@@ -41,7 +41,7 @@ namespace Common_Journal.JournalModels.Sam4POS
         /// read or parse stays recorded but adds no entries, and the error is only written to the
         /// console.
         /// </summary>
-        public override void SetFiles(List<FileInfo> pFiles)
+        public override void SetFiles(List<FileInfo> pFiles, bool pFilterFiles = true)
         {
             foreach(var file in pFiles)
                 if (General.JournalFileDeterminationHelper.IsSam4POSJournal(file))

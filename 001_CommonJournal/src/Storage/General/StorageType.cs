@@ -11,7 +11,7 @@ namespace Common_Journal.Storage.General
         LocalDirectory,
         Remote,
         Cloud,
-        RemovableDrive,
+        RemoveableVolume,
         All,
     }
 }

@@ -10,7 +10,7 @@ namespace GUI_Common_Journal.JournalModels.General.Conversion
   /// Liste der Converter 
   /// (pro FiscalDataModel werden alle Konvertierungen gespeichert, von diesem Model in ein anderes)
   /// </summary>
-  public class JournalConverterListVM : ListVM<JournalConverterVM>, Common.IConvertableViewModel<JournalConverterList>
+  public class JournalConverterListVM : ListVM<JournalConverterVM>, IConvertableViewModel<JournalConverterList>
   {
     /// <summary>
     /// Initializes a new instance of the <see cref="JournalConverterListVM"/> class.

@@ -7,7 +7,7 @@ namespace GUI_Common_Journal.JournalModels.General.Conversion
   /// <summary>
   /// Repräsentiert einen Konverter für ein <see cref="Common_Journal.Converter.General.AJournalConverter"/>
   /// </summary>
-  public class JournalConverterVM : ABaseVM, Common.IConvertableViewModel<AJournalConverter>
+  public class JournalConverterVM : ABaseVM, IConvertableViewModel<AJournalConverter>
   {
     /// <summary>
     /// Die Beschreibung das Ziel der Konvertierung

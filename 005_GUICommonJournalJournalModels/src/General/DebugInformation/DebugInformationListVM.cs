@@ -7,7 +7,7 @@ namespace GUI_Common_Journal.JournalModels.General.DebugInformation
     /// DebugInformationListVM: Represents a specialised ObservableCollection
     /// Property changes of stored DebugInformationVM Objects are listened to
     /// </summary>
-    public class DebugInformationListVM : ListVM<DebugInformationVM>, Common.IConvertableViewModel<Common_Journal.JournalModels.General.DebugInformation.DebugInformationList>
+    public class DebugInformationListVM : ListVM<DebugInformationVM>, IConvertableViewModel<Common_Journal.JournalModels.General.DebugInformation.DebugInformationList>
     {
         #region c´tor
         /// <summary>

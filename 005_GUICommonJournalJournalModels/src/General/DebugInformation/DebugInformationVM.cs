@@ -6,7 +6,7 @@ namespace GUI_Common_Journal.JournalModels.General.DebugInformation
     /// <summary>
     /// ViewModel for the DebugInformation
     /// </summary>
-    public class DebugInformationVM : ABaseVM, Common.IConvertableViewModel<Common_Journal.JournalModels.General.DebugInformation.DebugInformation>
+    public class DebugInformationVM : ABaseVM, IConvertableViewModel<Common_Journal.JournalModels.General.DebugInformation.DebugInformation>
     {
         #region c´tor
         /// <summary>

@@ -28,7 +28,7 @@ namespace GUI_Common_Journal.JournalModels.Security.VerificationTextComparer
         /// <summary>
         /// See <see cref="ConvertText2LogMessage"/>.
         /// </summary>
-        private GUI_Common_Journal.Common.RelayCommand mConvertText2LogMessage;
+        private RelayCommand mConvertText2LogMessage;
 
         /// <summary>
         /// See <see cref="VerificationText"/>.
@@ -143,7 +143,7 @@ namespace GUI_Common_Journal.JournalModels.Security.VerificationTextComparer
         /// Gets the convert text2 log message.
         /// </summary>
         /// <value>The convert text2 log message.</value>
-        public GUI_Common_Journal.Common.RelayCommand ConvertText2LogMessage
+        public RelayCommand ConvertText2LogMessage
         {
             get
             {

@@ -1,8 +1,8 @@
 namespace MiriRex.DTO.Cashregister
 {
-    using System;
-    using System.IO.Ports;
-    using System.Xml.Serialization;
+    using global::System;
+    using global::System.IO.Ports;
+    using global::System.Xml.Serialization;
 
     using Common_Journal.General.Enumerals;
 
@@ -62,13 +62,13 @@ namespace MiriRex.DTO.Cashregister
         /// gets or sets the as enum value
         /// </summary>
         [XmlIgnore]
-        public ECRModel AsEnum
+        public Common_Journal.General.Enumerals.ECRModel AsEnum
         {
             get
             {
                 // Casting back gives a value even when AsEnumAsInt matches no ECRModel member; the
                 // integer is the stored form because it is the one that is serialized.
-                return (ECRModel)AsEnumAsInt;
+                return (Common_Journal.General.Enumerals.ECRModel)AsEnumAsInt;
             }
 
             set
@@ -87,13 +87,13 @@ namespace MiriRex.DTO.Cashregister
         /// gets or sets the manufacturer as type
         /// </summary>
         [XmlIgnore]
-        public Manufacturer Manufacturer
+        public Common_Journal.General.Enumerals.Manufacturer Manufacturer
         {
             get
             {
                 // Same scheme as AsEnum: only the integer field is serialized, and this property
                 // converts on every access.
-                return (Manufacturer)ManufacturerAsInt;
+                return (Common_Journal.General.Enumerals.Manufacturer)ManufacturerAsInt;
             }
 
             set
@@ -202,7 +202,7 @@ namespace MiriRex.DTO.Cashregister
             {
                 return false;
             }
-            else if (this.KeyboardType.KeyType == global::Common_Journal.General.Enumerals.KeyboardType.KT24)
+            else if (this.KeyboardType.KeyType == global::Common_Journal.General.Enumerals.KeyboardType.Unknown)
             {
                 return false;
             }

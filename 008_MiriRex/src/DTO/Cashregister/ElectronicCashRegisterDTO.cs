@@ -1,4 +1,4 @@
-using Common_Journal.JournalModels.P1P2BasedModel.IXNOVIK.InitFileInterpreter;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK.InitFileInterpreter;
 using MiriRex.DTO.Configuration;
 using MiriRex.DTO.ConfigurationTypes;
 using MiriRex.DTO.Export;
@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using MiriRex.DTO.Cashregister.Customer;
-using Common_Journal.JournalModels.StandardJournal.Current;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current;
 
 namespace MiriRex.DTO.Cashregister
 {

@@ -15,9 +15,9 @@ namespace MiriRex.DTO.Cashregister
         /// member's name. Setting ManufacturerAsInt directly leaves Name unchanged.
         /// </summary>
         [XmlIgnore]
-        public Manufacturer AsEnum
+        public Common_Journal.General.Enumerals.Manufacturer AsEnum
         {
-            get { return (Manufacturer) ManufacturerAsInt; }
+            get { return (Common_Journal.General.Enumerals.Manufacturer) ManufacturerAsInt; }
             set
             {
                 ManufacturerAsInt = (int) value;

@@ -147,22 +147,22 @@ namespace MiriRex.DTO.Configuration
         /// <summary>
         /// convenience property for the Converter
         /// </summary>
-        public System.Windows.Media.Color DepartmentColor
+        public global::System.Windows.Media.Color DepartmentColor
         {
             get 
             {
                 // Empty or whitespace text yields the default Color, all channels zero, i.e.
                 // transparent black.
                 if (string.IsNullOrWhiteSpace(mColor))
-                    return new System.Windows.Media.Color();
+                    return new global::System.Windows.Media.Color();
 
                 // ConvertFromString throws on text it cannot parse, so mColor should only hold
                 // strings written by the setter below or in a form the converter accepts.
-                object msc = System.Windows.Media.ColorConverter.ConvertFromString(mColor);
+                object msc = global::System.Windows.Media.ColorConverter.ConvertFromString(mColor);
                 if (msc != null)
-                    return (System.Windows.Media.Color)msc;
+                    return (global::System.Windows.Media.Color)msc;
 
-                return new System.Windows.Media.Color();
+                return new global::System.Windows.Media.Color();
             }
             set
             {

@@ -1,8 +1,10 @@
 namespace MiriRex.DTO.Configuration
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
     using MiriRex.DTO;
     using MiriRex.DTO.ConfigurationTypes;
+    using MiriRex.DTO.Configuration.System.Functions;
+    using MiriRex.DTO.Configuration.Metadata;
 
 
     /// <summary>

@@ -1,9 +1,9 @@
 namespace MiriRex.DTO.ConfigurationTypes
 {
-    using System;
-    using System.Drawing;
-    using System.Drawing.Imaging;
-    using System.IO;
+    using global::System;
+    using global::System.Drawing;
+    using global::System.Drawing.Imaging;
+    using global::System.IO;
 
     using MiriRex.DTO.Configuration;
     using MiriRex.Helper;

@@ -1,6 +1,6 @@
 namespace MiriRex.DTO.ConfigurationTypes
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
     using MiriRex.DTO.Configuration;
 

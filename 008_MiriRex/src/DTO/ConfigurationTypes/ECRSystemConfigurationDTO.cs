@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using MiriRex.Enum;
+using SoftwareSwitches = MiriRex.Enum.SoftwareSwitches;
 using MiriRex.DTO.Configuration;
-using MiriRex.Helpers;
-using MiriRex.Constants;
+using MiriRex.DTO.Configuration.System;
 
 namespace MiriRex.DTO.ConfigurationTypes
 {

@@ -1,5 +1,7 @@
 using MiriRex.DTO.Configuration;
+using MiriRex.DTO.Configuration.System.Functions;
 using MiriRex.Enum;
+using SoftwareSwitches = MiriRex.Enum.SoftwareSwitches;
 
 namespace MiriRex.DTO.ConfigurationTypes
 {

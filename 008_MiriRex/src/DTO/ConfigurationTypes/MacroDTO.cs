@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using MiriRex.DTO.Configuration;
+using MiriRex.DTO.Configuration.System.Functions;
 
 namespace MiriRex.DTO.ConfigurationTypes
 {

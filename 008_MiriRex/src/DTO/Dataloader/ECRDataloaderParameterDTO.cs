@@ -1,6 +1,6 @@
 namespace MiriRex.DTO.Dataloader
 {
-    using System.Xml.Serialization;
+    using global::System.Xml.Serialization;
     using Common_Journal.General.Enumerals;
     using MiriRex.Enum.SoftwareSwitches;
 

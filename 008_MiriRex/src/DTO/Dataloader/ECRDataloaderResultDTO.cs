@@ -1,11 +1,11 @@
 namespace MiriRex.DTO.Dataloader
 {
-    using System;
-    using System.Collections.Generic;
-    using System.IO;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.IO;
 
     using MiriRex.DTO.Cashregister;
-    using System.Xml.Serialization;
+    using global::System.Xml.Serialization;
 
     using Helper_Versioning.DataTypes;
 

@@ -1,5 +1,6 @@
 using MiriRex.DTO.Cashregister;
 using MiriRex.Enum;
+using SoftwareSwitches = MiriRex.Enum.SoftwareSwitches;
 
 namespace MiriRex.DTO.Export
 {

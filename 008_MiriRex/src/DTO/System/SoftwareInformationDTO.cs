@@ -1,5 +1,6 @@
 using System;
-using DALNETEC_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
+using SoftwareRelease = Helper_Versioning.DataTypes.SoftwareRelease;
 
 namespace MiriRex.DTO.System {
     [Serializable]

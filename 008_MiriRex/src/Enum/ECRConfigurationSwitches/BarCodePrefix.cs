@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Choice of barcode prefix digit, from two to six.
@@ -11,4 +11,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Five,
         Six
     }
+}
 }

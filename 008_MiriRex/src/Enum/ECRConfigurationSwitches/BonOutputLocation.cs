@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Where a receipt line is printed; Bon is the default.
@@ -9,4 +9,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         KitchenPrinter1,
         KitchenPrinter2
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Same choice limited to one kitchen printer for the 1280 variant.
@@ -8,4 +8,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Bon,
         KitchenPrinter1
     }
+}
 }

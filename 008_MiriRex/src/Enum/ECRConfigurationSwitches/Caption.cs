@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Gives value of method. value indicates whether the process has to be divided or multiplied
@@ -13,7 +13,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         /// <summary>
         /// calculation mode is multiply
         /// </summary>
-        Multiply
+        Multiply,
+
+        // The names the drivers use.
+        Arithmetically = Divide, Mathematically = Multiply
     }
 
     /// <summary>
@@ -1365,7 +1368,74 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         /// <summary>
         /// Caption TSEInfoReceiptCaption
         /// </summary>
-        TSEInfoReceiptCaption
+        TSEInfoReceiptCaption,
+
+        // The names the drivers use.
+        AdditionalCaptionBookingNo, AdditionalCaptionCashierNumber, AdditionalCaptionKeyboardClerk1, AdditionalCaptionKeyboardClerk2,
+        AdditionalCaptionNameOperator, AdditionalReceiptAddIndividualText, AdditionalReceiptAddingaCaptions, AdditionalReceiptAdditionalReceiptHotel,
+        AdditionalReceiptAllocation, AdditionalReceiptBookprompt, AdditionalReceiptCheckInTaxFree, AdditionalReceiptCommandNumbers,
+        AdditionalReceiptContractNumber, AdditionalReceiptContractNumberV2, AdditionalReceiptCredituse, AdditionalReceiptFreeText1,
+        AdditionalReceiptFreeText10, AdditionalReceiptFreeText11, AdditionalReceiptFreeText12, AdditionalReceiptFreeText13,
+        AdditionalReceiptFreeText14, AdditionalReceiptFreeText15, AdditionalReceiptFreeText16, AdditionalReceiptFreeText17,
+        AdditionalReceiptFreeText18, AdditionalReceiptFreeText19, AdditionalReceiptFreeText2, AdditionalReceiptFreeText3,
+        AdditionalReceiptFreeText4, AdditionalReceiptFreeText5, AdditionalReceiptFreeText6, AdditionalReceiptFreeText7,
+        AdditionalReceiptFreeText8, AdditionalReceiptFreeText9, AdditionalReceiptHourlyCode, AdditionalReceiptInternetReference,
+        AdditionalReceiptInvoiceHeader, AdditionalReceiptReceiptNumberTwo, AdditionalReceiptRefundReason, AdditionalReceiptRevisedByDblAndDrv,
+        AdditionalReceiptShippingLocation, AdditionalReceiptShippingthePersonT, AdditionalReceiptStandardNumber, AdditionalReceiptStripNumbers,
+        AssignedplaceText, AssignedplaceTextCch1, Auth, CalloutNumberMessage,
+        CardNumberCch1, CardNumberData, CardNumberPrompt, CardReceiptGift,
+        ChangePresetPaymentIdentifierPrompt, CommandNumberTransferPrompt, CustomerCity, CustomerName,
+        CustomerStreet, DiscountCch1, DiscountCch10, DiscountCch11,
+        DiscountCch12, DiscountCch13, DiscountCch14, DiscountCch15,
+        DiscountCch16, DiscountCch17, DiscountCch18, DiscountCch19,
+        DiscountCch1Master, DiscountCch2, DiscountCch20, DiscountCch21,
+        DiscountCch22, DiscountCch23, DiscountCch24, DiscountCch25,
+        DiscountCch2Master, DiscountCch3, DiscountCch4, DiscountCch5,
+        DiscountCch6, DiscountCch7, DiscountCch8, DiscountCch9,
+        DiscountSelectSaleUnit, DiscountTransactionTypeCash, DiscountTransactionTypeCashless, DiscountTransactionTypeRefund,
+        Ean13, InfoSysCreditFooter, InvoiceNumberHeaderText, InvoiceNumberHeaderTextCch1,
+        PluInput, PluInputMessageWindow, PointPromotionReceipt1, PointPromotionReceipt2,
+        PointPromotionReceipt3, PointPromotionReceipt4, PresetPaymentIdentifierPromptL1, PresetPaymentIdentifierPromptL2,
+        PresetPaymentIdentifierPromptL3, PresetPaymentIdentifierPromptL4, PresetPaymentIdentifierText, PresetPaymentIdentifierTextCch1,
+        PrestoProjectTextBP, PrestoProjectTextBP2, PrestoProjectTextBP3, PrestoProjectTextHTMLRechnung,
+        PrestoProjectTextMedia1, PrestoProjectTextMedia2, PrestoProjectTextMedia3, PrestoProjectTextMedia4,
+        PrestoProjectTextMedia5, PrestoProjectTextMedia6, PrestoProjectTextOk, PrestoProjectTextRechnugsbetrag,
+        PrestoProjectTextTestbon1, PrestoProjectTextTestbon10, PrestoProjectTextTestbon2, PrestoProjectTextTestbon3,
+        PrestoProjectTextTestbon4, PrestoProjectTextTestbon5, PrestoProjectTextTestbon6, PrestoProjectTextTestbon7,
+        PrestoProjectTextTestbon8, PrestoProjectTextTestbon9, PrestoTNPregTextAuthorizationNumber, PrestoTNPregTextBP,
+        PrestoTNPregTextBP2, PrestoTNPregTextBP3, PrestoTNPregTextBestellnummer, PrestoTNPregTextBp5,
+        PrestoTNPregTextBp6, PrestoTNPregTextEinheit, PrestoTNPregTextExtInfo1, PrestoTNPregTextExtInfo10,
+        PrestoTNPregTextExtInfo2, PrestoTNPregTextExtInfo3, PrestoTNPregTextExtInfo4, PrestoTNPregTextExtInfo5,
+        PrestoTNPregTextExtInfo6, PrestoTNPregTextExtInfo7, PrestoTNPregTextExtInfo8, PrestoTNPregTextExtInfo9,
+        PrestoTNPregTextKundengruppe, PrestoTNPregTextKundenname, PrestoTNPregTextKundennummer, PrestoTNPregTextKundenw,
+        PrestoTNPregTextMaterialnummer, PrestoTNPregTextMenge, PrestoTNPregTextPaypath, PrestoTNPregTextProjekt,
+        PrestoTNPregTextReceiptTyp, PrestoTNPregTextReceipttype, PrestoTNPregTextSiegelnummer, PromptRevise,
+        PromptTransferCommands, PromptUploadFileName, ReceiptBodyGuestNumberMessage, ReceiptBodyGuestNumberMessageCch2,
+        ReceiptBodyHotelBookingNo, ReceiptBodyHotelTextL1, ReceiptBodyHotelTextL2, ReceiptBodyLicensePlate,
+        ReceiptBodyLicensePlateCch2, ReceiptBodyLicensePlateMessageCch2, ReceiptBodyMessage, ReceiptBodyMessageCch2,
+        ReceiptBodyNonMagneticCardReaderHorizontalOffsetCoupon, ReceiptBodyOtherRevenue, ReceiptBodyOtherRevenueCch2, ReceiptBodyPaymentPrintVolumeDescriptionPart1,
+        ReceiptBodyPaymentPrintVolumeDescriptionPart2, ReceiptBodyPaymentPrintVolumeDescriptionPart3, ReceiptBodyPaymentPrintVolumeDescriptionPart4, ReceiptBodyPaymentPrintVolumeDescriptionPart5,
+        ReceiptBodyPaymentPrintVolumeDescriptionPart6, ReceiptBodyPaymentPrintVolumeDescriptionPart7, ReceiptBodyPaymentPrintVolumeDescriptionPart8, ReceiptBodyPersonalCalloutNo,
+        ReceiptBodyPersonalCalloutNumberCch2, ReceiptBodyRoomMessage, ReceiptBodyRoomNumberMessageCch2, ReceiptBodyTableNumberMessage,
+        ReceiptBodyTableNumberMessageCch2, ReceiptCsh, ReceiptEnterContractNo, ReceiptEnterGuestNumberSelfservice,
+        ReceiptEnterLicensePlateNumberSelfservice, ReceiptEnterMessageSelfservice, ReceiptEnterPersonalCalloutNumberSelfservice, ReceiptEnterRoomNumberSelfservice,
+        ReceiptEnterTableNumberSelfservice, ReceiptExternalArticleNumber, ReceiptFooter1, ReceiptFooter1Cch2,
+        ReceiptHeadducroomSelection, ReceiptPrintText, ReceiptPrintingOnReceiptByItem, ReceiptPrintingOverviewOfTargetVat,
+        ReceiptPrintingOverviewOfTargetVat2, ReceiptReferenceNumber, ReceiptReferenceNumberCch2, ReceiptSelfservicePrintText,
+        ReceiptStatosDailyPassHeadline, RefundAccountDevice, RefundCalldata, RefundToOriginalAccountLoyaltyCard,
+        RefundToOriginalAccountPromotionCode, RefundUseMessage1, RefundUseMessage2, RefundUseMessage3,
+        RestaurantCheckPrint, SoftkeyDescriptionCountCommandsCommands, SoftkeyDescriptionFiscal, SoftkeyDescriptionMassagePayIn,
+        SoftkeyDescriptionPayInByCheck, SoftkeyDescriptionPayInByMealRecordCard, SoftkeyDescriptionPrintingBcUpload, SuperTicketConversionInfo,
+        SuperTicketDownLoad, SuperTicketHeadline, SuperTicketInfo, SuperTicketName,
+        SuperTicketPrintOut, SuperTicketTextL3, SuperTicketTextL4, SuperTicketTextL5,
+        SuspTranNodeleteNodriverecordDriverecords, SuspendedBillReMessageReceiptResultCommand, TaxFreeInvoiceReceiptNo, Text186Caption001Text040,
+        TransactionalCallbackCashierNumber, TransactionalCallbackGratuityBookingNumber, TransactionalCallbackGratuityClervNumber, TransactionalCallbackGratuityGratuityObject,
+        TransactionalCallbackGratuityMealRecordCard, TransactionalCallbackGratuityRecipientNumber, TransactionalCallbackGuestNumberCChII, TransactionalCallbackGuestNumberCchI,
+        TransactionalCallbackKeyboardClerk1, TransactionalCallbackKeyboardClerk2, TransactionalCallbackLicensePlateNumber, TransactionalCallbackLicensePlateNumberCChI,
+        TransactionalCallbackLotteryID, TransactionalCallbackOperator, TransactionalCallbackPaymentReferenceNumber, TransactionalCallbackReceptNumberCch2,
+        TransactionalCallbackRoomNumberCChII, TransactionalCallbackRoomNumberCchI, TransactionalCallbackTableNumberCChII, TransactionalCallbackTableNumberCchI,
+        Translation, UcMessage, UcPrompt, UserSpecificField,
+        UserSpecificFieldValue, VatVerification, PrestoTNPregTextKundenwährung
     }
 
     /// <summary>
@@ -1383,4 +1453,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         /// </summary>
         Compulsory
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Which caption form is used: long, short, or both.
@@ -9,4 +9,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Short,
         ShortAndLong,
     }
+}
 }

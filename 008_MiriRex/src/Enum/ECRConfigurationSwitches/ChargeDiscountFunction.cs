@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Charge or discount key mode; Unknown covers unmatched values.
@@ -11,4 +11,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Percent2,
         Unknown
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// When a clerk change is allowed to interrupt a transaction.
@@ -9,5 +9,9 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         SvInterupt,
         RetailInterupt,
         TrackingInterupt,
+
+        // The names the drivers use.
+        ChangeNotPossible = NoChange, ManualSignOff = SvInterupt, ChangeBetweenTransactions = RetailInterupt, NotDefined = TrackingInterupt
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Clerk kind without a supervisor level; ClerkType2 adds one.
@@ -6,6 +6,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
     public enum ClerkType
     {
         Normal,
-        Training
+        Training,
+
+        // The names the drivers use.
+        Supervisor, Cashier = Normal
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Device on a serial port; None is the default value.
@@ -12,4 +12,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Scale,
         PcInterface
     }
+}
 }

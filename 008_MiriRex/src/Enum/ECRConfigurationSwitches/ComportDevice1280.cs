@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Port devices for the 1280 variant; order differs from ComportDevice, so values do not map
@@ -10,6 +10,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         PcInterface,
         PrinterOne,
         PrinterTwo,
-        BarcodeReader
+        BarcodeReader,
+
+        // The names the drivers use.
+        SSPPeripheral = PcInterface, MDEPeripheral = PrinterOne, SafePeripheral = PrinterTwo, CashdrawerPeripheral = BarcodeReader
     }
+}
 }

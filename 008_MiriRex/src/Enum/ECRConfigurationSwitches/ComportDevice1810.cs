@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Port devices for the 1810 variant; order differs from ComportDevice, so values do not map
@@ -13,4 +13,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         BarcodeReader,
         Scale
     }
+}
 }

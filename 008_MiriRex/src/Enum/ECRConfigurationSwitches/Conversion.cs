@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Currency used for conversion; Domestic is the default value.
@@ -11,4 +11,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         ForeignCurrency3,
         ForeignCurrency4
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Symbol printed for amounts; Dollar is the default value.
@@ -11,4 +11,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Pound,
         Space
     }
+}
 }

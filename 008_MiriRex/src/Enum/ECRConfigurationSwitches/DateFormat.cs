@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Date order on printouts; DDMMYY is the default.
@@ -6,6 +6,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
     public enum DateFormat
     {
         DDMMYY,
-        MMDDYY
+        MMDDYY,
+
+        // The names the drivers use.
+        Day_Month_Year = DDMMYY, Month_Day_Year = MMDDYY
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Decimal place count shown by the number of letters.
@@ -8,6 +8,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         X,
         Xx,
         Xxx,
-        Xxxx
+        Xxxx,
+
+        // The names the drivers use.
+        _0 = X, _1 = Xx, _2 = Xxx, _3 = Xxxx
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Decimal places for a currency, zero to eight, equal to the value.
@@ -15,4 +15,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Seven,
         Eight,
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Whether a report shows detail lines or totals only.
@@ -7,5 +7,9 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
     {
         Detail,
         TotalOnly,
+
+        // The names the drivers use.
+        Total = TotalOnly
     }
+}
 }

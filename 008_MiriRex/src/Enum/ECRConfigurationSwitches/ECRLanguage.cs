@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Display and print language; English is the default value.
@@ -10,4 +10,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         French,
         German,
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// What the electronic journal records.
@@ -6,6 +6,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
     public enum ElectronicJournalInputMode
     {
         OnlySalesReceipt,
-        FullRegistration
+        FullRegistration,
+
+        // The names the drivers use.
+        Inactive = OnlySalesReceipt, ActiveCheck = FullRegistration
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Whether a value is keyed in or comes from a button.
@@ -8,4 +8,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         ManualEntry,
         Button,
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Which payment media the rounding applies to.
@@ -8,4 +8,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         AllMedia,
         CashOnly,
     }
+}
 }

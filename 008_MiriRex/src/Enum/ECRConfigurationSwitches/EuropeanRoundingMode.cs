@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Rounding scheme; NoEuropeanRounding is the default value.
@@ -7,6 +7,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
     {
         NoEuropeanRounding,
         SwitzerlandRounding,
-        DanishRounding
+        DanishRounding,
+
+        // The names the drivers use.
+        Single = NoEuropeanRounding, Individual = SwitzerlandRounding, End = DanishRounding
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Print font size; NormalSize is the default.
@@ -6,6 +6,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
     public enum FontSize
     {
         NormalSize,
-        SmallSize
+        SmallSize,
+
+        // The names the drivers use.
+        Large = NormalSize, Small = SmallSize
     }
+}
 }

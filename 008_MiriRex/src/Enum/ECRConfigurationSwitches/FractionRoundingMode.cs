@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// How fractions are rounded; RoundDown is the default value.
@@ -8,5 +8,9 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         RoundDown,
         RoundOff,
         RoundUp,
+
+        // The names the drivers use.
+        Standard = RoundOff
     }
+}
 }

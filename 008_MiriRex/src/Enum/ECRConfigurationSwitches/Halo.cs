@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Digit limit for an entry; the value equals the digit count, NoLimit being zero.
@@ -14,4 +14,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         SixDigits,
         SevenDigits
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Whether a device is built in or attached.
@@ -8,4 +8,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Internal,
         External
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Journal mode; Dynamic is the default value.
@@ -6,6 +6,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
     public enum JournalActivity
     {
         Dynamic,
-        Standard
+        Standard,
+
+        // The names the drivers use.
+        Inactiv = Dynamic, Activ = Standard
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// PLU memory share: 0, 200, 500 or 1000 entries.
@@ -9,5 +9,9 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         TwohundredPLU,
         FivehundredPLU,
         ThousendPLU,
+
+        // The names the drivers use.
+        PLU_200 = ZeroPLU, PLU_500 = TwohundredPLU, PLU_800 = FivehundredPLU, PLU_1000 = ThousendPLU
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Factor of one to a thousand; the value is the power of ten.
@@ -10,4 +10,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Hundred,
         Thousend
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Print style; Normal is the default value.
@@ -9,4 +9,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         DoubleHeight,
         Compressed
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Two-state answer; Ok is the default value.
@@ -6,6 +6,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
     public enum OkNo
     {
         Ok,
-        No
+        No,
+
+        // The names the drivers use.
+        Yes = Ok, Deny = No
     }
+}
 }

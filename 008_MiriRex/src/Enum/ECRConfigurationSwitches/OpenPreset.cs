@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Whether a price may be open, preset, or both.
@@ -8,5 +8,9 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         OpenAndPreset,
         PresetOnly,
         OpenOnly,
+
+        // The names the drivers use.
+        No, Open = OpenOnly, Preset = PresetOnly
     }
+}
 }

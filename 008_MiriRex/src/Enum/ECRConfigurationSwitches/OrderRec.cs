@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Whether an order record is by item or by group.
@@ -6,6 +6,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
     public enum OrderRec
     {
         Item,
-        Group
+        Group,
+
+        // The names the drivers use.
+        No = Item, Yes = Group
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Where an order record is printed; Receipt is the default.
@@ -9,4 +9,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         KitchenPrinter1,
         KitchenPrinter2,
     }
+}
 }

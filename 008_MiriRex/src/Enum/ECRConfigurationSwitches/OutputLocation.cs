@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Output target; None is last, so the default is ReceiptPrinter, not None.
@@ -10,4 +10,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         KitchenPrinterTwo,
         None,
     }
+}
 }

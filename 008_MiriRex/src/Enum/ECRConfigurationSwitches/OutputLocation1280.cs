@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Targets for the 1280 variant; None has value 2 here, but 3 in OutputLocation.
@@ -9,4 +9,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         KitchenPrinterOne,
         None,
     }
+}
 }

@@ -2,7 +2,7 @@ using System;
 
 //PLU Type
 
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Implicit values run 0 to 3 in this order, so reordering members renumbers them.
@@ -14,4 +14,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Condiment,
         Preparation
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// PLU kind for condiment handling; Normal is the default.
@@ -10,4 +10,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Condiment,
         Preparation,
     }
+}
 }

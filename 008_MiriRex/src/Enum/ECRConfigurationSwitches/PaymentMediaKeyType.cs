@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Payment key kind; Cash is the default value.
@@ -10,6 +10,11 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Card,
         Coupon,
         Credit,
-        Change
+        Change,
+
+        // The names the drivers use.
+        Foreign, CashPayment = Cash, CheckPayment = Check, Cheque = Check, CouponPayment = Coupon, CreditCardPayment = Card,
+        CreditVoucher = Credit
     }
+}
 }

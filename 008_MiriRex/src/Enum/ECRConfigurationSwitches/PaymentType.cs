@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Payment kind with five credits and four foreign currencies; Unknown is last, so the default
@@ -22,4 +22,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         ForeignCurrency4,
         Unknown,
     }
+}
 }

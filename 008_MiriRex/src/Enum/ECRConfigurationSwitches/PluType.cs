@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// PLU kind; Normal is the default value.
@@ -9,5 +9,9 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Coupon,
         Deposit,
         Agency,
+
+        // The names the drivers use.
+        ByNumber, ByEan, ByWeight, ShortInformation, LongInformation, ShortAndLongInformation
     }
+}
 }

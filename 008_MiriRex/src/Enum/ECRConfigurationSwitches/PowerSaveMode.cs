@@ -1,6 +1,6 @@
 using System;
 
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Off is 0, then each longer timeout takes the next value, up to SixtyMinutes at 3.
@@ -10,6 +10,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Off,
         FiveteenMinutes,
         ThirtyMinutes,
-        SixtyMinutes
+        SixtyMinutes,
+
+        // The names the drivers use.
+        Deactivated = Off, Min15 = FiveteenMinutes, Min30 = ThirtyMinutes, Min60 = SixtyMinutes
     }
+}
 }

@@ -1,6 +1,6 @@
 using System;
 
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// There are four values, 0 to 3, and each member pairs PLU inclusion with a totals choice.
@@ -12,4 +12,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         WithoutPluGranTotalPluTotals,
         WithPluGranTotalPluTotals
     }
+}
 }

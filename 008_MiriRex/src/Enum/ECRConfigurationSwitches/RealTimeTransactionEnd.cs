@@ -1,6 +1,6 @@
 using System;
 
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// RealTime is 0 and TransactionOut is 1 by declaration order, so keep this order.
@@ -8,6 +8,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
     public enum RealTimeTransactionEnd
     {
         RealTime,
-        TransactionOut
+        TransactionOut,
+
+        // The names the drivers use.
+        TransactionEnd = TransactionOut
     }
+}
 }

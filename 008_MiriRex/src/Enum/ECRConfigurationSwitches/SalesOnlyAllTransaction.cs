@@ -1,6 +1,6 @@
 using System;
 
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// SalesOnly is 0 and AllTransaction is 1, with the same value layout as
@@ -9,6 +9,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
     public enum SalesOnlyAllTransaction
     {
         SalesOnly,
-        AllTransaction
+        AllTransaction,
+
+        // The names the drivers use.
+        AllTransactions = AllTransaction
     }
+}
 }

@@ -1,6 +1,6 @@
 using System;
 
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// SalesOnly is 0 and AllTransition is 1, with the same values as SalesOnlyAllTransaction.
@@ -10,4 +10,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         SalesOnly,
         AllTransition
     }
+}
 }

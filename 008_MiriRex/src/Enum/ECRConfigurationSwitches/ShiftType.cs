@@ -1,6 +1,6 @@
 using System;
 
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Stay is 0, ItemEntry is 1 and Transaction is 2, so keep this declaration order.
@@ -11,4 +11,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         ItemEntry,
         Transaction
     }
+}
 }

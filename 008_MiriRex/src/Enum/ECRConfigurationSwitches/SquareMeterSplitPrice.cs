@@ -1,6 +1,6 @@
 using System;
 
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// SquareMeter is 0 and SplitPrice is 1 by declaration order, so keep this order.
@@ -8,6 +8,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
     public enum SquareMeterSplitPrice
     {
         SquareMeter,
-        SplitPrice
+        SplitPrice,
+
+        // The names the drivers use.
+        CheckSquareMeter = SquareMeter
     }
+}
 }

@@ -1,6 +1,6 @@
 using System;
 
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// None is 0, so a default-initialized field applies no tax calculation.
@@ -9,6 +9,11 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
     {
         None,
         AddOnTax,
-        VATCalculation
+        VATCalculation,
+
+        // The names the drivers use.
+        Standard = VATCalculation, NationalTaxCalculation = VATCalculation, BeforeDiscount = VATCalculation,
+        Added = AddOnTax, InternationalTaxCalculation = AddOnTax
     }
+}
 }

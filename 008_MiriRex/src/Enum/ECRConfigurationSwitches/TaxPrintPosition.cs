@@ -1,6 +1,6 @@
 using System;
 
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// BeforeTotal is 0 and AfterPayment is 1 by declaration order, so keep this order.
@@ -8,6 +8,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
     public enum TaxPrintPosition
     {
         BeforeTotal,
-        AfterPayment
+        AfterPayment,
+
+        // The names the drivers use.
+        Left = BeforeTotal, AtTopLine = BeforeTotal, Right = AfterPayment
     }
+}
 }

@@ -1,4 +1,4 @@
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// Implicit values run 0 to 4: TaxFree is 0, Tax4 is 4.
@@ -16,4 +16,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         Tax4
 
     }
+}
 }

@@ -1,6 +1,6 @@
 using System;
 
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// TwentyFourHours is 0 and TwelveHours is 1, so a default value selects 24-hour time.
@@ -11,6 +11,10 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         TwentyFourHours,
 
         //12h
-        TwelveHours    
+        TwelveHours,
+
+        // The names the drivers use.
+        _24H = TwentyFourHours, _12H = TwelveHours
     }
+}
 }

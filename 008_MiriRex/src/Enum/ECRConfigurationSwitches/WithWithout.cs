@@ -1,6 +1,6 @@
 using System;
 
-namespace MiriRex.Enum.ECRConfigurationSwitches
+namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
     /// With is 0 and Without is 1, so a zeroed field means With.
@@ -10,4 +10,5 @@ namespace MiriRex.Enum.ECRConfigurationSwitches
         With,
         Without
     }
+}
 }

@@ -9,6 +9,9 @@ namespace MiriRex.Enum.SoftwareSwitches
     {
         General,
         PluFix,
-        DepartmentFix
+        DepartmentFix,
+
+        // The names the drivers use.
+        Macro, Department = DepartmentFix, Plu = PluFix
     }
 }

@@ -8,6 +8,9 @@ namespace MiriRex.Enum.SoftwareSwitches
     public enum SizeType
     {
         StaticSize,
-        VariableSize
+        VariableSize,
+
+        // The names the drivers use.
+        flat = StaticSize, multiplicated = VariableSize
     }
 }

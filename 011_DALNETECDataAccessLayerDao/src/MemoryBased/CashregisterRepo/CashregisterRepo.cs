@@ -5,7 +5,7 @@ using Manufacturer = MiriRex.DTO.Cashregister.Manufacturer.Manufacturer;
 using MiriRex.DTO.Cashregister.Documents;
 using MiriRex.DTO.Cashregister.ExternalTools;
 using DALNETEC_DataAccessLayer.Dao;
-using DALNETEC_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using DALNETEC_ECRWrapper.Driver;
 using DALNETEC_ECRWrapper.Driver.Abstract;
 using Common_Journal.General.Enumerals;

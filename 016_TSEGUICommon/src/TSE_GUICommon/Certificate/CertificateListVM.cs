@@ -4,6 +4,7 @@ using System.Security.Cryptography.X509Certificates;
 using CytaNex.Certificate;
 using CytaNex.Helper.ByteList;
 using TSE_GUICommon.General;
+using TSE_GUICommon.General.ByteList;
 using TSE_GUICommon.General.List;
 
 namespace TSE_GUICommon.Certificate

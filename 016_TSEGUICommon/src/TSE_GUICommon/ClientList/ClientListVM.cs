@@ -64,7 +64,7 @@ namespace TSE_GUICommon.ClientList
 
             #endregion
 
-            QuickConnectTSEVM connectTseVm = new QuickConnectTSEVM(Owner.Model, null, onlyReconnect:true);
+            QuickConnectTSEVM connectTseVm = new QuickConnectTSEVM(Owner.Model, null, true);
             connectTseVm.Connect();
             connectTseVm.ConnectionAttemptFinished += TSEConnectedHandler;
         }

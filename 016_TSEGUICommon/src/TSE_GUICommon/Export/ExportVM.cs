@@ -10,7 +10,7 @@ using TSE_GUICommon.Export.TarContainer;
 using TSE_GUICommon.General;
 using TSE_GUICommon.LogMessages;
 using TSE_GUICommon.SpecificTSE;
-using MDSec_Helper_Versioning.DataTypes.Helper;
+using Helper_Versioning.DataTypes.Helper;
 
 namespace TSE_GUICommon.Export
 {
@@ -64,7 +64,7 @@ namespace TSE_GUICommon.Export
           mParameter = new ExportParameterVM(null);
 
           // The default output goes to a temporary directory.
-          string tmpDir = DirectoryHelper.GetTemporaryDirectory();
+          string tmpDir = AppConfigHelper.GetTemporaryDirectoryName();
           mParameter.OutputDirectory = tmpDir;
         }
         return mParameter;

@@ -5,12 +5,13 @@ using CytaNex.Commands.AdditionalCommands.FirmwareUpdate;
 using CytaNex.Firmware;
 using CytaNex.TSE;
 using BribeLix;
+using SwissbitTSE = BribeLix.BribelixTSE;
 using BribeLix.FileInterpreter.WormInfo.Data;
 using TSE_GUICommon.Commands.AdditionalCommands.FirmwareUpdate;
 using TSE_GUICommon.FirmwareUpdate.FW;
 using TSE_GUICommon.General;
 using TSE_GUICommon.SpecificTSE;
-using MDSec_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 
 namespace TSE_GUICommon.FirmwareUpdate
 {
@@ -119,7 +120,7 @@ namespace TSE_GUICommon.FirmwareUpdate
           // without a highlighted entry.
           if (atse is SwissbitTSE)
           {
-            TSEInfoContent tmpInfoContent = ((SwissbitTSE)atse).GetSwissbitInfo(false);
+            TSEInfoContent tmpInfoContent = ((SwissbitTSE)atse).GetBribelixInfo(false);
             if (tmpInfoContent != null && tmpInfoContent.Version != null)
             {
               mAvailableTSEFirmware.SelectCurrentVersion(tmpInfoContent.Version.Firmware);

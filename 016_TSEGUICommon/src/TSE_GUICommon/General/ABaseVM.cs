@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using log4net;
 
-namespace GUI_Common_Journal.Common {
+namespace TSE_GUICommon.General {
     /// <summary>
     /// Base for all view models. Every setter raises PropertyChanged, even when the value is
     /// unchanged. A new instance starts enabled, visible and fully opaque.
@@ -145,7 +145,7 @@ namespace GUI_Common_Journal.Common {
             VMVisibility = BoolToVisibility(pValue);
         }
 
-        public void SetInvisible() {
+        public virtual void SetInvisible() {
             VMVisibility = Visibility.Collapsed;
         }
 

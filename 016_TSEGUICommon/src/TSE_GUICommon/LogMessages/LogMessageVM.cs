@@ -190,8 +190,8 @@ namespace TSE_GUICommon.LogMessages
             {
                 var result = this.Model.Verify(Certificate.Model);
                 VerificationResult = result
-                    ? VerificationResult.Passed
-                    : VerificationResult.Failed;
+                    ? VerificationResult.Verified
+                    : VerificationResult.Invalid;
             }
         }
 

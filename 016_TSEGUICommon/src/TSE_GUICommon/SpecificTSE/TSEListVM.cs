@@ -3,6 +3,7 @@ using System.Windows;
 using CytaNex.Helper.ByteList;
 using CytaNex.TSE;
 using BribeLix;
+using SwissbitTSE = BribeLix.BribelixTSE;
 using BribeLix.Helper;
 using TSE_GUICommon.General;
 using TSE_GUICommon.General.List;

@@ -1,6 +1,7 @@
 using System;
 using CytaNex.TSE;
 using BribeLix;
+using SwissbitTSE = BribeLix.BribelixTSE;
 using BribeLix.Helper;
 
 namespace TSE_GUICommon.SpecificTSE

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 
 namespace Common_Journal.Helper.TSERepair.Helper
@@ -94,12 +95,12 @@ namespace Common_Journal.Helper.TSERepair.Helper
         
         public static string GetNetworkArchiveDir()
         {
-            return "\\\\fileserver.example\\daten\\info\\5__Software\\vendor-software\\1_testdaten\\AutoRepair";
+            return ConfigurationManager.AppSettings["NetworkArchiveDirectory"] ?? "\\\\fileserver.example\\daten\\info\\5__Software\\vendor-software\\1_testdaten\\AutoRepair";
         }
 
         public static string GetNetworkLicenseDirectory()
         {
-            return "\\\\fileserver.example\\daten\\info\\11__TSE-License-Files";
+            return ConfigurationManager.AppSettings["NetworkLicenseDirectory"] ?? "\\\\fileserver.example\\daten\\info\\11__TSE-License-Files";
         }
 
         /// <summary>

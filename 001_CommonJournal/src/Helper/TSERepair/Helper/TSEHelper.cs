@@ -7,6 +7,7 @@ using CytaNex.Commands.ComposedCommands.Connect;
 using BribeLix;
 using BribeLix.FileInterpreter.WormInfo;
 using BribeLix.FileInterpreter.WormInfo.Data;
+using SwissbitTSE = BribeLix.BribelixTSE;
 
 namespace Common_Journal.Helper.TSERepair.Helper
 {
@@ -102,9 +103,9 @@ namespace Common_Journal.Helper.TSERepair.Helper
             }
 
             AuthenticateUserResult tResult =  tTSE.AuthenticateUser(new AuthenticateUserParameter{UserID = pUserID, Pin = tPUK});
-            if (tResult == null || tResult.AuthResult != AuthenticationResultEnum.Authenticated)
+            if (tResult == null || tResult.AuthResult != AuthenticationResultEnum.Ok)
             {
-                return AuthenticationResultEnum.NotAuthenticated;        
+                return AuthenticationResultEnum.Failed;        
             }
             return tResult.AuthResult;
         }
@@ -144,7 +145,7 @@ namespace Common_Journal.Helper.TSERepair.Helper
 
             UnblockUserParameter tPara = new UnblockUserParameter{NewPin = "11111", PUK = u.PUK, UserID = pUserID};
             UnblockUserResult tUnblockResult = tTSE.UnblockUser(tPara);
-            if (tUnblockResult == null || tUnblockResult.ReturnValue != CytaNex.Commands.General.Result.ReturnValues.Success || tUnblockResult.UnblockResultEnum != UnblockResultEnum.TransactionStarted)
+            if (tUnblockResult == null || tUnblockResult.ReturnValue != CytaNex.Commands.General.Result.ReturnValues.EXECUTION_OK || tUnblockResult.UnblockResultEnum != UnblockResultEnum.Ok)
             {
                 return tUnblockResult;
             }

@@ -21,7 +21,7 @@ using Common_Journal.JournalModels.General.Validation.Messages;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validation;
 using Common_Journal.JournalModels.General;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validation.Helper;
-using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Exception;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Exceptions;
 using Common_Journal.General.Enumerals;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Searcher;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Receipt.General;

@@ -40,10 +40,32 @@ namespace Common_Journal.JournalModels.General.DataModel
     {
         private AValidator mValidator;
         protected string ValidationFilePrefix;
-        public abstract List<FileInfo> SerializeCSV(string pDir);
-        protected abstract JournalIndex CreateIndex();
-        public abstract void SetFiles(List<FileInfo> pFiles, bool pFilterFiles = true);
-        public abstract void SetFiles(FileInfo pFile, bool pFilterFiles = true);
+        /// <summary>
+        /// A model without a CSV form writes no files, as ExportToFile does for other formats.
+        /// </summary>
+        public virtual List<FileInfo> SerializeCSV(string pDir)
+        {
+            return new List<FileInfo>();
+        }
+
+        /// <summary>
+        /// Models that are only built by a converter are not read from files and have no index;
+        /// the members that read files throw NotSupportedException for them.
+        /// </summary>
+        protected virtual JournalIndex CreateIndex()
+        {
+            return null;
+        }
+
+        public virtual void SetFiles(List<FileInfo> pFiles, bool pFilterFiles = true)
+        {
+            throw new NotSupportedException();
+        }
+
+        public virtual void SetFiles(FileInfo pFile, bool pFilterFiles = true)
+        {
+            throw new NotSupportedException();
+        }
 
         public AJournalDataModel BaseData { get; set; }
         public Common_Journal.General.TaxpayerInfo.TaxpayerInfo TaxpayerInfo { get; set; }
@@ -526,10 +548,28 @@ namespace Common_Journal.JournalModels.General.DataModel
 
         }
 
-        public abstract void Interpret(InterpretationParameter pPara);
-        public abstract void InterpretAll();
-        public abstract DirectoryInfo GetBasePath();
-        public abstract AJournalDataModel Upgrade();
+        public virtual void Interpret(InterpretationParameter pPara)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Interprets without any filter.
+        /// </summary>
+        public virtual void InterpretAll()
+        {
+            Interpret(new InterpretationParameter());
+        }
+
+        public virtual DirectoryInfo GetBasePath()
+        {
+            throw new NotSupportedException();
+        }
+
+        public virtual AJournalDataModel Upgrade()
+        {
+            throw new NotSupportedException();
+        }
 
         private BackgroundWorker mConvertWorker;
         public BackgroundWorker ConvertWorker
@@ -681,7 +721,10 @@ namespace Common_Journal.JournalModels.General.DataModel
              return IndexCreator.IsBusy || (InterpreteWorker.IsBusy);
         }
 
-        public abstract bool TimeRangeInterpreted(TimeRange pInterpretationParameterDateFilter);
+        public virtual bool TimeRangeInterpreted(TimeRange pInterpretationParameterDateFilter)
+        {
+            throw new NotSupportedException();
+        }
 
         private JournalFiles mFileInfo;
 

@@ -11,5 +11,6 @@ namespace Common_Journal.JournalModels.General.Export
 		Monthly,
 		Yearly,
 		All,
+		This_day,
 	}
 }

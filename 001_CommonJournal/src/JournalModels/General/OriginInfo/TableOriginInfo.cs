@@ -1,7 +1,3 @@
-using CytaNex.CRO.HashArtefact;
-using CytaNex.CRO.HashArtefact.Interfaces;
-using CytaNex.CRO.QRCode.Interfaces;
-using CytaNex.CRO.QRCode.QRCodeHelper;
 
 namespace Common_Journal.JournalModels.General.OriginInfo
 {

@@ -20,7 +20,13 @@ namespace Common_Journal.JournalModels.General.Searcher
     public abstract class AJournalModelSearcher : ABackgroundTask
     {
         protected AJournalDataModel Model { get; set; }
-        public abstract SearchResultList StartSearch_Sync(AJournalModelSearchParameter pPara);
+        /// <summary>
+        /// A searcher that knows no search criteria finds nothing.
+        /// </summary>
+        public virtual SearchResultList StartSearch_Sync(AJournalModelSearchParameter pPara)
+        {
+            return new SearchResultList();
+        }
 
         /// <summary>
         /// Does nothing if no worker exists or it is already busy, so a second call made while a

@@ -57,8 +57,8 @@ namespace Common_Journal.JournalModels.Insika.DebugInfo
     public class InsikaDebug : AJournalDataModel
     {
         //needed for serialization
-        public InsikaDebug(RegisterInfo pInfo)
-            : base(Common_Journal.General.Enumerals.FiscalDataModel.InsikaDebug, "1.0.0", pInfo, null, null, null)
+        public InsikaDebug(Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer.RegisterInfo pInfo)
+            : base(Common_Journal.General.Enumerals.FiscalDataModel.InsikaDebug, "1.0.0", null, null, null, null)
         { }
 
         /// <summary>
@@ -73,30 +73,30 @@ namespace Common_Journal.JournalModels.Insika.DebugInfo
 
 
         //needed for summary calculation to be executed on this model
-        protected override long GetFileSize()
+        protected new long GetFileSize()
         {
             throw new NotImplementedException();
         }
 
         //needed to write this data model to disk
-        protected override List<System.IO.FileInfo> SerializeCSV(string pDir)
+        public override List<System.IO.FileInfo> SerializeCSV(string pDir)
         {
             throw new NotImplementedException();
         }
 
-        public override void DoPostProcessing()
+        public new void DoPostProcessing()
         {
             throw new NotImplementedException();
         }
 
         //needed for summary
-        public override void SetMetadata()
+        public void SetMetadata()
         {
             throw new NotImplementedException();
         }
 
         //must not be implemented - can be ignored
-        public override void SetFiles(List<FileInfo> pFiles)
+        public override void SetFiles(List<FileInfo> pFiles, bool pFilterFiles = true)
         {
             throw new NotImplementedException();
         }

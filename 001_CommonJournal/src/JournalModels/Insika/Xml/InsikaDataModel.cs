@@ -18,7 +18,7 @@ namespace Common_Journal.JournalModels.Insika.Xml
     {
         public InsikaDataModel()
             : base(FiscalDataModel.Insika,
-                   "1.0.0")
+                   "1.0.0", null, null, null, null)
         {
         }
 
@@ -28,7 +28,9 @@ namespace Common_Journal.JournalModels.Insika.Xml
         /// Chains to the parameterless constructor so the data model kind and version are always
         /// set before RegisterInfo.
         /// </summary>
-        public InsikaDataModel(Common_Journal.JournalModels.General.RegisterInfo pRegisterInfo)
+        public Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer.RegisterInfo RegisterInfo { get; set; }
+
+        public InsikaDataModel(Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer.RegisterInfo pRegisterInfo)
             :this()
         {
             this.RegisterInfo = pRegisterInfo;

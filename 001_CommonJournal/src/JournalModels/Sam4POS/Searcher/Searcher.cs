@@ -13,7 +13,7 @@ namespace Common_Journal.JournalModels.Sam4POS.Searcher
         /// Only receipt type and receipt number are searchable; the other known criteria return an
         /// empty list, and an unlisted value throws.
         /// </summary>
-        public override SearchResultList StartSearch(AJournalModelSearchParameter pPara)
+        public override SearchResultList StartSearch_Sync(AJournalModelSearchParameter pPara)
         {
             var res = new SearchResultList();
 

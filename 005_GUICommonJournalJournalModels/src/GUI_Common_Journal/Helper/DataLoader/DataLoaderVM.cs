@@ -13,8 +13,7 @@ namespace GUI_Common_Journal.Helper.DataLoader
     using GUI_Common_Journal.Storage;
     using System.Collections.Generic;
     using System.Windows.Forms;
-    using MDTD_Helper_Versioning.DataTypes.Helper;
-    using MDTD_Helper_Versioning.VersionControlling;
+    using Helper_Versioning.DataTypes.Helper;
 
     /// <summary>
     /// Loads journal data from the storage list, from a chosen folder or a known application

@@ -7,7 +7,7 @@ namespace GUI_Common_Journal.JournalModels.General.Model.Metadata
   /// <summary>
   /// GUI-Repräsentation der <see cref="JournalModelMetadataList"/>
   /// </summary>
-  public class JournalModelMetadataListVM : ListVM<JournalModelMetadataVM>, Common.IConvertableViewModel<JournalModelMetadataList>
+  public class JournalModelMetadataListVM : ListVM<JournalModelMetadataVM>, IConvertableViewModel<JournalModelMetadataList>
   {
     /// <summary>
     /// Initializes a new instance of the <see cref="JournalModelMetadataListVM"/> class.

@@ -47,7 +47,7 @@ namespace GUI_Common_Journal.JournalModels.General.Validation.Validator
         /// Re-raises a selection change from any test's message list with this view model as
         /// sender. Null arguments are passed on as "no message selected".
         /// </summary>
-        private void SelectedValidationMessageChangedHandler(object pPsender, Common.ListViewModel.ListVM<ValidationMessageVM>.SelectedItemChangedEventArgs pArgs)
+        private void SelectedValidationMessageChangedHandler(object pPsender, ListVM<ValidationMessageVM>.SelectedItemChangedEventArgs pArgs)
         {
             if (pArgs != null)
             {

@@ -4,7 +4,7 @@ namespace MiriRex.DTO.Cashregister.Customer
     /// Marked serializable so instances can be binary-serialized along with the location they
     /// reference.
     /// </summary>
-    [System.Serializable]
+    [global::System.Serializable]
     public class CustomerDataDTO
     {
         public string Name { get; set; }

@@ -14,7 +14,7 @@ namespace MiriRex.DTO.Cashregister.Documents
     public static class DocumentRepository
     {
         /// <summary>
-        /// A null model or ECRModel.None still yields a list holding only the process
+        /// A null model or ECRModel.Unknown still yields a list holding only the process
         /// documentation, never null.
         /// </summary>
         public static ECRDocumentListDTO CreateByModel(CashregisterModel pModel)
@@ -87,19 +87,19 @@ namespace MiriRex.DTO.Cashregister.Documents
 
             switch (pModel.ModelName)
             {
-                case ECRModel.None:
+                case ECRModel.Unknown:
                     return null;
-                case ECRModel.Er900:
+                case ECRModel.ER900:
                     var er900SpecificDocuments = GetEr900SpecificDocuments();
                     if(er900SpecificDocuments != null)
                     result.AddRange(er900SpecificDocuments);
                     break;
-                case ECRModel.Nr500:
+                case ECRModel.NR5x:
                     var nr500SpecificDocuments = GetNr500SpecificDocuments();
                     if (nr500SpecificDocuments != null)
                         result.AddRange(nr500SpecificDocuments);
                     break;
-                case ECRModel.Nr420:
+                case ECRModel.NR420:
                     var nr420SpecificDocuments = GetNr420SpecificDocuments();
                     if (nr420SpecificDocuments != null)
                         result.AddRange(nr420SpecificDocuments);
@@ -252,7 +252,7 @@ namespace MiriRex.DTO.Cashregister.Documents
             result.ECRDocumentType = ECRDocumentType.Recommendations;
             switch (pModel.ModelName)
             {
-                case ECRModel.None:
+                case ECRModel.Unknown:
                     return null;
                 case ECRModel.ECR120:
                     result.Path = @"ECRManuals/Recommendations/rec_externalMedium.pdf";
@@ -266,7 +266,7 @@ namespace MiriRex.DTO.Cashregister.Documents
                 case ECRModel.ER200:
                     result.Path = @"ECRManuals/Recommendations/rec_externalMedium.pdf";
                     break;
-                case ECRModel.Er900:
+                case ECRModel.ER900:
                     result.Path = @"ECRManuals/Recommendations/rec_externalMedium.pdf";
                     break;
                 case ECRModel.ER100:
@@ -293,10 +293,10 @@ namespace MiriRex.DTO.Cashregister.Documents
                 case ECRModel.ER350:
                     result.Path = @"ECRManuals/Recommendations/rec_plusbox.pdf";
                     break;
-                case ECRModel.Nr500:
+                case ECRModel.NR5x:
                     result.Path = @"ECRManuals/Recommendations/rec_externalMedium.pdf";
                     break;
-                case ECRModel.Nr420:
+                case ECRModel.NR420:
                     result.Path = @"ECRManuals/Recommendations/rec_externalMedium.pdf";
                     break;
                 case ECRModel.ER350SE:
@@ -316,7 +316,7 @@ namespace MiriRex.DTO.Cashregister.Documents
         private static ECRDocumentDTO GetManualAsPdf(CashregisterModel pResult)
         {
             if (pResult != null)
-                if(pResult.ModelName != ECRModel.None)
+                if(pResult.ModelName != ECRModel.Unknown)
                 return new ECRDocumentDTO
                 {
                     ECRDocumentType = ECRDocumentType.UserManual,
@@ -336,11 +336,11 @@ namespace MiriRex.DTO.Cashregister.Documents
             {
                 case ECRModel.ECR120:
                     return @"ECRManuals/Sampos//ECR120/ECR-120_Handbuch_Vers.3.00 - TSE.pdf";
-                case ECRModel.Er900:
+                case ECRModel.ER900:
                     return @"ECRManuals/Sam4s/er-900/ER-900_TSE_Anleitung.pdf";
-                case ECRModel.Nr500:
+                case ECRModel.NR5x:
                     return @"ECRManuals/Sam4s/nr-510/NR-500.pdf";
-                case ECRModel.Nr420:
+                case ECRModel.NR420:
                     return @"ECRManuals/Sam4s/nr-420/NR-420.pdf";
                 default:
                     return null;

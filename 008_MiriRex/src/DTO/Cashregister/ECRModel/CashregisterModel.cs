@@ -6,7 +6,7 @@ using Common_Journal.General.Enumerals;
 using MiriRex.DTO.Cashregister.Images;
 using MiriRex.DTO.Cashregister.KeyboardType;
 using MiriRex.DTO.Configuration.Metadata;
-using DALNETEC_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using MiriRex.DTO.Cashregister.ExternalTools;
 
 namespace MiriRex.DTO.Cashregister.ECRModel
@@ -48,11 +48,11 @@ namespace MiriRex.DTO.Cashregister.ECRModel
         }
 
         /// <summary>
-        /// A keyboard type of NoKeyboard counts the same as having no keyboard at all.
+        /// A keyboard type of Unknown counts the same as having no keyboard at all.
         /// </summary>
         public bool KeyboardTypeSpecified()
         {
-            return this.KeyboardType != null && this.KeyboardType.KeyboardKeyType != KeyboardKeyType.NoKeyboard;
+            return this.KeyboardType != null && this.KeyboardType.KeyboardKeyType != KeyboardKeyType.Unknown;
         }
 
         public override string ToString()

@@ -2,7 +2,7 @@ using System;
 using System.Xml.Serialization;
 using MiriRex.DTO.Cashregister.KeyboardType;
 using MiriRex.DTO.Configuration.Metadata;
-using DALNETEC_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using Common_Journal.General.Enumerals;
 using MiriRex.DTO.Cashregister.ExternalTools;
 using MiriRex.DTO.Cashregister.Images;

@@ -4,7 +4,7 @@ using MiriRex.DTO.Cashregister.KeyboardType;
 using Common_Journal.General.Enumerals;
 using MiriRex.DTO.Cashregister.ExternalTools;
 using MiriRex.DTO.Configuration.Metadata;
-using DALNETEC_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using MiriRex.DTO.Cashregister.Images;
 
 namespace MiriRex.DTO.Cashregister.ECRModel

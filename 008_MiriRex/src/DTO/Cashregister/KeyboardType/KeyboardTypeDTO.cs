@@ -4,7 +4,7 @@ using Common_Journal.General.Enumerals;
 
 namespace MiriRex.DTO.Cashregister.KeyboardType
 {
-    [System.Serializable]
+    [global::System.Serializable]
     public class KeyboardTypeDTO
     {
         /// <summary>

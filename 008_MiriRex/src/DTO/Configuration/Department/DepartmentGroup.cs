@@ -1,4 +1,3 @@
-using MiriRex.Abstract;
 using MiriRex.Enum;
 using System.ComponentModel;
 

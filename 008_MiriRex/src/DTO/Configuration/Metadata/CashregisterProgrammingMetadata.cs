@@ -13,6 +13,21 @@ namespace MiriRex.DTO.Configuration.Metadata
         }
 
         /// <summary>
+        /// Copies every value; the keyboard and RAM metadata are shared, the function list is copied.
+        /// A null source gives the defaults.
+        /// </summary>
+        public CashregisterProgrammingMetadata(CashregisterProgrammingMetadata pOther)
+        {
+            if (pOther == null) return;
+            foreach (var property in typeof(CashregisterProgrammingMetadata).GetProperties())
+            {
+                if (property.CanWrite) property.SetValue(this, property.GetValue(pOther));
+            }
+            if (pOther.AvailableFunctions != null)
+                AvailableFunctions = pOther.AvailableFunctions.ConvertAll(f => f == null ? null : new FunctionDTO(f));
+        }
+
+        /// <summary>
         /// Größe den Zahlen aus der Zahlungsmeldeliste
         /// </summary>
         public int EqualPaymentMessageWidth { get; set; }

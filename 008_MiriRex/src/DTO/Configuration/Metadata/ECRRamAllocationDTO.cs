@@ -1,4 +1,4 @@
-using MiriRex.Enum.ECRConfigurationSwitches;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 
 namespace MiriRex.DTO.Configuration.Metadata
 {

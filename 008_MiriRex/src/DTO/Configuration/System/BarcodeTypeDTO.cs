@@ -1,6 +1,5 @@
 using log4net;
 using MiriRex.Helper;
-using MiriRex.Util;
 using System;
 
 namespace MiriRex.DTO.Configuration.System

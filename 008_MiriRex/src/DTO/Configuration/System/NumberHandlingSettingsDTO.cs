@@ -1,5 +1,5 @@
 using System;
-using MiriRex.Enum.ECRConfigurationSwitches;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 
 namespace MiriRex.DTO.Configuration.System
 {

@@ -47,7 +47,7 @@ namespace MiriRex.DTO.Configuration.System
 
         public int ListNumber { get; set; }
 
-        public List<PluDTO> Plus { get; set; }
+        public List<Plu.PluDTO> Plus { get; set; }
 
         #endregion
     }

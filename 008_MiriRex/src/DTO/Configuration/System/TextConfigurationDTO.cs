@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MiriRex.Enum.ECRConfigurationSwitches;
+using static MiriRex.Enum.ECRConfigurationSwitches;
 
 namespace MiriRex.DTO.Configuration.System
 {

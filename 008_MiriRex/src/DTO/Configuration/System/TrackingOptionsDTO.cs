@@ -2,7 +2,7 @@ namespace MiriRex.DTO.Configuration.System
 {
     #region Using Directives
 
-    using MiriRex.Enum.ECRConfigurationSwitches;
+    using static MiriRex.Enum.ECRConfigurationSwitches;
 
     #endregion Using Directives
 

@@ -55,7 +55,7 @@ namespace MiriRex.DTO.Dataloader.Integration
         /// Creates the group the first time an action is seen, so callers can add files without
         /// checking for the key.
         /// </summary>
-        public void Add(JournalFileUpdateAction pType, System.IO.FileInfo pInfo)
+        public void Add(JournalFileUpdateAction pType, global::System.IO.FileInfo pInfo)
         {
             if (!ContainsKey(pType))
                 base.Add(pType, new FileInfoList());

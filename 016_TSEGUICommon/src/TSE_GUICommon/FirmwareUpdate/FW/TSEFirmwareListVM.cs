@@ -47,7 +47,7 @@ namespace TSE_GUICommon.FirmwareUpdate.FW
     /// Only the first entry whose version equals pVersionFirmware is highlighted yellow and
     /// selected. If none matches, the selection stays as it was.
     /// </summary>
-    public void SelectCurrentVersion(MDSec_Helper_Versioning.DataTypes.SoftwareVersionNumber pVersionFirmware)
+    public void SelectCurrentVersion(Helper_Versioning.DataTypes.SoftwareVersionNumber pVersionFirmware)
     {
       if(this.Items != null)
       {

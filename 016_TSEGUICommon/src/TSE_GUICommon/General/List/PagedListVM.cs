@@ -46,6 +46,30 @@ namespace TSE_GUICommon.General.List {
 			CurrentPage = 1;
 		}
 
+		/// <summary>
+		/// Paging is set up later by InitPaging, once the model is known.
+		/// </summary>
+		protected PagedListVM() : base() {
+		}
+
+		/// <summary>
+		/// Counts the model's items for InitPaging; by default the TotalItemCount set so far.
+		/// </summary>
+		protected virtual int GetTotalItemCount() {
+			return TotalItemCount;
+		}
+
+		/// <summary>
+		/// Recounts the items through GetTotalItemCount, rebuilds the pages and loads page 1.
+		/// </summary>
+		protected void InitPaging(int pItemsPerPage) {
+			ItemsPerPage = pItemsPerPage;
+			TotalItemCount = GetTotalItemCount();
+			NumberOfPages = CalculateNumberOfPages(TotalItemCount, ItemsPerPage);
+			Pages = null;
+			CurrentPage = 1;
+		}
+
 		#region Properties
 		public int TotalItemCount {
 			get => mTotalItemCount;

@@ -10,7 +10,7 @@ namespace TSE_GUICommon.SpecificTSE.Swissbit
     /// View model for one Swissbit module; the caption names the drive it was found on and flags an
     /// unsupported version.
     /// </summary>
-    public class SwissbitTSEVM : ATSEVM, IConvertableViewModel<BribeLix.SwissbitTSE>
+    public class SwissbitTSEVM : ATSEVM, IConvertableViewModel<BribeLix.BribelixTSE>
     {
         private FileCommunicationLogVM mFileCommunicationLog;
         public FileCommunicationLogVM FileCommunicationLog
@@ -33,7 +33,7 @@ namespace TSE_GUICommon.SpecificTSE.Swissbit
             }
         }
 
-        public SwissbitTSEVM(BribeLix.SwissbitTSE pModel) : base(pModel)
+        public SwissbitTSEVM(BribeLix.BribelixTSE pModel) : base(pModel)
         {
             // Must run before the caption is built, because Model stays null until SetValues
             // assigns it.
@@ -43,13 +43,13 @@ namespace TSE_GUICommon.SpecificTSE.Swissbit
             if (!pModel.Supported)
             {
                 // A null info result leaves an empty version text in the caption.
-                Caption += " (Version " + pModel.GetSwissbitInfo(false)?.ToString() + " not supported!)";
+                Caption += " (Version " + pModel.GetBribelixInfo(false)?.ToString() + " not supported!)";
             }
         }
 
-        public BribeLix.SwissbitTSE Model { get; set; }
+        public BribeLix.BribelixTSE Model { get; set; }
 
-        public void SetValues(BribeLix.SwissbitTSE pModel)
+        public void SetValues(BribeLix.BribelixTSE pModel)
         {
             Model = pModel;
         }
@@ -58,7 +58,7 @@ namespace TSE_GUICommon.SpecificTSE.Swissbit
             return Caption;
         }
 
-        public BribeLix.SwissbitTSE ToDataTransferObject()
+        public BribeLix.BribelixTSE ToDataTransferObject()
         {
             return Model;
         }

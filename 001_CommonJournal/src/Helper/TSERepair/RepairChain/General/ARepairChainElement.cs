@@ -8,7 +8,7 @@ using Common_Journal.Helper.TSERepair.RepairChain.Journal.Helper;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
-using MDTD_Helper_Versioning;
+using Helper_Versioning;
 
 namespace Common_Journal.Helper.TSERepair.RepairChain.General
 {

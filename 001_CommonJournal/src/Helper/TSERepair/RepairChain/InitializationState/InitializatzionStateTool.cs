@@ -4,6 +4,7 @@ using Common_Journal.Helper.TSERepair.Helper;
 using Common_Journal.Helper.TSERepair.Log;
 using Common_Journal.Helper.TSERepair.RepairChain.General;
 using BribeLix;
+using SwissbitTSE = BribeLix.BribelixTSE;
 
 namespace Common_Journal.Helper.TSERepair.RepairChain.InitializationState
 {
@@ -178,7 +179,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.InitializationState
                 return false;
             }
 
-            if (res.ReturnValue == CytaNex.Commands.General.Result.ReturnValues.Failure)
+            if (res.ReturnValue == CytaNex.Commands.General.Result.ReturnValues.EXECUTION_FAILED)
             {
                 if (res.Exception == null || string.IsNullOrEmpty(res.Exception.Message))
                 {
@@ -200,20 +201,20 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.InitializationState
                             Pin = connectParameter.AdminPin
                         });
                     if (authRes.AuthResult == CytaNex.Commands.BaseCommands.LoginLogOut.Authenticate
-                            .AuthenticationResultEnum.AcknowledgedTransmittedCredentials)
+                            .AuthenticationResultEnum.Ok)
                     {
                         Log("Authenticating success", LogEntryType.Positive);
                         var tmpResult2 = drive.RegisterClient(
                             new CytaNex.Commands.AdditionalCommands.RegisterClient
                                 .RegisterClientParameter() { ClientID = connectParameter.ClientID });
-                        if (tmpResult2.ReturnValue == CytaNex.Commands.General.Result.ReturnValues.Success)
+                        if (tmpResult2.ReturnValue == CytaNex.Commands.General.Result.ReturnValues.EXECUTION_OK)
                         {
                             Log("Client " + connectParameter.ClientID + " registered");
                             Log("Running selfTest. Please wait 30 seconds", LogEntryType.Info);
                             // The self test is repeated after registration, and anything other
                             // than success aborts.
                             res = drive.RunSelfTest(new CytaNex.Commands.AdditionalCommands.SelfTest.RunSelfTestCommandParameter() { ClientID = connectParameter.ClientID });
-                            if (res.ReturnValue != CytaNex.Commands.General.Result.ReturnValues.Success)
+                            if (res.ReturnValue != CytaNex.Commands.General.Result.ReturnValues.EXECUTION_OK)
                             {
                                 Log("SelfTest still failing", LogEntryType.Error);
                                 return false;
@@ -239,7 +240,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.InitializationState
 
             Log("Enabling API");
             var tmpResult = drive.EnableAPI();
-            if (tmpResult.ReturnValue != CytaNex.Commands.General.Result.ReturnValues.Success)
+            if (tmpResult.ReturnValue != CytaNex.Commands.General.Result.ReturnValues.EXECUTION_OK)
             {
                 Log("Enabling API failed", LogEntryType.Error);
                 return false;
@@ -247,7 +248,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.InitializationState
             var dummyCommand = drive.Initialize(
                 new CytaNex.Commands.BaseCommands.Initiliaze.InitializeParameter());
             if (dummyCommand == null) return false;
-            return dummyCommand.ReturnValue == CytaNex.Commands.General.Result.ReturnValues.Success;
+            return dummyCommand.ReturnValue == CytaNex.Commands.General.Result.ReturnValues.EXECUTION_OK;
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.TSEAccount
         {
             Log("Checking user " + pUserID, LogEntryType.Info);
             var userIdReport = "account " + pUserID + " ";
-            if (TSEHelper.CheckUserAccount(pUserID, pPara) != AuthenticationResultEnum.SUCCESS)
+            if (TSEHelper.CheckUserAccount(pUserID, pPara) != AuthenticationResultEnum.Ok)
             {
                 Log(userIdReport + "not accessable", LogEntryType.Error);
                 return false;
@@ -131,7 +131,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.TSEAccount
         private bool UnblockUserIfNeccessary(string pUserID, RepairParameter pPara)
         {
             Log("Checking account " + pUserID, LogEntryType.Info);
-            if (TSEHelper.CheckUserAccount(pUserID, pPara) != AuthenticationResultEnum.SUCCESS)
+            if (TSEHelper.CheckUserAccount(pUserID, pPara) != AuthenticationResultEnum.Ok)
             {
                 Log("user " + pUserID + "could not be logged in", LogEntryType.Error);
                 UnblockUserResult result = TSEHelper.UnblockUser(pUserID, pPara);

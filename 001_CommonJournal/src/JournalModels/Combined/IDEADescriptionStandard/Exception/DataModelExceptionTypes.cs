@@ -1,6 +1,6 @@
 using System;
 
-namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Exception
+namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Exceptions
 {
     /// <summary>
     /// Both members are implicit 0 and 1. MissingRowDataOrigin is the default.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.Rows;
 
-namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Exception
+namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Exceptions
 {
   public  class DataModellException:System.Exception
     {

@@ -209,7 +209,19 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General
         ///     Hinzufügen einer Nachricht zur Datei (nach einem einlesen)
         /// </summary>
         /// <returns></returns>
-        public abstract void AddCSVLine(string pCSVAsString);
+        public virtual void AddCSVLine(string pCSVAsString)
+        {
+            if (string.IsNullOrEmpty(pCSVAsString))
+                return;
+            string xDelimiter = Owner?.TableMetadata?.VariableLength?.ColumnDelimiter;
+            string[] xFields = pCSVAsString.Split(new[] { string.IsNullOrEmpty(xDelimiter) ? ";" : xDelimiter }, System.StringSplitOptions.None);
+            for (int i = 0; i < xFields.Length; i++)
+            {
+                VariableColumn xColumn = GetColumnByIndexFromMetadata(i);
+                if (xColumn != null)
+                    SetPropertyByName(xColumn.Name, xFields[i].Replace("\"", ""));
+            }
+        }
 
         /// <summary>
         ///     Die Schlüsselwerte.

@@ -28,6 +28,11 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General
         /// <summary>
         /// "Generic" Constructor, which all deriving constructors use
         /// </summary>
+        protected AIDEADescriptionTable(String pName, String pDescription, AIDEADescriptionModel pOwner)
+            : this(pName, pDescription, pOwner, null, null, null)
+        {
+        }
+
         protected AIDEADescriptionTable(String pName, String pDescription, AIDEADescriptionModel pOwner,
             List<string> pRequiredFieldNames, List<string> pKeyAttributes, List<string> pRecommendedAttributes,
             TableClass pTableClass = TableClass.None )
@@ -88,10 +93,44 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General
             }
         }
 
-        public abstract List<AIDEADescriptionRow> GetRows();
-        public abstract AIDEADescriptionRow GetRowByIndex(long pSelectedIndex);
-        public abstract Decimal GetControlSum();
-        public abstract int GetRowCount();
+        /// <summary>
+        /// The list held by the table's own Rows property; tables that keep their rows elsewhere
+        /// override the members below.
+        /// </summary>
+        private System.Collections.IList RowList
+        {
+            get
+            {
+                PropertyInfo xRows = GetType().GetProperties().FirstOrDefault(p => p.Name == "Rows");
+                return xRows == null ? null : xRows.GetValue(this) as System.Collections.IList;
+            }
+        }
+
+        public virtual List<AIDEADescriptionRow> GetRows()
+        {
+            var xList = RowList;
+            return xList == null ? new List<AIDEADescriptionRow>() : xList.OfType<AIDEADescriptionRow>().ToList();
+        }
+
+        public virtual AIDEADescriptionRow GetRowByIndex(long pSelectedIndex)
+        {
+            var xRows = GetRows();
+            return pSelectedIndex >= 0 && pSelectedIndex < xRows.Count ? xRows[(int)pSelectedIndex] : null;
+        }
+
+        /// <summary>
+        /// Tables without an amount column have no control sum.
+        /// </summary>
+        public virtual Decimal GetControlSum()
+        {
+            return 0;
+        }
+
+        public virtual int GetRowCount()
+        {
+            var xList = RowList;
+            return xList == null ? 0 : xList.Count;
+        }
 
 
         public abstract List<PropertyInfo> GetAllExportableColumns();
@@ -100,8 +139,39 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General
 
         public abstract DateTime GetStartDate();
 
-        public abstract void AddRow(ADSFinVKRow pRow);
-        public abstract void AddCSVLine(String pCSVLine);
+        /// <summary>
+        /// Adds the row when it is of the table's row type; other rows are ignored.
+        /// </summary>
+        public virtual void AddRow(ADSFinVKRow pRow)
+        {
+            var xList = RowList;
+            Type xRowType = RowType(xList);
+            if (pRow != null && xRowType != null && xRowType.IsInstanceOfType(pRow))
+                xList.Add(pRow);
+        }
+
+        /// <summary>
+        /// Parses one CSV line into a new row of the table's row type and adds it.
+        /// </summary>
+        public virtual void AddCSVLine(String pCSVLine)
+        {
+            var xList = RowList;
+            Type xRowType = RowType(xList);
+            if (xRowType == null || String.IsNullOrEmpty(pCSVLine))
+                return;
+            var xRow = (AIDEADescriptionRow)Activator.CreateInstance(xRowType, this);
+            xRow.AddCSVLine(pCSVLine);
+            xList.Add(xRow);
+        }
+
+        private static Type RowType(System.Collections.IList pList)
+        {
+            if (pList == null) return null;
+            for (Type xType = pList.GetType(); xType != null; xType = xType.BaseType)
+                if (xType.IsGenericType && xType.GetGenericTypeDefinition() == typeof(List<>))
+                    return xType.GetGenericArguments()[0];
+            return null;
+        }
 
 
         private AIDEADescriptionModel Owner { get; set; }

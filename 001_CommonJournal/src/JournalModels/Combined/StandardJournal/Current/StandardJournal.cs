@@ -17,6 +17,7 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Repo
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service.SalesClear;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Searcher;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Validation;
+using Common_Journal.JournalModels.General;
 using Common_Journal.JournalModels.General.DataModel;
 using Common_Journal.JournalModels.General.Interpreter.FileIndex;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;

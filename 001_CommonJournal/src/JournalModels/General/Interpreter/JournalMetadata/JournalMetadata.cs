@@ -1,7 +1,7 @@
 using Common_Journal.General;
 using Common_Journal.General.Enumerals;
 using Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer;
-using MDTD_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

@@ -1,4 +1,4 @@
-using MDTD_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific.Container;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific.Debug;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific.Exception;

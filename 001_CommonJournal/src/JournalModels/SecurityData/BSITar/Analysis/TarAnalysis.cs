@@ -5,7 +5,6 @@ using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Gener
 using CytaNex.LogMessages.ApplicationData.System;
 using CytaNex.LogMessages.Helper;
 using CytaNex.LogMessages.Meta;
-using CytaNex.LogMessages.Network.Transaction;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Tax;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment;
@@ -76,7 +75,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Analysis
                     // The currency is appended only when it is defined. "Cash" and "Cash:EUR" then
                     // form separate series and are never merged.
                     string PaymentTypeString = PaymentAmount.PaymentType.ToString();
-                    if (PaymentAmount.CurrencyCode != CurrencyCodes.Undefined)
+                    if (PaymentAmount.CurrencyCode != CurrencyCodes.Unknown)
                     {
                         PaymentTypeString += ":" + PaymentAmount.CurrencyCode.ToString();
                     }

@@ -66,7 +66,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Converter
               serial = logmessage.ProtocolData.SerialNumber.ToString();
             }
 
-            if (logmessage.ApplicationData.CertifiedDataType == CertifiedDataType.ClientTransactionResultData)
+            if (logmessage.ApplicationData.CertifiedDataType == CertifiedDataType.LogTra)
             {
               var certData = logmessage.ApplicationData.CertifiedData as CertifiedDataTransaction;
               if (certData != null && certData.OperationType == OperationType.FinishTransaction)

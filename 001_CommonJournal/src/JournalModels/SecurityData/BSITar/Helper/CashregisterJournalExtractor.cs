@@ -42,7 +42,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
                     if (
                             msg != null
                             && msg.ApplicationData != null
-                            && msg.ApplicationData.CertifiedDataType == CytaNex.LogMessages.Meta.CertifiedDataType.Transaction
+                            && msg.ApplicationData.CertifiedDataType == CytaNex.LogMessages.Meta.CertifiedDataType.LogTra
                             && msg.ApplicationData.CertifiedData is CertifiedDataTransaction
                         )
                     {
@@ -53,7 +53,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
                                 && certifiedDataTransaction.ProcessData != null
                                 && certifiedDataTransaction.ProcessData.PlainContent != null
                                 && certifiedDataTransaction.ProcessDataType != null
-                                && certifiedDataTransaction.ProcessDataType.AsEnum == CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.AoProcessDataType.Cashregister
+                                && certifiedDataTransaction.ProcessDataType.AsEnum == CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.AoProcessDataType.Kassenbeleg
                                 && certifiedDataTransaction.OperationType != CytaNex.LogMessages.Helper.OperationType.StartTransaction
                             )
                         {

@@ -52,7 +52,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
 
     /// <summary>
     /// Groups invoice process data by manufacturer and client into one byte buffer per key, e.g.
-    /// "Sam4s_" plus the client ID. Only non-shutdown ClientTransactionResultData entries whose
+    /// "Sam4s_" plus the client ID. Only transaction log entries of receipt process data whose
     /// plain content carries a known marker are taken; everything else is skipped without error.
     /// Returns an empty dictionary for null input.
     /// </summary>
@@ -64,7 +64,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
         foreach (var logMessage in pLogMessages)
         {
 
-          if (logMessage != null && logMessage.ApplicationData != null && logMessage.ApplicationData.CertifiedDataType == CertifiedDataType.ClientTransactionResultData)
+          if (logMessage != null && logMessage.ApplicationData != null && logMessage.ApplicationData.CertifiedDataType == CertifiedDataType.LogTra)
           {
             if (logMessage.ApplicationData.CertifiedData is CertifiedDataTransaction)
             {
@@ -72,8 +72,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
               if (logMessageData != null && logMessageData.ProcessData != null  
                                          && logMessageData.ProcessData.PlainContent != null                                         
                                          && logMessageData.ProcessDataType != null
-                                         && logMessageData.ProcessDataType.AsEnum == AoProcessDataType.Invoice 
-                                         && logMessageData.OperationType != OperationType.ShutDown)
+                                         && logMessageData.ProcessDataType.AsEnum == AoProcessDataType.Kassenbeleg)
               {
                 var processDataBytes = logMessageData.ProcessData.PlainContent;
                 if (processDataBytes.Count > 0)

@@ -47,7 +47,7 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData.Helper
 
             //Add Infofile
             string tInfoPath = pDriveLetter + "TSE_INFO.DAT";
-            SBFile infoFile = new SBFile(tInfoPath, SBFileType.Info);
+            SBFile infoFile = new SBFile(tInfoPath, SBFileType.TSEInfo);
             this.Add(infoFile);
 
             //Add TarFiles
@@ -57,13 +57,13 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData.Helper
                 // single-digit indexes, so raising the bound past 9 would yield names like
                 // TSE_TAR.0010.
                 string tTarPath = pDriveLetter + $"TSE_TAR.00{i}";
-                this.Add(new SBFile(tTarPath, SBFileType.CompressedData));
+                this.Add(new SBFile(tTarPath, SBFileType.TSEStorage));
             }
 
             //Add CommFile
             string tCommPath = pDriveLetter + "TSE_COMM.DAT";
             // The communication file is added last, after the info file and the seven tar files.
-            this.Add(new SBFile(tCommPath, SBFileType.Communication));
+            this.Add(new SBFile(tCommPath, SBFileType.TSECommunication));
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData.Helper
                 throw new ArgumentNullException();
 
             //Find CommunicationFile
-            SBFile commFile = this.GetFileByType(SBFileType.Communication);
+            SBFile commFile = this.GetFileByType(SBFileType.TSECommunication);
             if (commFile == null)
             {
                 throw new Exception("CommunicationFile not found");
@@ -140,7 +140,7 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData.Helper
 
                 // Executed means the module is still working, so polling continues without
                 // logging.
-                if (tResponse.ResultCode == ResultCodeEnum.Executed)
+                if (tResponse.ResultCode == ResultCodeEnum.CommandPending)
                 {
                     continue;
                 }
@@ -151,13 +151,13 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData.Helper
 
                     // An incomplete answer is fetched with a follow-up command; each fetch starts
                     // its own 60 second wait and recursion depth is unbounded.
-                    if (tResponse.ResultCode == ResultCodeEnum.CompletionMissing)
+                    if (tResponse.ResultCode == ResultCodeEnum.ResponseReadyToFetch)
                     {
                         //write FetchCommand
                         SwissbitCommand tCommand = new SwissbitCommand(0x83, 0x00, "FetchResponse");
                         return WriteCommand(tCommand, pLogNotes);
                     }
-                    else if (tResponse.ResultCode == ResultCodeEnum.Failure)
+                    else if (tResponse.ResultCode == ResultCodeEnum.Unknown)
                     {
                         // Failure ends the wait and returns the response to the caller instead of
                         // throwing.
@@ -182,7 +182,7 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData.Helper
 
             // Only the first CompressedData file is written, which is TSE_TAR.001 when built from
             // a drive letter.
-            SBFile tarFile = this.GetFileByType(SBFileType.CompressedData);
+            SBFile tarFile = this.GetFileByType(SBFileType.TSEStorage);
             if (tarFile == null || tarFile.AsFileInfo == null)
             {
                 throw new Exception();
@@ -219,18 +219,18 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData.Helper
         {
             Dictionary<SBFileType, List<string>> tFileDefinitions = new Dictionary<SBFileType, List<string>>
             {
-                { SBFileType.Communication, new List<string>() },
-                { SBFileType.Info, new List<string>() },
-                { SBFileType.CompressedData, new List<string>() },
+                { SBFileType.TSECommunication, new List<string>() },
+                { SBFileType.TSEInfo, new List<string>() },
+                { SBFileType.TSEStorage, new List<string>() },
             };
 
-            tFileDefinitions[SBFileType.Info].Add("TSE_INFO.DAT");
-            tFileDefinitions[SBFileType.Communication].Add("TSE_COMM.DAT");
+            tFileDefinitions[SBFileType.TSEInfo].Add("TSE_INFO.DAT");
+            tFileDefinitions[SBFileType.TSECommunication].Add("TSE_COMM.DAT");
 
             for (int i = 1; i <= 7; i++)
             {
                 string tTarfileName = $"TSE_TAR.00{i}";
-                tFileDefinitions[SBFileType.CompressedData].Add(tTarfileName);
+                tFileDefinitions[SBFileType.TSEStorage].Add(tTarfileName);
             }
             return tFileDefinitions;
         }

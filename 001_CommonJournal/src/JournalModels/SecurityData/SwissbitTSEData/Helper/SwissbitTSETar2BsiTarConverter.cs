@@ -102,7 +102,7 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData.Helper
             SwissbitTSEFileList tTSEFiles = new SwissbitTSEFileList(pFiles);
 
             //find cummulative tar filesize
-            SBFile tInfoFile = tTSEFiles.GetFileByType(SBFileType.Info);
+            SBFile tInfoFile = tTSEFiles.GetFileByType(SBFileType.TSEInfo);
             long tTotalTarSize = 0;
 
             // TarExportSize from the info file sets the target; zero means unknown, and then only
@@ -113,7 +113,7 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData.Helper
                 tTotalTarSize = infoContent.TarExportSize;
             }
 
-            SwissbitTSEFileList tTarfiles = tTSEFiles.GetFilesByType(SBFileType.CompressedData);
+            SwissbitTSEFileList tTarfiles = tTSEFiles.GetFilesByType(SBFileType.TSEStorage);
 
             StartProcess("Extracting tar-Container from swissbitFiles", tTotalTarSize);
 

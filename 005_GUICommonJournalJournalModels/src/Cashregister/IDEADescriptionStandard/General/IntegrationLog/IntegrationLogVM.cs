@@ -7,7 +7,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.
     /// <summary>
     /// Wraps one filtered message collection so it can be bound on its own.
     /// </summary>
-    public class IntegrationLogMessagesVM : GUI_Common_Journal.Common.ABaseVM, GUI_Common_Journal.Common.IConvertableViewModel<IntegrationLogMessages>
+    public class IntegrationLogMessagesVM : ABaseVM, IConvertableViewModel<IntegrationLogMessages>
     {
         public IntegrationLogMessagesVM(IntegrationLogMessages pModel)
         {

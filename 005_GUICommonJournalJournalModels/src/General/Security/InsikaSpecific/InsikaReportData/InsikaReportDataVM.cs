@@ -7,7 +7,7 @@ namespace GUI_Common_Journal.JournalModels.General.Security.InsikaSpecific.Insik
     /// <summary>
     /// ViewModel for the InsikaReportData (SecurityElement for NULL Bill)
     /// </summary>
-    public class InsikaReportDataVM : General.AInsikaSecurityElementVM, Common.IConvertableViewModel<Common_Journal.JournalModels.General.Security.InsikaSpecific.InsikaReportData>
+    public class InsikaReportDataVM : General.AInsikaSecurityElementVM, IConvertableViewModel<Common_Journal.JournalModels.General.Security.InsikaSpecific.InsikaReportData>
     {
         #region Constructor
         /// <summary>

@@ -8,7 +8,7 @@ namespace GUI_Common_Journal.JournalModels.General.Security.InsikaSpecific.Insik
     /// <summary>
     /// ViewModel for the InsikaTransaction
     /// </summary>
-    public class InsikaTransactionDataVM : General.AInsikaSecurityElementVM, Common.IConvertableViewModel<Common_Journal.JournalModels.General.Security.InsikaSpecific.InsikaTransactionSecurityElement>
+    public class InsikaTransactionDataVM : General.AInsikaSecurityElementVM, IConvertableViewModel<Common_Journal.JournalModels.General.Security.InsikaSpecific.InsikaTransactionSecurityElement>
     {
       
 

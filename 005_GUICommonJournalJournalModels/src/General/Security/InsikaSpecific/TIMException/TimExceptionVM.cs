@@ -6,7 +6,7 @@ namespace GUI_Common_Journal.JournalModels.General.Security.InsikaSpecific.TIMEx
     /// <summary>
     /// TimExceptionVM
     /// </summary>
-    public class TimExceptionVM : ABaseVM, Common.IConvertableViewModel<Common_Journal.JournalModels.General.Security.InsikaSpecific.Exception.TimException>
+    public class TimExceptionVM : ABaseVM, IConvertableViewModel<Common_Journal.JournalModels.General.Security.InsikaSpecific.Exception.TimException>
     {
         #region c´tor
         /// <summary>

@@ -8,6 +8,7 @@ namespace MD_TSE_GUI.VM.Host.HostStatus
         PoweredDown,
         FactoryDefault,
         Idle,
-        TransactionPending
+        TransactionPending,
+        Uninitialized
     }
 }

@@ -612,7 +612,7 @@ namespace MD_TSE_GUI.VM.Host.PersistentJournal
         /// A receipt is added only when at least one closed transaction is listed; an empty list
         /// adds nothing. A null list throws.
         /// </summary>
-        private void CreateCloseOpenTransactionReceipt(List<long> pTransactionsClosed, ConnectCommandParameterVM pConPara)
+        public void CreateCloseOpenTransactionReceipt(List<long> pTransactionsClosed, ConnectCommandParameterVM pConPara)
         {
             if (pTransactionsClosed == null)
             {

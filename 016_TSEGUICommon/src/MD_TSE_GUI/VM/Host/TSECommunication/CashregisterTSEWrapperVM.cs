@@ -13,14 +13,12 @@ using TSE_GUICommon.Commands.AdditionalCommands.GetTSEInfo;
 using TSE_GUICommon.Commands.AdditionalCommands.Connect.Para;
 using TSE_GUICommon.Commands.AdditionalCommands.Connect.Result;
 using TSE_GUICommon.UserAuth;
-using ICommand = TSE_GUICommon.Commands.General.ICommand;
 using CytaNex.IF;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment;
 using BribeLix.Helper;
 using MD_TSE_GUI.VM.Host.TSECommunication.HostConfig;
 using TSE_GUICommon.Commands.BaseCommands.LoginLogout.UnblockUser;
 using CytaNex.Commands.ComposedCommands.Connect;
-using TSE_GUICommon.Commands.ComposedCommands.UnblockUser;
 using CytaNex.Helper.ByteList;
 using TSE_GUICommon.SpecificTSE;
 
@@ -296,10 +294,10 @@ namespace MD_TSE_GUI.VM.Host.TSECommunication
 
             string serial = GetHostSerial();
             DateTime dateTime = GetHostTime();
-            CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.DSFinVKProcessType type = CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.DSFinVKProcessType.Order;
+            CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.DSFinVKProcessType type = CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.DSFinVKProcessType.AVBestellung;
             if (pIsTraining)
             {
-                type = CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.DSFinVKProcessType.Training;
+                type = CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.DSFinVKProcessType.AVTraining;
             }
 
             LongRunningProcess lrp = new LongRunningProcess()
@@ -365,10 +363,10 @@ namespace MD_TSE_GUI.VM.Host.TSECommunication
 
             string serial = GetHostSerial();
             DateTime dateTime = GetHostTime();
-            CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.DSFinVKProcessType type = CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.DSFinVKProcessType.Financing;
+            CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.DSFinVKProcessType type = CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.DSFinVKProcessType.Beleg;
             if (pIsTraining)
             {
-                type = CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.DSFinVKProcessType.Training;
+                type = CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.DSFinVKProcessType.AVTraining;
             }
 
             ShortRunningProcess process = new ShortRunningProcess()
@@ -714,7 +712,7 @@ namespace MD_TSE_GUI.VM.Host.TSECommunication
             return new ShortRunningProcess()
             {
                 ClientID = this.GetHostSerial(),
-                ProcessType = CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.DSFinVKProcessType.Financing,
+                ProcessType = CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.DSFinVKProcessType.Beleg,
                 DateTime = this.GetHostTime(),
                 ShortProcessID = pShortID
             };

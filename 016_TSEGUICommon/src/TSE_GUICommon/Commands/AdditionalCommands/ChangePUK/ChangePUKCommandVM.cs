@@ -1,4 +1,3 @@
-using CytaNex.Commands.AdditionalCommands.ChangePin;
 using CytaNex.Commands.AdditionalCommands.PinPUKChange;
 using CytaNex.Commands.AdditionalCommands.PinPUKChange.ChangePUK;
 using TSE_GUICommon.Commands.General;

@@ -2,7 +2,6 @@ using CytaNex.Commands.AdditionalCommands.PinPUKChange.ChangePUK;
 using System;
 using TSE_GUICommon.Commands.General.Request;
 using TSE_GUICommon.General;
-using static CytaNex.Context.TSE_Context;
 
 namespace TSE_GUICommon.Commands.AdditionalCommands.ChangePUK
 {

@@ -1,10 +1,8 @@
 using CytaNex.Commands.AdditionalCommands.GetOpenTransactions;
-using CytaNex.Transactions;
 using log4net;
 using System.Collections.ObjectModel;
 using TSE_GUICommon.Commands.General.Response;
 using TSE_GUICommon.General;
-using TSE_GUICommon.Transactions;
 
 namespace TSE_GUICommon.Commands.AdditionalCommands.GetOpenTransactions
 {

@@ -1,4 +1,3 @@
-using CytaNex.Commands.General.Response;
 using TSE_GUICommon.Commands.General.Response;
 using TSE_GUICommon.General;
 using TSE_GUICommon.General.ByteList;

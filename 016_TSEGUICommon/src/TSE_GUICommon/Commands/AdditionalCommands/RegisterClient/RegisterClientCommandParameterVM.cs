@@ -29,6 +29,11 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.RegisterClient
         }
 
         //Model
+        public override void Clear()
+        {
+            ClientID = "";
+        }
+
         public RegisterClientParameter Model { get; set; }
         public void SetValues(RegisterClientParameter pModel)
         {

@@ -31,6 +31,11 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.RegisterTaxID
 
         //IConvertable-Methoden
         // Model
+        public override void Clear()
+        {
+            TaxID = "";
+        }
+
         public RegisterTaxIDParameter Model { get; set; }
         public void SetValues(RegisterTaxIDParameter pModel)
         {

@@ -29,6 +29,11 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.RunSelfTest
 
         //IConvertableViewModel
         //Model
+        public override void Clear()
+        {
+            ClientID = "";
+        }
+
         public RunSelfTestCommandParameter Model { get; set; }
         public void SetValues(RunSelfTestCommandParameter pModel)
         {

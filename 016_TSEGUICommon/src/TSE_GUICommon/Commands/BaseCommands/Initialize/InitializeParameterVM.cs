@@ -30,6 +30,11 @@ namespace TSE_GUICommon.Commands.BaseCommands.Initialize
             }
         }
 
+        public override void Clear()
+        {
+            Description = "";
+        }
+
         public InitializeParameter Model { get; set; }
 
         /// <summary>

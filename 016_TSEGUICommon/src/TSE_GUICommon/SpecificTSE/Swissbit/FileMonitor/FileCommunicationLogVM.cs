@@ -45,7 +45,7 @@ namespace TSE_GUICommon.SpecificTSE.Swissbit.FileMonitor
             if (Owner != null && Owner.Model != null)
             {
                 // For any other model type, the list is left empty and Model is left unchanged.
-                if (Owner.Model is BribeLix.SwissbitTSE swissbitTSE)
+                if (Owner.Model is BribeLix.BribelixTSE swissbitTSE)
                 {
                     swissbitTSE.ClearCommunicationLog();
                     // Null becomes an empty log, so Model is not null after a clear.
@@ -87,7 +87,7 @@ namespace TSE_GUICommon.SpecificTSE.Swissbit.FileMonitor
 
             if (Owner != null && Owner.Model != null)
             {
-                if (Owner.Model is BribeLix.SwissbitTSE swissbitTSE)
+                if (Owner.Model is BribeLix.BribelixTSE swissbitTSE)
                 {
                     BribeLix.Files.FileCommunicationLog log = swissbitTSE.GetCommunicationFileLog();
                     SetValues(log);

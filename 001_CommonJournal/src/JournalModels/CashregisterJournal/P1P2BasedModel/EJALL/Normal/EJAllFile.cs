@@ -12,7 +12,7 @@ using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Record;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.General.Interpreter.FileIndex;
 using Common_Journal.JournalModels.General.OriginInfo;
-using MDSec_Helper_Versioning.DataTypes.Helper;
+using Helper_Versioning.DataTypes.Helper;
 
 namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal
 {

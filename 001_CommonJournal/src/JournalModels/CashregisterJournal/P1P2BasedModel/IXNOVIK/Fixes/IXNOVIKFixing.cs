@@ -3,7 +3,7 @@ using Common_Journal.Helper.Converter;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Enum;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Record;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
-using MDTD_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using System;
 using System.Collections.Generic;
 

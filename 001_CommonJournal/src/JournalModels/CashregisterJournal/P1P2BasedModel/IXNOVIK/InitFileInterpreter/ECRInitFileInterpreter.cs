@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using Common_Journal.General.Enumerals;
-using MDTD_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 
 namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK.InitFileInterpreter
 {

@@ -1,5 +1,5 @@
 using Common_Journal.General.Enumerals;
-using MDTD_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 
 namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK.InitFileInterpreter
 {

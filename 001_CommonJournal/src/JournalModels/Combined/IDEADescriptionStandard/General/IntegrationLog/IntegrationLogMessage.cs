@@ -1,5 +1,5 @@
 using Common_Journal.TypeBase;
-using MDTD_Helper_Versioning;
+using Helper_Versioning;
 
 namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.IntegrationLog
 {

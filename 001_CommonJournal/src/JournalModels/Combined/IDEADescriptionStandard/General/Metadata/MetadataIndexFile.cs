@@ -8,6 +8,7 @@ using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.Meta
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.Metadata.DataSet.Media.Table;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Helper;
 using Common_Journal.JournalModels.General.DataModel;
+using JetBrains.Annotations;
 
 namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.Metadata
 {

@@ -1,5 +1,5 @@
 using Common_Journal.TypeBase;
-using MDTD_Helper_Versioning;
+using Helper_Versioning;
 using System.Net.Mail;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.Metadata.DataSet.Media;
 using Common_Journal.JournalModels.General.OriginInfo;

@@ -1,5 +1,5 @@
 using Common_Journal.TypeBase;
-using MDTD_Helper_Versioning;
+using Helper_Versioning;
 using System;
 using System.Net.Mail;
 using System.Reflection;

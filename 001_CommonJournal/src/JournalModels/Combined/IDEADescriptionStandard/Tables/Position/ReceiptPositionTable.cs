@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using ServiceStack.Text;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Receipt;
-using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Exception;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Exceptions;
 
 namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Position
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Exception;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Exceptions;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Receipt;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Report.General;

@@ -21,6 +21,7 @@ using Common_Journal.JournalModels.General.Analysis.AnalysisResult;
 using Common_Journal.JournalModels.General.Security.BsiLog;
 using Common_Journal.JournalModels.SecurityData.StandardJournalSec;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General;
+using AnalysisParameter = Common_Journal.JournalModels.General.Analysis.AnalysisParameter;
 
 namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Analysis
 {
@@ -564,6 +565,58 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Analysis
             {
                 typeof (ReceiptNumberProgressionTest),
                 typeof (ReportNumberProgressionTest)
+            };
+            return RunValidationTestList(testIDs, pPara);
+        }
+
+        /// <summary>
+        /// Counts the logins of each clerk per interval, keyed "ID: Name" (the ID alone when the
+        /// name is empty), as the cash-register journal analyzer does.
+        /// </summary>
+        protected override DataPointList<string, string> GetLoginInfo(AnalysisParameter.AnalyzeParameter pPara)
+        {
+            if (pPara == null) throw new ArgumentNullException();
+
+            var result = new DataPointList<string, string>();
+            var model = GetModel();
+            if (model == null || model.Receipts == null)
+            {
+                return result;
+            }
+            var dateFilter = pPara.InterpretationParameter.DateFilter;
+            foreach (var receipt in model.Receipts)
+            {
+                var clerkChange = receipt as Receipt.Registration.ClerkChange.ClerkChangeReceipt;
+                if (clerkChange == null || clerkChange.Header == null || clerkChange.LoggedInClerks == null) continue;
+                if (dateFilter != null && !dateFilter.Contains(clerkChange.Header.DateTime)) continue;
+                foreach (var clerk in clerkChange.LoggedInClerks)
+                {
+                    if (clerk == null) continue;
+                    string name = string.IsNullOrEmpty(clerk.ClerkName) ? clerk.ClerkID.ToString() : clerk.ClerkID + ": " + clerk.ClerkName;
+                    result.AddOrAggregateByValueID(name, CreateDateByInterval(clerkChange.Header.DateTime, pPara.AnalysisInterval), Decimal.One);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Runs the tests on the content of the receipts: positions, payments and taxes.
+        /// </summary>
+        protected override DataPointList<string, string> DataQualityCheck(AnalysisParameter.AnalyzeParameter pPara)
+        {
+            if (pPara == null) throw new ArgumentNullException();
+
+            var model = GetModel();
+            if (model == null || model.Validator == null)
+            {
+                return new DataPointList<string, string>();
+            }
+            model.Validator.InitTests(model);
+            var testIDs = new List<Type>
+            {
+                typeof (PositionValidationTest),
+                typeof (ReceiptPaymentValidationTest),
+                typeof (ReceiptTaxesValidationTest)
             };
             return RunValidationTestList(testIDs, pPara);
         }

@@ -14,7 +14,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
         /// and registers every test against that copy, so the tests never see the caller's receipt
         /// order.
         /// </summary>
-        public override void InitTests(General.DataModel.AJournalDataModel pModelToValidate)
+        public override void InitTests(JournalModels.General.DataModel.AJournalDataModel pModelToValidate)
         {
             StandardJournal journal = pModelToValidate as StandardJournal;          
             // The copy is always created, even when the input is not a StandardJournal, so the

@@ -1,6 +1,6 @@
 using System.Globalization;
 using System;
-using MDTD_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 
 namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Helper
 {

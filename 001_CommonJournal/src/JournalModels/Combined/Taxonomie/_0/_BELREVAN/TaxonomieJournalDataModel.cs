@@ -20,15 +20,10 @@ using Common_Journal.JournalModels.General.AttributeInformation.Enumerals;
 using Common_Journal.JournalModels.General.DataModel;
 using Common_Journal.JournalModels.General.Interpreter.FileIndex;
 using Common_Journal.Mathematic;
-using CytaNex.Common.CashpointClosingRequest;
-using CytaNex.Common.TransactionRequest;
-using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Company.Location;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes;
-using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxDefinition;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Schema;
-using TaxationRateClassification = Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Head.VatDefinition.TaxationRateClassification;
 
 namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN
 {

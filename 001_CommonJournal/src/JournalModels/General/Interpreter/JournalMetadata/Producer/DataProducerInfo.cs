@@ -96,8 +96,8 @@ namespace Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Produ
             // throwing.
             try
             {
-                MDTD_Helper_Versioning.DataTypes.SoftwareVersionNumber version =
-                    new MDTD_Helper_Versioning.DataTypes.SoftwareVersionNumber(SoftwareVersion);
+                Helper_Versioning.DataTypes.SoftwareVersionNumber version =
+                    new Helper_Versioning.DataTypes.SoftwareVersionNumber(SoftwareVersion);
 
                 if (version.IsZeroVersion()) return false;
 
@@ -197,10 +197,10 @@ namespace Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Produ
                     {
                         // Compares versions parsed from SoftwareName, not SoftwareVersion, which
                         // the completeness check used.
-                        MDTD_Helper_Versioning.DataTypes.SoftwareVersionNumber newVersion =
-                            new MDTD_Helper_Versioning.DataTypes.SoftwareVersionNumber(registerInfo.SoftwareName);
-                        MDTD_Helper_Versioning.DataTypes.SoftwareVersionNumber ergVersion =
-                            new MDTD_Helper_Versioning.DataTypes.SoftwareVersionNumber(erg.SoftwareName);
+                        Helper_Versioning.DataTypes.SoftwareVersionNumber newVersion =
+                            new Helper_Versioning.DataTypes.SoftwareVersionNumber(registerInfo.SoftwareName);
+                        Helper_Versioning.DataTypes.SoftwareVersionNumber ergVersion =
+                            new Helper_Versioning.DataTypes.SoftwareVersionNumber(erg.SoftwareName);
 
                         if (ergVersion.SmallerThan(newVersion))
                         {

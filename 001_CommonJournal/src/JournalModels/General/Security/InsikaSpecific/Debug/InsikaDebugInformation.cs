@@ -1,4 +1,4 @@
-using MDTD_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using System;
 using System.Collections.Generic;
 

@@ -4,7 +4,7 @@ using Common_Journal.JournalModels.General.OriginInfo;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific.Certificate;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific.Hash;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific.Info.Taxpayer;
-using MDTD_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 
 namespace Common_Journal.JournalModels.General.Security.InsikaSpecific.Info
 {

@@ -18,7 +18,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Validator.Tests
         /// Constructor with journal
         /// </summary>
         /// <param name="pJournal"></param>
-        public InvoiceSumTest(CytaNex.LogMessages.SecurityLogMessages.SignaturCreationDevice.BSIConform.BsiTar pJournal)
+        public InvoiceSumTest(BsiTar pJournal)
             : base(pJournal, "InvoiceSumTest", "Checks, if the paymentSums and TaxSums are equal")
         {
         }
@@ -50,7 +50,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Validator.Tests
                 {
                     this.ReportMainProgress(1);
                     DataOriginInfo dataOrigin = this.CreateDataOrigin(message);
-                    if (message != null && message.ApplicationData != null && message.ApplicationData.CertifiedDataType == CertifiedDataType.Transaction)
+                    if (message != null && message.ApplicationData != null && message.ApplicationData.CertifiedDataType == CertifiedDataType.LogTra)
                     {
                         CertifiedDataTransaction certifiedDataTransaction = message.ApplicationData.CertifiedData as CertifiedDataTransaction;
                         // Only finished invoice transactions carry the final tax and payment
@@ -59,7 +59,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Validator.Tests
                                 certifiedDataTransaction != null
                                 && certifiedDataTransaction.OperationType == OperationType.FinishTransaction
                                 && certifiedDataTransaction.ProcessDataType != null
-                                && certifiedDataTransaction.ProcessDataType.AsEnum == AoProcessDataType.Invoice
+                                && certifiedDataTransaction.ProcessDataType.AsEnum == AoProcessDataType.Kassenbeleg
                                 && certifiedDataTransaction.ProcessData is InvoiceProcessData
                             )
                         {
@@ -83,9 +83,9 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Validator.Tests
                             details.AddExpectedAndCurrentValue(taxsum, paymentSum);
                             if (details.HasValueMissmatch())
                             {
-                                // Payments that contain the foreign currency code DV_by only give
+                                // Payments that contain the a currency other than EUR only give
                                 // a warning, because their sum need not equal the tax sum.
-                                if (processdata.PaymentAmounts != null && processdata.PaymentAmounts.ContainsForeignCurrency(CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment.CurrencyCodes.DV_by))
+                                if (processdata.PaymentAmounts != null && processdata.PaymentAmounts.ContainsForeignCurrency(CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment.CurrencyCodes.EUR))
                                 {
                                     this.AddValidationWarning("Sum of taxes and Sum of payments do not match (foreign currency exist)", details, dataOrigin);
                                 }

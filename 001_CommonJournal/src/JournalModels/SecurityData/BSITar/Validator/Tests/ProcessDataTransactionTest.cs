@@ -16,7 +16,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Validator.Tests
         /// Constructor with journal
         /// </summary>
         /// <param name="pJournal"></param>
-        public ProcessDataTransactionTest(CytaNex.LogMessages.SecurityLogMessages.SignaturCreationDevice.BSIConform.BsiTar pJournal)
+        public ProcessDataTransactionTest(BsiTar pJournal)
             : base(pJournal, "Processdata format-test", "Tests, if the format for cashregister-specfic-data is well known")
         {
         }
@@ -46,7 +46,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Validator.Tests
                 {
                     this.ReportMainProgress(1);
                     DataOriginInfo dataOrigin = this.CreateDataOrigin(message);
-                    if (message != null && message.ApplicationData != null && message.ApplicationData.CertifiedDataType == CertifiedDataType.Transaction)
+                    if (message != null && message.ApplicationData != null && message.ApplicationData.CertifiedDataType == CertifiedDataType.LogTra)
                     {
                         CertifiedDataTransaction certifiedDataTransaction = message.ApplicationData.CertifiedData as CertifiedDataTransaction;
 
@@ -60,7 +60,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Validator.Tests
                         {
                             // A missing ProcessDataType is reported but does not stop the checks
                             // that follow, so one message can get several results.
-                            if (certifiedDataTransaction.ProcessDataType == null || certifiedDataTransaction.ProcessDataType.AsEnum == AoProcessDataType.NotSet)
+                            if (certifiedDataTransaction.ProcessDataType == null || certifiedDataTransaction.ProcessDataType.AsEnum == AoProcessDataType.Unknown)
                             {
                                 this.AddValidationError("ProcessDataType is not set", null, dataOrigin);
                             }

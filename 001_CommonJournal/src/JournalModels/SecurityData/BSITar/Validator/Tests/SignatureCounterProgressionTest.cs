@@ -13,7 +13,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Validator.Tests
         /// Constructor with journal
         /// </summary>
         /// <param name="pJournal"></param>
-        public SignatureCounterProgressionTest(CytaNex.LogMessages.SecurityLogMessages.SignaturCreationDevice.BSIConform.BsiTar pJournal)
+        public SignatureCounterProgressionTest(BsiTar pJournal)
             : base(pJournal, "SignatureCounterProgressionTest", "Checks progression of signatureCounter")
         {
         }

@@ -2,7 +2,6 @@ using CytaNex.LogMessages;
 using CytaNex.LogMessages.ApplicationData.Transaction;
 using CytaNex.LogMessages.Helper;
 using CytaNex.LogMessages.Meta;
-using CytaNex.LogMessages.SecurityLogMessages.SignaturCreationDevice.BSIConform;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.General.Validation.Details;
 
@@ -49,7 +48,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Validator.Tests
                 {
                     this.ReportMainProgress(1);
                     DataOriginInfo dataOrigin = this.CreateDataOrigin(message);
-                    if (message != null && message.ApplicationData != null && message.ApplicationData.CertifiedDataType == CertifiedDataType.Transaction)
+                    if (message != null && message.ApplicationData != null && message.ApplicationData.CertifiedDataType == CertifiedDataType.LogTra)
                     {
                         CertifiedDataTransaction certifiedDataTransaction = message.ApplicationData.CertifiedData as CertifiedDataTransaction;
                         if (certifiedDataTransaction != null && certifiedDataTransaction.OperationType == OperationType.StartTransaction)

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.JournalFilter.DateFilter
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.JournalFilter.DateFilter
 {
     public class DateFilterDTO : AFilterDTO
     {
@@ -36,34 +36,6 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.JournalFilter.Dat
         {
             DateFrom = new DateTime(pYear, pMonth, 1);
             DateTo = new DateTime(pYear, pMonth, DateTime.DaysInMonth(pYear, pMonth));
-        }
-    }
-
-    public class MonthList : List<MonthDTO>
-    {
-        public bool ContainsMonth(int pYear, int pMonth)
-        {
-            return GetMonth(pYear, pMonth) != null;
-        }
-
-        /// <summary>
-        /// Returns the first entry for that year and month, skipping null entries; null when none
-        /// matches.
-        /// </summary>
-        public MonthDTO GetMonth(int pYear, int pMonth)
-        {
-            foreach (var month in this)
-            {
-                if (month != null)
-                {
-                    if (month.Year == pYear && month.Month == pMonth)
-                    {
-                        return month;
-                    }
-                }
-            }
-
-            return null;
         }
     }
 

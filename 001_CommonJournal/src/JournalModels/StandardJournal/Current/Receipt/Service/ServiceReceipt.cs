@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using Common_Journal.JournalModels.General.ReceiptTypeEnum;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Service
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service
 {
     public class ServiceReceipt : AReceipt
     {

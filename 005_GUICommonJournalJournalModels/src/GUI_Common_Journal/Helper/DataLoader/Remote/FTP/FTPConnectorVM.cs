@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using GUI_Common_Journal.Common;
 using GUI_Common_Journal.Common.ListViewModel;
-using MDTD_Helper_Versioning.DataTypes.Helper;
+using Helper_Versioning.DataTypes.Helper;
 
 namespace GUI_Common_Journal.Helper.DataLoader.Remote.FTP
 {

@@ -5,7 +5,7 @@ using Common_Journal.JournalModels.General.Validation;
 
 namespace GUI_Common_Journal.JournalModels.General.Validation.Validator.Test.TestList
 {
-    public class ValidationTestListVM : GUI_Common_Journal.Common.ListViewModel.ListVM<ValidationTestVM>, IConvertableViewModel<ValidationTestList>
+    public class ValidationTestListVM : ListVM<ValidationTestVM>, IConvertableViewModel<ValidationTestList>
     {
         public JournalModelValidatorVM Owner { get; set; }
 

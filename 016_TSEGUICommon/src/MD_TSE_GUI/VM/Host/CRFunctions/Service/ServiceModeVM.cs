@@ -1,8 +1,6 @@
 using System.Windows;
 
-using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.SignOnAndSignOff;
 
-using SwissbitTerminalDriver.Containers.TimeAdjust;
 
 using TSE_GUICommon.General;
 using TSE_GUICommon.ReceiptData;

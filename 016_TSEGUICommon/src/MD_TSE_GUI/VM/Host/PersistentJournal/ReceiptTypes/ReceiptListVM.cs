@@ -5,7 +5,6 @@ using MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.Normal;
 using MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.Table;
 using MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.Service;
 using MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.ReceiptComponents.Head;
-using TSE_GUICommon.Log;
 
 namespace MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes
 {

@@ -298,7 +298,7 @@ namespace MD_TSE_GUI.VM.TSE.TestHelper.TestConnection
                 return;
             }
 
-            if (lResult.ConnectionState == ConnectionState.Error)
+            if (lResult.ConnectionState == ConnectionState.NotConnected)
             {
                 if (lResult.Exception is BribeLix.Helper.TSEAuthenticationException) //auch kein 'gescheites' Interface
                 {

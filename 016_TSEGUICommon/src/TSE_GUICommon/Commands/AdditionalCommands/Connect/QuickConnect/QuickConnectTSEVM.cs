@@ -371,7 +371,7 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.Connect.QuickConnect
             {
                 var result = new ConnectCommandResult
                 {
-                    ConnectionState = ConnectionState.InvalidTSEState,
+                    ConnectionState = ConnectionState.NotConnected,
                     Exception = exc,
                 };
 
@@ -387,7 +387,7 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.Connect.QuickConnect
             {
                 var result = new ConnectCommandResult
                 {
-                    ConnectionState = ConnectionState.InvalidTSEState,
+                    ConnectionState = ConnectionState.NotConnected,
                 };
                 if (Log != null)
                 {
@@ -402,7 +402,7 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.Connect.QuickConnect
             {
                 var result = new ConnectCommandResult
                 {
-                    ConnectionState = ConnectionState.InvalidTSEState
+                    ConnectionState = ConnectionState.NotConnected
                 };
                 if (Log != null)
                 {
@@ -460,7 +460,7 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.Connect.QuickConnect
                 var authExc = pExc as TSEAuthenticationException;
                 if (authExc != null)
                 {
-                    if (authExc.AuthResult == AuthenticationResultEnum.UserCredentialsBlocked)
+                    if (authExc.AuthResult == AuthenticationResultEnum.PinIsBlocked)
                     {
                         Log.Info("The PIN of the TSE is blocked. Showing Userblocked view");
                         SetView(ViewType.UserBlocked);

@@ -1,5 +1,4 @@
 using CytaNex.Commands.ComposedCommands.Connect;
-using CytaNex.Helper.String;
 using TSE_GUICommon.Commands.General.Response;
 using TSE_GUICommon.General;
 

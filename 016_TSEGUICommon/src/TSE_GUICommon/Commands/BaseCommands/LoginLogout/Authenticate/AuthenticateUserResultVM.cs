@@ -2,7 +2,6 @@ using CytaNex.Commands.BaseCommands.LoginLogOut.Authenticate;
 using System.Windows.Media;
 using TSE_GUICommon.Commands.General;
 using TSE_GUICommon.Commands.General.Response;
-using TSE_GUICommon.Factories;
 using TSE_GUICommon.General;
 
 namespace TSE_GUICommon.Commands.BaseCommands.LoginLogout.Authenticate

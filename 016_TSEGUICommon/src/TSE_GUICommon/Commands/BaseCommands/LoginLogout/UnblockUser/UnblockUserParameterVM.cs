@@ -19,6 +19,13 @@ namespace TSE_GUICommon.Commands.BaseCommands.LoginLogout.UnblockUser
             SetValues(pModel);
         }
 
+        public override void Clear()
+        {
+            PUK = "";
+            NewPin = "";
+            UserID = "";
+        }
+
         public UnblockUserParameter Model { get; set; }
         /// <summary>
         /// A null model is replaced with an empty one so the three fields can be read from it.

@@ -5,7 +5,6 @@ using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Enum;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Helper;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Interpreter;
 using Common_Journal.JournalModels.General.Interpreter.FileIndex;
-using SwissBit.ECR.JournalParser.Journal.Fetcher;
 using System;
 using System.IO;
 using System.Linq;

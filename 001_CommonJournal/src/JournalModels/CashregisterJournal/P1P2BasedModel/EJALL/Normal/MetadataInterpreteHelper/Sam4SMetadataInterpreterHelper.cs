@@ -1,5 +1,5 @@
 using Common_Journal.General.Enumerals;
-using DORTERIO_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 using System;
 using System.Linq;
 

@@ -12,7 +12,6 @@ using Common_Journal.JournalModels.CashregisterJournal.UniqueRecordTypes;
 using Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer;
 using Common_Journal.JournalModels.General.Searcher;
 using Common_Journal.ModelDescription.EJOURNAL;
-using SwissBit.ECR.JournalParser.Journal.Producer.eJournal;
 using Newtonsoft.Json;
 
 namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal.Searcher

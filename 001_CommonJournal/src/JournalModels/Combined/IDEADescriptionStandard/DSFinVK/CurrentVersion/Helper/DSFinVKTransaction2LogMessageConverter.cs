@@ -17,6 +17,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
     using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice;
     using CytaNex.Helper.ByteList;
     using CytaNex.LogMessages.Meta;
+    using SignatureAlgorithm = CytaNex.LogMessages.Meta.SignatureAlgorithm;
     using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General;
     using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment;
     using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes;

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
 using Common_Journal.JournalModels.General;
 
+using ReceiptTypeEnum = Common_Journal.JournalModels.General.ReceiptTypeEnum;
+
 namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Programming
 {
 	public class ProgrammingReceipt : AReceipt

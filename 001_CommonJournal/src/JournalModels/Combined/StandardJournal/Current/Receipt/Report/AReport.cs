@@ -6,6 +6,8 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.Curr
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
 using Common_Journal.JournalModels.General;
 
+using ReceiptTypeEnum = Common_Journal.JournalModels.General.ReceiptTypeEnum;
+
 namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report
 {
     /// <summary>

@@ -1,5 +1,6 @@
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.Combined.StandardJournal;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.HeaderFooter.Logo;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.HeaderFooter.Logo;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.General.PostPreDataInformation
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General.PostPreDataInformation
 {
     /// <summary>
     /// Text lines and logo for a receipt block; PreDataInformation and PostDataInformation share

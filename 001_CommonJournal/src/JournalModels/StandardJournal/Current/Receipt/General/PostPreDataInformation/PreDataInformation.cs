@@ -1,4 +1,4 @@
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.General.PostPreDataInformation
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General.PostPreDataInformation
 {
     /// <summary>
     /// Receipt text block that comes before the receipt data.

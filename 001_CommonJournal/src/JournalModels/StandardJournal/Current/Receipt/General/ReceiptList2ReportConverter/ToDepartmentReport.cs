@@ -1,8 +1,8 @@
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.DepartmentReport;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.DepartmentReport;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.General.ReceiptList2ReportConverter
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General.ReceiptList2ReportConverter
 {
   /// <summary>
   /// Turns a receipt list into a report of sales per department.

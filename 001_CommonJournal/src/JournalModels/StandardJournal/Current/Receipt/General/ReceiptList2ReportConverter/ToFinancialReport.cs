@@ -1,11 +1,11 @@
 using System;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.NoSale;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.FinancialReport;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.Measures.List;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.Measures.Single;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.NoSale;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.FinancialReport;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.List;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.Single;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.General.ReceiptList2ReportConverter
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General.ReceiptList2ReportConverter
 {
   public static class ToFinancialReport
   {

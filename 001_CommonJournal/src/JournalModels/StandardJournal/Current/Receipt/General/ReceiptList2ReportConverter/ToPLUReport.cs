@@ -1,16 +1,16 @@
 using System.Linq;
-using Common_Journal.JournalModels.StandardJournal.Current.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Position;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Position.Cancel;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Position.ChargeDiscount;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Position.Plu;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Position.PositionList;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Position.Return;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.PluReport;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.Cancel;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.ChargeDiscount;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.Plu;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.PositionList;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.Return;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.PluReport;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.General.ReceiptList2ReportConverter
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General.ReceiptList2ReportConverter
 {
   public static class ToPLUReport
   {

@@ -1,4 +1,4 @@
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract
 {
     /// <summary>
     /// Base for number wrappers. The int and long constructors both store the value into a long.

@@ -1,8 +1,10 @@
 using System;
 using Common_Journal.JournalModels.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract
+using ReceiptTypeEnum = Common_Journal.JournalModels.General.ReceiptTypeEnum;
+
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract
 {
   [Serializable]
   public class ARegistrationReceipt : AReceipt

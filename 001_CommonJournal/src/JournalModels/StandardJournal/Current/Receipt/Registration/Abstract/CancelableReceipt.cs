@@ -1,6 +1,6 @@
 using System;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract
 {
   [Serializable]
   public abstract class CancelableReceipt : ARegistrationReceipt

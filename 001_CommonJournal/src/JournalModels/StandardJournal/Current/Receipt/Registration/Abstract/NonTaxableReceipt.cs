@@ -1,6 +1,6 @@
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract
 {
     /// <summary>
     /// Abstract registration receipt marking a receipt that carries no tax. It adds no members of

@@ -1,7 +1,7 @@
 using System;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Position.PositionList;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.PositionList;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract
 {
   [Serializable]
   public abstract class RegistrationReceiptWithPositions : CancelableReceipt

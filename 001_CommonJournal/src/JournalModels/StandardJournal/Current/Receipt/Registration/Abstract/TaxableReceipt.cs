@@ -1,7 +1,7 @@
 using System;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Tax;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Tax;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract
 {
   [Serializable]
   public class TaxableReceipt: PayableReceipt

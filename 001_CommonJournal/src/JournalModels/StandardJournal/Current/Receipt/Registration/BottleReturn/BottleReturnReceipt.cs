@@ -1,6 +1,6 @@
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.BottleReturn
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.BottleReturn
 {
     /// <summary>
     /// Registration receipt for bottle returns. It adds no members to ARegistrationReceipt.

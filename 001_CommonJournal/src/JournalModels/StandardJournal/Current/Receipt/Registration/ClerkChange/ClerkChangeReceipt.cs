@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Common_Journal.JournalModels.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.ClerkChange
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.ClerkChange
 {
     /// <summary>
     /// Records which clerks logged in and which logged off. Both lists start as null.

@@ -1,7 +1,7 @@
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.DirectAccounting
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting
 {
   /// <summary>
   /// A taxable receipt with no members beyond those of its base.

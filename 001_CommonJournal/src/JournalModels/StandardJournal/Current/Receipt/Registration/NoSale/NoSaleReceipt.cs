@@ -1,4 +1,4 @@
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.NoSale
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.NoSale
 {
     /// <summary>
     /// Receipt with no data of its own beyond the base class.

@@ -1,6 +1,6 @@
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Order
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Order
 {
     /// <summary>
     /// Order receipt with positions, tied to a table by TableID.

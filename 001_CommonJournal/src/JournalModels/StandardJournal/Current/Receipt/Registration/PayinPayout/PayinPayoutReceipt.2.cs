@@ -1,4 +1,4 @@
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.PayinPayout
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.PayinPayout
 {
     /// <summary>
     /// Type hierarchy: a loan is a kind of pay-in, and a pickup is a kind of pay-out.

@@ -1,9 +1,9 @@
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Position;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Tax;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Tax;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.PayinPayout
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.PayinPayout
 {
     /// <summary>
     /// Payable but not taxable. It carries positions and payments, but no tax list.

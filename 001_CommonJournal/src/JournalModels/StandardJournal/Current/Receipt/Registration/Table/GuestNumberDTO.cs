@@ -1,7 +1,7 @@
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.Balance;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.Balance;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table
 {
     /// <summary>
     /// Guest count; the number itself is kept by the base class.

@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
-using Journal.Helper;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.Measures
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures
 {
     public class Counter
     {

@@ -1,12 +1,12 @@
-using Common_Journal.JournalModels.StandardJournal.Current.General.AccountableItems.Department;
-using Common_Journal.JournalModels.StandardJournal.Current.Position;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Tax;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Serialization;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Service.GroupingClear.UnknownClearingTypes;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Service.Training;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.AccountableItems.Department;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Position;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Tax;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Serialization;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service.GroupingClear.UnknownClearingTypes;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service.Training;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Service.SalesClear
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service.SalesClear
 {
     /// <summary>
     /// Ein Beleg, der einen Einzelbeleg an den NAP übergibt, der von einem Report heraufgebucht wurde.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Service.SoftwareUpdate
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service.SoftwareUpdate
 {
     /// <summary>
     /// Service receipt that records a software change as the old and new version text.

@@ -15,9 +15,9 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Programming.PaymentTypes
         {
             // All three are in EUR; IDs 2 and 3 share the DebitCard type and differ only by ID and
             // name.
-            PaymentTypes.Add(new PaymentElementVM(1, DSFinVKPaymentType.Cash, CurrencyCodes.EUR, "Cash"));
-            PaymentTypes.Add(new PaymentElementVM(2, DSFinVKPaymentType.DebitCard, CurrencyCodes.EUR, "EC"));
-            PaymentTypes.Add(new PaymentElementVM(3, DSFinVKPaymentType.DebitCard, CurrencyCodes.EUR, "Credit"));
+            PaymentTypes.Add(new PaymentElementVM(1, DSFinVKPaymentType.Bar, CurrencyCodes.EUR, "Cash"));
+            PaymentTypes.Add(new PaymentElementVM(2, DSFinVKPaymentType.ECKarte, CurrencyCodes.EUR, "EC"));
+            PaymentTypes.Add(new PaymentElementVM(3, DSFinVKPaymentType.ECKarte, CurrencyCodes.EUR, "Credit"));
         }
 
         /// <summary>

@@ -130,7 +130,7 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Registration.Tables
                 // The invoice takes the table's position list itself; table.Reset then gives the
                 // table a new empty list instead of clearing that one.
                 invoice.PositionList = table.Positions;
-                invoice.AddFullPaymentByType(DSFinVKPaymentType.CSH, CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment.CurrencyCodes.EUR, "Cash");
+                invoice.AddFullPaymentByType(DSFinVKPaymentType.Bar, CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment.CurrencyCodes.EUR, "Cash");
                 table.Reset();
             }
         }

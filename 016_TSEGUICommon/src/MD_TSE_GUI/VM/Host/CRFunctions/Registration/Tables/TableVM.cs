@@ -74,7 +74,7 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Registration.Tables
 
         public Boolean HasPositions()
         {
-            return false;
+            return Positions.Items.Count > 0;
         }
 
         /// <summary>

@@ -97,7 +97,7 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Service.TSEUtilityMenu
             // visible after the info is printed.
             SerialLastKnownTSE = result.SerialTSE.Model;
 
-            Owner.Journal.AddTSEInfoReceipt(userlist.Model, GetConnectionParameter(), CytaNex.Commands.ComposedCommands.Connect.ConnectionState.UnknownTSE, false);
+            Owner.Journal.AddTSEInfoReceipt(userlist.Model, GetConnectionParameter(), CytaNex.Commands.ComposedCommands.Connect.ConnectionState.Connected, false);
         }
 
         private ConnectCommandParameterVM GetConnectionParameter()
@@ -299,6 +299,7 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Service.TSEUtilityMenu
 
         private void SyncTimeCommandExecute(Object obj)
         {
+            DoTimeSync();
         }
 
         private bool SyncTimeCommandCanExecute(Object obj)

@@ -1,11 +1,7 @@
 using System.Windows;
 
-using CytaNex.LogMessages.ApplicationData.SecurityMechanismData;
-using CytaNex.LogMessages.ApplicationData.SecurityMechanismData.SecureElementData;
-using CytaNex.LogMessages.ApplicationData.Transaction.AuditData.Metadata;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice;
-using CytaNex.LogMessages.SigningProcessData;
 
 using log4net;
 using log4net.Core;

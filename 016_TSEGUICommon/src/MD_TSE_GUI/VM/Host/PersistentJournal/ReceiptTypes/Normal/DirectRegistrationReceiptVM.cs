@@ -1,20 +1,7 @@
-using CytaNex.LogMessages.ApplicationData.SecurityMechanismData;
-using CytaNex.LogMessages.ApplicationData.Transaction.AuditData;
-using CytaNex.LogMessages.ApplicationData.Transaction.AuditData.Metadata;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice;
-using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.InvoiceData;
-using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.InvoiceData.InvoiceStart;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes;
-using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Reports;
-using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.SignOnAndSignOff;
-using CytaNex.LogMessages.ApplicationData.Transaction.General.Finish;
-using CytaNex.LogMessages.ApplicationData.Transaction.General.Init;
-using CytaNex.LogMessages.ApplicationData.Transaction.General.LogMessages;
-using CytaNex.LogMessages.ApplicationData.Transaction.General.SelfTests;
-using CytaNex.LogMessages.ApplicationData.Transaction.RemittanceData;
-using SwissbitTerminalDriver.Containers.ReceiptSigning;
 
 using MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.General;
 using MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.ReceiptComponents.Head;
@@ -201,7 +188,7 @@ namespace MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.Normal
                 // Paid minus owed, so the value is negative. For example, 10.00 owed and 8.00 paid
                 // gives -2.00.
                 decimal lReturnMoney = lPaid  - lPaymentAmount;
-                PaymentElementVM lReturn = new PaymentElementVM(1, DSFinVKPaymentType.Cash, pCurrencyCode, "") { Value = lReturnMoney, IndividualCaption = "Return Money" };
+                PaymentElementVM lReturn = new PaymentElementVM(1, DSFinVKPaymentType.Bar, pCurrencyCode, "") { Value = lReturnMoney, IndividualCaption = "Return Money" };
                 PaymentElementList.Add(lReturn);
 
                 OnReceiptFinished();

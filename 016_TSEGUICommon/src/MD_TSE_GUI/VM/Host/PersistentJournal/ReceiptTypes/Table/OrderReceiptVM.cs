@@ -1,6 +1,5 @@
 using MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.ReceiptComponents.Positions;
 using TSE_GUICommon.Commands.AdditionalCommands.Connect.Para;
-using TSE_GUICommon.MessageVMs.Order.Request;
 using MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.General;
 using MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.Service.ERInit;
 

@@ -1,6 +1,5 @@
 using System;
 using CytaNex.Commands.BaseCommands.Export.Filter.Client;
-using CytaNex.Commands.BaseCommands.Export.Filter.General;
 using TSE_GUICommon.Commands.BaseCommands.Export.Filter.General;
 using TSE_GUICommon.General;
 

@@ -1,5 +1,4 @@
 using CytaNex.Helper.ByteList;
-using CytaNex.IF.Anchor;
 using CytaNex.IF.LogMessageLink;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Record;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.HeaderFooter.Header;

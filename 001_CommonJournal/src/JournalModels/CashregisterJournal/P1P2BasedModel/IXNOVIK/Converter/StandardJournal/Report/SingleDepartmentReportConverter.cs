@@ -1,7 +1,6 @@
 using System;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Cashflow;
-using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Clerk;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.AccountableItems.Department;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Record;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.DepartmentReport;

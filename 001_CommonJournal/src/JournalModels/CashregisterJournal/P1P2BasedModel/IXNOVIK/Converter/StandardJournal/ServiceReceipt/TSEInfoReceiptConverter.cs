@@ -5,7 +5,7 @@ using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Record;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service.TSE;
 using CytaNex.Helper.ByteList;
 using CytaNex.State;
-using MDTD_Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes;
 
 namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK.Converter.StandardJournal.ServiceReceipt
 {

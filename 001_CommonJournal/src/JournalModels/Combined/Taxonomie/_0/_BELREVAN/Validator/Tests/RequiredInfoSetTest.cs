@@ -10,7 +10,6 @@ using System;
 using System.Linq;
 using Common_Journal.General.ISO;
 using Common_Journal.JournalModels.General.Validation.Details;
-using Version = Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Head.Version;
 
 namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Validator.Tests
 {

@@ -1,7 +1,6 @@
 using Common_Journal.JournalModels.General.Validation;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Transaction;
-using Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Head.CashStatement;
 using Common_Journal.JournalModels.General.OriginInfo;
 using Common_Journal.JournalModels.General.Validation.Details;
 using Common_Journal.Mathematic;

@@ -6,7 +6,6 @@ using Common_Journal.JournalModels.General.OriginInfo;
 using Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Transaction.TransactionData;
 using Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Transaction.TransactionData.Line;
 using System;
-using Version = Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Transaction.Version;
 
 namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Validator.Tests
 {

@@ -1,8 +1,8 @@
 using System;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Position.PositionList;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.PositionList;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.Balance
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.Balance
 {
     /// <summary>
     /// Table receipt carrying the table balance after the change (Balance) and before it

@@ -1,4 +1,4 @@
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.General
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.General
 {
     /// <summary>
     /// Base for receipts that move positions from this table to TargetTable.

@@ -1,9 +1,9 @@
 using System;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.Invoice;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.Invoice;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.General
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.General
 {
   [Serializable]
   public abstract class ATableReceipt : TaxableReceipt

@@ -1,7 +1,7 @@
 using System;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.HeaderFooter.Header;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.HeaderFooter.Header;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.Invoice
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.Invoice
 {
     /// <summary>
     /// Correction of a table invoice; the payment after correction is kept apart in

@@ -1,6 +1,6 @@
 using System;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.Invoice
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.Invoice
 {
     /// <summary>
     /// Table invoice with extra details such as date, location, reason and number of persons.

@@ -1,7 +1,7 @@
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.General;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.Invoice
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.Invoice
 {
     /// <summary>
     /// An invoice with no members of its own.

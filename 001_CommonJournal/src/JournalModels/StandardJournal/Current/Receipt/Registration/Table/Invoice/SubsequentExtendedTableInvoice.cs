@@ -1,6 +1,6 @@
 using System;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.Invoice
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.Invoice
 {
     [Serializable]
     public class SubsequentExtendedTableInvoice : ExtendedTableInvoice

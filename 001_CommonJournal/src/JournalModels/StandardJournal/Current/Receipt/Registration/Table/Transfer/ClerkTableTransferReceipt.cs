@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Common_Journal.JournalModels.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Line;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.Balance;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.General;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Line;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.Balance;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.General;
 using Helper_Versioning;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.Transfer
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.Transfer
 {
     /// <summary>
     /// One clerk's tables passed to another clerk, each table with its balance change, and the

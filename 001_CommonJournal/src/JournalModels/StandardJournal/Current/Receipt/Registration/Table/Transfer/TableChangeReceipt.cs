@@ -1,6 +1,6 @@
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.General;
 
-namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Table.Transfer
+namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.Transfer
 {
     /// <summary>
     /// Table change; moves positions to TargetTable.

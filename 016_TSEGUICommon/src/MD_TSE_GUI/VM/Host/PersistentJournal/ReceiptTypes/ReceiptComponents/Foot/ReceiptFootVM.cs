@@ -1,8 +1,6 @@
 using System.Windows;
 
-using CytaNex.LogMessages.ApplicationData.SecurityMechanismData;
 
-using SwissbitTerminalDriver.Containers.ReceiptSigning;
 
 using TSE_GUICommon;
 using TSE_GUICommon.General;

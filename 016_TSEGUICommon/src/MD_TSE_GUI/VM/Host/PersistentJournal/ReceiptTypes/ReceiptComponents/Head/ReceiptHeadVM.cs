@@ -1,10 +1,7 @@
 using System;
 using System.Windows;
 
-using CytaNex.LogMessages.ApplicationData.SecurityMechanismData;
-using CytaNex.LogMessages.SigningProcessData;
 
-using SwissbitTerminalDriver.RequestState;
 
 using TSE_GUICommon;
 using TSE_GUICommon.General;

@@ -86,80 +86,80 @@ namespace MD_TSE_GUI.VM.TSE.TestHelper.StateCreator.Parameter.StateSelection {
                 case TSETestStateEnum.FactoryNew:
                     retval = "A factory new TSE";
                     break;
-                case TSETestStateEnum.Default:
+                case TSETestStateEnum.InitializedStandard:
                     retval = "An initialized TSE, setup with Standard-Credentials; No transactions made";
                     break;
-                case TSETestStateEnum.Default_ChangedAdminPin:
+                case TSETestStateEnum.InitializedCustomCredentials:
                     retval = "An initialized TSE, setup with Custom-Credentials; No transactions made";
                     break;
-                case TSETestStateEnum.Working:
+                case TSETestStateEnum.OpenTransactionsExists:
                     retval = "An initialized TSE, setup with Standard-Credentials; Some open transactions exists";
                     break;
-                case TSETestStateEnum.Working_Closed:
+                case TSETestStateEnum.ClosedTransactionsExists:
                     retval = "An initialized TSE, setup with Standard-Credentials; Some closed transactions exists";
                     break;
-                case TSETestStateEnum.Working_Unregistered:
+                case TSETestStateEnum.OtherClientOnly:
                     retval = "An initialized TSE, setup with Standard-Credentials; cashregister was setup by another client, so current client is not registered in TSE.";
                     break;
-                case TSETestStateEnum.Working_OverpopulatedWithClients:
+                case TSETestStateEnum.MultipleOtherClients:
                     retval = "An initialized TSE, setup with Standard-Credentials; cashregister was setup by another client and was used by many clients, so current client is not registered in TSE but many other clients are";
                     break;
-                case TSETestStateEnum.Working_OverpopulatedWithClients_OpenTransactions:
+                case TSETestStateEnum.MultipleClientsOpenTransactions:
                     retval = "An initialized TSE, setup with Standard-Credentials; cashregister was setup by another client and was used by many clients, so current client is not registered in TSE but many other clients are. These open clients has left open transactions on TSE";
                     break;
-                case TSETestStateEnum.UserSpace_AlmostFull:
+                case TSETestStateEnum.UserSpaceAlmostFull:
                     retval = "An initialized TSE, setup with Standard-Credentials; Tse user-space is almost full";
                     break;
-                case TSETestStateEnum.Working_OtherCashregister:
+                case TSETestStateEnum.InitializedStandardOtherClient:
                     retval = "An initialized TSE, setup with Standard-Credentials from another client";
                     break;
-                case TSETestStateEnum.Overpopulated_SDCard_ModeUserSpace:
+                case TSETestStateEnum.UserSpaceFull:
                     retval = "An initialized TSE, setup with Standard-Credentials. The UserSpace of the SD-Card-Mode-Range is almost full";
                     break;
-                case TSETestStateEnum.Closed_WorkingCashregister:
+                case TSETestStateEnum.TSEDeactivated:
                     retval = "TSE was used for a few transactions with one client initialize with standard-credentials. Now it is deactivated";
                     break;
-                case TSETestStateEnum.Working_CashregisterCredentialsBlocked:
+                case TSETestStateEnum.AdminPinBlocked:
                     retval = "An initialized TSE, setup with Standard-Credentials. The admin could not be logged in several time, so the access has been blocked";
                     break;
-                case TSETestStateEnum.Working_TimeAdministratorCredentialsBlocked:
+                case TSETestStateEnum.TimeAdminPinBlocked:
                     retval = "An initialized TSE, setup with Standard-Credentials. The time-admin could not be logged in several time, so the access has been blocked";
                     break;
-                case TSETestStateEnum.Not_Initialized:
+                case TSETestStateEnum.PartlyInitialized:
                     retval = "not a full initialized TSE";
                     break;
                 
-                case TSETestStateEnum.Default_ChangedPUK:
+                case TSETestStateEnum.AdminPinBlockedCustomCredentials:
                     retval = "an initialize TSE, but admin-pin was blocked. TSE is using a custom PUK";
                     break;
                 
-                case TSETestStateEnum.Working_OversizedLogmessage:
+                case TSETestStateEnum.OversizedLogMessage:
                     retval = "an initialize TSE, an oversized logMessage is created";
                     break;
                 
                 // The text itself warns that this state uses up the device, so preparing it on one
                 // test device is advised.
-                case TSETestStateEnum.Working_HighSignatureCounter:
+                case TSETestStateEnum.HighSignatureCounter:
                     retval = "creates a highSignature-counter. Note: Maybe its a good idea just to prepare ONE TSE with that. It is a bit wasting for the TSE";
                     break;
                 
-                case TSETestStateEnum.Default_OtherTimeAdmin:
+                case TSETestStateEnum.TimeAdminPINsetAnotherValue:
                     retval = "Creates a TSE with standard-credentials, but another timeAdminPIN";
                     break;
                 
-                case TSETestStateEnum.Working_OtherCashregister_ChangedCredentials:
+                case TSETestStateEnum.OtherClientWithCustomCredentials:
                     retval = "Creates a TSE with custom-credentials from another client";
                     break;
                 
-                case TSETestStateEnum.AdminIsBlocked_Unregistered:
+                case TSETestStateEnum.AdminPinBlockedOtherClient:
                     retval = "Blocks the adminPIN. The current cashregister is not registered as client";
                     break;
                 
-                case TSETestStateEnum.Working_CashregisterPUKBlocked:
+                case TSETestStateEnum.AdminPINAndPUKBlocked:
                     retval = "Creates a TSE where the PUK is blocked";
                     break;
                 
-                case TSETestStateEnum.Working_CashregisterCredentialsAlmostBlocked:
+                case TSETestStateEnum.CustomCredentialsAdminPINAndPUKAlmostBlocked:
                     retval = "Creates a TSE where the AdminPIN and PUK is almost blocked (Custom credentials)";
                     break;
 

@@ -9,7 +9,7 @@ namespace TSE_GUICommon.CertifiedData.Transaction.ProcessData.AEAO146a.Invoice.P
   /// Wraps a PaymentAmounts model as a list of PaymentAmountVM items; one item may exist per
   /// payment type when built through AddOrAggregate.
   /// </summary>
-  public class PaymentListVM : ListVM<PaymentAmountVM>, IConvertableViewModel<PaymentAmounts>
+  public partial class PaymentListVM : ListVM<PaymentAmountVM>, IConvertableViewModel<PaymentAmounts>
   {
 
 
@@ -94,7 +94,7 @@ namespace TSE_GUICommon.CertifiedData.Transaction.ProcessData.AEAO146a.Invoice.P
     private void AddNewCommandExecute(object pObj)
     {
       // A new row always starts as 10 in cash.
-      AddNew(10m, DSFinVKPaymentType.Cash);
+      AddNew(10m, DSFinVKPaymentType.Bar);
     }
 
     private bool AddNewCommandCanExecute(object pObj)

@@ -7,73 +7,14 @@ namespace TSE_GUICommon.CertifiedData.Transaction.ProcessData.AEAO146a.Invoice.P
     /// List of payment amounts, with at most one entry per payment type when filled by
     /// AddOrAggregate.
     /// </summary>
-    public class PaymentListVM : ListVM<PaymentAmountVM>, IConvertableViewModel<PaymentAmounts> {
-        private RelayCommand mAdd;
-
-        public PaymentListVM(PaymentAmounts pModel) {
-            SetValues(pModel);
-        }
-
-        public PaymentListVM() {
-            SetValues(null);
-        }
-
-
-        public PaymentAmounts Model { get; set; }
-
-        public void SetValues(PaymentAmounts pModel) {
-            if (pModel == null) {
-                pModel = new PaymentAmounts();
-            }
-            Model = pModel;
-            // Appends to any existing items rather than replacing them.
-            foreach (var amount in Model) {
-                Add(new PaymentAmountVM(amount));
-            }
-        }
-
-        public PaymentAmounts ToDataTransferObject() {
-            if (Model == null) {
-                Model = new PaymentAmounts();;
-            }
-            // Clears and refills the model, so removed items disappear. Unlike the tax list, Items
-            // is not checked for null.
-            Model.Clear();
-            foreach (var model in Items) {
-                Model.Add(model.ToDataTransferObject());
-            }
-            return Model;
-        }
-
-        public RelayCommand AddNewCommand {
-            get {
-                if (mAdd == null) {
-                    mAdd = new RelayCommand(AddCommandExecute, AddCommandCanExecute);
-                }
-                return mAdd;
-            }
-        }
-
-        private void AddCommandExecute(object obj) {
-            Add(new PaymentAmountVM());
-        }
-
-        private bool AddCommandCanExecute(object obj) {
-            return true;
-        }
-
-        public void AddOrAggregate(PaymentListVM pOther) {
-            foreach (var paymentAmount in pOther.Items) {
-                AddOrAggregate(paymentAmount);
-            }
-        }
+    public partial class PaymentListVM : ListVM<PaymentAmountVM>, IConvertableViewModel<PaymentAmounts> {
 
         /// <summary>
         /// Books a bare amount under payment type Wert_1.
         /// </summary>
         public void AddOrAggregate(decimal pAmount) {
             var defaultPaymentAmount = new PaymentAmountVM(new PaymentAmount() {
-                PaymentType = DSFinVKPaymentType.Wert_1,
+                PaymentType = DSFinVKPaymentType.Bar,
                 Amount = pAmount
             });
             AddOrAggregate(defaultPaymentAmount);
@@ -93,20 +34,6 @@ namespace TSE_GUICommon.CertifiedData.Transaction.ProcessData.AEAO146a.Invoice.P
             }
         }
 
-        public void AddRange(PaymentListVM paymentAmounts) {
-            if (paymentAmounts != null) {
-                if (Items == null) {
-                    SetEmptyList();
-                }
-                // Appends the instances without merging, so types may repeat.
-                Items.AddRange(paymentAmounts.Items);
-            }
-        }
-
-        private void SetEmptyList() {
-            Items = new System.Collections.ObjectModel.ObservableCollection<PaymentAmountVM>();
-        }
-
         public PaymentAmountVM GetAmountByPaymentType(
             PaymentAmountVM paymentAmount) {
            return GetAmountByPaymentType(paymentAmount.PaymentType);
@@ -123,22 +50,5 @@ namespace TSE_GUICommon.CertifiedData.Transaction.ProcessData.AEAO146a.Invoice.P
             return null;
         }
 
-        /// <summary>
-        /// Unlike the tax list, the reversed copies are not added to this list; only the result
-        /// holds them. Returns null when there are no items.
-        /// </summary>
-        public PaymentListVM CancelAll() {
-            if (Items != null) {
-                PaymentListVM result = new PaymentListVM();
-                foreach (var paymentAmount in Items) {
-                    PaymentAmountVM reversedPayment = new PaymentAmountVM(paymentAmount);
-                    reversedPayment.ReverseValues();
-                    result.Add(reversedPayment);
-                }
-                return result;    
-            }
-            return null;
-            
-        }
     }
 }

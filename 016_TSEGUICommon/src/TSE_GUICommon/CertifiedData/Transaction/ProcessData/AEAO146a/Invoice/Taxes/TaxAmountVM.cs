@@ -73,7 +73,7 @@ namespace TSE_GUICommon.CertifiedData.Transaction.ProcessData.AEAO146a.Invoice.T
             if (pModel == null) {
                 pModel = new TaxAmount();
             }
-            this.Class = TaxClassification.OhneMwSt;
+            this.Class = TaxClassification.Taxfree;
             this.Amount = pModel.GrossAmount;
             this.Rate = pModel.Rate;
             // Overwrites the classification set just above, so a model always wins over the

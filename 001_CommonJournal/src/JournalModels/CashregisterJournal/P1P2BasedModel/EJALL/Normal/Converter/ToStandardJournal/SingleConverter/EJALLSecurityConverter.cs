@@ -1,16 +1,11 @@
 using System;
 using System.ComponentModel;
-using CytaNex.Exceptions;
 using CytaNex.Helper.ByteList;
-using CytaNex.IF.Cryptography;
 using CytaNex.IF.LogMessageLink;
 using Common_Journal.Helper.Converter;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Enum;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Exceptions;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Record;
-using Common_Journal.JournalModels.Combined.StandardJournal.Current.Security.Clerk;
-using Common_Journal.JournalModels.Combined.StandardJournal.Current.Security.LogMessage;
-using Common_Journal.JournalModels.Combined.StandardJournal.Current.Security.PublicKey;
 
 namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal.Converter.ToStandardJournal.SingleConverter
 {

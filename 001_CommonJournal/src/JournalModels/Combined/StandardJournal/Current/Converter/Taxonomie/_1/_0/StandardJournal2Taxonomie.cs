@@ -472,9 +472,9 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
           return  TaxonomieFormatter.DateToTaxoTimestamp(endDateTime);
         }
 
-        private static CashStatement GenerateCashstatementFromTransactions(Common_Journal.JournalModels.Combined.Taxonomie.Current.Transaction.Transactions pTransactions)
+        private static Combined.Taxonomie.Current.CashStatement.CashStatement GenerateCashstatementFromTransactions(Common_Journal.JournalModels.Combined.Taxonomie.Current.Transaction.Transactions pTransactions)
         {
-            return new CashStatement()
+            return new Combined.Taxonomie.Current.CashStatement.CashStatement()
             {
                 business_cases = pTransactions.GetAllAgreggatedBusinessCases(true),
                 payment = pTransactions.GetAllAggregatedPayments(true)

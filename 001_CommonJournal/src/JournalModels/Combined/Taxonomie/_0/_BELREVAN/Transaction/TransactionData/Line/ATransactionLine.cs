@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.CashStatement.BusinessCase;
-using Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.CashStatement.BusinessCase.BCTypes;
 using Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General;
 using Common_Journal.SimpleSerializer.Attributes;
 using Newtonsoft.Json;

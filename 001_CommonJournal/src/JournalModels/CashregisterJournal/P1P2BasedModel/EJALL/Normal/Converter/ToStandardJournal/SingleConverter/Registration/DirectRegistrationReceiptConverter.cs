@@ -18,14 +18,12 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Regi
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment.Elements;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.Cancel;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.Tip;
-using CytaNex.RetrievalAggregation;
 
 namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal.Converter.ToStandardJournal.SingleConverter.Registration
 {
     using System.Linq;
     using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.PartialReceipt;
     using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Enum;
-    using CytaNex.LogMessages.BaseData.MetaData.RetrievalAggregation.Time;
     /// <summary>
     /// Converts one electronic journal entry (header record plus its content records) into a
     /// standard registration receipt. Tax rates seen here are kept in the static LastTaxDefinitions

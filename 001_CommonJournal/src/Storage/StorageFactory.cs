@@ -1,0 +1,59 @@
+using System.Configuration;
+using System.IO;
+using BribeLix.Helper;
+using Common_Journal.Storage.General;
+using Common_Journal.Storage.GenericStorages.LocalStorage;
+using Common_Journal.Storage.TSE;
+
+namespace Common_Journal.Storage
+{
+    /// <summary>
+    /// Finds the media of this machine: every ready removable volume, as a Swissbit TSE storage
+    /// when the TSE detector recognises it. The appSettings key RemovableVolumeFolder may name a
+    /// folder that stands for a removable volume (e.g. a stand-in TSE drive) on machines that show
+    /// none.
+    /// </summary>
+    public class StorageFactory
+    {
+        public const string RemovableVolumeFolderKey = "RemovableVolumeFolder";
+
+        private static StorageFactory mInstance;
+
+        public static StorageFactory Instance
+        {
+            get { return mInstance ?? (mInstance = new StorageFactory()); }
+        }
+
+        public StorageList GetAll()
+        {
+            var ret = new StorageList();
+            foreach (var drive in DriveInfo.GetDrives())
+            {
+                if (drive.DriveType == DriveType.Removable && drive.IsReady)
+                {
+                    ret.Add(CreateRemovable(drive.Name));
+                }
+            }
+            var folder = ConfigurationManager.AppSettings[RemovableVolumeFolderKey];
+            if (!string.IsNullOrEmpty(folder) && Directory.Exists(folder))
+            {
+                ret.Add(CreateRemovable(folder));
+            }
+            return ret;
+        }
+
+        public StorageList GetAll(StorageType pType)
+        {
+            return GetAll().GetByType(pType);
+        }
+
+        private static RemovableLocalStorage CreateRemovable(string pRootPath)
+        {
+            if (SwissbitTSEDetector.IsSwissbitTSE(pRootPath))
+            {
+                return new SwissbitStorage(pRootPath);
+            }
+            return new RemovableLocalStorage(pRootPath);
+        }
+    }
+}

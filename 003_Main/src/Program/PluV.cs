@@ -1,0 +1,109 @@
+using System;
+using System.Windows.Forms;
+using Common.Define;
+using Main.AppLibrary;
+using Main.BaseForm;
+using Main.MainForm;
+using BtnList = Common.Define.ConstDefine.BtnList;
+
+namespace Main.Program
+{
+    /// <summary>
+    /// The item (PLU) screen: the list of items on the left, the fields of the selected ones on the
+    /// right. Insert adds an item with a new code, Delete removes the selected ones; Save stores
+    /// them, Up/Down read them from or send them to the register.
+    /// </summary>
+    public class PluV : BaseEditForm
+    {
+        public MainFormV mainFormV;
+        public bool isGallon;
+        public ConstDefine.CommDirection CommDirection;
+        public PluC Controller;
+        private bool loading;
+
+        public PluV(MainFormV _mainFormV)
+        {
+            mainFormV = _mainFormV;
+            Controller = new PluC(this, mainFormV.selectedEcr);
+            EditViews.AddButtons(this, mainFormV, () => Controller.CheckValueChanged(), () => Controller.Save(),
+                d => { CommDirection = d; Controller.UpDown(); });
+            dgvList.MultiSelect = true;
+            dgvList.SelectionChanged += (s, e) =>
+            {
+                if (dgvList.SelectedRows.Count == 0 || loading || dgvOption.RowCount == 0) return;
+                loading = true;
+                Controller.UpdateControls(dgvList.SelectedRows[dgvList.SelectedRows.Count - 1].Index);
+                loading = false;
+            };
+            EditViews.CommitCheckBoxes(dgvOption);
+            EditViews.OnUserEdit(dgvOption, () => { if (!loading) Controller.SaveTempBuf(); });
+            dgvList.KeyDown += (s, e) =>
+            {
+                if (e.KeyCode == Keys.Insert) AddPlu(MainFormC.InputName(Resources.Language.DescList.PLU_CODE));
+                else if (e.KeyCode == Keys.Delete) Controller.RemovePlu();
+            };
+            Load += (s, e) => { loading = true; Controller.DecimalPlace = Controller.GetDecimalPlace(); Controller.LoadForm(); loading = false; };
+        }
+
+        /// <summary>Adds an item with this code unless one has it already (then that one is selected).</summary>
+        public void AddPlu(string _code)
+        {
+            ulong code;
+            if (!ulong.TryParse(_code, out code)) return;
+            loading = true;
+            dgvOption[1, 0].Value = code.ToString();
+            if (!Controller.CheckCodeExist()) Controller.CreatePlu();
+            loading = false;
+        }
+    }
+
+    /// <summary>What the edit screens share: their tool bar and grid behaviour.</summary>
+    public static class EditViews
+    {
+        /// <summary>Home, Back (to the program list), Save, Up, Down, Favorite and Help; leaving asks to save unsaved edits.</summary>
+        public static void AddButtons(BasePanelForm _view, MainFormV _main, Action _leave, Action _save, Action<ConstDefine.CommDirection> _upDown)
+        {
+            int x = 0;
+            Control bar = _view.splitContainer1.Panel1;
+            AppLib_UI.CreateButtons(bar, x++, 0, BtnList.Home, (s, e) => { _leave(); _main.ShowChildForm(MainFormV.FormList.Home); });
+            AppLib_UI.CreateButtons(bar, x++, 0, BtnList.Back, (s, e) => { _leave(); _main.ShowChildForm(MainFormV.FormList.ProgramEdit); });
+            if (_save != null) AppLib_UI.CreateButtons(bar, x++, 0, BtnList.Save, (s, e) => _save());
+            if (_upDown != null)
+            {
+                AppLib_UI.CreateButtons(bar, x++, 0, BtnList.Up, (s, e) => _upDown(ConstDefine.CommDirection.UP));
+                AppLib_UI.CreateButtons(bar, x++, 0, BtnList.Down, (s, e) => _upDown(ConstDefine.CommDirection.DOWN));
+            }
+            AppLib_UI.CreateButtons(bar, x++, 0, BtnList.Favorite, (s, e) =>
+            {
+                if (MainFormM.SearchFavorite(_main.CurrentView)) return;
+                MainFormM.InsertFavorite(_main.CurrentView);
+                _main.Controller.UpdateFavorTreeview();
+            });
+            AppLib_UI.CreateButtons(bar, x++, 0, BtnList.Help, (s, e) =>
+                new HelpV(_main.CurrentView.ToString(), MainFormV.CurrentLocationX + MainFormV.CurrentWidth / 2, MainFormV.CurrentLocationY + MainFormV.CurrentHeight / 2).Show());
+        }
+
+        /// <summary>
+        /// Runs _edited when the user changes a value cell (column 1) of the grid; values the screen
+        /// itself fills in do not count.
+        /// </summary>
+        public static void OnUserEdit(DataGridView _dgv, Action _edited)
+        {
+            _dgv.CellValueChanged += (s, e) =>
+            {
+                if (e.ColumnIndex == 1 && e.RowIndex >= 0 && _dgv.IsCurrentCellInEditMode && _dgv.CurrentCell.RowIndex == e.RowIndex)
+                    _edited();
+            };
+        }
+
+        /// <summary>A ticked check box counts as a change at once, not only when the cell is left.</summary>
+        public static void CommitCheckBoxes(DataGridView _dgv)
+        {
+            _dgv.CurrentCellDirtyStateChanged += (s, e) =>
+            {
+                if (_dgv.IsCurrentCellDirty && _dgv.CurrentCell is DataGridViewCheckBoxCell)
+                    _dgv.CommitEdit(DataGridViewDataErrorContexts.Commit);
+            };
+        }
+    }
+}

@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Common;
+using Common.Define;
+using Common.EcrData;
+using Common.EcrData.Report;
+using Main.Communication;
+using Main.Resources.Language;
+
+namespace Main.Report
+{
+    /// <summary>
+    /// What the description/count/total reports share: each has its table TB_REP_xxx (as TB_REP_GROUP)
+    /// and reads X1, X2, Z1 or Z2 from the register as GroupReportM does.
+    /// </summary>
+    static class DescReport
+    {
+        private static SQLiteDatabase db = SQLiteDatabase.getObject();
+
+        private static void Ensure(string _table)
+        {
+            using (SQLiteConnection conn = new SQLiteConnection(SQLiteDatabase.DbConnection))
+            {
+                conn.Open();
+                using (SQLiteCommand cmd = new SQLiteCommand("CREATE TABLE IF NOT EXISTS " + _table + " (ID INTEGER, STORE_ID INTEGER, REG_ID INTEGER, DATE_TIME TEXT, TYPE TEXT, DESC TEXT, COUNT TEXT, TOTAL TEXT)", conn))
+                    cmd.ExecuteNonQuery();
+            }
+        }
+
+        public static void ReportUp<TX1, TX2, TZ1, TZ2>(string _table, CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo)
+            where TX1 : DescBasicReport, new() where TX2 : DescBasicReport, new() where TZ1 : DescBasicReport, new() where TZ2 : DescBasicReport, new()
+        {
+            try
+            {
+                string datetime = _rptInfo.DateTime ?? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                switch (_rptInfo.Type)
+                {
+                    case ConstDefine.RptType.X1: Up<TX1>(_table, _comm, _storeid, _regid, _rptInfo.Type, datetime); break;
+                    case ConstDefine.RptType.X2: Up<TX2>(_table, _comm, _storeid, _regid, _rptInfo.Type, datetime); break;
+                    case ConstDefine.RptType.Z1: Up<TZ1>(_table, _comm, _storeid, _regid, _rptInfo.Type, datetime); break;
+                    case ConstDefine.RptType.Z2: Up<TZ2>(_table, _comm, _storeid, _regid, _rptInfo.Type, datetime); break;
+                }
+            }
+            catch (TimeoutException)
+            {
+                throw new Exception(DescList.TIME_OUT);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(ex.Message == "nack" ? DescList.NACK : ex.Message);
+            }
+        }
+
+        public static void Up<T>(string _table, CommC _comm, int _storeid, int _regid, ConstDefine.RptType _type, string _datetime) where T : DescBasicReport, new()
+        {
+            EcrData<T> data = new EcrData<T>();
+            _comm.pgmUp<T>(data);
+            Ensure(_table);
+            using (SQLiteConnection conn = new SQLiteConnection(SQLiteDatabase.DbConnection))
+            {
+                conn.Open();
+                using (SQLiteTransaction trans = conn.BeginTransaction())
+                using (SQLiteCommand cmd = new SQLiteCommand(conn))
+                {
+                    for (int i = 0; i < data.UnitCount; i++)
+                    {
+                        cmd.CommandText = db.GetInsertQuery(_table, new Dictionary<string, string> {
+                            { "ID", i.ToString() }, { "STORE_ID", _storeid.ToString() }, { "REG_ID", _regid.ToString() },
+                            { "DATE_TIME", _datetime }, { "TYPE", _type.ToString() }, { "DESC", data.DataUnit[i].Description.Replace("'", "''") },
+                            { "COUNT", data.DataUnit[i].Count.ToString() }, { "TOTAL", data.DataUnit[i].Total.ToString() } });
+                        cmd.ExecuteNonQuery();
+                    }
+                    trans.Commit();
+                }
+            }
+        }
+
+        public static DataTable SelectReport(string _table, int _storeid, int _regid, ReportInfo _rptInfo)
+        {
+            Ensure(_table);
+            using (SQLiteConnection conn = new SQLiteConnection(SQLiteDatabase.DbConnection))
+            using (SQLiteCommand cmd = new SQLiteCommand("SELECT DESC, COUNT, TOTAL FROM " + _table + " WHERE STORE_ID = @s AND REG_ID = @r AND TYPE = @t AND DATE_TIME = @d ORDER BY ID", conn))
+            {
+                cmd.Parameters.AddWithValue("@s", _storeid);
+                cmd.Parameters.AddWithValue("@r", _regid);
+                cmd.Parameters.AddWithValue("@t", _rptInfo.Type.ToString());
+                cmd.Parameters.AddWithValue("@d", _rptInfo.DateTime ?? "");
+                DataTable dt = new DataTable();
+                using (SQLiteDataAdapter adapter = new SQLiteDataAdapter(cmd)) adapter.Fill(dt);
+                return dt;
+            }
+        }
+    }
+
+    /// <summary>The financial report as the register sends it: description, count and total per line.</summary>
+    class FinancialReportM
+    {
+        const string tableName = "TB_REP_FINANCIAL";
+        public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo) { DescReport.ReportUp<FinancialReportX1, FinancialReportX2, FinancialReportZ1, FinancialReportZ2>(tableName, _comm, _storeid, _regid, _rptInfo); }
+        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
+    }
+
+    /// <summary>The time report as the register sends it: description, count and total per line.</summary>
+    class TimeReportM
+    {
+        const string tableName = "TB_REP_TIME";
+        public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo) { DescReport.ReportUp<TimeReportX1, TimeReportX2, TimeReportZ1, TimeReportZ2>(tableName, _comm, _storeid, _regid, _rptInfo); }
+        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
+    }
+
+    /// <summary>The plu report as the register sends it: description, count and total per line.</summary>
+    class PluReportM
+    {
+        const string tableName = "TB_REP_PLU";
+        public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo) { DescReport.ReportUp<PluReportX1, PluReportX2, PluReportZ1, PluReportZ2>(tableName, _comm, _storeid, _regid, _rptInfo); }
+        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
+    }
+
+    /// <summary>The clerk report as the register sends it: description, count and total per line.</summary>
+    class ClerkReportM
+    {
+        const string tableName = "TB_REP_CLERK";
+        public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo) { DescReport.ReportUp<ClerkReportX1, ClerkReportX2, ClerkReportZ1, ClerkReportZ2>(tableName, _comm, _storeid, _regid, _rptInfo); }
+        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
+
+        /// <summary>The clerks of the report: one line per clerk.</summary>
+        public static DataTable SelectClkDescTable(int _storeid, int _regid, ReportInfo _rptInfo) { return SelectReport(_storeid, _regid, _rptInfo); }
+
+        /// <summary>The line of the clerk at _index in SelectClkDescTable.</summary>
+        public static DataTable SelectReport(int _storeid, int _regid, int _index, ReportInfo _rptInfo)
+        {
+            DataTable all = SelectReport(_storeid, _regid, _rptInfo);
+            DataTable one = all.Clone();
+            if (_index >= 0 && _index < all.Rows.Count) one.ImportRow(all.Rows[_index]);
+            return one;
+        }
+
+        /// <summary>The items sold by the clerk at _index: this register's clerk report carries none, so the list is empty.</summary>
+        public static DataTable SelectClkRepPluCode(int _storeid, int _regid, int _index, ReportInfo _rptInfo)
+        {
+            DataTable dt = SelectReport(_storeid, _regid, _index, _rptInfo).Clone();
+            return dt;
+        }
+    }
+
+    /// <summary>The stock report as the register sends it: description, count and total per line.</summary>
+    class StockReportM
+    {
+        const string tableName = "TB_REP_STOCK";
+        public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo) { DescReport.ReportUp<StockReportX1, StockReportX2, StockReportZ1, StockReportZ2>(tableName, _comm, _storeid, _regid, _rptInfo); }
+        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
+    }
+
+    /// <summary>The trainfinancial report as the register sends it: description, count and total per line.</summary>
+    class TrainFinancialReportM
+    {
+        const string tableName = "TB_REP_TRAIN_FINANCIAL";
+        public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo) { DescReport.ReportUp<TrainFinancialReportX1, TrainFinancialReportX2, TrainFinancialReportZ1, TrainFinancialReportZ2>(tableName, _comm, _storeid, _regid, _rptInfo); }
+        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
+    }
+
+    /// <summary>The minimumstock report as the register sends it: description, count and total per line.</summary>
+    class MinimumStockReportM
+    {
+        const string tableName = "TB_REP_MINIMUM_STOCK";
+        public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo) { DescReport.ReportUp<MinimumStockReportX1, MinimumStockReportX2, MinimumStockReportZ1, MinimumStockReportZ2>(tableName, _comm, _storeid, _regid, _rptInfo); }
+        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
+    }
+
+    /// <summary>The ej report as the register sends it: description, count and total per line.</summary>
+    class EjReportM
+    {
+        const string tableName = "TB_REP_EJ";
+        public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo) { DescReport.ReportUp<EjReportX1, EjReportX2, EjReportZ1, EjReportZ2>(tableName, _comm, _storeid, _regid, _rptInfo); }
+        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
+    }
+
+    /// <summary>The void report as the register sends it: description, count and total per line.</summary>
+    class VoidReportM
+    {
+        const string tableName = "TB_REP_VOID";
+        public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo) { DescReport.ReportUp<VoidReportX1, VoidReportX2, VoidReportZ1, VoidReportZ2>(tableName, _comm, _storeid, _regid, _rptInfo); }
+        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
+    }
+
+    /// <summary>The day report as the register sends it: description, count and total per line.</summary>
+    class DayReportM
+    {
+        const string tableName = "TB_REP_DAY";
+        public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo) { DescReport.ReportUp<DayReportX1, DayReportX2, DayReportZ1, DayReportZ2>(tableName, _comm, _storeid, _regid, _rptInfo); }
+        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
+    }
+
+    /// <summary>The mixmatch report as the register sends it: description, count and total per line.</summary>
+    class MixMatchReportM
+    {
+        const string tableName = "TB_REP_MIX_MATCH";
+        public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo) { DescReport.ReportUp<MixMatchReportX1, MixMatchReportX2, MixMatchReportZ1, MixMatchReportZ2>(tableName, _comm, _storeid, _regid, _rptInfo); }
+        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
+    }
+
+    /// <summary>The best and worst selling items, by amount or quantity (X and TOT only).</summary>
+    class BestWorstReportM
+    {
+        const string tableName = "TB_REP_BEST_WORST";
+        public static void ReportUp(CommC _comm, int _storeid, int _regid, ConstDefine.RptCmdList _kind, ReportInfo _rptInfo)
+        {
+            switch (_kind)
+            {
+                case ConstDefine.RptCmdList.BEST_PLU_SALE: DescReport.ReportUp<BestPluSaleReportX1, BestPluSaleReportX2, BestPluSaleReportX1, BestPluSaleReportX2>(tableName + "_" + (int)_kind, _comm, _storeid, _regid, _rptInfo); break;
+                case ConstDefine.RptCmdList.BEST_PLU_QTY: DescReport.ReportUp<BestPluQtyReportX1, BestPluQtyReportX2, BestPluQtyReportX1, BestPluQtyReportX2>(tableName + "_" + (int)_kind, _comm, _storeid, _regid, _rptInfo); break;
+                case ConstDefine.RptCmdList.WORST_PLU_SALE: DescReport.ReportUp<WorstPluSaleReportX1, WorstPluSaleReportX2, WorstPluSaleReportX1, WorstPluSaleReportX2>(tableName + "_" + (int)_kind, _comm, _storeid, _regid, _rptInfo); break;
+                default: DescReport.ReportUp<WorstPluQtyReportX1, WorstPluQtyReportX2, WorstPluQtyReportX1, WorstPluQtyReportX2>(tableName + "_" + (int)_kind, _comm, _storeid, _regid, _rptInfo); break;
+            }
+        }
+        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName + "_" + (int)_rptInfo.Report, _storeid, _regid, _rptInfo); }
+    }
+}

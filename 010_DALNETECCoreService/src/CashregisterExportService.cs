@@ -1,0 +1,12 @@
+namespace DALNETEC_Core.Service
+{
+    /// <summary>
+    /// The service ServiceFactory holds as FileExportService; no job of the program calls it yet.
+    /// </summary>
+    public class CashregisterExportService : AService
+    {
+        public CashregisterExportService() : base("CashregisterExportService")
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace DALNETEC_Core.Service.Exception
+{
+    /// <summary>
+    /// An error of the application whose message can be shown to the user as it is.
+    /// </summary>
+    public class AppException : System.Exception
+    {
+        public AppException(string pMessage, System.Exception pInner = null) : base(pMessage, pInner)
+        {
+        }
+    }
+}

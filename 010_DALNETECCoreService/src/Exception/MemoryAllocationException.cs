@@ -1,0 +1,12 @@
+namespace DALNETEC_Core.Service.Exception
+{
+    /// <summary>
+    /// The register's memory sharing differs from the one the configuration was made for.
+    /// </summary>
+    public class MemoryAllocationException : AppException
+    {
+        public MemoryAllocationException(string pMessage) : base(pMessage)
+        {
+        }
+    }
+}

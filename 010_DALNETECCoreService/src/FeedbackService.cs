@@ -1,0 +1,12 @@
+namespace DALNETEC_Core.Service
+{
+    /// <summary>
+    /// The service ServiceFactory holds as FeedBackService; no job of the program calls it yet.
+    /// </summary>
+    public class FeedbackService : AService
+    {
+        public FeedbackService() : base("FeedbackService")
+        {
+        }
+    }
+}

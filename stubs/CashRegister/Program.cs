@@ -1,0 +1,211 @@
+// A stand-in for the cash register that the register programming tool (003_Main) talks to over
+// Ethernet. It is no register: it listens on loopback, speaks the tool's packet framing
+// (Common.protocolLow), answers the connect handshake, keeps the program tables it is sent and
+// returns them on upload, answers report requests from its own counters, takes logo files and
+// answers NACK to anything else.
+//
+//   mono CashRegister.exe [--port 23057] [--password 0000] [--mac 00:00:00:00:00:01] [--model ER-1]
+//                         [--group DESC:COUNT:TOTAL]... [--table CHECK:CLERK:AMOUNT]... [--no-answer] [--dir DIR]
+// --group adds a group's sales to today's counters, --table an open table (check); --no-answer makes it
+// stop answering after the handshake, as a hung register does.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace CashRegister
+{
+    class Group { public string Desc; public int Count; public long Total; }
+
+    static class Program
+    {
+        static int port = 23057;
+        static string password = "0000", mac = "00:00:00:00:00:01", model = "ER-1", dir = ".";
+        static bool noAnswer;
+        static readonly Dictionary<string, byte[]> tables = new Dictionary<string, byte[]>();
+        static List<Group> daily = new List<Group>(), period = new List<Group>();
+        static List<string[]> openTables = new List<string[]>();
+
+        static void Main(string[] args)
+        {
+            for (int i = 0; i < args.Length; i++)
+            {
+                switch (args[i])
+                {
+                    case "--port": port = int.Parse(args[++i]); break;
+                    case "--password": password = args[++i]; break;
+                    case "--mac": mac = args[++i]; break;
+                    case "--model": model = args[++i]; break;
+                    case "--dir": dir = args[++i]; break;
+                    case "--no-answer": noAnswer = true; break;
+                    case "--group":
+                        string[] g = args[++i].Split(':');
+                        daily.Add(new Group { Desc = g[0], Count = int.Parse(g[1]), Total = long.Parse(g[2]) });
+                        break;
+                    case "--table": openTables.Add(args[++i].Split(':')); break;
+                }
+            }
+            TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            Console.WriteLine("stand-in register " + mac + " listening on 127.0.0.1:" + port);
+            while (true)
+            {
+                TcpClient client = listener.AcceptTcpClient();
+                new Thread(() => Serve(client)) { IsBackground = true }.Start();
+            }
+        }
+
+        static void Serve(TcpClient client)
+        {
+            using (client)
+            {
+                NetworkStream s = client.GetStream();
+                bool loggedIn = false, infoSent = false;
+                try
+                {
+                    while (true)
+                    {
+                        string cmd;
+                        byte type;
+                        byte[] data = Read(s, out type, out cmd);
+                        Console.WriteLine("<- " + cmd + " (" + data.Length + " bytes)");
+                        if (!loggedIn)
+                        {
+                            loggedIn = type == 1 && cmd == "EthConnect_VER_PROTOCOL_VER" && Encoding.ASCII.GetString(data) == password;
+                            Write(s, loggedIn ? "ACK" : "NACK", null);
+                            if (!loggedIn) return;
+                            continue;
+                        }
+                        if (noAnswer && infoSent) continue;
+                        byte[] answer;
+                        lock (tables) answer = Answer(cmd, data);
+                        if (cmd == "UP:EthernetCommInfo") infoSent = true;
+                        Write(s, answer == null ? "NACK" : "ACK", answer);
+                    }
+                }
+                catch (IOException) { }
+            }
+        }
+
+        /// <summary>The data of the answer, or null for NACK.</summary>
+        static byte[] Answer(string cmd, byte[] data)
+        {
+            if (cmd.StartsWith("DOWN:"))
+            {
+                string name = cmd.Substring(5);
+                if (name == "USERPRE.Img" || name == "USERPOST.Img")
+                {
+                    if (data.Length != 9600) return null;
+                    File.WriteAllBytes(Path.Combine(dir, name), data);
+                }
+                else
+                    tables[name] = data;
+                return new byte[0];
+            }
+            if (!cmd.StartsWith("UP:")) return null;
+            string table = cmd.Substring(3);
+            byte[] kept;
+            if (tables.TryGetValue(table, out kept)) return kept;
+            switch (table)
+            {
+                case "EthernetCommInfo":
+                    return Units(1, w => { foreach (string f in new[] { mac, model, "KB-1", "RECEIPT,1ST", "1.0", "0000", "1" }) Str(w, f); });
+                case "GroupReportX1": return GroupReport(daily, false);
+                case "GroupReportZ1":
+                    byte[] z1 = GroupReport(daily, true);
+                    return z1;
+                case "GroupReportX2": return GroupReport(period, false);
+                case "GroupReportZ2": return GroupReport(period, true);
+                case "OpenTableReportX1":
+                case "OpenTableReportZ1":
+                    List<string[]> list = openTables;
+                    if (table.EndsWith("Z1")) openTables = new List<string[]>();
+                    return Units(list.Count, (w, i) => { Str(w, "TABLE " + list[i][0]); w.Write(int.Parse(list[i][0])); w.Write(int.Parse(list[i][1])); w.Write(long.Parse(list[i][2])); });
+            }
+            return null;
+        }
+
+        /// <summary>Reads the counters; a Z report then clears them (a daily Z adds them to the period first).</summary>
+        static byte[] GroupReport(List<Group> counters, bool reset)
+        {
+            List<Group> list = counters;
+            byte[] b = Units(list.Count, (w, i) => { Str(w, list[i].Desc); w.Write(list[i].Count); w.Write(list[i].Total); });
+            if (reset)
+            {
+                if (counters == daily)
+                {
+                    foreach (Group g in daily)
+                    {
+                        Group p = period.Find(x => x.Desc == g.Desc);
+                        if (p == null) period.Add(p = new Group { Desc = g.Desc });
+                        p.Count += g.Count;
+                        p.Total += g.Total;
+                    }
+                    daily = new List<Group>();
+                }
+                else
+                    period = new List<Group>();
+            }
+            return b;
+        }
+
+        static byte[] Units(int count, Action<BinaryWriter> one) { return Units(count, (w, i) => one(w)); }
+
+        static byte[] Units(int count, Action<BinaryWriter, int> unit)
+        {
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(ms);
+            w.Write(count);
+            for (int i = 0; i < count; i++) unit(w, i);
+            return ms.ToArray();
+        }
+
+        static void Str(BinaryWriter w, string v) { byte[] b = Encoding.UTF8.GetBytes(v); w.Write(b.Length); w.Write(b); }
+
+        // Framing: STX | type | command length | command | data length (4, big-endian) | data | XOR(type..data) | ETX
+        static byte[] ReadN(Stream s, int n)
+        {
+            byte[] b = new byte[n];
+            for (int got = 0; got < n;) { int k = s.Read(b, got, n - got); if (k <= 0) throw new IOException(); got += k; }
+            return b;
+        }
+
+        static byte[] Read(Stream s, out byte type, out string cmd)
+        {
+            if (ReadN(s, 1)[0] != 0x02) throw new IOException();
+            byte[] head = ReadN(s, 2);
+            byte[] c = ReadN(s, head[1]);
+            byte[] len = ReadN(s, 4);
+            byte[] data = ReadN(s, (len[0] << 24) | (len[1] << 16) | (len[2] << 8) | len[3]);
+            byte[] tail = ReadN(s, 2);
+            byte sum = (byte)(head[0] ^ head[1]);
+            foreach (byte[] part in new[] { c, len, data }) foreach (byte x in part) sum ^= x;
+            if (sum != tail[0] || tail[1] != 0x03) throw new IOException();
+            type = head[0];
+            cmd = Encoding.ASCII.GetString(c);
+            return data;
+        }
+
+        static void Write(Stream s, string cmd, byte[] data)
+        {
+            data = data ?? new byte[0];
+            byte[] c = Encoding.ASCII.GetBytes(cmd);
+            MemoryStream ms = new MemoryStream();
+            ms.WriteByte(0);
+            ms.WriteByte((byte)c.Length);
+            ms.Write(c, 0, c.Length);
+            ms.Write(new[] { (byte)(data.Length >> 24), (byte)(data.Length >> 16), (byte)(data.Length >> 8), (byte)data.Length }, 0, 4);
+            ms.Write(data, 0, data.Length);
+            byte sum = 0;
+            foreach (byte x in ms.ToArray()) sum ^= x;
+            ms.WriteByte(sum);
+            ms.WriteByte(0x03);
+            byte[] body = ms.ToArray();
+            s.WriteByte(0x02);
+            s.Write(body, 0, body.Length);
+        }
+    }
+}

@@ -1,0 +1,100 @@
+// A stand-in for WPF's PresentationCore (not in mono), so view models can run in tests under mono.
+// Only the types they touch there; on Windows the real WPF is used.
+using System;
+
+namespace System.Windows
+{
+    public enum Visibility
+    {
+        Visible,
+        Hidden,
+        Collapsed
+    }
+
+    /// <summary>
+    /// A process-wide text clipboard.
+    /// </summary>
+    public static class Clipboard
+    {
+        private static string sText = "";
+
+        public static void SetText(string pText)
+        {
+            sText = pText ?? throw new ArgumentNullException(nameof(pText));
+        }
+
+        public static string GetText()
+        {
+            return sText;
+        }
+    }
+}
+
+namespace System.Windows.Input
+{
+    /// <summary>
+    /// WPF raises RequerySuggested on input; here only InvalidateRequerySuggested raises it.
+    /// </summary>
+    public static class CommandManager
+    {
+        public static event EventHandler RequerySuggested;
+
+        public static void InvalidateRequerySuggested()
+        {
+            RequerySuggested?.Invoke(null, EventArgs.Empty);
+        }
+    }
+}
+
+namespace System.Windows.Media
+{
+    public struct Color
+    {
+        public byte A, R, G, B;
+
+        public static Color FromArgb(byte pA, byte pR, byte pG, byte pB)
+        {
+            return new Color { A = pA, R = pR, G = pG, B = pB };
+        }
+
+        public override string ToString()
+        {
+            return $"#{A:X2}{R:X2}{G:X2}{B:X2}";
+        }
+    }
+
+    /// <summary>
+    /// The named colours the view models use, with WPF's values.
+    /// </summary>
+    public static class Colors
+    {
+        public static Color Black => Color.FromArgb(255, 0, 0, 0);
+        public static Color White => Color.FromArgb(255, 255, 255, 255);
+        public static Color Red => Color.FromArgb(255, 255, 0, 0);
+        public static Color Green => Color.FromArgb(255, 0, 128, 0);
+        public static Color LightGreen => Color.FromArgb(255, 144, 238, 144);
+        public static Color DarkGreen => Color.FromArgb(255, 0, 100, 0);
+        public static Color Yellow => Color.FromArgb(255, 255, 255, 0);
+        public static Color DeepPink => Color.FromArgb(255, 255, 20, 147);
+        public static Color OrangeRed => Color.FromArgb(255, 255, 69, 0);
+        public static Color IndianRed => Color.FromArgb(255, 205, 92, 92);
+    }
+
+    public abstract class Brush
+    {
+    }
+
+    public sealed class SolidColorBrush : Brush
+    {
+        public SolidColorBrush(Color pColor)
+        {
+            Color = pColor;
+        }
+
+        public Color Color { get; set; }
+    }
+
+    public abstract class ImageSource
+    {
+    }
+}

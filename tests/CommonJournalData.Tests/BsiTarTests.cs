@@ -1,0 +1,59 @@
+using System.IO;
+using System.Linq;
+using Common_Journal.General;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
+using Common_Journal.JournalModels.General.DataModel;
+using Common_Journal.JournalModels.SecurityData.BSITar;
+using CytaNex.Helper.ByteList;
+using Xunit;
+
+namespace CommonJournalData.Tests
+{
+    public class BsiTarTests
+    {
+        [Fact]
+        public void BsiTar_ReadsTheExport_AndExtractsEachRegistersJournal()
+        {
+            var dir = TestData.NewFolder();
+            var tar = TestData.WriteTar(dir, "TSE/TSE_TAR.tar",
+                TestData.JournalTransaction(1, 1, "ECR220_7", "EXRED_", new byte[] { 0x41, 0x42 }),
+                TestData.JournalTransaction(2, 2, "K1", "EJALL_", new byte[] { 0x10, 0x11 }),
+                TestData.JournalTransaction(3, 3, "ECR220_7", "EXRED_", new byte[] { 0x43 }));
+
+            var model = new BsiTar();
+            model.SetFiles(new FileInfoList { tar }, true);
+
+            Assert.Equal(new ByteList(TestData.TseSerial).ToHexadecimalString(), model.GetDataProducer().Serial);
+            Assert.Equal("Swissbit", model.GetDataProducer().Manufacturer);
+            Assert.Equal(3, model.GetLastAccessDate().Minute);
+            Assert.Equal(2, model.GetLogMessagesByClientID("ECR220_7").Count);
+
+            var journals = model.ExtractCashregisterJournal(dir.FullName);
+
+            Assert.Equal(2, journals.Count);
+            Assert.Equal(journals, model.AvailableCashregisterJournals);
+            var ixnovik = journals.OfType<IXNOVIK>().Single();
+            var ejall = journals.OfType<EJAll>().Single();
+            var ixnovikFile = ((AJournalDataModel)ixnovik).FileInfo.Single();
+            // one file per register below <model>\<register>\0, its transactions in log order, the marker taken out
+            Assert.Equal("IXNOVIK_Sampos_ECR220_7.ej", ixnovikFile.Name);
+            Assert.Equal("Sampos_ECR220_7", ixnovikFile.Directory.Parent.Name);
+            var content = System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(ixnovikFile.FullName));
+            Assert.True(content.IndexOf("AB") >= 0 && content.IndexOf("AB") < content.IndexOf('C'));
+            Assert.DoesNotContain("EXRED_", content);
+            Assert.Equal("EJALL_Sam4s_K1.dat", ((AJournalDataModel)ejall).FileInfo.Single().Name);
+        }
+
+        [Fact]
+        public void BsiTar_OnlyTakesTarFiles_AndWithoutExportExtractsNothing()
+        {
+            var dir = TestData.NewFolder();
+            var model = new BsiTar();
+            model.SetFiles(TestData.Write(dir, "EJALL_1.dat", new byte[] { 1 }), true);
+
+            Assert.Empty(model.FileInfo);
+            Assert.Empty(model.ExtractCashregisterJournal(dir.FullName));
+        }
+    }
+}

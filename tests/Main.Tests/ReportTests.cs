@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Main.MainForm;
+using Main.Report;
+using Xunit;
+
+namespace Main.Tests
+{
+    [Collection("app")]
+    public class ReportTests
+    {
+        private static void Upload(MainFormV main, string type)
+        {
+            ReportUpV up = (ReportUpV)main.childForm;
+            int row = (int)Common.Define.ConstDefine.RptCmdList.GROUP;
+            up.dgvList[ReportUpC.RPTCOL_CHKBOX, row].Value = true;
+            up.dgvList[ReportUpC.RPTCOL_TYPE, row].Value = type;
+            up.dgvList.Rows[row].Selected = true;
+            up.Controller.PollingReport();
+            Register.WaitDone(main);
+        }
+
+        [Fact]
+        public void XAndZGroupReportsAreReadSearchedViewedAndExported()
+        {
+            using (new Register("--group FOOD:3:1250 --group DRINK:2:500"))
+            using (MainFormV main = new MainFormV())
+            {
+                main.Show();
+                Register.AddAndConnect(main, "Report shop", "Till R");
+                main.ShowChildForm(MainFormV.FormList.ReportUp);
+                Upload(main, "X");
+                Assert.Equal("Till R " + Resources.Language.DescList.SUCCESS + "\r\n", AppFixture.Messages.Last());
+                System.Threading.Thread.Sleep(1100);
+                Upload(main, "Z");
+                System.Threading.Thread.Sleep(1100);
+                Upload(main, "X");
+
+                main.ShowChildForm(MainFormV.FormList.ReportSearch);
+                ReportSearchV search = (ReportSearchV)main.childForm;
+                // Z cleared the day's counters, so the last X report had no lines and is not listed.
+                Assert.Equal(new[] { "Z1", "X1" }, Enumerable.Range(0, search.dgvList.RowCount).Select(i => search.dgvList[1, i].Value.ToString()));
+                ReportViewV view = search.OpenReport(0);
+                Application.DoEvents();
+                Assert.Equal("FOOD", view.dgvList[0, 0].Value);
+                Assert.Equal("12.50", view.dgvList[2, 0].Value);
+                Assert.Equal("17.50", view.dgvList[2, 2].Value);
+
+                string path = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + '\\' + "eSpresso" + '\\' + "Report shop" + '\\' + "Till R" + '\\' + "REPORT" + '\\';
+                string file = path + "GRP_Z1_" + search.dgvList[0, 0].Value.ToString().Replace(":", "").Replace("-", "").Replace(" ", "_") + ".csv";
+                MainFormTests.Click(view, "btnEXCEL");
+                try { Assert.Contains("FOOD,3,12.50", File.ReadAllText(file)); }
+                finally { File.Delete(file); Directory.Delete(path); }
+            }
+        }
+
+        [Fact]
+        public void UploadWithNoRegisterTickedWarns()
+        {
+            using (MainFormV main = new MainFormV())
+            {
+                main.Show();
+                int store = MainFormC.AddStore("Warn shop");
+                Setting.SetRegisterM.InsertData(new EcrInfo { StoreId = store, RegDesc = "Serial till", CommType = "SERIAL", CommPort = "/dev/null0" });
+                Setting.SetRegisterM.InsertData(new EcrInfo { StoreId = store, RegDesc = "Serial till 2", CommType = "SERIAL", CommPort = "/dev/null1" });
+                main.Controller.SelectRegister(store, EcrInfo.GetRegIdwithDesc(store, "Serial till"));
+                main.ShowChildForm(MainFormV.FormList.ReportUp);
+                ReportUpV up = (ReportUpV)main.childForm;
+                up.dgvOption[ReportUpC.REGCOL_CHKBOX, 0].Value = false;
+                up.dgvList[0, 0].Value = true;
+                up.dgvList.Rows[0].Selected = true;
+                up.Controller.PollingReport();
+                Assert.Equal(Resources.Language.DescList.MSG_SELECT_REGISTER, AppFixture.Messages.Last());
+            }
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using Common_Journal.General.Enumerals;
+using DALNETEC_ECRWrapper;
+using Helper_Versioning.DataTypes;
+using MiriRex.DTO.Cashregister;
+using MiriRex.DTO.Cashregister.ECRModel;
+using Xunit;
+
+namespace MiriRex.Tests
+{
+    public class ECRWrapperTests
+    {
+        private static CashRegister Ecr220()
+        {
+            return new CashRegister { CashregisterModel = new CashregisterModel { ModelName = ECRModel.ECR220, SoftwareVersionNumber = new SoftwareVersionNumber(30, 27, 0) } };
+        }
+
+        /// <summary>
+        /// A register folder as EcrCom leaves it: the seven files of the ECR220 at their sizes.
+        /// </summary>
+        private static string MakeFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "ecr220_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var sizes = new[] { ("CLERK.ECR", 4), ("PLU.ECR", 2), ("PRG_MODE.ECR", 1683), ("S_MODE.ECR", 6828), ("DEPT.ECR", 182), ("GRP_HEAD.ECR", 13823), ("GRP_FOOT.ECR", 6911) };
+            foreach (var (name, size) in sizes) File.WriteAllBytes(Path.Combine(dir, name), new byte[size]);
+            byte[] smode = File.ReadAllBytes(Path.Combine(dir, "S_MODE.ECR"));
+            smode[16] = 0x39; smode[17] = 0x30; // programming password 12345, low byte first
+            smode[18] = 0xD2; smode[19] = 0x04; // Z password 1234
+            File.WriteAllBytes(Path.Combine(dir, "S_MODE.ECR"), smode);
+            byte[] prg = File.ReadAllBytes(Path.Combine(dir, "PRG_MODE.ECR"));
+            prg[0] = 0x4A; prg[1] = 0x38; // first tax rate 19000, high byte first
+            File.WriteAllBytes(Path.Combine(dir, "PRG_MODE.ECR"), prg);
+            return dir;
+        }
+
+        [Fact]
+        public void ReadsAndWritesTheConfigurationOfAnEcr220Folder()
+        {
+            string dir = MakeFolder();
+            try
+            {
+                var config = DriverFactory.Instance.Read(Ecr220(), dir);
+                Assert.Equal("12345", config.SystemConfiguration.SystemSecurityOptions.ProgrammModePassword);
+                Assert.Equal("1234", config.SystemConfiguration.SystemSecurityOptions.ZModePassword);
+                Assert.Equal(19000, config.SystemConfiguration.TaxConfiguration.TaxRates[1].Rate);
+
+                config.SystemConfiguration.SystemSecurityOptions.ZModePassword = "4711";
+                config.SystemConfiguration.TaxConfiguration.TaxRates[2].Rate = 7000;
+                DriverFactory.Instance.WriteConfig(Ecr220(), config, dir);
+                var again = DriverFactory.Instance.Read(Ecr220(), dir);
+                Assert.Equal("4711", again.SystemConfiguration.SystemSecurityOptions.ZModePassword);
+                Assert.Equal("12345", again.SystemConfiguration.SystemSecurityOptions.ProgrammModePassword);
+                Assert.Equal(7000, again.SystemConfiguration.TaxConfiguration.TaxRates[2].Rate);
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void ReadsTheConfigurationOfAnEcr120Folder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "ecr120_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var prg = new byte[403];
+                prg[10] = 1; // memory sharing: 200 PLUs
+                prg[44] = 0x34; prg[45] = 0x12; // calculation mode password 1234
+                File.WriteAllBytes(Path.Combine(dir, "PRG_MODE.BIN"), prg);
+                var plu = new byte[18];
+                System.Text.Encoding.ASCII.GetBytes("COFFEE").CopyTo(plu, 0);
+                plu[13] = 3; plu[14] = 0xFA; // department 3, price 250
+                File.WriteAllBytes(Path.Combine(dir, "PRG_PLU.BIN"), plu);
+                File.WriteAllBytes(Path.Combine(dir, "PRG_DEPT.BIN"), new byte[800]);
+                var ecr120 = new CashRegister { CashregisterModel = new CashregisterModel { ModelName = ECRModel.ECR120, SoftwareVersionNumber = new SoftwareVersionNumber("02.16") } };
+                var config = DriverFactory.Instance.Read(ecr120, dir);
+                Assert.Equal("1234", config.SystemConfiguration.SystemSecurityOptions.CalculationModePassword);
+                Assert.Equal(200, config.PLUConfiguration.Plus.Count);
+                Assert.Equal("COFFEE", config.PLUConfiguration.Plus[0].Name);
+                Assert.Equal(3, config.PLUConfiguration.Plus[0].DepartmentID);
+                Assert.Equal(250, config.PLUConfiguration.Plus[0].Price);
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void ConsistencyCheckRejectsAFileOfTheWrongSize()
+        {
+            string dir = MakeFolder();
+            try
+            {
+                File.WriteAllBytes(Path.Combine(dir, "PRG_MODE.ECR"), new byte[100]);
+                DriverFactory.Instance.ReadECRMetaData(Ecr220(), dir);
+                var result = DriverFactory.Instance.CheckBinaryFileConsistency(Ecr220());
+                Assert.Contains(result.FilesChecked, f => f.File.Name == "PRG_MODE.ECR" && !f.Validation.AllSuccess);
+                Assert.Contains(result.FilesChecked, f => f.File.Name == "S_MODE.ECR" && f.Validation.AllSuccess);
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using Common_Journal.General.Enumerals;
+using Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes.SoftwareRelease;
+using MiriRex.Helper;
+using Xunit;
+
+namespace MiriRex.Tests
+{
+    public class MiriRexHelperTests
+    {
+        [Fact]
+        public void AppConfigHelperGivesTheFoldersOfTheConfig()
+        {
+            Environment.SetEnvironmentVariable("MIRIREX_TEST_ROOT", "/r");
+            Assert.Equal("/r/Data", AppConfigHelper.ReadDirectory(DirectoryType.AppRoot));
+            Assert.Equal("/r/ECR", AppConfigHelper.ReadDirectory(DirectoryType.ECR));
+            Assert.Equal("/r/Temp", AppConfigHelper.ReadDirectory(DirectoryType.TEMP));
+            Assert.Equal("/r/Data\\CashRegisters", AppConfigHelper.ReadDirectory(DirectoryType.CashRegisters));
+        }
+
+        [Fact]
+        public void AppConfigHelperReadsTheSoftwareInformation()
+        {
+            var info = AppConfigHelper.GetSoftwareInformation();
+            Assert.Equal("3.12.0", info.Version.Major + "." + info.Version.Minor + "." + info.Version.FixLevel);
+            Assert.Equal(ReleaseStadium.Beta, info.Stadium);
+            Assert.Equal(ProductVariant.NotSet, info.ProductVariant);
+        }
+
+        [Fact]
+        public void VersionComparerComparesPartByPart()
+        {
+            Assert.True(VersionComparer.AtLeast("3.10.0", "3.9.9"));
+            Assert.True(VersionComparer.SmallerThan("3.9", "3.10"));
+            Assert.False(VersionComparer.AtLeast("2.99.1", "3.0.0"));
+            Assert.Throws<ArgumentOutOfRangeException>(() => VersionComparer.Compare("1.2.3.4", "1.2.3"));
+        }
+
+        [Fact]
+        public void ValueConverterScalesTaxRatesByModel()
+        {
+            Assert.Equal(19.0, ValueConverter.ECRIntegerPercentToPercent(19000, ECRModel.ECR120));
+            Assert.Equal(19.0, ValueConverter.ECRIntegerPercentToPercent(1900));
+            Assert.Equal(7000, ValueConverter.PercentToECRInteger(7, ECRModel.ECR120));
+            Assert.Equal(700, ValueConverter.PercentToECRInteger(7));
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using BribeLix;
+using CytaNex.TSE;
+using CytaNex.TSE.CashregisterTSE;
+using MD_TSE_GUI.VM;
+using MD_TSE_GUI.VM.Host;
+using MD_TSE_GUI.VM.Host.HostStatus;
+using MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.Normal;
+using MD_TSE_GUI.VM.Host.TSECommunication;
+using TSE_GUICommon.SpecificTSE;
+using TSEDrive;
+using Xunit;
+
+namespace TSEGUI.Tests
+{
+    /// <summary>
+    /// The demo cash register host (DemoAppVM) on the stand-in TSE drive.
+    /// </summary>
+    public class DemoHostTests : IDisposable
+    {
+        private readonly string mFolder = Path.Combine(Path.GetTempPath(), "tsehost-" + Guid.NewGuid().ToString("N"));
+        private readonly TSEDriveStandIn mDrive = new TSEDriveStandIn();
+
+        public DemoHostTests()
+        {
+            mDrive.Start(mFolder);
+        }
+
+        public void Dispose()
+        {
+            mDrive.Stop();
+            Directory.Delete(mFolder, true);
+        }
+
+        /// <summary>
+        /// A host whose TSE selection holds the stand-in drive: this machine reports no drive
+        /// labelled SWISSBIT, so the drive is handed in as the scan would.
+        /// </summary>
+        private HostVM CreateHost()
+        {
+            HostVM host = new DemoAppVM().Host;
+            BribelixTSE tse = new BribelixTSE(mFolder + Path.DirectorySeparatorChar);
+            CashregisterTSEWrapperVM wrapper = host.Journal.CashregisterTSEWrapper;
+            wrapper.CommunicationConfig.TSESelection = new TSEListVM(new TSEList { tse });
+            wrapper.CommunicationConfig.TSESelection.SelectFirstItem();
+            wrapper.SetValues(new CashregisterTSEWrapper(tse));
+            return host;
+        }
+
+        [Fact]
+        public void PowerUpInitializeAndARegistrationSignedByTheTse()
+        {
+            HostVM host = CreateHost();
+            host.PowerUp();
+            Assert.Equal(HostMainStatus.FactoryDefault, host.GetState());
+
+            var connection = host.ServiceMode.TSEUtilityMenu.TSEConnectFunctionVM.Parameter;
+            connection.PUK = "123456";
+            connection.AllowNewTSE = true;
+            host.CashregisterInitFunction.InitCommand.Execute(null);
+            Assert.True(host.IsIdle());
+            Assert.True(host.ServiceMode.TSEUtilityMenu.TSEConnectFunctionVM.Result.Model.HasPositiveConnectionState());
+
+            var registration = host.RegistrationMode.DirectTransaction;
+            registration.StartNewTransactionCommand.Execute(null);
+            registration.AddSimplePositionCommand.Execute(null);
+            registration.FinishReceipt.Execute("Bar");
+
+            DirectRegistrationReceiptVM receipt = registration.Receipt;
+            Assert.True(host.IsIdle());
+            Assert.NotEmpty(receipt.Foot.VerifyableData.Model.Signature);
+            Assert.Contains(receipt, host.Journal.ReceiptList.Items);
+        }
+    }
+}

@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Windows.Threading;
+using BribeLix;
+using CytaNex.Commands.BaseCommands.Transaction.Start;
+using CytaNex.Commands.General;
+using CytaNex.LogMessages.ApplicationData.Transaction;
+using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General;
+using TSE_GUICommon.Commands;
+using TSE_GUICommon.Commands.AdditionalCommands.Connect.Para;
+using TSE_GUICommon.Commands.AdditionalCommands.GetTSEInfo;
+using TSE_GUICommon.Commands.General;
+using TSE_GUICommon.Export;
+using TSE_GUICommon.SpecificTSE;
+using TSE_GUICommon.SpecificTSE.Swissbit;
+using TSEDrive;
+using Xunit;
+
+namespace TSEGUI.Tests
+{
+    /// <summary>
+    /// The TSE view models over BribelixTSE on the stand-in TSE drive, a new device per test.
+    /// </summary>
+    public class TSEViewModelTests : IDisposable
+    {
+        private readonly string mFolder = Path.Combine(Path.GetTempPath(), "tsegui-" + Guid.NewGuid().ToString("N"));
+        private readonly TSEDriveStandIn mDrive = new TSEDriveStandIn();
+        private readonly ATSEVM mTse;
+
+        public TSEViewModelTests()
+        {
+            mDrive.Start(mFolder);
+            mTse = TSEVMFactory.ToVM(new BribelixTSE(mFolder + Path.DirectorySeparatorChar));
+        }
+
+        public void Dispose()
+        {
+            mDrive.Stop();
+            Directory.Delete(mFolder, true);
+            File.Delete(mFolder + @"\TSE_TAR.tar");
+        }
+
+        /// <summary>
+        /// Connects the device through the list's Connect command, as a user fills it in.
+        /// </summary>
+        private ACommandVM Connect()
+        {
+            ACommandVM connect = mTse.GetAllCommands().GetByName(CommandNames.Connect);
+            ConnectCommandParameterVM para = (ConnectCommandParameterVM)connect.Parameter;
+            para.ClientID = "KASSE1";
+            para.AdminPIN = "24680";
+            para.PUK = "135791";
+            para.AllowNewTSE = true;
+            return mTse.RunCommand(connect);
+        }
+
+        /// <summary>
+        /// Posts to this thread's dispatcher, as WPF's context does (mono's WindowsBase lacks it).
+        /// </summary>
+        private sealed class DispatcherContext : SynchronizationContext
+        {
+            private readonly Dispatcher mDispatcher = Dispatcher.CurrentDispatcher;
+
+            public override void Post(SendOrPostCallback pCallback, object pState)
+            {
+                mDispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)(() => pCallback(pState)));
+            }
+        }
+
+        /// <summary>
+        /// Runs the dispatcher, as the GUI thread does, until pDone returns true (at most 60 s).
+        /// </summary>
+        private static void PumpUntil(Func<bool> pDone)
+        {
+            DispatcherFrame frame = new DispatcherFrame();
+            DateTime end = DateTime.Now.AddSeconds(60);
+            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(20) };
+            timer.Tick += (s, e) => { if (pDone() || DateTime.Now > end) { timer.Stop(); frame.Continue = false; } };
+            timer.Start();
+            Dispatcher.PushFrame(frame);
+        }
+
+        [Fact]
+        public void ExportConnectsExportsAndListsTheTarEntries()
+        {
+            SynchronizationContext.SetSynchronizationContext(new DispatcherContext());
+            ExportVM export = mTse.Export;
+            export.Parameter.OutputDirectory = mFolder;
+            bool loaded = false;
+            export.DataLoaded += (s, e) => loaded = true;
+            mDrive.RecordJournal("KASSE1", Encoding.ASCII.GetBytes("journal"));
+
+            export.LoadAsSync();
+            PumpUntil(() => loaded);
+
+            Assert.True(loaded);
+            Assert.NotEmpty(export.TarContainerFiles.Model.GetLogMessages());
+        }
+
+        [Fact]
+        public void CommandListHoldsEveryCommandAndRunsThemOnTheDevice()
+        {
+            CommandListVM all = mTse.GetAllCommands();
+            Assert.Equal(CytaNex.Commands.TSECommandFactory.GetAll().Count, all.Items.Count);
+
+            Assert.False(Connect().ErrorExists);
+            ACommandVM result = mTse.RunCommand(all.GetByName(CommandNames.GetTSEInfo));
+
+            TSEInfoResultVM info = Assert.IsType<TSEInfoResultVM>(result.Result);
+            Assert.Equal(mDrive.Device.Serial, info.SerialTSE.Model.ToArray());
+        }
+
+        [Fact]
+        public void OpenTransactionsAndUsersAreReadFromTheDevice()
+        {
+            Connect();
+            var start = mTse.Model.StartTransaction(new TransactionStartParameter
+            {
+                ClientID = "KASSE1", ProcessType = new ProcessDataDataType(AoProcessDataType.Kassenbeleg)
+            });
+
+            mTse.OpenTransactions.RefreshCommand.Execute(null);
+            mTse.TSEUserList.RefreshCommand.Execute(null);
+
+            Assert.Equal(new[] { start.TransactionNumber }, mTse.OpenTransactions.Items);
+            Assert.Contains(mTse.TSEUserList.Items, u => u.Pin == "24680");
+        }
+    }
+}
