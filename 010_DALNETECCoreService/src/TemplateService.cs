@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using Common_Journal.General.Enumerals;
@@ -51,6 +52,24 @@ namespace DALNETEC_Core.Service
             {
                 sw.Close();
             }
+        }
+
+        public List<CashregisterConfiguration> GetAll()
+        {
+            var result = new List<CashregisterConfiguration>();
+            if (!Directory.Exists(TemplateDirectory))
+            {
+                return result;
+            }
+            var xser = new XmlSerializer(typeof(CashregisterConfiguration));
+            foreach (var file in Directory.GetFiles(TemplateDirectory, "*.xml"))
+            {
+                using (var sr = new FileStream(file, FileMode.Open, FileAccess.Read))
+                {
+                    result.Add((CashregisterConfiguration)xser.Deserialize(sr));
+                }
+            }
+            return result;
         }
 
         public void ExportTemplate(string pTemplateFilename, string pTargetfilename)

@@ -8,7 +8,7 @@ namespace Taxonomie2CSVWrapper_BL
     public static class Taxonomie2CSVConverter
     {
         public const bool UseAlternativeScript = false;
-        public const string PhpDir = @"3rdParty\php-7.1.12-nts-Win32-VC14-x64\php-win.exe";
+        public const string PhpDir = "3rdParty/php-7.1.12-nts-Win32-VC14-x64/php-win.exe";
         public const string ScriptDirectory = @"script";
         public static string OutputDirName = "taxonomie";
         
@@ -113,7 +113,7 @@ namespace Taxonomie2CSVWrapper_BL
         {
             
             DirectoryInfo taxoCsvOutputDirectory =
-                new DirectoryInfo(pTaxoScript.Directory + "\\" + OutputDirName);
+                new DirectoryInfo(Path.Combine(pTaxoScript.DirectoryName, OutputDirName));
             List<FileInfo> resultFiles = ReadResultFiles(taxoCsvOutputDirectory);
 
             if (pTargetDirectory.Exists)
@@ -127,7 +127,7 @@ namespace Taxonomie2CSVWrapper_BL
 
             foreach (FileInfo resultFile in resultFiles)
             {
-                string path = pTargetDirectory.FullName + "\\" + resultFile.Name;
+                string path = Path.Combine(pTargetDirectory.FullName, resultFile.Name);
                 resultFile.CopyTo(path, true);
             }
         }
@@ -148,7 +148,7 @@ namespace Taxonomie2CSVWrapper_BL
 
         private static void ClearOutputDirectory(FileInfo pTaxoScript)
         {
-            string outputDir = pTaxoScript.Directory + "\\" + OutputDirName;
+            string outputDir = Path.Combine(pTaxoScript.DirectoryName, OutputDirName);
             if (Directory.Exists(outputDir))
             {
                 Directory.Delete(outputDir, true);
@@ -176,7 +176,7 @@ namespace Taxonomie2CSVWrapper_BL
 
         private static void CopyFiles2ScriptDir(List<FileInfo> pFiles2Convert, FileInfo pScript)
         {
-            string taxoDirectory = pScript.DirectoryName + "\\json\\";
+            string taxoDirectory = Path.Combine(pScript.DirectoryName, "json") + Path.DirectorySeparatorChar;
             if (Directory.Exists(taxoDirectory))
             {
                 Directory.Delete(taxoDirectory, true);

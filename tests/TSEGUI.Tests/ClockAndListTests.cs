@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using MD_TSE_GUI.VM.Host.Clock;
+using TSE_GUICommon.General.List;
 using Xunit;
 
 namespace TSEGUI.Tests
@@ -13,6 +16,43 @@ namespace TSEGUI.Tests
             DateTime time = new DateTime(2024, 5, 1, 8, 30, 0);
             clock.Set(time);
             Assert.Equal(time, clock.DateTime);
+        }
+
+        /// <summary>
+        /// A list paged the way the journal lists are: the count comes from the model.
+        /// </summary>
+        private sealed class NumberPages : PagedListVM<int>
+        {
+            private readonly List<int> mNumbers;
+
+            public NumberPages(List<int> pNumbers, int pPerPage)
+            {
+                mNumbers = pNumbers;
+                InitPaging(pPerPage);
+            }
+
+            protected override int GetTotalItemCount() => mNumbers.Count;
+
+            protected override void InitViewModel(int pStartIndex, int pEndIndex)
+            {
+                Items.Clear();
+                for (int i = pStartIndex; i <= pEndIndex; i++)
+                {
+                    Add(mNumbers[i]);
+                }
+            }
+        }
+
+        [Fact]
+        public void InitPaging_CountsPagesAndLoadsThemOneByOne()
+        {
+            NumberPages list = new NumberPages(Enumerable.Range(0, 25).ToList(), 10);
+            Assert.Equal(new[] { 1, 2, 3 }, list.Pages);
+            Assert.Equal(Enumerable.Range(0, 10), list.Items);
+
+            list.LastPageCommand.Execute(null);
+            Assert.Equal(Enumerable.Range(20, 5), list.Items);
+            Assert.False(list.PageForwardCommand.CanExecute(null));
         }
     }
 }

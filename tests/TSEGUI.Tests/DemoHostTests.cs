@@ -1,12 +1,16 @@
 using System;
 using System.IO;
+using System.Linq;
 using BribeLix;
 using CytaNex.TSE;
 using CytaNex.TSE.CashregisterTSE;
 using MD_TSE_GUI.VM;
 using MD_TSE_GUI.VM.Host;
+using MD_TSE_GUI.VM.Host.CRFunctions.Helper;
+using MD_TSE_GUI.VM.Host.CRFunctions.Registration.Tables;
 using MD_TSE_GUI.VM.Host.HostStatus;
 using MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.Normal;
+using MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.Service.OpenTransactions;
 using MD_TSE_GUI.VM.Host.TSECommunication;
 using TSE_GUICommon.SpecificTSE;
 using TSEDrive;
@@ -71,6 +75,37 @@ namespace TSEGUI.Tests
             Assert.True(host.IsIdle());
             Assert.NotEmpty(receipt.Foot.VerifyableData.Model.Signature);
             Assert.Contains(receipt, host.Journal.ReceiptList.Items);
+
+            // A crash leaves transactions open on the device; the service function closes them.
+            host.Crash();
+            host.PowerUp();
+            host.ServiceMode.TSEUtilityMenu.CloseOpenTransactionsFunction.CloseOpenTransactionsCommand.Execute(null);
+            var closed = Assert.IsType<OpenTransactionsClosedReceiptVM>(host.Journal.ReceiptList.Items.Last());
+            Assert.Equal(3, closed.TransactionsClosed.Count);
+
+            host.ServiceMode.TSEUtilityMenu.SyncTimeCommand.Execute(null);
+            Assert.Equal(host.HostState.HostClock.DateTime, host.ServiceMode.TSEUtilityMenu.LastTimeSync);
+        }
+
+        [Fact]
+        public void PositionsMoveBetweenTables()
+        {
+            TableAccountingVM tables = new TableAccountingVM(null);
+            TableVM source = tables.SourceTableSelection.SelectedItem;
+            tables.TargetTableSelection.SelectItemByIndex(1);
+            TableVM target = tables.TargetTableSelection.SelectedItem;
+            source.AddPosition(PositionCreator.CreateRandomPosition());
+            source.AddPosition(PositionCreator.CreateRandomPosition());
+
+            Assert.True(tables.SendAPositionToOtherTableCommand.CanExecute(null));
+            tables.SendAPositionToOtherTableCommand.Execute(null);
+            Assert.Single(target.Positions.Items);
+            Assert.Equal(source.Positions.GetTotalSum() + target.Positions.GetTotalSum(),
+                source.Positions.Items.Take(2).Sum(p => p.Taxes.GetTotalSum()));
+
+            tables.MergeTablesCommand.Execute(null);
+            Assert.Empty(source.Positions.Items);
+            Assert.Equal(4, target.Positions.Items.Count);
         }
     }
 }

@@ -9,6 +9,7 @@ using CytaNex.Commands.BaseCommands.Transaction.Start;
 using CytaNex.Commands.General;
 using CytaNex.LogMessages.ApplicationData.Transaction;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General;
+using CytaNex.UserAuth;
 using TSE_GUICommon.Commands;
 using TSE_GUICommon.Commands.AdditionalCommands.Connect.Para;
 using TSE_GUICommon.Commands.AdditionalCommands.GetTSEInfo;
@@ -86,15 +87,23 @@ namespace TSEGUI.Tests
         [Fact]
         public void ExportConnectsExportsAndListsTheTarEntries()
         {
-            SynchronizationContext.SetSynchronizationContext(new DispatcherContext());
             ExportVM export = mTse.Export;
             export.Parameter.OutputDirectory = mFolder;
             bool loaded = false;
             export.DataLoaded += (s, e) => loaded = true;
             mDrive.RecordJournal("KASSE1", Encoding.ASCII.GetBytes("journal"));
 
-            export.LoadAsSync();
-            PumpUntil(() => loaded);
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new DispatcherContext());
+            try
+            {
+                export.LoadAsSync();
+                PumpUntil(() => loaded);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
 
             Assert.True(loaded);
             Assert.NotEmpty(export.TarContainerFiles.Model.GetLogMessages());
@@ -126,7 +135,8 @@ namespace TSEGUI.Tests
             mTse.TSEUserList.RefreshCommand.Execute(null);
 
             Assert.Equal(new[] { start.TransactionNumber }, mTse.OpenTransactions.Items);
-            Assert.Contains(mTse.TSEUserList.Items, u => u.Pin == "24680");
+            Assert.Equal(mTse.Model.GetUsers().Select(u => u.UserID), mTse.TSEUserList.Items.Select(u => u.UserID));
+            Assert.Contains(mTse.TSEUserList.Items, u => u.TSEUserType == TSEUserType.Admin);
         }
     }
 }

@@ -158,7 +158,7 @@ namespace Common_Journal.General
 
         public string GetTotalFileSizeAsString()
         {
-            return Helper.Converter.ConvertHelper.FileSizeToString(GetTotalFilesize());
+            return Common_Journal.Helper.Converter.ConvertHelper.FileSizeToString(GetTotalFilesize());
         }
 
         /// <summary>

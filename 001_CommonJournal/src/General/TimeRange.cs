@@ -72,6 +72,14 @@ namespace Common_Journal.General
             return (pProtocolDataLogTime <= End) && (pProtocolDataLogTime >= Start);
         }
 
+        /// <summary>
+        /// The years the range touches, e.g. "2020" or "2020-2021".
+        /// </summary>
+        public string GetContainingYearsAsString()
+        {
+            return Start.Year == End.Year ? Start.Year.ToString() : Start.Year + "-" + End.Year;
+        }
+
         public bool IsSet()
         {
             return End != DateTime.MinValue && Start != DateTime.MinValue;

@@ -25,7 +25,7 @@ namespace Main.MainForm
             MainFormV.FormList.ProgramEdit, MainFormV.FormList.ReportUp, MainFormV.FormList.ReportSearch,
             MainFormV.FormList.OptSetting,
         };
-        public static readonly MainFormV.FormList[] ProgramMenu = { MainFormV.FormList.Plu };
+        public static readonly MainFormV.FormList[] ProgramMenu = { MainFormV.FormList.Plu, MainFormV.FormList.Clerk };
 
         public MainFormC(MainFormV _view)
         {
@@ -48,6 +48,7 @@ namespace Main.MainForm
                 case MainFormV.FormList.ReportUp: return new Report.ReportUpV(View);
                 case MainFormV.FormList.ReportSearch: return new Report.ReportSearchV(View);
                 case MainFormV.FormList.Plu: return new Program.PluV(View);
+                case MainFormV.FormList.Clerk: return new Program.ClerkV(View);
                 default: return null;
             }
         }

@@ -14,7 +14,6 @@ using Resource = Main.Resources.Language.DescList;
 namespace Main.Program
 {
     using Clerk = Common.EcrData.Program.Clerk;
-    public delegate void GetCommResult(String _msg);
 
     public class ClerkC
     {
@@ -292,10 +291,10 @@ namespace Main.Program
         {
             string path = MyLib.GetResourcePath( SelectedEcr.Model );
 
-            // The default set is built by running the model's "clerk.pgm" template through the
-            // normal transfer routine in the download direction. This writes rows for this store
-            // and register into the local database.
-            ClerkM.PgmUpDown(new Main.Communication.CommC(path + "/clerk.pgm",1), SelectedEcr.StoreId, SelectedEcr.RegId, Define.CommDirection.DOWNLOAD);
+            // The default set is built by reading the model's "clerk.pgm" template through the
+            // normal transfer routine. This writes rows for this store and register into the local
+            // database.
+            ClerkM.PgmUpDown(new Main.Communication.CommC(path + "/clerk.pgm",1), SelectedEcr.StoreId, SelectedEcr.RegId, Define.CommDirection.UPLOAD);
         }
 
         private void createWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -499,10 +498,10 @@ namespace Main.Program
                 return;
             }
 
-            // When uploading to the register with unsaved edits, the user is asked first. Yes
+            // When sending to the register with unsaved edits, the user is asked first. Yes
             // saves and transfers in one worker, so the register receives the saved data. No falls
             // through to a transfer of what is already stored.
-            if (View.CommDirection == Define.CommDirection.UPLOAD && valueChanged == true)
+            if (View.CommDirection == Define.CommDirection.DOWNLOAD && valueChanged == true)
             {
                 if (MainForm.MainFormV.ShowQuestionMsg(Resource.MSG_Q_SAVED) == System.Windows.Forms.DialogResult.Yes)
                 {
@@ -565,7 +564,7 @@ namespace Main.Program
 
                 ClerkM.PgmUpDown(comm, SelectedEcr.StoreId, SelectedEcr.RegId, View.CommDirection);
 
-                if (View.CommDirection == Define.CommDirection.DOWNLOAD)
+                if (View.CommDirection == Define.CommDirection.UPLOAD)
                 {
                     CommResult( Resource.MSG_UPLOADED );
                 }

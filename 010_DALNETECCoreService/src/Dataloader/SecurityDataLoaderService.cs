@@ -48,6 +48,11 @@ namespace DALNETEC_Core.Service.Dataloader
 
             return LoadSecurityDataFromParameter(pPara);
         }
+
+        public StorageList GetAvailableSources()
+        {
+            return Common_Journal.Storage.StorageFactory.Instance.GetAll(StorageType.RemoveableVolume);
+        }
         
         
         /// <summary>
@@ -142,7 +147,7 @@ namespace DALNETEC_Core.Service.Dataloader
 
             // Only Swissbit devices are read; for any other drive the result list is returned
             // empty, with no error, after the process is ended.
-            if (SwissbitTSEDetector.IsSwissbitTSE(new DriveInfo(pDir)))
+            if (SwissbitTSEDetector.IsSwissbitTSE(pDir))
             {
                 SwissbitTSE tse = new SwissbitTSE(pDir);
 

@@ -8,7 +8,7 @@ namespace DALNETEC_Core.Service.ServiceContract
         /// <summary>
         /// Saves a register configuration so it can be reused as a template.
         /// </summary>
-        void StoreECRConfiguration(CashregisterConfiguration pConf);
+        void StoreAsCustomTemplate(CashregisterConfiguration pConf);
 
         List<CashregisterConfiguration> GetAll();
     }

@@ -69,3 +69,23 @@ namespace Common.EcrData.Program
     /// <summary>The line names of the clerk report.</summary>
     public class LogoDescClerk { [Column("DESC")] public string Description = ""; }
 }
+
+namespace Common.EcrData.Program
+{
+    /// <summary>A clerk: name, code (password), the modes the clerk may use and 30 preset item codes.</summary>
+    public class Clerk
+    {
+        public enum Status { TRAIN_CLERK, ALLOW_X_REPORTS, ALLOW_Z_MODE, ALLOW_P_MODE, ALLOW_S_MODE, ALLOW_VOID }
+
+        [Main.Program.Column("DESC")] public string Description = "";
+        public ulong Code;
+        public ulong[] PluCode = new ulong[30];
+        [Main.Program.Column("TRAIN_CLERK", "ALLOW_X_REPORTS", "ALLOW_Z_MODE", "ALLOW_P_MODE", "ALLOW_S_MODE", "ALLOW_VOID")]
+        public int[] StatusValue = new int[6];
+
+        public int GetStatus(Status _s) { return StatusValue[(int)_s]; }
+        public void SetStatus(Status _s, int _value) { StatusValue[(int)_s] = _value; }
+        public ulong GetPluCode(int _idx) { return PluCode[_idx]; }
+        public void SetPluCode(int _idx, ulong _code) { PluCode[_idx] = _code; }
+    }
+}

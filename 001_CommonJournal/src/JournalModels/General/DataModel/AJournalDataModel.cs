@@ -171,7 +171,7 @@ namespace Common_Journal.JournalModels.General.DataModel
             {
                 result = SerializeJson(pPara.Directory.FullName);
             }
-            else if (pPara.ExportDataFormat == ExportDataFormat.Csv)
+            else if (pPara.ExportDataFormat == ExportDataFormat.CSV)
             {
                 result = SerializeCSV(pPara.Directory.FullName);
             }

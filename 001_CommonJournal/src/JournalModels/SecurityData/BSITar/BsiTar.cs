@@ -44,6 +44,14 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar
         [XmlIgnore]
         public CertificateList Certificates { get; set; }
 
+        /// <summary>
+        /// The TAR as read, for a model that holds the export without parsing its log messages;
+        /// null once the log messages are read.
+        /// </summary>
+        [IgnoreDataMember]
+        [XmlIgnore]
+        public TarContainerFileList PlainTarContainer { get; set; }
+
         private FileInfo TarFile
         {
             get { return FileInfo.FirstOrDefault(); }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common_Journal.JournalModels.General.Validation;
-using Common_Journal.JournalModels.P1P2BasedModel.Element;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Element;
 using GUI_Common_Journal.Common;
 using GUI_Common_Journal.Common.ListViewModel;
 using GUI_Common_Journal.JournalModels.P1P2Based.Element;

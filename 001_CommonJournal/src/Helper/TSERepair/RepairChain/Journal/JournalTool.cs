@@ -249,12 +249,12 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Journal
                     bool EJ = false;
                     foreach (var chunk in chunks)
                     {
-                        if (Common_Journal.JournalModels.General.JournalFileDeterminationHelper.IsIXNOVIKFile(chunk, includeCompletedHeaderCheck: false, fastHeaderCheck: true))
+                        if (Common_Journal.JournalModels.General.JournalFileDeterminationHelper.IsIXNOVIKFile(chunk, false, true))
                         {
                             ReportPendingResult("IXNOVIK-data found in " + chunk.Name);
                             ER = true;
                         }
-                        if (Common_Journal.JournalModels.General.JournalFileDeterminationHelper.IsEJFile(chunk, fastHeaderCheck: true))
+                        if (Common_Journal.JournalModels.General.JournalFileDeterminationHelper.IsEJFile(chunk, true))
                         {
                             ReportPendingResult("EJALL-data found in " + chunk.Name);
                             EJ = true;

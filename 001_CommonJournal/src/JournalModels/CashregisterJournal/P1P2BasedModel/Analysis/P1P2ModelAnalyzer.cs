@@ -759,7 +759,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Analys
                 // Only ProcessTransaction log messages whose process data is a complete invoice
                 // contribute. The interval is taken from the TSE log time, not from the journal
                 // header date.
-                if(curLogMsg != null && curLogMsg.ApplicationData.CertifiedDataType == CytaNex.LogMessages.Meta.CertifiedDataType.Transaction)
+                if(curLogMsg != null && curLogMsg.ApplicationData.CertifiedDataType == CytaNex.LogMessages.Meta.CertifiedDataType.LogTra)
                 {
                     CertifiedDataTransaction curTransaction = curLogMsg.ApplicationData.CertifiedData
                         as CertifiedDataTransaction;

@@ -1,6 +1,5 @@
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.Table.Service;
-using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.TableClass;
 using GUI_Common_Journal.Common;
 using System;
 using System.Windows.Controls;

@@ -28,6 +28,7 @@ using System.Collections.Generic;
 
 using AReceipt = Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General.AReceipt;
 using ReceiptList = Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General.ReceiptList;
+using ReceiptTypeEnum = Common_Journal.JournalModels.General.ReceiptTypeEnum;
 
 
 namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.List

@@ -766,15 +766,15 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Analysis
             // Unbekannt.
             if (pReceipt is DirectRegistrationReceipt || pReceipt is TableInvoice)
             {
-                return AoProcessDataType.KassenbelegV1;
+                return AoProcessDataType.Kassenbeleg;
             }
 
             if (pReceipt is TableBalanceChangedReceipt || pReceipt is TableBalanceReceipt)
             {
-                return AoProcessDataType.AVBelegV1;
+                return AoProcessDataType.Bestellung;
             }
 
-            return AoProcessDataType.Unbekannt;
+            return AoProcessDataType.Unknown;
         }
 
 
@@ -810,7 +810,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Analysis
             }
             if (pReceipt is DirectRegistrationReceipt || pReceipt is TableInvoice)
             {
-                return DSFinVKProcessType.Kassenbeleg;
+                return DSFinVKProcessType.Beleg;
             }
 
             if (pReceipt is TableBalanceChangedReceipt || pReceipt is TableBalanceReceipt)
@@ -819,7 +819,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Analysis
             }
 
             // Receipt types that are not mapped are still counted, under Unbekannt.
-            return DSFinVKProcessType.Unbekannt;
+            return DSFinVKProcessType.Unknown;
         }
 
     }

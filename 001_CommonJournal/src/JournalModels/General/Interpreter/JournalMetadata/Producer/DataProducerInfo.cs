@@ -202,7 +202,7 @@ namespace Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Produ
                         Helper_Versioning.DataTypes.SoftwareVersionNumber ergVersion =
                             new Helper_Versioning.DataTypes.SoftwareVersionNumber(erg.SoftwareName);
 
-                        if (ergVersion.SmallerThan(newVersion))
+                        if (ergVersion.SmallerThan(newVersion.Major, newVersion.Minor, newVersion.FixLevel))
                         {
                             erg = registerInfo;
                         }

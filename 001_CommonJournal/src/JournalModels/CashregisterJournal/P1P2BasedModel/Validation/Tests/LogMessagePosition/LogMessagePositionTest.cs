@@ -115,7 +115,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                         continue;
                     }
 
-                    if (logMessage.ApplicationData.CertifiedDataType != CertifiedDataType.Transaction)
+                    if (logMessage.ApplicationData.CertifiedDataType != CertifiedDataType.LogTra)
                     {
                         AddValidationError("Referenced logMessage is not a transaction-message", validationDetails, dataOriginInfo);
                         continue;

@@ -16,7 +16,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         /// Foreign currency counts as cash. Check, credit, coupon and other all map to non-cash.
         /// Any value not listed throws, so a new enum member needs a case here.
         /// </summary>
-        public static ZahlartTyp CashflowType2ZahlartTyp(IDEADescriptionStandard.Tables.Cashflow.CashFlowType pType)
+        public static ZahlartTyp CashflowType2ZahlartTyp(this IDEADescriptionStandard.Tables.Cashflow.CashFlowType pType)
         {
             switch (pType)
             {
@@ -32,7 +32,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             }
         }
 
-        public static GVTyp PositionTypeToBusinessCase(Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.ARegistrationReceiptPosition pPosition)
+        public static GVTyp PositionTypeToBusinessCase(this Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.ARegistrationReceiptPosition pPosition)
         {
             // Positions that match none of the types tested below stay mapped to a sale.
             var tReturn = GVTyp.Umsatz;
@@ -72,46 +72,46 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             return tReturn;
         }
 
-        public static General.DSFinVKTaxrateType StandardJournalTaxrateType2DSfinVKTaxtype(CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification pTaxrateTaxrateType)
+        public static General.DSFinVKTaxrateType StandardJournalTaxrateType2DSfinVKTaxtype(this CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification pTaxrateTaxrateType)
         {
             switch (pTaxrateTaxrateType)
             {
                 case 
-                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.FullyTaxableSalesPosition:
+                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.Standard:
                     return General.DSFinVKTaxrateType.Standard;
                 case 
-                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.ReducedTaxableSalesPosition:
+                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.Lowered:
                     return General.DSFinVKTaxrateType.Lowered;
                 case 
-                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.AverageTaxableSalesPosition:
+                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.AverageOther:
                     return General.DSFinVKTaxrateType.AverageOther;
                 case 
-                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.AverageTaxableSalesPosition2:
+                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.Average:
                     return General.DSFinVKTaxrateType.Average;
                 case 
-                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.NotTaxableSalesPosition:
+                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.NotTaxable:
                     return General.DSFinVKTaxrateType.NotTaxable;
                 case 
-                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.NotTaxableFreeSalesPosition:
+                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.Taxfree:
                     return General.DSFinVKTaxrateType.Taxfree;
                 // The three not-taxable variants for later difference or added-value calculation
                 // all map to a tax rate that cannot be determined.
                 case 
                     CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.
-                    NotTaxableSalesPosition_LatterDifferenceCalculation:
+                    TaxrateNotDeterminable:
                     return General.DSFinVKTaxrateType.TaxrateNotDeterminable;
                 case 
-                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.NotTaxableSalesPosition_AddedValue:
+                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.Individual:
                     return General.DSFinVKTaxrateType.TaxrateNotDeterminable;
                 case 
-                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.NotTaxableSalesPosition_AddedValue2:
+                    CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes.TaxClassification.Unknown:
                     return General.DSFinVKTaxrateType.TaxrateNotDeterminable;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(pTaxrateTaxrateType), pTaxrateTaxrateType, null);
             }
         }
 
-        public static TransactionType ReceiptType2BonTyp(Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General.AReceipt pReceipt)
+        public static TransactionType ReceiptType2BonTyp(this Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General.AReceipt pReceipt)
         {
             // Only this method rejects null. GetBuyerTypeByReceiptType maps null to no buyer,
             // because the type checks there fail.
@@ -151,7 +151,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             }
         }
 
-        public static BuyerType GetBuyerTypeByReceiptType(Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General.AReceipt pReceipt)
+        public static BuyerType GetBuyerTypeByReceiptType(this Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General.AReceipt pReceipt)
         {
             if (pReceipt is Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting.DirectRegistrationReceipt ||
                 pReceipt is Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Order.OrderReceipt ||
@@ -168,7 +168,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         /// <summary>
         /// A canceled flag, or any other flag, is written as "1" for true and "0" for false.
         /// </summary>
-        public static string BooleanToNumericString(bool pCanceled)
+        public static string BooleanToNumericString(this bool pCanceled)
         {
             if (pCanceled)
             {
@@ -184,16 +184,16 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         /// Only the OID for elliptic-curve public keys is known here; it maps to ES256. Any other
         /// OID, including null, throws.
         /// </summary>
-        public static SignatureAlgorithm ObjectIDToAlgo(string pOid)
+        public static SignatureAlgorithm ObjectIDToAlgo(this string pOid)
         {
             if (pOid == "1.2.840.10045.2.1")
             {
-                return SignatureAlgorithm.ES256;
+                return SignatureAlgorithm.ecdsa_plain_SHA256;
             }
             throw new NotImplementedException();
         }
 
-        public static string ToDSFinVKDate(DateTime pDate, General.DSFinVKDateFormat pFormat)
+        public static string ToDSFinVKDate(this DateTime pDate, General.DSFinVKDateFormat pFormat)
         {
 	        string tTimeFormatStr = General.DSFinVKTimeFormats.GetByEnum(pFormat);
 	        // The invariant culture keeps separators and digits the same on every machine,
@@ -206,7 +206,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         /// order. Example: 2500 characters give chunks of 1000, 1000 and 500; empty input gives an
         /// empty list.
         /// </summary>
-        public static List<string> CreateCertificateStrings(byte[] pCertRawData)
+        public static List<string> CreateCertificateStrings(this byte[] pCertRawData)
         {
             ByteList tByteList = new ByteList(pCertRawData);
             string tSignatureCertBase64 = tByteList.ToBase64String();
@@ -244,7 +244,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         /// Underscores in enum member names become hyphens in the output, so names that cannot hold
         /// a hyphen can still produce hyphenated codes.
         /// </summary>
-        public static string EnumToString(Enum pEnum)
+        public static string EnumToString(this Enum pEnum)
         {
             return pEnum.ToString().Replace("_","-");
         }

@@ -57,7 +57,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             {
                 ApplicationData = new ApplicationData()
                 {
-                    CertifiedDataType = CertifiedDataType.Transaction
+                    CertifiedDataType = CertifiedDataType.LogTra
                 }
             };
 
@@ -349,23 +349,23 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                     {
                         if (lParsedTaxItem.TaxID == 1)
                         {
-                            lParsedTaxItem.TaxClassification = TaxClassification.NormalUmsatz;
+                            lParsedTaxItem.TaxClassification = TaxClassification.Standard;
                         }
                         if (lParsedTaxItem.TaxID == 2)
                         {
-                            lParsedTaxItem.TaxClassification = TaxClassification.ErmaessigtErsterSatz;
+                            lParsedTaxItem.TaxClassification = TaxClassification.Lowered;
                         }
                         if (lParsedTaxItem.TaxID == 3)
                         {
-                            lParsedTaxItem.TaxClassification = TaxClassification.ErmaessigtZweiterSatz;
+                            lParsedTaxItem.TaxClassification = TaxClassification.AverageOther;
                         }
                         if (lParsedTaxItem.TaxID == 4)
                         {
-                            lParsedTaxItem.TaxClassification = TaxClassification.Durchschnittssatz;
+                            lParsedTaxItem.TaxClassification = TaxClassification.Average;
                         }
                         if (lParsedTaxItem.TaxID == 7)
                         {
-                            lParsedTaxItem.TaxClassification = TaxClassification.NullUmsatz;
+                            lParsedTaxItem.TaxClassification = TaxClassification.TaxrateNotDeterminable;
                         }
                     }
                 }
@@ -475,15 +475,15 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             // Invoice.Transaction.ProccessData
             if (pProccessType == "Kassenbeleg-V1")
             {
-                return AoProcessDataType.Invoice;
+                return AoProcessDataType.Kassenbeleg;
             }
             else if (pProccessType == "Bestellung")
             {
-                return AoProcessDataType.OrderReceipt;
+                return AoProcessDataType.Bestellung;
             }
             else if (pProccessType == "SonstigerVorgang")
             {
-                return AoProcessDataType.OtherProccess;
+                return AoProcessDataType.SonstigerVorgang;
             }
 
             // Only these three exact, case-sensitive strings are accepted. Any other non-empty

@@ -690,7 +690,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                 row.TSE_SIG_ALGO = algo.EnumToString();
             }
             // Every TSE row states local time with UTC offset as its time format.
-            row.TSE_ZEITFORMAT = TimeFormat.LocalTimeWithUTCOffset.ToString();
+            row.TSE_ZEITFORMAT = TimeFormat.utcTime.ToString();
             pOwnerTable.AddRow(row);
         }
 
@@ -792,7 +792,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                     foreach (var paymentElement in totalPayments.Elements)
                     {
                         payments += paymentElement.Amount;
-                        if (paymentElement.CashflowType == CashflowType.Cash)
+                        if (paymentElement.CashflowType == CashFlowType.Cash)
                         {
                             payments_cash += paymentElement.Amount;
                         }

@@ -202,7 +202,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                 // and a trailing dot.
                 string[] split = ret.Split('.');
                 ret = "";
-                foreach (string s in split.Reverse())
+                foreach (string s in Enumerable.Reverse(split))
                 {
                     ret += s + ".";
                 }

@@ -14,5 +14,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
         /// Logo as file present in local directory.
         /// </summary>
         File,
+
+        None,
     }
 }
