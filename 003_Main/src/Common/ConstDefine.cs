@@ -26,6 +26,26 @@ namespace Common.Define
         public enum CommInterface { ETHERNET, SERIAL, FILE }
 
         /// <summary>
+        /// The register's function keys by key code (313 to 459; the function key table holds one
+        /// entry per code from 313 on). The string value names the group of settings the key has.
+        /// </summary>
+        public enum FuncKeyList
+        {
+            [StringValue("BASIC")] BASIC = 313, [StringValue("CASH")] CASH, [StringValue("CHECK")] CHECK, [StringValue("CHARGE")] CHARGE,
+            [StringValue("CHKCASH")] CHECK_CASHING, [StringValue("CHKENDOR")] CHKENDOR, [StringValue("SUBTOTAL")] SUBTOTAL,
+            [StringValue("ONLYDESC")] ONLY_DESCRIPTION = 320, [StringValue("PROMO")] PROMO, [StringValue("PERCENT")] PERCENT,
+            [StringValue("NOSALE")] NOSALE, [StringValue("NOSALE")] NOSALENONADD, [StringValue("ADDCHK")] ADDCHK,
+            [StringValue("PRTCHK")] PRTCHK, [StringValue("SERVICE")] SVCCHK, [StringValue("GUEST")] GUEST, [StringValue("TABLE")] TABLE,
+            [StringValue("CHKTRACK")] CHKTRACK, [StringValue("PBAL")] PBAL, [StringValue("CANCEL")] CANCEL,
+            TEST = 333, [StringValue("VALIDATION")] VALIDATION, [StringValue("TAXEXEMPT")] TAXEXEMPT, [StringValue("TIP")] TIP,
+            [StringValue("LEVEL")] LEVEL, [StringValue("MODIFIER")] MODIFIER, [StringValue("PRICECHG")] PRICECHG,
+            [StringValue("SCALE")] SCALE, [StringValue("TARE")] TARE, [StringValue("CONV")] CONV, [StringValue("ANALYSIS")] ANALYSIS,
+            [StringValue("ALPHATEXT")] ALPHATEXT,
+            CASH_ITEM_PV = 345, CHECK_ITEM_PV = 346, BALANCE_INQUIRY = 358, PRODUCT_INQUIRY = 362, EXIT = 368, REFUND = 372,
+            MANAGER_OVERRIDE = 382, CHARGE_TIP = 386, CASH_TRANSFER = 409, NER_LINE_FEED = 453, MANET = 459,
+        }
+
+        /// <summary>
         /// Report kinds: X and Z as chosen on the screen; X1/Z1 read and reset the day's counters,
         /// X2/Z2 (TOT, RESET on the screen) the period's.
         /// </summary>

@@ -15,3 +15,4 @@ namespace Common.Command { }
 namespace Main.Setting.LayoutTemplate { }
 namespace Main.Setting.Others { }
 namespace Main.Setting.Program { }
+namespace Common.EcrData.Device { }

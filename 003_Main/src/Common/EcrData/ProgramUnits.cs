@@ -89,3 +89,17 @@ namespace Common.EcrData.Program
         public void SetPluCode(int _idx, ulong _code) { PluCode[_idx] = _code; }
     }
 }
+
+namespace Common.EcrData.Program
+{
+    /// <summary>A function key (codes 313 on): its name, its amount (HALO or preset) and its settings by position.</summary>
+    public class FunctionKey
+    {
+        [Main.Program.Column("DESC")] public string Description = "";
+        public uint Price;
+        public int[] Status = new int[20];
+
+        public int GetStatus(int _idx) { return Status[_idx]; }
+        public void SetStatus(int _idx, int _value) { Status[_idx] = _value; }
+    }
+}

@@ -197,16 +197,6 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar
             return tar == null ? BasePath : tar.Directory;
         }
 
-        public override AJournalDataModel Upgrade()
-        {
-            throw new NotSupportedException();
-        }
-
-        public override List<FileInfo> SerializeCSV(string pDir)
-        {
-            throw new NotSupportedException();
-        }
-
         public override bool TimeRangeInterpreted(TimeRange pTimeRange)
         {
             if (pTimeRange == null || LogMessages == null || LogMessages.Count == 0)

@@ -89,11 +89,6 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData
             return ToBsiTar();
         }
 
-        public override List<FileInfo> SerializeCSV(string pDir)
-        {
-            throw new NotSupportedException();
-        }
-
         public override bool TimeRangeInterpreted(TimeRange pTimeRange)
         {
             return ToBsiTar().TimeRangeInterpreted(pTimeRange);

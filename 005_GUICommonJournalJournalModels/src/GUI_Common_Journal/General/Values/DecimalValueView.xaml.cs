@@ -1,4 +1,3 @@
-using Common_Journal.General.Value;
 using System.Windows;
 using System.Windows.Controls;
 

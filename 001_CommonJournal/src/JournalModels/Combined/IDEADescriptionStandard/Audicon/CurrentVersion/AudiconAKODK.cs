@@ -537,7 +537,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
         /// Reading each property here creates the table and adds it to Tables, so every table is
         /// registered once, even if it never gets rows.
         /// </summary>
-        public AudiconAKODK() : base(FiscalDataModel.AKO, "1.0.5", new Validator.Validator(), new AudiconAKODKSearcher())
+        public AudiconAKODK() : base(FiscalDataModel.AKO, "1.0.5", new Validator.Validator(), new AudiconAKODKSearcher(), null, null)
         {
             if (Tables == null)
             {

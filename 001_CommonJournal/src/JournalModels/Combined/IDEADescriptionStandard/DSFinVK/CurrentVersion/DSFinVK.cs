@@ -123,7 +123,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 			// export target itself lies on the module.
 			if (BribeLix.Helper.SwissbitTSEDetector.IsSwissbitTSE(driveInfo))
 			{
-				BribeLix.SwissbitTSE tse = new BribeLix.SwissbitTSE(driveInfo.RootDirectory.FullName);
+				BribeLix.BribelixTSE tse = new BribeLix.BribelixTSE(driveInfo.RootDirectory.FullName);
 				CytaNex.Commands.BaseCommands.Export.ExportResult? ret = tse.Export(exportParameter) as CytaNex.Commands.BaseCommands.Export.ExportResult;
 
 				if (ret != null)

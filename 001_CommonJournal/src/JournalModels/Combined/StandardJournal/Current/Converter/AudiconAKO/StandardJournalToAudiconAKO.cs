@@ -50,7 +50,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
         /// </summary>
         public StandardJournalToAudiconAKO() 
             : base(DatamodelFactory.GetMetadataByType(FiscalDataModel.AKO, "1.0.5"), 
-                   DatamodelFactory.GetMetadataByType(FiscalDataModel.StandardJournal, StandardJournalDK.VERSION_STANDARDJOURNAL_DK_GOBD_10) ) {}
+                   DatamodelFactory.GetMetadataByType(FiscalDataModel.StandardJournal, "") ) {}
 
         /// <inheritdoc />
         /// <summary>
@@ -427,7 +427,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
             // The VAT key is looked up by classification when one is set, and otherwise by the
             // numeric rate in the target VAT table.
             int ust_schluessel = 0;
-            if (taxrate.TaxrateClassification != TaxClassification.None)
+            if (taxrate.TaxrateClassification != TaxClassification.Unknown)
             { 
                 ust_schluessel = pVatTable.GetIDByType(taxrate.TaxrateClassification);
             }
@@ -435,7 +435,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
             {
                 ust_schluessel = pVatTable.GetIDByRate(taxrate.Rate);
             }
-            LinesVatRow result = new LinesVatRow()
+            LinesVatRow result = new LinesVatRow(null)
             {
                 SEQNUMMER = pBelongsToTransactionRow.SEQUENZNUMMER,
                 BRUTTO = taxrate.GrossAmount,
@@ -455,7 +455,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
             // both.
             DateTime receiptTime = pReceipt.Header.DateTime;
 
-            TransactionRow result = new TransactionRow()
+            TransactionRow result = new TransactionRow(null)
             {
                 AKO_BONTYP = "0",
                 BON_NR = pReceipt.Header.ReceiptNumber,

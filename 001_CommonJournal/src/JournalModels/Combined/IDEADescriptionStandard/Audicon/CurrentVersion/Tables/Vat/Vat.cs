@@ -63,7 +63,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
                     mVatDefinitions = new Dictionary<TaxClassification, VatRow>
                     {
                         {
-                            TaxClassification.REGULAR, new VatRow
+                            TaxClassification.Standard, new VatRow
                             {
                             UST_BESCHR="Regelsteuersatz",
                             UST_SATZ=(decimal) 19,
@@ -71,7 +71,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
                             }
                         },
                         {
-                            TaxClassification.REDUCED, new VatRow
+                            TaxClassification.Lowered, new VatRow
                             {
                             UST_BESCHR="Ermäßigt",
                             UST_SATZ=(decimal)7,
@@ -79,7 +79,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
                             }
                         },
                         {
-                            TaxClassification.SPECIAL_RATE_1, new VatRow
+                            TaxClassification.AverageOther, new VatRow
                             {
                                 UST_BESCHR="Durchschnittsatz (§24(1)Nr.1 UStG) übrige Fälle",
                                 UST_SATZ=(decimal)10.7,
@@ -87,7 +87,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
                             }
                         },
                         {
-                            TaxClassification.SPECIAL_RATE_2, new VatRow
+                            TaxClassification.Average, new VatRow
                             {
                                 UST_BESCHR="Durchschnittsatz (§24(1)Nr.1 UStG)",
                                 UST_SATZ=(decimal)5.5,
@@ -95,7 +95,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
                             }
                         },
                         {
-                            TaxClassification.NULL_RATE, new VatRow
+                            TaxClassification.NotTaxable, new VatRow
                             {
                                 UST_BESCHR="Umsatzsteuerfrei",
                                 UST_SATZ=(decimal)0.0,

@@ -392,7 +392,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                     // NotImplementedException before its amount is recorded.
                     if (element is Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment.Elements.ForeignCurrencyPaymentElement)
                     {
-                        ICurrency currency = ((Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment.Elements.ForeignCurrencyPaymentElement)element).Currency;
+                        ForeignCurrency currency = ((Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment.Elements.ForeignCurrencyPaymentElement)element).Currency;
                         throw new NotImplementedException();
                     }
 
@@ -520,7 +520,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
             else if (pMeasureToAdd is ASingleTaxrateMeasure)
             {
                 ASingleTaxrateMeasure measure = pMeasureToAdd as ASingleTaxrateMeasure;
-                SingleTaxrateMeasureCollection existingTaxMeasures = pExistingMeasures.GetSingleTaxrateMeasureByRate(measure.Rate);
+                MeasureList existingTaxMeasures = pExistingMeasures.GetSingleTaxrateMeasureByRate(measure.Rate);
                 existingMeasure = existingTaxMeasures.GetMeasureByType(pMeasureToAdd.GetType());
             }
             else if (pMeasureToAdd is ChargeDiscountMeasure)
