@@ -23,7 +23,7 @@ namespace CashRegister
     static class Program
     {
         static int port = 23057;
-        static string password = "0000", mac = "00:00:00:00:00:01", model = "ER-1", dir = ".";
+        static string password = "0000", mac = "00:00:00:00:00:01", model = "NR-400", dir = ".";
         static bool noAnswer;
         static readonly Dictionary<string, byte[]> tables = new Dictionary<string, byte[]>();
         static List<Group> daily = new List<Group>(), period = new List<Group>();

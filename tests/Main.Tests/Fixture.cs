@@ -25,6 +25,7 @@ namespace Main.Tests
             {
                 xvfb = Process.Start(new ProcessStartInfo("Xvfb", "-displayfd 1 -screen 0 1280x800x24") { UseShellExecute = false, RedirectStandardOutput = true });
                 string n = xvfb.StandardOutput.ReadLine();
+                Thread.Sleep(500);
                 Environment.SetEnvironmentVariable("DISPLAY", ":" + n);
             }
             SQLiteDatabase.DataFolder = Path.Combine(Path.GetTempPath(), "main-tests-" + Guid.NewGuid().ToString("N"));
@@ -38,7 +39,8 @@ namespace Main.Tests
 
         public void Dispose()
         {
-            if (xvfb != null && !xvfb.HasExited) xvfb.Kill();
+            try { Directory.Delete(SQLiteDatabase.DataFolder, true); } catch (IOException) { }
+            if (xvfb != null && !xvfb.HasExited) Process.Start("kill", xvfb.Id.ToString()).WaitForExit();
         }
     }
 

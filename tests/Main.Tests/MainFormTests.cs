@@ -43,8 +43,8 @@ namespace Main.Tests
             {
                 main.Show();
                 main.ShowChildForm(MainFormV.FormList.OptSetting);
-                Click(main.childForm, "btnFAVORITE");
-                Click(main.childForm, "btnFAVORITE");
+                Click(main.childForm, "btnFavorites");
+                Click(main.childForm, "btnFavorites");
                 TreeNode root = main.TreeFavor.Nodes[0];
                 Assert.Equal(new[] { "OptSetting" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.Equal(MainFormV.FormList.OptSetting, root.Nodes[0].Tag);
@@ -64,9 +64,9 @@ namespace Main.Tests
                 main.Show();
                 main.ShowChildForm(MainFormV.FormList.OptSetting);
                 OptSettingV opt = (OptSettingV)main.childForm;
-                Click(opt, "btnRESET");
+                Click(opt, "btnReset");
                 opt.cmbLanguage.Text = "ENGLISH_UK";
-                Click(opt, "btnSAVE");
+                Click(opt, "btnSave");
             }
             ThemeInfo.BackColorR = 0;
             ThemeInfo.Load();

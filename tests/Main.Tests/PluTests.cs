@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Windows.Forms;
 using Common.EcrData;
 using Common.EcrData.Program;
 using Main.MainForm;
@@ -17,13 +18,13 @@ namespace Main.Tests
             return (PluV)main.childForm;
         }
 
-        private static void Edit(PluV view, int row, string value)
+        internal static void Edit(DataGridView dgv, int row, string value)
         {
-            view.dgvOption.Focus();
-            view.dgvOption.CurrentCell = view.dgvOption[1, row];
-            view.dgvOption.BeginEdit(true);
-            view.dgvOption.EditingControl.Text = value;
-            view.dgvOption.EndEdit();
+            dgv.Focus();
+            dgv.CurrentCell = dgv[1, row];
+            dgv.BeginEdit(true);
+            dgv.EditingControl.Text = value;
+            dgv.EndEdit();
         }
 
         [Fact]
@@ -39,8 +40,8 @@ namespace Main.Tests
 
                 view.dgvList.ClearSelection();
                 view.dgvList.Rows[2].Selected = true;
-                Edit(view, 2, "9.99");
-                Edit(view, 1, "COFFEE");
+                Edit(view.dgvOption, 2, "9.99");
+                Edit(view.dgvOption, 1, "COFFEE");
                 view.AddPlu("77");
                 view.Controller.Save();
                 Register.WaitDone(main);

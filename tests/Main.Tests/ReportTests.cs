@@ -50,7 +50,7 @@ namespace Main.Tests
 
                 string path = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + '\\' + "eSpresso" + '\\' + "Report shop" + '\\' + "Till R" + '\\' + "REPORT" + '\\';
                 string file = path + "GRP_Z1_" + search.dgvList[0, 0].Value.ToString().Replace(":", "").Replace("-", "").Replace(" ", "_") + ".csv";
-                MainFormTests.Click(view, "btnEXCEL");
+                MainFormTests.Click(view, "btnExcel");
                 try { Assert.Contains("FOOD,3,12.50", File.ReadAllText(file)); }
                 finally { File.Delete(file); Directory.Delete(path); }
             }

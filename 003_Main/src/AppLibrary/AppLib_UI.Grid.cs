@@ -33,7 +33,9 @@ namespace Main.AppLibrary
         /// <summary>Makes an empty two-column grid (label, value) of _rows rows.</summary>
         public static void InitializeDataGridView(DataGridView _dgv, int _rows, int _labelWidth, int _valueWidth)
         {
+            _dgv.CurrentCell = null;
             _dgv.DataSource = null;
+            _dgv.Rows.Clear();
             _dgv.Columns.Clear();
             _dgv.ColumnCount = 2;
             _dgv.RowCount = _rows;
@@ -46,7 +48,7 @@ namespace Main.AppLibrary
 
         /// <summary>
         /// Fills the label/value grid from a control table: one row {key, kind, label, ...} per line;
-        /// kind TXT (text, 4th entry = max length), NUO (digits only, 4th = max length), CHK (check box)
+        /// kind TXT or NUO (text; a number as 4th entry is its max length), CHK (check box)
         /// or CMB (combo box, the entries after the label are its items).
         /// </summary>
         public static void CreateDataGridView(DataGridView _dgv, List<string[]> _table)
@@ -69,7 +71,8 @@ namespace Main.AppLibrary
                         break;
                     default:
                         DataGridViewTextBoxCell txt = new DataGridViewTextBoxCell();
-                        if (row.Length > 3) txt.MaxInputLength = Convert.ToInt32(row[3]);
+                        int length;
+                        if (row.Length > 3 && int.TryParse(row[3], out length)) txt.MaxInputLength = length;
                         txt.Value = "";
                         cell = txt;
                         break;

@@ -8,9 +8,10 @@ namespace Main.AppLibrary
     /// <summary>Helpers the screens share to build their tool bars and grids.</summary>
     public static partial class AppLib_UI
     {
-        public const int BUTTON_WIDTH = 64;
-        public const int BUTTON_HEIGHT = 48;
+        public const int BUTTON_WIDTH = 80;
+        public const int BUTTON_HEIGHT = 38;
 
+        private static readonly string[] ButtonIds = { "btnHome", "btnBack", "btnSave", "btnReset", "btnHelp", "btnFavorites", "btnPrint", "btnExcel", "btnUp", "btnDown", "btnKey_code" };
         private static readonly string[] ButtonNames = { "HOME", "BACK", "SAVE", "RESET", "HELP", "FAVORITE", "PRINT", "EXCEL", "UP", "DOWN", "KEY CODE" };
 
         private static Image ButtonImage(ConstDefine.BtnList _btn)
@@ -38,10 +39,10 @@ namespace Main.AppLibrary
         public static Button CreateButtons(Control _parent, int _col, int _row, ConstDefine.BtnList _btn, EventHandler _click, EventHandler _enter = null, EventHandler _leave = null)
         {
             Button button = new Button();
-            button.Name = "btn" + ButtonNames[(int)_btn].Replace(" ", "");
+            button.Name = ButtonIds[(int)_btn];
             button.Text = ButtonNames[(int)_btn];
             button.Image = ButtonImage(_btn);
-            button.TextImageRelation = TextImageRelation.ImageAboveText;
+            button.TextImageRelation = TextImageRelation.Overlay;
             button.FlatStyle = FlatStyle.Flat;
             button.FlatAppearance.BorderSize = 0;
             button.Size = new Size(BUTTON_WIDTH, BUTTON_HEIGHT);

@@ -25,6 +25,29 @@ namespace Common.Define
 
         public enum CommInterface { ETHERNET, SERIAL, FILE }
 
+        /// <summary>The tables read from a register, in the order of the upload and .pgm lists; the second names are the .pgm screen's.</summary>
+        public enum PgmUpCmdList
+        {
+            PLU, GROUP, TAX, OPTIONS, TIME_SCHEDULE, FUNCTION_KEY, CLERK, LOGO_DESCRIPTION, FINANCIAL_REPORT_LOGO, CLERK_REPORT_LOGO,
+            STOCK, NLU, MACRO, MISC, PORT, KEYBOARD_LAYOUT, MIX_AND_MATCH, MEMORY_ALLOCATION,
+            TIME_N_DATE = TIME_SCHEDULE, FINANCIAL_LOGO = FINANCIAL_REPORT_LOGO, CLERK_LOGO = CLERK_REPORT_LOGO, MISC_ALL = MISC,
+            KEYBOARD = KEYBOARD_LAYOUT, ALLOC = MEMORY_ALLOCATION,
+        }
+
+        /// <summary>
+        /// The tables sent to a register, in the order of the download list. NLU, PORT, KEYBOARD_LAYOUT
+        /// and MIX_AND_MATCH travel inside MISC; CASHIER_REPORT_LOGO, SHOW_ORDER_CALC_SLIP,
+        /// MSR_NUMBER_CONVERSION and BARCODE_NUMBER_CONVERSION are the other register family's names
+        /// for those four places.
+        /// </summary>
+        public enum PgmDownCmdList
+        {
+            PLU, GROUP, TAX, OPTIONS, TIME_AND_DATE, FUNCTION_KEY, CLERK, LOGO_DESC, LOGO_DESC_FINANCIAL, LOGO_DESC_CLERK,
+            STOCK, NLU, MACRO, MISC, PORT, KEYBOARD_LAYOUT, MIX_AND_MATCH, ALLOC,
+            KEYBOARD = KEYBOARD_LAYOUT, CASHIER_REPORT_LOGO = NLU, SHOW_ORDER_CALC_SLIP = PORT,
+            MSR_NUMBER_CONVERSION = KEYBOARD_LAYOUT, BARCODE_NUMBER_CONVERSION = MIX_AND_MATCH,
+        }
+
         /// <summary>
         /// The register's function keys by key code (313 to 459; the function key table holds one
         /// entry per code from 313 on). The string value names the group of settings the key has.

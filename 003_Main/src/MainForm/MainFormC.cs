@@ -22,10 +22,14 @@ namespace Main.MainForm
         /// <summary>The screens each menu view offers.</summary>
         public static readonly MainFormV.FormList[] HomeMenu =
         {
-            MainFormV.FormList.ProgramEdit, MainFormV.FormList.ReportUp, MainFormV.FormList.ReportSearch,
-            MainFormV.FormList.OptSetting,
+            MainFormV.FormList.ProgramEdit, MainFormV.FormList.ProgramUp, MainFormV.FormList.ProgramDown, MainFormV.FormList.PgmIo,
+            MainFormV.FormList.Excel, MainFormV.FormList.ReportUp, MainFormV.FormList.ReportSearch, MainFormV.FormList.OptSetting,
         };
-        public static readonly MainFormV.FormList[] ProgramMenu = { MainFormV.FormList.Plu, MainFormV.FormList.Clerk };
+        public static readonly MainFormV.FormList[] ProgramMenu =
+        {
+            MainFormV.FormList.Plu, MainFormV.FormList.Clerk, MainFormV.FormList.FunctionKey, MainFormV.FormList.KeyboardLayout,
+            MainFormV.FormList.Macro, MainFormV.FormList.Nlu, MainFormV.FormList.Port, MainFormV.FormList.ImageLogo,
+        };
 
         public MainFormC(MainFormV _view)
         {
@@ -49,6 +53,16 @@ namespace Main.MainForm
                 case MainFormV.FormList.ReportSearch: return new Report.ReportSearchV(View);
                 case MainFormV.FormList.Plu: return new Program.PluV(View);
                 case MainFormV.FormList.Clerk: return new Program.ClerkV(View);
+                case MainFormV.FormList.FunctionKey: return new Program.FunctionKeyV(View);
+                case MainFormV.FormList.KeyboardLayout: return new Program.KeyboardLayoutV(View);
+                case MainFormV.FormList.Macro: return new Program.MacroV(View);
+                case MainFormV.FormList.Nlu: return new Program.NluV(View);
+                case MainFormV.FormList.Port: return new Program.PortV(View);
+                case MainFormV.FormList.ImageLogo: return new Program.ImageLogoV(View);
+                case MainFormV.FormList.ProgramUp: return new Program.PgmUpV(View);
+                case MainFormV.FormList.ProgramDown: return new Program.PgmDownV(View);
+                case MainFormV.FormList.PgmIo: return new Program.PgmIoV(View);
+                case MainFormV.FormList.Excel: return new Program.ExcelV(View);
                 default: return null;
             }
         }

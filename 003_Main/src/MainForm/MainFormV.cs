@@ -98,6 +98,11 @@ namespace Main.MainForm
             Controller.UpdateEcrTreeview();
             Controller.UpdateFavorTreeview();
             serverC = new ServerC(this);
+            Disposed += (s, e) =>
+            {
+                Common.AcceptServer.getObject().ConnectedEcr -= serverC.notify;
+                Common.AcceptServer.getObject().DisConnectedEcr -= serverC.DisconnNotify;
+            };
             ShowChildForm(FormList.Home);
             Shown += (s, e) => Controller.StartClientEcr();
         }

@@ -13,7 +13,6 @@ using System.Threading;
 
 namespace Main.Program
 {
-    public delegate void GetCommResult(string s);
 
     public class ImageLogoC
     {

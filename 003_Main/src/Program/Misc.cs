@@ -16,7 +16,6 @@ namespace Main.Program
     /// <summary>
     /// Receives one line of communication result text.
     /// </summary>
-    delegate void GetCommResult(string s);
 
     /// <summary>
     /// Controller for the serial-port settings screen: it keeps the ports of the selected register

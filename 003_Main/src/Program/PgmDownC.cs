@@ -537,7 +537,7 @@ namespace Main.Program
             string resource_path = AppLib_UI.GetResourcePath(SelectedEcr.Model);
             // Stays empty unless the model is "NR-500", so for other models the keyboard file path
             // ends in "/" with no file name.
-            string keyboard_name = string.Empty; // default
+            string keyboard_name = "keyboard.pgm"; // default
 
             switch (_pgm)
             {

@@ -69,7 +69,7 @@ namespace Main.Program
                 DataTable tblItemList = new DataTable();
                 tblItemList.Columns.Add(" ");
                 tblItemList.Columns.Add(Resources.Language.DescList.PROGRAM_LIST);
-                Array value           = Enum.GetValues(typeof(ConstDefine.PgmUpCmdList));
+                Array value           = new List<ConstDefine.PgmUpCmdList>(PGMCMDLIST.Keys).ToArray();
 
                 for (int i = 0; i < value.Length; i++)
                 {
@@ -89,8 +89,8 @@ namespace Main.Program
                 View.dgvList.Columns[1].ReadOnly          = true;                
                 string cmdDescKey                        = string.Empty;
 
-                // Row order follows Enum.GetValues, which returns values sorted by their numeric
-                // value, so row i holds the command whose value sits at position i. The export and
+                // Row order follows PGMCMDLIST, which lists the commands by their numeric value, so
+                // row i holds the command whose value sits at position i. The export and
                 // import switches compare the row index itself against the enum values, so the
                 // enum values must run 0, 1, 2 … with no gaps or the wrong setting group will be
                 // transferred.
@@ -241,79 +241,79 @@ namespace Main.Program
                     switch (row)
                     {
                         case (int)ConstDefine.PgmUpCmdList.PLU:
-                            // The value 1 passed to CommC and the direction UP are handed on
-                            // unchanged. UP is used for export and DOWN for import.
-                            PluM.PgmUpDown(new CommC(filePath+"/plu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            // The value 1 makes CommC write the file. DOWN is used for export
+                            // (to the file) and UP for import (from the file).
+                            PluM.PgmUpDown(new CommC(filePath+"/plu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.GROUP:
-                            GroupM.PgmUpDown(new CommC(filePath + "/group.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            GroupM.PgmUpDown(new CommC(filePath + "/group.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.TAX:
-                            TaxM.PgmUpDown(new CommC(filePath + "/tax.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            TaxM.PgmUpDown(new CommC(filePath + "/tax.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.OPTIONS:
-                            OptionsM.PgmUpDown(new CommC(filePath + "/options.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            OptionsM.PgmUpDown(new CommC(filePath + "/options.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.TIME_N_DATE:
-                            TimeAndDateM.PgmUpDown(new CommC(filePath + "/time.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            TimeAndDateM.PgmUpDown(new CommC(filePath + "/time.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.FUNCTION_KEY:
-                            FunctionKeyM.PgmUpDown(new CommC(filePath + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            FunctionKeyM.PgmUpDown(new CommC(filePath + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.CLERK:
-                            ClerkM.PgmUpDown(new CommC(filePath + "/clerk.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            ClerkM.PgmUpDown(new CommC(filePath + "/clerk.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.LOGO_DESCRIPTION:
-                            LogoDescM.PgmUpDown(new CommC(filePath + "/logodesc.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            LogoDescM.PgmUpDown(new CommC(filePath + "/logodesc.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.FINANCIAL_LOGO:
-                            LogoDescFinancialM.PgmUpDown(new CommC(filePath + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            LogoDescFinancialM.PgmUpDown(new CommC(filePath + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.CLERK_LOGO:
-                            LogoDescClerkM.PgmUpDown(new CommC(filePath + "/clklogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            LogoDescClerkM.PgmUpDown(new CommC(filePath + "/clklogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.STOCK:
-                            StockM.PgmUpDown(new CommC(filePath + "/stock.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            StockM.PgmUpDown(new CommC(filePath + "/stock.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.PORT:
-                            PortM.PgmUpDown(new CommC(filePath + "/port.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            PortM.PgmUpDown(new CommC(filePath + "/port.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.KEYBOARD:
-                            KeyboardLayoutM.PgmUpDown(new CommC(filePath + "/keyboard.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            KeyboardLayoutM.PgmUpDown(new CommC(filePath + "/keyboard.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.MIX_AND_MATCH:
-                            MixAndMatchM.PgmUpDown(new CommC(filePath + "/mnm.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            MixAndMatchM.PgmUpDown(new CommC(filePath + "/mnm.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.MACRO:
-                            MacroM.PgmUpDown(new CommC(filePath + "/macro.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            MacroM.PgmUpDown(new CommC(filePath + "/macro.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.ALLOC:
-                            MemoryAllocationM.PgmUpDown(new CommC(filePath + "/info.pgm",1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            MemoryAllocationM.PgmUpDown(new CommC(filePath + "/info.pgm",1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.NLU:
-                            NluM.PgmUpDown(new CommC(filePath+"/nlu.pgm",1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+                            NluM.PgmUpDown(new CommC(filePath+"/nlu.pgm",1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.MISC_ALL:
                             // MiscM alone takes an extra argument, MiscM.ALL_MISC, and writes
                             // everything into the single misc.pgm.
-                            MiscM.PgmUpDown(new CommC(filePath + "/misc.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP,MiscM.ALL_MISC);
+                            MiscM.PgmUpDown(new CommC(filePath + "/misc.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN,MiscM.ALL_MISC);
                             break;
                     }
                 }
@@ -539,71 +539,71 @@ namespace Main.Program
                     switch (row)
                     {
                         case (int)ConstDefine.PgmUpCmdList.PLU:
-                            PluM.PgmUpDown(new CommC(filePath + "/plu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            PluM.PgmUpDown(new CommC(filePath + "/plu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.GROUP:
-                            GroupM.PgmUpDown(new CommC(filePath + "/group.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            GroupM.PgmUpDown(new CommC(filePath + "/group.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.TAX:
-                            TaxM.PgmUpDown(new CommC(filePath + "/tax.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            TaxM.PgmUpDown(new CommC(filePath + "/tax.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.OPTIONS:
-                            OptionsM.PgmUpDown(new CommC(filePath + "/options.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            OptionsM.PgmUpDown(new CommC(filePath + "/options.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.TIME_N_DATE:
-                            TimeAndDateM.PgmUpDown(new CommC(filePath + "/time.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            TimeAndDateM.PgmUpDown(new CommC(filePath + "/time.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.FUNCTION_KEY:
-                            FunctionKeyM.PgmUpDown(new CommC(filePath + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            FunctionKeyM.PgmUpDown(new CommC(filePath + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.CLERK:
-                            ClerkM.PgmUpDown(new CommC(filePath + "/clerk.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            ClerkM.PgmUpDown(new CommC(filePath + "/clerk.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.LOGO_DESCRIPTION:
-                            LogoDescM.PgmUpDown(new CommC(filePath + "/logodesc.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            LogoDescM.PgmUpDown(new CommC(filePath + "/logodesc.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.FINANCIAL_LOGO:
-                            LogoDescFinancialM.PgmUpDown(new CommC(filePath + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            LogoDescFinancialM.PgmUpDown(new CommC(filePath + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.CLERK_LOGO:
-                            LogoDescClerkM.PgmUpDown(new CommC(filePath + "/clklogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            LogoDescClerkM.PgmUpDown(new CommC(filePath + "/clklogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.STOCK:
-                            StockM.PgmUpDown(new CommC(filePath + "/stock.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            StockM.PgmUpDown(new CommC(filePath + "/stock.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.PORT:
-                            PortM.PgmUpDown(new CommC(filePath + "/port.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            PortM.PgmUpDown(new CommC(filePath + "/port.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.KEYBOARD:
-                            KeyboardLayoutM.PgmUpDown(new CommC(filePath + "/keyboard.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            KeyboardLayoutM.PgmUpDown(new CommC(filePath + "/keyboard.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.MIX_AND_MATCH:
-                            MixAndMatchM.PgmUpDown(new CommC(filePath + "/mnm.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            MixAndMatchM.PgmUpDown(new CommC(filePath + "/mnm.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.MACRO:
-                            MacroM.PgmUpDown(new CommC(filePath + "/macro.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            MacroM.PgmUpDown(new CommC(filePath + "/macro.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.NLU:
-                            NluM.PgmUpDown(new CommC(filePath + "/nlu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                            NluM.PgmUpDown(new CommC(filePath + "/nlu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
                             break;
 
                         case (int)ConstDefine.PgmUpCmdList.MISC_ALL:
-                            MiscM.PgmUpDown(new CommC(filePath + "/misc.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN,MiscM.ALL_MISC);
+                            MiscM.PgmUpDown(new CommC(filePath + "/misc.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP,MiscM.ALL_MISC);
                             break;
                     }
                 }

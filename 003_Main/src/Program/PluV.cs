@@ -84,15 +84,20 @@ namespace Main.Program
         }
 
         /// <summary>
-        /// Runs _edited when the user changes a value cell (column 1) of the grid; values the screen
-        /// itself fills in do not count.
+        /// Runs _edited when the user changes a value cell (column 1) of the grid: a ticked check box,
+        /// or text committed from the cell's editor. Values the screen itself fills in do not count.
         /// </summary>
         public static void OnUserEdit(DataGridView _dgv, Action _edited)
         {
+            bool ticked = false;
+            _dgv.CurrentCellDirtyStateChanged += (s, e) => { if (_dgv.IsCurrentCellDirty && _dgv.CurrentCell is DataGridViewCheckBoxCell) ticked = true; };
             _dgv.CellValueChanged += (s, e) =>
             {
-                if (e.ColumnIndex == 1 && e.RowIndex >= 0 && _dgv.IsCurrentCellInEditMode && _dgv.CurrentCell.RowIndex == e.RowIndex)
-                    _edited();
+                if (e.ColumnIndex != 1 || e.RowIndex < 0 || _dgv.CurrentCell == null || e.RowIndex != _dgv.CurrentCell.RowIndex || !_dgv.IsCurrentCellInEditMode) return;
+                bool user = _dgv.CurrentCell is DataGridViewCheckBoxCell ? ticked
+                    : _dgv.EditingControl != null && _dgv.EditingControl.Text == Convert.ToString(_dgv[e.ColumnIndex, e.RowIndex].Value);
+                ticked = false;
+                if (user) _edited();
             };
         }
 

@@ -60,7 +60,7 @@ namespace Main.Report
                 reportList.Columns.Add(" ");
                 reportList.Columns.Add(DescList.REPORT_LIST);
                 reportList.Columns.Add(DescList.TYPE);
-                Array cmdList = Enum.GetValues(typeof(ConstDefine.RptCmdList));
+                Array cmdList = new List<ConstDefine.RptCmdList>(RPTCMDLIST.Keys).ToArray();
                 for (int i = 0; i < cmdList.Length; i++)
                 {
                     // Empty rows are added first so the grid has one row per report; the cells are
@@ -100,8 +100,8 @@ namespace Main.Report
                         else
                         {
                             // GetCmbItem receives the row index cast to the enum, which matches
-                            // the enum value only while the enum values are numbered from zero
-                            // with no gaps, as GetValues returns them in order.
+                            // the enum value only while the reports are numbered from zero with
+                            // no gaps, in the order RPTCMDLIST lists them.
                             View.dgvList[RPTCOL_TYPE, i] = GetCmbItem((ConstDefine.RptCmdList)i);
                             // Every row starts at X, which every combo box lists, so the starting
                             // value is always one of its items.

@@ -1,0 +1,80 @@
+using System.Linq;
+using Main.Program;
+using Main.MainForm;
+using Main.Setting;
+using Xunit;
+
+namespace Main.Tests
+{
+    [Collection("app")]
+    public class ScreenTests
+    {
+        [Fact]
+        public void ProgramScreensLoadTheModelsTemplates()
+        {
+            using (MainFormV main = new MainFormV())
+            {
+                main.Show();
+                int store = MainFormC.AddStore("Screens shop");
+                SetRegisterM.InsertData(new EcrInfo { StoreId = store, RegDesc = "Till S", Model = "NR-400", CommType = "ETHERNET", Printer = "RECEIPT,1ST" });
+                main.Controller.SelectRegister(store, EcrInfo.GetRegIdwithDesc(store, "Till S"));
+                int before = AppFixture.Messages.Count;
+                foreach (MainFormV.FormList screen in MainFormC.ProgramMenu)
+                {
+                    main.ShowChildForm(screen);
+                    Register.WaitDone(main);
+                    Assert.Equal(screen, main.CurrentView);
+                    Assert.Empty(AppFixture.Messages.Skip(before).Select(m => screen + ": " + m));
+                }
+            }
+        }
+    
+        [Fact]
+        public void ClerksNluMacrosAndFunctionKeysAreEditedAndSaved()
+        {
+            using (MainFormV main = new MainFormV())
+            {
+                main.Show();
+                int store = MainFormC.AddStore("Edit shop");
+                SetRegisterM.InsertData(new EcrInfo { StoreId = store, RegDesc = "Till E", Model = "NR-400", CommType = "ETHERNET", Printer = "RECEIPT,1ST" });
+                main.Controller.SelectRegister(store, EcrInfo.GetRegIdwithDesc(store, "Till E"));
+                EcrInfo e = main.selectedEcr;
+
+                main.ShowChildForm(MainFormV.FormList.Clerk);
+                Register.WaitDone(main);
+                ClerkV clerk = (ClerkV)main.childForm;
+                PluTests.Edit(clerk.dgvOption, (int)ClerkC.ClkOptIdx.DESCRIPTION, "ANNA");
+                clerk.Controller.Save();
+                Register.WaitDone(main);
+                Assert.Equal("ANNA", ClerkM.GetAllData(e.StoreId, e.RegId).DataUnit[0].Description);
+
+                main.ShowChildForm(MainFormV.FormList.Nlu);
+                Register.WaitDone(main);
+                NluV nlu = (NluV)main.childForm;
+                nlu.dgvOption.Rows[4].Selected = true;
+                nlu.Controller.ChangeValue();
+                nlu.Controller.Save();
+                Register.WaitDone(main);
+                Assert.Equal(5ul, NluM.GetAllData(e.StoreId, e.RegId).DataUnit[0].PluCode);
+
+                main.ShowChildForm(MainFormV.FormList.Macro);
+                Register.WaitDone(main);
+                MacroV macro = (MacroV)main.childForm;
+                macro.AddKey(0);
+                macro.Controller.Save();
+                Register.WaitDone(main);
+                Assert.Equal(KeyboardLayoutM.GetAllData(e.StoreId, e.RegId).ProgramKey[0], System.Convert.ToUInt16(MacroM.SelectMacroKeyTable(e.StoreId, e.RegId, 0).Rows[0]["REL_CODE"]));
+
+                main.ShowChildForm(MainFormV.FormList.FunctionKey);
+                Register.WaitDone(main);
+                FunctionKeyV keys = (FunctionKeyV)main.childForm;
+                keys.dgvList.ClearSelection();
+                keys.dgvList.Rows[(int)Common.Define.ConstDefine.FuncKeyList.CASH - 313].Selected = true;
+                PluTests.Edit(keys.dgvOption, 0, "CASH IN");
+                keys.Controller.Save();
+                Register.WaitDone(main);
+                Assert.Equal("CASH IN", FunctionKeyM.GetFunctionKeyDesc(e.StoreId, e.RegId, (int)Common.Define.ConstDefine.FuncKeyList.CASH));
+            }
+        }
+    }
+}
