@@ -50,5 +50,13 @@ namespace Helper_Versioning.DataTypes
             }
             return result;
         }
+
+        /// <summary>
+        /// Parsed leniently; bad text adds 0.0.0.
+        /// </summary>
+        public void AddFirmwareVersion(string pVersionAsString)
+        {
+            Add(new SoftwareVersionNumber(pVersionAsString));
+        }
     }
 }

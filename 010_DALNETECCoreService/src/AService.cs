@@ -2,7 +2,6 @@ using System.Reflection;
 using Common_Journal.General.StatusReporting;
 using log4net;
 using DALNETEC_DataAccessLayer;
-using DALNETEC_DataAccessLayer.Service.ServiceContractDefinitions;
 
 namespace DALNETEC_Core.Service {
   /// <summary>

@@ -8,9 +8,7 @@ using MiriRex.Enum;
 using MiriRex.Enum.SoftwareSwitches;
 using DALNETEC_Core.Service.Helper;
 using DALNETEC_Core.Service.ServiceContract;
-using Common_Journal.Exception;
 using DALNETEC_ECRWrapper;
-using SwissBit.Exception;
 using BribeLix.Helper;
 
 namespace DALNETEC_Core.Service {
@@ -76,14 +74,10 @@ namespace DALNETEC_Core.Service {
     /// </summary>
     bool FindMedium(ECRCommunicationMedium pAsEnum ) {
       switch ( pAsEnum ) {
-        case ECRCommunicationMedium.ExternalDrive:
+        case ECRCommunicationMedium.ExternalMedium:
           return this.CheckIfRemovableDriveExists();
-        case ECRCommunicationMedium.SerialPort:
+        case ECRCommunicationMedium.Com:
           return this.CheckIfComportExists();
-        case ECRCommunicationMedium.serial:
-          return true;
-        case ECRCommunicationMedium.receipt:
-          return true;
         default:
           throw new ArgumentOutOfRangeException("pAsEnum");
       }
@@ -121,23 +115,23 @@ namespace DALNETEC_Core.Service {
       var buffer = new List<CommunicationMedium>();
 
       var sdCard = new CommunicationMedium {
-        AsEnum = ECRCommunicationMedium.ExternalDrive,
+        AsEnum = ECRCommunicationMedium.ExternalMedium,
         Name = "Externes Speichermedium",
         Descripion = "Kommunikation mit der Kasse über eine externes Speichermedium wie z. B. SD-Karte oder USB-Stick",
         DescripionLong = "",
         IconPath = "pack://application:,,,/Image/SD-Karte-01.png",
-        PossibleDirection = FileTransferDirection.EcrAndHost
+        PossibleDirection = FileTransferDirection.IncomingAndOutgoing
       };
       buffer.Add(sdCard);
 
       var serial = new CommunicationMedium {
         Name = "Serielle / USB Schnittstelle (nur Sampos)",
-        AsEnum = ECRCommunicationMedium.SerialPort,
+        AsEnum = ECRCommunicationMedium.Com,
         Descripion =
           "Über die serielle Schnittstelle kann die Kasse lediglich programmiert werden. Falls sie das Fiskal-Journal benötigen, nutzen Sie bitte das externe Medium der Kasse.",
         DescripionLong = "",
         IconPath = "pack://application:,,,/Image/Serieller Port-01.png",
-        PossibleDirection = FileTransferDirection.EcrAndHost
+        PossibleDirection = FileTransferDirection.IncomingAndOutgoing
       };
       buffer.Add(serial);
 

@@ -1,11 +1,9 @@
 using MiriRex.DTO.Cashregister;
-using MiriRex.Exceptions;
 using MiriRex.Helper;
 using DALNETEC_DataAccessLayer;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using MiriRex.DTO.Cashregister.Journal;
 using Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer;
 
 namespace DALNETEC_Core.Service

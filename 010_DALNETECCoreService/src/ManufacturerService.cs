@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using MiriRex.DTO;
 using MiriRex.DTO.Cashregister.ECRModel;
 using MiriRex.DTO.Cashregister.KeyboardType;
-using MiriRex.DTO.Manufacturer;
 using DALNETEC_Core.Service.ServiceContract;
 using DALNETEC_DataAccessLayer;
 using MiriRex.Helper;
+using DALNETEC_DataAccessLayer.Helper;
 
 namespace DALNETEC_Core.Service
 {
@@ -83,7 +83,7 @@ namespace DALNETEC_Core.Service
             model.SoftwareVersionNumber = FirmwareVersionString2SoftwareVersionConverter.Convert(pFirmwareAsString);
             model.KeyboardType = new KeyboardMetadata()
             {
-                KeyboardKeyType = Common_Journal.General.Enumerals.KeyboardKeyType.Undefined
+                KeyboardKeyType = Common_Journal.General.Enumerals.KeyboardKeyType.Unknown
             };
             return model;
         }

@@ -1,6 +1,4 @@
 using Common_Journal.General;
-using Common_Journal.General.Component;
-using Common_Journal.General.Diagnostics;
 using Common_Journal.General.StatusReporting;
 using MiriRex.DTO.SoftwareConfiguration;
 using DALNETEC_Core.Exceptions;

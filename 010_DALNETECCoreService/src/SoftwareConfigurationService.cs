@@ -1,6 +1,7 @@
 using System;
 using MiriRex.DTO.SoftwareConfiguration;
 using MiriRex.DTO.SoftwareConfiguration.Theme;
+using ThemeDTO = MiriRex.DTO.SoftwareConfiguration.Theme.ThemeDTO;
 using MiriRex.DTO.System;
 using MiriRex.Helper;
 using DALNETEC_Core.Service.ServiceContract;

@@ -6,7 +6,6 @@ using MiriRex.DTO.Cashregister;
 using MiriRex.DTO.Cashregister.KeyboardType;
 using MiriRex.DTO.Configuration;
 using MiriRex.DTO.Configuration.Logo;
-using MiriRex.DTO.Configuration.Settings;
 using MiriRex.Helper;
 using DALNETEC_Core.Exceptions;
 using DALNETEC_Core.Service.ServiceContract;

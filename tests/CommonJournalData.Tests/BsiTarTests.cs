@@ -5,6 +5,7 @@ using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Norm
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
 using Common_Journal.JournalModels.General.DataModel;
 using Common_Journal.JournalModels.SecurityData.BSITar;
+using Common_Journal.JournalModels.SecurityData.BSITar.Validator.Tests;
 using CytaNex.Helper.ByteList;
 using Xunit;
 
@@ -43,6 +44,20 @@ namespace CommonJournalData.Tests
             Assert.True(content.IndexOf("AB") >= 0 && content.IndexOf("AB") < content.IndexOf('C'));
             Assert.DoesNotContain("EXRED_", content);
             Assert.Equal("EJALL_Sam4s_K1.dat", ((AJournalDataModel)ejall).FileInfo.Single().Name);
+        }
+
+        [Fact]
+        public void Validation_FindsOneErrorPerSignatureCounterGap_AndOnlyWarnsAtARestart()
+        {
+            var dir = TestData.NewFolder();
+            var model = new BsiTar();
+            model.SetFiles(new FileInfoList { TestData.WriteTar(dir, "TSE_TAR.tar",
+                new[] { 1L, 2, 5, 6, 1 }.Select((c, i) => TestData.JournalTransaction(c, i + 1, "K1", "EJALL_", new byte[] { 1 })).ToArray()) }, true);
+
+            var test = model.RunValidationTests().OfType<SignatureCounterProgressionTest>().Single();
+
+            Assert.Equal(1, test.ErrorCount);
+            Assert.Equal(1, test.WarningCount);
         }
 
         [Fact]

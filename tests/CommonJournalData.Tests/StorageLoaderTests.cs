@@ -4,7 +4,9 @@ using Common_Journal.General.Enumerals;
 using Common_Journal.Helper.JournalLoader;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
+using Common_Journal.JournalModels.General.DataModel;
 using Common_Journal.JournalModels.SecurityData.BSITar;
+using Common_Journal.JournalModels.SecurityData.SwissbitTSEData;
 using Common_Journal.Storage;
 using Common_Journal.Storage.General;
 using Common_Journal.Storage.GenericStorages.LocalStorage;
@@ -34,12 +36,30 @@ namespace CommonJournalData.Tests
         }
 
         [Fact]
-        public void StorageFactory_OffersTheConfiguredFolderAsRemovableVolume()
+        public void TseDriveFolder_LoadsAsTseData_WhichGivesTheTseAndTheRecordedJournal()
         {
-            System.IO.Directory.CreateDirectory(System.Configuration.ConfigurationManager.AppSettings[StorageFactory.RemovableVolumeFolderKey]);
-            var volumes = StorageFactory.Instance.GetAll(StorageType.RemoveableVolume);
-            var standIn = volumes.OfType<RemovableLocalStorage>().Single(s => s.Path.EndsWith("CJD_RemovableVolume"));
-            Assert.Equal(StorageType.RemoveableVolume, standIn.StorageType);
+            var dir = TestData.NewFolder();
+            var drive = new TSEDrive.TSEDriveStandIn();
+            drive.Start(dir.FullName);
+            drive.RecordJournal("ECR220_5", System.Text.Encoding.ASCII.GetBytes("EXRED_journal"));
+            drive.Stop();
+
+            var tse = new GenericLocalStorage { Path = dir.FullName }.GetAll().OfType<SwissbitTSEData>().Single();
+
+            Assert.Equal(System.BitConverter.ToString(drive.Device.Serial).Replace("-", ""), tse.GetDataProducer().Serial);
+            var journal = tse.ExtractCashregisterJournal(TestData.NewFolder().FullName).OfType<IXNOVIK>().Single();
+            Assert.Equal("Sampos_ECR220_5", ((AJournalDataModel)journal).FileInfo.Single().Directory.Parent.Name);
+        }
+
+        [Fact]
+        public void StorageFactory_OffersTheConfiguredFolderAsRemovableVolume_WhichLoadsItsJournals()
+        {
+            var folder = System.IO.Directory.CreateDirectory(System.Configuration.ConfigurationManager.AppSettings[StorageFactory.RemovableVolumeFolderKey]);
+            TestData.Write(folder, "EJALL_9.dat", new byte[] { 0x01, 0x02, 0x00 });
+
+            var medium = StorageFactory.Instance.GetAll(StorageType.RemoveableVolume).OfType<RemovableLocalStorage>().Single(s => s.Path.EndsWith("CJD_RemovableMedium"));
+
+            Assert.Single(medium.GetAll().OfType<EJAll>());
             Assert.Empty(StorageFactory.Instance.GetAll(StorageType.Cloud));
         }
     }

@@ -7,9 +7,14 @@ using CytaNex.Helper.ByteList;
 using CytaNex.LogMessages;
 using CytaNex.LogMessages.ApplicationData.Transaction;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General;
+using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice;
+using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment;
 using CytaNex.LogMessages.Helper;
 using CytaNex.LogMessages.Meta;
 using ICSharpCode.SharpZipLib.Tar;
+
+// the repair chain tests set the working folder and PATH of the process
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace CommonJournalData.Tests
 {
@@ -57,6 +62,18 @@ namespace CommonJournalData.Tests
                     LogTime = new DateTime(2026, 12, 1, 10, 0, 0).AddMinutes(pCounter),
                 }
             };
+        }
+
+        /// <summary>A receipt as a TSE signs it: its payment in the invoice process data.</summary>
+        public static LogMessage Invoice(long pCounter, DateTime pTime, decimal pAmount)
+        {
+            var invoice = new InvoiceProcessData { DSFinVKProcessType = DSFinVKProcessType.Beleg };
+            invoice.AddPaymentSum(pAmount, DSFinVKPaymentType.Bar);
+            var message = JournalTransaction(pCounter, pCounter, "K1", "", new byte[0]);
+            var transaction = (CertifiedDataTransaction)message.ApplicationData.CertifiedData;
+            transaction.ProcessData = invoice;
+            message.ProtocolData.LogTime = pTime;
+            return message;
         }
 
         /// <summary>A TSE TAR export: the log messages and info.csv.</summary>

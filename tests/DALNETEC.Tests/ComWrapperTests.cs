@@ -11,6 +11,22 @@ namespace DALNETEC.Tests
     public class ComWrapperTests
     {
         [Fact]
+        public void DownloadAndUpload_MoveTheEcrFilesThroughEcrCom()
+        {
+            string register = TestEnvironment.Register(3);
+            File.WriteAllBytes(Path.Combine(register, "CLERK.ECR"), new byte[] { 1, 2, 3 });
+            ComDriverFactory.Instance.SetComport(3, 19200);
+
+            FileInfo clerk = ComDriverFactory.Instance.Download(ECRConfigurationFileType.Clerk);
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(clerk.FullName));
+
+            string pc = Directory.CreateDirectory(Path.Combine(TestEnvironment.Root, "upload")).FullName;
+            File.WriteAllBytes(Path.Combine(pc, "PLU.ECR"), new byte[] { 9, 8 });
+            ComDriverFactory.Instance.Upload(new List<FileInfo> { new FileInfo(Path.Combine(pc, "PLU.ECR")) });
+            Assert.Equal(new byte[] { 9, 8 }, File.ReadAllBytes(Path.Combine(register, "PLU.ECR")));
+        }
+
+        [Fact]
         public void FailingTransfer_ComesBackAsTheToolsMessage()
         {
             // Port 5 has a register without a DEPT.ECR: the tool ends with 0x801 ("cannot be opened");

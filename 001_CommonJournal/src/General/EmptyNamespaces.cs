@@ -61,7 +61,6 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.Z_Kopf.Rows { }
 namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Derived_Descriptions { }
 namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.CouponTransactions { }
-namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Receipt.General { }
 namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Receipt.PositionTypes.TaxableReceiptPosition { }
 namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Special { }
 namespace Common_Journal.JournalModels.Combined.JournalTypes { }

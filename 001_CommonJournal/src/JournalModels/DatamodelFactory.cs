@@ -30,6 +30,24 @@ namespace Common_Journal.JournalModels
             { FiscalDataModel.Sam4POSJournal, "0.0.1" },
         };
 
+        // Other names of the models above, as the DALNETEC parts ask for them.
+        private static readonly Dictionary<FiscalDataModel, FiscalDataModel> OtherNames = new Dictionary<FiscalDataModel, FiscalDataModel>
+        {
+            { FiscalDataModel.DataModel4, FiscalDataModel.StandardJournal },
+            { FiscalDataModel.MDMGSECRJournal, FiscalDataModel.DSFinVK },
+            { FiscalDataModel.EAM, FiscalDataModel.EJALL },
+            { FiscalDataModel.UserPasswords, FiscalDataModel.IXNOVIK },
+        };
+
+        /// <summary>
+        /// The model that another name stands for; any other value is returned as it is.
+        /// </summary>
+        public static FiscalDataModel ModelOf(FiscalDataModel pName)
+        {
+            FiscalDataModel model;
+            return OtherNames.TryGetValue(pName, out model) ? model : pName;
+        }
+
         private static Manufacturer GetAuthor(FiscalDataModel pModel)
         {
             switch (pModel)
@@ -47,11 +65,12 @@ namespace Common_Journal.JournalModels
 
         /// <summary>
         /// A fresh metadata object per call, so a model may change its flags without touching
-        /// others. Null for Unknown and for models not listed.
+        /// others; another name gives the metadata of its model. Null for Unknown.
         /// </summary>
         public static JournalDataModelMetadata GetMetadataByType(FiscalDataModel pModel, string pVersion = "")
         {
             string current;
+            pModel = ModelOf(pModel);
             if (!CurrentVersions.TryGetValue(pModel, out current))
             {
                 return null;

@@ -1,3 +1,4 @@
+using System;
 using System.Configuration;
 using System.IO;
 using BribeLix.Helper;
@@ -10,8 +11,8 @@ namespace Common_Journal.Storage
     /// <summary>
     /// Finds the media of this machine: every ready removable volume, as a Swissbit TSE storage
     /// when the TSE detector recognises it. The appSettings key RemovableVolumeFolder may name a
-    /// folder that stands for a removable volume (e.g. a stand-in TSE drive) on machines that show
-    /// none.
+    /// folder that stands for one more removable volume (e.g. the stand-in TSE drive on a machine
+    /// without such a drive); the journal loader skips paths containing "volume".
     /// </summary>
     public class StorageFactory
     {
@@ -47,13 +48,21 @@ namespace Common_Journal.Storage
             return GetAll().GetByType(pType);
         }
 
+        /// <summary>
+        /// A folder that the detector cannot take as a drive is no TSE.
+        /// </summary>
         private static RemovableLocalStorage CreateRemovable(string pRootPath)
         {
-            if (SwissbitTSEDetector.IsSwissbitTSE(pRootPath))
+            bool isTSE;
+            try
             {
-                return new SwissbitStorage(pRootPath);
+                isTSE = SwissbitTSEDetector.IsSwissbitTSE(pRootPath);
             }
-            return new RemovableLocalStorage(pRootPath);
+            catch (ArgumentException)
+            {
+                isTSE = false;
+            }
+            return isTSE ? new SwissbitStorage(pRootPath) : new RemovableLocalStorage(pRootPath);
         }
     }
 }

@@ -1,5 +1,6 @@
 namespace GUI_Common_Journal.JournalModels.Sam4POS
 {
+    using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
     using Common_Journal.JournalModels.General;
     using Common_Journal.JournalModels.General.OriginInfo;
     using Common_Journal.JournalModels.Sam4POS;
@@ -101,7 +102,7 @@ namespace GUI_Common_Journal.JournalModels.Sam4POS
             if (pModel == null)
             {
                 // The cast picks the constructor that takes a RegisterInfo for the null argument.
-                pModel = new Sam4POSJournal((RegisterInfo)null);
+                pModel = new Sam4POSJournal((Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer.RegisterInfo)null);
             }
 
             Model = pModel;

@@ -114,7 +114,7 @@ namespace DALNETEC_Core.Service.Configuration
 
             switch (pPara.ConfigurationSource)
             {
-                case ConfigurationSource.Database:
+                case ConfigurationSource.DALNETEC3:
                     configs = DaoFactory.Instance.ConfigurationDao.GetConfigurationByCashregister(pPara.CashRegister,
                                                                                       pPara.MaxResults);
                 break;

@@ -1,6 +1,5 @@
 using Common_Journal.Storage.GenericStorages.LocalStorage;
 using CytaNex.Commands.ComposedCommands.Connect;
-using CytaNex.Interpreter.AResultStructure;
 using CytaNex.TSE;
 using log4net;
 using DALNETEC_Core.Service.Helper;
@@ -13,14 +12,13 @@ using Common_Journal.General;
 using Common_Journal.JournalModels.General.DataModel;
 using Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer;
 using Common_Journal.JournalModels.SecurityData.BSITar;
-using Common_Journal.JournalModels.SecurityData.Interpreter;
-using Common_Journal.JournalModels.SecurityData.Interpreter.Metadata;
 using Common_Journal.Storage.General;
 using CytaNex.Commands.BaseCommands.Export;
 using MiriRex.Helper;
 using BribeLix;
 using BribeLix.FileInterpreter.WormInfo.Data;
 using BribeLix.Helper;
+using SwissbitTSE = BribeLix.BribelixTSE;
 
 namespace DALNETEC_Core.Service.Dataloader
 {
@@ -224,7 +222,7 @@ namespace DALNETEC_Core.Service.Dataloader
                     dataResult.LastAccessDate = secDataModel.GetLastAccessDate();
                 }
 
-                TSEInfoContent swissbitVersionInfo = tse.GetSwissbitInfo(false);
+                TSEInfoContent swissbitVersionInfo = tse.GetBribelixInfo(false);
 
                 // When the archive gave no producer, one is built from the device info; in both
                 // cases the software version is taken from the device's firmware version.

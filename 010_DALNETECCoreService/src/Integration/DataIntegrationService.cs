@@ -72,7 +72,7 @@ namespace DALNETEC_Core.Service.Integration
                 {
                     Log.Warn("IntegrationResult for data is null: " + item);
                 }
-                else if (result.IntegrationAction == IntegrationAction.AbortedButFileListExists)
+                else if (result.IntegrationAction == IntegrationAction.Aborted)
                 {
                     Log.Warn("Integration for data: " + item + " was aborded");
                 }
@@ -128,12 +128,12 @@ namespace DALNETEC_Core.Service.Integration
                 //if cashregister does not exist, create one
                 if (cr != null)
                 {
-                    result.IntegrationAction = IntegrationAction.Intagrate;
+                    result.IntegrationAction = IntegrationAction.Updated;
                 }
                 else
                 {
                    
-                    result.IntegrationAction = IntegrationAction.Create;
+                    result.IntegrationAction = IntegrationAction.Added;
 
                     // A register not yet known is built from its journal data; the new register is
                     // first saved by the Store call further down.
@@ -165,7 +165,7 @@ namespace DALNETEC_Core.Service.Integration
                 catch (Exception ex)
                 {
                     Log.Error(ex);
-                    result.IntegrationAction = IntegrationAction.AbortedButFileListExists;
+                    result.IntegrationAction = IntegrationAction.Aborted;
                     result.Success = false;
                     return result;
                 }
@@ -284,7 +284,7 @@ namespace DALNETEC_Core.Service.Integration
         {
             // NonElectronic is returned when the text is empty or does not parse as an enum name,
             // ignoring case.
-            var keyboardType = KeyboardKeyType.NonElectronic;
+            var keyboardType = KeyboardKeyType.Unknown;
             try
             {
                 if  (!string.IsNullOrEmpty(pTypeAsString))
@@ -304,11 +304,11 @@ namespace DALNETEC_Core.Service.Integration
         {
             if (string.IsNullOrEmpty(pRegisterInfoKeyboardType))
             {
-                return KeyboardKeyType.NonElectronic;
+                return KeyboardKeyType.Unknown;
             }
             if (pRegisterInfoKeyboardType.ToLower() == "stroke")
             {
-                return KeyboardKeyType.StrokeBased;
+                return KeyboardKeyType.Hub;
             }
             return KeyboardKeyType.Unknown;
 

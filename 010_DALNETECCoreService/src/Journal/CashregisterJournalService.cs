@@ -10,7 +10,6 @@ namespace DALNETEC_Core.Service.Journal
     using Common_Journal.JournalModels.Combined.StandardJournal.Current;
     using Common_Journal.JournalModels.General.DataModel;
     using Common_Journal.JournalModels.General.Export;
-    using Common_Journal.JournalModels.General.Stream;
     using MiriRex.DTO.Cashregister;
     using MiriRex.DTO.Cashregister.Documents;
     using DALNETEC_Core.Service.ServiceContract;

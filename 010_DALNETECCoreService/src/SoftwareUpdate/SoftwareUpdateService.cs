@@ -135,7 +135,7 @@ namespace DALNETEC_Core.Service.SoftwareUpdate
 
                         LatestSoftwareVersionCache = raw;
 
-                        if (AppConfigHelper.GetVersionStadium() != SoftwareRelease.ReleaseStadium.Release)
+                        if (AppConfigHelper.GetVersionStadium() != SoftwareRelease.ReleaseStadium.Stable)
                         {
                             var betaRaw = DownloadVersionMetaData(SoftwareRelease.ReleaseStadium.Beta);
                             if (betaRaw != null)
@@ -187,10 +187,10 @@ namespace DALNETEC_Core.Service.SoftwareUpdate
             return AppConfigHelper.GetDALNETECVersion();
         }
 
-        private string GetFullDownloadUrl(SoftwareRelease.ReleaseStadium pStadium = SoftwareRelease.ReleaseStadium.Release)
+        private string GetFullDownloadUrl(SoftwareRelease.ReleaseStadium pStadium = SoftwareRelease.ReleaseStadium.Stable)
         {
             var releaseType = RELEASE_TYPE_STABLE_DIR;
-            if (pStadium == SoftwareRelease.ReleaseStadium.Beta || pStadium == SoftwareRelease.ReleaseStadium.RC)
+            if (pStadium == SoftwareRelease.ReleaseStadium.Beta || pStadium == SoftwareRelease.ReleaseStadium.Alpha)
             {
                 releaseType = RELEASE_TYPE_BETA_DIR;
             }
@@ -230,7 +230,7 @@ namespace DALNETEC_Core.Service.SoftwareUpdate
             }
         }
 
-        private FileInfo DownloadVersionMetaData(SoftwareRelease.ReleaseStadium pStadium = SoftwareRelease.ReleaseStadium.Release)
+        private FileInfo DownloadVersionMetaData(SoftwareRelease.ReleaseStadium pStadium = SoftwareRelease.ReleaseStadium.Stable)
         {
             return WebHelper.DownloadFile($"{GetFullDownloadUrl(pStadium)}/", METADATA_FILE_NAME);
         }

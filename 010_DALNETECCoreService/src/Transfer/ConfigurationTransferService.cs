@@ -8,7 +8,6 @@ using MiriRex.Enum.SoftwareSwitches;
 using MiriRex.Helper;
 using DALNETEC_ComWrapper;
 using DALNETEC_ComWrapper.Exception;
-using DALNETEC_Core.Service.Exception;
 using DALNETEC_Core.Exceptions;
 using DALNETEC_Core.Service.Transfer;
 using DALNETEC_ECRWrapper;
@@ -41,7 +40,7 @@ namespace DALNETEC_Core.Service.Transfer
             var config = new CashregisterConfiguration();
 
             //Register with SD-Card
-            if (pPara.Medium == ECRCommunicationMedium.SDCard)
+            if (pPara.Medium == ECRCommunicationMedium.ExternalMedium)
             {
                 var blockDevice = "";
                 try
@@ -53,7 +52,7 @@ namespace DALNETEC_Core.Service.Transfer
                     Log.Error("error getting SD-Card-Device", ex);
                     // blockDevice is still empty here whenever GetSDCardDevice threw, so the
                     // message names no drive.
-                    System.Exception someEx = new Exception.AppException("Laufwerk für die Kassendaten konnte nicht gefunden werden. Versuchtes Laufwerk: " + blockDevice, ex);
+                    System.Exception someEx = new AppException("Laufwerk für die Kassendaten konnte nicht gefunden werden. Versuchtes Laufwerk: " + blockDevice, ex);
                     throw someEx;
                 }
                 ReportMainProgress();
@@ -61,7 +60,7 @@ namespace DALNETEC_Core.Service.Transfer
                 config = DriverFactory.Instance.Read(pPara.Cashregister, blockDevice);
             }
             //Register with ComPort
-            else if (pPara.Medium == ECRCommunicationMedium.ComPort)
+            else if (pPara.Medium == ECRCommunicationMedium.Com)
             {
                 config = ReadViaCom(pPara);
             }
@@ -100,7 +99,7 @@ namespace DALNETEC_Core.Service.Transfer
             {
                 throw new ArgumentException();
             }
-            if (pPara.Medium == ECRCommunicationMedium.Undefined)
+            if (pPara.Medium == ECRCommunicationMedium.Unknown)
             {
                 throw new ArgumentException();
             }
@@ -116,7 +115,7 @@ namespace DALNETEC_Core.Service.Transfer
 
             try
             {
-                if (procColl == ECRCommunicationMedium.ComPort)
+                if (procColl == ECRCommunicationMedium.Com)
                 {
                     try
                     {
@@ -130,7 +129,7 @@ namespace DALNETEC_Core.Service.Transfer
                     
                 }
                     //Register with SD-Card
-                else if (procColl == ECRCommunicationMedium.SDCard)
+                else if (procColl == ECRCommunicationMedium.ExternalMedium)
                 {
                     // Unlike the read path, an empty device string is rejected explicitly here.
                     string blockDevice = ServiceFactory.Instance.CommunicationDeviceService.GetSDCardDevice();
@@ -189,7 +188,7 @@ namespace DALNETEC_Core.Service.Transfer
             drvInterface.SetWorkingDirectory(file.DirectoryName, false);
             var config = drvInterface.Read(pPara.Cashregister);
             config.IncomingOutgoing = FileTransferDirection.Incoming;
-            config.ECRCommunicationMedium = ECRCommunicationMedium.ComPort;
+            config.ECRCommunicationMedium = ECRCommunicationMedium.Com;
             return config;
         }
 
@@ -200,7 +199,7 @@ namespace DALNETEC_Core.Service.Transfer
             // A port is forced only in manual detection mode with a non-zero port. Port 0 means
             // leave the current or auto setting alone.
             var devCfg = ServiceFactory.Instance.SoftwareConfigurationService.GetSoftwareConfiguration().DeviceConfiguration;
-            if (devCfg.SerialPortDetection != ManualAuto.Automatically && devCfg.SerialPort != 0)
+            if (devCfg.SerialPortDetection != MiriRex.Enum.ECRConfigurationSwitches.ManualAuto.Auto && devCfg.SerialPort != 0)
             {
                 ComDriverFactory.Instance.SetComport(devCfg.SerialPort);
             }

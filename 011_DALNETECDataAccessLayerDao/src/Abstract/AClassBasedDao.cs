@@ -1,6 +1,7 @@
 using log4net;
 using DALNETEC_DataAccessLayer.Dao.Interface;
 using MiriRex.Helper;
+using DALNETEC_DataAccessLayer.Exceptions;
 
 namespace DALNETEC_DataAccessLayer.Dao.Abstract
 {

@@ -1,6 +1,7 @@
 using System;
 using MiriRex.Helper;
 using log4net;
+using DALNETEC_DataAccessLayer.Exceptions;
 using MiriRex.DTO.Cashregister;
 using MiriRex.DTO.Configuration;
 using MiriRex.DTO.ConfigurationTypes;
@@ -25,15 +26,6 @@ namespace DALNETEC_DataAccessLayer.Dao.Abstract
         {
             UseDatabase,
             UseFile
-        }
-
-        /// <summary>
-        /// Forwards status events from a reporting component to ReportStatus, passing on only the
-        /// description and status, not the sender.
-        /// </summary>
-        protected void ReportMainStatusHandler(object pPsender, Common_Journal.General.StatusReporting.AStatusReportingComponent.StatusChangedEventArgs pPargs)
-        {
-            ReportStatus(pPargs.ProcessDescription, pPargs.Status);
         }
 
         protected void LogSuccessDataTransfer(int pCount)

@@ -1,6 +1,6 @@
 using System;
 
-namespace DALNETEC_DataAccessLayer.Dao.Exception
+namespace DALNETEC_DataAccessLayer.Exceptions
 {
     public class ConfigurationNotCompleteException : System.Exception
     {

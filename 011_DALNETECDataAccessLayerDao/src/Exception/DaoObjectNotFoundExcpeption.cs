@@ -1,4 +1,4 @@
-namespace DALNETEC_DataAccessLayer.Dao.Exception
+namespace DALNETEC_DataAccessLayer.Exceptions
 {
     using System;
 

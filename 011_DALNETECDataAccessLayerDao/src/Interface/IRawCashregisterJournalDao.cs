@@ -7,7 +7,7 @@ using MiriRex.DTO.Dataloader.Integration;
 
 namespace DALNETEC_DataAccessLayer.Dao.Interface
 {
-    public interface IRawCashregisterJournalDao : IFullCRUDDao<ACashregisterJournalModel>
+    public interface IRawCashregisterJournalDao
     {
         /// <summary>
         /// Optional flag defaults to false, so callers get the external security data loaded only

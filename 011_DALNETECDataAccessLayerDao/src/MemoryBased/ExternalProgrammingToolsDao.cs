@@ -151,7 +151,7 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased
                                                         SupportedMachines =
                                                             new List<ECRModel>
                                                             {
-                                                                ECRModel.NR500,
+                                                                ECRModel.NR5x,
                                                                 ECRModel.NR501
                                                             },
                                                         Icon = "pack://application:,,,/Image/ECRImages/Sam4s/SAM4S.png",

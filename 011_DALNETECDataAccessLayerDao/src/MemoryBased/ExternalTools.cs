@@ -25,7 +25,7 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased
                 ExternalToolListDTO result = null;
                 switch (pModel.ModelName)
                 {
-                    case ECRModel.Undefined:
+                    case ECRModel.Unknown:
                         return null;
                     case ECRModel.ECR1800:
                         return null;
@@ -42,7 +42,7 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased
                         result = GetER900();
                         break;
                     case ECRModel.PC120:
-                    case ECRModel.NR500:
+                    case ECRModel.NR5x:
                     case ECRModel.NR501:
                         // result is still null at this point, so these models also return null.
                         return result;

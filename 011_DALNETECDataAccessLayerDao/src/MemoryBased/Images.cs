@@ -47,7 +47,7 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased
         {
             switch (pManufacturer)
             {
-                case Manufacturer.Samsung:
+                case Manufacturer.Sam4s:
                 {
                     return ECRImagesBasePath + @"Sam4s/SAM4S.png";
                 }
@@ -79,7 +79,7 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased
                 {
                     return ECRImagesBasePath + @"ECR-120.png";
                 }
-                case ECRModel.Ecr1880:
+                case ECRModel.ECR1880:
                 {
                     // A null keyboard type counts as non-flat, so the hub variant is the fallback
                     // image.
@@ -92,7 +92,7 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased
                         return ECRImagesBasePath + @"ECR-1880_Hub.png";
                     }
                 }
-                case ECRModel.Ecr1280:
+                case ECRModel.ECR1280:
                 {
                     return ECRImagesBasePath + @"ECR-1280_front_135.png";
                 }
@@ -147,11 +147,11 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased
                 {
                     return ECRImagesBasePath + @"Sam4s/er900.png";
                 }
-                case ECRModel.NR420M:
+                case ECRModel.NR420:
                 {
                     return ECRImagesBasePath + @"Sam4s/NR420.png";
                 }
-                case ECRModel.NR510:
+                case ECRModel.NR5x:
                 {
                     return ECRImagesBasePath + @"Sam4s/NR-510.png";
                 }
@@ -179,11 +179,11 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased
                 {
                     return ECRImagesBasePath + @"ECR-120.ico";
                 }
-                case ECRModel.Ecr1880:
+                case ECRModel.ECR1880:
                 {
                     return ECRImagesBasePath + @"ECR-1880.ico";
                 }
-                case ECRModel.Ecr1280:
+                case ECRModel.ECR1280:
                 {
                     return ECRImagesBasePath + @"ECR-1280.ico";
                 }
@@ -195,7 +195,7 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased
                 {
                     return ECRImagesBasePath + @"Sam4s/er280.ico";
                 }
-                case ECRModel.NR510:
+                case ECRModel.NR5x:
                 {
                     return ECRImagesBasePath + @"Sam4s/nr500.ico";
                 }

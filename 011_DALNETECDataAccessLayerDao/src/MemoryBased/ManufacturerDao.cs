@@ -5,6 +5,7 @@ using Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer;
 using MiriRex.DTO.Cashregister.ECRModel;
 using MiriRex.DTO.Cashregister.KeyboardType;
 using MiriRex.Helper;
+using DALNETEC_DataAccessLayer.Helper;
 using DALNETEC_DataAccessLayer.Dao.Abstract;
 using DALNETEC_DataAccessLayer.Dao.Interface;
 using Helper_Versioning.DataTypes;
@@ -150,7 +151,7 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased
         public CashregisterModel GetModel(string pValue)
         {
             ECRModel lModelNameAsEnum = ModelName2EnumConverter.Convert(pValue);
-            if (lModelNameAsEnum == ECRModel.Undefined)
+            if (lModelNameAsEnum == ECRModel.Unknown)
             {
                 throw new ArgumentOutOfRangeException("pValue: " + pValue);
             }

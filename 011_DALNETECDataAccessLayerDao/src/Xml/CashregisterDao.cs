@@ -14,6 +14,7 @@ using MiriRex;
 using MiriRex.DTO.Cashregister.DALNETECMetadata;
 using MiriRex.DTO.Configuration.Metadata;
 using MiriRex.Helper;
+using DALNETEC_DataAccessLayer.Helper;
 using DALNETEC_DataAccessLayer.Dao.Abstract;
 using DALNETEC_DataAccessLayer.Dao.Interface;
 using CashregisterModel = MiriRex.DTO.Cashregister.ECRModel.CashregisterModel;
@@ -235,12 +236,12 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
             // manufacturer folder are never listed.
             var manufacturers = new Dictionary<Manufacturer, List<string>>
             {
-                {Manufacturer.Verifone, new List<string>()},
-                {Manufacturer.Incotex, new List<string>()}
+                {Manufacturer.Sam4s, new List<string>()},
+                {Manufacturer.Sampos, new List<string>()}
             };
 
-            manufacturers[Manufacturer.Verifone].AddRange(GetSerialsByManufacturer(Manufacturer.Verifone));
-            manufacturers[Manufacturer.Incotex].AddRange(GetSerialsByManufacturer(Manufacturer.Incotex));
+            manufacturers[Manufacturer.Sam4s].AddRange(GetSerialsByManufacturer(Manufacturer.Sam4s));
+            manufacturers[Manufacturer.Sampos].AddRange(GetSerialsByManufacturer(Manufacturer.Sampos));
 
             foreach (var keyValuePair in manufacturers)
             {
@@ -594,12 +595,12 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
             // A missing or empty keyboard type maps to None rather than throwing.
             if (string.IsNullOrEmpty(pAsString))
             {
-                return KeyboardKeyType.None;
+                return KeyboardKeyType.Unknown;
             }
 
             if (pAsString.ToLower() == "stroke")
             {
-                return KeyboardKeyType.Stroke;
+                return KeyboardKeyType.Hub;
             }
 
             if (pAsString.ToLower() == "flat")
@@ -610,7 +611,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
             // "hub" is mapped to Stroke, the same as "stroke".
             if (pAsString.ToLower() == "hub")
             {
-                return KeyboardKeyType.Stroke;
+                return KeyboardKeyType.Hub;
             }
 
             // Any other keyboard type string throws. GetCashregisterInformationFromJournal does

@@ -19,7 +19,7 @@ using DALNETEC_DataAccessLayer.Helper;
 
 namespace DALNETEC_DataAccessLayer.Dao.Xml
 {
-	public class RawCashregisterJournalDao : AXmlDao<ACashregisterJournalModel>, IRawCashregisterJournalDao, IFullCRUDDao<ACashregisterJournalModel>
+	public class RawCashregisterJournalDao : AXmlDao<ACashregisterJournalModel>, IRawCashregisterJournalDao
     {
 		#region Main Load methods
 

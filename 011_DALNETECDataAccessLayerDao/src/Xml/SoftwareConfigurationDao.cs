@@ -74,7 +74,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
                 {
                     SDDeviceDetection = MiriRex.Enum.ECRConfigurationSwitches.ManualAuto.Manual,
                     SerialPortDetection = MiriRex.Enum.ECRConfigurationSwitches.ManualAuto.Manual,
-                    PreferedMedium = MiriRex.Enum.SoftwareSwitches.ECRCommunicationMedium.CommPort
+                    PreferedMedium = MiriRex.Enum.SoftwareSwitches.ECRCommunicationMedium.Com
                 },
             };
 

@@ -23,6 +23,18 @@ namespace Common_Journal.General.Enumerals
         NR5x,
         NR420,
         Sam4POS,
-        MDPOS
+        MDPOS,
+        ER100,
+        ER100SE,
+        ER110,
+        ER110SE,
+        ER200,
+        ER300,
+        ER350,
+        ER350SE,
+        ER525,
+        ER550,
+        ER750,
+        ER800
     }
 }

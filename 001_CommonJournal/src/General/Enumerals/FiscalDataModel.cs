@@ -29,11 +29,12 @@ namespace Common_Journal.General.Enumerals
         InsikaDebug,
         Sam4POSJournal,
 
-        // Names the DALNETEC parts use for the models above: the register journals they load,
-        // the standard journal and the DSFinV-K export of a register's journal.
-        EAM = EJALL,
-        UserPasswords = IXNOVIK,
-        DataModel4 = StandardJournal,
-        MDMGSECRJournal = DSFinVK
+        // Other names the DALNETEC parts use for models above (DatamodelFactory.ModelOf): the
+        // standard journal, the DSFinV-K export of a register's journal and the register
+        // journals they load.
+        DataModel4,
+        MDMGSECRJournal,
+        EAM,
+        UserPasswords
     } 
 }

@@ -1130,7 +1130,7 @@ namespace Common_Journal.Helper.Converter
             return sb;
         }
 
-        public static List<byte> HexadecimalStringToByteList(string pAsString)
+        public static List<byte> HexadecimalStringToByteList(this string pAsString)
         {
             // Dashes from BitConverter fail this check, so dashed input returns an empty list
             // before the dash removal. An odd digit count drops the last digit.

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using MetadataInterpreteHelper = Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal.MetadataInterpreteHelper;
 
 namespace Common_Journal.Helper.JournalFileSearcher
 {
@@ -362,7 +363,7 @@ namespace Common_Journal.Helper.JournalFileSearcher
         static string GetCaptionFromRootDir(DirectoryInfo pRootDir)
         {
             string ret = "";
-            List<string> splittedRootDir = pRootDir.FullName.Split('\\').Reverse().ToList<string>();
+            List<string> splittedRootDir = Enumerable.Reverse(pRootDir.FullName.Split('\\')).ToList<string>();
 
             int i = 0;
             foreach (var splitSegment in splittedRootDir)

@@ -10,6 +10,7 @@ using Common_Journal.Helper.Factory;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
+using Common_Journal.JournalModels;
 using Common_Journal.JournalModels.General;
 using Common_Journal.JournalModels.General.DataModel;
 using Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer;
@@ -37,7 +38,7 @@ namespace Common_Journal.Helper.JournalLoader
             {
                 throw new ArgumentNullException("pDir");
             }
-            FiscalDataModelWhiteList = pModelWhiteList;
+            FiscalDataModelWhiteList = pModelWhiteList == null ? null : pModelWhiteList.Select(DatamodelFactory.ModelOf).ToList();
             FileInfoList tData = new FileInfoList(DirectoryHelper.GetAllFilesRecursive(pDir));
             AJournalDataModelList tResult = LoadFromFiles(tData, pMergeJournalWithExternalSecurity);
             tResult = FilterFiscalDataModelsIfNecessary(tResult);

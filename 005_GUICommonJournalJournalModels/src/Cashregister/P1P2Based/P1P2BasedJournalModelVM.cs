@@ -80,7 +80,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.P1P2Based
 
             // Only records of content type GENERATE_TARGET_SYSTEM_LOG_MESSAGE_BADGE carry a link;
             // every other selection stops here.
-            if (fSelected.Model.Classification.ContentType != (P2ContentType.GENERATE_TARGET_SYSTEM_LOG_MESSAGE_BADGE))
+            if (fSelected.Model.Classification.ContentType != (P2ContentType.LogMessageLink))
                 return;
 
             var fContent = fSelected.Model.Content;

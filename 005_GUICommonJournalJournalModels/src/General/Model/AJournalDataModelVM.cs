@@ -1,6 +1,7 @@
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.General.DataModel;
 using GUI_Common_Journal.Common;
+using GUI_Common_Journal.JournalModels.General.Analysis;
 using GUI_Common_Journal.JournalModels.General.Conversion;
 using GUI_Common_Journal.JournalModels.General.Interpreter;
 using GUI_Common_Journal.JournalModels.General.Validation.Message.DataOrigin;
@@ -10,7 +11,8 @@ namespace GUI_Common_Journal.JournalModels.General.Model
 {
     /// <summary>
     /// Base of every journal view model: wraps one AJournalDataModel, shows the progress of its
-    /// workers and hands on the interpreter, validator and converter view models of the model.
+    /// workers and hands on the interpreter, validator, converter and analyzer view models of the
+    /// model.
     /// Selecting a validation message selects the data it points at.
     /// </summary>
     public abstract class AJournalDataModelVM : AStatusComsumingBaseVM, IConvertableViewModel<AJournalDataModel>
@@ -18,6 +20,7 @@ namespace GUI_Common_Journal.JournalModels.General.Model
         private JournalInterpreterVM mInterpreter;
         private JournalModelValidatorVM mValidator;
         private JournalConverterListVM mConverter;
+        private AJournalAnalyzerVM mAnalyzer;
         private bool mShowDebugInformation;
         private bool mShowNotes;
 
@@ -65,6 +68,9 @@ namespace GUI_Common_Journal.JournalModels.General.Model
 
         public JournalConverterListVM Converter =>
             mConverter ?? (Model == null ? null : mConverter = new JournalConverterListVM(Model.Converter) { Owner = this });
+
+        public AJournalAnalyzerVM Analyzer =>
+            mAnalyzer ?? (Model?.Analyzer == null ? null : mAnalyzer = new AJournalAnalyzerVM(Model.Analyzer));
 
         public bool ShowDebugInformation
         {

@@ -10,6 +10,7 @@ namespace GUI_Common_Journal.JournalModels.General.Notes
     // für die mehrzahl von NoteVM
     public class NoteListVM:ListVM<NoteVM>,IConvertableViewModel<NoteList>
     {
+        public bool AnyItemsExist => AnyItemsExists();
         /// <summary>
         /// Builds the grouped view at once; a null or empty note list leaves the view hidden with
         /// no entries.

@@ -16,7 +16,6 @@ using MiriRex.DTO.Configuration.System;
 using MiriRex.DTO.Configuration.System.Functions;
 using MiriRex.DTO.Configuration.System.TaxConfig;
 using MiriRex.DTO.Export;
-using MiriRex.Extensions;
 using MiriRex.Helper;
 using DALNETEC_DataAccessLayer.Helper;
 using OfficeOpenXml;
@@ -256,7 +255,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             }
 
             ECRModel cashregister = pParameter.Register.CashregisterModel.Metadata.AsEnum;
-            if (cashregister == ECRModel.Undefined)
+            if (cashregister == ECRModel.Unknown)
             {
                 throw new ArgumentException("Cashregister model not known");
             }
@@ -271,7 +270,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             int row = 1;
             int col = 1;
 
-            const ECRModel ecr120Flat = ECRModel.Ecr120Flat;
+            const ECRModel ecr120Flat = ECRModel.ECR120;
             // When the clerk system settings are missing, the sheet only receives a grey "Keine
             // Einstellungen" cell; this is not treated as an error.
             if (pParameter.ConfigurationToExport == null ||
@@ -419,7 +418,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             }
 
             ECRModel cashregister = pParameter.Register.CashregisterModel.Metadata.AsEnum;
-            if (cashregister == ECRModel.Undefined)
+            if (cashregister == ECRModel.Unknown)
             {
                 throw new ArgumentException("Cashregister model not known");
             }
@@ -443,7 +442,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             ws.Cells[row++, col--].Value = systemconfig.JournalActivity;
 
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Kuchendrucker";
                 ws.Cells[row++, col--].Value = systemconfig.KitchenPrinterActivity;
@@ -537,7 +536,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             // The Z-combination, tracking, caption, order-receipt, tare and several single
             // settings are written only for models other than the ECR-120 Flat. For that model the
             // following sections move up accordingly.
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col].Value = "Z-Kombi-Berichte";
                 ws.Cells[row, col].Style.Fill.PatternType = ExcelFillStyle.Solid;
@@ -557,7 +556,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
                 }
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col].Value = "Trackingoptions";
                 ws.Cells[row, col].Style.Fill.PatternType = ExcelFillStyle.Solid;
@@ -598,7 +597,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
                 ws.Cells[row++, col--].Value = trackingOptions.TableNumberResetAfterZ;
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col].Value = "Texte";
                 ws.Cells[row, col].Style.Fill.PatternType = ExcelFillStyle.Solid;
@@ -674,7 +673,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             ws.Cells[row++, col--].Value = InvoicePrintOptions.RegisterNumber;
 
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Außerhaus Nachricht";
                 ws.Cells[row++, col--].Value = InvoicePrintOptions.TakeOutMessage;
@@ -753,7 +752,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             ws.Cells[row++, col--].Value = systemconfig.NumberHandlingSettings.UnitPriceSymbol;
 
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col].Value = "Orderbon";
                 ws.Cells[row, col].Style.Fill.PatternType = ExcelFillStyle.Solid;
@@ -787,7 +786,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
                     // label in column 2 and the value in column 3. The two col++ calls and the two
                     // col-- calls return to column 1 before the next setting. The ECR-120 Flat
                     // writes only the Name row for each payment type.
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = paykeyConfig.Type;
                         ws.Cells[row, col++].Value = "AmtTendRequire";
@@ -795,7 +794,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
                         col--;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = paykeyConfig.Type;
                         ws.Cells[row, col++].Value = "Drucker";
@@ -803,7 +802,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
                         col--;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = paykeyConfig.Type;
                         ws.Cells[row, col++].Value = "HALO";
@@ -811,7 +810,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
                         col--;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = paykeyConfig.Type;
                         ws.Cells[row, col++].Value = "LALO";
@@ -823,7 +822,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
                     ws.Cells[row, col++].Value = "Name";
                     ws.Cells[row++, col--].Value = paykeyConfig.Name;
                     col--;
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = paykeyConfig.Type;
                         ws.Cells[row, col++].Value = "NonAddNumberRequire";
@@ -831,7 +830,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
                         col--;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = paykeyConfig.Type;
                         ws.Cells[row, col++].Value = "OverTender";
@@ -839,7 +838,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
                         col--;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = paykeyConfig.Type;
                         ws.Cells[row, col++].Value = "PaymentTransfer";
@@ -847,7 +846,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
                         col--;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = paykeyConfig.Type;
                         ws.Cells[row, col++].Value = "ShortTender";
@@ -855,7 +854,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
                         col--;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = paykeyConfig.Type;
                         ws.Cells[row, col++].Value = "SubtotalRequire";
@@ -1061,7 +1060,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
 
             SystemSecurityOptionsDTO SystemSecurityOptions = systemconfig.SystemSecurityOptions;
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "CalculationModePassword";
                 ws.Cells[row++, col--].Value = SystemSecurityOptions.CalculationModePassword;
@@ -1070,7 +1069,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             ws.Cells[row, col++].Value = "ProgrammModePassword";
             ws.Cells[row++, col--].Value = SystemSecurityOptions.ProgrammModePassword;
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "TrainingModePassword";
                 ws.Cells[row++, col--].Value = SystemSecurityOptions.TrainingModePassword;
@@ -1080,7 +1079,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             ws.Cells[row++, col--].Value = SystemSecurityOptions.ZModePassword;
 
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col].Value = "Tara";
                 ws.Cells[row, col].Style.Fill.PatternType = ExcelFillStyle.Solid;
@@ -1145,7 +1144,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             }
 
             ECRModel cashregister = pParameter.Register.CashregisterModel.Metadata.AsEnum;
-            if (cashregister == ECRModel.Undefined)
+            if (cashregister == ECRModel.Unknown)
             {
                 throw new ArgumentException("Cashregister model not known");
             }
@@ -1161,7 +1160,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             int col = 1;
 
 
-            if (cashregister == ECRModel.Ecr120Flat)
+            if (cashregister == ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Keine Listen vorhanden";
                 return;
@@ -1212,7 +1211,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             }
 
             ECRModel cashregister = pParameter.Register.CashregisterModel.Metadata.AsEnum;
-            if (cashregister == ECRModel.Undefined)
+            if (cashregister == ECRModel.Unknown)
             {
                 throw new ArgumentException("Cashregister model not known");
             }
@@ -1221,7 +1220,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             int col = 1;
 
 
-            if (cashregister == ECRModel.Ecr120Flat)
+            if (cashregister == ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Keine Listen vorhanden";
                 return;
@@ -1265,7 +1264,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             }
 
             ECRModel cashregister = pParameter.Register.CashregisterModel.Metadata.AsEnum;
-            if (cashregister == ECRModel.Undefined)
+            if (cashregister == ECRModel.Unknown)
             {
                 throw new ArgumentException("Cashregister model not known");
             }
@@ -1278,7 +1277,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             int col = 1;
 
 
-            if (cashregister == ECRModel.Ecr120Flat)
+            if (cashregister == ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Keine Listen vorhanden";
                 return;
@@ -1329,7 +1328,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             }
 
             ECRModel cashregister = pParameter.Register.CashregisterModel.Metadata.AsEnum;
-            if (cashregister == ECRModel.Undefined)
+            if (cashregister == ECRModel.Unknown)
             {
                 throw new ArgumentException("Cashregister model not known");
             }
@@ -1346,82 +1345,82 @@ namespace DALNETEC_Core.Service.Configuration.Export
             ws.Cells[row, col++].Value = "#";
             ws.Cells[row, col++].Value = "Name";
             ws.Cells[row, col++].Value = "Passwort";
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Typ 1";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Typ 2";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Condition Clear";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Halo";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Lalo";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Negativeintrag";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Negativ Total";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Rabatt (%1)";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Rabatt (%2)";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Rabatt (Fest 1)";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Rabatt (Fest 2)";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Auszahlung";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Provisionssatz";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Rücknahmen";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Storno";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 // The last column is written without col++, so col keeps pointing at the final
                 // column and can be passed to FormatAsTable unchanged. The same applies to the
@@ -1439,82 +1438,82 @@ namespace DALNETEC_Core.Service.Configuration.Export
                     ws.Cells[row, col++].Value = clerk.Name;
                     ws.Cells[row, col++].Value = clerk.Pin;
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.ClerkType;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.ClerkType2;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.ConditionClear;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.Halo;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.Lalo;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.NegativeEntry;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.NegativeTotal;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.PercentOne;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.PercentTwo;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.PlusMinusOne;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.PlusMinusTwo;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.Po;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.Rate;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.Return;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col++].Value = clerk.Void;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         ws.Cells[row, col].Value = clerk.AllVoid;
                     }
@@ -1567,7 +1566,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             }
 
             ECRModel cashregister = pParameter.Register.CashregisterModel.Metadata.AsEnum;
-            if (cashregister == ECRModel.Undefined)
+            if (cashregister == ECRModel.Unknown)
             {
                 throw new ArgumentException("Cashregister model not known");
             }
@@ -1587,117 +1586,117 @@ namespace DALNETEC_Core.Service.Configuration.Export
             wsPlu.Cells[row, col++].Value = "Name";
             wsPlu.Cells[row, col++].Value = "Preis 1";
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Preis 2";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Preis 3";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Lalo";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Halo";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Positiv / Negativ";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Waage";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Steuersatz";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Steuersatz außer Haus";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Tarapflicht";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Tara-Tischnummer";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Gewichtseinheit";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Kochanweisung 1";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Kochanweisung 2";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Plutyp";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Bestellbon";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Bestellanzahl";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Offen / Festpreis";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Link Plu 1";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Link Plu 2";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Link Plu 3";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Bedienerbericht";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Ausgabeort";
             }
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
             {
                 wsPlu.Cells[row, col++].Value = "Beilage";
             }
@@ -1713,119 +1712,119 @@ namespace DALNETEC_Core.Service.Configuration.Export
                     wsPlu.Cells[row, col++].Value = plu.Name;
                     wsPlu.Cells[row, col++].Value = plu.Price;
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.Price2;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.Price3;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.Lalo;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.Halo;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.PositiveNegative;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.Scale;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         // The tax rates are written via ToString, so they appear as text cells and
                         // not as numbers.
                         wsPlu.Cells[row, col++].Value = plu.StandardTaxrate.ToString();
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.TakeOutTaxrate.ToString();
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.Tare2Compulsory;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.TareTableNumber;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.UnitWeight;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.PreparationOneGroupID;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.PreparationTwoGroupID;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.PLUType2;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.OrderRec;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.OrderCount;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.OpenPreset;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.LinkPluNumber1;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.LinkPluNumber2;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.LinkPluNumber3;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.IsClerkReportPlu;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.BonOutputLocation;
                     }
 
-                    if (cashregister != ECRModel.Ecr120Flat)
+                    if (cashregister != ECRModel.ECR120)
                     {
                         wsPlu.Cells[row, col++].Value = plu.CondimentGroupID;
                     }
@@ -1891,7 +1890,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             }
 
             ECRModel cashregister = pParameter.Register.CashregisterModel.Metadata.AsEnum;
-            if (cashregister == ECRModel.Undefined)
+            if (cashregister == ECRModel.Unknown)
             {
                 throw new ArgumentException("Cashregister model not known");
             }
@@ -1916,10 +1915,10 @@ namespace DALNETEC_Core.Service.Configuration.Export
             ws.Cells[row, col++].Value = "Positiv / Negativ";
             ws.Cells[row, col++].Value = "Steuersatz";
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
                 ws.Cells[row, col++].Value = "Steuersatz außer Haus";
 
-            if (cashregister != ECRModel.Ecr120Flat)
+            if (cashregister != ECRModel.ECR120)
                 ws.Cells[row, col++].Value = "Umsatzneutral";
 
             row++;
@@ -1936,10 +1935,10 @@ namespace DALNETEC_Core.Service.Configuration.Export
                 ws.Cells[row, col++].Value = department.PositiveNegative;
                 ws.Cells[row, col++].Value = department.Taxrate;
 
-                if (cashregister != ECRModel.Ecr120Flat)
+                if (cashregister != ECRModel.ECR120)
                     ws.Cells[row, col++].Value = department.TakeOutTaxrate;
 
-                if (cashregister != ECRModel.Ecr120Flat)
+                if (cashregister != ECRModel.ECR120)
                     ws.Cells[row, col++].Value = department.Hash;
 
                 row++;
@@ -1978,7 +1977,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             }
 
             ECRModel cashregister = pParameter.Register.CashregisterModel.Metadata.AsEnum;
-            if (cashregister == ECRModel.Undefined)
+            if (cashregister == ECRModel.Unknown)
             {
                 throw new ArgumentException("Cashregister model not known");
             }
@@ -1989,7 +1988,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             int col = 1;
 
             DepartmentGroupList departmentGroups = pParameter.ConfigurationToExport.DepartmentConfiguration.DepartmentGroups;
-            if (departmentGroups == null || cashregister == ECRModel.Ecr120Flat)
+            if (departmentGroups == null || cashregister == ECRModel.ECR120)
             {
                 ws.Cells[row, col++].Value = "Keine Gruppen vorhanden";
                 return;
@@ -2009,7 +2008,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
                 // The model is compared here through ModelName, while the check above uses
                 // Metadata.AsEnum. The 1280 writes OutputLocation1280 and every other model writes
                 // OutputLocation.
-                if (pParameter.Register.CashregisterModel.ModelName == ECRModel.Ecr1280)
+                if (pParameter.Register.CashregisterModel.ModelName == ECRModel.ECR1280)
                 {
                     ws.Cells[row, col++].Value = departmentGroup.OutputLocation1280;
                 }
@@ -2186,11 +2185,11 @@ namespace DALNETEC_Core.Service.Configuration.Export
             const string baseLayout = "Service\\Configuration\\Export\\ExportTemplates\\";
             switch (pModel.ModelName)
             {
-                case ECRModel.Undefined:
+                case ECRModel.Unknown:
                     throw new NotSupportedException();
-                case ECRModel.Ecr120Flat:
+                case ECRModel.ECR120:
                     return new FileInfo(baseLayout + "Config_ECR-120.xlsx");
-                case ECRModel.Ecr1880Standard:
+                case ECRModel.ECR1880:
                     if (pModel.KeyboardType.KeyboardKeyType == KeyboardKeyType.Flat)
                     {
                         return new FileInfo(baseLayout + "Config_ECR-1880Flat.xlsx");
@@ -2202,7 +2201,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
                     }
 
                     throw new NotSupportedException();
-                case ECRModel.Ecr1280:
+                case ECRModel.ECR1280:
                     return new FileInfo(baseLayout + "Config_ECR-1280.xlsx");
                 case ECRModel.Ecr1200:
                     return new FileInfo(baseLayout + "Config_ECR-1280.xlsx");

@@ -35,8 +35,8 @@ namespace DALNETEC_Core.Service.Configuration.Export
                     res.OutputFile = ExcelExport(pParameter);
                     break;
 
-                case ConfigurationExportFormat.JSON:
-                    // JSON exists in the enum but is not offered by GetFormats, so reaching this
+                case ConfigurationExportFormat.PDF:
+                    // PDF exists in the enum but is not offered by GetFormats, so reaching this
                     // case means the caller bypassed that list.
                     throw new NotImplementedException();
 

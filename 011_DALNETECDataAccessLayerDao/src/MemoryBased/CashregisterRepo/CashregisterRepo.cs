@@ -51,7 +51,7 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased.CashregisterRepo
     private static Manufacturer GetSam4SModels()
     {
       var cManufacturerSam4S = new Manufacturer {AsEnum = Common_Journal.General.Enumerals.Manufacturer.Sam4s};
-      var lEcr220 = CreateECRModel(cManufacturerSam4S.AsEnum, ECRModel.Ecr220);
+      var lEcr220 = CreateECRModel(cManufacturerSam4S.AsEnum, ECRModel.ER900);
 
       if (lEcr220 != null)
       {
@@ -62,56 +62,56 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased.CashregisterRepo
 
         lEcr220.Metadata.AvailableFirmware = new SoftwareVersionNumberList
                                              {
-                                               new SoftwareVersionNumber (major:2,minor:0,build:0),
-                                               new SoftwareVersionNumber (major:3,minor:0,build:0),
-                                               new SoftwareVersionNumber (major:3,minor:0,build:1),
-                                               new SoftwareVersionNumber (major:3,minor:0,build:2),
-                                               new SoftwareVersionNumber (major:3,minor:0,build:3),
-                                               new SoftwareVersionNumber (major:3,minor:1,build:0),
-                                               new SoftwareVersionNumber (major:3,minor:2,build:0),
-                                               new SoftwareVersionNumber (major:3,minor:4,build:0),
-                                               new SoftwareVersionNumber (major:3,minor:5,build:0)
+                                               new SoftwareVersionNumber (2, 0, 0),
+                                               new SoftwareVersionNumber (3, 0, 0),
+                                               new SoftwareVersionNumber (3, 0, 1),
+                                               new SoftwareVersionNumber (3, 0, 2),
+                                               new SoftwareVersionNumber (3, 0, 3),
+                                               new SoftwareVersionNumber (3, 1, 0),
+                                               new SoftwareVersionNumber (3, 2, 0),
+                                               new SoftwareVersionNumber (3, 4, 0),
+                                               new SoftwareVersionNumber (3, 5, 0)
                                              };
 
         lEcr220.Metadata.AvailableKeyboardTypes = new KeyboardTypeList();
-        lEcr220.Metadata.AvailableKeyboardTypes.AddKeyboardType (KeyboardKeyType.IntelHex, 150);
-        lEcr220.Metadata.AvailableKeyboardTypes.AddKeyboardType (KeyboardKeyType.BinKeys, 63);
-        lEcr220.Metadata.AvailableKeyboardTypes.AddKeyboardType (KeyboardKeyType.BinKeys, 98);
+        lEcr220.Metadata.AvailableKeyboardTypes.AddKeyboardType (KeyboardKeyType.Flat, 150);
+        lEcr220.Metadata.AvailableKeyboardTypes.AddKeyboardType (KeyboardKeyType.Hub, 63);
+        lEcr220.Metadata.AvailableKeyboardTypes.AddKeyboardType (KeyboardKeyType.Hub, 98);
       }
 
-      var lEcr230 = CreateECRModel(cManufacturerSam4S.AsEnum, ECRModel.Ecr230);
+      var lEcr230 = CreateECRModel(cManufacturerSam4S.AsEnum, ECRModel.NR5x);
 
       lEcr230.Metadata.AvailableFirmware = new SoftwareVersionNumberList
                                            {
-                                             new SoftwareVersionNumber (major:3,minor:0,build:1),
-                                             new SoftwareVersionNumber (major:3,minor:0,build:2),
-                                             new SoftwareVersionNumber (major:3,minor:0,build:3),
-                                             new SoftwareVersionNumber (major:3,minor:0,build:4),
-                                             new SoftwareVersionNumber (major:3,minor:0,build:5),
-                                             new SoftwareVersionNumber (major:3,minor:0,build:6),
-                                             new SoftwareVersionNumber (major:3,minor:1,build:0),
-                                             new SoftwareVersionNumber (major:3,minor:2,build:0),
-                                             new SoftwareVersionNumber (major:3,minor:15,build:0)
+                                             new SoftwareVersionNumber (3, 0, 1),
+                                             new SoftwareVersionNumber (3, 0, 2),
+                                             new SoftwareVersionNumber (3, 0, 3),
+                                             new SoftwareVersionNumber (3, 0, 4),
+                                             new SoftwareVersionNumber (3, 0, 5),
+                                             new SoftwareVersionNumber (3, 0, 6),
+                                             new SoftwareVersionNumber (3, 1, 0),
+                                             new SoftwareVersionNumber (3, 2, 0),
+                                             new SoftwareVersionNumber (3, 15, 0)
                                            };
 
       lEcr230.Metadata.AvailableKeyboardTypes = new KeyboardTypeList();
-      lEcr230.Metadata.AvailableKeyboardTypes.AddKeyboardType (KeyboardKeyType.BinKeys, 0);
+      lEcr230.Metadata.AvailableKeyboardTypes.AddKeyboardType (KeyboardKeyType.Hub, 0);
 
-      var l225 = CreateECRModel(cManufacturerSam4S.AsEnum, ECRModel.Ecr225);
+      var l225 = CreateECRModel(cManufacturerSam4S.AsEnum, ECRModel.NR420);
 
       l225.Metadata.AvailableFirmware = new SoftwareVersionNumberList
                                         {
-                                          new SoftwareVersionNumber (major: 3, minor: 15, build: 0),
-                                          new SoftwareVersionNumber (major: 3, minor: 14, build: 0),
-                                          new SoftwareVersionNumber (major: 3, minor: 13, build: 0),
-                                          new SoftwareVersionNumber (major: 3, minor: 2, build: 0),
-                                          new SoftwareVersionNumber (major: 3, minor: 1, build: 0),
-                                          new SoftwareVersionNumber (major: 2, minor: 0, build: 0)
+                                          new SoftwareVersionNumber (3, 15, 0),
+                                          new SoftwareVersionNumber (3, 14, 0),
+                                          new SoftwareVersionNumber (3, 13, 0),
+                                          new SoftwareVersionNumber (3, 2, 0),
+                                          new SoftwareVersionNumber (3, 1, 0),
+                                          new SoftwareVersionNumber (2, 0, 0)
                                         };
 
       l225.Metadata.AvailableKeyboardTypes = new KeyboardTypeList();
-      l225.Metadata.AvailableKeyboardTypes.AddKeyboardType (KeyboardKeyType.BinKeys, 0);
-      l225.Metadata.AvailableKeyboardTypes.AddKeyboardType (KeyboardKeyType.IntelHex, 0);
+      l225.Metadata.AvailableKeyboardTypes.AddKeyboardType (KeyboardKeyType.Hub, 0);
+      l225.Metadata.AvailableKeyboardTypes.AddKeyboardType (KeyboardKeyType.Flat, 0);
 
       var lModels = new List<CashregisterModel>
                     {
@@ -143,7 +143,7 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased.CashregisterRepo
                                    AvailableFirmware = new SoftwareVersionNumberList (),
                                    IsProgrammableViaInteralGUI = true
                                  },
-                      ModelName = ECRModel.Pos200
+                      ModelName = ECRModel.ECR120
                     };
 
       lModel1.Metadata.AvailableFirmware = new SoftwareVersionNumberList
@@ -170,10 +170,10 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased.CashregisterRepo
                                            };
 
       lModel1.Metadata.AvailableKeyboardTypes = new KeyboardTypeList();
-      lModel1.Metadata.AvailableKeyboardTypes.AddKeyboardType (KeyboardKeyType.BinKeys, 0);
-      lModel1.Metadata.AsEnum = ECRModel.Pos200;
+      lModel1.Metadata.AvailableKeyboardTypes.AddKeyboardType (KeyboardKeyType.Hub, 0);
+      lModel1.Metadata.AsEnum = ECRModel.ECR120;
 
-      lModel1.ModelName = ECRModel.Pos200;
+      lModel1.ModelName = ECRModel.ECR120;
       lModel1.Metadata.IsProgrammableViaInteralGUI = true;
       lNewManufacturer.AvailableCashregisterModel.Add (lModel1);
 
@@ -188,10 +188,10 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased.CashregisterRepo
                                    AvailableFirmware = new SoftwareVersionNumberList (),
                                    IsProgrammableViaInteralGUI = true
                                  },
-                      ModelName = ECRModel.Pos200s
+                      ModelName = ECRModel.ECR220
                     };
 
-      lModel2.Metadata.AsEnum = ECRModel.Pos200s;
+      lModel2.Metadata.AsEnum = ECRModel.ECR220;
 
       lModel2.Metadata.AvailableFirmware = new SoftwareVersionNumberList();
       lModel2.Metadata.AvailableFirmware.AddFirmwareVersion (30, 27, 0);

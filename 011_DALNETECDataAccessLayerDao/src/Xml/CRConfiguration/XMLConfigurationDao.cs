@@ -185,7 +185,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml.CRConfiguration
                         // The folder name goes into the display name so imports from different
                         // legacy folders can be told apart.
                         dalnetec2Read.ConfigurationName = "DALNETEC 2: " + dalnetecInfo.Name;
-                        dalnetec2Read.IncomingOutgoing = MiriRex.Enum.SoftwareSwitches.FileTransferDirection.BOTH_DIRECTIONS;
+                        dalnetec2Read.IncomingOutgoing = MiriRex.Enum.SoftwareSwitches.FileTransferDirection.IncomingAndOutgoing;
                         resultset.Add(dalnetec2Read);
                     }
                 }

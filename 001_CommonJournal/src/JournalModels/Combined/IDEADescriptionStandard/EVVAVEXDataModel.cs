@@ -24,7 +24,6 @@ using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validation.H
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Exceptions;
 using Common_Journal.General.Enumerals;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Searcher;
-using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Receipt.General;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Receipt.PositionTypes.TaxableReceiptPosition;
 
 namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard

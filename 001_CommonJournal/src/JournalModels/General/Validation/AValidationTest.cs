@@ -182,21 +182,21 @@ namespace Common_Journal.JournalModels.General.Validation
         /// <summary>
         /// Recreates Messages if it was set to null, so adding never throws on a missing list.
         /// </summary>
-        protected void AddValidationError(string pMessage, ValidationDetails pDetails, DataOriginInfo pOrigin)
+        protected void AddValidationError(string pMessage, ValidationDetails pDetails = null, DataOriginInfo pOrigin = null)
         {
             if (this.Messages == null)
                 this.Messages = new GroupedValidationMessageList(null);
             this.Messages.AddError(this.AppliedTestName, pMessage, pDetails, pOrigin);
         }
 
-        protected void AddValidationWarning(string pMessage, ValidationDetails pDetails, DataOriginInfo pOrigin)
+        protected void AddValidationWarning(string pMessage, ValidationDetails pDetails = null, DataOriginInfo pOrigin = null)
         {
             if (this.Messages == null)
                 this.Messages = new GroupedValidationMessageList(null);
             this.Messages.AddWarning(this.AppliedTestName, pMessage, pDetails, pOrigin);
         }
 
-        protected void AddValidationInfo(string pMessage, ValidationDetails pDetails, DataOriginInfo pOrigin)
+        protected void AddValidationInfo(string pMessage, ValidationDetails pDetails = null, DataOriginInfo pOrigin = null)
         {
             if (this.Messages == null)
                 this.Messages = new GroupedValidationMessageList(null);

@@ -40,9 +40,33 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar
         [XmlIgnore]
         public LogMessages LogMessages { get; set; }
 
+        private CertificateList mCertificates;
+
+        /// <summary>
+        /// The certificates of the export, read from the TAR on first use.
+        /// </summary>
         [IgnoreDataMember]
         [XmlIgnore]
-        public CertificateList Certificates { get; set; }
+        public CertificateList Certificates
+        {
+            get
+            {
+                if (mCertificates == null && FileInfo.Count > 0)
+                {
+                    mCertificates = new CertificateList();
+                    foreach (var file in FileInfo)
+                    {
+                        var certificates = TarInterpreter.Interpret(file)?.GetCertificates();
+                        if (certificates != null)
+                        {
+                            mCertificates.AddRange(certificates);
+                        }
+                    }
+                }
+                return mCertificates;
+            }
+            set { mCertificates = value; }
+        }
 
         /// <summary>
         /// The TAR as read, for a model that holds the export without parsing its log messages;
@@ -59,10 +83,6 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar
 
         public CertificateList GetCertificates()
         {
-            if (Certificates == null)
-            {
-                InterpretAll();
-            }
             return Certificates;
         }
 
@@ -90,6 +110,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar
             FileInfo.Add(pFile);
             BasePath = pFile.Directory;
             LogMessages = null;
+            mCertificates = null;
             JournalIndex = null;
         }
 
@@ -100,18 +121,12 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar
         public override void Interpret(InterpretationParameter pPara)
         {
             var messages = new LogMessages();
-            var certificates = new CertificateList();
             foreach (var file in FileInfo)
             {
                 TarContainerFileList content = TarInterpreter.Interpret(file);
                 if (content == null)
                 {
                     continue;
-                }
-                var fileCertificates = content.GetCertificates();
-                if (fileCertificates != null)
-                {
-                    certificates.AddRange(fileCertificates);
                 }
                 foreach (var message in content.GetLogMessages())
                 {
@@ -123,7 +138,6 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar
                 }
             }
             LogMessages = messages;
-            Certificates = certificates;
         }
 
         private static bool IsFiltered(LogMessage pMessage, InterpretationParameter pPara)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using Common_Journal.General;
 using Common_Journal.General.Enumerals;
 using Common_Journal.JournalModels.General;
@@ -33,7 +34,8 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData
                 var converter = new SwissbitTSETar2BsiTarConverter();
                 converter.StatusChanged += (s, e) => OnStatusChanged(this, e, false);
                 var tar = new BsiTar();
-                tar.SetFiles(converter.Convert(FileInfo, target), false);
+                // the TAR parts in their order, TSE_TAR.001 first
+                tar.SetFiles(converter.Convert(new FileInfoList(FileInfo.OrderBy(f => f.Name).ToList()), target), false);
                 mTar = tar;
             }
             return mTar;

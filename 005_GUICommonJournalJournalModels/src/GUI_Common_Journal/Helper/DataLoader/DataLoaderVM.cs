@@ -196,7 +196,7 @@ namespace GUI_Common_Journal.Helper.DataLoader
             {
                 if (this.mScanCommand == null)
                 {
-                    this.mScanCommand = new RelayCommand(this.ScanAllSourcesCommandExecute, this.ScanAllSourcesCommandCanExecute);
+                    this.mScanCommand = new RelayCommand(this.ScanAllSourcesCommandExecute, ScanAllSourcesCommandCanExecute);
                 }
 
                 return this.mScanCommand;

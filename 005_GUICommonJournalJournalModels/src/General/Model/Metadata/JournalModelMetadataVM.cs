@@ -1,11 +1,11 @@
 using System.Windows;
-using Common_Journal.JournalModels.General.DataModel.Metadata;
+using Common_Journal.JournalModels.General.Interpreter.JournalMetadata;
 using GUI_Common_Journal.Common;
 
 namespace GUI_Common_Journal.JournalModels.General.Model.Metadata
 {
     /// <summary>
-    /// Describes one journal data model (name, version, what it can do) for lists and converters.
+    /// Describes one journal data model (name, version, description) for lists and converters.
     /// </summary>
     public class JournalModelMetadataVM : ABaseVM, IConvertableViewModel<JournalDataModelMetadata>
     {
@@ -22,7 +22,7 @@ namespace GUI_Common_Journal.JournalModels.General.Model.Metadata
 
         public string Version => Model?.GetVersionAsString();
 
-        public string SupportedFileFormats => Model?.SupportedFileFormats == null ? "" : string.Join(", ", Model.SupportedFileFormats);
+        public string Description => Model?.Description;
 
         public Visibility SupportedDataFormatsVisibility
         {

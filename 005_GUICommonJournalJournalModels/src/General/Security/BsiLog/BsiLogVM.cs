@@ -61,7 +61,7 @@ namespace GUI_Common_Journal.JournalModels.General.Security.BsiLog
                             mReceiptSecurity.ViewTypeSelection = new EnumSelectionVM<ViewType>();
                         }
 
-                        mReceiptSecurity.ViewTypeSelection.SelectedItem = ViewType.Html;
+                        mReceiptSecurity.ViewTypeSelection.SelectedItem = ViewType.Text;
                     }
                     else
                     {

@@ -4,7 +4,8 @@ using System.Windows;
 using System.Windows.Controls;
 using GUI_Common_Journal.Common.ListViewModel;
 using GUI_Common_Journal.JournalModels.JournalElements;
-using GUI_Common_Journal.JournalModels.StandardJournal.Receipt.General;
+using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.General;
+using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.List;
 
 namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.List
 {

@@ -20,6 +20,8 @@ using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
 using Common_Journal.General;
 using Common_Journal.JournalModels.General.Analysis;
 using Common_Journal.JournalModels.General.Analysis.AnalysisResult;
+using CytaNex.LogMessages.ApplicationData.Transaction;
+using ConvertHelper = Common_Journal.Helper.Converter.ConvertHelper;
 
 namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Analysis
 {
@@ -233,7 +235,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Analys
                                     continue;
                                 }
 
-                                TaxClassification taxTypeCl = TaxClassification.Undefined;
+                                TaxClassification taxTypeCl = TaxClassification.Unknown;
 
                                 try
                                 {
@@ -766,11 +768,11 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Analys
 
                     if(curTransaction != null)
                     {
-                        if (curTransaction.OperationType == CytaNex.LogMessages.Helper.OperationType.ProcessTransaction)
+                        if (curTransaction.OperationType == CytaNex.LogMessages.Helper.OperationType.FinishTransaction)
                         {
                             if (curTransaction.ProcessDataType != null)
                             {
-                                if (curTransaction.ProcessDataType.AsEnum == AoProcessDataType.CompleteInvoice)
+                                if (curTransaction.ProcessDataType.AsEnum == AoProcessDataType.Kassenbeleg)
                                 {
                                     InvoiceProcessData invoiceData = curTransaction.ProcessData as InvoiceProcessData;
 
@@ -1228,10 +1230,10 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Analys
             }
             else if (pClass.ToString().ToLower().Contains("training"))
             {
-                return DSFinVKProcessType.AVBelegTraining;
+                return DSFinVKProcessType.AVTraining;
             }
 
-            return DSFinVKProcessType.AVNonSales;
+            return DSFinVKProcessType.AVSonstige;
         }
 
         private P1P2BasedModel GetModel()
@@ -1294,19 +1296,19 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Analys
         /// changes become PartialInvoice. Unknown stays Unknown, and all other types become
         /// SystemProcess.
         /// </summary>
-        private static AoProcessDataType ReceiptTypeToProcessDataType(P1ContentType pClass)
+        internal static AoProcessDataType ReceiptTypeToProcessDataType(P1ContentType pClass)
         {
             AoProcessDataType ret;
 
             if (pClass == P1ContentType.RegistrationReceipt || pClass == P1ContentType.TableInvoice)
             {
                 //CompleteInvoice = 1,
-                ret = AoProcessDataType.CompleteInvoice;
+                ret = AoProcessDataType.Kassenbeleg;
             }
             else if (pClass == P1ContentType.TableBalanceChangedReceipt)
             {
                 //PartialInvoice = 2,
-                ret = AoProcessDataType.PartialInvoice;
+                ret = AoProcessDataType.Bestellung;
             }
             else if (pClass == P1ContentType.Unknown)
             {
@@ -1316,7 +1318,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Analys
             else
             {
                 //SystemProcess = 3,
-                ret = AoProcessDataType.SystemProcess;
+                ret = AoProcessDataType.SonstigerVorgang;
             }
 
             return ret;

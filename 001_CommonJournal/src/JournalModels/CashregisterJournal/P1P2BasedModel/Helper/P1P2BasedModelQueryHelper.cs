@@ -456,7 +456,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Helper
                                     // In P1P2 mode the amount is at column 2, or at column 1 when
                                     // the record has only two columns. IXNOVIK mode always uses
                                     // column 1.
-                                    if (pQueryMode == QueryMode.P1P2)
+                                    if (pQueryMode == QueryMode.EjAll)
                                     {
                                         if (payRecord.Content != null)
                                         {
@@ -475,7 +475,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Helper
                                 else
                                 {
                                     int sumIndex = 2;
-                                    if (pQueryMode == QueryMode.P1P2)
+                                    if (pQueryMode == QueryMode.EjAll)
                                     {
                                         if (payRecord.Content != null)
                                         {
@@ -614,7 +614,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Helper
         public static bool IsPayInPayout(QueryMode pQueryMode, KeyValuePair<P1P2BasedRecord, P1P2BasedRecordList> pHeaderContent)
         {
             // Only P1P2 mode is supported. IXNOVIK throws NotImplementedException.
-            if(pQueryMode == QueryMode.P1P2)
+            if(pQueryMode == QueryMode.EjAll)
             {
                 P1P2BasedRecord header = pHeaderContent.Key;
                 if(header == null || header.Classification == null)

@@ -1,5 +1,4 @@
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
-using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.Table.Service;
 using GUI_Common_Journal.Common;
 using System;
 using System.Windows.Controls;

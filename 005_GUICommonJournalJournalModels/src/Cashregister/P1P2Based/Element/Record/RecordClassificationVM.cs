@@ -94,19 +94,19 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.P1P2Based.Element.Record
         /// </summary>
         private void SetColorByType()
         {
-            if (Model.RecordType == P1ContentType.UNDEFINED ||
-                Model.ContentType == P2ContentType.UNDEFINED)
+            if (Model.RecordType == P1ContentType.Unknown ||
+                Model.ContentType == P2ContentType.Unknown)
             {
                 Color = new SolidColorBrush(Colors.Red);
                 return;
             }
 
-            if (Model.ContentType == P2ContentType.START_OF_BLOCK)
+            if (Model.ContentType == P2ContentType.Header)
             {
                 Color = new SolidColorBrush(Colors.CornflowerBlue);
                 return;
             }
-            if (Model.ContentType == P2ContentType.END_OF_BLOCK)
+            if (Model.ContentType == P2ContentType.Checksum)
             {
                 Color = new SolidColorBrush(Colors.LightBlue);
                 return;

@@ -409,9 +409,9 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
         /// <summary>
         /// sets the caption of the receipt
         /// </summary>
-        /// <param name="pReceiptTypeCaption"></param>
+        /// <param name="caption"></param>
         /// <param name="pForceCopy"></param>
-        protected void SetReceiptCaption(string pReceiptTypeCaption, bool pForceCopy = false)
+        protected void SetReceiptCaption(string caption, bool pForceCopy = false)
         {
             string tmp = "";
             // The prefixes override one another: void wins over training, which wins over copy.
@@ -430,7 +430,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             }
             if (ReceiptHeader != null)
             {
-                ReceiptHeader.ReceiptCaption = tmp + pReceiptTypeCaption;
+                ReceiptHeader.ReceiptCaption = tmp + caption;
             }
         }
 

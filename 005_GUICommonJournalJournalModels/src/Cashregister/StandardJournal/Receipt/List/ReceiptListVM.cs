@@ -38,6 +38,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
     /// </summary>
     public sealed class ReceiptListVM : PagedListVM<AReceiptVM>, IConvertableViewModel<ReceiptList>
     {           
+        public bool AnyItemsExist => AnyItemsExists();
         #region Constructors
 
         /// <summary>
@@ -543,7 +544,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
         private void PrintRegistrationReceiptsCommandExecute(object pObj)
         {
-            PrintReceiptsByType(ReceiptTypeEnum.ReceiptMainType.REGISTRATION);
+            PrintReceiptsByType(ReceiptTypeEnum.ReceiptMainType.Registration);
         }
 
 
@@ -622,7 +623,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
         {
             // Only the current page is checked, so the command can be disabled although
             // registration receipts exist on other pages.
-            return this.ContainingReceiptsByType(ReceiptTypeEnum.ReceiptMainType.REGISTRATION);
+            return this.ContainingReceiptsByType(ReceiptTypeEnum.ReceiptMainType.Registration);
         }
 
         private bool ContainingReceiptsByType(ReceiptTypeEnum.ReceiptMainType pType)

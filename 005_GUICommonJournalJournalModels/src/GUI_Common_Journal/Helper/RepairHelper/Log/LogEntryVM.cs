@@ -139,32 +139,32 @@ namespace GUI_Common_Journal.Helper.RepairHelper.Log
             // Only HEADER changes the size, to 20; every other type stays at 12.
             switch (this.Model.EntryType)
             {
-                case LogEntryType.INFO:
+                case LogEntryType.Info:
                     this.FontStyle = FontStyles.Italic;
                     this.Color = new SolidColorBrush(Colors.White);
                     this.FontSize = 12D;
 
                     break;
-                case LogEntryType.OK:
+                case LogEntryType.Positive:
                     this.FontStyle = FontStyles.Italic;
                     this.Color = new SolidColorBrush(Colors.Green);
                     this.FontSize = 12D;
 
                     break;
-                case LogEntryType.WARNING:
+                case LogEntryType.Warning:
                     this.FontStyle = FontStyles.Italic;
                     this.Color = new SolidColorBrush(Colors.Yellow);
                     this.FontSize = 12D;
 
                     break;
-                case LogEntryType.ERROR:
+                case LogEntryType.Error:
                     this.FontStyle = FontStyles.Normal;
                     this.Color = new SolidColorBrush(Colors.Red);
                     this.FontSize = 12D;
 
                     break;
 
-                case LogEntryType.HEADER:
+                case LogEntryType.InfoHeader:
                     // HEADER sets the size before the colour, unlike the other cases; the order
                     // has no effect because each setter raises its own change.
                     this.FontStyle = FontStyles.Oblique;

@@ -59,7 +59,7 @@ namespace GUI_Common_Journal.JournalModels.General.Interpreter.JournalMetadata.J
             {
                 // A null model is replaced by a default register so Model is never null
                 // afterwards.
-                pModel = new RegisterInfo(Common_Journal.General.Enumerals.Manufacturer.foodjournal.ToString(), "0.0.0");
+                pModel = new RegisterInfo(Common_Journal.General.Enumerals.Manufacturer.Unknown.ToString(), "0.0.0");
             }
 
             // Write the model to our own member.
@@ -78,7 +78,7 @@ namespace GUI_Common_Journal.JournalModels.General.Interpreter.JournalMetadata.J
             {
                 // A new object is created in such case so that we have a service provider object 
                 // to push the data into. This is also needed in the Method MakeDefaulModelIfNeeded.
-                Model = new RegisterInfo(Common_Journal.General.Enumerals.Manufacturer.foodjournal.ToString(), "0.0.0");
+                Model = new RegisterInfo(Common_Journal.General.Enumerals.Manufacturer.Unknown.ToString(), "0.0.0");
             }
 
             Model.Serial = Serial;

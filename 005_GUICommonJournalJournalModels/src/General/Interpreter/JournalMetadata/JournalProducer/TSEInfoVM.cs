@@ -25,7 +25,7 @@ namespace GUI_Common_Journal.JournalModels.General.Interpreter.JournalMetadata.J
             {
                 // A missing model is replaced by one with the BMF manufacturer and an empty second
                 // argument, so Model is never null after this call.
-                pModel = new TSEInfo(Manufacturer.BMF.ToString(), "");
+                pModel = new TSEInfo(Manufacturer.FinancialAuthorities.ToString(), "");
             }
             Model = pModel;
         }

@@ -37,10 +37,10 @@ namespace GUI_Common_Journal.JournalModels.General.Security.InsikaSpecific.Debug
 
             // Each string comes from its own info type; RequestPlainBytes lacks the AsString
             // suffix but holds text like the rest.
-            RequestTLVAsString               = Model.GetInfoByType(InsikaDebugInfoType.RequestTlv);
-            RequestPlainBytes                = Model.GetInfoByType(InsikaDebugInfoType.RequestPlainBytes);
-            ResponsePlainBytesAsString       = Model.GetInfoByType(InsikaDebugInfoType.ResponsePlainBytes);
-            ResponseTLVAsString              = Model.GetInfoByType(InsikaDebugInfoType.ResponseTlv);   
+            RequestTLVAsString               = Model.GetInfoByType(InsikaDebugInfoType.RequestTLV);
+            RequestPlainBytes                = Model.GetInfoByType(InsikaDebugInfoType.PlainRequest);
+            ResponsePlainBytesAsString       = Model.GetInfoByType(InsikaDebugInfoType.PlainResponse);
+            ResponseTLVAsString              = Model.GetInfoByType(InsikaDebugInfoType.ResponseTLV);   
         }
 
         public InsikaDebugInformation ToDataTransferObject()

@@ -10,6 +10,7 @@ namespace GUI_Common_Journal.JournalModels.General.Validation.Message.List
     /// </summary>
     public class ValidationMessageListVM : PagedListVM<ValidationMessageVM>, IConvertableViewModel<ValidationMessageList>
     {
+        public bool AnyItemsExist => AnyItemsExists();
         public ValidationMessageListVM(ValidationMessageList pModel)
         {
             this.SetValues(pModel);

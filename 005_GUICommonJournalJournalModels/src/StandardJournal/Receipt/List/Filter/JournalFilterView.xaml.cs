@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.List.Filter;
 
 namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.List.Filter
 {

@@ -8,7 +8,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.SwissbitMaintenanceTool.He
         /// <summary>
         /// The second argument is passed to the base class along with the executable path.
         /// </summary>
-        public SBMT() : base(@"ThirdParty\SwissbitTestTool\executeable\swissbit-tse-maintenance-tool-setup.exe",
+        public SBMT() : base(System.IO.Path.Combine("ThirdParty", "SwissbitTestTool", "executeable", "swissbit-tse-maintenance-tool-setup.exe"),
             "tseMaintenanceTool")
         {
             // Reports are looked for in "Swissbit TSE Error Reports" on the desktop of the current

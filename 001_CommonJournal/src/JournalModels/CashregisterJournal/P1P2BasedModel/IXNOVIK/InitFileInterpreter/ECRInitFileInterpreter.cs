@@ -102,7 +102,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                 returnValue.ECRModel = ModelAsStringToModel(modelAsString);
                 // Only "S" or "L" select small keys. Any other flag, including a blank, gives
                 // original keys.
-                returnValue.KeyboardKeyType = keyboardMode == "S" || keyboardMode == "L" ? KeyboardKeyType.SmallKeys : KeyboardKeyType.OriginalKeys;
+                returnValue.KeyboardKeyType = keyboardMode == "S" || keyboardMode == "L" ? KeyboardKeyType.Flat : KeyboardKeyType.Hub;
                 returnValue.FirmwareVersion = ParseInitFileVersionString(firmwareString);
                 returnValue.Serial = serial;
                 // int.Parse throws FormatException on non-digit text, and the catch passes it on.
@@ -206,7 +206,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
 
                 var version = ParseInitFileVersionString(firmwareString);
                 
-                var keyboard = keyboardMode == "S" || keyboardMode == "L" ? KeyboardKeyType.SmallKeys : KeyboardKeyType.OriginalKeys;
+                var keyboard = keyboardMode == "S" || keyboardMode == "L" ? KeyboardKeyType.Flat : KeyboardKeyType.Hub;
 
                 returnValue.KeyboardKeyType = keyboard;
                 returnValue.FirmwareVersion = version;

@@ -67,7 +67,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                                                 long pluIndex = record.Content.GetContentAsLong(0);
                                                 string number = record.Content.GetContentAsString(1);
 
-                                                List<P1P2BasedRecord> pluRecords = P1P2BasedModelQueryHelper.GetPluRecords(model,(int)pluIndex,number);
+                                                P1P2BasedRecordList pluRecords = P1P2BasedModelQueryHelper.GetPluRecords(model,(int)pluIndex,number);
 
                                                 List<int> currentTaxRates = P1P2BasedModelQueryHelper.GetTaxratesFrompluRecords(pluRecords);
 

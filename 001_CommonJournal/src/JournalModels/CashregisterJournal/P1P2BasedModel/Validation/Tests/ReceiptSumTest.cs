@@ -31,7 +31,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
 
             // IXNOVIK models read their values differently from EJALL ones, and every sum query
             // below depends on this mode.
-            var queryMode = (P1P2BasedModel is Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK.IXNOVIK) ? QueryMode.UseIxnoVikData : QueryMode.UseEJALLData;
+            var queryMode = (P1P2BasedModel is Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK.IXNOVIK) ? QueryMode.IXNOVIK : QueryMode.EjAll;
 
             var recordsGroupedByHeader = pModel.RecordList.GroupByHeader();
             if (recordsGroupedByHeader != null)
@@ -56,7 +56,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
 
                     // The pay-in and pay-out check runs only for EJALL data. If the record or its
                     // content is missing, the receipt falls through to the normal sum checks.
-                    if (queryMode == QueryMode.UseEJALLData && item.Value != null && P1P2BasedModelQueryHelper.IsPayInPayout(queryMode, item))
+                    if (queryMode == QueryMode.EjAll && item.Value != null && P1P2BasedModelQueryHelper.IsPayInPayout(queryMode, item))
                     {
                         var payInPayoutRecord = item.Value.GetRecordByContentType(P2ContentType.PayinPayOut);
 

@@ -70,11 +70,11 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
                     if (row.IsCorrupt)
                     {
                         string message = $"tax-row is inconsistent, maybe because the row is corrupt. Values (gross {row.GrossAmount}, net {row.NetAmount}, tax {row.TaxAmount}, rate {row.Rate})";
-                        this.AddValidationWarning(message, new ValidationDetails(), dataOriginInfo, row);
+                        this.AddValidationWarning(message, new ValidationDetails(), dataOriginInfo);
                         continue;
                     }
 
-                    if(row.Type == TaxCalculationType.TaxDoesntExist)
+                    if(row.Rate == decimal.Zero && row.TaxAmount == decimal.Zero)
                     {
                         //nothing
                     }
@@ -85,7 +85,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
                         {
                             if(row.TaxAmount != decimal.Zero)
                             {
-                                this.AddValidationError($"Taxrate is declared as taxFree but taxamount is set", new ValidationDetails(), dataOriginInfo, row);
+                                this.AddValidationError($"Taxrate is declared as taxFree but taxamount is set", new ValidationDetails(), dataOriginInfo);
                             }
                         }
                         else
@@ -101,12 +101,12 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
                                 // value list.
                                 message += "This could be a rounding issue due to the programming of the machine (difference = 1cent)";
                                 validationDetails.AddExpectedAndCurrentValue(recalculated.TaxAmount, row.TaxAmount);
-                                this.AddValidationWarning(message, rowRef: row, dataOriginInfo: dataOriginInfo, valDetails: validationDetails);    
+                                this.AddValidationWarning(message, pDetails: validationDetails, pOrigin: dataOriginInfo);    
                             }
                             else
                             {
                                 validationDetails.AddExpectedAndCurrentValue(recalculated.TaxAmount, row.TaxAmount);
-                                this.AddValidationError(message, rowRef: row, dataOriginInfo: dataOriginInfo, valDetails: validationDetails);    
+                                this.AddValidationError(message, pDetails: validationDetails, pOrigin: dataOriginInfo);    
                             }
                         }
                     }
@@ -143,7 +143,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
                 if(containingRows == null || containingRows.Count < 1)
                 {
                     string message = "Taxrow is not belonging to anything. There is no sum to check.";
-                    this.AddValidationInfo(message, new ValidationDetails(), dataOriginInfo, row);
+                    this.AddValidationInfo(message, new ValidationDetails(), dataOriginInfo);
                     continue;
                 }
 
@@ -158,9 +158,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
                     }
                     vd.AddExpectedAndCurrentValue(expected, row.GrossAmount);
                     this.AddValidationWarning("cannot recalculate taxes (Expected value is gross-amount), because a row was corrupt. please check the values manually",
-                        valDetails: vd,
-                        dataOriginInfo: dataOriginInfo,
-                        rowRef: row);
+                        pDetails: vd,
+                        pOrigin: dataOriginInfo);
                     continue;
                 }
 
@@ -170,14 +169,14 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
                 valDetail.AddExpectedAndCurrentValue(calculatedRows.GrossAmount, row.GrossAmount);
                 if (valDetail.HasValueMissmatch())
                 {
-                    this.AddValidationError("Containing rows do not lead to the sum of the row", valDetail, dataOriginInfo, row);
+                    this.AddValidationError("Containing rows do not lead to the sum of the row", valDetail, dataOriginInfo);
                 }
                 else
                 {
                     // Tax is recorded on the info entry only for reporting; it is never compared
                     // for a mismatch.
                     vd.AddExpectedAndCurrentValue(calculatedRows.TaxAmount, row.TaxAmount);
-                    this.AddValidationInfo("Tax row matching expected values", vd, dataOriginInfo, row);
+                    this.AddValidationInfo("Tax row matching expected values", vd, dataOriginInfo);
                 }
             }
         }

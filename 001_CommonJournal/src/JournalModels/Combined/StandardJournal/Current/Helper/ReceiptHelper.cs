@@ -397,7 +397,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Helper
                 {
                     foreach (PaymentElement lPaymentElement in lPayableReceiptDTO.ReceiptPayment.Elements)
                     {
-                        if (lPaymentElement.CashflowType == CashFlowType.Cash)
+                        if (lPaymentElement.CashflowType == IDEADescriptionStandard.Tables.Cashflow.CashFlowType.Cash)
                         {
                             lCash = lCash + lPaymentElement.Amount;
                         }

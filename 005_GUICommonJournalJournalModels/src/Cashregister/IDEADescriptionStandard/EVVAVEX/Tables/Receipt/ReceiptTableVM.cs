@@ -67,7 +67,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.
             // construction.
             if (pModel == null)
             {
-                pModel = new ReceiptTable();
+                pModel = new ReceiptTable(null);
             }
             Model = pModel;
         }
@@ -77,7 +77,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.
             // Creates an empty table if Model was cleared, so callers never receive null.
             if (Model == null)
             {
-                Model = new ReceiptTable();
+                Model = new ReceiptTable(null);
             }
             return Model;
         }

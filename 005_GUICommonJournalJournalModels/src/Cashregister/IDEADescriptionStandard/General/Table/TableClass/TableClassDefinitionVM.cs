@@ -37,10 +37,10 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.
         /// </summary>
         private void Init()
         {
-            this.Add(new TableClassDefinitionVM(Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.TableClass.Standard, "Unclassified table", System.Windows.Media.Colors.White));
+            this.Add(new TableClassDefinitionVM(Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.TableClass.None, "Unclassified table", System.Windows.Media.Colors.White));
             this.Add(new TableClassDefinitionVM(Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.TableClass.Security, "Table, that contain security data to secure information in other tables", System.Windows.Media.Colors.Orange));
-            this.Add(new TableClassDefinitionVM(Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.TableClass.TransactionAggregation, "Table, that is aggregating the transactions and transactionDetails for easier accounting (like a z-report)", System.Windows.Media.Colors.CadetBlue));
-            this.Add(new TableClassDefinitionVM(Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.TableClass.Master, "General information about the cashregister in its environment", System.Windows.Media.Colors.Aquamarine));
+            this.Add(new TableClassDefinitionVM(Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.TableClass.AccountableData, "Table, that is aggregating the transactions and transactionDetails for easier accounting (like a z-report)", System.Windows.Media.Colors.CadetBlue));
+            this.Add(new TableClassDefinitionVM(Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.TableClass.RootData, "General information about the cashregister in its environment", System.Windows.Media.Colors.Aquamarine));
             this.Add(new TableClassDefinitionVM(Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.TableClass.Transaction, "Transaction-data without any details of its content. Values should be declared in the transactionDetails-Tables", System.Windows.Media.Colors.DarkOliveGreen));
             this.Add(new TableClassDefinitionVM(Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.TableClass.TransactionDetails, "TransactionDetails of every single transaction", System.Windows.Media.Colors.ForestGreen));
         }

@@ -83,8 +83,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 			set
 			{
 				mCaption = value;
-				// This raises the change for FunctionCaption, not for Caption.
-				ThrowPropertyChangedEvent(nameof(FunctionCaption));
+				ThrowPropertyChangedEvent(nameof(Caption));
 			}
 		}
 

@@ -5,6 +5,7 @@ using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.Repo
 
 namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.Report.DayReport
 {
+    using DayReport = Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.DayReport.DayReport;
     public class DayReportVM : AReportVM, IConvertableViewModel<DayReport>
     {
         #region Constructors

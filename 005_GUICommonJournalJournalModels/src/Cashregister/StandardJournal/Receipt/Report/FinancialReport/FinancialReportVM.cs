@@ -30,7 +30,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
             // The warning suffix needs both conditions: the report is in Activity mode and the
             // record marks it as not closing.
-            if (this.Model.ReportMode == Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Report.General.ReportMode.Activity && this.Model.IsNotClosingReport)
+            if (this.Model.ReportMode == Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Report.General.ReportMode.Z && this.Model.IsNotClosingReport)
             {
                 addOn += " (nicht abschließend!)";
             }

@@ -638,7 +638,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                                     // record's own P2, which replaces the whole classification
                                     // object. The old object is written into the note through its
                                     // ToString.
-                                    content.Classification = lResolver.Resolve(lReceiptHeader.Classification.P1, content.Classification.P2);
+                                    content.Classification = lResolver.Resolve(lReceiptHeader.Classification.P1, content.Classification.P2, Common_Journal.General.Enumerals.ECRModel.Unknown);
                                     content.AddNote(NoteSender.Interpreter, APPLIED_RECORD_TYPE_FROM_HEADER_MESSAGE + " old was: " + lOld);
                                 }
                             }

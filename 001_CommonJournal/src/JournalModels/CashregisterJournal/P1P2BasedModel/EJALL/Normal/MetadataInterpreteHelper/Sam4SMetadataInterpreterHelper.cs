@@ -66,7 +66,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                 // ER230; any text that matches no member makes Enum.Parse throw.
                 modelString = modelString.Replace("-", "");
 
-                model = (ECRModel)Enum.Parse(typeof(ECRModel), modelString);
+                model = (ECRModel)System.Enum.Parse(typeof(ECRModel), modelString);
             }
 
             return model;

@@ -266,7 +266,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
         {
             // The expected declaration depends on the receipt type and, for some types, on the
             // receipt records as well, so the record list is passed along.
-            AoProcessDataType tExpectedType = GetExpectedTypeByReceiptType(pReceiptType,pList);
+            AoProcessDataType tExpectedType = Analysis.P1P2ModelAnalyzer.ReceiptTypeToProcessDataType(pReceiptType);
             // The enum values are compared; the mismatch details show the declared value as its
             // string form.
             if (pTransFinish.ProcessDataType.AsEnum != tExpectedType)
@@ -306,7 +306,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
             // A difference record takes the payment type from the most recent counted-type record
             // before it, so record order inside the receipt decides the key. A difference before
             // any counted type is stored under "none".
-            DSFinVKPaymentType tType = DSFinVKPaymentType.none;
+            DSFinVKPaymentType tType = DSFinVKPaymentType.Keine;
             foreach (P1P2BasedRecord tRecord in pContent)
             {
                 if (tRecord == null ||
@@ -350,7 +350,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
             {
                 foreach (TaxAmount tTax in pInvoiceData.Taxes)
                 {
-                    if (tTax.TaxClassification == TaxClassification.All)
+                    if (tTax.TaxClassification == TaxClassification.Unknown)
                     {
                         ValidationDetails tCheckDetails = new ValidationDetails();
                         tCheckDetails.AddExpectedAndCurrentValue(tJournalValue, tTax.GrossAmount);
@@ -406,12 +406,12 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
         private DSFinVKPaymentType String2DSFinVKPaymentType(string pPaymentTypeAsString)
         {
             if (String.IsNullOrEmpty(pPaymentTypeAsString))
-                return DSFinVKPaymentType.none;
+                return DSFinVKPaymentType.Keine;
 
             if (pPaymentTypeAsString.ToLower() == "bar")
-                return DSFinVKPaymentType.cash;
+                return DSFinVKPaymentType.Bar;
 
-            return DSFinVKPaymentType.unbar;
+            return DSFinVKPaymentType.Unbar;
         }
 
         /// <summary>
@@ -522,7 +522,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                         }
                         else if (paymentType == "bar")
                         {
-                            PaymentAmounts tCashSums = pInvoiceData.PaymentAmounts.GetAggregatedValuesByType(DSFinVKPaymentType.cash);
+                            PaymentAmounts tCashSums = pInvoiceData.PaymentAmounts.GetAggregatedValuesByType(DSFinVKPaymentType.Bar);
                             ValidationDetails tCheckDetails = new ValidationDetails
                             {
                                 Missmatch = new ValueMissmatch(tKVP.Value, tCashSums.GetSum())
@@ -542,7 +542,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                         }
                         else if (paymentType == "unbar")
                         {
-                            PaymentAmounts tUnCashSums = pInvoiceData.PaymentAmounts.GetAggregatedValuesByType(DSFinVKPaymentType.unbar);
+                            PaymentAmounts tUnCashSums = pInvoiceData.PaymentAmounts.GetAggregatedValuesByType(DSFinVKPaymentType.Unbar);
                             ValidationDetails tCheckDetails = new ValidationDetails
                             {
                                 Missmatch = new ValueMissmatch(tKVP.Value, tUnCashSums.GetSum())
@@ -587,7 +587,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
 
             foreach (TaxAmount tTax in pInvoiceData.Taxes)
             {
-                if (tTax.TaxClassification == TaxClassification.All)
+                if (tTax.TaxClassification == TaxClassification.Unknown)
                 {
                     ValidationDetails tCheckDetails = new ValidationDetails();
                     tCheckDetails.AddExpectedAndCurrentValue(tettSum, tTax.GrossAmount);
@@ -788,17 +788,17 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
 
                     // A key whose class part is not a DSFinVKPaymentType name is reported together
                     // with the list of allowed names.
-                    if (tPaymentType == DSFinVKPaymentType.none)
+                    if (tPaymentType == DSFinVKPaymentType.Keine)
                     {
                         string tPossibles = EnumHelper.GetPossibleValues(typeof(DSFinVKPaymentType));
                         ValidationDetails tDetails = new ValidationDetails("Possible values: " + tPossibles, tKvp.Key);
                         AddValidationError("standard-paymentClass can not be determined", tDetails, pNfo);
                     }
-                    else if (tPaymentType == DSFinVKPaymentType.cash)
+                    else if (tPaymentType == DSFinVKPaymentType.Bar)
                     {
                         // The expected value here is the TSE sum and the current value is the
                         // journal sum.
-                        decimal tTseSum = pTseAmounts.GetPaymentAmountByPaymentType(DSFinVKPaymentType.cash, tNeededCurrency).GetSum();
+                        decimal tTseSum = pTseAmounts.GetPaymentAmountByPaymentType(DSFinVKPaymentType.Bar, tNeededCurrency).GetSum();
                         ValidationDetails tDiffs = new ValidationDetails
                         {
                             Missmatch = new ValueMissmatch(tTseSum, tKvp.Value)
@@ -821,7 +821,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
         /// </summary>
         private static CurrencyCodes ParseCurrencyByString(string pPaymentTypeKey)
         {
-            CurrencyCodes tCC = CurrencyCodes.none;
+            CurrencyCodes tCC = CurrencyCodes.Unknown;
             if (String.IsNullOrEmpty(pPaymentTypeKey))
             {
                 return tCC;
@@ -849,7 +849,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
         private DSFinVKPaymentType ParsePaymentClassByString(string pPaymentClassString)
         {
             if (String.IsNullOrEmpty(pPaymentClassString))
-                return DSFinVKPaymentType.none;
+                return DSFinVKPaymentType.Keine;
 
             try
             {
@@ -861,7 +861,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
             }
             catch (Exception)
             {
-                return DSFinVKPaymentType.none;
+                return DSFinVKPaymentType.Keine;
             }
         }
 
@@ -1003,7 +1003,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
         {
             // Only the message text depends on pIsCash; the filter below is always cash.
             string tCashNonCashOut = pIsCash ? "cash" : "nonCash";
-            PaymentAmounts tCashJournal = pJournalPayment.GetAggregatedValuesByType(DSFinVKPaymentType.cash);
+            PaymentAmounts tCashJournal = pJournalPayment.GetAggregatedValuesByType(DSFinVKPaymentType.Bar);
             if (tCashJournal != null && pTSEPayment != null)
             {
                 foreach (var tCashAmount in tCashJournal)
@@ -1091,10 +1091,10 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                 }
                 else
                 {
-                    tStandardPayment.CurrencyCode = CurrencyCodes.none;
+                    tStandardPayment.CurrencyCode = CurrencyCodes.Unknown;
                 }
 
-                tStandardPayment.PaymentType = DSFinVKPaymentType.cash;
+                tStandardPayment.PaymentType = DSFinVKPaymentType.Bar;
 
                 tPayments.Add(tStandardPayment);
             }

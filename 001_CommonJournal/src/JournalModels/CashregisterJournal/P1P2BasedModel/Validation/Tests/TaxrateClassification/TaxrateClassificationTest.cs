@@ -143,21 +143,21 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
         {
             switch (pAsEnum)
             {
-                case TaxClassification.Stage1:
+                case TaxClassification.Standard:
                     return 19;
-                case TaxClassification.Stage2:
+                case TaxClassification.Lowered:
                     return (decimal) 7;
                 case TaxClassification.Average:
                     return (decimal) 10.7;
-                case TaxClassification.Special_Rate:
+                case TaxClassification.AverageOther:
                     return (decimal) 5.5;
-                case TaxClassification.Tax_Free:
+                case TaxClassification.Taxfree:
                     return 0;
-                case TaxClassification.None:
+                case TaxClassification.Unknown:
                     return 0;
-                case TaxClassification.Private_Use:
+                case TaxClassification.Individual:
                     return 0;
-                case TaxClassification.Non_Taxable:
+                case TaxClassification.NotTaxable:
                     return 0;
                 default:
                     // Defined members without their own case return 0. An undefined value, such as

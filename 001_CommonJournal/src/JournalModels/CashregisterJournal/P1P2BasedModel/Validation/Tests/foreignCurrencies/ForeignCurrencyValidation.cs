@@ -2,6 +2,7 @@ using Common_Journal.General.ISO;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Enum;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Record;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Validation.Helper;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Helper;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Validation.Tests.General;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.General.Validation.Details;
@@ -57,7 +58,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
 
                 DataOriginInfo lDataOrigin = GetDataOrigin(lRecord, lModel.RecordList);
 
-                ValidationQueryMode lMode = GetQueryMode();
+                QueryMode lMode = GetQueryMode();
 
                 int lForeignCurrencyMappingId = 0;
                 // Field 0 holds the currency code; fields 3, 4 and 5 hold factor, foreign amount

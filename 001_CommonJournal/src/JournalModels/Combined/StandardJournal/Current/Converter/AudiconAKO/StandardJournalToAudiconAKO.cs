@@ -78,8 +78,10 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                         foreach (KeyValuePair<FinancialReport, ReceiptList> kvp in receiptsByReports)
                         {
                             FinancialReport financialReport = kvp.Key;
-                            var cpcClosingRow = FinancialReport2CashpointClosingRow(financialReport, standard.TaxpayerInfo, standard.GetDataProducer() as RegisterInfo);
-                            var cashRegisterRow = RegisterInfo2CashregisterRow(standard.GetDataProducer() as RegisterInfo, cpcClosingRow.Z_NR);
+                            // A converted journal has no index of its own: the register is the one of the journal it came from.
+                            var registerInfo = (standard.GetDataProducer() ?? standard.BaseData?.GetDataProducer()) as RegisterInfo;
+                            var cpcClosingRow = FinancialReport2CashpointClosingRow(financialReport, standard.TaxpayerInfo, registerInfo);
+                            var cashRegisterRow = RegisterInfo2CashregisterRow(registerInfo, cpcClosingRow.Z_NR);
 
                             akoDk.AddRow(cashRegisterRow);
                             akoDk.AddRow(cpcClosingRow);
@@ -197,7 +199,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                 // regular payment rows, this row does not set Z_KASSE_ID.
                 if (payable.ReceiptPayment.Drawback != decimal.Zero)
                 {
-                    Tables.DataPayment.Rows.DataPaymentRow drawBack = new Tables.DataPayment.Rows.DataPaymentRow()
+                    Tables.DataPayment.Rows.DataPaymentRow drawBack = new Tables.DataPayment.Rows.DataPaymentRow(null)
                     {
                         BASISWAEH_BETRAG = payable.ReceiptPayment.Drawback,
                         SEQNUMMER = pBelongsToTransactionRow.SEQUENZNUMMER,
@@ -216,7 +218,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
 
         private Tables.DataPayment.Rows.DataPaymentRow PaymentElement2PaymentRow(PaymentElement element, long pZReportID, long pTransactionID)
         {
-            Tables.DataPayment.Rows.DataPaymentRow tableRow = new Tables.DataPayment.Rows.DataPaymentRow()
+            Tables.DataPayment.Rows.DataPaymentRow tableRow = new Tables.DataPayment.Rows.DataPaymentRow(null)
             {
                 BASISWAEH_BETRAG = element.Amount,
                 SEQNUMMER = pTransactionID,
@@ -294,7 +296,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
             if (positionalReceipt.Positions != null)
             foreach (ARegistrationReceiptPosition position in positionalReceipt.Positions)
                 {
-                    LineRow lRow = new LineRow()
+                    LineRow lRow = new LineRow(null)
                     {
                         Z_NR = pBelongsToReport.Z_NR,
                         INHOUSE = InhouseReceiptNum,
@@ -507,7 +509,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
         /// </summary>
         private static Tables.Cashregister.Rows.CashregisterRow RegisterInfo2CashregisterRow(RegisterInfo registerInfo, long cpcZNr)
         {
-            var pRow = new Tables.Cashregister.Rows.CashregisterRow()
+            var pRow = new Tables.Cashregister.Rows.CashregisterRow(null)
             {
                 KASSE_BASISWAEHRUNG_CODE = Common_Journal.General.ISO.CurrencyCode.EUR,
                 KASSE_BRAND = registerInfo.Manufacturer.ToString(),
@@ -536,7 +538,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
             // instead.
             string cashRegisterID = pRegisterInfo.Serial;
 
-            Tables.CashpointClosing.Rows.CashpointClosingRow result = new Tables.CashpointClosing.Rows.CashpointClosingRow()
+            Tables.CashpointClosing.Rows.CashpointClosingRow result = new Tables.CashpointClosing.Rows.CashpointClosingRow(null)
             {
                 ENDE_SEQUENZNUMMER = pFinancialReport.ContainingReceipts.GetHeighestReceiptNumber(),
                 START_SEQUENZNUMMER = pFinancialReport.ContainingReceipts.GetLowestReceiptNumber(false),

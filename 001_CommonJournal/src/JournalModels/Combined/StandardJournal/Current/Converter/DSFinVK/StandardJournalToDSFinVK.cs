@@ -792,7 +792,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                     foreach (var paymentElement in totalPayments.Elements)
                     {
                         payments += paymentElement.Amount;
-                        if (paymentElement.CashflowType == CashFlowType.Cash)
+                        if (paymentElement.CashflowType == IDEADescriptionStandard.Tables.Cashflow.CashFlowType.Cash)
                         {
                             payments_cash += paymentElement.Amount;
                         }

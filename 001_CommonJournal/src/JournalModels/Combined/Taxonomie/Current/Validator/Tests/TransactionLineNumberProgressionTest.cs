@@ -14,7 +14,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Validator.Test
     {
         public TaxonomieJournalDataModel Model { get; set; }
 
-        public TransactionLineNumberProgressionTest(TaxonomieJournalDataModel pModel) : base(pAppliedTestName: "TransactionLineNumberProgressionTest", pDetails: "Tests, if the line-numbers of each transaction is progressive or has any gaps")
+        public TransactionLineNumberProgressionTest(TaxonomieJournalDataModel pModel) : base(pName: "TransactionLineNumberProgressionTest", pDescription: "Tests, if the line-numbers of each transaction is progressive or has any gaps")
         {
             Model = pModel;
         }

@@ -14,7 +14,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Validator.Test
     public class TransactionSumTest : AValidationTest
     {
         public TaxonomieJournalDataModel Model { get; set; }
-        public TransactionSumTest(TaxonomieJournalDataModel pModel) : base(pAppliedTestName: "TransactionSumTest", pDetails: "Checks if the transaction is consistent by sums")
+        public TransactionSumTest(TaxonomieJournalDataModel pModel) : base(pName: "TransactionSumTest", pDescription: "Checks if the transaction is consistent by sums")
         {
             Model = pModel;
         }

@@ -43,9 +43,9 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
         // Name is read as a URI for Weblink and as a file string for PathFile. Any other LogoType
         // throws, so a new type must be handled here.
-        if (Model.LogoType == Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.HeaderFooter.Logo.LogoType.Weblink) {
+        if (Model.LogoType == Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.HeaderFooter.Logo.LogoType.Uri) {
           lLogo = ImageHelper.Uri2Bitmap(new Uri(Model.Name));
-        } else if (Model.LogoType == Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.HeaderFooter.Logo.LogoType.PathFile) {
+        } else if (Model.LogoType == Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.HeaderFooter.Logo.LogoType.File) {
           lLogo = ImageHelper.String2Bitmap(Model.Name);
         } else {
           throw new NotImplementedException("LogoType not implemented");

@@ -27,7 +27,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
          Owner = pReceiptListFilterVM;
          // The filter starts in number mode, so the number input is visible first and the name
          // input is collapsed.
-         FilterType = new EnumSelectionVM<ClerkFilterType>(ClerkFilterType.Number);
+         FilterType = new EnumSelectionVM<ClerkFilterType>(ClerkFilterType.ByClerkNumber);
          FilterType.SelectedItemChanged += SelectedFilterTypeChanged;
          // Must run after FilterType is assigned, because SetInputVisibility reads the selected
          // enum from it.
@@ -52,7 +52,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
       /// </summary>
       private void SetInputVisibility()
       {
-         if (FilterType.GetEnum() == ClerkFilterType.Number)
+         if (FilterType.GetEnum() == ClerkFilterType.ByClerkNumber)
          {
             NumberInputVisibility = Visibility.Visible;
             NameInputVisibility = Visibility.Collapsed;
@@ -164,7 +164,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             {
                switch (clerkFilterType)
                {
-                  case ClerkFilterType.Name:
+                  case ClerkFilterType.ByName:
                      // Case-insensitive comparison: "Anna" and "ANNA" match; a null clerk name on
                      // the receipt would throw here.
                      if (ClerkName.ToLower() != visibleReceiptVM.Model.Header.ClerkInfo.ClerkName.ToLower())
@@ -173,7 +173,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
                      }
                      break;
 
-                  case ClerkFilterType.Number:
+                  case ClerkFilterType.ByClerkNumber:
                      if (ClerkNumber != visibleReceiptVM.Model.Header.ClerkInfo.ClerkID)
                      {
                         visibleReceiptVM.VMVisibility = Visibility.Collapsed;

@@ -96,7 +96,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.Taxonomie.CashpointClosi
             City = Model.City;
             // The country selection is set to DE whatever country the model holds, so
             // ToDataTransferObject writes DE back unless the user changes it.
-            CountryCode.SelectItem(Common_Journal.General.ISO.CountryCode.DE, false);
+            CountryCode.SelectItem(Common_Journal.General.ISO.CountryCode.DEU, false);
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
             if (pPara == null)
                 throw new ArgumentNullException("pPara");
 
-            var convertedData = Convert(pPara.SourceModel as P1P2BasedModel.EJALL.Normal.EJAll, pPara);
+            var convertedData = Convert(pPara.SourceModel as EJAll, pPara);
 
             SetAfterConversionData(convertedData, pPara.SourceModel);
 

@@ -29,6 +29,7 @@ using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Enum;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Helper;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK.Converter.StandardJournal.General;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.TakeOut;
+using ConvertHelper = Common_Journal.Helper.Converter.ConvertHelper;
 
 namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK.Converter.StandardJournal.Registration
 {
@@ -1108,7 +1109,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
             if (lChargeDiscountPosForReceiptTax != null)
             {
                 decimal lValue;
-                if (lLDP.ChargeDiscountValueType == ChargeDiscountValueType.Relative)
+                if (lLDP.ChargeDiscountValueType == ChargeDiscountValueType.Percent)
                 {
                     // unit is %, which we cast to a factor
                     lValue = (lLDP.ChargeDiscountValue / 100);
@@ -1172,7 +1173,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                 lResult.ChargeDiscountValueType = lChargeDiscountType;
 
                 //set value and amount
-                if (lResult.ChargeDiscountValueType == ChargeDiscountValueType.Relative)
+                if (lResult.ChargeDiscountValueType == ChargeDiscountValueType.Percent)
                 {
                     // For relative records, field 1 holds the percentage with a trailing "%" and
                     // field 2 holds the amount; both are parsed with the invariant culture, so a
@@ -1364,7 +1365,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
         {
             if (string.IsNullOrEmpty(pClassAsString))
             {
-                return TaxClassification.ZERO_TAX;
+                return TaxClassification.NotTaxable;
             }
 
             string lASL = pClassAsString.ToLower();
@@ -1372,22 +1373,22 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
             switch (lASL)
             {
                 case "standard":
-                    return TaxClassification.STANDARD;
+                    return TaxClassification.Standard;
 
                 case "lowered":
-                    return TaxClassification.FOOD;
+                    return TaxClassification.Lowered;
 
                 case "averageother":
-                    return TaxClassification.ALCOHOL;
+                    return TaxClassification.AverageOther;
 
                 case "average":
-                    return TaxClassification.FOOD_RESTAURANT;
+                    return TaxClassification.Average;
 
                 case "zero tax":
-                    return TaxClassification.INCL_TAX;
+                    return TaxClassification.NotTaxable;
 
                 default:
-                    return TaxClassification.ZERO_TAX;
+                    return TaxClassification.NotTaxable;
             }
         }
 

@@ -88,7 +88,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                 }
                 catch (Exception)
                 {
-                    AddValidationError($"could not check ReceiptType {currentBonkopfRow.BON_TYP}", df: currentBonkopfRowDataOriginInfo);
+                    AddValidationError($"could not check ReceiptType {currentBonkopfRow.BON_TYP}", pOrigin: currentBonkopfRowDataOriginInfo);
                     continue;
                 }
 
@@ -100,7 +100,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 
                         message = $"A securable transaction in {bonKopf.TableMetadata.Name} has no tse_transaction in {tseTableName}";
 
-                        AddValidationError(message, df: currentBonkopfRowDataOriginInfo);
+                        AddValidationError(message, pOrigin: currentBonkopfRowDataOriginInfo);
                     }
                     else
                     {
@@ -108,7 +108,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 
                         message = $"A securable transaction in {bonKopf.TableMetadata.Name} has a tse_transaction in {tseTableName}";
 
-                        AddValidationInfo(message, df: currentBonkopfRowDataOriginInfo);
+                        AddValidationInfo(message, pOrigin: currentBonkopfRowDataOriginInfo);
                     }
                 }
                 else
@@ -119,7 +119,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                     // transaction row was found.
                     message = $"A not securable transaction in {bonKopf.TableMetadata.Name} has a tse_transaction in {tseTableName}. Thats ok, but not necessary";
 
-                    AddValidationInfo(message, df: currentBonkopfRowDataOriginInfo);
+                    AddValidationInfo(message, pOrigin: currentBonkopfRowDataOriginInfo);
                 }
             }
 

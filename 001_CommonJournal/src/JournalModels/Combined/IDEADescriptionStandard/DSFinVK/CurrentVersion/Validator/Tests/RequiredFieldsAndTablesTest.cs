@@ -208,19 +208,19 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 		/// <summary>
 		/// Missing recommended fields are reported only as warnings, so they never count as errors.
 		/// </summary>
-		private void CreateRecommendedInfoMessage(string pFieldName, DataOriginInfo pNfo) => AddValidationWarning(pFieldName + OptionalButRecommended, pNfo: pNfo);
+		private void CreateRecommendedInfoMessage(string pFieldName, DataOriginInfo pNfo) => AddValidationWarning(pFieldName + OptionalButRecommended, pOrigin: pNfo);
 
 		/// <summary>
 		/// The field name comes first and the fixed text is appended directly after it. Missing
 		/// required fields are errors.
 		/// </summary>
-		private void CreateRequiredMessage(string pFieldName, DataOriginInfo pNfo) => AddValidationError(pFieldName + RequiredText, pNfo: pNfo);
+		private void CreateRequiredMessage(string pFieldName, DataOriginInfo pNfo) => AddValidationError(pFieldName + RequiredText, pOrigin: pNfo);
 
 		/// <summary>
 		/// The fixed text comes first and the key attribute name is appended directly after it.
 		/// Missing key attributes are errors.
 		/// </summary>
-		private void CreateKeyAttributeIsMissingMessage(string pKeyAttribute, DataOriginInfo pNfo) => AddValidationError(KeyAttributeIsMissingMessage + pKeyAttribute, pNfo: pNfo);
+		private void CreateKeyAttributeIsMissingMessage(string pKeyAttribute, DataOriginInfo pNfo) => AddValidationError(KeyAttributeIsMissingMessage + pKeyAttribute, pOrigin: pNfo);
 
 		private void Validate(Z_GV_TypTable pTable)
 		{
@@ -486,7 +486,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 					// value pass without a message.
 					if (row.BON_STORNO == "1")
 					{
-						AddValidationWarning("BON_STORNO should not be used for 2020-cashregisters. This field is just for older cashregister, that can be used until 2022", pNfo: rNfo);
+						AddValidationWarning("BON_STORNO should not be used for 2020-cashregisters. This field is just for older cashregister, that can be used until 2022", pOrigin: rNfo);
 					}
 				}
 
@@ -569,7 +569,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 				// non-zero or both are zero, and fails only when both gross and net are non-zero.
 				if (grossAmount != 0 && netAmount != 0)
 				{
-					AddValidationError("Both fields (gross- and net-amount) should not be set. Please use only one field, depending from the taxCalculationMode", pNfo: rNfo);
+					AddValidationError("Both fields (gross- and net-amount) should not be set. Please use only one field, depending from the taxCalculationMode", pOrigin: rNfo);
 				}
 
 				ReportMainProgress(1);
@@ -664,12 +664,12 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 
 				if (pTable.TableMetadata != null)
 				{
-					rNfo.TableReference = new OriginInfo.TableOriginInfo(pTable.TableMetadata.Name);
+					rNfo.TableReference = new OriginInfo.TableOriginInfo(pTable.TableMetadata.Name, 0);
 				}
 
 				// The message starts with the table's metadata name, for example "Stamm_Orte does
 				// not exist or contains no data" when that is the metadata name.
-				AddValidationError(tableName + " does not exist or contains no data", pNfo: rNfo);
+				AddValidationError(tableName + " does not exist or contains no data", pOrigin: rNfo);
 				return;
 			}
 

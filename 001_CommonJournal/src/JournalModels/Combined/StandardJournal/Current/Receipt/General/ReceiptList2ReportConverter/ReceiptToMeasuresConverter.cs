@@ -392,7 +392,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                     // NotImplementedException before its amount is recorded.
                     if (element is Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment.Elements.ForeignCurrencyPaymentElement)
                     {
-                        ForeignCurrency currency = ((Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment.Elements.ForeignCurrencyPaymentElement)element).Currency;
+                        Current.General.Currency.ForeignCurrency currency = ((Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment.Elements.ForeignCurrencyPaymentElement)element).Currency;
                         throw new NotImplementedException();
                     }
 

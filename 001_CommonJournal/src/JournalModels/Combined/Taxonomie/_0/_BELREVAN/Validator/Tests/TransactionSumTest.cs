@@ -133,7 +133,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Validator
                                         "tax-sum does not have to match payment-sum, because there are undifferenciated payin- payout bcs on the receipt",
                                         details, bcOriginInfo);
                                 }
-                                else if (currentTransaction.head.TransactionTypeAsEnum == TransactionType.PROFORMA_INVOICE)
+                                else if (currentTransaction.head.TransactionTypeAsEnum == TransactionType.Zwischenrechnung)
                                 {
                                     AddValidationWarning(
                                         "tax-sum does not have to match payment-sum, because this is a proformaInvoice",
@@ -162,7 +162,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Validator
                                         "line sum does not have to match payment-sum, because there are payin- payout bcs on the receipt",
                                         details, bcOriginInfo);
                                 }
-                                else if (currentTransaction.head.TransactionTypeAsEnum == TransactionType.PROFORMA_INVOICE)
+                                else if (currentTransaction.head.TransactionTypeAsEnum == TransactionType.Zwischenrechnung)
                                 {
                                     AddValidationWarning(
                                         "line sum does not have to match payment-sum, because this is a proformaInvoice",

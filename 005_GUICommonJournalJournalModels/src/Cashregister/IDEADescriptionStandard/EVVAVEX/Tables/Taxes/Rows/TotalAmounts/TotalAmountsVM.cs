@@ -4,6 +4,7 @@ using GUI_Common_Journal.Common.ListViewModel;
 
 namespace GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.EVVAVEX.Tables.Taxes.Rows.TotalAmounts
 {
+    using TotalAmounts = Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.ReceiptTaxes.TotalAmounts.TotalAmounts;
     /// <summary>
     /// List of formatted total amounts, one view model per TotalAmount in the model.
     /// </summary>

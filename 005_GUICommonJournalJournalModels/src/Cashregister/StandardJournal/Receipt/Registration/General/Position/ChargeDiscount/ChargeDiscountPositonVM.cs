@@ -66,7 +66,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
                 type += Model.AffectedPositions.Count.ToString() + " Positionen";
             else
             {
-                if (Model.Scope == ChargeDiscountScope.POS)
+                if (Model.Scope == ChargeDiscountScope.Item)
                     type += "POS";
                 else
                     type += "ZWS";
@@ -75,7 +75,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             string val = "";
             // Currency amounts use the current culture's currency format; any other type gets a
             // percent sign.
-            if (Model.ChargeDiscountValueType == ChargeDiscountValueType.CurrencyValue)
+            if (Model.ChargeDiscountValueType == ChargeDiscountValueType.Absolute)
                 val = Model.ChargeDiscountValue.ToString("C");
             else
                 val = Model.ChargeDiscountValue.ToString() + "%";

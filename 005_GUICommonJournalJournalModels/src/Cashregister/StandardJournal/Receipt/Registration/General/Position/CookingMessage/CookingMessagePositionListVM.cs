@@ -10,6 +10,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
     /// </summary>
     public class CookingMessagePositionListVM : ListVM<Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.Plu.CookingMessage.CookingMessage>, IConvertableViewModel<CookingMessageList>
     {
+        public bool AnyItemsExist => AnyItemsExists();
         public CookingMessagePositionListVM()
         { }
 

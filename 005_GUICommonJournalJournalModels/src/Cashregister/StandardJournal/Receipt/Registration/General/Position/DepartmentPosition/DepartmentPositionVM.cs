@@ -7,6 +7,7 @@ using System.Windows;
 
 namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.Registration.General.Position.DepartmentPosition
 {
+    using DepartmentPosition = Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.Department.DepartmentPosition;
     /// <summary>
     /// Department sale line; the item value and the department group are hidden in the view.
     /// </summary>

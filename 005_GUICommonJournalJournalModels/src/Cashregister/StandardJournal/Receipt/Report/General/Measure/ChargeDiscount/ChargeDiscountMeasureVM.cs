@@ -39,7 +39,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
             // Fixed amounts use the current culture's currency format. Every other value type is
             // printed as a percentage.
-            if (Model.ValueType == ChargeDiscountValueType.Fixed)
+            if (Model.ValueType == ChargeDiscountValueType.Absolute)
             {
                 return Model.ChargeDiscountValue.ToString("C");
             }
@@ -69,7 +69,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
                 case ChargeDiscountScope.Item:
                     vScopeString = "Position";
                     break;
-                case ChargeDiscountScope.Receipt:
+                case ChargeDiscountScope.Sum:
                     vScopeString = "ZWS";
                     break;
                 // Unknown scopes give an empty string, which leaves a trailing space in the

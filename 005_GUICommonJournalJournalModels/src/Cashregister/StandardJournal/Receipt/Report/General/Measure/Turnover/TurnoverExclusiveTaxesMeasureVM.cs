@@ -1,4 +1,3 @@
-using Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.ReceiptWorkflow.View.PaymentView;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.Turnover.Positive;
 using GUI_Common_Journal.Common;
 using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.Report.General.Measure;

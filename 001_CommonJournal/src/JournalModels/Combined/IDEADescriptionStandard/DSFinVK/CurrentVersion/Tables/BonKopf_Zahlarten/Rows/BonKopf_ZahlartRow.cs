@@ -49,7 +49,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             {
                 try
                 {
-                    lRetVal = Helper.Converter.ConvertHelper.StringToDecimal2(BASISWAEH_BETRAG);
+                    lRetVal = Common_Journal.Helper.Converter.ConvertHelper.StringToDecimal2(BASISWAEH_BETRAG);
                 }
                 catch (Exception)
                 {
@@ -66,7 +66,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         /// </summary>
         public decimal GetForeignCurrencyAmountAsDecimal()
         {
-            return Helper.Converter.ConvertHelper.StringToDecimal3( ZAHLWAEH_BETRAG);
+            return Common_Journal.Helper.Converter.ConvertHelper.StringToDecimal3( ZAHLWAEH_BETRAG);
         }
     }
 }

@@ -148,7 +148,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                 text = "Aufschlag";
             }
 
-            if (pPosition.ChargeDiscountValueType == ChargeDiscountValueType.Factor)
+            if (pPosition.ChargeDiscountValueType == ChargeDiscountValueType.Percent)
             {
                 text += " " + pPosition.ChargeDiscountValue + "%";
             }
@@ -159,7 +159,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                 text += " " + pPosition.ChargeDiscountValue.ToString("C");
             }
 
-            if (pPosition.Scope == ChargeDiscountScope.Position)
+            if (pPosition.Scope == ChargeDiscountScope.Item)
             {
                 text += " (pos)";
             }
@@ -208,7 +208,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                         row.AddNote(NoteSender.Transformation, "Der Pos-Rabatt / Aufschlag bezieht sich immer auf die vorherige Position");
                     }
 
-                    row.PositionType = pPosition.Scope == ChargeDiscountScope.Position ? PositionType.Discount : PositionType.DiscountSubTotal;
+                    row.PositionType = pPosition.Scope == ChargeDiscountScope.Item ? PositionType.PositionChargeDiscount : PositionType.SumChargeDiscount;
                     // The rate is rounded half away from zero to two places for the text only; for
                     // example 7.125 appears as 7.13 while the row keeps the unrounded rate.
                     row.PositionText = text + " Steuer " + Math.Round(rate.Rate, 2, MidpointRounding.AwayFromZero) + "% " + affectedPositionsForRateCount + " Positionen";

@@ -267,7 +267,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                                     Amount = x.Content.GetContentAsDecimal(2),
                                     Taxrates = new Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Tax.TaxrateList()
                                 };
-                                lTip.Taxrates.Add(new Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Tax.RegistrationReceiptTaxRate() { GrossAmount = lTip.Amount, Rate = Decimal.Zero, NetAmount = lTip.Amount, TaxAmount = Decimal.Zero, TaxID = 0, TaxrateClassification = TaxClassification.DirectRegistrationTippExtentTax });
+                                lTip.Taxrates.Add(new Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Tax.RegistrationReceiptTaxRate() { GrossAmount = lTip.Amount, Rate = Decimal.Zero, NetAmount = lTip.Amount, TaxAmount = Decimal.Zero, TaxID = 0, TaxrateClassification = TaxClassification.NotTaxable });
                                 pCorrectlyTyped = lTip;
                             } //ist als eigene Position drinnen
                             else if (lContentType == P2ContentType.ForeignCurrencyPayment)
@@ -345,13 +345,13 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                     {
                         switch (x.TaxID)
                         {
-                            case 1: x.TaxrateClassification = TaxClassification.SalesTaxReduced1;
+                            case 1: x.TaxrateClassification = TaxClassification.Lowered;
                                 break;
-                            case 2: x.TaxrateClassification = TaxClassification.SalesTaxReduced2;
+                            case 2: x.TaxrateClassification = TaxClassification.Average;
                                 break;
-                            case 3: x.TaxrateClassification = TaxClassification.SalesTaxNormal;
+                            case 3: x.TaxrateClassification = TaxClassification.Standard;
                                 break;
-                            case 4: x.TaxrateClassification = TaxClassification.SalesTaxSpecial;
+                            case 4: x.TaxrateClassification = TaxClassification.AverageOther;
                                 break;
                             default: x.TaxrateClassification = TaxClassification.Unknown;
                                 break;

@@ -486,7 +486,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                 group_name = pItem.BelongsToGroupName
             };
 
-            if (pItem.ItemUnit != ItemUnit.None)
+            if (pItem.ItemUnit != ISO.ItemUnits.None)
             {
                 result.quantity_measure = pItem.ItemUnit.ToString();
             }

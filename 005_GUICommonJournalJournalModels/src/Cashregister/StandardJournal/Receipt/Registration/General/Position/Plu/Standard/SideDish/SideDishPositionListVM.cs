@@ -10,6 +10,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
     /// </summary>
     public class SideDishPositionListVM : ListVM<SideDishPositionVM>, IConvertableViewModel<SideDishPositionList>
     {
+        public bool AnyItemsExist => AnyItemsExists();
 
         public ReceiptPositionListVM Owner { get; set; }
         public SideDishPositionListVM(SideDishPositionList pModel, ReceiptPositionListVM pOwner) : base()

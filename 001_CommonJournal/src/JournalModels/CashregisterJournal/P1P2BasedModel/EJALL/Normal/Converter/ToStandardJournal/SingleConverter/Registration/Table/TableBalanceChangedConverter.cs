@@ -170,7 +170,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                             }
                             (actReceipt.Security as BsiLog).LogMessageLinkList.Add(EJALLSecurityConverter.Record2LogMessageLink(actRecord));
                         }
-                        else if (actRecordClassification.ContentType == P2ContentType.GuestCheckToken)
+                        else if (actRecordClassification.ContentType == P2ContentType.GuestCheck)
                         {
                         }
                     }

@@ -1,4 +1,4 @@
-namespace DALNETEC_Core.Service.Exception
+namespace DALNETEC_Core.Exceptions
 {
     /// <summary>
     /// The register's memory sharing differs from the one the configuration was made for.

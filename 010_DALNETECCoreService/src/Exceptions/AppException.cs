@@ -1,4 +1,4 @@
-namespace DALNETEC_Core.Service.Exception
+namespace DALNETEC_Core.Exceptions
 {
     /// <summary>
     /// An error of the application whose message can be shown to the user as it is.

@@ -1,0 +1,42 @@
+using System.Linq;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.FinancialReport;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
+using Xunit;
+
+namespace CommonJournal.Tests
+{
+    public class ConversionTests
+    {
+        [Fact]
+        public void IxnovikJournal_BecomesStandardJournal_WithPositionPaymentAndTaxes()
+        {
+            var journal = Journals.ToStandardJournal(new IXNOVIK(), Journals.IxnovikFile(Journals.NewFolder()));
+
+            var receipt = Assert.Single(journal.Receipts.OfType<DirectRegistrationReceipt>());
+            Assert.Equal(42, receipt.Header.ReceiptNumber);
+            Assert.Equal("Anna", receipt.Header.ClerkInfo.ClerkName);
+            Assert.Equal(4.00m, receipt.Positions.OfType<ARegistrationReceiptAmountPosition>().Sum(p => p.Amount));
+            Assert.Equal(4.00m, receipt.ReceiptPayment.Elements.Sum(e => e.Amount));
+            Assert.Equal(7m, Assert.Single(receipt.Taxes).Rate);
+        }
+
+        [Fact]
+        public void EjAllJournal_BecomesStandardJournal_WithPositionsPaymentAndTaxes()
+        {
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(Journals.NewFolder()));
+
+            var receipt = Assert.Single(journal.Receipts.OfType<DirectRegistrationReceipt>());
+            Assert.Equal(17, receipt.Header.ReceiptNumber);
+            Assert.Equal(3.00m, receipt.Positions.OfType<ARegistrationReceiptAmountPosition>().Sum(p => p.Amount));
+            Assert.Contains(receipt.ReceiptPayment.Elements, e => e.Amount == 5.00m);
+            var tax = Assert.Single(receipt.Taxes);
+            Assert.Equal(19.00m, tax.Rate);
+            Assert.Equal(0.48m, decimal.Round(tax.TaxAmount, 2));
+            var report = Assert.Single(journal.Receipts.OfType<FinancialReport>());
+            Assert.Contains(report.Measures, m => m.Value == 3.00m);
+        }
+    }
+}

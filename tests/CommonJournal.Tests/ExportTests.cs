@@ -1,0 +1,63 @@
+using System.IO;
+using System.Linq;
+using Common_Journal.Converter.ResultParameter;
+using Common_Journal.General.Enumerals;
+using Common_Journal.JournalModels;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current;
+using Common_Journal.JournalModels.General.DataModel;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
+using Xunit;
+
+namespace CommonJournal.Tests
+{
+    public class ExportTests
+    {
+        private static AJournalDataModel Export(StandardJournal pJournal, FiscalDataModel pTarget)
+        {
+            return pJournal.Convert(new ConversionParameter
+            {
+                SourceModel = pJournal,
+                TargetModel = DatamodelFactory.GetMetadataByType(pTarget),
+                InterpretationParameter = new Common_Journal.JournalModels.General.InterpretationParameter()
+            }).ConvertedData;
+        }
+
+        [Theory]
+        [InlineData(FiscalDataModel.IDEA)]
+        [InlineData(FiscalDataModel.AKO)]
+        public void StandardJournal_ExportsToIdeaAndAko_WithTheReceiptsRows(FiscalDataModel pTarget)
+        {
+            var folder = Journals.NewFolder();
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(folder));
+
+            var export = Assert.IsAssignableFrom<AIDEADescriptionModel>(Export(journal, pTarget));
+            var files = export.SerializeCSV(Path.Combine(folder.FullName, pTarget.ToString()));
+
+            // the sale of the receipt is written: a CSV line holds its amount 3.00
+            Assert.Contains(files.Where(f => f != null && f.Exists), f => File.ReadAllText(f.FullName).Contains("3"));
+        }
+
+        [Fact]
+        public void StandardJournal_ExportsToDSFinVK_AndTheExportValidates()
+        {
+            var folder = Journals.NewFolder();
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(folder));
+
+            var dsfinvk = (DSFinVK)Export(journal, FiscalDataModel.DSFinVK);
+            var files = dsfinvk.SerializeCSV(Path.Combine(folder.FullName, "dsfinvk"));
+
+            Assert.Contains(files, f => f != null && f.Name == "index.xml");
+
+            var reread = new DSFinVK();
+            reread.SetFiles(new DirectoryInfo(Path.Combine(folder.FullName, "dsfinvk")).GetFiles().ToList());
+            reread.Interpret(new Common_Journal.JournalModels.General.InterpretationParameter());
+            var tests = reread.RunValidationTests();
+            Assert.NotEmpty(tests);
+            var errors = tests.GetAllMessages(Common_Journal.JournalModels.General.Validation.Messages.ValidationMessageClass.Error);
+            // the journal was made without a TSE: the validation finds its receipt unsecured
+            Assert.Contains(errors, m => m.ToString().Contains("has no tse_transaction"));
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using Common_Journal.Helper.TSERepair;
+using Common_Journal.Helper.TSERepair.Helper;
+using Common_Journal.Helper.TSERepair.Log;
+using Common_Journal.Helper.TSERepair.RepairChain.General;
+using TSEDrive;
+using Xunit;
+
+namespace CommonJournalData.Tests
+{
+    /// <summary>
+    /// The repair chain on a folder standing for the TSE card: the stand-in TSE drive, journal
+    /// files and the licence file; chkdsk is the stand-in of stubs/ChkDsk.
+    /// </summary>
+    public class RepairChainTests : IDisposable
+    {
+        private readonly TSEDriveStandIn mDrive = new TSEDriveStandIn();
+        private readonly string mDriveLetter;
+        private readonly List<LogEntry> mLog = new List<LogEntry>();
+        private RepairChainResultList mStages;
+
+        public RepairChainTests()
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            var path = Environment.GetEnvironmentVariable("PATH");
+            if (!path.Contains(AppDomain.CurrentDomain.BaseDirectory))
+            {
+                Environment.SetEnvironmentVariable("PATH", AppDomain.CurrentDomain.BaseDirectory + Path.PathSeparator + path);
+            }
+            var dir = TestData.NewFolder();
+            mDrive.Start(dir.FullName);
+            mDriveLetter = dir.FullName + Path.DirectorySeparatorChar;
+        }
+
+        public void Dispose()
+        {
+            mDrive.Stop();
+        }
+
+        private string LicenceName => TSEHelper.GetSerialTSE(mDriveLetter).Substring(0, 14) + ".enc";
+
+        private RepairParameter Parameter(bool pFix)
+        {
+            return new RepairParameter { DriveLetter = mDriveLetter, Fix = pFix, IgnoreTSEType = true, AccessTSE = true, JournalMode = JournalMode.EJALL };
+        }
+
+        private void Run(RepairParameter pPara)
+        {
+            var tool = new RepairTool { WriteLogFile = false };
+            tool.Thread.ProgressChanged += (s, e) =>
+            {
+                if (e.UserState is LogEntry) mLog.Add((LogEntry)e.UserState);
+                if (e.UserState is RepairChainResultList) mStages = (RepairChainResultList)e.UserState;
+            };
+            tool.Run(pPara);
+        }
+
+        private StageResult Stage(string pName) => mStages.Single(s => s.SenderAsElement.Name.StartsWith(pName));
+
+        [Fact]
+        public void CheckMode_StopsAtTheNewTse_FixModeInitialisesIt_ThenTheCheckPasses()
+        {
+            File.WriteAllBytes(mDriveLetter + LicenceName, new byte[106]);
+            File.WriteAllBytes(mDriveLetter + "EJALL_123.dat", new byte[] { 0x01, 0x02, 0x41, 0x00, 0x01, 0x02, 0x42, 0x00 });
+
+            Run(Parameter(false));
+            Assert.Equal(Status.Success, Stage("Filesystem").Status);
+            Assert.Equal(Status.Success, Stage("Journal").Status);
+            Assert.Equal(Status.Success, Stage("TSE_SelfTest").Status);
+            Assert.Equal(Status.Error, Stage("TSE-Init-State").Status);
+            Assert.Equal(Status.Idle, Stage("TSE account").Status);
+            Assert.Contains(mLog, l => l.Message == "Es scheint Probleme mit der TSE zu geben");
+
+            Run(Parameter(true));
+            Assert.Equal(Status.Success, Stage("TSE-Init-State").Status);
+            Assert.Equal(Status.Success, Stage("TSE account").Status);
+            Assert.Contains(mLog, l => l.Message == "Prüfung beendet");
+
+            mLog.Clear();
+            Run(Parameter(false));
+            Assert.Contains(mLog, l => l.Message == "Prüfung beendet");
+        }
+
+        [Fact]
+        public void LicenceExpectedButMissing_StopsTheChainAtTheLicence_InCheckAndInFixMode()
+        {
+            var share = Directory.CreateDirectory(ConfigurationManager.AppSettings["NetworkLicenseDirectory"]);
+            File.WriteAllBytes(Path.Combine(share.FullName, LicenceName), new byte[106]);
+
+            Run(Parameter(false));
+            Assert.Equal(Status.Error, Stage("Licence").Status);
+            Assert.Equal("License is expected but no license found", Stage("Licence").Message);
+            Assert.Contains(mLog, l => l.Message == "Es scheint Probleme mit der TSE zu geben");
+
+            // fix mode: the licence element is experimental and fixes only in experimental mode
+            mLog.Clear();
+            Run(Parameter(true));
+            Assert.Contains(mLog, l => l.Message == "This element needs experimental fix-mode active");
+            Assert.False(File.Exists(mDriveLetter + LicenceName));
+
+            var para = Parameter(true);
+            para.ExperimentalMode_Fix = true;
+            Run(para);
+            Assert.True(File.Exists(mDriveLetter + LicenceName));
+        }
+    }
+}

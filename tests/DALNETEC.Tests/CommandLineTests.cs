@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using DALNETEC_CommandLine;
+using DALNETEC_CommandLine.Para;
+using DALNETEC_CommandLine.Para.LoadParameter;
+using TSEDrive;
+using Xunit;
+
+namespace DALNETEC.Tests
+{
+    public class CommandLineTests
+    {
+        private static byte[] Record(byte pP1, byte pP2, params string[] pFields)
+        {
+            var bytes = new List<byte> { pP1, pP2 };
+            bytes.AddRange(Encoding.ASCII.GetBytes(string.Join("\t", pFields)));
+            bytes.Add(0);
+            return bytes.ToArray();
+        }
+
+        /// <summary>
+        /// One receipt of an IXNOVIK register (model ECR220, firmware 30.27) as it travels through the
+        /// TSE: behind the maker's marker "EXRED_".
+        /// </summary>
+        private static byte[] Journal(string pSerial)
+        {
+            return Encoding.ASCII.GetBytes("EXRED_").Concat(new[]
+            {
+                Record(0x01, 0x99, "3", "Anna", "01.12.2026", "42", "1", "10:15"),
+                Record(0xF2, 0x02, "", "ECR220"),
+                Record(0xF2, 0x01, "", pSerial),
+                Record(0xF2, 0x03, "", "30.27"),
+                Record(0x01, 0x04, "2", "Kuchen", "1", "4.00", "4.00", "2"),
+                Record(0x01, 0x07, "2", "3.74", "0.26", "7%", "4.00"),
+                Record(0x01, 0x06, "CASH", "4.00"),
+            }.SelectMany(r => r)).ToArray();
+        }
+
+        private static ProgrammParameter Parameter(string pDirectory, bool pDsfinvk)
+        {
+            var para = new ProgrammParameter
+            {
+                WorkingDirectory = new DirectoryInfo(pDirectory),
+                LoadParameter = new LoadParameter(),
+                IntegrationParameter = new DALNETEC_CommandLine.Para.IntegrationParameter.IntegrationParameter(),
+                PostprocessingParameter = new DALNETEC_CommandLine.Para.PostprocessingParameter.PostprocessingParameter()
+            };
+            para.PostprocessingParameter.Export_DSFinVK = pDsfinvk;
+            return para;
+        }
+
+        [Fact]
+        public void RunByParameter_LoadsTheTseDrive_IntegratesTheRegister_AndExportsDsfinvk()
+        {
+            string drive = Path.Combine(TestEnvironment.Root, "TSEDrive");
+            var standIn = new TSEDriveStandIn();
+            standIn.Start(drive);
+            try
+            {
+                standIn.RecordJournal("ECR220_7", Journal("4711"));
+                var para = Parameter(Path.Combine(TestEnvironment.Root, "runs"), true);
+                var result = new DALNETECCmd().RunByParameter(para);
+                Assert.True(result.Success, result.Exception?.ToString());
+                Assert.True(File.Exists(Path.Combine(para.WorkingDirectory.FullName, "TSE", "TSE_TAR.tar")));
+                var store = Directory.GetFiles(Path.Combine(TestEnvironment.Root, "DALNETEC3"), "*", SearchOption.AllDirectories);
+                Console.WriteLine(string.Join("\n", store));
+                Assert.Contains(store, f => f.EndsWith("ECR.xml"));
+                var run = Directory.GetFiles(para.WorkingDirectory.FullName, "*", SearchOption.AllDirectories);
+                Console.WriteLine(string.Join("\n", run));
+                Assert.Contains(run, f => f.EndsWith(".csv"));
+            }
+            finally
+            {
+                standIn.Stop();
+            }
+        }
+    }
+}
