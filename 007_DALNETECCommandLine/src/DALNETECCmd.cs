@@ -280,12 +280,12 @@ namespace DALNETEC_CommandLine
             DirectoryInfo workingDir = pPara.WorkingDirectory;
             if (workingDir == null)
             {
-                workingDir = new DirectoryInfo(Path.GetTempPath() + @"DALNETECCmd\" + pathName);
+                workingDir = new DirectoryInfo(Path.GetTempPath() + @"DALNETECCmd/" + pathName);
             } else
             {
                 // A given directory is used as a parent, and each run gets its own dated subfolder
                 // inside it.
-                workingDir = new DirectoryInfo(pPara.WorkingDirectory.FullName + @"\" + pathName);
+                workingDir = new DirectoryInfo(pPara.WorkingDirectory.FullName + @"/" + pathName);
             }
             if(workingDir.Exists == false)
                 workingDir.Create();

@@ -97,7 +97,7 @@ namespace DALNETEC_Core.Service
             }
             try
             {
-                string[] manufacturerFolders = Directory.GetDirectories(mAppDataDir + "\\ECRData");
+                string[] manufacturerFolders = Directory.GetDirectories(mAppDataDir + "/ECRData");
                 foreach (string manufacturerFolder in manufacturerFolders)
                 {
                     string[] serialFolders = Directory.GetDirectories(manufacturerFolder);
@@ -105,7 +105,7 @@ namespace DALNETEC_Core.Service
                     {
                         // The serial is the last path segment, e.g. "...\ECRData\Maker\12345"
                         // gives "12345". The comparison is case-sensitive.
-                        string[] splitted = serialFolder.Split('\\');
+                        string[] splitted = serialFolder.Split('\\', '/');
                         string serial = splitted[splitted.Length - 1];
                         if (pCashRegister.CashregisterModel.Serial == serial) { return true; }
                     }

@@ -1,8 +1,8 @@
 // A stand-in for the cash register that the register programming tool (003_Main) talks to over
 // Ethernet. It is no register: it listens on loopback, speaks the tool's packet framing
-// (Common.protocolLow), answers the connect handshake, keeps the program tables it is sent and
-// returns them on upload, answers report requests from its own counters, takes logo files and
-// answers NACK to anything else.
+// (Common.protocolLow of 003_Main, which it uses), answers the connect handshake, keeps the
+// program tables it is sent and returns them on upload, answers report requests from its own
+// counters, takes logo files and answers NACK to anything else.
 //
 //   mono CashRegister.exe [--port 23057] [--password 0000] [--mac 00:00:00:00:00:01] [--model ER-1]
 //                         [--group DESC:COUNT:TOTAL]... [--table CHECK:CLERK:AMOUNT]... [--no-answer] [--dir DIR]
@@ -15,6 +15,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Common.protocolLow;
 
 namespace CashRegister
 {
@@ -68,13 +69,13 @@ namespace CashRegister
                 {
                     while (true)
                     {
-                        string cmd;
-                        byte type;
-                        byte[] data = Read(s, out type, out cmd);
+                        ProtoLowPacket packet = ProtoLowPacket.Read(s);
+                        string cmd = packet.Cmd;
+                        byte[] data = packet.data;
                         Console.WriteLine("<- " + cmd + " (" + data.Length + " bytes)");
                         if (!loggedIn)
                         {
-                            loggedIn = type == 1 && cmd == "EthConnect_VER_PROTOCOL_VER" && Encoding.ASCII.GetString(data) == password;
+                            loggedIn = packet.Type == PacketType.PACKET_TYPE_SECURE && cmd == "EthConnect_VER_PROTOCOL_VER" && Encoding.ASCII.GetString(data) == password;
                             Write(s, loggedIn ? "ACK" : "NACK", null);
                             if (!loggedIn) return;
                             continue;
@@ -165,47 +166,10 @@ namespace CashRegister
 
         static void Str(BinaryWriter w, string v) { byte[] b = Encoding.UTF8.GetBytes(v); w.Write(b.Length); w.Write(b); }
 
-        // Framing: STX | type | command length | command | data length (4, big-endian) | data | XOR(type..data) | ETX
-        static byte[] ReadN(Stream s, int n)
-        {
-            byte[] b = new byte[n];
-            for (int got = 0; got < n;) { int k = s.Read(b, got, n - got); if (k <= 0) throw new IOException(); got += k; }
-            return b;
-        }
-
-        static byte[] Read(Stream s, out byte type, out string cmd)
-        {
-            if (ReadN(s, 1)[0] != 0x02) throw new IOException();
-            byte[] head = ReadN(s, 2);
-            byte[] c = ReadN(s, head[1]);
-            byte[] len = ReadN(s, 4);
-            byte[] data = ReadN(s, (len[0] << 24) | (len[1] << 16) | (len[2] << 8) | len[3]);
-            byte[] tail = ReadN(s, 2);
-            byte sum = (byte)(head[0] ^ head[1]);
-            foreach (byte[] part in new[] { c, len, data }) foreach (byte x in part) sum ^= x;
-            if (sum != tail[0] || tail[1] != 0x03) throw new IOException();
-            type = head[0];
-            cmd = Encoding.ASCII.GetString(c);
-            return data;
-        }
-
         static void Write(Stream s, string cmd, byte[] data)
         {
-            data = data ?? new byte[0];
-            byte[] c = Encoding.ASCII.GetBytes(cmd);
-            MemoryStream ms = new MemoryStream();
-            ms.WriteByte(0);
-            ms.WriteByte((byte)c.Length);
-            ms.Write(c, 0, c.Length);
-            ms.Write(new[] { (byte)(data.Length >> 24), (byte)(data.Length >> 16), (byte)(data.Length >> 8), (byte)data.Length }, 0, 4);
-            ms.Write(data, 0, data.Length);
-            byte sum = 0;
-            foreach (byte x in ms.ToArray()) sum ^= x;
-            ms.WriteByte(sum);
-            ms.WriteByte(0x03);
-            byte[] body = ms.ToArray();
-            s.WriteByte(0x02);
-            s.Write(body, 0, body.Length);
+            byte[] frame = new ProtoLowPacket(cmd, data).ToBytes();
+            s.Write(frame, 0, frame.Length);
         }
     }
 }

@@ -38,5 +38,22 @@ namespace CommonJournal.Tests
             var report = Assert.Single(journal.Receipts.OfType<FinancialReport>());
             Assert.Contains(report.Measures, m => m.Value == 3.00m);
         }
+
+        [Fact]
+        public void EjAllFixes_SetAnUnknownPluTypeToNormal_AndTheMultiplierToThePaidAmount()
+        {
+            var folder = Journals.NewFolder();
+            var file = Journals.Write(folder, "EJALL_2.dat",
+                Journals.Record(0x50, 0xFF, "20261201", "0930", "5", "1", "3"),
+                Journals.Record(0x50, 0x02, "7", "Cola", "1", "1.50", "3.00", "1", "Getraenke", "2", "Bogus"));
+            var model = new EJAll();
+            model.SetFiles(new System.Collections.Generic.List<System.IO.FileInfo> { file });
+            model.CreateIndex_Sync();
+            model.Interpret(new Common_Journal.JournalModels.General.InterpretationParameter());
+
+            var plu = model.RecordList.Single(r => r.Content.Count == 9);
+            Assert.Equal("Normal", plu.Content.GetContentAsString(8));
+            Assert.Equal(2m, plu.Content.GetContentAsDecimal(2));
+        }
     }
 }

@@ -8,6 +8,11 @@ using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.Curr
 using Common_Journal.JournalModels.Combined.StandardJournal.Current;
 using Common_Journal.JournalModels.General.DataModel;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
+using Common_Journal.JournalModels.General;
+using Common_Journal.JournalModels.General.Export;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting;
+using Common_Journal.JournalModels.General.Security.InsikaSpecific;
+using Common_Journal.JournalModels.General.Security.InsikaSpecific.Debug;
 using Xunit;
 
 namespace CommonJournal.Tests
@@ -35,8 +40,39 @@ namespace CommonJournal.Tests
             var export = Assert.IsAssignableFrom<AIDEADescriptionModel>(Export(journal, pTarget));
             var files = export.SerializeCSV(Path.Combine(folder.FullName, pTarget.ToString()));
 
-            // the sale of the receipt is written: a CSV line holds its amount 3.00
-            Assert.Contains(files.Where(f => f != null && f.Exists), f => File.ReadAllText(f.FullName).Contains("3"));
+            // the receipt's sale is written as a line of its own
+            Assert.Contains(files.Where(f => f != null && f.Exists), f => File.ReadAllText(f.FullName).Contains("Cola"));
+        }
+
+        [Fact]
+        public void StandardJournal_ExportsToTaxonomie_AndMeetsTheSchema()
+        {
+            var folder = Journals.NewFolder();
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(folder));
+
+            var taxonomie = Export(journal, FiscalDataModel.Taxonomie);
+            var messages = taxonomie.RunValidationTests().GetAllMessages();
+
+            Assert.Contains(messages, m => m.ToString().Contains("Schema valid"));
+        }
+
+        [Fact]
+        public void StandardJournal_ExportsToInsikaXml()
+        {
+            var folder = Journals.NewFolder();
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(folder));
+
+            // a receipt signed by an INSIKA TIM: only such receipts are INSIKA transactions
+            var debug = new InsikaDebugInformation();
+            debug.AddInfo(InsikaDebugInfoType.OperatorID, "3");
+            journal.Receipts.OfType<DirectRegistrationReceipt>().Single().Security = new InsikaTransactionSecurityElement { SequenceNumber = 17, InsikaDebugInformation = debug };
+
+            var insika = Export(journal, FiscalDataModel.Insika);
+            var result = insika.ExportToFile(new JournalExportParameter { Directory = new DirectoryInfo(Path.Combine(folder.FullName, "insika")), ExportDataFormat = ExportDataFormat.Xml });
+
+            var xml = File.ReadAllText(Assert.Single(result.Files).FullName);
+            Assert.Contains("<name>Cola</name>", xml);
+            Assert.Contains("<seqNoTransaction>17</seqNoTransaction>", xml);
         }
 
         [Fact]
@@ -58,6 +94,8 @@ namespace CommonJournal.Tests
             var errors = tests.GetAllMessages(Common_Journal.JournalModels.General.Validation.Messages.ValidationMessageClass.Error);
             // the journal was made without a TSE: the validation finds its receipt unsecured
             Assert.Contains(errors, m => m.ToString().Contains("has no tse_transaction"));
+            // the rows read back keep their last column clean (the records end with CR LF)
+            Assert.DoesNotContain(errors, m => m.ToString().Contains("Boolean"));
         }
     }
 }

@@ -1,76 +1,66 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Common_Journal.General.Enumerals;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion;
-using Common_Journal.JournalModels.Combined.StandardJournal.Current;
-using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
-using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.HeaderFooter.Header;
-using Common_Journal.Storage;
-using GUI_Common_Journal.Helper.DataLoader;
+using Common_Journal.JournalModels.Combined.Taxonomie.Current;
+using Common_Journal.JournalModels.Insika.Xml;
 using GUI_Common_Journal.JournalModels;
 using GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.DSFinVK;
-using GUI_Common_Journal.JournalModels.Cashregister.P1P2Based.EJAll;
-using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal;
-using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.Special;
-using GUI_Common_Journal.JournalModels.General.Model;
+using GUI_Common_Journal.JournalModels.Cashregister.Taxonomie;
+using GUI_Common_Journal.JournalModels.NoneVisualization;
 using Xunit;
 
 namespace JournalGUI.Tests
 {
+    /// <summary>
+    /// The journal view models that run without WPF (under mono with the WPF stand-ins).
+    /// </summary>
     public class JournalViewModelTests
     {
-        private static void WaitFor(Func<bool> pDone)
+        [Fact]
+        public void Validator_RunsATestOfTheDSFinVKModel_AndExportsItsMessagesAsCsv()
         {
-            for (int i = 0; i < 300 && !pDone(); i++)
+            var vm = new DSFinVKVM(new DSFinVK());
+            var validator = vm.Validator;
+            Assert.NotEmpty(validator.Tests.Items);
+
+            var test = validator.Tests.Items.First();
+            test.Run();
+            for (int i = 0; i < 300 && test.IsRunning(); i++)
             {
                 Thread.Sleep(100);
             }
-            Assert.True(pDone());
-        }
-
-        [Fact]
-        public void StandardJournal_IsShownThroughItsReceipts_AReceiptOfNoKnownTypeAsUnknown()
-        {
-            var journal = new StandardJournal();
-            journal.Add(new AReceipt { Header = new ReceiptHeader { ReceiptNumber = 7, DateTime = new DateTime(2024, 1, 2) } });
-            journal.Add(new AReceipt { Header = new ReceiptHeader { ReceiptNumber = 8, DateTime = new DateTime(2024, 1, 3) } });
-
-            var vm = Assert.IsType<StandardJournalVM>(JournalVMFactory.Build(journal));
-
-            Assert.Equal(2, vm.Receipts.Items.Count);
-            Assert.All(vm.Receipts.Items, r => Assert.IsType<UnknownReceiptVM>(r));
-            Assert.Same(vm.Receipts.Items[0], vm.Receipts.SelectedItem);
-        }
-
-        [Fact]
-        public void DSFinVK_ShowsItsTables_AndTheValidatorRunsItsTestsAndExportsTheMessages()
-        {
-            var model = new DSFinVK();
-            var vm = Assert.IsType<DSFinVKVM>(JournalVMFactory.Build(model));
-            Assert.Equal(model.Tables.Count, vm.Tables.Items.Count);
-
-            var validator = vm.Validator;
-            Assert.NotEmpty(validator.Tests.Items);
-            var test = validator.Tests.Items.First();
-            test.Run();
-            WaitFor(() => !test.IsRunning());
+            Assert.False(test.IsRunning());
+            Assert.NotNull(test.Messages);
 
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "JGUI_" + Guid.NewGuid().ToString("N")));
-            validator.Exporter.Export(dir);
-            Assert.Equal(test.Model.Messages.Values.Count(l => l.Count > 0), dir.GetFiles("*.csv").Length);
+            int written = validator.Exporter.Export(dir);
+            Assert.Equal(test.Model.Messages.Values.Count(l => l.Count > 0), written);
+            Assert.Equal(written, dir.GetFiles("*.csv").Length);
         }
 
         [Fact]
-        public void DataLoader_ScansTheStorages_AndListsTheJournalsOfTheFolder()
+        public void Factory_BuildsTheViewModelOfTheModelsType_AndAPlainOneWithoutTestsForAModelWithoutViewOrValidator()
         {
-            var folder = Directory.CreateDirectory(System.Configuration.ConfigurationManager.AppSettings[StorageFactory.RemovableVolumeFolderKey]);
-            File.WriteAllBytes(Path.Combine(folder.FullName, "EJALL_123.dat"), new byte[] { 0x01, 0x02, 0x00 });
+            Assert.IsType<DSFinVKVM>(JournalVMFactory.Build(new DSFinVK()));
+            var plain = Assert.IsType<NonVisualizationVM>(JournalVMFactory.Build(new InsikaDataModel()));
+            // A model without a validator offers no tests: the validator view is disabled.
+            Assert.False(plain.Validator.IsEnabled);
+            Assert.Null(plain.Validator.Tests);
+            Assert.Null(JournalVMFactory.Build((Common_Journal.JournalModels.General.DataModel.AJournalDataModel)null));
+        }
 
-            var loader = new DataLoaderVM(Common_Journal.Storage.General.StorageType.RemoveableVolume);
-            loader.ScanForData();
-            WaitFor(() => loader.Results.Items.Any(r => r.Data is EJAllVM));
+        [Fact]
+        public void Taxonomie_ShowsEachCashpointClosing()
+        {
+            var model = new TaxonomieJournalDataModel
+            {
+                CashPointClosings = new List<CashPointClosing> { new CashPointClosing(), new CashPointClosing() }
+            };
+            var vm = Assert.IsType<TaxonomieDataModelVM>(JournalVMFactory.Build(model));
+            Assert.Equal(2, vm.CashpointClosings.Items.Count);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 
 namespace Common
 {
@@ -67,20 +68,44 @@ namespace Common
             }
         }
 
-        /// <summary>Runs a query and returns its rows.</summary>
-        public DataTable GetDataTable(string sql)
+        /// <summary>Runs a query and returns its rows; args are bound to @p0, @p1, ... in the SQL.</summary>
+        public DataTable GetDataTable(string sql, params object[] args)
         {
             DataTable dt = new DataTable();
             using (SQLiteConnection conn = new SQLiteConnection(DbConnection))
             {
                 conn.Open();
-                using (SQLiteCommand cmd = new SQLiteCommand(sql, conn))
+                using (SQLiteCommand cmd = Bind(new SQLiteCommand(sql, conn), args))
                 using (IDataReader reader = cmd.ExecuteReader())
                 {
                     dt.Load(reader);
                 }
             }
             return dt;
+        }
+
+        /// <summary>Runs a statement; args are bound to @p0, @p1, ... in the SQL.</summary>
+        public void Execute(string sql, params object[] args)
+        {
+            using (SQLiteConnection conn = new SQLiteConnection(DbConnection))
+            {
+                conn.Open();
+                using (SQLiteCommand cmd = Bind(new SQLiteCommand(sql, conn), args)) cmd.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>Inserts the row through the command (its connection and transaction), the values as parameters.</summary>
+        public static void Insert(SQLiteCommand cmd, string tableName, Dictionary<string, string> data)
+        {
+            cmd.CommandText = string.Format("INSERT INTO {0} (\"{1}\") VALUES (@p{2});", tableName, string.Join("\", \"", data.Keys), string.Join(", @p", Enumerable.Range(0, data.Count)));
+            Bind(cmd, data.Values.ToArray()).ExecuteNonQuery();
+        }
+
+        private static SQLiteCommand Bind(SQLiteCommand cmd, object[] args)
+        {
+            cmd.Parameters.Clear();
+            for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("@p" + i, args[i]);
+            return cmd;
         }
 
         private static string Quote(string value)

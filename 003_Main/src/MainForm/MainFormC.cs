@@ -46,8 +46,8 @@ namespace Main.MainForm
             }
             switch (_form)
             {
-                case MainFormV.FormList.Home: return new MenuV(View, _form, HomeMenu);
-                case MainFormV.FormList.ProgramEdit: return new MenuV(View, _form, ProgramMenu);
+                case MainFormV.FormList.Home: return new MenuV(View, HomeMenu);
+                case MainFormV.FormList.ProgramEdit: return new MenuV(View, ProgramMenu);
                 case MainFormV.FormList.OptSetting: return new OptSettingV(View);
                 case MainFormV.FormList.ReportUp: return new Report.ReportUpV(View);
                 case MainFormV.FormList.ReportSearch: return new Report.ReportSearchV(View);
@@ -216,19 +216,12 @@ namespace Main.MainForm
     /// <summary>A menu screen: one button per screen it offers, named as in TB_FORMLIST.</summary>
     public class MenuV : BasePanelForm
     {
-        public MenuV(MainFormV _main, MainFormV.FormList _self, MainFormV.FormList[] _items)
+        public MenuV(MainFormV _main, MainFormV.FormList[] _items)
         {
             ThemeInfo.SetThemeAllControls(pnlMain);
             int i = 0;
             AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i++, 0, Common.Define.ConstDefine.BtnList.Home, (s, e) => _main.ShowChildForm(MainFormV.FormList.Home));
-            AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i++, 0, Common.Define.ConstDefine.BtnList.Favorite, (s, e) =>
-            {
-                if (!MainFormM.SearchFavorite(_self))
-                {
-                    MainFormM.InsertFavorite(_self);
-                    _main.Controller.UpdateFavorTreeview();
-                }
-            });
+            Program.EditViews.AddFavorite(splitContainer1.Panel1, i++, _main);
             FlowLayoutPanel flow = new FlowLayoutPanel { Dock = DockStyle.Fill, Padding = new Padding(20) };
             foreach (MainFormV.FormList item in _items)
             {

@@ -73,13 +73,25 @@ namespace Main.Program
                 AppLib_UI.CreateButtons(bar, x++, 0, BtnList.Up, (s, e) => _upDown(ConstDefine.CommDirection.UP));
                 AppLib_UI.CreateButtons(bar, x++, 0, BtnList.Down, (s, e) => _upDown(ConstDefine.CommDirection.DOWN));
             }
-            AppLib_UI.CreateButtons(bar, x++, 0, BtnList.Favorite, (s, e) =>
+            AddFavorite(bar, x++, _main);
+            AddHelp(bar, x++, _main);
+        }
+
+        /// <summary>Favorite: adds the current screen to the favourites, once.</summary>
+        public static void AddFavorite(Control _bar, int _x, MainFormV _main)
+        {
+            AppLib_UI.CreateButtons(_bar, _x, 0, BtnList.Favorite, (s, e) =>
             {
                 if (MainFormM.SearchFavorite(_main.CurrentView)) return;
                 MainFormM.InsertFavorite(_main.CurrentView);
                 _main.Controller.UpdateFavorTreeview();
             });
-            AppLib_UI.CreateButtons(bar, x++, 0, BtnList.Help, (s, e) =>
+        }
+
+        /// <summary>Help: the current screen's help in the middle of the main window.</summary>
+        public static void AddHelp(Control _bar, int _x, MainFormV _main)
+        {
+            AppLib_UI.CreateButtons(_bar, _x, 0, BtnList.Help, (s, e) =>
                 new HelpV(_main.CurrentView.ToString(), MainFormV.CurrentLocationX + MainFormV.CurrentWidth / 2, MainFormV.CurrentLocationY + MainFormV.CurrentHeight / 2).Show());
         }
 

@@ -65,11 +65,10 @@ namespace Main.Report
                 {
                     for (int i = 0; i < data.UnitCount; i++)
                     {
-                        cmd.CommandText = db.GetInsertQuery(_table, new Dictionary<string, string> {
+                        SQLiteDatabase.Insert(cmd, _table, new Dictionary<string, string> {
                             { "ID", i.ToString() }, { "STORE_ID", _storeid.ToString() }, { "REG_ID", _regid.ToString() },
-                            { "DATE_TIME", _datetime }, { "TYPE", _type.ToString() }, { "DESC", data.DataUnit[i].Description.Replace("'", "''") },
+                            { "DATE_TIME", _datetime }, { "TYPE", _type.ToString() }, { "DESC", data.DataUnit[i].Description },
                             { "COUNT", data.DataUnit[i].Count.ToString() }, { "TOTAL", data.DataUnit[i].Total.ToString() } });
-                        cmd.ExecuteNonQuery();
                     }
                     trans.Commit();
                 }

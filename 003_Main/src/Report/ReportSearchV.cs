@@ -35,12 +35,7 @@ namespace Main.Report
             ThemeInfo.SetThemeAllControls(pnlMain);
             int x = 0;
             AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, 0, BtnList.Home, (s, e) => mainFormV.ShowChildForm(MainFormV.FormList.Home));
-            AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, 0, BtnList.Favorite, (s, e) =>
-            {
-                if (MainFormM.SearchFavorite(mainFormV.CurrentView)) return;
-                MainFormM.InsertFavorite(mainFormV.CurrentView);
-                mainFormV.Controller.UpdateFavorTreeview();
-            });
+            Program.EditViews.AddFavorite(splitContainer1.Panel1, x++, mainFormV);
             cmbRptList.SelectedIndexChanged += (s, e) => UpdateList();
             txtSearch.TextChanged += (s, e) => UpdateList();
             dgvList.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) OpenReport(e.RowIndex); };

@@ -29,14 +29,8 @@ namespace Main.Report
             int x = 0;
             AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, 0, BtnList.Home, (s, e) => mainFormV.ShowChildForm(MainFormV.FormList.Home));
             AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, 0, BtnList.Up, (s, e) => { dgvList.EndEdit(); dgvOption.EndEdit(); Controller.PollingReport(); });
-            AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, 0, BtnList.Favorite, (s, e) =>
-            {
-                if (MainFormM.SearchFavorite(mainFormV.CurrentView)) return;
-                MainFormM.InsertFavorite(mainFormV.CurrentView);
-                mainFormV.Controller.UpdateFavorTreeview();
-            });
-            AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, 0, BtnList.Help, (s, e) =>
-                new HelpV(mainFormV.CurrentView.ToString(), MainFormV.CurrentLocationX + MainFormV.CurrentWidth / 2, MainFormV.CurrentLocationY + MainFormV.CurrentHeight / 2).Show());
+            Program.EditViews.AddFavorite(splitContainer1.Panel1, x++, mainFormV);
+            Program.EditViews.AddHelp(splitContainer1.Panel1, x++, mainFormV);
             Load += (s, e) =>
             {
                 Controller.UpdateReportList();

@@ -15,8 +15,8 @@ namespace MiriRex.Helper {
         /// ......
         /// </summary>
         public static double ECRIntegerPercentToPercent(int pRateAsInteger,ECRModel pModel=ECRModel.Unknown) {
-            // Only ECR_120 uses thousandths; every other model, including None, uses hundredths.
-            // For example, ECR_120 turns 19000 into 19, and any other model turns 1900 into 19.
+            // Only ECR120 uses thousandths; every other model, including Unknown, uses hundredths.
+            // For example, ECR120 turns 19000 into 19, and any other model turns 1900 into 19.
             double lDouble = double.Parse(pRateAsInteger.ToString());
             if(pModel==ECRModel.ECR120) {
                 lDouble/=1000.0;

@@ -186,7 +186,7 @@ namespace DALNETEC_Core.Service.Dataloader
 
                 this.ReportMainProgress(1);
 
-                ExportResult uploadCommandResult = tse.Export(new ExportParameter(pWorkingDirectory + "\\TSE_TAR.tar"));
+                ExportResult uploadCommandResult = tse.Export(new ExportParameter(pWorkingDirectory + "/TSE_TAR.tar"));
 
                 this.ReportMainProgress(1);
 

@@ -140,7 +140,7 @@ namespace DALNETEC_Core.Service.Journal
             try
             {
                 var dir = pExportResult.Directory.FullName;
-                 var zipFile = PackagingHelper.CompressFolder(dir, dir + @"\" + pExportResult.Directory.Name + ".zip", pPara.PasswordForCompressedFile);
+                 var zipFile = PackagingHelper.CompressFolder(dir, dir + @"/" + pExportResult.Directory.Name + ".zip", pPara.PasswordForCompressedFile);
                 if (!string.IsNullOrEmpty(zipFile))
                 {
                     if (pExportResult.Files == null)
@@ -169,7 +169,7 @@ namespace DALNETEC_Core.Service.Journal
             var documents = DocumentRepository.CreateByModel(pCashregister.CashregisterModel);
             if (documents != null)
             {
-                var path = pExportBasePath + @"\Docs";
+                var path = pExportBasePath + @"/Docs";
                 if (!Directory.Exists(path))
                 {
                     Directory.CreateDirectory(path);
@@ -180,7 +180,7 @@ namespace DALNETEC_Core.Service.Journal
                     if (doc != null && !string.IsNullOrEmpty(doc.Path))
                     {
                         var fi = new FileInfo(doc.Path);
-                        fi.CopyTo(path + @"\" + fi.Name);
+                        fi.CopyTo(path + @"/" + fi.Name);
                         mFileInfos.Add(fi);
                     }
                 }

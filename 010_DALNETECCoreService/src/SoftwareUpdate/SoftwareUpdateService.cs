@@ -73,7 +73,7 @@ namespace DALNETEC_Core.Service.SoftwareUpdate
             var ch = new ChangeLogDTO();
             try
             {
-               var changeLogFile = AppConfigHelper.ReadDirectory(DirectoryType.Generic) + @"\ChangeLog\ChangeLog.txt";
+               var changeLogFile = AppConfigHelper.ReadDirectory(DirectoryType.Generic) + @"/ChangeLog/ChangeLog.txt";
                 if (!System.IO.File.Exists(changeLogFile))
                 {
                 CopyChangeLogToAppdata();
@@ -93,21 +93,21 @@ namespace DALNETEC_Core.Service.SoftwareUpdate
         {
             try
             {
-                var changeLogDirectory = AppConfigHelper.ReadDirectory(DirectoryType.Generic) + @"\ChangeLog\";
-                var logFile = AppConfigHelper.ReadDirectory(DirectoryType.Generic) + @"\ChangeLog\ChangeLog.txt";
+                var changeLogDirectory = AppConfigHelper.ReadDirectory(DirectoryType.Generic) + @"/ChangeLog/";
+                var logFile = AppConfigHelper.ReadDirectory(DirectoryType.Generic) + @"/ChangeLog/ChangeLog.txt";
                     
                 if (!Directory.Exists(changeLogDirectory))
                 {
                     Directory.CreateDirectory(changeLogDirectory);
                 }
 
-                if (!System.IO.File.Exists(logFile) || CurrentChangeLogFileIsNewer(@"ChangeLog\ChangeLog.txt", logFile))
+                if (!System.IO.File.Exists(logFile) || CurrentChangeLogFileIsNewer(@"ChangeLog/ChangeLog.txt", logFile))
                 {
                     Log.Info("Creating ChangelogFile");
 
-                    if (File.Exists(@"ChangeLog\ChangeLog.txt"))
+                    if (File.Exists(@"ChangeLog/ChangeLog.txt"))
                     {
-                        File.Copy(@"ChangeLog\ChangeLog.txt", logFile, true);
+                        File.Copy(@"ChangeLog/ChangeLog.txt", logFile, true);
                     }
                     else
                     {
@@ -217,7 +217,7 @@ namespace DALNETEC_Core.Service.SoftwareUpdate
 
         private void UpdateLocalChangeLog()
         {
-            var sLocalChangeLogPath = AppConfigHelper.ReadDirectory(DirectoryType.Generic) + @"\ChangeLog\ChangeLog.txt";
+            var sLocalChangeLogPath = AppConfigHelper.ReadDirectory(DirectoryType.Generic) + @"/ChangeLog/ChangeLog.txt";
 
             var internetConnectionExist = WebHelper.InternetConnectionExist(false);
             if (!internetConnectionExist)

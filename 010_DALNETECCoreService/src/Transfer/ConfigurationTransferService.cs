@@ -206,7 +206,7 @@ namespace DALNETEC_Core.Service.Transfer
             try
             {
                 //There is only one temp dir that can be used to store temporary files and, at the same time, be changed from the UI. ATM
-                string tempDir = AppConfigHelper.ReadDirectory(DirectoryType.Temp) + "\\";
+                string tempDir = AppConfigHelper.ReadDirectory(DirectoryType.Temp) + "/";
 
                 //Checks the current memory allocation of the ECR
                 if (!CheckActualRamAllocation(pCashRegister, tempDir))

@@ -20,7 +20,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Abstract
     protected T Serialize(T pObject, string pDir, string pFilename)
     {
       var lDir = pDir;
-      var lFulLFile = lDir + "\\" + pFilename;
+      var lFulLFile = lDir + "/" + pFilename;
       Log.Info ("Serializing to " + lFulLFile);
 
       try

@@ -46,7 +46,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Abstract
         Directory.CreateDirectory (lDir);
       }
 
-      var lFulLFile = lDir + "\\" + pFilename;
+      var lFulLFile = lDir + "/" + pFilename;
 
       var lXmlWriter = new FileStream (lFulLFile, FileMode.Create);
       try
@@ -72,7 +72,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Abstract
 
     protected T DeSerialize(String pDir, String pFilename)
     {
-      var lFull = pDir + "\\" + pFilename;
+      var lFull = pDir + "/" + pFilename;
       if (!File.Exists (lFull))
       {
         throw new Exception ("XMLfile does not exist");
@@ -82,7 +82,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Abstract
 
       try
       {
-        lXmlReader = new FileStream (pDir + "\\" + pFilename, FileMode.Open);
+        lXmlReader = new FileStream (pDir + "/" + pFilename, FileMode.Open);
         return (T) Serializer.Deserialize (lXmlReader);
       }
       catch (SerializationException e)

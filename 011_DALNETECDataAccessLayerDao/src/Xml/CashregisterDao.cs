@@ -159,9 +159,9 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
 
                 // The archive path is <root>\\ECRDeleted\<manufacturer>\<serial>\<ticks>. The tick
                 // folder keeps repeated deletions of the same serial apart.
-                destinationDir += "\\\\ECRDeleted\\" + pECR.CashregisterModel.Metadata.Manufacturer.ToString() + "\\" + serial;
+                destinationDir += "//ECRDeleted/" + pECR.CashregisterModel.Metadata.Manufacturer.ToString() + "/" + serial;
                 long ticks = DateTime.Now.Ticks;
-                var deleteDir = destinationDir + "\\" + ticks + "\\";
+                var deleteDir = destinationDir + "/" + ticks + "/";
 
                 string sourceDir = Helper.DaoDirectoryHelper.GetCashregisterRootPath(pECR);
                 if (string.IsNullOrEmpty(sourceDir))
@@ -306,7 +306,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
                 throw new Exception();
             }
 
-            var newNameSerialDirectory = new DirectoryInfo(currentSerialDirectory.Parent.FullName + "\\" + serialWithPrefix);
+            var newNameSerialDirectory = new DirectoryInfo(currentSerialDirectory.Parent.FullName + "/" + serialWithPrefix);
 
             if (currentSerialDirectory.Name != newNameSerialDirectory.Name)
             {

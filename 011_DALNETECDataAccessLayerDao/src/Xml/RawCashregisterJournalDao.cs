@@ -384,7 +384,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
 					//Sorting Logic --> for IXNOVIK save journal data into extra folder with the same name as the file
 					if (JournalFileDeterminationHelper.IsIXNOVIKFile(file) && file.Directory != null)
 					{
-						integrationDirPath = integrationDirPath + "\\" + file.Directory.Name;
+						integrationDirPath = integrationDirPath + "/" + file.Directory.Name;
 					}
 
 					string targetFilePath = "";
@@ -401,7 +401,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
 							Directory.CreateDirectory(integrationDirPath);
 						}
 
-						targetFilePath = integrationDirPath + "\\" + file.Name;
+						targetFilePath = integrationDirPath + "/" + file.Name;
 
 						// No overwrite: a name clash inside the new point throws, is logged and is
 						// rethrown.

@@ -82,7 +82,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
             
             foreach (var file in pObject.FileInfo)
             {
-                string secFile = secDir + "\\" + file.Name;
+                string secFile = secDir + "/" + file.Name;
                 file.CopyTo(secFile);
             }
             
@@ -153,7 +153,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
             string dir = DaoDirectoryHelper.GetSecurityDataDir(info.Serial);
             foreach (var file in pObject.FileInfo)
             {
-                string targetFilename = dir + "\\" + file.Name;
+                string targetFilename = dir + "/" + file.Name;
 
                 file.CopyTo(targetFilename, true);
             }
@@ -316,7 +316,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
 
             foreach (var file in pFilesToIntegrate)
             {
-                string tsefile = tsedir + "\\" + file.Name;
+                string tsefile = tsedir + "/" + file.Name;
                 if (File.Exists(tsefile))
                 {
                     FileInfo tsefi = new FileInfo(tsefile);

@@ -15,7 +15,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
         /// This is built once when the type is first used, so a later change of the configured
         /// directory has no effect here.
         /// </summary>
-        private static readonly string Directory = AppConfigHelper.ReadDirectory(DirectoryType.APPCONFIG) + "\\Config\\";
+        private static readonly string Directory = AppConfigHelper.ReadDirectory(DirectoryType.APPCONFIG) + "/Config/";
         private static readonly string FullFilename = Directory + "Config.cfg";
 
         public SoftwareConfigurationDTO Create(SoftwareConfigurationDTO pObject)

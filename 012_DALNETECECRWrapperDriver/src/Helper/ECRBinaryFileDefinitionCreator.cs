@@ -11,7 +11,7 @@ namespace DALNETEC_ECRWrapper.Driver.Helper
     {
         /// <summary>
         /// Returns a newly built list on every call, so callers may change or extend the entries
-        /// without affecting later calls. NotClassified and any value outside the listed models
+        /// without affecting later calls. Unknown and any value outside the listed models
         /// throw rather than yielding an empty list.
         /// </summary>
         public static List<ECRBinaryConfigurationFile> CreateStandardFiles(ECRModel pModel)
@@ -99,7 +99,7 @@ namespace DALNETEC_ECRWrapper.Driver.Helper
         }
 
         /// <summary>
-        /// The CR120 uses .BIN names and a different layout. Here the multiplicated entries have
+        /// The ECR120 uses .BIN names and a different layout. Here the multiplicated entries have
         /// one of their two size values at 0, and CLERK, PLU and DEPT pass false as the last
         /// argument, unlike the .ECR models.
         /// </summary>
@@ -142,8 +142,8 @@ namespace DALNETEC_ECRWrapper.Driver.Helper
         }
 
         /// <summary>
-        /// File set for the CR128 model, which CRDE also uses. Its PLU record values (44, 2) differ
-        /// from the CR180/CR181 values (60, 1784).
+        /// File set for the ECR1280 model, which ECR220 also uses. Its PLU record values (44, 2) differ
+        /// from the ECR1880/ECR1810 values (60, 1784).
         /// </summary>
         private static List<ECRBinaryConfigurationFile> GetECR1280Files()
         {
@@ -197,8 +197,8 @@ namespace DALNETEC_ECRWrapper.Driver.Helper
         }
 
         /// <summary>
-        /// File set for the CR181 model. The sizes match the CR128 set for the header and footer
-        /// graphics and the CR180 set for CLERK, PLU and DEPT.
+        /// File set for the ECR1810 model. The sizes match the ECR1280 set for the header and footer
+        /// graphics and the ECR1880 set for CLERK, PLU and DEPT.
         /// </summary>
         private static List<ECRBinaryConfigurationFile> GetECR1810Files()
         {

@@ -164,7 +164,7 @@ namespace BribeLix.Helper
             {
                 // Throws ArgumentNullException if the admin PIN or PUK is null. Defaults are
                 // filled in only for a New device, so on another state a caller that passed only
-                // one of the two ends here with an exception rather than an IncompatibleTse
+                // one of the two ends here with an exception rather than a NotConnected
                 // result.
                 ChangeCredentialsIfNecessary(tInfoContent.InitialPasswordState, pAdminPin, pPUK, pTse);
 
@@ -295,7 +295,7 @@ namespace BribeLix.Helper
         private static bool HandleTSEAuthenticationException(TSEAuthenticationException pEx, String pPUK,
             String pAdminPin, SwissbitTSE pTse)
         {
-            // Returning false makes Connect report IncompatibleTse with the original
+            // Returning false makes Connect report NotConnected with the original
             // authentication exception.
             if (!String.IsNullOrEmpty(pPUK))
             {
@@ -584,7 +584,7 @@ namespace BribeLix.Helper
                         tAuthenticateResult.AuthResult);
                 }
 
-                // A null result from the device is reported as 0 retries and UserNotAuthorized, so
+                // A null result from the device is reported as 0 retries and Failed, so
                 // the caller treats it like a blocked user.
                 throw new TSEAuthenticationException(pType, 0, AuthenticationResultEnum.Failed);
             }

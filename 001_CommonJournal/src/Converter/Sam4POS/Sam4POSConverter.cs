@@ -29,12 +29,13 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Repo
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.TaxMeasure.Total;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.Turnover.Positive;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Cashflow;
+using Clerk = Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.Clerk;
 
 namespace Common_Journal.Converter.Sam4POS
 {
     public class Sam4POSConverter : AJournalConverter
     {
-        public Sam4POSConverter() : base(SingletonBase<DatamodelFactory>.Instance.GetMetadataByType(FiscalDataModel.StandardJournal), SingletonBase<DatamodelFactory>.Instance.GetMetadataByType(FiscalDataModel.Sam4POSJournal))
+        public Sam4POSConverter() : base(DatamodelFactory.GetMetadataByType(FiscalDataModel.StandardJournal), DatamodelFactory.GetMetadataByType(FiscalDataModel.Sam4POSJournal))
         { 
         }
 
@@ -47,7 +48,7 @@ namespace Common_Journal.Converter.Sam4POS
         {
             var retVal = new ConversionResult(pPara);
             var sourceModel = pPara.SourceModel as Sam4POSJournal;
-            var targetModel = new Common_Journal.JournalModels.StandardJournal.Current.StandardJournal {Receipts = new ReceiptList()};
+            var targetModel = new Common_Journal.JournalModels.Combined.StandardJournal.Current.StandardJournal {Receipts = new ReceiptList()};
 
             if (sourceModel != null && sourceModel.Entries != null)
             {
@@ -96,7 +97,7 @@ namespace Common_Journal.Converter.Sam4POS
                 }
             }
 
-            retVal.Result = targetModel;
+            retVal.ConvertedData = targetModel;
             return retVal;
         }
 
@@ -292,7 +293,7 @@ namespace Common_Journal.Converter.Sam4POS
             {
                 Taxrates = S4POSTaxes2Taxes(item.BaseAmountsPerVatID),
                 PositionText = "Group: " + item.GroupName,
-                Item = new JournalModels.StandardJournal.Current.General.AccountableItems.Plu.Plu {BelongsToGroupID = item.GroupID, BelongsToGroupName = item.GroupName, ID = item.Number},
+                Item = new JournalModels.Combined.StandardJournal.Current.General.AccountableItems.Plu.Plu {BelongsToGroupID = item.GroupID, BelongsToGroupName = item.GroupName, ID = item.Number},
                 Multiplier = item.Quantity,
                 UnitPrice = item.PricePerUnit
                 
@@ -343,8 +344,7 @@ namespace Common_Journal.Converter.Sam4POS
         {
             var retVal = new ReceiptHeader
             {
-                EndDateTime = head.DateTime,
-                StartDateTime = head.DateTime,
+                DateTime = head.DateTime,
                 ClerkInfo = S4POSClerk2Clerk(head.Clerk),
                 ReceiptNumber = head.ReceiptNumber
             };

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Common_Journal.General;
 using Common_Journal.General.Enumerals;
 using Common_Journal.JournalModels.General.DataModel;
 using Common_Journal.JournalModels.General.Searcher;
@@ -20,9 +21,15 @@ namespace Common_Journal.JournalModels.Sam4POS
         /// Wires this model to the Sam4POS validator and searcher.
         /// </summary>
         public Sam4POSJournal(Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer.RegisterInfo pRegisterInfo)
-            : base(FiscalDataModel.Sam4POSJournal, "0.0.1", new Sam4POSValidator(), new Searcher.Searcher(), null, null)
+            : base(FiscalDataModel.Sam4POSJournal, "0.0.1", new Sam4POSValidator(), new Searcher.Searcher(), null, new Common_Journal.Converter.JournalConverterList { new Common_Journal.Converter.Sam4POS.Sam4POSConverter() })
         {
         }
+
+        /// <summary>
+        /// Time range and receipt numbers of the entries read.
+        /// </summary>
+        public General.Interpreter.JournalMetadata.JournalMetadata JournalMetadata { get; } =
+            new General.Interpreter.JournalMetadata.JournalMetadata { TimeRange = new TimeRange(), NumberRanges = new NumberRanges { new NumberRange() } };
 
         public Sam4POSJournalEntries Entries
         {
@@ -68,8 +75,8 @@ namespace Common_Journal.JournalModels.Sam4POS
         {
             foreach(var e in entries)
             {
-                JournalMetadata.AddReceiptDate(e.Head.DateTime);
-                JournalMetadata.AddReceiptNumber(e.Head.ReceiptNumber);
+                JournalMetadata.TimeRange.Add(e.Head.DateTime);
+                JournalMetadata.NumberRanges[0].Add(e.Head.ReceiptNumber);
 
                 Entries.Add(e);
             }
@@ -87,17 +94,17 @@ namespace Common_Journal.JournalModels.Sam4POS
                 ASam4POSJournalEntry entry =null;
                 var actionMode = o.Value<JObject>("actionMode");
                 if(actionMode!=null)
-                    entry = new ActionMode.ActionModeEntry(actionMode);
+                    entry = new Entries.ActionMode.ActionModeEntry(actionMode);
                 var programMode = o.Value<JObject>("programMode");
                 if(programMode!= null)
-                    entry = new ProgramMode.ProgramModeEntry(programMode);
+                    entry = new Entries.ProgramMode.ProgramModeEntry(programMode);
                 var transactions = o.Value<JObject>("transactions");
                 if(transactions!=null)
-                    entry = new Transaction.TransactionEntry(transactions);
+                    entry = new Entries.Transaction.TransactionEntry(transactions);
 
                 var report = o.Value<JObject>("report");
                 if(report!=null)
-                    entry = new Report.ReportEntry(report);
+                    entry = new Entries.Report.ReportEntry(report);
 
                 if (entry != null)
                 {

@@ -363,10 +363,6 @@ namespace CytaNex.LogMessages.ApplicationData
             throw new NotImplementedException();
         }
 
-        /// <summary>
-        /// UpdateTime counts as a transaction kind here, so the UpdateTime branch in Create is
-        /// checked before the transaction branches and wins over them.
-        /// </summary>
         private static Boolean IsAnyTransactionOperationType(OperationType pType)
         {
             return pType.Equals(OperationType.FinishTransaction) ||

@@ -18,7 +18,14 @@ namespace CytaNex.LogMessages.General
 
         public abstract TlvDataList ToTLV();
         public abstract void FromTLV(List<Tlv> pTLVData);
-        public abstract void FromTLV(ByteList.ByteList pPlainTLVData);
+
+        /// <summary>
+        /// Parses the bytes and reads the entries through FromTLV(List&lt;Tlv&gt;).
+        /// </summary>
+        public virtual void FromTLV(ByteList.ByteList pPlainTLVData)
+        {
+            FromTLV(pPlainTLVData == null ? null : Tlv.ParseTlv(pPlainTLVData.ToArray())?.ToList());
+        }
 
         public TlvDataList TLVData => ToTLV();
 

@@ -105,11 +105,6 @@ namespace CytaNex.LogMessages.ProtocolData
             }
         }
 
-        public override void FromTLV(ByteList pPlainTLVData)
-        {
-            FromTLV(pPlainTLVData == null ? null : Tlv.ParseTlv(pPlainTLVData.ToArray())?.ToList());
-        }
-
         /// <summary>
         /// Little-endian BitConverter bytes have their high zero bytes trimmed and are then
         /// reversed to big-endian. This assumes a little-endian host.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using Common;
 using Common.Define;
@@ -68,7 +69,7 @@ namespace Main.Program
         public static DataTable SelectTable<T>(string _table, int _storeid, int _regid) where T : new()
         {
             Ensure(_table, typeof(T));
-            return db.GetDataTable("SELECT * FROM " + _table + " WHERE STORE_ID = " + _storeid + " AND REG_ID = " + _regid + " ORDER BY ID;");
+            return db.GetDataTable("SELECT * FROM " + _table + " WHERE STORE_ID = @p0 AND REG_ID = @p1 ORDER BY ID;", _storeid, _regid);
         }
 
         public static T FromRow<T>(DataRow _row) where T : new()
@@ -116,7 +117,7 @@ namespace Main.Program
         private static string Text(object _v)
         {
             if (_v is bool) return (bool)_v ? "1" : "0";
-            return _v == null ? "" : _v.ToString().Replace("'", "''");
+            return _v == null ? "" : _v.ToString();
         }
 
         public static EcrData<T> GetAllData<T>(string _table, int _storeid, int _regid) where T : new()
@@ -141,8 +142,7 @@ namespace Main.Program
                     {
                         Dictionary<string, string> row = new Dictionary<string, string> { { "ID", i.ToString() }, { "STORE_ID", _storeid.ToString() }, { "REG_ID", _regid.ToString() } };
                         foreach (KeyValuePair<string, string> kv in ToRow(_data.DataUnit[i])) row.Add(kv.Key, kv.Value);
-                        cmd.CommandText = db.GetInsertQuery(_table, row);
-                        cmd.ExecuteNonQuery();
+                        SQLiteDatabase.Insert(cmd, _table, row);
                     }
                     trans.Commit();
                 }
@@ -152,23 +152,16 @@ namespace Main.Program
         public static void UpdateData<T>(string _table, T _unit, int _storeid, int _regid, int _id) where T : new()
         {
             Ensure(_table, typeof(T));
-            Execute(db.GetUpdateQuery(_table, ToRow(_unit), string.Format("STORE_ID={0} AND REG_ID={1} AND ID={2}", _storeid, _regid, _id)));
+            Dictionary<string, string> row = ToRow(_unit);
+            List<object> args = new List<object>(row.Values) { _storeid, _regid, _id };
+            db.Execute("UPDATE " + _table + " SET " + string.Join(", ", row.Keys.Select((k, i) => "\"" + k + "\" = @p" + i))
+                + " WHERE STORE_ID = @p" + row.Count + " AND REG_ID = @p" + (row.Count + 1) + " AND ID = @p" + (row.Count + 2), args.ToArray());
         }
 
         public static void DeleteData<T>(string _table, int _storeid, int _regid) where T : new()
         {
             Ensure(_table, typeof(T));
-            Execute(db.GetDeleteQuery(_table, string.Format("STORE_ID={0} AND REG_ID={1}", _storeid, _regid)));
-        }
-
-        private static void Execute(string _sql)
-        {
-            using (SQLiteConnection conn = new SQLiteConnection(SQLiteDatabase.DbConnection))
-            {
-                conn.Open();
-                using (SQLiteCommand cmd = new SQLiteCommand(_sql, conn))
-                    cmd.ExecuteNonQuery();
-            }
+            db.Execute("DELETE FROM " + _table + " WHERE STORE_ID = @p0 AND REG_ID = @p1", _storeid, _regid);
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace Main.Program
         public static DataTable SelectList(int _storeid, int _regid)
         {
             SelectTable(_storeid, _regid);
-            return db.GetDataTable("SELECT ID + " + FIRST_CODE + " AS CODE, DESC FROM " + tableName + " WHERE STORE_ID = " + _storeid + " AND REG_ID = " + _regid + " ORDER BY ID;");
+            return db.GetDataTable("SELECT ID + " + FIRST_CODE + " AS CODE, DESC FROM " + tableName + " WHERE STORE_ID = @p0 AND REG_ID = @p1 ORDER BY ID;", _storeid, _regid);
         }
 
         /// <summary>The name of the key with this code, or "" for a code the table has not.</summary>

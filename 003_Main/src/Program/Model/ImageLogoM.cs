@@ -23,13 +23,13 @@ namespace Main.Program.ImageLogo
         public static DataTable SelectTable(int _storeid, int _regid)
         {
             Ensure();
-            return db.GetDataTable("SELECT * FROM " + tableName + " WHERE STORE_ID = " + _storeid + " AND REG_ID = " + _regid + " ORDER BY ID;");
+            return db.GetDataTable("SELECT * FROM " + tableName + " WHERE STORE_ID = @p0 AND REG_ID = @p1 ORDER BY ID;", _storeid, _regid);
         }
 
         public static DataTable SelectOneItem(int _storeid, int _regid, int _id)
         {
             Ensure();
-            return db.GetDataTable("SELECT * FROM " + tableName + " WHERE STORE_ID = " + _storeid + " AND REG_ID = " + _regid + " AND ID = " + _id + ";");
+            return db.GetDataTable("SELECT * FROM " + tableName + " WHERE STORE_ID = @p0 AND REG_ID = @p1 AND ID = @p2;", _storeid, _regid, _id);
         }
 
         /// <summary>Stores the image with this ID, adding it when the register has no image with that ID yet.</summary>

@@ -25,7 +25,7 @@ namespace Main.Program
             PluM.SelectTable(_storeid, _regid);
             return db.GetDataTable("SELECT N.ID + 1 AS NLU, N.PLU_CODE, COALESCE(P.DESC, '') AS DESC FROM " + tableName + " N LEFT JOIN TB_PLU P"
                 + " ON P.CODE = N.PLU_CODE AND P.STORE_ID = N.STORE_ID AND P.REG_ID = N.REG_ID"
-                + " WHERE N.STORE_ID = " + _storeid + " AND N.REG_ID = " + _regid + " ORDER BY N.ID;");
+                + " WHERE N.STORE_ID = @p0 AND N.REG_ID = @p1 ORDER BY N.ID;", _storeid, _regid);
         }
 
         public static EcrData<Nlu> GetAllData(int _storeid, int _regid) { return EcrTable.GetAllData<Nlu>(tableName, _storeid, _regid); }
@@ -190,7 +190,7 @@ namespace Main.Program
         public static DataTable SelectMacroKeyTable(int _storeid, int _regid, int _macro)
         {
             Ensure();
-            return db.GetDataTable("SELECT ID, REL_CODE FROM " + keyTable + " WHERE STORE_ID = " + _storeid + " AND REG_ID = " + _regid + " AND MACRO_ID = " + _macro + " ORDER BY ID;");
+            return db.GetDataTable("SELECT ID, REL_CODE FROM " + keyTable + " WHERE STORE_ID = @p0 AND REG_ID = @p1 AND MACRO_ID = @p2 ORDER BY ID;", _storeid, _regid, _macro);
         }
 
         /// <summary>How many keys macro _macro holds: the position its next key goes to.</summary>
@@ -205,7 +205,7 @@ namespace Main.Program
         public static void DeleteOneData(int _storeid, int _regid, int _macro)
         {
             Ensure();
-            Execute("DELETE FROM " + keyTable + " WHERE STORE_ID = " + _storeid + " AND REG_ID = " + _regid + " AND MACRO_ID = " + _macro);
+            db.Execute("DELETE FROM " + keyTable + " WHERE STORE_ID = @p0 AND REG_ID = @p1 AND MACRO_ID = @p2", _storeid, _regid, _macro);
         }
 
         /// <summary>Stores the keys of macro _macro up to its first empty (0) key.</summary>
@@ -213,16 +213,7 @@ namespace Main.Program
         {
             Ensure();
             for (int j = 0; j < _macro.RelCode.Length && _macro.RelCode[j] != 0; j++)
-                Execute(db.GetInsertQuery(keyTable, new Dictionary<string, string> { { "STORE_ID", _storeid.ToString() }, { "REG_ID", _regid.ToString() }, { "MACRO_ID", _id.ToString() }, { "ID", j.ToString() }, { "REL_CODE", _macro.RelCode[j].ToString() } }));
-        }
-
-        private static void Execute(string _sql)
-        {
-            using (SQLiteConnection conn = new SQLiteConnection(SQLiteDatabase.DbConnection))
-            {
-                conn.Open();
-                using (SQLiteCommand cmd = new SQLiteCommand(_sql, conn)) cmd.ExecuteNonQuery();
-            }
+                db.Execute("INSERT INTO " + keyTable + " (STORE_ID, REG_ID, MACRO_ID, ID, REL_CODE) VALUES (@p0, @p1, @p2, @p3, @p4)", _storeid, _regid, _id, j, _macro.RelCode[j]);
         }
 
         public static EcrData<Macro> GetAllData(int _storeid, int _regid)
@@ -252,7 +243,7 @@ namespace Main.Program
                     EcrTable.DeleteData<MacroRow>(tableName, _storeid, _regid);
                     EcrTable.InsertData(tableName, names, _storeid, _regid);
                     Ensure();
-                    Execute("DELETE FROM " + keyTable + " WHERE STORE_ID = " + _storeid + " AND REG_ID = " + _regid);
+                    db.Execute("DELETE FROM " + keyTable + " WHERE STORE_ID = @p0 AND REG_ID = @p1", _storeid, _regid);
                     for (int i = 0; i < data.UnitCount; i++) InsertOneData(data.DataUnit[i], _storeid, _regid, i);
                 }
                 else

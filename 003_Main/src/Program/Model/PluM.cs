@@ -30,7 +30,7 @@ namespace Main.Program
         public static DataTable SelectList(int _storeid, int _regid, int _kind)
         {
             SelectTable(_storeid, _regid);
-            return db.GetDataTable("SELECT CODE, DESC, ID FROM " + tableName + " WHERE STORE_ID = " + _storeid + " AND REG_ID = " + _regid + " ORDER BY CODE;");
+            return db.GetDataTable("SELECT CODE, DESC, ID FROM " + tableName + " WHERE STORE_ID = @p0 AND REG_ID = @p1 ORDER BY CODE;", _storeid, _regid);
         }
 
         public static EcrData<Plu> GetAllData(int _storeid, int _regid) { return EcrTable.GetAllData<Plu>(tableName, _storeid, _regid); }

@@ -36,7 +36,7 @@ namespace GUI_Common_Journal.JournalModels.General.Model
             Model = pModel;
             if (Model != null)
             {
-                Caption = Model.ToString();
+                Caption = Model.GetDataModelName();
             }
         }
 

@@ -2073,7 +2073,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
                 cashregistername = pParameter.Register.CashregisterBaseInformation.Name;
             }
 
-            string targetDir = DaoDirectoryHelper.GetCashregisterRootPath(pParameter.Register) + "\\ConfigurationExports";
+            string targetDir = DaoDirectoryHelper.GetCashregisterRootPath(pParameter.Register) + "/ConfigurationExports";
             // The current time is formatted using the culture of the current thread, and ':' and
             // '/' are replaced because neither may appear in a Windows file name. Other separators
             // pass through unchanged; for example, German dots in a date remain as dots. The
@@ -2081,7 +2081,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
             string filename = DateTime.Now.ToString().Replace(":", "_").Replace("/", "_") + "_ECRConfig_" +
                               cashregistername +
                               " .xlsx";
-            string targetPath = targetDir + "\\" + filename;
+            string targetPath = targetDir + "/" + filename;
 
 
             //Sicherstellen das das Verzeichnis existiert
@@ -2182,7 +2182,7 @@ namespace DALNETEC_Core.Service.Configuration.Export
         {
             // The path is relative, so it resolves against the current working directory of the
             // process and not necessarily against the application folder.
-            const string baseLayout = "Service\\Configuration\\Export\\ExportTemplates\\";
+            const string baseLayout = "Service/Configuration/Export/ExportTemplates/";
             switch (pModel.ModelName)
             {
                 case ECRModel.Unknown:

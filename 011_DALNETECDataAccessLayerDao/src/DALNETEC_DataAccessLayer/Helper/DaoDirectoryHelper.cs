@@ -21,7 +21,7 @@ namespace DALNETEC_DataAccessLayer.Helper
             AppConfigHelper.ReadDirectory(DirectoryType.CashRegisters);
 
         private static readonly string SecurityRootPath =
-            AppConfigHelper.ReadDirectory(DirectoryType.AppRoot) + "\\TSE";
+            AppConfigHelper.ReadDirectory(DirectoryType.AppRoot) + "/TSE";
 
         public static string GetCashregisterRootPath(Manufacturer pManufacturer, string pSerial)
         {
@@ -30,7 +30,7 @@ namespace DALNETEC_DataAccessLayer.Helper
             {
                 throw new ArgumentNullException("pSerial");
             }
-            return GetManufacturerRootPath(pManufacturer) + "\\" + pSerial;
+            return GetManufacturerRootPath(pManufacturer) + "/" + pSerial;
         }
 
         public static string GetCashregisterRootPath(CashRegister pRegister)
@@ -55,7 +55,7 @@ namespace DALNETEC_DataAccessLayer.Helper
 
         public static string GetCashregisterConfigurationPath(CashRegister pRegister)
         {
-            return GetCashregisterRootPath(pRegister) + "\\" + "Configuration";
+            return GetCashregisterRootPath(pRegister) + "/" + "Configuration";
         }
 
         public static string MakePathsRelative(string pPath)
@@ -70,7 +70,7 @@ namespace DALNETEC_DataAccessLayer.Helper
         public static string GetManufacturerRootPath(Manufacturer pManufacturer)
         {
             // The manufacturer's string form becomes the folder name.
-            return CashregisterRootPath + "\\" + pManufacturer;
+            return CashregisterRootPath + "/" + pManufacturer;
         }
 
 
@@ -115,12 +115,12 @@ namespace DALNETEC_DataAccessLayer.Helper
 
         public static string GetRawJournalDir(Manufacturer pManufacturer, string pSerial)
         {
-            return GetCashregisterRootPath(pManufacturer, pSerial) + "\\RawJournal";
+            return GetCashregisterRootPath(pManufacturer, pSerial) + "/RawJournal";
         }
 
         public static string GetIntegrationDir(Manufacturer pManufacturer, string pSerial)
         {
-            return GetCashregisterRootPath(pManufacturer, pSerial) + "\\Integrations";
+            return GetCashregisterRootPath(pManufacturer, pSerial) + "/Integrations";
         }
 
         /// <summary>
@@ -147,7 +147,7 @@ namespace DALNETEC_DataAccessLayer.Helper
             var lHighestNumber = GetHighestNumberFromDirectory(lRootDir);
 
             lIdp.Number = lHighestNumber + 1;
-            lIdp.RootDir = lRootDir + "\\" + lIdp.Number;
+            lIdp.RootDir = lRootDir + "/" + lIdp.Number;
             Directory.CreateDirectory(lIdp.RootDir);
             return lIdp;
         }
@@ -197,7 +197,7 @@ namespace DALNETEC_DataAccessLayer.Helper
         {
             // Nothing checks the serial, so null or empty gives the root path with a trailing
             // backslash.
-            return SecurityRootPath + "\\" + pSerial;
+            return SecurityRootPath + "/" + pSerial;
         }
 
         public static string GetApplicationRootPath()
@@ -212,7 +212,7 @@ namespace DALNETEC_DataAccessLayer.Helper
         /// <returns></returns>
         public static string GetExportDirectoryByCashregister(CashRegister pRegister)
         {
-            return GetCashregisterRootPath(pRegister) + "\\Export";
+            return GetCashregisterRootPath(pRegister) + "/Export";
         }
 
         public static FileInfoList GetFilesFromDirectory(string subDir)

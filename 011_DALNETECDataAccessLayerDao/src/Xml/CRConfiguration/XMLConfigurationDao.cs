@@ -49,7 +49,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml.CRConfiguration
             CashregisterConfiguration result = Serialize(toSerialize, directory, filename);
             // The file is sanitized right after writing so that characters the serializer emitted
             // but the reader rejects do not break the next load.
-            FixChars(directory + "\\" + filename);
+            FixChars(directory + "/" + filename);
 
             return result;
         }

@@ -3,9 +3,9 @@ using Common_Journal.Converter.ResultParameter;
 using Common_Journal.General.Enumerals;
 using Common_Journal.JournalModels;
 using Common_Journal.JournalModels.Insika.DebugInfo;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.FinancialReport;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.FinancialReport;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific.Debug;
 
@@ -21,8 +21,8 @@ namespace Common_Journal.Converter.StandardJournal.Insika
 
         public StandardJournal2InsikaDebugInfo():base(
 
-            DatamodelFactory.Instance.GetMetadataByType(FiscalDataModel.InsikaDebug, "1.0.0"),
-            DatamodelFactory.Instance.GetMetadataByType(FiscalDataModel.StandardJournal, "0.9.0"))
+            DatamodelFactory.GetMetadataByType(FiscalDataModel.InsikaDebug, "1.0.0"),
+            DatamodelFactory.GetMetadataByType(FiscalDataModel.StandardJournal, "0.9.0"))
         {
         }
 
@@ -38,13 +38,13 @@ namespace Common_Journal.Converter.StandardJournal.Insika
         {
 
             ConversionResult ret = new ConversionResult(pPara);
-            JournalModels.StandardJournal.Current.StandardJournal journal = pPara.SourceModel as JournalModels.StandardJournal.Current.StandardJournal;
+            JournalModels.Combined.StandardJournal.Current.StandardJournal journal = pPara.SourceModel as JournalModels.Combined.StandardJournal.Current.StandardJournal;
             if (journal == null || journal.Receipts == null)
             {
                 return ret;
             }
 
-            ret.Result = Journal2InsikaDebug(journal);
+            ret.ConvertedData = Journal2InsikaDebug(journal);
 
             return ret;
         }
@@ -52,7 +52,7 @@ namespace Common_Journal.Converter.StandardJournal.Insika
 
         #region Journal2InsikaDebug
 
-        private static InsikaDebug Journal2InsikaDebug(JournalModels.StandardJournal.Current.StandardJournal journal)
+        private static InsikaDebug Journal2InsikaDebug(JournalModels.Combined.StandardJournal.Current.StandardJournal journal)
         {
             // Data is created up front so the result always has rows, even when no receipt
             // qualifies.

@@ -12,14 +12,15 @@ using Common_Journal.JournalModels.Insika.Xml.DataModel.general;
 using Common_Journal.JournalModels.Insika.Xml.DataModel.transaction;
 using Common_Journal.JournalModels.Insika.Xml.DataModel.transaction.Item;
 using Common_Journal.JournalModels.Insika.Xml.DataModel.report;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.General;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.Abstract;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Position;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Position.PositionList;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Position.ChargeDiscount;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registration.General.Tax;
-using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.FinancialReport;
-using Common_Journal.JournalModels.StandardJournal.Current.General.AccountableItems.General.ItemTaxes;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Abstract;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.PositionList;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.ChargeDiscount;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Tax;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.FinancialReport;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.AccountableItems.General.ItemTaxes;
+using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific.Debug;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific.Info.Taxpayer;
@@ -37,8 +38,8 @@ namespace Common_Journal.Converter.StandardJournal.Insika
 
         public StandardJournalToInsika():base(
 
-            DatamodelFactory.Instance.GetMetadataByType(FiscalDataModel.Insika, "1.0.0"),
-            DatamodelFactory.Instance.GetMetadataByType(FiscalDataModel.StandardJournal, ""))
+            DatamodelFactory.GetMetadataByType(FiscalDataModel.Insika, "1.0.0"),
+            DatamodelFactory.GetMetadataByType(FiscalDataModel.StandardJournal, ""))
         {
         }
 
@@ -50,13 +51,13 @@ namespace Common_Journal.Converter.StandardJournal.Insika
         {
 
             ConversionResult ret = new ConversionResult(pPara);
-            JournalModels.StandardJournal.Current.StandardJournal journal = pPara.SourceModel as JournalModels.StandardJournal.Current.StandardJournal;
+            JournalModels.Combined.StandardJournal.Current.StandardJournal journal = pPara.SourceModel as JournalModels.Combined.StandardJournal.Current.StandardJournal;
             if (journal == null || journal.Receipts == null)
             {
                 return ret;
             }
 
-            ret.Result = Journal2InsikaXml(journal);
+            ret.ConvertedData = Journal2InsikaXml(journal);
 
             return ret;
         }
@@ -64,7 +65,7 @@ namespace Common_Journal.Converter.StandardJournal.Insika
 
         #region Journal2InsikaXml
 
-        private static InsikaDataModel Journal2InsikaXml(JournalModels.StandardJournal.Current.StandardJournal journal)
+        private static InsikaDataModel Journal2InsikaXml(JournalModels.Combined.StandardJournal.Current.StandardJournal journal)
         {
             InsikaDataModel ret = new InsikaDataModel() { Data = new JournalModels.Insika.Xml.DataModel.Insika()
             {
@@ -102,8 +103,8 @@ namespace Common_Journal.Converter.StandardJournal.Insika
                         // Without a header, date and time stay unset.
                         if (tr.Header != null)
                         {
-                            newTrans.date = DateTimeToInsikaDate(tr.Header.EndDateTime);
-                            newTrans.time = DateTimeToInsikaTime(tr.Header.EndDateTime);
+                            newTrans.date = DateTimeToInsikaDate(tr.Header.DateTime);
+                            newTrans.time = DateTimeToInsikaTime(tr.Header.DateTime);
                         }
                         if (sec.TIMInformation != null && sec.TIMInformation.TaxpayerInformation != null)
                         {
@@ -172,8 +173,8 @@ namespace Common_Journal.Converter.StandardJournal.Insika
                         // Signature and Header are used without null checks, unlike in the
                         // transaction branch.
                         newRep.sig = repData.Signature.SignatureAsHexadecimalString;
-                        newRep.date = DateTimeToInsikaDate(reportRec.Header.EndDateTime);
-                        newRep.time = DateTimeToInsikaTime(reportRec.Header.EndDateTime);
+                        newRep.date = DateTimeToInsikaDate(reportRec.Header.DateTime);
+                        newRep.time = DateTimeToInsikaTime(reportRec.Header.DateTime);
 
                         if (repData.TIMInformation != null)
                         {
@@ -391,12 +392,12 @@ namespace Common_Journal.Converter.StandardJournal.Insika
                     item newItem = new item()
                                        {
                                            name = pos.PositionText,
-                                           price1 = Taxrate2Price(taxPos.Taxrates.GetRateByType(TaxrateType.Standard)),
-                                           price2 = Taxrate2Price(taxPos.Taxrates.GetRateByType(TaxrateType.Lowered1)),
-                                           price3 = Taxrate2Price(taxPos.Taxrates.GetRateByType(TaxrateType.Lowered2)),
-                                           price4 = Taxrate2Price(taxPos.Taxrates.GetRateByType(TaxrateType.Taxfree)),
-                                           price5 = Taxrate2Price(taxPos.Taxrates.GetRateByType(TaxrateType.Special1)),
-                                           price6 = Taxrate2Price(taxPos.Taxrates.GetRateByType(TaxrateType.Special2)), 
+                                           price1 = Taxrate2Price(taxPos.Taxrates.GetRateByType(TaxClassification.Standard)),
+                                           price2 = Taxrate2Price(taxPos.Taxrates.GetRateByType(TaxClassification.Lowered)),
+                                           price3 = Taxrate2Price(taxPos.Taxrates.GetRateByType(TaxClassification.AverageOther)),
+                                           price4 = Taxrate2Price(taxPos.Taxrates.GetRateByType(TaxClassification.Taxfree)),
+                                           price5 = Taxrate2Price(taxPos.Taxrates.GetRateByType(TaxClassification.Average)),
+                                           price6 = Taxrate2Price(taxPos.Taxrates.GetRateByType(TaxClassification.NotTaxable)), 
                                            qnt = "1"
                                             };
                     // A multiplier of 0 keeps the default quantity of "1".

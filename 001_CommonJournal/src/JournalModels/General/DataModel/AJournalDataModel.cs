@@ -462,7 +462,8 @@ namespace Common_Journal.JournalModels.General.DataModel
                 }
                 return JournalIndex.GetNewestCompleteCashregisterInfo();
             }
-            return null;
+            // A model made by a converter has no index of its own; its data comes from BaseData.
+            return BaseData?.GetDataProducer();
         }
 
         public DateTime GetLastAccessDate()

@@ -4,6 +4,7 @@ using Common_Journal.JournalModels.General.Entries;
 using Common_Journal.JournalModels.General.Searcher;
 using Common_Journal.JournalModels.General.Searcher.Para;
 using Common_Journal.JournalModels.Sam4POS.Entries;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 
 namespace Common_Journal.JournalModels.Sam4POS.Searcher
 {

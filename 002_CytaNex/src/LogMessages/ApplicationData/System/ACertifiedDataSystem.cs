@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using BerTlv;
 using CytaNex.Helper.ByteList;
 using CytaNex.LogMessages.ApplicationData.General;
@@ -12,11 +11,6 @@ namespace CytaNex.LogMessages.ApplicationData.System
 	/// </summary>
 	public abstract class ACertifiedDataSystem : ACertifiedData
     {
-        public override void FromTLV(ByteList pPlainTLVData)
-        {
-            FromTLV(pPlainTLVData == null ? null : Tlv.ParseTlv(pPlainTLVData.ToArray())?.ToList());
-        }
-
         /// <summary>
         /// Reads the entries of the system operation's data (tags 0x81 on), as CertifiedDataFactory does.
         /// </summary>

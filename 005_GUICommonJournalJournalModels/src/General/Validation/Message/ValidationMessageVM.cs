@@ -106,11 +106,11 @@ namespace GUI_Common_Journal.JournalModels.General.Validation.Message
 
         public void SetValues(ValidationMessage pModel)
         {
-            // A null model becomes an empty message of class None. Type, Message and Sender then
-            // always have a source.
+            // A null model becomes an empty info message. Type, Message and Sender then always have
+            // a source.
             if (pModel == null)
             {
-                pModel = new ValidationMessage(string.Empty, null, ValidationMessageClass.None);
+                pModel = new ValidationMessage(string.Empty, null, ValidationMessageClass.Info);
             }
 
             this.Model = pModel;
@@ -133,7 +133,7 @@ namespace GUI_Common_Journal.JournalModels.General.Validation.Message
             // Uses the same fallback as SetValues, so callers never receive null.
             if (this.Model == null)
             {
-                this.Model = new ValidationMessage(string.Empty, null, ValidationMessageClass.None);
+                this.Model = new ValidationMessage(string.Empty, null, ValidationMessageClass.Info);
             }
 
             return this.Model;

@@ -74,7 +74,7 @@ namespace MiriRex.DTO.Cashregister.Documents
         }
 
         /// <summary>
-        /// Only Er900, Nr500 and Nr420 have extra guides; the listed models fall through to an
+        /// Only ER900, NR5x and NR420 have extra guides; the listed models fall through to an
         /// empty list and so to null. A model value missing from every case throws
         /// ArgumentOutOfRangeException, so a new enum member must be added here.
         /// </summary>
@@ -240,7 +240,7 @@ namespace MiriRex.DTO.Cashregister.Documents
         }
 
         /// <summary>
-        /// Each known model maps to one of two recommendation files; None gives null, and an enum
+        /// Each known model maps to one of two recommendation files; Unknown gives null, and an enum
         /// member missing from the cases throws ArgumentOutOfRangeException.
         /// </summary>
         private static ECRDocumentDTO GetRecommandationsByECRModel(CashregisterModel pModel)
@@ -310,7 +310,7 @@ namespace MiriRex.DTO.Cashregister.Documents
         }
 
         /// <summary>
-        /// Returns a user manual entry for every model except None, even when GetECRManualPath
+        /// Returns a user manual entry for every model except Unknown, even when GetECRManualPath
         /// gives a null path for models without a manual.
         /// </summary>
         private static ECRDocumentDTO GetManualAsPdf(CashregisterModel pResult)
@@ -326,7 +326,7 @@ namespace MiriRex.DTO.Cashregister.Documents
             return null;
          }
         /// <summary>
-        /// Only four models have a manual; all others, including None, return null. These paths use
+        /// Only four models have a manual; all others, including Unknown, return null. These paths use
         /// lower-case folder names, unlike the model-specific guides, which matters on
         /// case-sensitive file hosts.
         /// </summary>

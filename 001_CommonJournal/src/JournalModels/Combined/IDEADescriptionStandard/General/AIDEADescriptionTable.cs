@@ -54,9 +54,10 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General
             if (String.IsNullOrEmpty(pDescription))
                 throw new ArgumentNullException("pDescription");
 
-            // TableMetadata stays null when the owner has no index file chain or the name is not
-            // found, and later steps then produce no file name.
+            // When the owner's index file has no entry for the name, the table describes itself.
             TableMetadata = GetColumnDescriptions(pName);
+            if (TableMetadata == null)
+                GenerateTableMetadata(null, pName, pDescription);
         }
 
         /// <summary>

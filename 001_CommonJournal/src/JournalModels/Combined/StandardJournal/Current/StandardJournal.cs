@@ -69,7 +69,9 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current
                 new StandardJournalToDSFinVK(),
                 new StandardJournalToAudiconAKO(),
                 new StandardJournalToIDEA(),
-                new StandardJournal2Taxonomie()
+                new StandardJournal2Taxonomie(),
+                new Common_Journal.Converter.StandardJournal.Insika.StandardJournalToInsika(),
+                new Common_Journal.Converter.StandardJournal.Insika.StandardJournal2InsikaDebugInfo()
             })
         {
         }

@@ -18,7 +18,7 @@ namespace GUI_Common_Journal.JournalModels.General.Validation.Message.List
         }
 
         /// <summary>
-        /// Runs the base constructor first, which sets a caption ending in "None". This constructor
+        /// Runs the base constructor first, which sets a caption without a class. This constructor
         /// then overwrites it with the given class.
         /// </summary>
         public ValidationMessageListVM(ValidationMessageList pModel, ValidationMessageClass pType): this (pModel)
@@ -51,7 +51,7 @@ namespace GUI_Common_Journal.JournalModels.General.Validation.Message.List
             return this.Model;
         }
 
-        private void SetCaption(ValidationMessageClass pType = ValidationMessageClass.None)
+        private void SetCaption(ValidationMessageClass? pType = null)
         {
             if (this.Model == null)
             {

@@ -354,8 +354,8 @@ namespace MD_TSE_GUI.VM.Host.TSECommunication
         /// <returns></returns>
         public TSE_GUICommon.ReceiptData.LogMessageLinkVM StartTaxableReceipt(long pProcessID, bool pIsTraining = false)
         {
-            // Unlike orders, training receipts do go to the device, marked with the Training
-            // process type instead of Financing.
+            // Unlike orders, training receipts do go to the device, marked with the AVTraining
+            // process type instead of Beleg.
             if (!TSEIsSetup())
             {
                 return null;

@@ -50,6 +50,9 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
         /// </summary>
         public override List<FileInfo> SerializeCSV(string pDir)
         {
+            // Like the IDEA model, the index is built from the tables when none was read.
+            if (IndexFile == null)
+                IndexFile = new IDEADescriptionStandard.General.Metadata.MetadataIndexFile(this);
             var fileInfos = base.SerializeCSV(pDir).ToList();
             fileInfos.Add(DataContract.Write(pDir));
             return fileInfos;

@@ -205,7 +205,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.
                                 if (columnDelimiterNode == null) continue;
 
                                 var recordDelimiter = variableLengthNode.SelectSingleNode("RecordDelimiter");
-                                table.VariableLength.RecordDelimiter = "\n";
+                                table.VariableLength.RecordDelimiter = recordDelimiter != null ? recordDelimiter.InnerText : "\n";
                                 table.VariableLength.ColumnDelimiter = columnDelimiterNode.InnerText;
                                 // Every VariableColumn child is read in document order, and the
                                 // list order becomes the column order of the described CSV file.
@@ -357,7 +357,9 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.
 
             // The writer is closed only on the success path. An exception during serialization
             // leaves the file handle open until finalization.
-            XmlWriter writer = XmlWriter.Create(writtenFile.FullName);
+            // Entitized line breaks keep the record delimiter CR LF intact when the index is read
+            // back, since a reader turns a plain CR LF into LF.
+            XmlWriter writer = XmlWriter.Create(writtenFile.FullName, new XmlWriterSettings { NewLineHandling = NewLineHandling.Entitize });
             // The DOCTYPE has to be written before the serializer emits the root element, because
             // XmlWriter accepts a document type only ahead of the first element. The system
             // identifier is just the DTD's file name, so it resolves relative to index.xml, and

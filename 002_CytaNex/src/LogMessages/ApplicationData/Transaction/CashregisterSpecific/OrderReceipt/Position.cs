@@ -64,11 +64,6 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.O
             }
         }
 
-        public override void FromTLV(ByteList pPlainTLVData)
-        {
-            FromTLV(pPlainTLVData == null ? null : Tlv.ParseTlv(pPlainTLVData.ToArray())?.ToList());
-        }
-
         private static decimal SignedTextToDecimal(byte[] pValue)
         {
             string lText = Encoding.ASCII.GetString(pValue);

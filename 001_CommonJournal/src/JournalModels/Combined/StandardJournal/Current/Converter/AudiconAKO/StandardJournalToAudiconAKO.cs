@@ -78,10 +78,8 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                         foreach (KeyValuePair<FinancialReport, ReceiptList> kvp in receiptsByReports)
                         {
                             FinancialReport financialReport = kvp.Key;
-                            // A converted journal has no index of its own: the register is the one of the journal it came from.
-                            var registerInfo = (standard.GetDataProducer() ?? standard.BaseData?.GetDataProducer()) as RegisterInfo;
-                            var cpcClosingRow = FinancialReport2CashpointClosingRow(financialReport, standard.TaxpayerInfo, registerInfo);
-                            var cashRegisterRow = RegisterInfo2CashregisterRow(registerInfo, cpcClosingRow.Z_NR);
+                            var cpcClosingRow = FinancialReport2CashpointClosingRow(financialReport, standard.TaxpayerInfo, standard.GetDataProducer() as RegisterInfo);
+                            var cashRegisterRow = RegisterInfo2CashregisterRow(standard.GetDataProducer() as RegisterInfo, cpcClosingRow.Z_NR);
 
                             akoDk.AddRow(cashRegisterRow);
                             akoDk.AddRow(cpcClosingRow);

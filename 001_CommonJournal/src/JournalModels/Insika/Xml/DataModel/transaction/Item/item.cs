@@ -24,5 +24,17 @@ namespace Common_Journal.JournalModels.Insika.Xml.DataModel.transaction.Item
         /// </summary>
         public Boolean overflow { get; set; }
 
+        // the sold item as the transaction lists it: quantity, name, up to six prices (one per
+        // tax rate) and whether it is a discount or surcharge
+        public String qnt { get; set; }
+        public String name { get; set; }
+        public String price1 { get; set; }
+        public String price2 { get; set; }
+        public String price3 { get; set; }
+        public String price4 { get; set; }
+        public String price5 { get; set; }
+        public String price6 { get; set; }
+        public Boolean discountSurcharge { get; set; }
+
     }
 }

@@ -13,7 +13,7 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Programming.PaymentTypes
 
         public PaymentTypeConfigVM()
         {
-            // All three are in EUR; IDs 2 and 3 share the DebitCard type and differ only by ID and
+            // All three are in EUR; IDs 2 and 3 share the ECKarte type and differ only by ID and
             // name.
             PaymentTypes.Add(new PaymentElementVM(1, DSFinVKPaymentType.Bar, CurrencyCodes.EUR, "Cash"));
             PaymentTypes.Add(new PaymentElementVM(2, DSFinVKPaymentType.ECKarte, CurrencyCodes.EUR, "EC"));

@@ -6,5 +6,6 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
     public class TSEConnectionStateChangedReceipt : ServiceReceipt
     {
         public bool Connected { get; set; }
+        public TSEInfoReceipt ConnectedTSEInfo { get; set; }
     }
 }

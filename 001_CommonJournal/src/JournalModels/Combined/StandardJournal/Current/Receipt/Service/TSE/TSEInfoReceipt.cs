@@ -13,6 +13,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
     {
         public bool NoTSEConnected { get; set; }
         public ByteList Serial { get; set; }
+        public ByteList PublicKey { get; set; }
         public Capacity OpenTransactions { get; set; }
         public Capacity Signatures { get; set; }
         public Capacity Clients { get; set; }

@@ -10,7 +10,7 @@ namespace TSE_GUICommon.CertifiedData.Transaction.ProcessData.AEAO146a.Invoice.P
     public partial class PaymentListVM : ListVM<PaymentAmountVM>, IConvertableViewModel<PaymentAmounts> {
 
         /// <summary>
-        /// Books a bare amount under payment type Wert_1.
+        /// Books a bare amount under payment type Bar.
         /// </summary>
         public void AddOrAggregate(decimal pAmount) {
             var defaultPaymentAmount = new PaymentAmountVM(new PaymentAmount() {

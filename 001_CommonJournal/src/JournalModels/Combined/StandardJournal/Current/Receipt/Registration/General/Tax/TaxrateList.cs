@@ -320,5 +320,21 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                 r.Round();
             }
         }
+
+        /// <summary>
+        /// Returns the first entry of the given classification or null.
+        /// </summary>
+        public RegistrationReceiptTaxRate GetRateByType(TaxClassification pType)
+        {
+            foreach (var rate in this)
+            {
+                if (rate != null && rate.TaxrateClassification == pType)
+                {
+                    return rate;
+                }
+            }
+
+            return null;
+        }
     }
 }

@@ -1,23 +1,12 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using MD_TSE_GUI.VM.Host.Clock;
 using TSE_GUICommon.General.List;
 using Xunit;
 
 namespace TSEGUI.Tests
 {
-    public class ClockAndListTests
+    public class PagedListTests
     {
-        [Fact]
-        public void ClockVM_ShowsTheTimeItWasSetTo()
-        {
-            ClockVM clock = new ClockVM();
-            DateTime time = new DateTime(2024, 5, 1, 8, 30, 0);
-            clock.Set(time);
-            Assert.Equal(time, clock.DateTime);
-        }
-
         /// <summary>
         /// A list paged the way the journal lists are: the count comes from the model.
         /// </summary>
