@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Common_Journal.Converter.ResultParameter;
@@ -13,6 +14,7 @@ using Common_Journal.JournalModels.General.Export;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific.Debug;
+using Common_Journal.JournalModels.General.Validation.Messages;
 using Xunit;
 
 namespace CommonJournal.Tests
@@ -45,15 +47,24 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
-        public void StandardJournal_ExportsToTaxonomie_AndMeetsTheSchema()
+        public void StandardJournal_ExportsToTaxonomie_WithMatchingSums_AsCsvTables()
         {
             var folder = Journals.NewFolder();
             var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(folder));
 
             var taxonomie = Export(journal, FiscalDataModel.Taxonomie);
-            var messages = taxonomie.RunValidationTests().GetAllMessages();
+            var tests = taxonomie.RunValidationTests();
 
-            Assert.Contains(messages, m => m.ToString().Contains("Schema valid"));
+            Assert.Contains(tests.GetAllMessages(), m => m.ToString().Contains("Schema valid"));
+            // lines, taxes, payments and the cash statement all come to the receipt's 3.00
+            Assert.Empty(tests.GetAllMessages(ValidationMessageClass.Error));
+
+            // the CSV tables come from part 015's script, which is found beside the program
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            var csv = taxonomie.ExportToFile(new JournalExportParameter { Directory = new DirectoryInfo(Path.Combine(folder.FullName, "csv")), ExportDataFormat = ExportDataFormat.CSV });
+            var lineVat = File.ReadAllLines(Assert.Single(csv.Files, f => f.Name == "lines_vat.csv").FullName);
+            // receipt 17, line 1, VAT id 1: 3.00 including VAT
+            Assert.Contains("\"17\";\"1\";\"1\";\"3\";", lineVat[1]);
         }
 
         [Fact]

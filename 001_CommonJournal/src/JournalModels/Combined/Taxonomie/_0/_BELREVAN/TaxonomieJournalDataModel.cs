@@ -141,6 +141,24 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN
         }
 
         /// <summary>
+        /// CSV comes from the JSON files: they are written into pDir, and part 015's script turns
+        /// them into CSV tables there (the folder is refilled with the tables).
+        /// </summary>
+        public override List<FileInfo> SerializeCSV(string pDir)
+        {
+            if (String.IsNullOrEmpty(pDir))
+            {
+                throw new ArgumentNullException(nameof(pDir));
+            }
+            var result = Taxonomie2CSVWrapper_BL.Taxonomie2CSVConverter.Convert(new Taxonomie2CSVWrapper_BL.Tax2CSVParameter
+            {
+                Files2Convert = SerializeJson(pDir),
+                TargetDirectory = new DirectoryInfo(pDir)
+            });
+            return result?.ResultFiles;
+        }
+
+        /// <summary>
         /// Flattens the head numbers of all transactions across closings in list order.
         /// Transactions that are null or have no head are skipped.
         /// </summary>

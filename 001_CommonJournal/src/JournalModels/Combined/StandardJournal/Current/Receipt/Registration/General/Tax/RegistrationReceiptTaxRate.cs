@@ -54,7 +54,10 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
 
         public decimal GrossAmount { get; set; }
 
-        public TaxCalculationMode TaxCalculationMode { get; set; }
+        /// <summary>
+        /// Gross amounts lead (see TryResolve); a converter whose register books net amounts sets ExclusiveTax.
+        /// </summary>
+        public TaxCalculationMode TaxCalculationMode { get; set; } = TaxCalculationMode.InclusiveTax;
 
         public TaxClassification TaxrateClassification { get; set; }
 
