@@ -78,6 +78,24 @@ namespace System.Windows.Media
         public static Color DeepPink => Color.FromArgb(255, 255, 20, 147);
         public static Color OrangeRed => Color.FromArgb(255, 255, 69, 0);
         public static Color IndianRed => Color.FromArgb(255, 205, 92, 92);
+        public static Color Aquamarine => Color.FromArgb(255, 127, 255, 212);
+        public static Color Bisque => Color.FromArgb(255, 255, 228, 196);
+        public static Color Blue => Color.FromArgb(255, 0, 0, 255);
+        public static Color BlueViolet => Color.FromArgb(255, 138, 43, 226);
+        public static Color Brown => Color.FromArgb(255, 165, 42, 42);
+        public static Color DarkGray => Color.FromArgb(255, 169, 169, 169);
+        public static Color DarkKhaki => Color.FromArgb(255, 189, 183, 107);
+        public static Color DarkOrchid => Color.FromArgb(255, 153, 50, 204);
+        public static Color DarkTurquoise => Color.FromArgb(255, 0, 206, 209);
+        public static Color DodgerBlue => Color.FromArgb(255, 30, 144, 255);
+        public static Color Fuchsia => Color.FromArgb(255, 255, 0, 255);
+        public static Color Gainsboro => Color.FromArgb(255, 220, 220, 220);
+        public static Color Gold => Color.FromArgb(255, 255, 215, 0);
+        public static Color GreenYellow => Color.FromArgb(255, 173, 255, 47);
+        public static Color LightSalmon => Color.FromArgb(255, 255, 160, 122);
+        public static Color LightSlateGray => Color.FromArgb(255, 119, 136, 153);
+        public static Color YellowGreen => Color.FromArgb(255, 154, 205, 50);
+        public static Color Transparent => Color.FromArgb(0, 255, 255, 255);
     }
 
     public abstract class Brush

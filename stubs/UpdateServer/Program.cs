@@ -1,8 +1,10 @@
 // Stand-in for the software update download server. It serves the files of one folder over plain
 // HTTP on loopback, e.g. <folder>/Stable/<ProductVariant>/versionMD.xml, setup.exe, ChangeLog.txt.
 // Start: mono UpdateServer.exe <folder> [port] (default port 8571); stops on Enter or when killed.
+// The same folder is served over HTTPS on port + 1, as the client turns the download links into https.
 using System;
 using System.IO;
+using System.Diagnostics;
 using System.Net;
 using System.Threading;
 
@@ -30,6 +32,8 @@ namespace UpdateServer
             string root = Path.GetFullPath(pFolder);
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + pPort + "/");
+            listener.Prefixes.Add("https://127.0.0.1:" + (pPort + 1) + "/");
+            MakeCertificate(pPort + 1);
             listener.Start();
             new Thread(() =>
             {
@@ -42,6 +46,26 @@ namespace UpdateServer
                 }
             }) { IsBackground = true }.Start();
             return listener;
+        }
+
+        /// <summary>
+        /// Under mono HttpListener takes the certificate of an https port from
+        /// ~/.config/.mono/httplistener/&lt;port&gt;.cer and .pvk: a self-signed one for 127.0.0.1 is made
+        /// there with mono's makecert when missing. (On Windows a certificate is bound with netsh.)
+        /// </summary>
+        private static void MakeCertificate(int pPort)
+        {
+            if (Type.GetType("Mono.Runtime") == null) return;
+            string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
+            string cer = Path.Combine(dir, pPort + ".cer");
+            if (File.Exists(cer)) return;
+            Directory.CreateDirectory(dir);
+            using (Process p = Process.Start(new ProcessStartInfo("makecert",
+                "-r -n \"CN=127.0.0.1\" -sv \"" + Path.ChangeExtension(cer, ".pvk") + "\" \"" + cer + "\"") { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+            }
         }
 
         private static void Answer(string pRoot, HttpListenerContext pContext)

@@ -35,6 +35,24 @@ namespace Common_Journal.General.Enumerals
         ER525,
         ER550,
         ER750,
-        ER800
+        ER800,
+        HERMES300,
+        HERMES100,
+        NEWTRON,
+        LINEA1000,
+        LINEA100,
+        Ecr1200,
+        Ecr1780,
+        NR501,
+        ECR1800,
+        PC120,
+        ECR1880_TLS,
+        ER380D,
+        ER380M,
+        ER380M_CHEP,
+        ER420D,
+        ER420M_CHEP,
+        ER420M,
+        VX805
     }
 }

@@ -23,6 +23,21 @@ namespace MiriRex.Enum.SoftwareSwitches
         DirectBooking,
         Other,
         TableFunction,
-        All
+        All,
+        FunctionClassificationTypes_ArticlePriceSwitches,
+        FunctionClassificationTypes_Clerk,
+        FunctionClassificationTypes_Currency,
+        FunctionClassificationTypes_ECRAssigned,
+        FunctionClassificationTypes_ECRAssigned_2,
+        FunctionClassificationTypes_FixedKeys,
+        FunctionClassificationTypes_FreeFunctions,
+        FunctionClassificationTypes_Functions,
+        FunctionClassificationTypes_FunctionsWithoutReports,
+        FunctionClassificationTypes_None,
+        FunctionClassificationTypes_PayInPayOut,
+        FunctionClassificationTypes_Payment,
+        FunctionClassificationTypes_PriceInput,
+        FunctionClassificationTypes_RevokeFunctions,
+        FunctionClassificationTypes_Tip
     }
 }

@@ -254,6 +254,7 @@ namespace MiriRex.DTO.Cashregister.Documents
             {
                 case ECRModel.Unknown:
                     return null;
+                case ECRModel.ECR220:
                 case ECRModel.ECR120:
                     result.Path = @"ECRManuals/Recommendations/rec_externalMedium.pdf";
                     break;

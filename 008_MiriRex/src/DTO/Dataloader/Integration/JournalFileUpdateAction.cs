@@ -8,6 +8,10 @@ namespace MiriRex.DTO.Dataloader.Integration
         NewFile,
         FileUpdate,
         NoAction,
-       
+        OverWritten,
+        PartialOverwritten,
+        Created,
+        NewVersion,
+        AlreadyIntegrated
     }
 }
