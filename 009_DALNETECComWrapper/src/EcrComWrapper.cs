@@ -169,11 +169,10 @@ namespace DALNETEC_ComWrapper
         {
             var files = new List<FileInfo>();
 
-            // Every enum value needs an entry in both mapping tables, or the loop throws. The
-            // first failing transfer aborts the loop, and files already fetched are not returned.
-            foreach (var type in ConvertHelper.EnumToStringList(typeof(ECRConfigurationFileType)))
+            // One transfer per file the tool knows (the file-number table). The first failing
+            // transfer aborts the loop, and files already fetched are not returned.
+            foreach (var filetype in mFileTypeFileNumbermapping.Keys)
             {
-                ECRConfigurationFileType filetype = ConvertHelper.StringToEnum<ECRConfigurationFileType>(type);
                 var file = Download(filetype, pComportNumber, pBaudRate);
                 files.Add(file);
             }

@@ -5,11 +5,12 @@
 // counters, takes logo files and answers NACK to anything else.
 //
 //   mono CashRegister.exe [--port 23057] [--password 0000] [--mac 00:00:00:00:00:01] [--model ER-1]
-//                         [--group DESC:COUNT:TOTAL]... [--table CHECK:CLERK:AMOUNT]... [--no-answer] [--dir DIR]
+//                         [--group DESC:COUNT:TOTAL]... [--table CHECK:CLERK:AMOUNT]... [--no-answer] [--dir DIR] [--parent PID]
 // --group adds a group's sales to today's counters, --table an open table (check); --no-answer makes it
-// stop answering after the handshake, as a hung register does.
+// stop answering after the handshake, as a hung register does; --parent makes it end when that process ends.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -47,6 +48,10 @@ namespace CashRegister
                         daily.Add(new Group { Desc = g[0], Count = int.Parse(g[1]), Total = long.Parse(g[2]) });
                         break;
                     case "--table": openTables.Add(args[++i].Split(':')); break;
+                    case "--parent":
+                        Process parent = Process.GetProcessById(int.Parse(args[++i]));
+                        new Thread(() => { while (!parent.HasExited) Thread.Sleep(500); Environment.Exit(0); }) { IsBackground = true }.Start();
+                        break;
                 }
             }
             TcpListener listener = new TcpListener(IPAddress.Loopback, port);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using DALNETEC_ComWrapper;
 using DALNETEC_ComWrapper.Exception;
 using MiriRex.Enum.SoftwareSwitches;
@@ -11,14 +12,16 @@ namespace DALNETEC.Tests
     public class ComWrapperTests
     {
         [Fact]
-        public void DownloadAndUpload_MoveTheEcrFilesThroughEcrCom()
+        public void DownloadAllAndUpload_MoveTheEcrFilesThroughEcrCom()
         {
             string register = TestEnvironment.Register(3);
-            File.WriteAllBytes(Path.Combine(register, "CLERK.ECR"), new byte[] { 1, 2, 3 });
-            ComDriverFactory.Instance.SetComport(3, 19200);
+            foreach (string name in new[] { "S_MODE", "GRP_HEAD", "GRP_FOOT", "PRG_MODE", "DEPT", "PLU", "CLERK" })
+                File.WriteAllBytes(Path.Combine(register, name + ".ECR"), new byte[] { 1, 2, (byte)name.Length });
+            ComDriverFactory.Instance.SetComport(3);
 
-            FileInfo clerk = ComDriverFactory.Instance.Download(ECRConfigurationFileType.Clerk);
-            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(clerk.FullName));
+            List<FileInfo> files = ComDriverFactory.Instance.DownloadAllFiles();
+            Assert.Equal(7, files.Count);
+            Assert.Equal(new byte[] { 1, 2, 5 }, File.ReadAllBytes(files.Single(f => f.Name == "CLERK.ECR").FullName));
 
             string pc = Directory.CreateDirectory(Path.Combine(TestEnvironment.Root, "upload")).FullName;
             File.WriteAllBytes(Path.Combine(pc, "PLU.ECR"), new byte[] { 9, 8 });

@@ -55,26 +55,42 @@ namespace DALNETEC.Tests
         [Fact]
         public void RunByParameter_LoadsTheTseDrive_IntegratesTheRegister_AndExportsDsfinvk()
         {
-            string drive = Path.Combine(TestEnvironment.Root, "TSEDrive");
             var standIn = new TSEDriveStandIn();
-            standIn.Start(drive);
+            standIn.Start(Path.Combine(TestEnvironment.Root, "TSEDrive"));
             try
             {
                 standIn.RecordJournal("ECR220_7", Journal("4711"));
                 var para = Parameter(Path.Combine(TestEnvironment.Root, "runs"), true);
                 var result = new DALNETECCmd().RunByParameter(para);
+
                 Assert.True(result.Success, result.Exception?.ToString());
                 Assert.True(File.Exists(Path.Combine(para.WorkingDirectory.FullName, "TSE", "TSE_TAR.tar")));
-                var store = Directory.GetFiles(Path.Combine(TestEnvironment.Root, "DALNETEC3"), "*", SearchOption.AllDirectories);
-                Console.WriteLine(string.Join("\n", store));
-                Assert.Contains(store, f => f.EndsWith("ECR.xml"));
-                var run = Directory.GetFiles(para.WorkingDirectory.FullName, "*", SearchOption.AllDirectories);
-                Console.WriteLine(string.Join("\n", run));
-                Assert.Contains(run, f => f.EndsWith(".csv"));
+                string register = Path.Combine(TestEnvironment.Root, "DALNETEC3", "CashRegisters", "Sampos", "ECR2204711");
+                Assert.True(File.Exists(Path.Combine(register, "ECR.xml")));
+                Assert.True(File.Exists(Path.Combine(register, "RawJournal", "IXNOVIK_Sampos_ECR220_7.ej")));
+                Assert.True(Directory.Exists(Path.Combine(register, "Integrations", "1")));
+                Assert.Contains(Directory.GetFiles(para.WorkingDirectory.FullName, "*.csv", SearchOption.AllDirectories), f => f.Contains("transactions"));
             }
             finally
             {
                 standIn.Stop();
+            }
+        }
+
+        [Fact]
+        public void RunByParameter_WithoutAnyMedium_StopsWithNoMediumFound()
+        {
+            // Another test may hold the stand-in drive: this one runs where RemovableVolumeFolder names nothing.
+            string old = TestEnvironment.Root;
+            Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(old, "nodrive")).FullName;
+            try
+            {
+                var e = Assert.Throws<ParameterException>(() => new DALNETECCmd().RunByParameter(Parameter(Environment.CurrentDirectory, false)));
+                Assert.Equal("No medium found", e.Message);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = old;
             }
         }
     }

@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using Xunit;
+
+// The tests share the process-wide current folder and the program's singletons.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace DALNETEC.Tests
 {

@@ -36,7 +36,7 @@ namespace Main.Tests
                 main.Show();
                 EcrInfo a = Register.AddAndConnect(main, "Plu shop", "Till A");
                 PluV view = OpenPlu(main);
-                Assert.True(10 == view.dgvList.RowCount, "ROWS " + view.dgvList.RowCount + " MSGS " + string.Join("|", AppFixture.Messages));
+                Assert.Equal(10, view.dgvList.RowCount);
 
                 view.dgvList.ClearSelection();
                 view.dgvList.Rows[2].Selected = true;

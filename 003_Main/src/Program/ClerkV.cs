@@ -23,13 +23,7 @@ namespace Main.Program
             EditViews.AddButtons(this, mainFormV, () => Controller.CheckValueChanged(), () => Controller.Save(),
                 d => { CommDirection = d; Controller.UpDown(); });
             dgvList.MultiSelect = true;
-            dgvList.SelectionChanged += (s, e) =>
-            {
-                if (dgvList.SelectedRows.Count == 0 || loading || dgvOption.RowCount == 0) return;
-                loading = true;
-                Controller.UpdateControls(dgvList.SelectedRows[dgvList.SelectedRows.Count - 1].Index);
-                loading = false;
-            };
+            EditViews.OnSelect(this, () => loading, i => { loading = true; Controller.UpdateControls(i); loading = false; });
             EditViews.CommitCheckBoxes(dgvOption);
             EditViews.OnUserEdit(dgvOption, () =>
             {

@@ -46,13 +46,7 @@ namespace Main.Program
             EditViews.AddButtons(this, mainFormV, () => Controller.CheckValueChanged(), () => Controller.Save(),
                 d => { CommDirection = d; Controller.UpDown(); });
             dgvList.MultiSelect = false;
-            dgvList.SelectionChanged += (s, e) =>
-            {
-                if (dgvList.SelectedRows.Count == 0 || loading || dgvOption.RowCount == 0) return;
-                loading = true;
-                Controller.UpdateControls(dgvList.SelectedRows[0].Index);
-                loading = false;
-            };
+            EditViews.OnSelect(this, () => loading, i => { loading = true; Controller.UpdateControls(i); loading = false; });
             EditViews.OnUserEdit(dgvOption, () => { if (!loading) Controller.SaveTempBuf(); });
             Load += (s, e) => { loading = true; Controller.LoadForm(); loading = false; };
         }

@@ -535,8 +535,7 @@ namespace Main.Program
         public void CheckNoData(int _storeid, int _regid, ConstDefine.PgmDownCmdList _pgm)
         {
             string resource_path = AppLib_UI.GetResourcePath(SelectedEcr.Model);
-            // Stays empty unless the model is "NR-500", so for other models the keyboard file path
-            // ends in "/" with no file name.
+            // keyboard.pgm unless the model is "NR-500".
             string keyboard_name = "keyboard.pgm"; // default
 
             switch (_pgm)

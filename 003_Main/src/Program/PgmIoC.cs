@@ -241,7 +241,7 @@ namespace Main.Program
                     switch (row)
                     {
                         case (int)ConstDefine.PgmUpCmdList.PLU:
-                            // The value 1 makes CommC write the file. DOWN is used for export
+                            // The value 1 makes CommC use the file. DOWN is used for export
                             // (to the file) and UP for import (from the file).
                             PluM.PgmUpDown(new CommC(filePath+"/plu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
                             break;
@@ -525,7 +525,7 @@ namespace Main.Program
         }
 
         /// <summary>
-        /// Mirrors exportWorker_DoWork with the direction set to DOWN, using the same file names.
+        /// Mirrors exportWorker_DoWork with the direction set to UP, using the same file names.
         /// It also reads UI controls from the worker thread.
         /// </summary>
         private void importWorker_DoWork(object sender, DoWorkEventArgs e)

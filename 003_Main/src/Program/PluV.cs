@@ -28,13 +28,7 @@ namespace Main.Program
             EditViews.AddButtons(this, mainFormV, () => Controller.CheckValueChanged(), () => Controller.Save(),
                 d => { CommDirection = d; Controller.UpDown(); });
             dgvList.MultiSelect = true;
-            dgvList.SelectionChanged += (s, e) =>
-            {
-                if (dgvList.SelectedRows.Count == 0 || loading || dgvOption.RowCount == 0) return;
-                loading = true;
-                Controller.UpdateControls(dgvList.SelectedRows[dgvList.SelectedRows.Count - 1].Index);
-                loading = false;
-            };
+            EditViews.OnSelect(this, () => loading, i => { loading = true; Controller.UpdateControls(i); loading = false; });
             EditViews.CommitCheckBoxes(dgvOption);
             EditViews.OnUserEdit(dgvOption, () => { if (!loading) Controller.SaveTempBuf(); });
             dgvList.KeyDown += (s, e) =>
@@ -93,6 +87,16 @@ namespace Main.Program
         {
             AppLib_UI.CreateButtons(_bar, _x, 0, BtnList.Help, (s, e) =>
                 new HelpV(_main.CurrentView.ToString(), MainFormV.CurrentLocationX + MainFormV.CurrentWidth / 2, MainFormV.CurrentLocationY + MainFormV.CurrentHeight / 2).Show());
+        }
+
+        /// <summary>Shows the fields of the last selected row of the list, unless the screen is loading.</summary>
+        public static void OnSelect(BaseEditForm _view, Func<bool> _loading, Action<int> _show)
+        {
+            _view.dgvList.SelectionChanged += (s, e) =>
+            {
+                if (_view.dgvList.SelectedRows.Count > 0 && !_loading() && _view.dgvOption.RowCount > 0)
+                    _show(_view.dgvList.SelectedRows[_view.dgvList.SelectedRows.Count - 1].Index);
+            };
         }
 
         /// <summary>

@@ -488,7 +488,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
         {
             string rawJournalDir = Helper.DaoDirectoryHelper.GetRawJournalDir(pManufacturer, pSerial);
 
-            if (!string.IsNullOrEmpty(rawJournalDir))
+            if (!string.IsNullOrEmpty(rawJournalDir) && Directory.Exists(rawJournalDir))
             {
                 // The last entry that Directory.GetFiles returns is taken as the newest journal.
                 // Its creation time becomes the last import date.
