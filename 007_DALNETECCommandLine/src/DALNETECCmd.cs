@@ -75,7 +75,7 @@ namespace DALNETEC_CommandLine
                 cashregisterDatafromSecurityData.AddRange(LoadCashregisterData(pPara));
 
                 //integrate to DALNETEC
-                IntegrateToDALNETEC(pPara.IntegrationParameter, cashregisterDatafromSecurityData);
+                IntegrateToDALNETEC(pPara.IntegrationParameter, cashregisterDatafromSecurityData, securityData);
                
                 //post processing
                 DoPostProcessing(pPara);
@@ -252,7 +252,7 @@ namespace DALNETEC_CommandLine
         /// <summary>
         /// The IntegrationParameter argument is not used.
         /// </summary>
-        private static void IntegrateToDALNETEC(IntegrationParameter pPara, CashregisterDataResultList cashregisterData)
+        private static void IntegrateToDALNETEC(IntegrationParameter pPara, CashregisterDataResultList cashregisterData, SecurityDataResultList pSecurityData)
         {
             Console.WriteLine("Integrating to DALNETEC\n---\n");
             DataLoaderResultList allData = new DataLoaderResultList();
@@ -265,6 +265,8 @@ namespace DALNETEC_CommandLine
                     allData.Add(data);
                 }
             }
+            // The TSE data go into the store beside the registers (DataIntegrationService keeps them by serial).
+            if (pSecurityData != null) allData.AddRange(pSecurityData);
             IntegrationResultList integrationResult = ServiceFactory.Instance.DataIntegrationService.Integrate(allData);
             Console.WriteLine("Integrated to DALNETEC: " + integrationResult);;
         }

@@ -57,7 +57,7 @@ namespace CommonJournalData.Tests
             var folder = System.IO.Directory.CreateDirectory(System.Configuration.ConfigurationManager.AppSettings[StorageFactory.RemovableVolumeFolderKey]);
             TestData.Write(folder, "EJALL_9.dat", new byte[] { 0x01, 0x02, 0x00 });
 
-            var medium = StorageFactory.Instance.GetAll(StorageType.RemoveableVolume).OfType<RemovableLocalStorage>().Single(s => s.Path.EndsWith("CJD_RemovableMedium"));
+            var medium = StorageFactory.Instance.GetAll(StorageType.RemoveableVolume).OfType<RemovableLocalStorage>().Single(s => s.Path.EndsWith("CJD_RemovableMedium" + System.IO.Path.DirectorySeparatorChar));
 
             Assert.Single(medium.GetAll().OfType<EJAll>());
             Assert.Empty(StorageFactory.Instance.GetAll(StorageType.Cloud));

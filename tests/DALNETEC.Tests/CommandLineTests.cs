@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -22,8 +23,8 @@ namespace DALNETEC.Tests
         }
 
         /// <summary>
-        /// One receipt of an IXNOVIK register (model ECR220, firmware 30.27) as it travels through the
-        /// TSE: behind the maker's marker "EXRED_".
+        /// One receipt and the day's Z report of an IXNOVIK register (model ECR220, firmware 30.27) as
+        /// it travels through the TSE: behind the maker's marker "EXRED_".
         /// </summary>
         private static byte[] Journal(string pSerial)
         {
@@ -36,6 +37,7 @@ namespace DALNETEC.Tests
                 Record(0x01, 0x04, "2", "Kuchen", "1", "4.00", "4.00", "2"),
                 Record(0x01, 0x07, "2", "3.74", "0.26", "7%", "4.00"),
                 Record(0x01, 0x06, "CASH", "4.00"),
+                Record(0x62, 0x99, "3", "Anna", "01.12.2026", "43", "1", "22:00"),
             }.SelectMany(r => r)).ToArray();
         }
 
@@ -57,6 +59,9 @@ namespace DALNETEC.Tests
         {
             var standIn = new TSEDriveStandIn();
             standIn.Start(Path.Combine(TestEnvironment.Root, "TSEDrive"));
+            // The program runs on German machines: the journal's dates and the export's amounts are read and written that way.
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             try
             {
                 standIn.RecordJournal("ECR220_7", Journal("4711"));
@@ -69,10 +74,16 @@ namespace DALNETEC.Tests
                 Assert.True(File.Exists(Path.Combine(register, "ECR.xml")));
                 Assert.True(File.Exists(Path.Combine(register, "RawJournal", "IXNOVIK_Sampos_ECR220_7.ej")));
                 Assert.True(Directory.Exists(Path.Combine(register, "Integrations", "1")));
-                Assert.Contains(Directory.GetFiles(para.WorkingDirectory.FullName, "*.csv", SearchOption.AllDirectories), f => f.Contains("transactions"));
+                string tse = string.Concat(standIn.Device.Serial.Select(b => b.ToString("X2")));
+                Assert.True(File.Exists(Path.Combine(TestEnvironment.Root, "DALNETEC3", "TSE", tse, "TSE_TAR.tar")));
+                // the DSFinV-K export holds the receipt of the closed day
+                string lines = Assert.Single(Directory.GetFiles(para.WorkingDirectory.FullName, "lines.csv", SearchOption.AllDirectories));
+                Assert.Contains("2026-12-01T22:00:00;0;1;1;;Kuchen;", File.ReadAllText(lines));
+                Assert.EndsWith(";4,00", File.ReadAllLines(lines)[1]);
             }
             finally
             {
+                CultureInfo.CurrentCulture = culture;
                 standIn.Stop();
             }
         }

@@ -8,8 +8,9 @@ using Xunit;
 namespace DALNETEC.Tests
 {
     /// <summary>
-    /// One working folder per test run: the relative folders of App.config (DALNETEC3\...) and the tool
-    /// path Executeables/1880/EcrCom.exe are found from it, as they are from the program's start folder.
+    /// One working folder per test run: the relative folders of App.config (DALNETEC3\...), the tool
+    /// path Executeables/1880/EcrCom.exe and the journal models' metadata (JournalModels/...) are found
+    /// from it, as they are from the program's start folder.
     /// </summary>
     internal static class TestEnvironment
     {
@@ -29,6 +30,13 @@ namespace DALNETEC.Tests
                     Directory.CreateDirectory(tool);
                     foreach (string name in new[] { "EcrCom.exe", "EcrCom.ini" })
                         File.Copy(Path.Combine(bin, name), Path.Combine(tool, name));
+                    string models = Path.Combine(bin, "JournalModels");
+                    foreach (string file in Directory.GetFiles(models, "*", SearchOption.AllDirectories))
+                    {
+                        string target = Path.Combine(mRoot, "JournalModels", file.Substring(models.Length + 1));
+                        Directory.CreateDirectory(Path.GetDirectoryName(target));
+                        File.Copy(file, target);
+                    }
                     Environment.CurrentDirectory = mRoot;
                     return mRoot;
                 }

@@ -25,16 +25,13 @@ namespace Main.Tests
             if (process.StandardOutput.ReadLine() == null)
                 throw new InvalidOperationException("the stand-in register did not start: port 23057 in use?");
             process.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
-            TraceLog.Log("register start " + args + " pid " + process.Id);
         }
 
         public void Dispose()
         {
-            TraceLog.Log("register dispose, connected=" + EcrInfo.CheckConnectedEthernetEcr(Mac) + " count=" + Common.AcceptServer.getObject().Count);
             if (!process.HasExited) process.Kill();
             process.WaitForExit();
             for (int i = 0; i < 50 && EcrInfo.CheckConnectedEthernetEcr(Mac); i++) Thread.Sleep(100);
-            TraceLog.Log("register disposed, connected=" + EcrInfo.CheckConnectedEthernetEcr(Mac) + " count=" + Common.AcceptServer.getObject().Count);
         }
 
         /// <summary>A store with a register that has the stand-in's MAC address, selected in the main window and connected.</summary>
@@ -43,7 +40,6 @@ namespace Main.Tests
             int storeId = MainFormC.AddStore(storeName);
             SetRegisterM.InsertData(new EcrInfo { StoreId = storeId, RegDesc = regName, CommType = "ETHERNET", MacAddr = Mac, Printer = "RECEIPT,1ST" });
             main.Controller.SelectRegister(storeId, EcrInfo.GetRegIdwithDesc(storeId, regName));
-            TraceLog.Log("AddAndConnect " + regName + " connected=" + EcrInfo.CheckConnectedEthernetEcr(Mac) + " ctx=" + System.Threading.SynchronizationContext.Current);
             if (!EcrInfo.CheckConnectedEthernetEcr(Mac))
                 new ClientEcr("127.0.0.1", System.Text.Encoding.ASCII.GetBytes("0000"));
             WaitDone(main); // selecting a register reloads the open screen, which may fill it in the background
@@ -56,7 +52,6 @@ namespace Main.Tests
             DateTime end = DateTime.Now.AddSeconds(30);
             do { Application.DoEvents(); Thread.Sleep(20); } while (!main.Enabled && DateTime.Now < end);
             Application.DoEvents();
-            TraceLog.Log("WaitDone enabled=" + main.Enabled + " msgs=" + AppFixture.Messages.Count + " last=" + (AppFixture.Messages.Count > 0 ? AppFixture.Messages[AppFixture.Messages.Count-1] : ""));
         }
     }
 }

@@ -16,7 +16,7 @@ namespace MiriRex.Tests
             Assert.Equal("/r/Data", AppConfigHelper.ReadDirectory(DirectoryType.AppRoot));
             Assert.Equal("/r/ECR", AppConfigHelper.ReadDirectory(DirectoryType.ECR));
             Assert.Equal("/r/Temp", AppConfigHelper.ReadDirectory(DirectoryType.TEMP));
-            Assert.Equal("/r/Data\\CashRegisters", AppConfigHelper.ReadDirectory(DirectoryType.CashRegisters));
+            Assert.Equal(System.IO.Path.Combine("/r/Data", "CashRegisters"), AppConfigHelper.ReadDirectory(DirectoryType.CashRegisters));
         }
 
         [Fact]

@@ -38,7 +38,7 @@ namespace Common_Journal.Storage
             var folder = ConfigurationManager.AppSettings[RemovableVolumeFolderKey];
             if (!string.IsNullOrEmpty(folder) && Directory.Exists(folder))
             {
-                ret.Add(CreateRemovable(folder));
+                ret.Add(CreateRemovable(Path.GetFullPath(folder) + Path.DirectorySeparatorChar));
             }
             return ret;
         }

@@ -1,3 +1,4 @@
+using System.IO;
 using Helper_Versioning.DataTypes;
 using Helper_Versioning.DataTypes.SoftwareRelease;
 using MiriRex.DTO.System;
@@ -34,7 +35,7 @@ namespace MiriRex.Helper
                 case DirectoryType.CashRegisters:
                 case DirectoryType.FileStorage:
                 case DirectoryType.Projects:
-                    return ReadDirectory(DirectoryType.ApplicationData) + "\\" + pType;
+                    return Path.Combine(ReadDirectory(DirectoryType.ApplicationData), pType.ToString());
                 default:
                     return ReadString("Dir_DALNETECData", true);
             }

@@ -102,9 +102,9 @@ namespace DALNETEC_ECRWrapper.Driver.Abstract
 
         private void CreateDirectoryIfNotExist(string pPath)
         {
-            // Only forward slashes are turned into backslashes; the paths built by
+            // Only forward slashes are turned into the system's separator; the paths built by
             // SetWorkingDirectory mix both kinds.
-            pPath = pPath.Replace("/", "\\");
+            pPath = pPath.Replace('/', System.IO.Path.DirectorySeparatorChar);
             if (!System.IO.Directory.Exists(pPath))
             {
                 System.IO.Directory.CreateDirectory(pPath);
@@ -515,7 +515,7 @@ namespace DALNETEC_ECRWrapper.Driver.Abstract
         {
             if (pRelativePath)
             {
-                DirectoryName = AppConfigHelper.ReadDirectory(DirectoryType.Projects) + @"\" + pDirectory;
+                DirectoryName = System.IO.Path.Combine(AppConfigHelper.ReadDirectory(DirectoryType.Projects), pDirectory);
             }
             else
             {
@@ -539,14 +539,14 @@ namespace DALNETEC_ECRWrapper.Driver.Abstract
 
                         if (!System.IO.File.Exists(src))
                         {
-                            if (!System.IO.File.Exists(mainDir + @"\" + filename))
+                            if (!System.IO.File.Exists(System.IO.Path.Combine(mainDir, filename)))
                             {
 
                                 // ist wohl eine neue Datei, wird erst geschrieben
                                 file.File = new System.IO.FileInfo(dir + filename);
                                 continue;
                             }
-                            src = mainDir + @"\" + filename;
+                            src = System.IO.Path.Combine(mainDir, filename);
                         }
                         // Throws if the target already exists. After logging, the exception is
                         // rethrown, which leaves the later files still pointing at their old

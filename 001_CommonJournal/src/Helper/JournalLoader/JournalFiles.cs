@@ -175,7 +175,7 @@ namespace Common_Journal.Helper.JournalLoader
                         tCurrentDir = RemoveIXNOVIKSubdir(tCurrentDir);
                     }
 
-                    string tNewFullname = tCurrentDir + "\\" + tNameNew + tExtension;
+                    string tNewFullname = Path.Combine(tCurrentDir, tNameNew + tExtension);
                     fileInfo.MoveTo(tNewFullname);
                 }
             }
@@ -188,12 +188,12 @@ namespace Common_Journal.Helper.JournalLoader
         private static string RemoveIXNOVIKSubdir(string pCurrentDir)
         {
             string tRet = "";
-            string[] tSplit = pCurrentDir.Split('\\');
+            string[] tSplit = pCurrentDir.Split(Path.DirectorySeparatorChar);
             foreach (string vSplit in tSplit)
             {
                 if (!vSplit.ToLower().Contains("ixnovik"))
                 {
-                    tRet += vSplit + "\\";
+                    tRet += vSplit + Path.DirectorySeparatorChar;
                 }
             }
             return tRet;
@@ -215,7 +215,7 @@ namespace Common_Journal.Helper.JournalLoader
                     if (fFile.Directory != null)
                     {
                         string tSubdir = fFile.Directory.Name;
-                        tTargetDir += tSubdir + "\\";
+                        tTargetDir += tSubdir + Path.DirectorySeparatorChar;
                     }
                    
                 }

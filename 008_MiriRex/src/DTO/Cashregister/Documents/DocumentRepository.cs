@@ -105,6 +105,7 @@ namespace MiriRex.DTO.Cashregister.Documents
                         result.AddRange(nr420SpecificDocuments);
                     break;
                 case ECRModel.ECR120:
+                case ECRModel.ECR220:
                 case ECRModel.ER350SE:
                 case ECRModel.ER525:
                 case ECRModel.ER800:

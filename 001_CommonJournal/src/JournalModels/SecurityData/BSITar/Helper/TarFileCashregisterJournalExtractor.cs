@@ -199,7 +199,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
 
     private static string GetTempPath()
     {
-      return Path.GetTempPath()+"\\ExtractedJournals\\";
+      return Path.Combine(Path.GetTempPath(), "ExtractedJournals") + Path.DirectorySeparatorChar;
     }
 
     /// <summary>
@@ -234,14 +234,14 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
             // go flat into the target folder.
             if (journalManufacturer == Manufacturer.Sampos)
             {
-              var folderModle = GetModelFromSerial(journalSerial)+"\\"+journalFilename;
-              var dirAndFileInfo = new FileInfo(dataTempDir + "\\" + folderModle);
+              var folderModle = Path.Combine(GetModelFromSerial(journalSerial), journalFilename);
+              var dirAndFileInfo = new FileInfo(Path.Combine(dataTempDir, folderModle));
               if (dirAndFileInfo.Directory == null)
               {
                 throw new Exception("internal exception");
               }
 
-              journalFilename = dirAndFileInfo.Directory.FullName + "\\" + journalSerial+"\\0\\" + journalFilename;              
+              journalFilename = Path.Combine(dirAndFileInfo.Directory.FullName, journalSerial, "0", journalFilename);              
               if (!IsInsideDirectory(dataTempDir, journalFilename))
               {
                 continue;
@@ -250,7 +250,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
             }
             else if (!string.IsNullOrEmpty(journalFilename))
             {
-              var targetFilename = dataTempDir + "\\" + journalFilename;
+              var targetFilename = Path.Combine(dataTempDir, journalFilename);
               if (!IsInsideDirectory(dataTempDir, targetFilename))
               {
                 continue;

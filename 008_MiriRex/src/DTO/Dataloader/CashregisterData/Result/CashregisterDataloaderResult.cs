@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer;
 using MiriRex.DTO.Dataloader.General;
 
@@ -34,7 +35,7 @@ namespace MiriRex.DTO.Dataloader.CashregisterData.Result
             if (pAddSerialToRootDir)
             {
                 string wSerial = DataProducer.Serial;
-                wTargetDir += "\\" + wSerial + "\\";
+                wTargetDir = Path.Combine(wTargetDir, wSerial) + Path.DirectorySeparatorChar;
             }
             LoadedFiles.CopyTo(wTargetDir);
         }
