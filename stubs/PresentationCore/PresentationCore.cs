@@ -95,6 +95,16 @@ namespace System.Windows.Media
         public static Color LightSalmon => Color.FromArgb(255, 255, 160, 122);
         public static Color LightSlateGray => Color.FromArgb(255, 119, 136, 153);
         public static Color YellowGreen => Color.FromArgb(255, 154, 205, 50);
+        public static Color CadetBlue => Color.FromArgb(255, 95, 158, 160);
+        public static Color CornflowerBlue => Color.FromArgb(255, 100, 149, 237);
+        public static Color DarkOliveGreen => Color.FromArgb(255, 85, 107, 47);
+        public static Color DeepSkyBlue => Color.FromArgb(255, 0, 191, 255);
+        public static Color ForestGreen => Color.FromArgb(255, 34, 139, 34);
+        public static Color LightBlue => Color.FromArgb(255, 173, 216, 230);
+        public static Color Magenta => Color.FromArgb(255, 255, 0, 255);
+        public static Color MediumBlue => Color.FromArgb(255, 0, 0, 205);
+        public static Color Orange => Color.FromArgb(255, 255, 165, 0);
+        public static Color Wheat => Color.FromArgb(255, 245, 222, 179);
         public static Color Transparent => Color.FromArgb(0, 255, 255, 255);
     }
 
@@ -114,5 +124,21 @@ namespace System.Windows.Media
 
     public abstract class ImageSource
     {
+    }
+}
+
+namespace System.Windows.Media.Imaging
+{
+    /// <summary>
+    /// An image from a URI (storage icons); it is not decoded here, only its source is kept.
+    /// </summary>
+    public sealed class BitmapImage : ImageSource
+    {
+        public BitmapImage(Uri pUriSource)
+        {
+            UriSource = pUriSource ?? throw new ArgumentNullException(nameof(pUriSource));
+        }
+
+        public Uri UriSource { get; set; }
     }
 }

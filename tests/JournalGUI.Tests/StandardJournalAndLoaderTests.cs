@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Common_Journal.Converter.ResultParameter;
+using Common_Journal.General.Enumerals;
+using Common_Journal.JournalModels;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current;
+using Common_Journal.JournalModels.General;
+using Common_Journal.Storage;
+using Common_Journal.Storage.General;
+using GUI_Common_Journal.Helper.DataLoader;
+using GUI_Common_Journal.Storage.LocalFileSystem.RemovableDrive;
+using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal;
+using Xunit;
+
+namespace JournalGUI.Tests
+{
+    /// <summary>
+    /// The standard journal view over a journal converted from register bytes (under mono with the WPF stand-ins).
+    /// </summary>
+    public class StandardJournalAndLoaderTests
+    {
+        private static byte[] Record(byte pP1, byte pP2, params string[] pFields)
+        {
+            return new byte[] { pP1, pP2 }.Concat(Encoding.ASCII.GetBytes(string.Join("\t", pFields))).Concat(new byte[] { 0 }).ToArray();
+        }
+
+        /// <summary>Two IXNOVIK department sales, receipts 42 and 43, paid cash.</summary>
+        private static byte[][] Receipts()
+        {
+            return new[] { 42, 43 }.SelectMany(n => new[]
+            {
+                Record(0x01, 0x99, "3", "Anna", "01.12.2026", n.ToString(), "1", "10:15"),
+                Record(0x01, 0x04, "2", "Kuchen", "1", "4.00", "4.00", "2"),
+                Record(0x01, 0x07, "2", "3.74", "0.26", "7%", "4.00"),
+                Record(0x01, 0x06, "CASH", "4.00")
+            }).ToArray();
+        }
+
+        private static DirectoryInfo NewFolder()
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "JGUI_" + Guid.NewGuid().ToString("N")));
+        }
+
+        [Fact]
+        public void StandardJournal_ListsTheConvertedReceipts_AndTheReceiptNumberFilterNarrowsThem()
+        {
+            var file = new FileInfo(Path.Combine(NewFolder().FullName, "JOURNAL1.ej"));
+            File.WriteAllBytes(file.FullName, Receipts().SelectMany(r => r).ToArray());
+            var model = new IXNOVIK();
+            model.SetFiles(new List<FileInfo> { file });
+            model.CreateIndex_Sync();
+            model.Interpret(new InterpretationParameter());
+            var journal = (StandardJournal)model.Convert(new ConversionParameter
+            {
+                SourceModel = model,
+                TargetModel = DatamodelFactory.GetMetadataByType(FiscalDataModel.StandardJournal),
+                InterpretationParameter = new InterpretationParameter()
+            }).ConvertedData;
+
+            var vm = new StandardJournalVM(journal);
+            Assert.Equal(new long[] { 42, 43 }, vm.Receipts.Items.Select(r => r.Model.Header.ReceiptNumber).OrderBy(n => n));
+
+            var filter = vm.Receipts.Filter.ReceiptNumberFilter;
+            filter.FilterActive = true;
+            filter.From = 43;
+            vm.Receipts.Filter.ApplyFilter();
+            Assert.Equal(43, Assert.Single(vm.Receipts.GetVisibleItems()).Model.Header.ReceiptNumber);
+        }
+
+        [Fact]
+        public void DataLoader_ScansTheRemovableMedium_AndListsItsJournal()
+        {
+            var medium = Directory.CreateDirectory(System.Configuration.ConfigurationManager.AppSettings[StorageFactory.RemovableVolumeFolderKey]);
+            File.WriteAllBytes(Path.Combine(medium.FullName, "JOURNAL1.ej"), Receipts().Take(4).SelectMany(r => r).ToArray());
+
+            // the WPF application registers pack: URIs (the storage icons) at start
+            if (!UriParser.IsKnownScheme("pack"))
+                UriParser.Register(new GenericUriParser(GenericUriParserOptions.GenericAuthority), "pack", -1);
+            var loader = new DataLoaderVM(StorageType.RemoveableVolume);
+            Assert.Contains(loader.StorageList.Items, s => s is RemovableDriveStorageVM);
+            loader.ScanForData();
+            for (int i = 0; i < 300 && loader.Results.Items.Count == 0; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+            Assert.IsType<IXNOVIK>(Assert.Single(loader.Results.Items).Data.Model);
+        }
+    }
+}
