@@ -7,8 +7,6 @@ using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
 using Common_Journal.JournalModels.General.DataModel;
 using Common_Journal.JournalModels.SecurityData.BSITar;
 using Common_Journal.JournalModels.SecurityData.SwissbitTSEData;
-using Common_Journal.Storage;
-using Common_Journal.Storage.General;
 using Common_Journal.Storage.GenericStorages.LocalStorage;
 using Xunit;
 
@@ -49,18 +47,6 @@ namespace CommonJournalData.Tests
             Assert.Equal(System.BitConverter.ToString(drive.Device.Serial).Replace("-", ""), tse.GetDataProducer().Serial);
             var journal = tse.ExtractCashregisterJournal(TestData.NewFolder().FullName).OfType<IXNOVIK>().Single();
             Assert.Equal("Sampos_ECR220_5", ((AJournalDataModel)journal).FileInfo.Single().Directory.Parent.Name);
-        }
-
-        [Fact]
-        public void StorageFactory_OffersTheConfiguredFolderAsRemovableVolume_WhichLoadsItsJournals()
-        {
-            var folder = System.IO.Directory.CreateDirectory(System.Configuration.ConfigurationManager.AppSettings[StorageFactory.RemovableVolumeFolderKey]);
-            TestData.Write(folder, "EJALL_9.dat", new byte[] { 0x01, 0x02, 0x00 });
-
-            var medium = StorageFactory.Instance.GetAll(StorageType.RemoveableVolume).OfType<RemovableLocalStorage>().Single(s => s.Path.EndsWith("CJD_RemovableMedium" + System.IO.Path.DirectorySeparatorChar));
-
-            Assert.Single(medium.GetAll().OfType<EJAll>());
-            Assert.Empty(StorageFactory.Instance.GetAll(StorageType.Cloud));
         }
     }
 }

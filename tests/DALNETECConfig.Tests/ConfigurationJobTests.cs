@@ -123,6 +123,27 @@ namespace DALNETECConfig.Tests
         }
 
         [Fact]
+        public void SendOverCom_ToARegisterWithFewerClerksThanTheConfiguration_IsRefused()
+        {
+            var ecr220 = Register(ECRModel.ECR220, "30.27.0", "220-4");
+            var config = DriverFactory.Instance.Read(ecr220, Ecr220Folder(Path.Combine(Root, "big")));
+            string transfer = Ecr220Folder(Path.Combine(Root, "DALNETEC3", "Transfer", "PRGMODE")); // the configuration's files wait here
+            string register = Ecr220Folder(Path.Combine(Root, "Executeables", "1880", "Register", "COM8"));
+            byte[] smode = File.ReadAllBytes(Path.Combine(transfer, "S_MODE.ECR"));
+            smode[2] = 20; // the configuration needs 20 clerks, the register holds 10
+            File.WriteAllBytes(Path.Combine(transfer, "S_MODE.ECR"), smode);
+            smode[2] = 10;
+            File.WriteAllBytes(Path.Combine(register, "S_MODE.ECR"), smode);
+            UseDevices("", 8);
+            try
+            {
+                Assert.Throws<DALNETEC_Core.Exceptions.MemoryAllocationException>(() => ServiceFactory.Instance.ConfigurationTransferService.SendConfiguration(
+                    new SendConfigurationParameter { CashRegister = ecr220, Configuration = config, Medium = ECRCommunicationMedium.Com }));
+            }
+            finally { Directory.Delete(Path.GetDirectoryName(transfer), true); }
+        }
+
+        [Fact]
         public void ExportToExcel_WritesThePlusIntoTheirSheet()
         {
             var ecr120 = Register(ECRModel.ECR120, "02.16", "120-1");

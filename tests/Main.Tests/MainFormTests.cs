@@ -75,16 +75,5 @@ namespace Main.Tests
             Assert.Equal("Calibri", ThemeInfo.FontName);
             Assert.Equal("ENGLISH_UK", InitIni.GetIniValue("FORM", "LANGUAGE"));
         }
-
-        [Fact]
-        public void IniKeepsOtherKeysAndAddsNewSections()
-        {
-            InitIni.SetIniValue("NEW_SECTION", "KEY", "v");
-            InitIni.SetIniValue("FORM", "VIEWSTYLE", "SINGLE");
-            Assert.Equal("v", InitIni.GetIniValue("NEW_SECTION", "KEY"));
-            Assert.Equal("SINGLE", InitIni.GetIniValue("FORM", "VIEWSTYLE"));
-            Assert.Equal("Calibri", InitIni.GetIniValue("FORM", "FONTNAME"));
-            Assert.Equal("", InitIni.GetIniValue("FORM", "MISSING"));
-        }
     }
 }

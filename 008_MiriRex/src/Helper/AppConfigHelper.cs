@@ -29,9 +29,11 @@ namespace MiriRex.Helper
                 case DirectoryType.ECR:
                     return ReadString("Dir_ECRData", true);
                 case DirectoryType.TemporaryData:
-                case DirectoryType.Temp:
                 case DirectoryType.TEMP:
                     return ReadString("Dir_TemporaryData", true);
+                case DirectoryType.Temp:
+                    // The transfer folder: apart from Dir_TemporaryData, which a COM download empties.
+                    return Path.Combine(ReadDirectory(DirectoryType.ApplicationData), "Transfer");
                 case DirectoryType.CashRegisters:
                 case DirectoryType.FileStorage:
                 case DirectoryType.Projects:

@@ -59,7 +59,10 @@ namespace Common_Journal.JournalModels.General.DataModel
 
         public virtual void SetFiles(List<FileInfo> pFiles, bool pFilterFiles = true)
         {
-            throw new NotSupportedException();
+            foreach (var file in pFiles ?? new List<FileInfo>())
+            {
+                SetFiles(file, pFilterFiles);
+            }
         }
 
         public virtual void SetFiles(FileInfo pFile, bool pFilterFiles = true)

@@ -51,9 +51,18 @@ namespace Common_Journal.JournalModels.General.DataModel
         public abstract LogMessages GetLogMessagesByClientID(string pClientID);
 
         public abstract CashregisterJournalList ExtractCashregisterJournal(string pExtractionBasePath = "");
-        public abstract void ExtractCashregisterJournalAsync(string pExtractionBasePath = "");
+        public virtual void ExtractCashregisterJournalAsync(string pExtractionBasePath = "")
+        {
+            if (!JournalExtractorWorker.IsBusy)
+            {
+                JournalExtractorWorker.RunWorkerAsync(pExtractionBasePath);
+            }
+        }
 
-        protected abstract void JournalExtractionDoWork(object pSender, DoWorkEventArgs pE);
+        protected virtual void JournalExtractionDoWork(object pSender, DoWorkEventArgs pE)
+        {
+            pE.Result = ExtractCashregisterJournal(pE.Argument as string);
+        }
 
         /// <summary>
         /// Creates the list on first use; duplicates are not filtered.

@@ -86,18 +86,6 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar
             return Certificates;
         }
 
-        public override void SetFiles(List<FileInfo> pFiles, bool pFilterFiles = true)
-        {
-            if (pFiles == null)
-            {
-                return;
-            }
-            foreach (var file in pFiles)
-            {
-                SetFiles(file, pFilterFiles);
-            }
-        }
-
         /// <summary>
         /// With filtering, only files named like a TAR export are taken.
         /// </summary>
@@ -153,11 +141,6 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar
                 return true;
             }
             return pPara.DateFilter != null && !pPara.DateFilter.Contains(pMessage.ProtocolData.LogTime);
-        }
-
-        public override void InterpretAll()
-        {
-            Interpret(new InterpretationParameter());
         }
 
         /// <summary>
@@ -292,19 +275,6 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar
             }
             AddCashregisterJournalReference(ret);
             return ret;
-        }
-
-        public override void ExtractCashregisterJournalAsync(string pExtractionBasePath = "")
-        {
-            if (!JournalExtractorWorker.IsBusy)
-            {
-                JournalExtractorWorker.RunWorkerAsync(pExtractionBasePath);
-            }
-        }
-
-        protected override void JournalExtractionDoWork(object pSender, DoWorkEventArgs pE)
-        {
-            pE.Result = ExtractCashregisterJournal(pE.Argument as string);
         }
     }
 }

@@ -41,18 +41,6 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData
             return mTar;
         }
 
-        public override void SetFiles(List<FileInfo> pFiles, bool pFilterFiles = true)
-        {
-            if (pFiles == null)
-            {
-                return;
-            }
-            foreach (var file in pFiles)
-            {
-                SetFiles(file, pFilterFiles);
-            }
-        }
-
         public override void SetFiles(FileInfo pFile, bool pFilterFiles = true)
         {
             if (pFile == null || (pFilterFiles && !JournalFileDeterminationHelper.IsSwissbitTSEFile(pFile)))
@@ -74,11 +62,6 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData
         public override void Interpret(InterpretationParameter pPara)
         {
             ToBsiTar().Interpret(pPara);
-        }
-
-        public override void InterpretAll()
-        {
-            ToBsiTar().InterpretAll();
         }
 
         public override DirectoryInfo GetBasePath()
@@ -116,19 +99,6 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData
             var ret = ToBsiTar().ExtractCashregisterJournal(pExtractionBasePath);
             AddCashregisterJournalReference(ret);
             return ret;
-        }
-
-        public override void ExtractCashregisterJournalAsync(string pExtractionBasePath = "")
-        {
-            if (!JournalExtractorWorker.IsBusy)
-            {
-                JournalExtractorWorker.RunWorkerAsync(pExtractionBasePath);
-            }
-        }
-
-        protected override void JournalExtractionDoWork(object pSender, DoWorkEventArgs pE)
-        {
-            pE.Result = ExtractCashregisterJournal(pE.Argument as string);
         }
     }
 }
