@@ -1,6 +1,10 @@
 using MiriRex.DTO.Cashregister;
 using MiriRex.Helper;
+using MiriRex.DTO.Configuration.Metadata;
+using MiriRex.DTO.Configuration.System.Functions;
 using DALNETEC_DataAccessLayer;
+using DALNETEC_DataAccessLayer.Helper;
+using DALNETEC_ECRWrapper;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -164,6 +168,26 @@ namespace DALNETEC_Core.Service
             }
         }
         #endregion
+
+        /// <summary>
+        /// Reads the driver's metadata from the register's configuration folder and adds each
+        /// function's classification, icon and description.
+        /// </summary>
+        public CashregisterProgrammingMetadata GetECRMetadata(CashRegister pCashRegister)
+        {
+            CashregisterProgrammingMetadata result = DriverFactory.Instance.ReadECRMetaData(pCashRegister, DaoDirectoryHelper.GetCashregisterConfigurationPath(pCashRegister));
+            ServiceFactory.Instance.ECRFunctionService.GetFunctionMetadata(result.AvailableFunctions);
+            return result;
+        }
+
+        public FunctionDTO GetECRFunctionByName(CashRegister pRegister, string pFunctionName)
+        {
+            FunctionDTO function = GetECRMetadata(pRegister).GetFunctionByName(pFunctionName);
+            if (function != null) { return function; }
+            ArgumentException e = new ArgumentException("Function not found: " + pFunctionName);
+            Log.Error(e);
+            throw e;
+        }
 
         /// <summary>
         /// Skips registers without a model or serial. Duplicates are kept, and a DAO failure yields

@@ -8,6 +8,7 @@ using Common_Journal.General.Enumerals;
 using DALNETEC_Core.Service;
 using DALNETEC_Core.Service.Configuration;
 using DALNETEC_Core.Service.Transfer;
+using DALNETEC_DataAccessLayer.Helper;
 using DALNETEC_ECRWrapper;
 using Helper_Versioning.DataTypes;
 using MiriRex.DTO.Cashregister;
@@ -179,6 +180,19 @@ namespace DALNETECConfig.Tests
 
             var loaded = ServiceFactory.Instance.TemplateService.GetAll().Single(t => t.ConfigurationName == "Sommer");
             Assert.Equal("12345", loaded.SystemConfiguration.SystemSecurityOptions.ProgrammModePassword);
+        }
+
+        [Fact]
+        public void GetECRFunctionByName_GivesTheRegistersFunctionWithItsMetadata_OrRefusesAnUnknownName()
+        {
+            var ecr220 = Register(ECRModel.ECR220, "30.27.0", "220-5");
+            Ecr220Folder(DaoDirectoryHelper.GetCashregisterConfigurationPath(ecr220));
+            var service = ServiceFactory.Instance.LocalCashRegisterService;
+
+            var card = service.GetECRFunctionByName(ecr220, "Function_Card");
+            Assert.Equal(5, card.ExternalFunctionCode);
+            Assert.Equal(FunctionClassificationType.FunctionClassificationTypes_Payment, card.FunctionMetadata.FunctionClassificationType);
+            Assert.Throws<ArgumentException>(() => service.GetECRFunctionByName(ecr220, "Function_Teleport"));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 namespace DALNETEC_Core.Service.SecurityData
 {
     using Common_Journal.JournalModels.General.DataModel;
+    using CytaNex.IF.LogMessageLink;
     using DALNETEC_Core.Service.ServiceContract;
     using DALNETEC_DataAccessLayer;
 
@@ -23,6 +24,17 @@ namespace DALNETEC_Core.Service.SecurityData
         public ASecurityDataModel Create(ASecurityDataModel pModel)
         {
             return DaoFactory.Instance.SecurityDataDao.Create(pModel);
+        }
+
+        /// <summary>
+        /// The stored data of the range's TSE, or null when the message at either end of the range
+        /// is missing from it.
+        /// </summary>
+        public ASecurityDataModel GetBySignatureCounterRange(LogMessageRange pRange)
+        {
+            ASecurityDataModel model = GetBySerial(pRange.SerialTSE);
+            return model != null && model.GetLogMessageBySignatureCounter(pRange.SigCounterMin) != null
+                && model.GetLogMessageBySignatureCounter(pRange.SigCounterMax) != null ? model : null;
         }
     }
 }

@@ -23,9 +23,19 @@ namespace DALNETEC_Core.Service.ServiceContract
 
         CashRegister GetBySerial(string pSerial);
 
+        /// <summary>
+        /// Returns the programming metadata for the given register.
+        /// </summary>
+        CashregisterProgrammingMetadata GetECRMetadata(CashRegister pCashRegister);
+
         List<string> GetAllSerials();
 
         void DeleteCashregister(CashRegister pCashregister);
+
+        /// <summary>
+        /// Looks up one function of a register by its name.
+        /// </summary>
+        FunctionDTO GetECRFunctionByName(CashRegister pRegister, string pFunctionName);
 
         bool CashRegisterExists(string pRegisterInfoManufacturer, string pRegisterInfoSerial);
 

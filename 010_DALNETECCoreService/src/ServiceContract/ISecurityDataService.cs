@@ -14,5 +14,11 @@ namespace DALNETEC_Core.Service.ServiceContract
         ASecurityDataModel Update(ASecurityDataModel pModel);
 
         ASecurityDataModel Create(ASecurityDataModel pModel);
+
+        /// <summary>
+        /// Finds the security data whose signature counters cover the given range; keys can be
+        /// looked up by serial or by this range.
+        /// </summary>
+        ASecurityDataModel GetBySignatureCounterRange(LogMessageRange pRange);
     }
 }
