@@ -5,8 +5,10 @@
 // counters, takes logo files and answers NACK to anything else.
 //
 //   mono CashRegister.exe [--port 23057] [--password 0000] [--mac 00:00:00:00:00:01] [--model ER-1]
-//                         [--group DESC:COUNT:TOTAL]... [--table CHECK:CLERK:AMOUNT]... [--no-answer] [--dir DIR] [--parent PID]
-// --group adds a group's sales to today's counters, --table an open table (check); --no-answer makes it
+//                         [--group DESC:COUNT:TOTAL]... [--report NAME:DESC[:CODE]:COUNT:TOTAL]... [--table CHECK:CLERK:AMOUNT]...
+//                         [--no-answer] [--dir DIR] [--parent PID]
+// --group adds a group's sales to today's counters, --report a line to today's counters of report NAME
+// (Financial, Time, Plu with the item code, Clerk, ...), --table an open table (check); --no-answer makes it
 // stop answering after the handshake, as a hung register does; --parent makes it end when that process ends.
 using System;
 using System.Collections.Generic;
@@ -15,12 +17,13 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Common.protocolLow;
 
 namespace CashRegister
 {
-    class Group { public string Desc; public int Count; public long Total; }
+    class Group { public string Desc, Code; public int Count; public long Total; }
 
     static class Program
     {
@@ -28,7 +31,8 @@ namespace CashRegister
         static string password = "0000", mac = "00:00:00:00:00:01", model = "NR-400", dir = ".";
         static bool noAnswer;
         static readonly Dictionary<string, byte[]> tables = new Dictionary<string, byte[]>();
-        static List<Group> daily = new List<Group>(), period = new List<Group>();
+        // Today's (X1/Z1) and the period's (X2/Z2) counters of each report, by report name (Group, Financial, Plu, ...).
+        static Dictionary<string, List<Group>> daily = new Dictionary<string, List<Group>>(), period = new Dictionary<string, List<Group>>();
         static List<string[]> openTables = new List<string[]>();
 
         static void Main(string[] args)
@@ -43,10 +47,8 @@ namespace CashRegister
                     case "--model": model = args[++i]; break;
                     case "--dir": dir = args[++i]; break;
                     case "--no-answer": noAnswer = true; break;
-                    case "--group":
-                        string[] g = args[++i].Split(':');
-                        daily.Add(new Group { Desc = g[0], Count = int.Parse(g[1]), Total = long.Parse(g[2]) });
-                        break;
+                    case "--group": AddLine("Group:" + args[++i]); break;
+                    case "--report": AddLine(args[++i]); break;
                     case "--table": openTables.Add(args[++i].Split(':')); break;
                     case "--parent":
                         Process parent = Process.GetProcessById(int.Parse(args[++i]));
@@ -119,41 +121,44 @@ namespace CashRegister
             {
                 case "EthernetCommInfo":
                     return Units(1, w => { foreach (string f in new[] { mac, model, "KB-1", "RECEIPT,1ST", "1.0", "0000", "1" }) Str(w, f); });
-                case "GroupReportX1": return GroupReport(daily, false);
-                case "GroupReportZ1":
-                    byte[] z1 = GroupReport(daily, true);
-                    return z1;
-                case "GroupReportX2": return GroupReport(period, false);
-                case "GroupReportZ2": return GroupReport(period, true);
                 case "OpenTableReportX1":
                 case "OpenTableReportZ1":
                     List<string[]> list = openTables;
                     if (table.EndsWith("Z1")) openTables = new List<string[]>();
                     return Units(list.Count, (w, i) => { Str(w, "TABLE " + list[i][0]); w.Write(int.Parse(list[i][0])); w.Write(int.Parse(list[i][1])); w.Write(long.Parse(list[i][2])); });
             }
+            Match m = Regex.Match(table, "^(\\w+)Report([XZ])([12])$");
+            if (m.Success) return Report(m.Groups[1].Value, m.Groups[3].Value == "2", m.Groups[2].Value == "Z");
             return null;
         }
 
-        /// <summary>Reads the counters; a Z report then clears them (a daily Z adds them to the period first).</summary>
-        static byte[] GroupReport(List<Group> counters, bool reset)
+        static void AddLine(string arg)
         {
-            List<Group> list = counters;
-            byte[] b = Units(list.Count, (w, i) => { Str(w, list[i].Desc); w.Write(list[i].Count); w.Write(list[i].Total); });
+            string[] g = arg.Split(':');
+            if (!daily.ContainsKey(g[0])) daily[g[0]] = new List<Group>();
+            daily[g[0]].Add(new Group { Desc = g[1], Code = g.Length > 4 ? g[2] : null, Count = int.Parse(g[g.Length - 2]), Total = long.Parse(g[g.Length - 1]) });
+        }
+
+        /// <summary>Reads the counters; a Z report then clears them (a daily Z adds them to the period first).</summary>
+        static byte[] Report(string name, bool ofPeriod, bool reset)
+        {
+            List<Group> list;
+            if (!(ofPeriod ? period : daily).TryGetValue(name, out list)) list = new List<Group>();
+            byte[] b = Units(list.Count, (w, i) => { Str(w, list[i].Desc); if (list[i].Code != null) Str(w, list[i].Code); w.Write(list[i].Count); w.Write(list[i].Total); });
             if (reset)
             {
-                if (counters == daily)
+                if (!ofPeriod)
                 {
-                    foreach (Group g in daily)
+                    if (!period.ContainsKey(name)) period[name] = new List<Group>();
+                    foreach (Group g in list)
                     {
-                        Group p = period.Find(x => x.Desc == g.Desc);
-                        if (p == null) period.Add(p = new Group { Desc = g.Desc });
+                        Group p = period[name].Find(x => x.Desc == g.Desc);
+                        if (p == null) period[name].Add(p = new Group { Desc = g.Desc, Code = g.Code });
                         p.Count += g.Count;
                         p.Total += g.Total;
                     }
-                    daily = new List<Group>();
                 }
-                else
-                    period = new List<Group>();
+                (ofPeriod ? period : daily).Remove(name);
             }
             return b;
         }

@@ -11,13 +11,15 @@ namespace Main.Tests
     [Collection("app")]
     public class ReportTests
     {
-        private static void Upload(MainFormV main, string type)
+        private static void Upload(MainFormV main, string type, params Common.Define.ConstDefine.RptCmdList[] reports)
         {
             ReportUpV up = (ReportUpV)main.childForm;
-            int row = (int)Common.Define.ConstDefine.RptCmdList.GROUP;
-            up.dgvList[ReportUpC.RPTCOL_CHKBOX, row].Value = true;
-            up.dgvList[ReportUpC.RPTCOL_TYPE, row].Value = type;
-            up.dgvList.Rows[row].Selected = true;
+            foreach (int row in reports.Length == 0 ? new[] { (int)Common.Define.ConstDefine.RptCmdList.GROUP } : reports.Cast<int>())
+            {
+                up.dgvList[ReportUpC.RPTCOL_CHKBOX, row].Value = true;
+                up.dgvList[ReportUpC.RPTCOL_TYPE, row].Value = type;
+                up.dgvList.Rows[row].Selected = true;
+            }
             up.Controller.PollingReport();
             Register.WaitDone(main);
         }
@@ -53,6 +55,35 @@ namespace Main.Tests
                 MainFormTests.Click(view, "btnExcel");
                 try { Assert.Contains("FOOD,3,12.50", File.ReadAllText(file)); }
                 finally { File.Delete(file); Directory.Delete(path); }
+            }
+        }
+
+        [Fact]
+        public void PluAndTimeReportsAreReadSearchedAndViewedInTheirViewsLayout()
+        {
+            using (new Register("--report Plu:COFFEE:1001:3:750 --report Plu:TEA:1002:1:200 --report Time:10-11:1:250 --report Time:TOTAL:4:1000"))
+            using (MainFormV main = new MainFormV())
+            {
+                main.Show();
+                Register.AddAndConnect(main, "Plu report shop", "Till P");
+                main.ShowChildForm(MainFormV.FormList.ReportUp);
+                Upload(main, "X", Common.Define.ConstDefine.RptCmdList.PLU, Common.Define.ConstDefine.RptCmdList.TIME);
+                Assert.Equal("Till P " + Resources.Language.DescList.SUCCESS + "\r\n", AppFixture.Messages.Last());
+                main.ShowChildForm(MainFormV.FormList.ReportSearch);
+                ReportSearchV search = (ReportSearchV)main.childForm;
+                search.cmbRptList.SelectedIndex = (int)Common.Define.ConstDefine.RptCmdList.PLU;
+                Assert.Equal("X1", search.dgvList[1, 0].Value);
+                ReportViewV view = search.OpenReport(0);
+                Application.DoEvents();
+                Assert.Equal(new object[] { "TEA", "1002", "1", "2.00" }, Enumerable.Range(0, 4).Select(c => view.dgvList[c, 1].Value));
+                Assert.Equal("9.50", view.dgvList[3, 2].Value);
+                // The time report's last line is its total, and each line shows its share of it.
+                main.ShowChildForm(MainFormV.FormList.ReportSearch);
+                search = (ReportSearchV)main.childForm;
+                search.cmbRptList.SelectedIndex = (int)Common.Define.ConstDefine.RptCmdList.TIME;
+                view = search.OpenReport(0);
+                Application.DoEvents();
+                Assert.Equal(new object[] { "10-11", "1", "2.50", "25.00%" }, Enumerable.Range(0, 4).Select(c => view.dgvList[c, 0].Value));
             }
         }
 

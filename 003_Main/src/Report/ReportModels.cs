@@ -18,18 +18,22 @@ namespace Main.Report
     {
         private static SQLiteDatabase db = SQLiteDatabase.getObject();
 
+        /// <summary>The columns of a line: a line of an item report (PLU, stock, best/worst) also carries the item code.</summary>
+        private static string Columns(string _table) { return Coded(_table) ? "DESC, CODE, COUNT, TOTAL" : "DESC, COUNT, TOTAL"; }
+        private static bool Coded(string _table) { return _table == "TB_REP_PLU" || _table.Contains("STOCK") || _table.StartsWith("TB_REP_BEST_WORST"); }
+
         private static void Ensure(string _table)
         {
             using (SQLiteConnection conn = new SQLiteConnection(SQLiteDatabase.DbConnection))
             {
                 conn.Open();
-                using (SQLiteCommand cmd = new SQLiteCommand("CREATE TABLE IF NOT EXISTS " + _table + " (ID INTEGER, STORE_ID INTEGER, REG_ID INTEGER, DATE_TIME TEXT, TYPE TEXT, DESC TEXT, COUNT TEXT, TOTAL TEXT)", conn))
+                using (SQLiteCommand cmd = new SQLiteCommand("CREATE TABLE IF NOT EXISTS " + _table + " (ID INTEGER, STORE_ID INTEGER, REG_ID INTEGER, DATE_TIME TEXT, TYPE TEXT, " + Columns(_table).Replace(",", " TEXT,") + " TEXT)", conn))
                     cmd.ExecuteNonQuery();
             }
         }
 
         public static void ReportUp<TX1, TX2, TZ1, TZ2>(string _table, CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo)
-            where TX1 : DescBasicReport, new() where TX2 : DescBasicReport, new() where TZ1 : DescBasicReport, new() where TZ2 : DescBasicReport, new()
+            where TX1 : new() where TX2 : new() where TZ1 : new() where TZ2 : new()
         {
             try
             {
@@ -52,7 +56,7 @@ namespace Main.Report
             }
         }
 
-        public static void Up<T>(string _table, CommC _comm, int _storeid, int _regid, ConstDefine.RptType _type, string _datetime) where T : DescBasicReport, new()
+        public static void Up<T>(string _table, CommC _comm, int _storeid, int _regid, ConstDefine.RptType _type, string _datetime) where T : new()
         {
             EcrData<T> data = new EcrData<T>();
             _comm.pgmUp<T>(data);
@@ -65,10 +69,14 @@ namespace Main.Report
                 {
                     for (int i = 0; i < data.UnitCount; i++)
                     {
-                        SQLiteDatabase.Insert(cmd, _table, new Dictionary<string, string> {
+                        Dictionary<string, string> row = new Dictionary<string, string> {
                             { "ID", i.ToString() }, { "STORE_ID", _storeid.ToString() }, { "REG_ID", _regid.ToString() },
-                            { "DATE_TIME", _datetime }, { "TYPE", _type.ToString() }, { "DESC", data.DataUnit[i].Description },
-                            { "COUNT", data.DataUnit[i].Count.ToString() }, { "TOTAL", data.DataUnit[i].Total.ToString() } });
+                            { "DATE_TIME", _datetime }, { "TYPE", _type.ToString() } };
+                        DescBasicReport line = data.DataUnit[i] as DescBasicReport;
+                        PluBasicReport plu = data.DataUnit[i] as PluBasicReport;
+                        if (line != null) { row["DESC"] = line.Description; row["COUNT"] = line.Count.ToString(); row["TOTAL"] = line.Total.ToString(); }
+                        else { row["DESC"] = plu.Description; row["CODE"] = plu.Code; row["COUNT"] = plu.Count.ToString(); row["TOTAL"] = plu.Total.ToString(); }
+                        SQLiteDatabase.Insert(cmd, _table, row);
                     }
                     trans.Commit();
                 }
@@ -79,7 +87,7 @@ namespace Main.Report
         {
             Ensure(_table);
             using (SQLiteConnection conn = new SQLiteConnection(SQLiteDatabase.DbConnection))
-            using (SQLiteCommand cmd = new SQLiteCommand("SELECT DESC, COUNT, TOTAL FROM " + _table + " WHERE STORE_ID = @s AND REG_ID = @r AND TYPE = @t AND DATE_TIME = @d ORDER BY ID", conn))
+            using (SQLiteCommand cmd = new SQLiteCommand("SELECT " + (_table.Contains("STOCK") ? "DESC, CODE, COUNT" : Columns(_table)) + " FROM " + _table + " WHERE STORE_ID = @s AND REG_ID = @r AND TYPE = @t AND DATE_TIME = @d ORDER BY ID", conn))
             {
                 cmd.Parameters.AddWithValue("@s", _storeid);
                 cmd.Parameters.AddWithValue("@r", _regid);
@@ -87,6 +95,13 @@ namespace Main.Report
                 cmd.Parameters.AddWithValue("@d", _rptInfo.DateTime ?? "");
                 DataTable dt = new DataTable();
                 using (SQLiteDataAdapter adapter = new SQLiteDataAdapter(cmd)) adapter.Fill(dt);
+                if (_table == "TB_REP_TIME" || _table == "TB_REP_DAY")
+                {
+                    // The last line is the report's total; each line's rate is its share of it, in hundredths of a percent.
+                    dt.Columns.Add("RATE");
+                    long sum = dt.Rows.Count > 0 ? Convert.ToInt64(dt.Rows[dt.Rows.Count - 1]["TOTAL"]) : 0;
+                    foreach (DataRow row in dt.Rows) row["RATE"] = sum == 0 ? 0 : Convert.ToInt64(row["TOTAL"]) * 10000 / sum;
+                }
                 return dt;
             }
         }
@@ -108,7 +123,7 @@ namespace Main.Report
         public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
     }
 
-    /// <summary>The plu report as the register sends it: description, count and total per line.</summary>
+    /// <summary>The plu report as the register sends it: description, code, count and total per line.</summary>
     class PluReportM
     {
         const string tableName = "TB_REP_PLU";
@@ -143,7 +158,7 @@ namespace Main.Report
         }
     }
 
-    /// <summary>The stock report as the register sends it: description, count and total per line.</summary>
+    /// <summary>The stock report as the register sends it: description, code and count per line.</summary>
     class StockReportM
     {
         const string tableName = "TB_REP_STOCK";
@@ -159,7 +174,7 @@ namespace Main.Report
         public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
     }
 
-    /// <summary>The minimumstock report as the register sends it: description, count and total per line.</summary>
+    /// <summary>The minimumstock report as the register sends it: description, code and count per line.</summary>
     class MinimumStockReportM
     {
         const string tableName = "TB_REP_MINIMUM_STOCK";

@@ -49,6 +49,12 @@ namespace Main.Report
             switch (_report)
             {
                 case ConstDefine.RptCmdList.GROUP: return "TB_REP_GROUP";
+                // These reports have a short alias in the enum too, which Enum.GetName may give instead.
+                case ConstDefine.RptCmdList.FINANCIAL: return "TB_REP_FINANCIAL";
+                case ConstDefine.RptCmdList.TIME: return "TB_REP_TIME";
+                case ConstDefine.RptCmdList.STOCK: return "TB_REP_STOCK";
+                case ConstDefine.RptCmdList.TRAIN_FINANCIAL: return "TB_REP_TRAIN_FINANCIAL";
+                case ConstDefine.RptCmdList.MINIMUM_STOCK: return "TB_REP_MINIMUM_STOCK";
                 case ConstDefine.RptCmdList.OPEN_TABLE_LIST: return "TB_REP_OPEN_TABLE";
                 case ConstDefine.RptCmdList.BEST_PLU_SALE:
                 case ConstDefine.RptCmdList.BEST_PLU_QTY:

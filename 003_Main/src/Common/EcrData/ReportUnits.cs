@@ -22,6 +22,15 @@ namespace Common.EcrData.Report
         public long Amount;
     }
 
+    /// <summary>A PLU report line: the item's name and code, its count and total.</summary>
+    public class PluBasicReport
+    {
+        public string Description = "";
+        public string Code = "";
+        public int Count;
+        public long Total;
+    }
+
     public class OpenTableReportX1 : OpenTableReport { }
     public class OpenTableReportZ1 : OpenTableReport { }
 }
@@ -36,26 +45,26 @@ namespace Common.EcrData.Report
     public class TimeReportX2 : DescBasicReport { }
     public class TimeReportZ1 : DescBasicReport { }
     public class TimeReportZ2 : DescBasicReport { }
-    public class PluReportX1 : DescBasicReport { }
-    public class PluReportX2 : DescBasicReport { }
-    public class PluReportZ1 : DescBasicReport { }
-    public class PluReportZ2 : DescBasicReport { }
+    public class PluReportX1 : PluBasicReport { }
+    public class PluReportX2 : PluBasicReport { }
+    public class PluReportZ1 : PluBasicReport { }
+    public class PluReportZ2 : PluBasicReport { }
     public class ClerkReportX1 : DescBasicReport { }
     public class ClerkReportX2 : DescBasicReport { }
     public class ClerkReportZ1 : DescBasicReport { }
     public class ClerkReportZ2 : DescBasicReport { }
-    public class StockReportX1 : DescBasicReport { }
-    public class StockReportX2 : DescBasicReport { }
-    public class StockReportZ1 : DescBasicReport { }
-    public class StockReportZ2 : DescBasicReport { }
+    public class StockReportX1 : PluBasicReport { }
+    public class StockReportX2 : PluBasicReport { }
+    public class StockReportZ1 : PluBasicReport { }
+    public class StockReportZ2 : PluBasicReport { }
     public class TrainFinancialReportX1 : DescBasicReport { }
     public class TrainFinancialReportX2 : DescBasicReport { }
     public class TrainFinancialReportZ1 : DescBasicReport { }
     public class TrainFinancialReportZ2 : DescBasicReport { }
-    public class MinimumStockReportX1 : DescBasicReport { }
-    public class MinimumStockReportX2 : DescBasicReport { }
-    public class MinimumStockReportZ1 : DescBasicReport { }
-    public class MinimumStockReportZ2 : DescBasicReport { }
+    public class MinimumStockReportX1 : PluBasicReport { }
+    public class MinimumStockReportX2 : PluBasicReport { }
+    public class MinimumStockReportZ1 : PluBasicReport { }
+    public class MinimumStockReportZ2 : PluBasicReport { }
     public class EjReportX1 : DescBasicReport { }
     public class EjReportX2 : DescBasicReport { }
     public class EjReportZ1 : DescBasicReport { }
@@ -72,12 +81,12 @@ namespace Common.EcrData.Report
     public class MixMatchReportX2 : DescBasicReport { }
     public class MixMatchReportZ1 : DescBasicReport { }
     public class MixMatchReportZ2 : DescBasicReport { }
-    public class BestPluSaleReportX1 : DescBasicReport { }
-    public class BestPluSaleReportX2 : DescBasicReport { }
-    public class BestPluQtyReportX1 : DescBasicReport { }
-    public class BestPluQtyReportX2 : DescBasicReport { }
-    public class WorstPluSaleReportX1 : DescBasicReport { }
-    public class WorstPluSaleReportX2 : DescBasicReport { }
-    public class WorstPluQtyReportX1 : DescBasicReport { }
-    public class WorstPluQtyReportX2 : DescBasicReport { }
+    public class BestPluSaleReportX1 : PluBasicReport { }
+    public class BestPluSaleReportX2 : PluBasicReport { }
+    public class BestPluQtyReportX1 : PluBasicReport { }
+    public class BestPluQtyReportX2 : PluBasicReport { }
+    public class WorstPluSaleReportX1 : PluBasicReport { }
+    public class WorstPluSaleReportX2 : PluBasicReport { }
+    public class WorstPluQtyReportX1 : PluBasicReport { }
+    public class WorstPluQtyReportX2 : PluBasicReport { }
 }
