@@ -8,7 +8,8 @@
 //                         [--group DESC:COUNT:TOTAL]... [--report NAME:DESC[:CODE]:COUNT:TOTAL]... [--table CHECK:CLERK:AMOUNT]...
 //                         [--no-answer] [--dir DIR] [--parent PID]
 // --group adds a group's sales to today's counters, --report a line to today's counters of report NAME
-// (Financial, Time, Plu with the item code, Clerk, ...), --table an open table (check); --no-answer makes it
+// (Financial, Time, Plu with the item code, Clerk: a clerk with an empty code, then the items it sold with
+// theirs, ...), --table an open table (check); --no-answer makes it
 // stop answering after the handshake, as a hung register does; --parent makes it end when that process ends.
 using System;
 using System.Collections.Generic;

@@ -88,6 +88,42 @@ namespace Main.Tests
         }
 
         [Fact]
+        public void FinancialReportIsViewedInTheRegistersLayoutAndClerkReportWithItsItems()
+        {
+            using (new Register("--report \"Financial:LINE 00:1:100\" --report \"Financial:NET SALES:4:1000\" --report \"Financial:GRAND TOTAL:4:1200\" --report Clerk:ANNA::3:900 --report Clerk:COFFEE:1001:2:500 --report Clerk:BOB::1:100 --report Clerk:TEA:1002:1:100"))
+            using (MainFormV main = new MainFormV())
+            {
+                main.Show();
+                EcrInfo ecr = Register.AddAndConnect(main, "Financial shop", "Till F");
+                // The clerk's items are named as in the register's item table where their code is there.
+                Common.EcrData.EcrData<Common.EcrData.Program.Plu> plu = new Common.EcrData.EcrData<Common.EcrData.Program.Plu>();
+                plu.AddUnit(new Common.EcrData.Program.Plu { PluCode = 1002, Description = "GREEN TEA" });
+                Program.PluM.InsertData(plu, ecr.StoreId, ecr.RegId);
+                main.ShowChildForm(MainFormV.FormList.ReportUp);
+                Upload(main, "X", Common.Define.ConstDefine.RptCmdList.FINANCIAL, Common.Define.ConstDefine.RptCmdList.CLERK);
+                main.ShowChildForm(MainFormV.FormList.ReportSearch);
+                ReportSearchV search = (ReportSearchV)main.childForm;
+                search.cmbRptList.SelectedIndex = (int)Common.Define.ConstDefine.RptCmdList.FINANCIAL;
+                ReportViewV view = search.OpenReport(0);
+                Application.DoEvents();
+                Assert.Equal(new object[] { "NET SALES", "4", "10.00" }, Enumerable.Range(0, 3).Select(c => view.dgvList[c, 21].Value));
+                int last = view.dgvList.RowCount - 1;
+                Assert.Equal(new object[] { "AVERAGE", "2.50", Resources.Language.DescList.GRAND_TOTAL, "12.00" },
+                    new[] { view.dgvList[0, last - 1].Value, view.dgvList[2, last - 1].Value, view.dgvList[0, last].Value, view.dgvList[2, last].Value });
+
+                main.ShowChildForm(MainFormV.FormList.ReportSearch);
+                search = (ReportSearchV)main.childForm;
+                search.cmbRptList.SelectedIndex = (int)Common.Define.ConstDefine.RptCmdList.CLERK;
+                view = search.OpenReport(0);
+                Application.DoEvents();
+                view.cmbClerk.SelectedIndex = 1;
+                Application.DoEvents();
+                Assert.Equal(new object[] { "BOB", "GREEN TEA", Resources.Language.DescList.TOTAL }, new[] { 0, 2, 3 }.Select(r => view.dgvList[0, r].Value));
+                Assert.Equal("1.00", view.dgvList[2, 3].Value);
+            }
+        }
+
+        [Fact]
         public void UploadWithNoRegisterTickedWarns()
         {
             using (MainFormV main = new MainFormV())

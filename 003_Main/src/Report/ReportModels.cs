@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Common;
 using Common.Define;
 using Common.EcrData;
@@ -20,7 +21,7 @@ namespace Main.Report
 
         /// <summary>The columns of a line: a line of an item report (PLU, stock, best/worst) also carries the item code.</summary>
         private static string Columns(string _table) { return Coded(_table) ? "DESC, CODE, COUNT, TOTAL" : "DESC, COUNT, TOTAL"; }
-        private static bool Coded(string _table) { return _table == "TB_REP_PLU" || _table.Contains("STOCK") || _table.StartsWith("TB_REP_BEST_WORST"); }
+        private static bool Coded(string _table) { return _table == "TB_REP_PLU" || _table == "TB_REP_CLERK" || _table.Contains("STOCK") || _table.StartsWith("TB_REP_BEST_WORST"); }
 
         private static void Ensure(string _table)
         {
@@ -105,6 +106,17 @@ namespace Main.Report
                 return dt;
             }
         }
+        /// <summary>
+        /// A financial report in the register's layout: every line of its financial descriptions
+        /// (TB_LOGO_DESC_FINANCIAL) in order, with the count and total of the report line of that name.
+        /// </summary>
+        public static DataTable SelectLayout(string _table, int _storeid, int _regid, ReportInfo _rptInfo)
+        {
+            Ensure(_table);
+            return db.GetDataTable("SELECT L.DESC, IFNULL(R.COUNT, 0) AS COUNT, IFNULL(R.TOTAL, 0) AS TOTAL FROM TB_LOGO_DESC_FINANCIAL L LEFT JOIN " + _table +
+                " R ON R.DESC = L.DESC AND R.STORE_ID = L.STORE_ID AND R.REG_ID = L.REG_ID AND R.TYPE = @p2 AND R.DATE_TIME = @p3 WHERE L.STORE_ID = @p0 AND L.REG_ID = @p1 ORDER BY L.ID;",
+                _storeid, _regid, _rptInfo.Type.ToString(), _rptInfo.DateTime ?? "");
+        }
     }
 
     /// <summary>The financial report as the register sends it: description, count and total per line.</summary>
@@ -112,7 +124,7 @@ namespace Main.Report
     {
         const string tableName = "TB_REP_FINANCIAL";
         public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo) { DescReport.ReportUp<FinancialReportX1, FinancialReportX2, FinancialReportZ1, FinancialReportZ2>(tableName, _comm, _storeid, _regid, _rptInfo); }
-        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
+        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectLayout(tableName, _storeid, _regid, _rptInfo); }
     }
 
     /// <summary>The time report as the register sends it: description, count and total per line.</summary>
@@ -131,31 +143,47 @@ namespace Main.Report
         public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
     }
 
-    /// <summary>The clerk report as the register sends it: description, count and total per line.</summary>
+    /// <summary>
+    /// The clerk report as the register sends it: a line per clerk (no code), each followed by the items
+    /// that clerk sold (with their code).
+    /// </summary>
     class ClerkReportM
     {
         const string tableName = "TB_REP_CLERK";
+        private static SQLiteDatabase db = SQLiteDatabase.getObject();
         public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo) { DescReport.ReportUp<ClerkReportX1, ClerkReportX2, ClerkReportZ1, ClerkReportZ2>(tableName, _comm, _storeid, _regid, _rptInfo); }
         public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
 
-        /// <summary>The clerks of the report: one line per clerk.</summary>
-        public static DataTable SelectClkDescTable(int _storeid, int _regid, ReportInfo _rptInfo) { return SelectReport(_storeid, _regid, _rptInfo); }
-
-        /// <summary>The line of the clerk at _index in SelectClkDescTable.</summary>
-        public static DataTable SelectReport(int _storeid, int _regid, int _index, ReportInfo _rptInfo)
+        /// <summary>
+        /// The lines of the clerk at _index (-1: every clerk) with description, count and total: the
+        /// clerk's own line, or the items it sold, named as in the register's item table (TB_PLU) where
+        /// their code is there.
+        /// </summary>
+        private static DataTable Select(int _storeid, int _regid, int _index, ReportInfo _rptInfo, bool _items)
         {
             DataTable all = SelectReport(_storeid, _regid, _rptInfo);
-            DataTable one = all.Clone();
-            if (_index >= 0 && _index < all.Rows.Count) one.ImportRow(all.Rows[_index]);
-            return one;
-        }
-
-        /// <summary>The items sold by the clerk at _index: this register's clerk report carries none, so the list is empty.</summary>
-        public static DataTable SelectClkRepPluCode(int _storeid, int _regid, int _index, ReportInfo _rptInfo)
-        {
-            DataTable dt = SelectReport(_storeid, _regid, _index, _rptInfo).Clone();
+            DataTable dt = all.Clone();
+            dt.Columns.Remove("CODE");
+            int clerk = -1;
+            foreach (DataRow row in all.Rows)
+            {
+                string code = row["CODE"].ToString();
+                if (code == "") clerk++;
+                if ((code != "") != _items || (_index >= 0 && clerk != _index)) continue;
+                object desc = _items ? db.GetDataTable("SELECT DESC FROM TB_PLU WHERE STORE_ID = @p0 AND REG_ID = @p1 AND CODE = @p2;", _storeid, _regid, code).Rows.Cast<DataRow>().Select(r => r[0]).FirstOrDefault() : null;
+                dt.Rows.Add(desc ?? row["DESC"], row["COUNT"], row["TOTAL"]);
+            }
             return dt;
         }
+
+        /// <summary>The clerks of the report: one line per clerk.</summary>
+        public static DataTable SelectClkDescTable(int _storeid, int _regid, ReportInfo _rptInfo) { return Select(_storeid, _regid, -1, _rptInfo, false); }
+
+        /// <summary>The line of the clerk at _index in SelectClkDescTable.</summary>
+        public static DataTable SelectReport(int _storeid, int _regid, int _index, ReportInfo _rptInfo) { return Select(_storeid, _regid, _index, _rptInfo, false); }
+
+        /// <summary>The items sold by the clerk at _index.</summary>
+        public static DataTable SelectClkRepPluCode(int _storeid, int _regid, int _index, ReportInfo _rptInfo) { return Select(_storeid, _regid, _index, _rptInfo, true); }
     }
 
     /// <summary>The stock report as the register sends it: description, code and count per line.</summary>
@@ -171,7 +199,7 @@ namespace Main.Report
     {
         const string tableName = "TB_REP_TRAIN_FINANCIAL";
         public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo) { DescReport.ReportUp<TrainFinancialReportX1, TrainFinancialReportX2, TrainFinancialReportZ1, TrainFinancialReportZ2>(tableName, _comm, _storeid, _regid, _rptInfo); }
-        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectReport(tableName, _storeid, _regid, _rptInfo); }
+        public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _rptInfo) { return DescReport.SelectLayout(tableName, _storeid, _regid, _rptInfo); }
     }
 
     /// <summary>The minimumstock report as the register sends it: description, code and count per line.</summary>

@@ -49,10 +49,10 @@ namespace Common.EcrData.Report
     public class PluReportX2 : PluBasicReport { }
     public class PluReportZ1 : PluBasicReport { }
     public class PluReportZ2 : PluBasicReport { }
-    public class ClerkReportX1 : DescBasicReport { }
-    public class ClerkReportX2 : DescBasicReport { }
-    public class ClerkReportZ1 : DescBasicReport { }
-    public class ClerkReportZ2 : DescBasicReport { }
+    public class ClerkReportX1 : PluBasicReport { }
+    public class ClerkReportX2 : PluBasicReport { }
+    public class ClerkReportZ1 : PluBasicReport { }
+    public class ClerkReportZ2 : PluBasicReport { }
     public class StockReportX1 : PluBasicReport { }
     public class StockReportX2 : PluBasicReport { }
     public class StockReportZ1 : PluBasicReport { }
