@@ -24,7 +24,8 @@ using Common.protocolLow;
 
 namespace CashRegister
 {
-    class Group { public string Desc, Code; public int Count; public long Total; }
+    // Owner: the clerk whose block a line of the clerk report is in (the clerk's own line included).
+    class Group { public string Desc, Code, Owner; public int Count; public long Total; }
 
     static class Program
     {
@@ -137,7 +138,9 @@ namespace CashRegister
         {
             string[] g = arg.Split(':');
             if (!daily.ContainsKey(g[0])) daily[g[0]] = new List<Group>();
-            daily[g[0]].Add(new Group { Desc = g[1], Code = g.Length > 4 ? g[2] : null, Count = int.Parse(g[g.Length - 2]), Total = long.Parse(g[g.Length - 1]) });
+            List<Group> lines = daily[g[0]];
+            string code = g.Length > 4 ? g[2] : null;
+            lines.Add(new Group { Desc = g[1], Code = code, Owner = code == "" ? g[1] : lines.Count > 0 ? lines[lines.Count - 1].Owner : null, Count = int.Parse(g[g.Length - 2]), Total = long.Parse(g[g.Length - 1]) });
         }
 
         /// <summary>Reads the counters; a Z report then clears them (a daily Z adds them to the period first).</summary>
@@ -153,8 +156,9 @@ namespace CashRegister
                     if (!period.ContainsKey(name)) period[name] = new List<Group>();
                     foreach (Group g in list)
                     {
-                        Group p = period[name].Find(x => x.Desc == g.Desc);
-                        if (p == null) period[name].Add(p = new Group { Desc = g.Desc, Code = g.Code });
+                        Group p = period[name].Find(x => x.Desc == g.Desc && x.Owner == g.Owner);
+                        int at = period[name].FindLastIndex(x => x.Owner == g.Owner);
+                        if (p == null) period[name].Insert(at < 0 ? period[name].Count : at + 1, p = new Group { Desc = g.Desc, Code = g.Code, Owner = g.Owner });
                         p.Count += g.Count;
                         p.Total += g.Total;
                     }
