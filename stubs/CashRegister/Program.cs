@@ -157,8 +157,11 @@ namespace CashRegister
                     foreach (Group g in list)
                     {
                         Group p = period[name].Find(x => x.Desc == g.Desc && x.Owner == g.Owner);
-                        int at = period[name].FindLastIndex(x => x.Owner == g.Owner);
-                        if (p == null) period[name].Insert(at < 0 ? period[name].Count : at + 1, p = new Group { Desc = g.Desc, Code = g.Code, Owner = g.Owner });
+                        if (p == null)
+                        {
+                            int at = period[name].FindLastIndex(x => x.Owner == g.Owner);
+                            period[name].Insert(at < 0 ? period[name].Count : at + 1, p = new Group { Desc = g.Desc, Code = g.Code, Owner = g.Owner });
+                        }
                         p.Count += g.Count;
                         p.Total += g.Total;
                     }
