@@ -19,6 +19,7 @@ namespace PelveNo
 
 
         public DateTime Current { get; set; }
+        public event EventHandler Ticked;
         private bool Synctime { get; set; }
 
         #endregion Properties
@@ -44,6 +45,7 @@ namespace PelveNo
             // Each tick adds exactly one second, whatever the interval, and late dispatcher ticks
             // are never made up, so Current can fall behind real time.
             Current = Current.AddSeconds(1);
+            Ticked?.Invoke(this, EventArgs.Empty);
         }
 
 

@@ -12,6 +12,7 @@ using Common_Journal.JournalModels.General;
 using Common_Journal.Storage;
 using Common_Journal.Storage.General;
 using GUI_Common_Journal.Helper.DataLoader;
+using GUI_Common_Journal.JournalModels;
 using GUI_Common_Journal.Storage.LocalFileSystem.RemovableDrive;
 using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal;
 using Xunit;
@@ -28,12 +29,12 @@ namespace JournalGUI.Tests
             return new byte[] { pP1, pP2 }.Concat(Encoding.ASCII.GetBytes(string.Join("\t", pFields))).Concat(new byte[] { 0 }).ToArray();
         }
 
-        /// <summary>Two IXNOVIK department sales, receipts 42 and 43, paid cash.</summary>
-        private static byte[][] Receipts()
+        /// <summary>IXNOVIK department sales paid cash, receipt n of (n - 41).12.2026.</summary>
+        private static byte[][] Receipts(params int[] pNumbers)
         {
-            return new[] { 42, 43 }.SelectMany(n => new[]
+            return pNumbers.SelectMany(n => new[]
             {
-                Record(0x01, 0x99, "3", "Anna", "01.12.2026", n.ToString(), "1", "10:15"),
+                Record(0x01, 0x99, "3", "Anna", (n - 41).ToString("00") + ".12.2026", n.ToString(), "1", "10:15"),
                 Record(0x01, 0x04, "2", "Kuchen", "1", "4.00", "4.00", "2"),
                 Record(0x01, 0x07, "2", "3.74", "0.26", "7%", "4.00"),
                 Record(0x01, 0x06, "CASH", "4.00")
@@ -46,23 +47,38 @@ namespace JournalGUI.Tests
             return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "JGUI_" + Guid.NewGuid().ToString("N")));
         }
 
-        [Fact]
-        public void StandardJournal_ListsTheConvertedReceipts_AndTheReceiptNumberFilterNarrowsThem()
+        private static IXNOVIK Ixnovik(params int[] pNumbers)
         {
             var file = new FileInfo(Path.Combine(NewFolder().FullName, "JOURNAL1.ej"));
-            File.WriteAllBytes(file.FullName, Receipts().SelectMany(r => r).ToArray());
+            File.WriteAllBytes(file.FullName, Receipts(pNumbers).SelectMany(r => r).ToArray());
             var model = new IXNOVIK();
             model.SetFiles(new List<FileInfo> { file });
             model.CreateIndex_Sync();
             model.Interpret(new InterpretationParameter());
+            return model;
+        }
+
+        private static StandardJournalVM Journal(params int[] pNumbers)
+        {
+            var model = Ixnovik(pNumbers);
             var journal = (StandardJournal)model.Convert(new ConversionParameter
             {
                 SourceModel = model,
                 TargetModel = DatamodelFactory.GetMetadataByType(FiscalDataModel.StandardJournal),
                 InterpretationParameter = new InterpretationParameter()
             }).ConvertedData;
+            return new StandardJournalVM(journal);
+        }
 
-            var vm = new StandardJournalVM(journal);
+        private static IEnumerable<long> Visible(StandardJournalVM pJournal)
+        {
+            return pJournal.Receipts.GetVisibleItems().Select(r => r.Model.Header.ReceiptNumber).OrderBy(n => n);
+        }
+
+        [Fact]
+        public void StandardJournal_ListsTheConvertedReceipts_AndTheReceiptNumberFilterNarrowsThem()
+        {
+            var vm = Journal(42, 43);
             Assert.Equal(new long[] { 42, 43 }, vm.Receipts.Items.Select(r => r.Model.Header.ReceiptNumber).OrderBy(n => n));
 
             var filter = vm.Receipts.Filter.ReceiptNumberFilter;
@@ -73,10 +89,38 @@ namespace JournalGUI.Tests
         }
 
         [Fact]
+        public void DateFilter_HidesTheReceiptsOutsideItsDays_AndEachRunStartsFromAllReceipts()
+        {
+            var vm = Journal(42, 43, 44, 45);
+            var filter = vm.Receipts.Filter.DateFilter;
+            filter.FilterActive = true;
+            filter.Start = new DateTime(2026, 12, 2);
+            filter.End = new DateTime(2026, 12, 3);
+            vm.Receipts.Filter.ApplyFilter();
+            Assert.Equal(new long[] { 43, 44 }, Visible(vm));
+
+            filter.Start = new DateTime(2026, 12, 1);
+            filter.End = new DateTime(2026, 12, 4);
+            vm.Receipts.Filter.ApplyFilter();
+            Assert.Equal(new long[] { 42, 43, 44, 45 }, Visible(vm));
+        }
+
+        [Fact]
+        public void Validator_RunSelectedTests_ShowsTheTestsOfTheRun()
+        {
+            var validator = JournalVMFactory.Build(Ixnovik(42, 43)).Validator;
+            var done = new System.Threading.ManualResetEventSlim();
+            validator.ValidationWorker.RunWorkerCompleted += (s, e) => done.Set();
+            validator.RunSelectedTestsCommand.Execute(null);
+            Assert.True(done.Wait(60000));
+            Assert.Equal(validator.Owner.Model.ValidationTestsRun, validator.Tests.Items.Select(t => t.Model));
+        }
+
+        [Fact]
         public void DataLoader_ScansTheRemovableMedium_AndListsItsJournal()
         {
             var medium = Directory.CreateDirectory(System.Configuration.ConfigurationManager.AppSettings[StorageFactory.RemovableVolumeFolderKey]);
-            File.WriteAllBytes(Path.Combine(medium.FullName, "JOURNAL1.ej"), Receipts().Take(4).SelectMany(r => r).ToArray());
+            File.WriteAllBytes(Path.Combine(medium.FullName, "JOURNAL1.ej"), Receipts(42).SelectMany(r => r).ToArray());
 
             // the WPF application registers pack: URIs (the storage icons) at start
             if (!UriParser.IsKnownScheme("pack"))

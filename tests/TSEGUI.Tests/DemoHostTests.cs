@@ -6,6 +6,7 @@ using CytaNex.TSE;
 using CytaNex.TSE.CashregisterTSE;
 using MD_TSE_GUI.VM;
 using MD_TSE_GUI.VM.Host;
+using MD_TSE_GUI.VM.Host.Clock;
 using MD_TSE_GUI.VM.Host.CRFunctions.Helper;
 using MD_TSE_GUI.VM.Host.CRFunctions.Registration.Tables;
 using MD_TSE_GUI.VM.Host.HostStatus;
@@ -85,6 +86,17 @@ namespace TSEGUI.Tests
 
             host.ServiceMode.TSEUtilityMenu.SyncTimeCommand.Execute(null);
             Assert.Equal(host.HostState.HostClock.DateTime, host.ServiceMode.TSEUtilityMenu.LastTimeSync);
+        }
+
+        [Fact]
+        public void TheClockTellsItsViewOnEachTick()
+        {
+            ClockVM clock = new ClockVM();
+            int changes = 0;
+            clock.PropertyChanged += (s, e) => changes += e.PropertyName == nameof(ClockVM.DateTime) ? 1 : 0;
+            clock.Set(new DateTime(2026, 12, 1, 10, 0, 0));
+            TSEViewModelTests.PumpUntil(() => changes > 2);
+            Assert.True(changes > 2);
         }
 
         [Fact]

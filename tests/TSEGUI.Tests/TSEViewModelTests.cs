@@ -13,6 +13,7 @@ using CytaNex.UserAuth;
 using TSE_GUICommon.Commands;
 using TSE_GUICommon.Commands.AdditionalCommands.Connect.Para;
 using TSE_GUICommon.Commands.AdditionalCommands.GetTSEInfo;
+using TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.Update;
 using TSE_GUICommon.Commands.General;
 using TSE_GUICommon.Export;
 using TSE_GUICommon.SpecificTSE;
@@ -74,7 +75,7 @@ namespace TSEGUI.Tests
         /// <summary>
         /// Runs the dispatcher, as the GUI thread does, until pDone returns true (at most 60 s).
         /// </summary>
-        private static void PumpUntil(Func<bool> pDone)
+        internal static void PumpUntil(Func<bool> pDone)
         {
             DispatcherFrame frame = new DispatcherFrame();
             DateTime end = DateTime.Now.AddSeconds(60);
@@ -120,6 +121,25 @@ namespace TSEGUI.Tests
 
             TSEInfoResultVM info = Assert.IsType<TSEInfoResultVM>(result.Result);
             Assert.Equal(mDrive.Device.Serial, info.SerialTSE.Model.ToArray());
+        }
+
+        [Fact]
+        public void TransactionUpdateRunsFromTheCommandList()
+        {
+            Connect();
+            var start = mTse.Model.StartTransaction(new TransactionStartParameter
+            {
+                ClientID = "KASSE1", ProcessType = new ProcessDataDataType(AoProcessDataType.Kassenbeleg)
+            });
+            CommandListVM all = mTse.GetAllCommands();
+            all.SelectedItem = all.GetByName(CommandNames.TransactionUpdate);
+            var para = (UpdateTransactionParameterVM)all.SelectedItem.Parameter;
+            para.ClientID = "KASSE1";
+            para.TransactionID = start.TransactionNumber;
+
+            all.FireSelectedCommand.Execute(null);
+            Assert.False(all.SelectedItem.ErrorExists);
+            Assert.IsType<UpdateTransactionResultVM>(all.SelectedItem.Result);
         }
 
         [Fact]

@@ -118,10 +118,16 @@ namespace GUI_Common_Journal.JournalModels.General.Validation.Validator
 
         /// <summary>
         /// RunWorkerCompleted is raised on the thread that started the worker, so Tests can be
-        /// updated here. A null result leaves the current tests untouched.
+        /// updated here. A failed run is logged; it and a null result leave the current tests
+        /// untouched.
         /// </summary>
         private void ValidationWorkerCompleted(object pSender, RunWorkerCompletedEventArgs pE)
         {
+            if (pE != null && pE.Error != null)
+            {
+                Log.Error("Validation failed", pE.Error);
+                return;
+            }
             if (pE == null || pE.Result == null)
             {
                 return;
@@ -132,6 +138,7 @@ namespace GUI_Common_Journal.JournalModels.General.Validation.Validator
             var result = pE.Result as ValidationTestList;
             if (this.Tests != null)
             {
+                this.Tests.Clear();
                 this.Tests.SetValues(result);
             }
             else
@@ -157,7 +164,7 @@ namespace GUI_Common_Journal.JournalModels.General.Validation.Validator
                 return;
             }
 
-            modelValidationParameter.ModelToValidate.RunValidationTests(modelValidationParameter);
+            pE.Result = modelValidationParameter.ModelToValidate.RunValidationTests(modelValidationParameter);
         }
 
         public RelayCommand RunSelectedTestsCommand

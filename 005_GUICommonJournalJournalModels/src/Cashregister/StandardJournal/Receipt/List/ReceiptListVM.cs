@@ -452,7 +452,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
         /// <summary>
         /// Sets all <see cref="AReceiptVM"/>s visibilty to <see cref="Visibility.Visible"/>
         /// </summary>
-        private void SetAllVisible()
+        public void SetAllVisible()
         {
             if (Items != null)
             {

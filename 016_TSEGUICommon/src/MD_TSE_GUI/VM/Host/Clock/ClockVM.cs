@@ -27,6 +27,7 @@ namespace MD_TSE_GUI.VM.Host.Clock
         public void SetValues(PelveNo.Clock pModel)
         {
             Model = pModel;
+            if (pModel != null) pModel.Ticked += (s, e) => ThrowPropertyChangedEvent(nameof(DateTime));
             ThrowPropertyChangedEvent(nameof(DateTime));
         }
 

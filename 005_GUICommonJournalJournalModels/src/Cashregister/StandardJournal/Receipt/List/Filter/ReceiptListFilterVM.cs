@@ -357,9 +357,10 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
         /// </summary>
         public void ApplyFilter()
         {
-            // Each filter only sets receipts to Collapsed and only looks at receipts that are
-            // still visible. No filter makes a receipt visible again, so the order here does not
-            // change the result. A receipt stays visible only if all six filters pass it.
+            // Each run starts from all receipts visible. Each filter only sets receipts to
+            // Collapsed and only looks at receipts that are still visible, so the order here does
+            // not change the result. A receipt stays visible only if all six filters pass it.
+            Owner.SetAllVisible();
             ReceiptTypeFilter.ApplyFilter();
             ReceiptNumberFilter.ApplyFilter();
             ByHourFilter.ApplyFilter();

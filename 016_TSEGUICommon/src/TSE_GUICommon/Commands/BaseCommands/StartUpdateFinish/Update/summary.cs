@@ -74,7 +74,7 @@ namespace TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.Update {
             // constructor set.
             Caption = "UpdateTransactionParameter";
         }
-        public CytaNex.Commands.BaseCommands.Transaction.Update.UpdateTransactionParameter Model { get; set; }
+        public new CytaNex.Commands.BaseCommands.Transaction.Update.UpdateTransactionParameter Model { get { return base.Model as CytaNex.Commands.BaseCommands.Transaction.Update.UpdateTransactionParameter; } set { base.Model = value; } }
         public void SetValues(CytaNex.Commands.BaseCommands.Transaction.Update.UpdateTransactionParameter pModel) {
             // A null parameter becomes an empty model. The later ToDataTransferObject can then
             // write into Model without a null check, and TransactionID starts at the model's
@@ -94,6 +94,7 @@ namespace TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.Update {
             // ProcessData is converted by the factory on each call, so edits made in the view
             // after an export need another export to reach the model.
             Model.ProcessData = TSE_GUICommon.CertifiedData.Transaction.ProcessData.ProcessDataVMFactory.ToModel(ProcessData);
+            Model.ProcessType = new CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.ProcessDataDataType(ProcessType.GetEnum());
             Model.TransactionID = TransactionID;
             return Model;
         }

@@ -304,16 +304,11 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
                 // Start and End.
                 receiptDate = receiptDate.Date;
                 
-                // Comparisons are strict, so receipts dated exactly on the Start or End day are
-                // left visible by this check.
-                if (receiptDate.Date > Start.Date)
+                // Receipts dated before the Start day or after the End day are hidden; receipts
+                // of the Start and End days stay visible.
+                if (receiptDate < Start.Date || receiptDate > End.Date)
                 {
-                    receiptDate = aReceiptVM.Model.Header.DateTime;
-                    receiptDate = receiptDate.Date;
-                    if (receiptDate.Date < End.Date)
-                    {
-                        aReceiptVM.VMVisibility = Visibility.Collapsed;
-                    }
+                    aReceiptVM.VMVisibility = Visibility.Collapsed;
                 }
             }
         }
