@@ -105,7 +105,7 @@ namespace DALNETEC_ECRWrapper.Driver
                 dept.DepartmentID = i + 1;
                 // Every read advances the file's pointer, so the order of the reads below must
                 // follow the record layout exactly.
-                dept.Name = departmentFile.ReadByteAsCharacter(12, false, true);
+                dept.Name = departmentFile.ReadByteAsCharacter(12, true, true);
 
                 dept.NormalSingle = departmentFile.ReadBit() ? ConfSwitches.NormalSingle.Normal : ConfSwitches.NormalSingle.Single;
                 dept.PositiveNegative = departmentFile.ReadBit() ? ConfSwitches.PositiveNegative.Negative : ConfSwitches.PositiveNegative.Positive;
@@ -218,7 +218,7 @@ namespace DALNETEC_ECRWrapper.Driver
                 {
                     var plu = new PluDTO();
                     plu.PluID = i + 1;
-                    plu.Name = pluFile.ReadByteAsCharacter(12, false, true);
+                    plu.Name = pluFile.ReadByteAsCharacter(12, true, true);
                     pluFile.NextByte();
                     var dept = pluFile.ReadBytesAsNumber();
 
@@ -1325,7 +1325,7 @@ namespace DALNETEC_ECRWrapper.Driver
                         // 123.
                         var ri = int.Parse(clerk.Pin);
                         clerkFile.AddEmptyByte();
-                        clerkFile.Add(ri, 2, DataFormat.Hexadecimal);
+                        clerkFile.Add(ri, 2, DataFormat.Plain);
                     }
                 }
             }

@@ -218,13 +218,11 @@ namespace DALNETEC_ECRWrapper.Driver
     /// </summary>
     public override List<ECRBinaryConfigurationFile> WriteConfig(CashRegister pRegister, CashregisterDepartmerntConfiguration pConfig)
     {
-      // Department groups and departments are written into the PLU table file, in that order, and
-      // both changes land in the single file returned.
-      ECRBinaryConfigurationFile configurationFile = this.GetBinaryFile(ECRConfigurationFileType.PLUTable, true);
+      // Department groups and departments are written into the department file, in that order,
+      // and both changes land in the single file returned.
+      ECRBinaryConfigurationFile configurationFile = this.GetBinaryFile(ECRConfigurationFileType.DepartmentFile, true);
       configurationFile = WriteDepartmentGroups(pConfig, configurationFile);
       configurationFile = this.WriteDepartments(pConfig, configurationFile);
-      // The last byte of the content is dropped before the file is written.
-      configurationFile.CropToLength(configurationFile.Content.Count - 1);
       configurationFile.WriteFile();
       return new List<ECRBinaryConfigurationFile>() { configurationFile };
     }

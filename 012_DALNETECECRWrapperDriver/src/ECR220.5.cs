@@ -148,9 +148,6 @@ namespace DALNETEC_ECRWrapper.Driver
         file.Add(clerkPermissions2);
       }
 
-      // Drops the last byte of the content before writing.
-      file.CropToLength(file.Content.Count - 1);
-
       file.WriteFile();
 
       return new List<ECRBinaryConfigurationFile> { file };

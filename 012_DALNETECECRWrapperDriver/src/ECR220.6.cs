@@ -743,8 +743,6 @@ namespace DALNETEC_ECRWrapper.Driver
             {
                 throw;
             }
-            // remove the STX ETX at the end of the file:
-            pluFile.CropToLength(pluFile.Content.Count - 1);
             pluFile.WriteFile();
             List<ECRBinaryConfigurationFile> fileList = new List<ECRBinaryConfigurationFile>
             {

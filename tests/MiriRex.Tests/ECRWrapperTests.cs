@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text;
 using Common_Journal.General.Enumerals;
 using DALNETEC_ECRWrapper;
 using Helper_Versioning.DataTypes;
 using MiriRex.DTO.Cashregister;
 using MiriRex.DTO.Cashregister.ECRModel;
+using MiriRex.DTO.Configuration.Clerk;
 using Xunit;
 
 namespace MiriRex.Tests
@@ -17,7 +21,8 @@ namespace MiriRex.Tests
         }
 
         /// <summary>
-        /// A register folder as EcrCom leaves it: the seven files of the ECR220 at their sizes.
+        /// A register folder as EcrCom leaves it: the seven files of the ECR220 at their sizes, with
+        /// three clerks and one department (OBST).
         /// </summary>
         private static string MakeFolder()
         {
@@ -25,6 +30,8 @@ namespace MiriRex.Tests
             Directory.CreateDirectory(dir);
             var sizes = new[] { ("CLERK.ECR", 4), ("PLU.ECR", 2), ("PRG_MODE.ECR", 1683), ("S_MODE.ECR", 6828), ("DEPT.ECR", 182), ("GRP_HEAD.ECR", 13823), ("GRP_FOOT.ECR", 6911) };
             foreach (var (name, size) in sizes) File.WriteAllBytes(Path.Combine(dir, name), new byte[size]);
+            File.WriteAllBytes(Path.Combine(dir, "CLERK.ECR"), new byte[] { 3 }.Concat(new byte[75]).ToArray());
+            File.WriteAllBytes(Path.Combine(dir, "DEPT.ECR"), new byte[] { 1 }.Concat(new byte[181]).Concat(Encoding.ASCII.GetBytes("OBST")).Concat(new byte[24]).ToArray());
             byte[] smode = File.ReadAllBytes(Path.Combine(dir, "S_MODE.ECR"));
             smode[16] = 0x39; smode[17] = 0x30; // programming password 12345, low byte first
             smode[18] = 0xD2; smode[19] = 0x04; // Z password 1234
@@ -45,14 +52,21 @@ namespace MiriRex.Tests
                 Assert.Equal("12345", config.SystemConfiguration.SystemSecurityOptions.ProgrammModePassword);
                 Assert.Equal("1234", config.SystemConfiguration.SystemSecurityOptions.ZModePassword);
                 Assert.Equal(19000, config.SystemConfiguration.TaxConfiguration.TaxRates[1].Rate);
+                Assert.Equal("OBST", config.DepartmentConfiguration.Departments.Single().Name);
 
                 config.SystemConfiguration.SystemSecurityOptions.ZModePassword = "4711";
                 config.SystemConfiguration.TaxConfiguration.TaxRates[2].Rate = 7000;
+                config.ClerkConfiguration.Clerks.Add(new ClerkDTO { Name = "ANNA", Pin = "1234" });
+                config.DepartmentConfiguration.Departments[0].Name = "KUCHEN";
                 DriverFactory.Instance.WriteConfig(Ecr220(), config, dir);
                 var again = DriverFactory.Instance.Read(Ecr220(), dir);
                 Assert.Equal("4711", again.SystemConfiguration.SystemSecurityOptions.ZModePassword);
                 Assert.Equal("12345", again.SystemConfiguration.SystemSecurityOptions.ProgrammModePassword);
                 Assert.Equal(7000, again.SystemConfiguration.TaxConfiguration.TaxRates[2].Rate);
+                Assert.Equal("ANNA", again.ClerkConfiguration.Clerks[3].Name);
+                Assert.Equal("1234", again.ClerkConfiguration.Clerks[3].Pin);
+                Assert.Equal("KUCHEN", again.DepartmentConfiguration.Departments.Single().Name);
+                Assert.Equal(new long[] { 4 + 4 * 24, 2, 182 + 28 }, new[] { "CLERK", "PLU", "DEPT" }.Select(f => new FileInfo(Path.Combine(dir, "PRGMODE", f + ".ECR")).Length));
             }
             finally { Directory.Delete(dir, true); }
         }
@@ -80,6 +94,13 @@ namespace MiriRex.Tests
                 Assert.Equal("COFFEE", config.PLUConfiguration.Plus[0].Name);
                 Assert.Equal(3, config.PLUConfiguration.Plus[0].DepartmentID);
                 Assert.Equal(250, config.PLUConfiguration.Plus[0].Price);
+
+                config.PLUConfiguration.Plus[0].Name = "KAKAO";
+                config.ClerkConfiguration.Clerks = new List<ClerkDTO> { new ClerkDTO { Name = "ANNA", Pin = "123" }, new ClerkDTO { Name = "BEN", Pin = "456" } };
+                DriverFactory.Instance.WriteConfig(ecr120, config, dir);
+                var again = DriverFactory.Instance.Read(ecr120, dir);
+                Assert.Equal("KAKAO", again.PLUConfiguration.Plus[0].Name);
+                Assert.Equal(new[] { "123", "456" }, again.ClerkConfiguration.Clerks.Select(c => c.Pin));
             }
             finally { Directory.Delete(dir, true); }
         }

@@ -407,8 +407,8 @@ namespace MiriRex.Helper {
         private int WriteToByteArray(int pFromByte, byte[] pContentToWrite, bool pSkipZeroBytes = false) {
             //check wether the array is to long or not
             //if it is to long: add additional bytes
-            if (Content.Count <= pFromByte + pContentToWrite.Length) {
-                int writingLength = pContentToWrite.Length + pFromByte - BytePointer;
+            if (Content.Count < pFromByte + pContentToWrite.Length) {
+                int writingLength = pContentToWrite.Length + pFromByte - Content.Count;
                 AppendToByteArray(new byte[writingLength]);
             }
 
@@ -560,9 +560,9 @@ namespace MiriRex.Helper {
         /// </summary>
         private void AddEmptyByteToEnd() {
             int oldPointer = BytePointer;
-            // Appends at the true end by positioning on the last byte and writing one byte past
-            // it, because the write extends the buffer. The cursor is then restored.
-            SetBytePointerPosition(Content.Count - 1);
+            // Appends at the true end by writing one byte just past the last one. The cursor is
+            // then restored.
+            SetBytePointerPosition(Content.Count);
             AddEmptyByte();
             SetBytePointerPosition(oldPointer);
         }
