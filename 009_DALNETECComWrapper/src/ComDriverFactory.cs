@@ -229,8 +229,8 @@ namespace DALNETEC_ComWrapper
         private ComDriverFactory()
         {
             // Replaces the default folder set at static initialisation, so the wrapper built here
-            // uses the configured application data directory.
-            _downloadFolder = AppConfigHelper.ReadDirectory(DirectoryType.ApplicationData) + Path.DirectorySeparatorChar;
+            // uses the configured temporary directory, which each download empties first.
+            _downloadFolder = AppConfigHelper.ReadDirectory(DirectoryType.TemporaryData) + Path.DirectorySeparatorChar;
 
             Init();
         }

@@ -1,5 +1,6 @@
-// A stand-in for WPF's PresentationCore (not in mono), so view models can run in tests under mono.
-// Only the types they touch there; on Windows the real WPF is used.
+// A stand-in for WPF's PresentationCore (not in mono), so view models can run in tests under mono
+// and 008's DTOs (department colours) in the program. Only the types they touch there; on Windows
+// the real WPF is used.
 using System;
 
 namespace System.Windows
@@ -50,7 +51,10 @@ namespace System.Windows.Media
 {
     public struct Color
     {
-        public byte A, R, G, B;
+        public byte A { get; set; }
+        public byte R { get; set; }
+        public byte G { get; set; }
+        public byte B { get; set; }
 
         public static Color FromArgb(byte pA, byte pR, byte pG, byte pB)
         {
@@ -60,6 +64,29 @@ namespace System.Windows.Media
         public override string ToString()
         {
             return $"#{A:X2}{R:X2}{G:X2}{B:X2}";
+        }
+    }
+
+    /// <summary>
+    /// Reads a colour as WPF writes it ("#AARRGGBB", also "#RRGGBB", "#ARGB", "#RGB") or by a name of
+    /// Colors; null for null.
+    /// </summary>
+    public class ColorConverter
+    {
+        public static object ConvertFromString(string pValue)
+        {
+            if (pValue == null) return null;
+            string text = pValue.Trim();
+            var named = typeof(Colors).GetProperty(text, Reflection.BindingFlags.Public | Reflection.BindingFlags.Static | Reflection.BindingFlags.IgnoreCase);
+            if (named != null) return named.GetValue(null);
+            string hex = text.StartsWith("#") ? text.Substring(1) : "";
+            if (hex.Length == 3 || hex.Length == 4)
+                hex = string.Concat(Array.ConvertAll(hex.ToCharArray(), c => new string(c, 2)));
+            if (hex.Length == 6) hex = "FF" + hex;
+            uint argb;
+            if (hex.Length != 8 || !uint.TryParse(hex, Globalization.NumberStyles.HexNumber, null, out argb))
+                throw new FormatException("Token is not valid: " + pValue);
+            return Color.FromArgb((byte)(argb >> 24), (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb);
         }
     }
 

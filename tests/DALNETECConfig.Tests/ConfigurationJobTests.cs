@@ -58,15 +58,16 @@ namespace DALNETECConfig.Tests
             return new CashRegister { CashregisterModel = model, CashregisterBaseInformation = new CashregisterBaseInformation { Name = "Bar" } };
         }
 
-        /// <summary>The seven files of an ECR220 at their sizes, with the passwords and the first tax rate set.</summary>
-        private static string Ecr220Folder(string pDir)
+        /// <summary>The seven files of an ECR220 at their sizes, with the passwords, the first tax rate and one department (OBST) set.</summary>
+        private static string Ecr220Folder(string pDir, byte pZPasswordHigh = 0x04)
         {
             Directory.CreateDirectory(pDir);
             var sizes = new[] { ("CLERK.ECR", 4), ("PLU.ECR", 2), ("PRG_MODE.ECR", 1683), ("S_MODE.ECR", 6828), ("DEPT.ECR", 182), ("GRP_HEAD.ECR", 13823), ("GRP_FOOT.ECR", 6911) };
             foreach (var (name, size) in sizes) File.WriteAllBytes(Path.Combine(pDir, name), new byte[size]);
+            File.WriteAllBytes(Path.Combine(pDir, "DEPT.ECR"), new byte[] { 1 }.Concat(new byte[181]).Concat(System.Text.Encoding.ASCII.GetBytes("OBST")).Concat(new byte[24]).ToArray());
             byte[] smode = File.ReadAllBytes(Path.Combine(pDir, "S_MODE.ECR"));
             smode[16] = 0x39; smode[17] = 0x30; // programming password 12345
-            smode[18] = 0xD2; smode[19] = 0x04; // Z password 1234
+            smode[18] = 0xD2; smode[19] = pZPasswordHigh; // Z password 1234 (0x04D2)
             File.WriteAllBytes(Path.Combine(pDir, "S_MODE.ECR"), smode);
             byte[] prg = File.ReadAllBytes(Path.Combine(pDir, "PRG_MODE.ECR"));
             prg[0] = 0x4A; prg[1] = 0x38; // first tax rate 19000
@@ -108,6 +109,22 @@ namespace DALNETECConfig.Tests
                 new LoadConfigurationParameter { CashRegister = ecr220, ConfigurationSource = ConfigurationSource.DALNETEC3, MaxResults = 5 });
             Assert.Equal(FileTransferDirection.Outgoing, stored.Single().IncomingOutgoing);
             Assert.Equal("4711", stored.Single().SystemConfiguration.SystemSecurityOptions.ZModePassword);
+            Assert.Equal("OBST", stored.Single().DepartmentConfiguration.Departments.Single().Name);
+        }
+
+        [Fact]
+        public void ReadOverCom_TwoRegistersOneAfterTheOther_GivesEachItsOwnConfiguration()
+        {
+            var ecr220 = Register(ECRModel.ECR220, "30.27.0", "220-6");
+            Ecr220Folder(Path.Combine(Root, "Executeables", "1880", "Register", "COM5"));
+            Ecr220Folder(Path.Combine(Root, "Executeables", "1880", "Register", "COM6"), 0x05); // Z password 1490 (0x05D2)
+            foreach (var (port, zPassword) in new[] { (5, "1234"), (6, "1490") })
+            {
+                UseDevices("", port);
+                var config = ServiceFactory.Instance.ConfigurationTransferService.ReadConfigurationFromMedium(
+                    new ReadConfigurationParameter { Cashregister = ecr220, Medium = ECRCommunicationMedium.Com });
+                Assert.Equal(zPassword, config.SystemConfiguration.SystemSecurityOptions.ZModePassword);
+            }
         }
 
         [Fact]
@@ -180,6 +197,7 @@ namespace DALNETECConfig.Tests
 
             var loaded = ServiceFactory.Instance.TemplateService.GetAll().Single(t => t.ConfigurationName == "Sommer");
             Assert.Equal("12345", loaded.SystemConfiguration.SystemSecurityOptions.ProgrammModePassword);
+            Assert.Equal("OBST", loaded.DepartmentConfiguration.Departments.Single().Name);
         }
 
         [Fact]
@@ -216,12 +234,12 @@ namespace DALNETECConfig.Tests
             // The stand-in server on the loopback address of App.config's UpdateServerUrl (https on the port after it).
             string served = Directory.CreateDirectory(Path.Combine(Root, "server", "Stable", "Standard")).FullName;
             var listener = UpdateServer.Program.Start(Path.Combine(Root, "server"), 8581);
+            var service = ServiceFactory.Instance.SoftwareUpdateService;
             ServicePointManager.ServerCertificateValidationCallback = (pSender, pCert, pChain, pErrors) => true; // its self-signed certificate
             try
             {
                 var offered = new BuildServerVersionMetadata { SoftwareVersionNumber = new SoftwareVersionNumber(3, 0, 0), RootPath = "http://127.0.0.1:8582/Stable/Standard" };
                 offered.SaveMetadata(new FileInfo(Path.Combine(served, "versionMD.xml")));
-                var service = ServiceFactory.Instance.SoftwareUpdateService;
                 Assert.False(service.Check(true).UpdateAvailable); // the running version 3.0.0 is the latest
 
                 offered.SoftwareVersionNumber = new SoftwareVersionNumber(3, 1, 0);
@@ -237,6 +255,8 @@ namespace DALNETECConfig.Tests
             {
                 listener.Stop();
             }
+            Assert.Null(service.Check(true).Latest); // the server is gone
+            Assert.Null(service.DownloadLatestSetupRoutine());
         }
     }
 }

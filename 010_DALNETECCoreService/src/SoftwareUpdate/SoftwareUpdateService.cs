@@ -158,6 +158,10 @@ namespace DALNETEC_Core.Service.SoftwareUpdate
                             }
                         }
 
+                        // A failed download of the metadata gives no latest version.
+                        if (LatestSoftwareVersionCache.SoftwareVersionNumber == null)
+                            LatestSoftwareVersionCache = null;
+
                         try
                         {
                             UpdateLocalChangeLog();

@@ -182,6 +182,11 @@ namespace DALNETEC_Core.Service.Transfer
         /// </summary>
         private CashregisterConfiguration ReadViaCom(ReadConfigurationParameter pPara)
         {
+            var devCfg = ServiceFactory.Instance.SoftwareConfigurationService.GetSoftwareConfiguration().DeviceConfiguration;
+            if (devCfg.SerialPortDetection != MiriRex.Enum.ECRConfigurationSwitches.ManualAuto.Auto && devCfg.SerialPort != 0)
+            {
+                ComDriverFactory.Instance.SetComport(devCfg.SerialPort);
+            }
             List<FileInfo> files = ComDriverFactory.Instance.DownloadAllFiles();
             DALNETEC_ECRWrapper.Driver.Inferface.IECRWrapper drvInterface = DriverFactory.Instance.GetDriver(pPara.Cashregister);
             var file = files.FirstOrDefault();
