@@ -229,7 +229,7 @@ namespace DALNETECConfig.Tests
             Assert.Equal("no validationRules for model", service.ValidateLogo(new ECRLogoDTO { Filename = good }, hermes, true).Single());
         }
         [Fact]
-        public void UpdateCheck_FindsANewerVersionOnTheServerAndDownloadsItsSetup()
+        public void UpdateCheck_FindsANewerVersionOnTheServerAndDownloadsItsSetup_AndNoneWithTheServerGone()
         {
             // The stand-in server on the loopback address of App.config's UpdateServerUrl (https on the port after it).
             string served = Directory.CreateDirectory(Path.Combine(Root, "server", "Stable", "Standard")).FullName;

@@ -72,7 +72,7 @@ namespace MiriRex.Tests
         }
 
         [Fact]
-        public void ReadsTheConfigurationOfAnEcr120Folder()
+        public void ReadsAndWritesTheConfigurationOfAnEcr120Folder()
         {
             string dir = Path.Combine(Path.GetTempPath(), "ecr120_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
