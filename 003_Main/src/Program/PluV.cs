@@ -39,7 +39,7 @@ namespace Main.Program
             Load += (s, e) => { loading = true; Controller.DecimalPlace = Controller.GetDecimalPlace(); Controller.LoadForm(); loading = false; };
         }
 
-        /// <summary>Adds an item with this code unless one has it already (then that one is selected).</summary>
+        /// <summary>Adds an item with this code unless one has it already (then that one is selected), and shows its fields.</summary>
         public void AddPlu(string _code)
         {
             ulong code;
@@ -47,6 +47,7 @@ namespace Main.Program
             loading = true;
             dgvOption[1, 0].Value = code.ToString();
             if (!Controller.CheckCodeExist()) Controller.CreatePlu();
+            Controller.UpdateControls(dgvList.CurrentRow.Index);
             loading = false;
         }
     }
@@ -105,14 +106,13 @@ namespace Main.Program
         /// </summary>
         public static void OnUserEdit(DataGridView _dgv, Action _edited)
         {
-            bool ticked = false;
-            _dgv.CurrentCellDirtyStateChanged += (s, e) => { if (_dgv.IsCurrentCellDirty && _dgv.CurrentCell is DataGridViewCheckBoxCell) ticked = true; };
             _dgv.CellValueChanged += (s, e) =>
             {
                 if (e.ColumnIndex != 1 || e.RowIndex < 0 || _dgv.CurrentCell == null || e.RowIndex != _dgv.CurrentCell.RowIndex || !_dgv.IsCurrentCellInEditMode) return;
-                bool user = _dgv.CurrentCell is DataGridViewCheckBoxCell ? ticked
+                // A check box the user ticked carries its edited value until it is committed (mono
+                // raises no CurrentCellDirtyStateChanged for it).
+                bool user = _dgv.CurrentCell is DataGridViewCheckBoxCell ? ((IDataGridViewEditingCell)_dgv.CurrentCell).EditingCellValueChanged
                     : _dgv.EditingControl != null && _dgv.EditingControl.Text == Convert.ToString(_dgv[e.ColumnIndex, e.RowIndex].Value);
-                ticked = false;
                 if (user) _edited();
             };
         }
