@@ -202,9 +202,10 @@ namespace Main.Program
             String path = AppLib_UI.GetResourcePath(SelectedEcr.Model);
 
             // Function keys load first so the macro rel codes can be resolved to key descriptions.
-            // The keyboard layout loads from misc.pgm only when none is stored yet, so an existing
-            // layout is not overwritten.
-            FunctionKeyM.PgmUpDown(new CommC(path + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.Up);
+            // Function keys and the keyboard layout load from their .pgm files only when none are
+            // stored yet, so stored ones are not overwritten.
+            if (!FunctionKeyC.IsThereData(SelectedEcr.StoreId, SelectedEcr.RegId))
+                FunctionKeyM.PgmUpDown(new CommC(path + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.Up);
 
             if (!KeyboardLayoutC.IsThereData(SelectedEcr.StoreId, SelectedEcr.RegId))
                 MiscM.PgmUpDown(new CommC(path + "/misc.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.Up, MiscM.ONLY_KBD);
