@@ -98,8 +98,8 @@ namespace Main.Program
             splitContainer2.Panel2.Controls.Add(dgvTable);
             ThemeInfo.SetThemeAllControls(pnlMain);
             EditViews.AddButtons(this, mainFormV, () => { }, () => { dgvTable.EndEdit(); Controller.SaveData(Type); }, null);
-            AppLib_UI.CreateButtons(splitContainer1.Panel1, 3, 0, BtnList.Excel, (s, e) => Controller.ExportCsv(Type));
-            AppLib_UI.CreateButtons(splitContainer1.Panel1, 4, 0, BtnList.Up, (s, e) => Controller.ImportExcel(Type));
+            AppLib_UI.CreateButtons(splitContainer1.Panel1, 5, 0, BtnList.Excel, (s, e) => Controller.ExportCsv(Type));
+            AppLib_UI.CreateButtons(splitContainer1.Panel1, 6, 0, BtnList.Up, (s, e) => Controller.ImportExcel(Type));
             cmbType.Items.AddRange(Enum.GetNames(typeof(DataType)));
             cmbType.SelectedIndexChanged += (s, e) => Controller.LoadTable(Type);
             Load += (s, e) => cmbType.SelectedIndex = 0;
