@@ -21,6 +21,7 @@ namespace Main.Setting
         public ComboBox cmbCommType = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
         public TextBox txtMacAddr = new TextBox();
         public TextBox txtModel = new TextBox();
+        public ComboBox cmbPrinter = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
         public TextBox txtCommPort = new TextBox();
         public TextBox txtBaudRate = new TextBox();
         private DataTable stores;
@@ -32,7 +33,7 @@ namespace Main.Setting
             Text = DescList.ADD + " " + DescList.REGISTER;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.Manual;
-            ClientSize = new Size(340, 260);
+            ClientSize = new Size(340, 290);
             Location = new Point(x - Width / 2, y - Height / 2);
 
             stores = EcrInfo.GetAllStore();
@@ -40,12 +41,16 @@ namespace Main.Setting
             if (cmbStore.Items.Count > 0) cmbStore.SelectedIndex = 0;
             cmbCommType.Items.AddRange(new object[] { "ETHERNET", "SERIAL" });
             cmbCommType.SelectedIndex = 0;
+            // The printer: its paper width and stations (1ST: receipt only, 2ST: receipt and journal).
+            cmbPrinter.Items.AddRange(new object[] { "3INCH,1ST", "3INCH,2ST", "2INCH,1ST", "2INCH,2ST" });
             if (ecr != null)
             {
                 txtMacAddr.Text = ecr.Info.MacAddr;
                 txtModel.Text = ecr.Info.Model;
-                txtMacAddr.Enabled = txtModel.Enabled = cmbCommType.Enabled = false;
+                cmbPrinter.Items.Insert(0, ecr.Info.Printer);
+                txtMacAddr.Enabled = txtModel.Enabled = cmbCommType.Enabled = cmbPrinter.Enabled = false;
             }
+            cmbPrinter.SelectedIndex = 0;
 
             int row = 0;
             AddRow(ref row, DescList.STORE, cmbStore);
@@ -53,9 +58,10 @@ namespace Main.Setting
             AddRow(ref row, "COMM", cmbCommType);
             AddRow(ref row, "MAC", txtMacAddr);
             AddRow(ref row, "MODEL", txtModel);
+            AddRow(ref row, "PRINTER", cmbPrinter);
             AddRow(ref row, DescList.PORT, txtCommPort);
             AddRow(ref row, DescList.BAUDRATE, txtBaudRate);
-            Button ok = new Button { Text = DescList.SAVE, Location = new Point(250, 225) };
+            Button ok = new Button { Text = DescList.SAVE, Location = new Point(250, 255) };
             ok.Click += btnSave_Click;
             Controls.Add(ok);
             AcceptButton = ok;
@@ -81,10 +87,10 @@ namespace Main.Setting
             info.Model = txtModel.Text.Trim();
             info.CommPort = txtCommPort.Text.Trim();
             info.BaudRate = txtBaudRate.Text.Trim();
+            info.Printer = cmbPrinter.Text;
             if (ecr != null)
             {
                 info.Keyboard = ecr.Info.KeyBoard;
-                info.Printer = ecr.Info.Printer;
                 info.Version = ecr.Info.Version;
                 info.CheckSum = ecr.Info.CheckSum;
                 info.ProtoVer = ecr.Info.ProtocolVersion;
