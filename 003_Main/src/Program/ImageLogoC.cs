@@ -1284,7 +1284,7 @@ namespace Main.Program
         private static Bitmap ByteArrayToBitmap(byte[] imagesSource, int width, int height)
         {
             Bitmap bmp = new Bitmap(width, height, PixelFormat.Format24bppRgb);
-            BitmapData bmpData = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.ReadOnly, bmp.PixelFormat);
+            BitmapData bmpData = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.WriteOnly, bmp.PixelFormat);
             int bytes = bmpData.Stride * bmp.Height;
             IntPtr ptr = bmpData.Scan0;
             System.Runtime.InteropServices.Marshal.Copy(imagesSource, 0, ptr, bytes);
