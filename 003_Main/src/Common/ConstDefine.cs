@@ -77,7 +77,7 @@ namespace Common.Define
         /// <summary>
         /// The reports of the register, in the order of the report lists; the short names are the ones
         /// the report views use. The RPT_ names are the reports of the other register family, which
-        /// this tool's lists never offer.
+        /// this tool's lists never offer (its PLU and clerk reports are PLU and CLERK).
         /// </summary>
         public enum RptCmdList
         {
@@ -90,7 +90,7 @@ namespace Common.Define
             BEST_V = BEST_PLU_SALE, BEST_Q = BEST_PLU_QTY, WORST_V = WORST_PLU_SALE, WORST_Q = WORST_PLU_QTY,
             EJ = EJ_COPY, TABLE = OPEN_TABLE_LIST, VOID = VOID_REPORT,
             RPT_DEPT = 100, RPT_DEPT_Z, RPT_LIST_DEPT, RPT_LIST_VOIDS, RPT_TONADV_NO_SKIP, RPT_TONADV_SWIZ,
-            RPT_DEPT_ZERO_TABLE, RPT_DISC_DEP, RPT_CLRPLU, RPT_PLU_Z, RPT_CLERK_Z,
+            RPT_DEPT_ZERO_TABLE, RPT_DISC_DEP, RPT_CLRPLU,
         }
     }
 }

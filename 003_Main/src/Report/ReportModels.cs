@@ -113,7 +113,7 @@ namespace Main.Report
         public static DataTable SelectLayout(string _table, int _storeid, int _regid, ReportInfo _rptInfo)
         {
             Ensure(_table);
-            return db.GetDataTable("SELECT L.DESC, IFNULL(R.COUNT, 0) AS COUNT, IFNULL(R.TOTAL, 0) AS TOTAL FROM TB_LOGO_DESC_FINANCIAL L LEFT JOIN " + _table +
+            return db.GetDataTable("SELECT L.DESC, IFNULL(R.COUNT, '0') AS COUNT, IFNULL(R.TOTAL, '0') AS TOTAL FROM TB_LOGO_DESC_FINANCIAL L LEFT JOIN " + _table +
                 " R ON R.DESC = L.DESC AND R.STORE_ID = L.STORE_ID AND R.REG_ID = L.REG_ID AND R.TYPE = @p2 AND R.DATE_TIME = @p3 WHERE L.STORE_ID = @p0 AND L.REG_ID = @p1 ORDER BY L.ID;",
                 _storeid, _regid, _rptInfo.Type.ToString(), _rptInfo.DateTime ?? "");
         }

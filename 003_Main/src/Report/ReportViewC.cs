@@ -222,7 +222,9 @@ namespace Main.Report
             // Bound rows are hidden while binding is suspended. Changing Visible on a bound row,
             // in particular the current one, can otherwise throw.
             CurrencyManager cm = (CurrencyManager)View.dgvList.BindingContext[View.dgvList.DataSource];
-
+            // Mono will not hide the row at the binding's position even while binding is
+            // suspended, so the position moves to Grand Total, which stays visible.
+            cm.Position = View.dgvList.RowCount - 1;
             cm.SuspendBinding();
             for (int ri = 0; ri < View.dgvList.RowCount - 1; ri++)
             {
@@ -367,7 +369,9 @@ namespace Main.Report
             View.dgvList[2, View.dgvList.RowCount - 2].Value = GetAverageTotalFinRpt(View.dgvList[2, 21].Value.ToString(), View.dgvList[1, 21].Value.ToString());
 
             CurrencyManager cm = (CurrencyManager)View.dgvList.BindingContext[View.dgvList.DataSource];
-
+            // Mono will not hide the row at the binding's position even while binding is
+            // suspended, so the position moves to Grand Total, which stays visible.
+            cm.Position = View.dgvList.RowCount - 1;
             cm.SuspendBinding();
             for (int ri = 0; ri < View.dgvList.RowCount - 1; ri++)
             {

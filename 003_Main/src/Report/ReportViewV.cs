@@ -231,7 +231,7 @@ namespace Main.Report
             dgvList.BorderStyle = System.Windows.Forms.BorderStyle.None;
             // The clerk selector is shown only for Clerk Z reports, which are the only ones
             // refreshed through UpdateClerkReport.
-            grpClerk.Visible = _rptInfo.Report == RptCmdList.RPT_CLERK_Z;
+            grpClerk.Visible = _rptInfo.Report == RptCmdList.CLERK;
 
             // The report timestamp is reduced to a file-style token for the default print title.
             // For example, "2020-01-02 03:04" becomes "20200102_0304".
@@ -392,7 +392,7 @@ namespace Main.Report
             }
             // CLRPLU, PLU Z and Clerk Z are skipped entirely, and the grid is printed exactly as
             // loaded.
-            if (rptList != RptCmdList.RPT_CLRPLU && rptList != RptCmdList.RPT_PLU_Z && rptList != RptCmdList.RPT_CLERK_Z)
+            if (rptList != RptCmdList.RPT_CLRPLU && rptList != RptCmdList.PLU && rptList != RptCmdList.CLERK)
             {
                 for (int row = 0; row < dgvList.RowCount; row++)
                 {
@@ -410,7 +410,7 @@ namespace Main.Report
                             // Remove CURRENCY SYMBOL ( MAKE BLANK TO CALCULATE VALUES )
                             if (this.txtSymbol.Text != "")
                             {
-                                if (rptList == RptCmdList.RPT_PLU_Z && dgvList[cellIndex, row].Value != System.DBNull.Value)
+                                if (rptList == RptCmdList.PLU && dgvList[cellIndex, row].Value != System.DBNull.Value)
                                 {
                                     dgvList[cellIndex, row].Value = dgvList[cellIndex, row].Value.ToString().Replace(txtSymbol.Text, "");
                                 }
@@ -433,7 +433,7 @@ namespace Main.Report
                                 }
                             }
 
-                            if (rptList == RptCmdList.RPT_PLU_Z && dgvList[cellIndex, row].Value != System.DBNull.Value)
+                            if (rptList == RptCmdList.PLU && dgvList[cellIndex, row].Value != System.DBNull.Value)
                             {
                                 dgvList[cellIndex, row].Value = string.Format("{0}{1}", txtSymbol.Text, dgvList[cellIndex, row].Value);
                             }
@@ -510,7 +510,7 @@ namespace Main.Report
                 // Clerk Z reports return before the grid is rebuilt, so the symbol and zero-skip
                 // settings never change this report here. The clerk combo handler refreshes it
                 // through UpdateClerkReport instead.
-                case RptCmdList.RPT_CLERK_Z:
+                case RptCmdList.CLERK:
                     return;
                 default:
                     amountColumn = 1;
@@ -535,8 +535,10 @@ namespace Main.Report
                         {
                             // The current cell is cleared before hiding a row, because a
                             // DataGridView throws if the row holding the current cell is made
-                            // invisible.
+                            // invisible; mono throws for the row at the binding's position, which
+                            // moves to the last row (the total).
                             dgvList.CurrentCell = null;
+                            BindingContext[dgvList.DataSource].Position = dgvList.RowCount - 1;
                             dgvList.Rows[dgvRow].Visible = false;
                         }
                     }
@@ -571,7 +573,7 @@ namespace Main.Report
                     case RptCmdList.RPT_DISC_DEP:
                         val = 3;
                         break;
-                    case RptCmdList.RPT_CLERK_Z:
+                    case RptCmdList.CLERK:
                         break;
                     case RptCmdList.RPT_DEPT_Z:
                         val = 3;
@@ -594,7 +596,7 @@ namespace Main.Report
                 }
                 switch (rptList)
                 {
-                    case RptCmdList.RPT_CLERK_Z:
+                    case RptCmdList.CLERK:
                         break;
                     case RptCmdList.RPT_CLRPLU:
                         break;
