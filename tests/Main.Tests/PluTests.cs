@@ -27,6 +27,16 @@ namespace Main.Tests
             dgv.EndEdit();
         }
 
+        /// <summary>Ticks a check box as a click on it does, committed as leaving the cell does.</summary>
+        internal static void Tick(DataGridView dgv, int row)
+        {
+            dgv.Focus();
+            dgv.CurrentCell = dgv[1, row];
+            typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(dgv, new object[] { new DataGridViewCellEventArgs(1, row) });
+            dgv.EndEdit();
+        }
+
         [Fact]
         public void PlusAreEditedSavedSentAndReadIntoAnotherRegister()
         {
@@ -42,13 +52,17 @@ namespace Main.Tests
                 view.dgvList.Rows[2].Selected = true;
                 Edit(view.dgvOption, 2, "9.99");
                 Edit(view.dgvOption, 1, "COFFEE");
+                Tick(view.dgvOption, (int)PluC.PluOptIdx.TAXABLE_BY_RATE1);
                 view.AddPlu("77");
+                Edit(view.dgvOption, 2, "1.00");
                 view.Controller.Save();
                 Register.WaitDone(main);
                 EcrData<Plu> saved = PluM.GetAllData(a.StoreId, a.RegId);
                 Assert.Equal(11, saved.UnitCount);
                 Assert.Equal(999u, saved.DataUnit[2].Price1);
                 Assert.Equal("COFFEE", saved.DataUnit[2].Description);
+                Assert.Equal(1, saved.DataUnit[2].GetStatus(Plu.Status.TAXABLE_BY_RATE1));
+                Assert.Equal("PLU 77", saved.DataUnit[10].Description);
 
                 view.CommDirection = Common.Define.ConstDefine.CommDirection.DOWN;
                 view.Controller.UpDown();

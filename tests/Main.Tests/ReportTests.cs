@@ -90,7 +90,7 @@ namespace Main.Tests
         [Fact]
         public void FinancialReportIsViewedInTheRegistersLayoutAndClerkReportWithItsItems()
         {
-            using (new Register("--report \"Financial:LINE 00:1:100\" --report \"Financial:NET SALES:4:1000\" --report \"Financial:GRAND TOTAL:4:1200\" --report Clerk:ANNA::3:900 --report Clerk:COFFEE:1001:2:500 --report Clerk:BOB::1:100 --report Clerk:TEA:1002:1:100"))
+            using (new Register("--report \"Financial:NET SALES:4:1000\" --report \"Financial:GRAND TOTAL:4:1200\" --report Clerk:ANNA::3:900 --report Clerk:COFFEE:1001:2:500 --report Clerk:BOB::1:100 --report Clerk:TEA:1002:1:100"))
             using (MainFormV main = new MainFormV())
             {
                 main.Show();
@@ -104,8 +104,11 @@ namespace Main.Tests
                 main.ShowChildForm(MainFormV.FormList.ReportSearch);
                 ReportSearchV search = (ReportSearchV)main.childForm;
                 search.cmbRptList.SelectedIndex = (int)Common.Define.ConstDefine.RptCmdList.FINANCIAL;
+                int before = AppFixture.Messages.Count;
                 ReportViewV view = search.OpenReport(0);
                 Application.DoEvents();
+                Assert.Empty(AppFixture.Messages.Skip(before));
+                Assert.False(view.dgvList.Rows[0].Visible);
                 Assert.Equal(new object[] { "NET SALES", "4", "10.00" }, Enumerable.Range(0, 3).Select(c => view.dgvList[c, 21].Value));
                 int last = view.dgvList.RowCount - 1;
                 Assert.Equal(new object[] { "AVERAGE", "2.50", Resources.Language.DescList.GRAND_TOTAL, "12.00" },
@@ -116,6 +119,7 @@ namespace Main.Tests
                 search.cmbRptList.SelectedIndex = (int)Common.Define.ConstDefine.RptCmdList.CLERK;
                 view = search.OpenReport(0);
                 Application.DoEvents();
+                Assert.True(view.grpClerk.Visible);
                 view.cmbClerk.SelectedIndex = 1;
                 Application.DoEvents();
                 Assert.Equal(new object[] { "BOB", "GREEN TEA", Resources.Language.DescList.TOTAL }, new[] { 0, 2, 3 }.Select(r => view.dgvList[0, r].Value));

@@ -16,7 +16,12 @@ namespace Main.Tests
             {
                 main.Show();
                 int store = MainFormC.AddStore("Screens shop");
-                SetRegisterM.InsertData(new EcrInfo { StoreId = store, RegDesc = "Till S", Model = "NR-400", CommType = "ETHERNET", Printer = "RECEIPT,1ST" });
+                // A register added by hand, through the add-register dialog.
+                QuickSettingV add = new QuickSettingV(main, null, 0, 0);
+                add.cmbStore.SelectedItem = "Screens shop";
+                add.txtName.Text = "Till S";
+                add.txtModel.Text = "NR-400";
+                SetRegisterM.InsertData(add.GetEcrInfo());
                 main.Controller.SelectRegister(store, EcrInfo.GetRegIdwithDesc(store, "Till S"));
                 int before = AppFixture.Messages.Count;
                 foreach (MainFormV.FormList screen in MainFormC.ProgramMenu)
@@ -44,9 +49,11 @@ namespace Main.Tests
                 Register.WaitDone(main);
                 ClerkV clerk = (ClerkV)main.childForm;
                 PluTests.Edit(clerk.dgvOption, (int)ClerkC.ClkOptIdx.DESCRIPTION, "ANNA");
+                PluTests.Tick(clerk.dgvOption, (int)ClerkC.ClkOptIdx.ALLOW_X_REPORTS);
                 clerk.Controller.Save();
                 Register.WaitDone(main);
                 Assert.Equal("ANNA", ClerkM.GetAllData(e.StoreId, e.RegId).DataUnit[0].Description);
+                Assert.Equal(1, ClerkM.GetAllData(e.StoreId, e.RegId).DataUnit[0].GetStatus(Common.EcrData.Program.Clerk.Status.ALLOW_X_REPORTS));
 
                 main.ShowChildForm(MainFormV.FormList.Nlu);
                 Register.WaitDone(main);
@@ -57,14 +64,6 @@ namespace Main.Tests
                 Register.WaitDone(main);
                 Assert.Equal(5ul, NluM.GetAllData(e.StoreId, e.RegId).DataUnit[0].PluCode);
 
-                main.ShowChildForm(MainFormV.FormList.Macro);
-                Register.WaitDone(main);
-                MacroV macro = (MacroV)main.childForm;
-                macro.AddKey(0);
-                macro.Controller.Save();
-                Register.WaitDone(main);
-                Assert.Equal(KeyboardLayoutM.GetAllData(e.StoreId, e.RegId).ProgramKey[0], System.Convert.ToUInt16(MacroM.SelectMacroKeyTable(e.StoreId, e.RegId, 0).Rows[0]["REL_CODE"]));
-
                 main.ShowChildForm(MainFormV.FormList.FunctionKey);
                 Register.WaitDone(main);
                 FunctionKeyV keys = (FunctionKeyV)main.childForm;
@@ -73,6 +72,16 @@ namespace Main.Tests
                 PluTests.Edit(keys.dgvOption, 0, "CASH IN");
                 keys.Controller.Save();
                 Register.WaitDone(main);
+                Assert.Equal("CASH IN", FunctionKeyM.GetFunctionKeyDesc(e.StoreId, e.RegId, (int)Common.Define.ConstDefine.FuncKeyList.CASH));
+
+                main.ShowChildForm(MainFormV.FormList.Macro);
+                Register.WaitDone(main);
+                MacroV macro = (MacroV)main.childForm;
+                macro.AddKey(0);
+                macro.Controller.Save();
+                Register.WaitDone(main);
+                Assert.Equal(KeyboardLayoutM.GetAllData(e.StoreId, e.RegId).ProgramKey[0], System.Convert.ToUInt16(MacroM.SelectMacroKeyTable(e.StoreId, e.RegId, 0).Rows[0]["REL_CODE"]));
+                // Opening the macro screen keeps the function keys stored.
                 Assert.Equal("CASH IN", FunctionKeyM.GetFunctionKeyDesc(e.StoreId, e.RegId, (int)Common.Define.ConstDefine.FuncKeyList.CASH));
             }
         }

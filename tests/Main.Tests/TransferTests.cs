@@ -87,7 +87,9 @@ namespace Main.Tests
 
                 main.ShowChildForm(MainFormV.FormList.Excel);
                 ExcelV excel = (ExcelV)main.childForm;
-                excel.Controller.ExportCsv(ExcelV.DataType.PLU);
+                // EXCEL is clicked where it shows on the tool bar.
+                Control excelButton = excel.splitContainer1.Panel1.Controls.Find("btnExcel", false)[0];
+                ((Button)excel.splitContainer1.Panel1.GetChildAtPoint(new System.Drawing.Point(excelButton.Left + 5, excelButton.Top + 5))).PerformClick();
                 string csvDir = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\" + "eSpresso" + @"\" + "Csv shop" + @"\" + "Till C" + @"\" + "CSV" + @"\";
                 string file = csvDir + "PLU.csv";
                 try
@@ -113,7 +115,11 @@ namespace Main.Tests
             string image = Path.Combine(dir, "logo.png");
             using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(200, 100))
             {
-                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp)) g.FillRectangle(System.Drawing.Brushes.Black, 20, 20, 100, 40);
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
+                {
+                    g.Clear(System.Drawing.Color.White);
+                    g.FillRectangle(System.Drawing.Brushes.Black, 20, 20, 100, 40);
+                }
                 bmp.Save(image);
             }
             using (new Register("--dir \"" + dir + "\""))
@@ -125,6 +131,7 @@ namespace Main.Tests
                 ImageLogoV view = (ImageLogoV)main.childForm;
                 view.AddImage(image);
                 view.chkPreImg.Checked = true;
+                Assert.Equal(System.Drawing.Color.White.ToArgb(), view.Controller.BmpDown.GetPixel(0, 0).ToArgb());
                 view.Controller.UpdateData();
                 view.Controller.ImageDown();
                 Register.WaitDone(main);
