@@ -27,7 +27,7 @@ namespace Main.Tests
         [Fact]
         public void XAndZGroupReportsAreReadSearchedViewedAndExported()
         {
-            using (new Register("--group FOOD:3:1250 --group DRINK:2:500"))
+            using (new Register("--group NONE:0:0 --group FOOD:3:1250 --group DRINK:2:500"))
             using (MainFormV main = new MainFormV())
             {
                 main.Show();
@@ -46,9 +46,11 @@ namespace Main.Tests
                 Assert.Equal(new[] { "Z1", "X1" }, Enumerable.Range(0, search.dgvList.RowCount).Select(i => search.dgvList[1, i].Value.ToString()));
                 ReportViewV view = search.OpenReport(0);
                 Application.DoEvents();
-                Assert.Equal("FOOD", view.dgvList[0, 0].Value);
-                Assert.Equal("12.50", view.dgvList[2, 0].Value);
-                Assert.Equal("17.50", view.dgvList[2, 2].Value);
+                // The zero first line is skipped.
+                Assert.False(view.dgvList.Rows[0].Visible);
+                Assert.Equal("FOOD", view.dgvList[0, 1].Value);
+                Assert.Equal("12.50", view.dgvList[2, 1].Value);
+                Assert.Equal("17.50", view.dgvList[2, 3].Value);
 
                 string path = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + '\\' + "eSpresso" + '\\' + "Report shop" + '\\' + "Till R" + '\\' + "REPORT" + '\\';
                 string file = path + "GRP_Z1_" + search.dgvList[0, 0].Value.ToString().Replace(":", "").Replace("-", "").Replace(" ", "_") + ".csv";
