@@ -229,7 +229,7 @@ namespace Main.Report
             dgvList.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             dgvList.ColumnHeadersDefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
             dgvList.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            // The clerk selector is shown only for Clerk Z reports, which are the only ones
+            // The clerk selector is shown only for clerk reports, which are the only ones
             // refreshed through UpdateClerkReport.
             grpClerk.Visible = _rptInfo.Report == RptCmdList.CLERK;
 
