@@ -27,7 +27,7 @@ namespace Main.Tests
         [Fact]
         public void XAndZGroupReportsAreReadSearchedViewedAndExported()
         {
-            using (new Register("--group FOOD:3:1250 --group DRINK:2:500"))
+            using (new Register("--group NONE:0:0 --group FOOD:3:1250 --group DRINK:2:500"))
             using (MainFormV main = new MainFormV())
             {
                 main.Show();
@@ -46,9 +46,11 @@ namespace Main.Tests
                 Assert.Equal(new[] { "Z1", "X1" }, Enumerable.Range(0, search.dgvList.RowCount).Select(i => search.dgvList[1, i].Value.ToString()));
                 ReportViewV view = search.OpenReport(0);
                 Application.DoEvents();
-                Assert.Equal("FOOD", view.dgvList[0, 0].Value);
-                Assert.Equal("12.50", view.dgvList[2, 0].Value);
-                Assert.Equal("17.50", view.dgvList[2, 2].Value);
+                // The zero first line is skipped.
+                Assert.False(view.dgvList.Rows[0].Visible);
+                Assert.Equal("FOOD", view.dgvList[0, 1].Value);
+                Assert.Equal("12.50", view.dgvList[2, 1].Value);
+                Assert.Equal("17.50", view.dgvList[2, 3].Value);
 
                 string path = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + '\\' + "eSpresso" + '\\' + "Report shop" + '\\' + "Till R" + '\\' + "REPORT" + '\\';
                 string file = path + "GRP_Z1_" + search.dgvList[0, 0].Value.ToString().Replace(":", "").Replace("-", "").Replace(" ", "_") + ".csv";
@@ -90,7 +92,7 @@ namespace Main.Tests
         [Fact]
         public void FinancialReportIsViewedInTheRegistersLayoutAndClerkReportWithItsItems()
         {
-            using (new Register("--report \"Financial:LINE 00:1:100\" --report \"Financial:NET SALES:4:1000\" --report \"Financial:GRAND TOTAL:4:1200\" --report Clerk:ANNA::3:900 --report Clerk:COFFEE:1001:2:500 --report Clerk:BOB::1:100 --report Clerk:TEA:1002:1:100"))
+            using (new Register("--report \"Financial:NET SALES:4:1000\" --report \"Financial:GRAND TOTAL:4:1200\" --report Clerk:ANNA::3:900 --report Clerk:COFFEE:1001:2:500 --report Clerk:BOB::1:100 --report Clerk:TEA:1002:1:100"))
             using (MainFormV main = new MainFormV())
             {
                 main.Show();
@@ -104,8 +106,11 @@ namespace Main.Tests
                 main.ShowChildForm(MainFormV.FormList.ReportSearch);
                 ReportSearchV search = (ReportSearchV)main.childForm;
                 search.cmbRptList.SelectedIndex = (int)Common.Define.ConstDefine.RptCmdList.FINANCIAL;
+                int before = AppFixture.Messages.Count;
                 ReportViewV view = search.OpenReport(0);
                 Application.DoEvents();
+                Assert.Empty(AppFixture.Messages.Skip(before));
+                Assert.False(view.dgvList.Rows[0].Visible);
                 Assert.Equal(new object[] { "NET SALES", "4", "10.00" }, Enumerable.Range(0, 3).Select(c => view.dgvList[c, 21].Value));
                 int last = view.dgvList.RowCount - 1;
                 Assert.Equal(new object[] { "AVERAGE", "2.50", Resources.Language.DescList.GRAND_TOTAL, "12.00" },
@@ -116,6 +121,7 @@ namespace Main.Tests
                 search.cmbRptList.SelectedIndex = (int)Common.Define.ConstDefine.RptCmdList.CLERK;
                 view = search.OpenReport(0);
                 Application.DoEvents();
+                Assert.True(view.grpClerk.Visible);
                 view.cmbClerk.SelectedIndex = 1;
                 Application.DoEvents();
                 Assert.Equal(new object[] { "BOB", "GREEN TEA", Resources.Language.DescList.TOTAL }, new[] { 0, 2, 3 }.Select(r => view.dgvList[0, r].Value));
