@@ -107,5 +107,38 @@ namespace CommonJournalData.Tests
             Run(para);
             Assert.True(File.Exists(mDriveLetter + LicenceName));
         }
+
+        [Fact]
+        public void FixMode_DeletesOnlyEmptyJournals_TheTseIsRecognised_AndTheMaintenanceToolReports()
+        {
+            // the maintenance tool finds the drive by the setting RemovableVolumeFolder
+            var drive = new TSEDriveStandIn();
+            var folder = Path.GetFullPath(ConfigurationManager.AppSettings["RemovableVolumeFolder"]);
+            drive.Start(folder);
+            try
+            {
+                var para = Parameter(true);
+                para.DriveLetter = folder + Path.DirectorySeparatorChar;
+                para.ExperimentalMode_Fix = true;
+                File.WriteAllBytes(para.DriveLetter + "EJALL_123.dat", new byte[0]);
+                Run(para);
+                Assert.False(File.Exists(para.DriveLetter + "EJALL_123.dat"));
+                Assert.True(File.Exists(para.DriveLetter + "TSE_TAR.007"));
+
+                // the drive's files are named in upper case (the stand-in's branding is not the expected one)
+                para.IgnoreTSEType = false;
+                Run(para);
+                Assert.Contains(mLog, l => l.Message == "Swissbit TSE recognized");
+
+                para.IgnoreTSEType = para.UseExternalSwissbitTool = true;
+                Run(para);
+                Assert.Equal("SwissbitTool generated a passed report for TSE", Stage("Swissbit maintenance tool").Message);
+            }
+            finally
+            {
+                drive.Stop();
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

@@ -104,7 +104,7 @@ namespace Common_Journal.General.ExternalTool
                 {
                     UseShellExecute = false,
                     Verb = "runas",
-                    FileName = executeable + " ",
+                    FileName = executeable,
                     Arguments = parameter
                 }
             };

@@ -365,8 +365,8 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Journal
         {
             Log("Checking for zero byte files", LogEntryType.Info);
 
-            var zeroBytefiles = FileHelper.GetZeroByteFiles(pDriveLetter, true);
-            Log("Found " + zeroBytefiles.Count + " files with fileSize 0-Byte", LogEntryType.Info);
+            var zeroBytefiles = FileHelper.GetJournalFilesFromTSE(pDriveLetter);
+            Log("Found " + zeroBytefiles.Count + " journal files", LogEntryType.Info);
             Log("Trying to delete..", LogEntryType.Info);
             var deleted = FileHelper.DeleteZeroByteFiles(zeroBytefiles, true);
             Log(deleted.Count + " files with size 0-byte deleted", LogEntryType.Info);

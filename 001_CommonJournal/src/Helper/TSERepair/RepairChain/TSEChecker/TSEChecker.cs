@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Common_Journal.Helper.TSERepair.Helper;
 using Common_Journal.Helper.TSERepair.Log;
 using Common_Journal.Helper.TSERepair.RepairChain.General;
@@ -139,16 +140,16 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.TSEChecker
         }
 
         /// <summary>
-        /// All nine files must exist in the drive root; a single missing file means the drive is
-        /// not recognised.
+        /// All nine files must exist in the drive root, their names compared without case; a single
+        /// missing file means the drive is not recognised.
         /// </summary>
         private static bool IsSwissbitTSE(string pDriveLetter)
         {
             var requiredFiles = new List<string> {"tse_comm.dat", "tse_info.dat", "tse_tar.001","tse_tar.002","tse_tar.003","tse_tar.004","tse_tar.005","tse_tar.006","tse_tar.007" };
+            var names = Directory.Exists(pDriveLetter) ? Directory.GetFiles(pDriveLetter).Select(Path.GetFileName).ToList() : new List<string>();
             foreach (var file in requiredFiles)
             {
-                var filename = pDriveLetter + file;
-                if (!File.Exists(filename)) return false;
+                if (!names.Contains(file, StringComparer.OrdinalIgnoreCase)) return false;
             }
             return true;
         }
