@@ -55,5 +55,21 @@ namespace CommonJournal.Tests
             Assert.Equal("Normal", plu.Content.GetContentAsString(8));
             Assert.Equal(2m, plu.Content.GetContentAsDecimal(2));
         }
+
+        [Fact]
+        public void EjAllLoad_KeepsTheWholeFile_ItsZReport_AndTheTaxpayer()
+        {
+            // a second receipt takes the journal past one 512-byte block
+            var more = Enumerable.Range(0, 14).Select(i => Journals.Record(0x50, 0x02, "8", "Kaffee", "2", "3.50", "7.00", "2")).ToList();
+            more.Insert(0, Journals.Record(0x50, 0xFF, "20261201", "1000", "19", "1", "3"));
+            var file = Journals.EjAllFile(Journals.NewFolder(), more.ToArray());
+            var length = file.Length;
+
+            var journal = Journals.ToStandardJournal(new EJAll(), file);
+
+            Assert.Equal(length, new System.IO.FileInfo(file.FullName).Length);
+            Assert.Contains(Assert.Single(journal.Receipts.OfType<FinancialReport>()).Measures, m => m.Value == 3.00m);
+            Assert.Equal("DE123456789", journal.TaxpayerInfo.TaxpayerID);
+        }
     }
 }

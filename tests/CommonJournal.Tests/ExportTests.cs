@@ -5,6 +5,7 @@ using Common_Journal.Converter.ResultParameter;
 using Common_Journal.General.Enumerals;
 using Common_Journal.JournalModels;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current;
 using Common_Journal.JournalModels.General.DataModel;
@@ -107,6 +108,25 @@ namespace CommonJournal.Tests
             Assert.Contains(errors, m => m.ToString().Contains("has no tse_transaction"));
             // the rows read back keep their last column clean (the records end with CR LF)
             Assert.DoesNotContain(errors, m => m.ToString().Contains("Boolean"));
+        }
+
+        [Fact]
+        public void PaymentNamesAndTurnover_ReachAkoAndDSFinVK_AlsoAfterAnEarlierExport()
+        {
+            var folder = Journals.NewFolder();
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(folder));
+            Export(journal, FiscalDataModel.DSFinVK);
+            var ako = Path.Combine(folder.FullName, "ako");
+            ((AIDEADescriptionModel)Export(journal, FiscalDataModel.AKO)).SerializeCSV(ako);
+            // 2 x Cola at 1.50, paid "BAR"
+            Assert.Contains("Umsatz;PluPosition;0;;3.00;", File.ReadAllText(Path.Combine(ako, "businesscases.csv")));
+            Assert.Contains(";BAR;Bar;", File.ReadAllText(Path.Combine(ako, "datapayment.csv")));
+
+            var ixnovik = Journals.ToStandardJournal(new IXNOVIK(), Journals.IxnovikFile(folder));
+            var dsfinvk = Path.Combine(folder.FullName, "dsfinvk");
+            ((DSFinVK)Export(ixnovik, FiscalDataModel.DSFinVK)).SerializeCSV(dsfinvk);
+            // ZAHLART_TYP;ZAHLART_NAME;Z_ZAHLART_BETRAG
+            Assert.Contains(";Bar;Bar;4,00", File.ReadAllText(Path.Combine(dsfinvk, "payment.csv")));
         }
     }
 }

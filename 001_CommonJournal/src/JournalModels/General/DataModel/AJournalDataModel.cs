@@ -644,7 +644,7 @@ namespace Common_Journal.JournalModels.General.DataModel
             }
 
             result.ConversionTime = converter.Duration;
-            if (result.ConvertedData != null)
+            if (result.ConvertedData != null && pParameter.SourceModel.TaxpayerInfo != null)
             {
                 result.ConvertedData.TaxpayerInfo = pParameter.SourceModel.TaxpayerInfo;
             }

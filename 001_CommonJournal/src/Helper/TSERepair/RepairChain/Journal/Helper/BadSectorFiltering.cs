@@ -151,10 +151,9 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Journal.Helper
                 pOwner.Log("writing clean journal file to " + newJournalFileFullpath, LogEntryType.Info);
             }
 
-            // Integer division drops a trailing partial block. Example: 1100 bytes gives 2 blocks,
-            // and the last 76 bytes are neither checked nor copied, so they are lost after the
-            // copy-back.
-            long numberOfBlocks = pFile.Length / blockSize;
+            // A trailing partial block counts as a block of its own. Example: 1100 bytes gives 3
+            // blocks, the last one 76 bytes long.
+            long numberOfBlocks = (pFile.Length + blockSize - 1) / blockSize;
             if (pOwner != null)
             {
                 pOwner.Log("blocksize: " + blockSize + " blocks: " + numberOfBlocks, LogEntryType.Info);
@@ -169,7 +168,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Journal.Helper
                     {
                         pOwner.Owner.ReportStatusIfNeccessary("still repairing. Current block: " + blockCounter + " / " + numberOfBlocks);
                     }
-                    byte[] bytesOfBlock = new byte[blockSize];
+                    byte[] bytesOfBlock = new byte[Math.Min(blockSize, pFile.Length - blockSize * blockCounter)];
                     inputStream.Seek(blockSize * blockCounter, SeekOrigin.Begin);
                     inputStream.Read(bytesOfBlock, 0, bytesOfBlock.Length);
 

@@ -461,7 +461,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
         private void AddRow(LineRow pLineRow)
         {
             Lines.AddRow(pLineRow);
-            Businesscases.Add(pLineRow.GVTYP,pLineRow.GVNAME,pLineRow.STK_BRUTTO,decimal.Zero,pLineRow.Z_NR);
+            Businesscases.Add(pLineRow.GVTYP,pLineRow.GVNAME,pLineRow.MENGE * pLineRow.STK_BRUTTO,decimal.Zero,pLineRow.Z_NR);
         }
 
         /// <summary>
@@ -499,7 +499,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
 
         protected override JournalIndex CreateIndex()
         {
-            throw new NotImplementedException();
+            return new JournalIndex(this);
         }
 
         public override void SetFiles(List<FileInfo> pFiles, bool pFilterFiles = true)

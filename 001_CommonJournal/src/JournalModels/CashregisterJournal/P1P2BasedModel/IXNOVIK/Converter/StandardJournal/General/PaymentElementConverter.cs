@@ -46,6 +46,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
 
       converted.CashflowType = Name2PaymentTypeConverter.Name2CashflowType(name);
       converted.PaymentTypeName = name;
+      converted.IndividualPaymentTypeName = name;
       converted.Amount = value;
       // Domestic payments are always recorded in EUR.
       converted.CurrencyCode = CurrencyCode.EUR;

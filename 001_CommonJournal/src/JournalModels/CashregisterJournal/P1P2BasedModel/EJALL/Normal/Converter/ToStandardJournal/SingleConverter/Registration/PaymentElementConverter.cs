@@ -50,6 +50,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                     CashflowType = pType,
                     Amount = pContent.GetContentAsDecimal(2),
                     IndividualPaymentTypeName = pContent.GetContentAsString(1),
+                    PaymentTypeName = pContent.GetContentAsString(1),
                 };
                 // When a fourth field exists, it replaces the cashflow type chosen by the caller.
                 if (pContent.Count > 3)
