@@ -89,6 +89,37 @@ namespace DALNETEC.Tests
         }
 
         [Fact]
+        public void RunByParameter_IntegratesAJournalThatHasGrown_AndNotTheSameJournalAgain()
+        {
+            var standIn = new TSEDriveStandIn();
+            standIn.Start(Path.Combine(TestEnvironment.Root, "TSEDrive"));
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                standIn.RecordJournal("ECR220_7", Journal("4712"));
+                Assert.True(new DALNETECCmd().RunByParameter(Parameter(Path.Combine(TestEnvironment.Root, "grown1"), false)).Success);
+                // the next day's receipt, written to the TSE as the register goes on: the journal's file keeps its name
+                standIn.RecordJournal("ECR220_7", Encoding.ASCII.GetBytes("EXRED_").Concat(new[] {
+                    Record(0x01, 0x99, "3", "Anna", "02.12.2026", "44", "1", "09:00"),
+                    Record(0x01, 0x06, "CASH", "5.00") }.SelectMany(r => r)).ToArray());
+                var grown = new DALNETECCmd().RunByParameter(Parameter(Path.Combine(TestEnvironment.Root, "grown2"), false));
+
+                Assert.True(grown.Success, grown.Exception?.ToString());
+                string register = Path.Combine(TestEnvironment.Root, "DALNETEC3", "CashRegisters", "Sampos", "ECR2204712");
+                Assert.Contains("02.12.2026", File.ReadAllText(Path.Combine(register, "RawJournal", "IXNOVIK_Sampos_ECR220_7.ej")));
+                Assert.True(Directory.Exists(Path.Combine(register, "Integrations", "2")));
+                var same = new DALNETECCmd().RunByParameter(Parameter(Path.Combine(TestEnvironment.Root, "grown3"), false));
+                Assert.Equal("No files to integrate", same.Exception?.Message);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+                standIn.Stop();
+            }
+        }
+
+        [Fact]
         public void RunByParameter_WithoutAnyMedium_StopsWithNoMediumFound()
         {
             // Another test may hold the stand-in drive: this one runs where RemovableVolumeFolder names nothing.

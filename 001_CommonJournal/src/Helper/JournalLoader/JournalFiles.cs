@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Common_Journal.General;
 using Common_Journal.General.Enumerals;
 using Common_Journal.Helper.Determination;
@@ -201,8 +202,8 @@ namespace Common_Journal.Helper.JournalLoader
 
         /// <summary>
         /// pTargetDir must end with a backslash. IXNOVIK files keep their immediate folder name below
-        /// it. Files already present at the target are skipped and disappear from this list, which
-        /// is then replaced by the copied paths.
+        /// it. Files already present at the target with the same content are skipped and disappear
+        /// from this list, which is then replaced by the copied paths.
         /// </summary>
         public void CopyTo(string pTargetDir)
         {
@@ -221,7 +222,7 @@ namespace Common_Journal.Helper.JournalLoader
                 }
                
                 string tTargetFile = tTargetDir + fFile.Name;
-                if (!System.IO.File.Exists(tTargetFile))
+                if (!System.IO.File.Exists(tTargetFile) || !System.IO.File.ReadAllBytes(tTargetFile).SequenceEqual(System.IO.File.ReadAllBytes(fFile.FullName)))
                 {
                     if (!Directory.Exists(tTargetDir))
                     {
