@@ -68,23 +68,16 @@ namespace System.Windows.Media
     }
 
     /// <summary>
-    /// Reads a colour as WPF writes it ("#AARRGGBB", also "#RRGGBB", "#ARGB", "#RGB") or by a name of
-    /// Colors; null for null.
+    /// Reads a colour as Color.ToString writes it ("#AARRGGBB"), the only form 008's DTOs store;
+    /// null for null.
     /// </summary>
     public class ColorConverter
     {
         public static object ConvertFromString(string pValue)
         {
             if (pValue == null) return null;
-            string text = pValue.Trim();
-            var named = typeof(Colors).GetProperty(text, Reflection.BindingFlags.Public | Reflection.BindingFlags.Static | Reflection.BindingFlags.IgnoreCase);
-            if (named != null) return named.GetValue(null);
-            string hex = text.StartsWith("#") ? text.Substring(1) : "";
-            if (hex.Length == 3 || hex.Length == 4)
-                hex = string.Concat(Array.ConvertAll(hex.ToCharArray(), c => new string(c, 2)));
-            if (hex.Length == 6) hex = "FF" + hex;
             uint argb;
-            if (hex.Length != 8 || !uint.TryParse(hex, Globalization.NumberStyles.HexNumber, null, out argb))
+            if (pValue.Length != 9 || pValue[0] != '#' || !uint.TryParse(pValue.Substring(1), Globalization.NumberStyles.HexNumber, null, out argb))
                 throw new FormatException("Token is not valid: " + pValue);
             return Color.FromArgb((byte)(argb >> 24), (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb);
         }
