@@ -635,7 +635,7 @@ namespace DALNETEC_ECRWrapper.Driver
         private IEnumerable<ECRBinaryConfigurationFile> WritePlusECR(CashregisterPluConfiguration pConfig)
         {
             // Read plu file of the given data object
-            ECRBinaryConfigurationFile pluFile = GetBinaryFile(SoftwareSwitches.ECRConfigurationFileType.PLU);
+            ECRBinaryConfigurationFile pluFile = GetBinaryFile(SoftwareSwitches.ECRConfigurationFileType.PLU, true);
             pluFile.SetBytePointerPosition(0);
             // The record count goes into the first 2 bytes, and records start at byte 2, matching
             // the layout ReadPlus expects.

@@ -10,11 +10,13 @@ using DALNETEC_Core.Service.Configuration;
 using DALNETEC_Core.Service.Transfer;
 using DALNETEC_DataAccessLayer.Helper;
 using DALNETEC_ECRWrapper;
+using DALNETEC_ECRWrapper.Driver.Helper;
 using Helper_Versioning.DataTypes;
 using MiriRex.DTO.Cashregister;
 using MiriRex.DTO.Cashregister.BaseData;
 using MiriRex.DTO.Cashregister.ECRModel;
 using MiriRex.DTO.Configuration.Logo;
+using MiriRex.DTO.Configuration.Plu;
 using MiriRex.DTO.Export;
 using MiriRex.DTO.SoftwareConfiguration;
 using static MiriRex.Enum.ECRConfigurationSwitches;
@@ -101,10 +103,14 @@ namespace DALNETECConfig.Tests
             Assert.Equal(FileTransferDirection.Incoming, config.IncomingOutgoing);
 
             config.SystemConfiguration.SystemSecurityOptions.ZModePassword = "4711";
+            config.PLUConfiguration.Plus.Add(new PluDTO { PluID = 202, Name = "KRAEUTERTEE", DepartmentID = 1, Price = 260,
+                StandardTaxrate = TaxrateFactory.GetStandardTaxrateByID(1), TakeOutTaxrate = TaxrateFactory.GetStandardTaxrateByID(1) });
             ServiceFactory.Instance.ConfigurationTransferService.SendConfiguration(
                 new SendConfigurationParameter { CashRegister = ecr220, Configuration = config, Medium = ECRCommunicationMedium.Com });
 
-            Assert.Equal("4711", DriverFactory.Instance.Read(ecr220, register).SystemConfiguration.SystemSecurityOptions.ZModePassword);
+            var sent = DriverFactory.Instance.Read(ecr220, register);
+            Assert.Equal("4711", sent.SystemConfiguration.SystemSecurityOptions.ZModePassword);
+            Assert.Equal("202 KRAEUTERTEE 260", sent.PLUConfiguration.Plus.Select(p => $"{p.PluID} {p.Name.Trim()} {p.Price}").Single());
             var stored = ServiceFactory.Instance.LocalConfigurationService.Load(
                 new LoadConfigurationParameter { CashRegister = ecr220, ConfigurationSource = ConfigurationSource.DALNETEC3, MaxResults = 5 });
             Assert.Equal(FileTransferDirection.Outgoing, stored.Single().IncomingOutgoing);
