@@ -161,6 +161,7 @@ namespace Common_Journal.Converter.EjAll
 
                                     var dr6 = DirectRegistrationReceiptConverter.Converter(ejallHeaderToContent, false);
                                     dr6.Canceled = true;
+                                    receiptHeader.IsTrainingReceipt = true;
                                     receipt = dr6;
                                     break;
 
@@ -212,8 +213,8 @@ namespace Common_Journal.Converter.EjAll
                                     break;
 
                                 case P1ContentType.OpenTableReportX1:
-                                    // This X1 classification is converted in Z mode.
-                                    receipt = OpenTableReportConverter.Convert(ejallHeaderToContent, ReportMode.Z, 1);
+                                    // This X1 classification is converted in X mode.
+                                    receipt = OpenTableReportConverter.Convert(ejallHeaderToContent, ReportMode.X, 1);
                                     break;
 
                                 case P1ContentType.FullEJReportX1:
@@ -769,8 +770,8 @@ namespace Common_Journal.Converter.EjAll
 
 
                                 case P1ContentType.AllDepartmentX2:
-                                    // This X2 classification is converted with level 1.
-                                    receipt = DepartmentReportConverter.Convert(ejallHeaderToContent, ReportMode.X, 1);
+                                    // This X2 classification is converted with level 2.
+                                    receipt = DepartmentReportConverter.Convert(ejallHeaderToContent, ReportMode.X, 2);
                                     break;
 
                                 case P1ContentType.MinimumStockReport:
