@@ -258,7 +258,7 @@ namespace Common_Journal.Converter.EjAll.SingleConverter.Registration
                         {
                             resReceipt.Taxes = resReceipt.Positions.GetAllTaxesByRate();
                             resReceipt.Taxes.SetGrossValueToAll(0);
-                            resReceipt.ReceiptPayment = new ReceiptPayment();
+                            resReceipt.ReceiptPayment = new ReceiptPayment { Elements = new PaymentElementList() };
                         }
                     }
                 }
