@@ -130,8 +130,8 @@ namespace Common_Journal.Converter.EjAll.SingleConverter.Registration.Positions
                     ATaxableItemPosition clone = CreateNewPositionFromPosition(lastPosition, positionUnitPrice, cancelCount);
                     returnPosition.CanceledPositions.Add(clone);
                     // The amount is recomputed from the earlier unit price and the record's own
-                    // total is not used. For example, 3 canceled at 1.20 gives 3.60.
-                    var cancelPositionAmount = positionUnitPrice * cancelCount;
+                    // total is not used. For example, 3 canceled at 1.20 gives -3.60.
+                    var cancelPositionAmount = positionUnitPrice * cancelCount * -1;
                     returnPosition.Amount = cancelPositionAmount;
                 }
             }
