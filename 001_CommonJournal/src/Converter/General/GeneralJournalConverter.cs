@@ -81,9 +81,8 @@ namespace Common_Journal.Converter.General
                     }
                     catch (Exception)
                     {
-                        // A failing chain element is skipped. Its exception is discarded and
-                        // conversionResult keeps its last value.
-                        continue;
+                        // An exception from a failing chain element is passed on to the caller.
+                        throw;
                     }
 
                     if (conversionResult != null)
