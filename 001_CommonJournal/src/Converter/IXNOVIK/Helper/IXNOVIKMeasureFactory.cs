@@ -262,7 +262,7 @@ namespace Common_Journal.Converter.IXNOVIK.Helper
             }
             else if (pMeasureName == "KARTE-I-L")
             {
-                measure = new GenericPaymentTypeMeasure(pMeasureName, CashFlowType.ElectronicCash, pCount, pAmount);
+                measure = new GenericDrawerStateMeasure(pMeasureName, CashFlowType.ElectronicCash, pCount, pAmount);
             }
 
             #endregion Payment
@@ -580,7 +580,7 @@ namespace Common_Journal.Converter.IXNOVIK.Helper
         {
             // A missing record, missing content or empty content leaves the value at 0, so the
             // result is false.
-            long value = 0;
+            decimal value = 0;
             if (pRecord != null && pRecord.Content != null && pRecord.Content.Count > 0)
             {
                 // The value is always taken from the last field: the amount in both the two-field
@@ -588,16 +588,16 @@ namespace Common_Journal.Converter.IXNOVIK.Helper
                 // count alone does not count as a value here.
                 if (pRecord.Content.Count == 2)
                 {
-                    value = pRecord.Content.GetContentAsLong(1);
+                    value = pRecord.Content.GetContentAsDecimal(1);
                 }
                 else if (pRecord.Content.Count == 3)
                 {
                     // For any other field count, the value stays 0 and the record reports no
                     // value.
-                    value = pRecord.Content.GetContentAsLong(2);
+                    value = pRecord.Content.GetContentAsDecimal(2);
                 }
             }
-            return !value.Equals(0);
+            return value != 0;
         }
     }
 }
