@@ -273,9 +273,9 @@ namespace Common_Journal.Converter.IXNOVIK
                   break;
 
                   case P1ContentType.AllTrainingClerkReportZ1:
-                      // This Z1 training report is converted with counter 2, the same as the Z2
-                      // case above.
-                      tmp = AllClerkReportConverter.Convert(rg, ReportMode.Z, 2);
+                      // This Z1 training report is converted with counter 1, the same as the
+                      // other Z1 reports.
+                      tmp = AllClerkReportConverter.Convert(rg, ReportMode.Z, 1);
                       h.IsTrainingReceipt = true;
                   break;
 
