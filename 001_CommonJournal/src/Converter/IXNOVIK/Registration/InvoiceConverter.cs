@@ -143,20 +143,32 @@ namespace Common_Journal.Converter.IXNOVIK.Registration
 						    newPosition.Amount = referencedPosition.UnitPrice * value;
 
 						    newPosition.Taxrates = new TaxrateList();
-						    // The tax rates are copied into a new list, so the later ReverseValues
-						    // on the cancel position cannot change the referenced position's
-						    // taxes.
-						    newPosition.Taxrates.AddOrAggregateByTaxID(referencedPosition.Taxrates);
+						    // The tax rates are scaled to the canceled quantity into a new list, so
+						    // the later ReverseValues on the cancel position cannot change the
+						    // referenced position's taxes.
+						    if (referencedPosition.Taxrates != null)
+						    {
+						        var canceledShare = referencedPosition.Multiplier != 0 ? value / referencedPosition.Multiplier : 0;
+						        foreach (var referencedTax in referencedPosition.Taxrates)
+						        {
+						            newPosition.Taxrates.Add(new RegistrationReceiptTaxRate(referencedTax)
+						            {
+						                GrossAmount = Math.Round(referencedTax.GrossAmount*canceledShare, 2, MidpointRounding.AwayFromZero),
+						                NetAmount = Math.Round(referencedTax.NetAmount*canceledShare, 2, MidpointRounding.AwayFromZero),
+						                TaxAmount = Math.Round(referencedTax.TaxAmount*canceledShare, 2, MidpointRounding.AwayFromZero)
+						            });
+						        }
+						    }
 
 						    result.CanceledPositions.Add(newPosition);
                         }
                         else if (IsAnyChargeDiscountType(classification.ContentType))
 						{
 							var posDiscountCharge = IXNOVIKContent2ChargeDiscountPosition(canceledContent, pCurrentPositions);
-							if (posDiscountCharge.Taxrates != null && posDiscountCharge.Taxrates.Count > 0)
+							if (posDiscountCharge.Taxrates != null && posDiscountCharge.Taxrates.Count == 1)
 							{
-								// For a canceled charge/discount, the full amount is put on the
-								// first tax rate only, replacing its computed share.
+								// For a canceled charge/discount with a single tax rate, the full
+								// amount is put on that rate, replacing its computed share.
 								posDiscountCharge.Taxrates[0].GrossAmount = posDiscountCharge.Amount;
 							}
 
@@ -186,8 +198,12 @@ namespace Common_Journal.Converter.IXNOVIK.Registration
 			var result = new RegistrationReceiptCancelPosition
 			{
 				PositionText = "Receipt-cancel",
-				CanceledPositions = pCanceldPositions
+				CanceledPositions = new RegistrationReceiptPositionList()
 			};
+			foreach (var canceledPosition in pCanceldPositions)
+			{
+				result.CanceledPositions.Add(canceledPosition, false);
+			}
 
 			// The receipt cancel amount is the negated sum of every position so far; reversing a
 			// copy of the taxes leaves the canceled positions unchanged.
