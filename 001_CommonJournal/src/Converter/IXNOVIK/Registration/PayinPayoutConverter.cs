@@ -122,8 +122,8 @@ namespace Common_Journal.Converter.IXNOVIK.Registration
 
 
         /// <summary>
-        /// Unlike the other three methods, this one has no null check on the record list, so a
-        /// group without content throws here.
+        /// Like the other three methods, a group without content yields an empty payment list
+        /// and a zero total.
         /// </summary>
         public static LoanReceipt ToLoanReceipt(KeyValuePair<P1P2BasedRecord, P1P2BasedRecordList> pHeaderContentPair,
                                                 ReceiptHeader pHeader)
@@ -139,6 +139,7 @@ namespace Common_Journal.Converter.IXNOVIK.Registration
 
             P1P2BasedRecordList paymentElements = pHeaderContentPair.Value;
 
+            if (paymentElements != null)
             foreach (P1P2BasedRecord currentPaymentElement in paymentElements)
             {
                 switch (currentPaymentElement.Classification.ContentType)
