@@ -45,8 +45,8 @@ namespace Common_Journal.Converter.IXNOVIK.Report
                                 switch (classification.ContentType)
                                 {
                                     case P2ContentType.GenericReportMeasure:
-                                        // The open Plu is stored only when the next metadata
-                                        // record arrives.
+                                        // The open Plu is stored when the next metadata
+                                        // record arrives, or after the last record.
                                         if (IsPluMetadataRecord(record))
                                         {
                                             if (currentPlu != null)
@@ -101,8 +101,12 @@ namespace Common_Journal.Converter.IXNOVIK.Report
                 }
             }
 
-            // Totals are computed from the stored Plus, so the final open Plu does not count
-            // toward them, since it is never added after the loop.
+            if (currentPlu != null)
+            {
+                returnValue.SinglePlus.Add(currentPlu);
+            }
+
+            // Totals are computed from the stored Plus, including the final open Plu.
             returnValue.SetTotalSumsFromElements();
 
             return returnValue;
