@@ -17,9 +17,9 @@ namespace Common_Journal.Converter.ResultParameter
         {
             foreach (ConversionResult result in this)
             {
-                // Results are skipped when null. A result whose ConvertedData is null throws in
-                // the match check below.
-                if (result != null && CurrentDataModelMatchTargetModel(result.ConvertedData, targetModel))
+                // Results are skipped when null. A result whose ConvertedData is null is also
+                // skipped before the match check below.
+                if (result != null && result.ConvertedData != null && CurrentDataModelMatchTargetModel(result.ConvertedData, targetModel))
                 {
                     return result.ConvertedData;
                 }
