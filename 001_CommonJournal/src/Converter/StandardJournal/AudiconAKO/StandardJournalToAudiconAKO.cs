@@ -217,9 +217,9 @@ namespace Common_Journal.Converter.StandardJournal.AudiconAKO
             if (positionalReceipt is JournalModels.StandardJournal.Current.Receipt.Registration.Abstract.TaxableReceipt)
             {
                 var taxableReceipt = positionalReceipt as JournalModels.StandardJournal.Current.Receipt.Registration.Abstract.TaxableReceipt;
-                // The INHOUSE column takes the take-out flag as "1" or "0", and every line of the
-                // receipt shares it. Receipts that are not taxable keep "0".
-                inHouse = BooleanToNumericString(taxableReceipt.Taxes.IsTakeOutReceipt);
+                // The INHOUSE column takes the inverse of the take-out flag as "1" or "0", and every
+                // line of the receipt shares it. Receipts that are not taxable keep "0".
+                inHouse = BooleanToNumericString(!taxableReceipt.Taxes.IsTakeOutReceipt);
             }
 
             if (positionalReceipt.Positions != null)
@@ -444,7 +444,7 @@ namespace Common_Journal.Converter.StandardJournal.AudiconAKO
             // Closing date and time come from the report's end time, formatted by the current
             // culture.
             var tWhenClosingCreated = financialReport.Header.EndDateTime.ToLongTimeString();
-            var dWhenCreated = financialReport.Header.EndDateTime.ToLongDateString();
+            var dWhenCreated = financialReport.Header.EndDateTime.ToShortDateString();
             // kasseID is read but the row uses the fixed register ID "1" so that it matches the
             // other tables.
             var kasseID = pRegisterInfo.Serial;
