@@ -44,15 +44,18 @@ namespace Common_Journal.Converter.StandardJournal.IDEA.RowConverter.Cashflow
             {
                 foreach (var element in pReceipt.ReceiptPayment.Elements)
                 {
+                    row = CreateSingleRow(pReceipt.Header);
                     // For foreign currency the currency name is used as the row name, and the
                     // element's own payment type name only fills in when no name is set yet.
                     if (element as ForeignCurrencyPaymentElement != null)
                     {
                         var foreignPayment = element as ForeignCurrencyPaymentElement;
-                        // Currency is read here without a null check, so a foreign-currency
-                        // element needs a currency.
-                        row.ConversionFactor = foreignPayment.Currency.Factor;
-                        row.IndividualName = foreignPayment.Currency.Name;
+                        // Currency is only read when it is set.
+                        if (foreignPayment.Currency != null)
+                        {
+                            row.ConversionFactor = foreignPayment.Currency.Factor;
+                            row.IndividualName = foreignPayment.Currency.Name;
+                        }
                     }
                     row.Amount = element.Amount;
                     row.CashflowEntryType = CashflowEntryType.DirectDrawerAccess;
