@@ -239,7 +239,10 @@ namespace Common_Journal.Converter.StandardJournal.IDEA.RowConverter.Registratio
 
                                 row.PositionType = PositionType.InstantCancel;
                                 row.PositionText = "Instant cancel: " + pos.PositionText + " Tax " + taxrate.Rate + "%";
-                                row.SetValue_PriceMultiplier(unitprice, multiplier*-1, taxrate.Rate, taxrate.TaxID);
+                                if (posTax.Taxrates.Count > 1)
+                                    row.SetValue_ValueMultiplier(taxrate.GrossAmount*-1, multiplier*-1, taxrate.Rate, taxrate.TaxID);
+                                else
+                                    row.SetValue_PriceMultiplier(unitprice, multiplier*-1, taxrate.Rate, taxrate.TaxID);
                                 rows.Add(row);
                             }
                         }
@@ -251,6 +254,8 @@ namespace Common_Journal.Converter.StandardJournal.IDEA.RowConverter.Registratio
                         var row = CreateNew(pHeader);
 
                         var posAmount = pos as ARegistrationReceiptAmountPosition;
+                        row.PositionType = PositionType.InstantCancel;
+                        row.PositionText = "Instant cancel: " + pos.PositionText;
 
                         // Untaxed amount positions give one row with rate 0 and the negated
                         // amount.
@@ -366,9 +371,12 @@ namespace Common_Journal.Converter.StandardJournal.IDEA.RowConverter.Registratio
                     var multiplier = pPosition.Multiplier;
                     var unitPrice = pPosition.UnitPrice;
                     var tax = taxrate;
-                    // Each row carries the full unit price times quantity under its own rate; the
-                    // price is not divided between the rates.
-                    row.SetValue_PriceMultiplier(unitPrice, multiplier, tax.Rate, tax.TaxID);
+                    // A single rate carries the unit price times quantity; with several rates each
+                    // row carries that rate's gross amount, so the rows add up to the position value.
+                    if (splitted)
+                        row.SetValue_ValueMultiplier(tax.GrossAmount, multiplier, tax.Rate, tax.TaxID);
+                    else
+                        row.SetValue_PriceMultiplier(unitPrice, multiplier, tax.Rate, tax.TaxID);
                     row.ItemID = pPosition.Item.ID;
                     row.PositionText = pPosition.PositionText;
                     if (splitted)
