@@ -53,7 +53,7 @@ namespace Common_Journal.Converter.StandardJournal.IDEA
 
 	        // Sorting is by calendar date only, and OrderBy is stable, so receipts from the same
 	        // day keep their journal order.
-	        var orderedReceiptList = journalReceiptList.OrderBy(pReceipt => pReceipt.Header.EndDateTime.Date).ToList();
+	        var orderedReceiptList = journalReceiptList.OrderBy(pReceipt => pReceipt == null ? DateTime.MinValue : pReceipt.Header.EndDateTime.Date).ToList();
 
 			// Progress is sized to the full count, and null receipts still advance it, so the bar
 			// reaches its end.
