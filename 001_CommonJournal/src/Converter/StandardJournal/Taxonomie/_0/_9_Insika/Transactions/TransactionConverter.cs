@@ -126,12 +126,12 @@ namespace Common_Journal.Converter.StandardJournal.Taxonomie._0._9_Insika.Transa
 
                             if (security != null)
                             {
-                                // This needs Header.ClerkInfo, Signature and
-                                // InsikaDebugInformation to be non-null whenever a security
-                                // element of this type is present.
+                                // This needs Signature and InsikaDebugInformation to be non-null
+                                // whenever a security element of this type is present; the
+                                // operator stays unset when there is no clerk.
                                 transaction.security = new TransactionSecurity()
                                                            {
-                                                               tim_operator = taxableReceipt.Header.ClerkInfo.ClerkName,
+                                                               tim_operator = taxableReceipt.Header.ClerkInfo != null ? taxableReceipt.Header.ClerkInfo.ClerkName : null,
                                                                tim_seq_no_transaction = security.SequenceNumber,
                                                                tim_signatur = security.Signature.SignatureAsHexadecimalString,
                                                                TypeAsEnum = security.Type,
@@ -426,23 +426,24 @@ namespace Common_Journal.Converter.StandardJournal.Taxonomie._0._9_Insika.Transa
                                                       name = name
                                                   };
 
-                        // The drawback is added to every cash element, not just one. For example,
+                        // The drawback is added only once, to the first cash element. For example,
                         // an element of 20 with a drawback of 5 is exported as 25.
                         if (paymentType.TypeAsEnum == PaymentTypeEnum.Bar)
                         {
                             paymentType.amount += drawback;
+                            drawback = 0;
                         }
 
                         if (element is ForeignCurrencyPaymentElement)
                         {
                             ForeignCurrencyPaymentElement foreignCurrencyElement = element as ForeignCurrencyPaymentElement;
                             
-                            // This replaces the payment type built above. Its amount becomes
-                            // Amount + Drawback (Amount - Drawback * -1), its name becomes the
-                            // currency name and its currency code becomes Unknown.
+                            // This replaces the payment type built above and keeps its amount,
+                            // which includes the drawback only if it was applied there; its
+                            // name becomes the currency name and its currency code becomes Unknown.
                             paymentType = new ForeignCurrencyPaymentType(paymentType)
                                           {
-                                              amount = foreignCurrencyElement.Amount - (pReceiptPayment.Drawback * -1),
+                                              amount = paymentType.amount,
                                               foreign_amount = foreignCurrencyElement.ValueForeignCurrency,
                                               name = foreignCurrencyElement.Currency.Name,
                                               CurrencyCodeEnum = CurrencyCode.Unknown
