@@ -420,15 +420,15 @@ namespace Common_Journal.Converter.StandardJournal.Taxonomie._1._0
 
         private static TimReport InsikaReportData2TIMReport(InsikaReportData pTimReportData, DateTime pDateOfReport)
         {
-            // Signature is used here without a null check, so a null signature throws before the
-            // guarded assignment further down is reached.
+            // Signature is only read here when it is set, like the guarded assignment further
+            // down.
             var tim = new TimReport
             {
                 tim_seq_no_transaction_first = pTimReportData.StartTransactionNumber,
                 tim_seq_no_transaction_last = pTimReportData.EndTransactionNumber,
                 tim_life_cycle = 3,
                 tim_seq_no_report = pTimReportData.ReportSequenceNumber,
-                tim_signature = pTimReportData.Signature.ToBase64String(),
+                tim_signature = pTimReportData.Signature != null ? pTimReportData.Signature.ToBase64String() : null,
                 timestamp = DateTimeToTimeStamp(pDateOfReport)
             };
 
