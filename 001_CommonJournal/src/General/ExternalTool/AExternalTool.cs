@@ -74,6 +74,10 @@ namespace Common_Journal.General.ExternalTool
         {
             // Matches by substring, so any unrelated process whose name contains the monitored
             // name also keeps the wait going.
+            if (MonitoredProcessName == null)
+            {
+                return !Process.HasExited;
+            }
             foreach (var process in Process.GetProcesses())
             {
                 if (process.ProcessName.Contains(MonitoredProcessName))
