@@ -96,7 +96,7 @@ namespace Common_Journal.General
                 throw new ArgumentNullException();
             }
 
-            using (Stream stream = File.Open(pFileName, FileMode.Open))
+            using (Stream stream = File.Open(pFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 return GetSimpleChecksum(stream);
             }
