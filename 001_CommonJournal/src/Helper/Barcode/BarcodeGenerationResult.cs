@@ -42,8 +42,9 @@ namespace Common_Journal.Helper.Barcode
                 }
                 // GDI+ requires the source stream to stay open for the bitmap's lifetime.
                 using (MemoryStream ms = new MemoryStream(value))
+                using (Bitmap decoded = new Bitmap(ms))
                 {
-                    AsBitmap = new Bitmap(ms);
+                    AsBitmap = new Bitmap(decoded);
                 }
             }
         }
