@@ -385,7 +385,7 @@ namespace Common_Journal.Helper.Converter
             // A negative difference leaves the string longer than the target and unchanged; a
             // positive one pads on the left.
             var lDiff = pTargetSize - pString.Length;
-            if (lDiff != 0)
+            if (lDiff > 0)
             {
                 pString = StringToSize("", lDiff) + pString;
             }
@@ -767,7 +767,7 @@ namespace Common_Journal.Helper.Converter
 
             var lRes = 0.0;
 
-            // With '/', the first two parts are multiplied and all later ones divide, e.g.
+            // With '/', the parts before the first '/' are multiplied and all later ones divide, e.g.
             // "1x1/2x1/2" gives 1*1/2/1/2 = 0.25. Unparsable parts count as 0.
             if (pCaption.Contains("/")) // multiply and divide
             {
@@ -777,7 +777,7 @@ namespace Common_Journal.Helper.Converter
                 foreach (var lSplit2 in lSplit)
                 {
                     var lTemp = StringToDouble(lSplit2);
-                    if (lIndex < 2)
+                    if (lIndex < pCaption.Split('/')[0].Split('x').Length)
                         lRes *= lTemp;
                     else
                         lRes /= lTemp;
@@ -833,7 +833,7 @@ namespace Common_Journal.Helper.Converter
             // padded or cut on the right to the decimal places count, e.g. 1.5 with 4 gives
             // "1500".
             var temp = StringToSize(pAsDouble.ToString(), 2, "0", true).Replace(",", "").Replace(".", "");
-            temp = StringToSize(temp, pDecimalPlaces);
+            temp = StringToSize(temp, pDecimalPlaces, "0");
             var lRes = (int)StringToDecimal(temp);
             return lRes;
         }
@@ -1038,10 +1038,10 @@ namespace Common_Journal.Helper.Converter
             string lTempString = "";
 
             //// 1) hours
-            var lHour = (int)Math.Round(pDuration.TotalHours, 0);
+            var lHour = (int)pDuration.TotalHours;
 
             //// 2) minutes
-            var lMin = (int)Math.Round(pDuration.TotalMinutes, 0);
+            var lMin = (int)pDuration.TotalMinutes;
 
             var lSek = Math.Round(pDuration.TotalSeconds, 1);
 
@@ -1050,7 +1050,7 @@ namespace Common_Journal.Helper.Converter
             if (lHour >= 1)
             {
                 lTempString += lHour.ToString() + " H";
-                lTempString += " " + lMin.ToString() + " M";
+                lTempString += " " + pDuration.Minutes.ToString() + " M";
                 return lTempString;
             }
 
@@ -1058,7 +1058,7 @@ namespace Common_Journal.Helper.Converter
             {
                 //2) minutes
                 lTempString += " " + lMin.ToString() + " M";
-                lTempString += " " + pDuration.TotalSeconds.ToString() + " S";
+                lTempString += " " + pDuration.Seconds.ToString() + " S";
                 return lTempString;
             }
 
@@ -1200,10 +1200,10 @@ namespace Common_Journal.Helper.Converter
 
             try
             {
-                // A dot becomes a comma and the current culture parses it, so the result depends
-                // on culture; failures give 0.
-                pAsString = pAsString.Replace(".", ",");
-                lRes = decimal.Parse(pAsString);
+                // A comma becomes a dot and the invariant culture parses it, so the result does
+                // not depend on culture; failures give 0.
+                pAsString = pAsString.Replace(",", ".");
+                lRes = decimal.Parse(pAsString, CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
