@@ -126,11 +126,15 @@ namespace Common_Journal.Helper
 
                 DateTime monthFrom = new DateTime(pPara.DateFrom.Year, pPara.DateFrom.Month, pPara.DateFrom.Day);
                 for (int i = 0; i <= monthRange; i++) {
-                    // Each slice starts on DateFrom's day of month, not the 1st, and ends one
-                    // month later, so a slice's end day equals the next slice's start day.
-                    ExportParameter parameter = new ExportParameter(pPara) {DateFrom = monthFrom, DateUntil = monthFrom.AddMonths(1)};
+                    // The first slice starts on DateFrom's day, later ones on the 1st; each ends at
+                    // 23:59:59 on its month's last day, the final one at the requested end date.
+                    DateTime monthUntil = new DateTime(monthFrom.Year, monthFrom.Month, DateTime.DaysInMonth(monthFrom.Year, monthFrom.Month), 23, 59, 59);
+                    if (i == monthRange) {
+                        monthUntil = pPara.DateUntil;
+                    }
+                    ExportParameter parameter = new ExportParameter(pPara) {DateFrom = monthFrom, DateUntil = monthUntil};
                     parameterCollection.Add(parameter);
-                    monthFrom = monthFrom.AddMonths(1);
+                    monthFrom = new DateTime(monthFrom.Year, monthFrom.Month, 1).AddMonths(1);
                 }
                 return parameterCollection;
             }
