@@ -16,10 +16,10 @@ namespace Common_Journal.Helper
                                                         System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
                 
                 // We reach nullable long and int values..
-                if (string.IsNullOrEmpty(pValue))
+                if (string.IsNullOrEmpty(pValue) && null != objPropertyInfo)
                 {
-                    // If the property name does not exist, objPropertyInfo is null and this line
-                    // throws before the null check below runs.
+                    // If the property name does not exist, objPropertyInfo is null and this
+                    // block is skipped.
                     if (objPropertyInfo.PropertyType == typeof(long) || objPropertyInfo.PropertyType == typeof(int))
                     {
                         pValue = "0";
