@@ -56,8 +56,8 @@ namespace Common_Journal.Helper.TSERepair.Helper
         }
 
         /// <summary>
-        /// Picks the highest numbered folder under Backup. Folder 0 never wins because tMax starts
-        /// at 0, so with only "0" present the result is an empty string. A folder name that is not
+        /// Picks the highest numbered folder under Backup; with only "0" present that folder is
+        /// returned, and with no folders the result is an empty string. A folder name that is not
         /// an integer makes int.Parse throw, and a missing Backup folder makes GetDirectories
         /// throw.
         /// </summary>
@@ -69,7 +69,7 @@ namespace Common_Journal.Helper.TSERepair.Helper
             }
             
             string[] tAllDir = Directory.GetDirectories(GetAppdataDir_TSE(pTSESerial) + "\\Backup");
-            int tMax = 0;
+            int tMax = -1;
             string tResult = "";
             foreach (string tDirPath in tAllDir)
             {
