@@ -93,8 +93,8 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Archiving
 
             Log("This could take a few minutes. Please wait!", LogEntryType.Info);
 
-            // The zip is written inside the directory it compresses.
-            string destinationFileInAppData = appDataDirTSE + "\\" + archiveFileName;
+            // The zip is written to the application data folder above the directory it compresses.
+            string destinationFileInAppData = DirectoryHelper.GetAppdataDir() + "\\" + archiveFileName;
 
 
             //Compressing
