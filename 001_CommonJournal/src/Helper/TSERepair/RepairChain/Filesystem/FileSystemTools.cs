@@ -77,7 +77,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Filesystem
         /// <summary>
         /// pIsRecursiveCall is set only by the retry after bad-sector cleaning. It skips a second
         /// backup and allows at most one such retry, because the retry passes true and the cleaning
-        /// branch still recurses only when checkdisk fails again.
+        /// branch is skipped when the flag is set.
         /// </summary>
         private bool TryResolve(RepairParameter pPara, bool pIsRecursiveCall = false)
         {
@@ -110,7 +110,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Filesystem
 
                 // A null file list skips the cleaning branch entirely and falls through to the
                 // full check below.
-                if (files != null && !FilesizeTools.CheckFileSizes(files, this))
+                if (!pIsRecursiveCall && files != null && !FilesizeTools.CheckFileSizes(files, this))
                 {
                     Log(
                         "maybe because the chunks cannot be created, because the journal files are big. Try to get some space on the TSE",
