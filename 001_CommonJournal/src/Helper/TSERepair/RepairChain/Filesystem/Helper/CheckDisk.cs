@@ -126,7 +126,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Filesystem.Helper
         /// <summary>
         /// Reports a loop when chkdsk renames the same file whose name contains "EJALL" a second
         /// time. The file name is taken from between the first pair of double quotes, so a rename
-        /// line without quotes throws.
+        /// line without quotes is ignored.
         /// </summary>
         private static bool CheckOutputForRecursion(string pCurrentValue)
         {
@@ -134,7 +134,9 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Filesystem.Helper
 
             if (pCurrentValue.ToLower().Contains("umbenannt"))
             {
-                string fileName = pCurrentValue.Split('"')[1];
+                string[] parts = pCurrentValue.Split('"');
+                if (parts.Length < 2) return false;
+                string fileName = parts[1];
                 if (!fileName.Contains("EJALL")) return false;
 
                 if (RenameList.Contains(fileName)) return true;
