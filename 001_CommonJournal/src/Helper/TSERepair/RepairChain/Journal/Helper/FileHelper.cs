@@ -114,8 +114,13 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Journal.Helper
                 using (var inputStream = File.Open(pFileToCombine, FileMode.Open))
                 {
                     var inputBytes = new byte[inputStream.Length];
-                    inputStream.Read(inputBytes, 0, inputBytes.Length);
-                    outputStream.Write(inputBytes, 0, inputBytes.Length);
+                    int offset = 0;
+                    int read;
+                    while (offset < inputBytes.Length && (read = inputStream.Read(inputBytes, offset, inputBytes.Length - offset)) > 0)
+                    {
+                        offset += read;
+                    }
+                    outputStream.Write(inputBytes, 0, offset);
 
                 }
             }
