@@ -730,8 +730,12 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Analys
 
             P1P2BasedModel journalModel = GetModel();
 
-            // journalModel is dereferenced before any null test, so a model of another type throws
-            // here.
+            // A missing model, or a model of another type, gives the empty result.
+            if (journalModel == null)
+            {
+                return ret;
+            }
+
             LogMessageLinkList logMsgLinks = journalModel.GetAllLogMessageLinks();
 
             if (logMsgLinks == null)
@@ -1013,9 +1017,9 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Analys
 
                 P1P2BasedRecord header = headerGroup.Key;
 
-                // header and Classification are dereferenced here without a null test, unlike the
-                // other analyses.
-                if (header.Classification.RecordType == P1ContentType.TSEInfo)
+                // Groups without a header or classification are skipped, as in the other
+                // analyses.
+                if (header != null && header.Classification != null && header.Classification.RecordType == P1ContentType.TSEInfo)
                 {
                     P1P2BasedRecordList contentList = headerGroup.Value;
 
