@@ -129,7 +129,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
             // Unknown.
             if ((pP1 >= (byte) 240 && pP1 <= (byte) 255) || pP1 == (byte) 52)
             {
-                if ((pP1 == (byte)240) || pP1 == (byte)241 || pP1 == (byte)240)
+                if ((pP1 == (byte)240) || pP1 == (byte)241 || pP1 == (byte)242)
                     return CommunicationP2(pP2);
                 if ((pP1 == (byte)255))
                     return GetCommandP2(pP2);
