@@ -381,8 +381,8 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
 
                         break;
                     case P1ContentType.OpenTableReportX1:
-                        // The X1 open table report is converted with ReportMode.Z.
-                        receipt = OpenTableReportConverter.Convert(pHeaderContent, ReportMode.Z, 1);
+                        // The X1 open table report is converted with ReportMode.X.
+                        receipt = OpenTableReportConverter.Convert(pHeaderContent, ReportMode.X, 1);
 
                         break;
                     case P1ContentType.FullEJReportX1:
@@ -852,11 +852,12 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                         break;
                     case P1ContentType.TrainingCancelReceipt:
                         
-                        // Training cancels are not flagged as training here, so their taxes are
-                        // kept unless the header was flagged elsewhere.
+                        // Training cancels are flagged as training here, so the caller strips
+                        // their taxes.
                         var trainingCancelReceipt = DirectRegistrationReceiptConverter.Converter(pHeaderContent, false);
                         trainingCancelReceipt.Canceled = true;
                         receipt = trainingCancelReceipt;
+                        pReceiptHeader.IsTrainingReceipt = true;
 
                         break;
                     case P1ContentType.NewTableBalanceTraining:
@@ -966,8 +967,8 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                         break;
                     case P1ContentType.AllDepartmentX2:
 
-                        // The X2 department report is converted with level 1.
-                        receipt = DepartmentReportConverter.Convert(pHeaderContent, ReportMode.X, 1);
+                        // The X2 department report is converted with level 2.
+                        receipt = DepartmentReportConverter.Convert(pHeaderContent, ReportMode.X, 2);
 
                         break;
                     case P1ContentType.MinimumStockReport:
