@@ -117,9 +117,9 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                     tResult.CanceledPositions = new RegistrationReceiptPositionList();
                     ATaxableItemPosition tNewPosition = CreateNewPositionFromPosition(tPluPosition, tUnitPrice, tCancelledQuantity);
                     tResult.CanceledPositions.Add(tNewPosition);
-                    // The amount is the referenced unit price times the cancelled count. For
-                    // example, 2.50 × 3 gives 7.50.
-                    decimal tTotalAmount = tUnitPrice * tCancelledQuantity;
+                    // The amount is the negated referenced unit price times the cancelled count.
+                    // For example, 2.50 × 3 gives -7.50.
+                    decimal tTotalAmount = tUnitPrice * tCancelledQuantity * decimal.MinusOne;
                     tResult.Amount = tTotalAmount;
                 }
             }
