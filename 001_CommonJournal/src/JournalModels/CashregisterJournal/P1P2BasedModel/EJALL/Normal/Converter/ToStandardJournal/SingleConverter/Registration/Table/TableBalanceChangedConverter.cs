@@ -41,8 +41,8 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                 },
             };
             // This replaces the list created in the initializer just above, so Positions always
-            // starts empty. Void and charge/discount records are resolved against this list, and
-            // nothing is ever added to it here.
+            // starts empty. Nothing is ever added to it here; charge/discount records are
+            // resolved against ChangedPositions.
             actReceipt.Positions = new RegistrationReceiptPositionList();
             if (pHeaderContent.Value != null)
             {
@@ -83,9 +83,8 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                         {
                             //PluPosition("IST")
                             PluPosition tmpPluPosition = EjAllPositionConverter.Record2PluPosition(actRecord);
-                            // ChangedPositions is created lazily, only by a PLU record. The
-                            // branches below add to it without this check, so they depend on a PLU
-                            // record having come first.
+                            // ChangedPositions is created lazily by the first record that adds
+                            // to it, so it stays null when no such record occurs.
                             if (actReceipt.ChangedPositions == null)
                             {
                                 actReceipt.ChangedPositions = new RegistrationReceiptPositionList();
@@ -96,35 +95,35 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                         {
                             //RowCancelPosition("SOLL")
                             RowCancelPosition tmpRowCancelPosition = EjAllPositionConverter.Record2CanceledPluPosition(actRecord, actReceipt.Positions);
-                            actReceipt.ChangedPositions.Add(tmpRowCancelPosition);
+                            (actReceipt.ChangedPositions ?? (actReceipt.ChangedPositions = new RegistrationReceiptPositionList())).Add(tmpRowCancelPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.PercentualChargeDiscountOnItem)
                         {
                             // All four charge/discount kinds, percentual or absolute and on item
                             // or on sum, go through the same converter. That converter is handed
-                            // the empty Positions list as its reference.
-                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.Positions);
-                            actReceipt.ChangedPositions.Add(tmpChargeDiscountPosition);
+                            // the changed positions collected so far as its reference.
+                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.ChangedPositions ?? actReceipt.Positions);
+                            (actReceipt.ChangedPositions ?? (actReceipt.ChangedPositions = new RegistrationReceiptPositionList())).Add(tmpChargeDiscountPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.PercentualChargeDiscountOnSum)
                         {
-                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.Positions);
-                            actReceipt.ChangedPositions.Add(tmpChargeDiscountPosition);
+                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.ChangedPositions ?? actReceipt.Positions);
+                            (actReceipt.ChangedPositions ?? (actReceipt.ChangedPositions = new RegistrationReceiptPositionList())).Add(tmpChargeDiscountPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.AbsoluteChargeDiscountOnItem)
                         {
-                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.Positions);
-                            actReceipt.ChangedPositions.Add(tmpChargeDiscountPosition);
+                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.ChangedPositions ?? actReceipt.Positions);
+                            (actReceipt.ChangedPositions ?? (actReceipt.ChangedPositions = new RegistrationReceiptPositionList())).Add(tmpChargeDiscountPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.AbsoluteChargeDiscountOnSum)
                         {
-                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.Positions);
-                            actReceipt.ChangedPositions.Add(tmpChargeDiscountPosition);
+                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.ChangedPositions ?? actReceipt.Positions);
+                            (actReceipt.ChangedPositions ?? (actReceipt.ChangedPositions = new RegistrationReceiptPositionList())).Add(tmpChargeDiscountPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.Return)
                         {
                             ReturnPosition tmpReturnPosition = EjAllPositionConverter.Record2ReturnPosition(actRecord);
-                            actReceipt.ChangedPositions.Add(tmpReturnPosition);
+                            (actReceipt.ChangedPositions ?? (actReceipt.ChangedPositions = new RegistrationReceiptPositionList())).Add(tmpReturnPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.TaxRate)
                         {
