@@ -94,27 +94,27 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                         else if (actRecordClassification.ContentType == P2ContentType.PluVoid)
                         {
                             //RowCancelPosition("SOLL")
-                            RowCancelPosition tmpRowCancelPosition = EjAllPositionConverter.Record2CanceledPluPosition(actRecord, actReceipt.Positions);
+                            RowCancelPosition tmpRowCancelPosition = EjAllPositionConverter.Record2CanceledPluPosition(actRecord, changedList);
                             changedList.Add(tmpRowCancelPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.PercentualChargeDiscountOnItem)
                         {
-                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.Positions);
+                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, changedList);
                             changedList.Add(tmpChargeDiscountPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.PercentualChargeDiscountOnSum)
                         {
-                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.Positions);
+                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, changedList);
                             changedList.Add(tmpChargeDiscountPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.AbsoluteChargeDiscountOnItem)
                         {
-                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.Positions);
+                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, changedList);
                             changedList.Add(tmpChargeDiscountPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.AbsoluteChargeDiscountOnSum)
                         {
-                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.Positions);
+                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, changedList);
                             changedList.Add(tmpChargeDiscountPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.Return)
