@@ -25,6 +25,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                 ByPaymentTypes = new DrawerReportPaymentTypeList()
             };
             var recordList = pHeaderContent.Value;
+            var mHasCountedValue = false;
             if (recordList != null)
             {
                 foreach (var record in recordList)
@@ -47,6 +48,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                                 // Counted payment types are summed here, for example 50.00 cash
                                 // plus 20.00 coupon gives 70.00.
                                 mDrawerReport.CountedDrawerValue += mCountedPayment;
+                                mHasCountedValue = true;
                                 mDrawerReport.ByPaymentTypes.Add(paymentType);
                             }
                             else if (record.Classification.ContentType == P2ContentType.SimpleValueInput)
@@ -54,6 +56,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                                 mDrawerReport.SimpleValueInput = record.Content.GetContentAsDecimal(1);
                                 // A simple value input replaces any sum built so far.
                                 mDrawerReport.CountedDrawerValue = mDrawerReport.SimpleValueInput;
+                                mHasCountedValue = true;
                             }
                             else if (record.Classification.ContentType == P2ContentType.DrawerDifferrence)
                             {
@@ -77,10 +80,13 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                     }
                 }
             }
-            // Whatever was counted or entered above is overwritten: counted is always expected
+            // If nothing was counted or entered above, counted is derived from expected
             // plus difference, for example 100.00 + (-2.50) = 97.50. With neither record present
             // it is 0.
-            mDrawerReport.CountedDrawerValue = mDrawerReport.ExpectedDrawerValue + mDrawerReport.Difference;
+            if (!mHasCountedValue)
+            {
+                mDrawerReport.CountedDrawerValue = mDrawerReport.ExpectedDrawerValue + mDrawerReport.Difference;
+            }
             return mDrawerReport;
         }
 
