@@ -584,7 +584,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
         private static TrainingTurnoverMeasure ParseTrainingTotalMeasure(P1P2BasedRecord pRecord)
         {
             var measure = new TrainingTurnoverMeasure();
-            if (pRecord != null || (pRecord.Content != null && pRecord.Content.Count == 3))
+            if (pRecord != null && pRecord.Content != null && pRecord.Content.Count == 3)
             {
                 measure.CounterReceiptLevel = pRecord.Content.GetContentAsDecimal(1);
                 measure.Value = pRecord.Content.GetContentAsDecimal(2);
@@ -754,8 +754,8 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
             else
             if (pRecord.Content.Count == 2)
             {
-                measure.CounterPositionLevel = pRecord.Content.GetContentAsDecimal(1);
-                measure.Value = pRecord.Content.GetContentAsDecimal(2);
+                measure.CounterPositionLevel = pRecord.Content.GetContentAsDecimal(0);
+                measure.Value = pRecord.Content.GetContentAsDecimal(1);
             } else
             if (pRecord.Content.Count == 3)
             {
