@@ -74,10 +74,11 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                     {
                         if (record.Classification.ContentType == P2ContentType.StatusClear)
                         {
-                            // Replacing the receipt discards links already gathered on the
-                            // previous instance, so only links after the last status-clear record
+                            // Replacing the receipt carries over links already gathered on the
+                            // previous instance, so links before the status-clear record
                             // survive.
-                            resultServiceReceipt = new StatusClearReceipt();
+                            var previousSecurity = resultServiceReceipt.Security;
+                            resultServiceReceipt = new StatusClearReceipt { Security = previousSecurity };
                         }
 
                         var recordClassification = record.Classification;
