@@ -52,7 +52,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
 
             var bytes = new ByteList(File.ReadAllBytes(FileInfo.FullName));
             
-            // Splitting on 0 yields one list per record with the terminators removed.
+            // Splitting on 0 yields one list per record, each ending with its 0 terminator.
             var records = bytes.Split(0);
             if (records != null)
             {
@@ -62,7 +62,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                 {
                     var record = records[i];
                     // Records of two bytes or fewer hold no content beyond the classification, so
-                    // they are skipped, and their length is never added to the running offset.
+                    // they are skipped, though their length still advances the running offset.
                     if (record != null && record.Count > 2)
                     {
                         ReportProgress(i, progressMax);
@@ -121,11 +121,10 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                                 lRet.Add(entry);
                             }
                         }
-                        // The offset advances by the record length without its dropped 0
-                        // terminator. For records of 5 and 7 bytes the second one starts at 5, not
-                        // 6.
-                        index = index + record.Count;
                     }
+                    // The offset advances by the record length, which includes its 0
+                    // terminator, for skipped records as well.
+                    index = index + (record != null ? record.Count : 0);
                 }
             }
 
@@ -213,6 +212,9 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                 {
                     i = i + 58 - 1;
                     localPosition = 0;
+                    tmpBytes = new ByteList();
+                    lStart = 0;
+                    recordJumped = false;
                 }
                 else
                 {
