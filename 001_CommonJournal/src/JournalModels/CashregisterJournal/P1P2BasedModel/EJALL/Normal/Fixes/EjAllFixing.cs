@@ -47,7 +47,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                     if (lHeader.Classification.RecordType == P1ContentType.FinancialZ1Report)
                     {
                         var lContent = kvp.Value;
-                        if (lContent != null && lContent.Count >= 1)
+                        if (lContent != null && lContent.Count >= 1 && lContent[0] != null && lContent[0].Classification != null)
                         {
                             // Only the first content record decides. If it is a positive PLU
                             // total, the whole Z1 group is retyped as a PLU report.
@@ -530,8 +530,10 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                 {
                     foreach (P1P2BasedRecord plu in records)
                     {
-                        // This expects Content to be non-null on every Plu record. There is no
-                        // null check here, unlike the other passes.
+                        // Plu records without content are skipped, as in the other passes.
+                        if (plu.Content == null)
+                            continue;
+
                         var amount = plu.Content.GetContentAsDecimal(Plu.Amount);
                         var itemPrice = plu.Content.GetContentAsDecimal(Plu.ItemPrice);
                         var fullPrice = plu.Content.GetContentAsDecimal(Plu.PaidAmount);
@@ -627,6 +629,9 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
 
                             foreach (var content in lContent)
                             {
+                                if (content?.Classification == null)
+                                    continue;
+
                                 // Records that stand without a header keep their type. This
                                 // matches the exclusion in UnexpectedTypeInReceipt, so such
                                 // records never trigger or receive a correction.
