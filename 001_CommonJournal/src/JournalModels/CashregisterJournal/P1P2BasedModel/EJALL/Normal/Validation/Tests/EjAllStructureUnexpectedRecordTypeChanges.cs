@@ -61,14 +61,15 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
 
                 P1P2BasedRecord lCurrent = lRecords[i];
 
-                // The classification is read without a null check, and headers are skipped because
+                // Records without a classification are skipped, and headers are skipped because
                 // a header starts a new receipt, where a type change is expected.
-                if (!P1P2BasedModelQueryHelper.IsRecordWithoutHeader(lCurrent)
+                if (lCurrent != null && lCurrent.Classification != null
+                    && !P1P2BasedModelQueryHelper.IsRecordWithoutHeader(lCurrent)
                     && lCurrent.Classification.ContentType != P2ContentType.Header)
                 {
                     P1P2BasedRecord lPreviousRecord = lRecords[i - 1];
 
-                    if (lCurrent != null)
+                    if (lCurrent != null && lPreviousRecord != null && lPreviousRecord.Classification != null)
                     {
                         DataOriginInfo lDataOrigin = GetDataOrigin(lCurrent, lRecords);
                         // Overrides the byte range with the record's own range, so the report
