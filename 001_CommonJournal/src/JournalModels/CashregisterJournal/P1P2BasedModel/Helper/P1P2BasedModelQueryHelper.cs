@@ -639,10 +639,10 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Helper
         public static bool IsAccountablePosition(P1P2BasedRecord pRec)
         {
             // IsItemPosition runs last and has no null check. A null record or classification is
-            // therefore safe here only because the earlier checks return false first;
+            // therefore checked here before it is called;
             // IsItemPosition itself would throw on null.
             return (IsPluRecord(pRec) || IsChargeDiscount(pRec) || IsCancelRecord(pRec) ||
-                IsItemPosition(pRec));
+                (pRec != null && pRec.Classification != null && IsItemPosition(pRec)));
         }
         public static bool IsECRInfo(P1ContentType pType)
         {
