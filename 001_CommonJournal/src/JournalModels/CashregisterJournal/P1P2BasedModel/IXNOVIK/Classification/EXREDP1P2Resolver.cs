@@ -33,7 +33,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
           {0x07, P1ContentType.TableSplitReceipt },                       //7
           {0x08, P1ContentType.TableMergeReceipt },                       //8
           {0x09, P1ContentType.TableChangeReceipt },                      //9
-          {0x10, P1ContentType.TableBalanceReceipt },                     //16
+          {0x0A, P1ContentType.TableBalanceReceipt },                     //10
           {0x11, P1ContentType.ReceiptCopy },                             //17
           {0x12, P1ContentType.EqualPayment },                            //18
           {0x13, P1ContentType.CookingMessage },                          //19
@@ -658,7 +658,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                 case 0x31:
                     return P2ContentType.PayoutMeasure;
                 case 0x33:
-                    return P2ContentType.ReturnAmountMeasure;
+                    return P2ContentType.LoanMeasure;
                 case 0x34:
                     return P2ContentType.PickUpMeasure;
                 case 0x35:
