@@ -255,9 +255,9 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                     receiptHeader.IsTrainingReceipt = true;
                     break;
                 case P1ContentType.AllTrainingClerkReportZ1:
-                    // The Z1 training clerk report is converted with level 2, the same as the Z2
-                    // variant. Changing one without the other makes them diverge.
-                    receipt = AllClerkReportConverter.Convert(headerContentPair, ReportMode.Z, 2);
+                    // The Z1 training clerk report is converted with level 1, the same as the
+                    // other Z1 reports.
+                    receipt = AllClerkReportConverter.Convert(headerContentPair, ReportMode.Z, 1);
                     receiptHeader.IsTrainingReceipt = true;
                     break;
                 case P1ContentType.AllPluReportZ2:
@@ -598,8 +598,8 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
             var csvModel = pIXNOVIK.RecordList;
             // The main process is sized by the record count, while the static conversion reports
             // per header group through the model's worker. The two progress channels are
-            // independent, and RecordList must be non-null here to read its Count.
-            InitMainProcess(@"Converting IXNOVIK to Standard-journal", csvModel.Count);
+            // independent, and a null RecordList is sized as zero records.
+            InitMainProcess(@"Converting IXNOVIK to Standard-journal", csvModel == null ? 0 : csvModel.Count);
             ReportMainProgress(1);
             standardjournal = Convert(pIXNOVIK);
             ReportProcessEnded();
