@@ -72,6 +72,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
             // without null checks.
             DirectRegistrationReceipt lCurrentReceipt = new DirectRegistrationReceipt()
                                                             {
+                                                                Header         = pHeader,
                                                                 Positions      = new RegistrationReceiptPositionList(),
                                                                 Taxes          = new TaxrateList(),
                                                                 ReceiptPayment = new ReceiptPayment()
@@ -137,7 +138,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                     case P2ContentType.SubSum:
                         // A subtotal near the end of the receipt is dropped instead of turned into
                         // a position.
-                        if (GetElementsLeft(lContent,j) <= 2)
+                        if ((i - j) <= 2)
                         {
                             continue;
                         }
@@ -827,9 +828,10 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
 
                                     lCanceledDepartmentPosition.Taxrates = new TaxrateList();
 
-                                    // The copied position receives the full tax amounts of the
-                                    // original, not amounts scaled to the canceled quantity.
-                                    lCanceledDepartmentPosition.Taxrates.AddOrAggregateByTaxID(lDepartmentPos.Taxrates);
+                                    // The copied position receives the tax amounts of the
+                                    // original, scaled to the canceled quantity.
+                                    decimal lCancelShare = lDepartmentPos.Amount != 0 ? lCanceledDepartmentPosition.Amount / lDepartmentPos.Amount : 0;
+                                    lCanceledDepartmentPosition.Taxrates.AddOrAggregateByTaxID(GetScaledTaxrates(lDepartmentPos.Taxrates, lCancelShare));
 
                                     lReturn.CanceledPositions.Add(lCanceledDepartmentPosition);
                                 }
@@ -837,10 +839,10 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                             else if (IsAnyChargeDiscountType(lContentType.ContentType))
                             {
                                 ChargeDiscountPosition lCDP = IXNOVIKContent2ChargeDiscountPosition(lContent, pCurrentPositions);
-                                if (lCDP.Taxrates != null && lCDP.Taxrates.Count > 0)
+                                if (lCDP.Taxrates != null && lCDP.Taxrates.Count == 1)
                                 {
-                                    // The first tax rate's gross amount is forced to the position
-                                    // amount; with several rates only the first is overwritten.
+                                    // With a single tax rate, its gross amount is forced to the
+                                    // position amount.
                                     lCDP.Taxrates[0].GrossAmount = lCDP.Amount;
                                 }
                                 lReturn.CanceledPositions.Add(lCDP);
@@ -916,9 +918,9 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
         }
 
         /// <summary>
-        /// The receipt cancel holds the list of all positions registered so far (the same list
-        /// instance, not a copy), its amount is their total negated, and its tax rates are a
-        /// reversed copy of their taxes by rate.
+        /// The receipt cancel holds a copy of the list of all positions registered so far, so
+        /// adding the cancel to the receipt does not put it into its own list; its amount is their
+        /// total negated, and its tax rates are a reversed copy of their taxes by rate.
         /// </summary>
         private static RegistrationReceiptCancelPosition IXNOVIKToReceiptCancelPosition
             (
@@ -929,8 +931,13 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
             RegistrationReceiptCancelPosition lResult = new RegistrationReceiptCancelPosition()
                                                                {
                                                                    PositionText = "Receipt-cancel",
-                                                                   CanceledPositions = pCanceldPositions
+                                                                   CanceledPositions = new RegistrationReceiptPositionList()
                                                                };
+
+            foreach (ARegistrationReceiptPosition lPosition in pCanceldPositions)
+            {
+                lResult.CanceledPositions.Add(lPosition, false);
+            }
 
             lResult.Amount = lResult.CanceledPositions.GetTotalAmount(false) *-1;
             TaxrateList lTaxReceiptCancelPos = new TaxrateList(lResult.CanceledPositions.GetTaxesByRateCopy());
@@ -1717,9 +1724,10 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                         lResult.Taxrates = new TaxrateList();
                     }
 
-                    // Tax amounts of the linked position are copied as they are, so the link
-                    // position reports the linked item's tax amounts rather than its own amount.
-                    lResult.Taxrates.AddOrAggregateByTaxID(lContained.Taxrates);
+                    // Tax rates of the linked position are scaled to the link position's own
+                    // amount.
+                    decimal lLinkShare = lContained.Amount != 0 ? lResult.Amount / lContained.Amount : 0;
+                    lResult.Taxrates.AddOrAggregateByTaxID(GetScaledTaxrates(lContained.Taxrates, lLinkShare));
 
                     lResult.Multiplier = lContained.Multiplier;
                     lResult.MultiplierCaption = lContained.MultiplierCaption;
@@ -1772,6 +1780,30 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
             }
 
             return lReturn;
+        }
+
+        /// <summary>
+        /// Returns a copy of the tax rates with gross, net and tax amounts multiplied by the factor.
+        /// </summary>
+        private static TaxrateList GetScaledTaxrates(TaxrateList pTaxrates, decimal pFactor)
+        {
+            TaxrateList lResult = new TaxrateList();
+            if (pTaxrates == null)
+            {
+                return lResult;
+            }
+
+            foreach (RegistrationReceiptTaxRate lTaxRate in pTaxrates)
+            {
+                lResult.Add(new RegistrationReceiptTaxRate(lTaxRate)
+                            {
+                                GrossAmount           = Math.Round(lTaxRate.GrossAmount * pFactor, 2, MidpointRounding.AwayFromZero),
+                                NetAmount             = Math.Round(lTaxRate.NetAmount   * pFactor, 2, MidpointRounding.AwayFromZero),
+                                TaxAmount             = Math.Round(lTaxRate.TaxAmount   * pFactor, 2, MidpointRounding.AwayFromZero)
+                            });
+            }
+
+            return lResult;
         }
 
         #endregion
