@@ -93,7 +93,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
 						next = pHeaderContentPair.Value[i + 1];
 					}
 
-					if (next != null && next.Content != null && next.Content.Count == 3 && current.Content.Count == 2)
+					if (next != null && next.Content != null && next.Content.Count == 3 && current.Content != null && current.Content.Count == 2)
 					{
 						int deptId = current.Content.GetContentAsInt(0);
 						string deptName = current.Content.GetContentAsString(1);
