@@ -46,7 +46,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                 byte p1 = 0;
                 byte p2 = 0;
                 RecordContent recordContent = new RecordContent();
-                int startIndex = 0;
+                int startIndex = -1;
                 ByteList byteList = new ByteList();
                 var lastModel = ECRModel.Unknown;
 
@@ -60,10 +60,10 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                         Owner.InterpreteWorker.ReportProgress(progress, "Interpreting " + FileInfo.Name);
                     }
 
-                    // A zero start index means no record is open, so the current byte begins a new
+                    // A start index of -1 means no record is open, so the current byte begins a new
                     // one. A record that really starts at index 0 keeps 0, because startIndex is
                     // set to index.
-                    if (startIndex == 0)
+                    if (startIndex == -1)
                     {
                         startIndex = index;
                     }
@@ -116,7 +116,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                         // one.
                         byteList = new ByteList();
 
-                        startIndex = 0;
+                        startIndex = -1;
 
                         // An ECR model record changes how all following records are classified.
                         // Enum.Parse throws on a name that is not an ECRModel member, and this
