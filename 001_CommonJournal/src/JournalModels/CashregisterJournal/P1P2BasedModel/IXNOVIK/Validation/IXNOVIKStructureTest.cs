@@ -86,7 +86,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
 
                         if (curRecordType == P1ContentType.CheckSum)
                         {
-                            // The mark stays set across the following header, so a header right
+                            // The mark stays set until the following header, so a header right
                             // after a checksum counts as an expected change.
                             checkSumEndMark = true;
                         }
@@ -115,6 +115,8 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                                 {
                                     AddValidationInfo("expected record-type-change" + stringPart, validationPerformedDetails, origin);
                                 }
+
+                                checkSumEndMark = false;
                             }
                             else
                             {
