@@ -67,7 +67,8 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                 var errr = "";
                 var content = pRecord.Content;
 
-                // Cancel-reference records must have Content, since it is read without a check.
+                // Cancel-reference records without Content are skipped.
+                if (content == null) return;
                 var itemID = content.GetContentAsLong(0);
                 var description = content.GetContentAsString(1);
                 var multiplier = ConvertHelper.MultiplierCaptionToDecimal(content.GetContentAsString(2));
