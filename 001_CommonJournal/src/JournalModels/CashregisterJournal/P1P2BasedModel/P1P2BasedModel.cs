@@ -284,8 +284,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel
 
             FileInfo currentFile = pFile;
 
-            // The EJAll branch adds files without a checksum check, so the same file can be added
-            // twice. The IXNOVIK branch rejects a file whose checksum is already present.
+            // Both the EJAll and the IXNOVIK branch reject a file whose checksum is already present.
             if (this is EJAll)
             {
                 if (JournalFileDeterminationHelper.IsEJFile(currentFile, false) || !pFilterFiles)
@@ -293,6 +292,8 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel
                     EJAllFile newFile = new EJAllFile(this, currentFile);
 
                     if (FileInfo == null) FileInfo = new P1P2BasedFileList();
+
+                    if (FileInfo.ElementByCheckSumExists(newFile.CheckSum)) return;
 
                     FileInfo.Add(newFile);
 
@@ -311,8 +312,9 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel
                     {
                         FileInfo.Add(newFile);
 
-                        // This relies on base.FileInfo already existing, which the list overload
-                        // guarantees. A direct call on a fresh IXNOVIK instance can throw here.
+                        // The raw file list is created here if it does not exist yet.
+                        if (base.FileInfo == null) base.FileInfo = new JournalFiles();
+
                         base.FileInfo.Add(currentFile);
                     }
                 }
