@@ -58,11 +58,11 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Record
 				if (!DecimalContainsAllowedCharsOnly(lstrValue))
 					return 0;
 
-				// Turns a dot into a comma before parsing with the current culture, so "12.50" is
-				// 12.50 only where the comma is the decimal separator. Any parse failure gives 0.
-				lstrValue = lstrValue.Replace(".", ",");
+				// Turns a comma into a dot before parsing with the invariant culture, so "12.50" and
+				// "12,50" are both 12.50 on any system. Any parse failure gives 0.
+				lstrValue = lstrValue.Replace(",", ".");
 
-				return decimal.Parse(lstrValue);
+				return decimal.Parse(lstrValue, CultureInfo.InvariantCulture);
 			}
 			catch (Exception ex)
 			{
