@@ -66,16 +66,16 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                         AddValidationInfo("DataOrigin is known",  origin);
                         
 
-                        // The range checks run only against a predecessor in the same file, so the
-                        // first record of every file never gets them.
+                        // The seamless check runs only against a predecessor in the same file, so the
+                        // first record of every file never gets it.
                         if (lastRecord != null && lastRecord.DataOrigin != null && lastRecord.DataOrigin.ByteRange != null && lastRecord.DataOrigin.OriginalFileAsString == currentRecord.DataOrigin.OriginalFileAsString)
                         {
                             ByteRangeAreSeamlessAndNotOverlapping(currentRecord, lastRecord, origin);
-
-                            ByteRangeMatchesByteCount(currentRecord, origin);
-
-                            ContentMatchesFileContent(currentRecord, origin);
                         }
+
+                        ByteRangeMatchesByteCount(currentRecord, origin);
+
+                        ContentMatchesFileContent(currentRecord, origin);
                     }
                 }
             }
@@ -121,8 +121,12 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
             {
 
                 byte byteOfElement = currentRecord.PlainBytes[i];
-                // Indexing past the loaded file (range beyond file end) throws rather than
-                // reporting a mismatch.
+                // A range beyond the end of the loaded file is reported as a mismatch.
+                if (start + i >= CurrentFileContent.Count)
+                {
+                    AddValidationError("Content of original file does not match reference", origin, currentRecord);
+                    break;
+                }
                 byte byteFromFile = CurrentFileContent[start + i];
                 ValidationDetails detail = new ValidationDetails();
                 detail.AddExpectedAndCurrentValue(byteOfElement,byteFromFile);
