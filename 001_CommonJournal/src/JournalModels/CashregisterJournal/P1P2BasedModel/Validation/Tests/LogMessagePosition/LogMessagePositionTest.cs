@@ -62,7 +62,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                     var logMessageLinkOperationType = OperationType.FinishTransaction;
 
                     // A link followed by a header, a verification text or a checksum is expected
-                    // to start a transaction, and so is a link that is the last record. Example:
+                    // to start a transaction; a link that is the last record closes one. Example:
                     // link then header gives StartTransaction; link then item line gives
                     // FinishTransaction.
                     if (nextRecord != null)
@@ -84,7 +84,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                     }
                     else
                     {
-                        logMessageLinkOperationType = OperationType.StartTransaction;
+                        logMessageLinkOperationType = OperationType.FinishTransaction;
                     }
 
 
