@@ -89,7 +89,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                         // normal expectation while the sequences are not separated.
                         if (isTrainingRecord)
                         {
-                            CreateValidationMessage(record, expectedTrainingReceiptNumber, currentNumber, lastNumber, isFirstElement, true, origin);
+                            CreateValidationMessage(record, trainingIsSeperated ? expectedTrainingReceiptNumber : expectedReceiptNumber, currentNumber, lastNumber, isFirstElement, true, origin);
                         }
                         else
                         {
