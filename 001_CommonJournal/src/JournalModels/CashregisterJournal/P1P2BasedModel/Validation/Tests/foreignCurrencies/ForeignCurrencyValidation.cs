@@ -105,9 +105,9 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                 {
                     lForeignCurrencyFactorMissmatch = new ValidationDetails();
                     // Second try: main amount divided by factor, rounded to cents. Example: main
-                    // 100.00 and factor 0.90 give 111.11. A zero factor throws
-                    // DivideByZeroException here, which nothing in this method catches.
-                    lActualFactorValue = Math.Round(lMainCurrencyAmount / lForeignCurrencyFactor, 2, MidpointRounding.AwayFromZero);
+                    // 100.00 and factor 0.90 give 111.11. A zero factor keeps the product from
+                    // the first try, which already failed, so the record is reported as an error.
+                    lActualFactorValue = lForeignCurrencyFactor == 0 ? lActualFactorValue : Math.Round(lMainCurrencyAmount / lForeignCurrencyFactor, 2, MidpointRounding.AwayFromZero);
 
                     lForeignCurrencyFactorMissmatch.Missmatch = new ValueMissmatch(lActualFactorValue, lExpectedFactorValue);
                     if (lForeignCurrencyFactorMissmatch.HasValueMissmatch())
