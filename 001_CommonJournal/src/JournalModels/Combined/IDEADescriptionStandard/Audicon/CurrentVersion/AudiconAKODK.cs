@@ -562,6 +562,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
             Tables.Add(Slaves);
             Tables.Add(Subitems);
             Tables.Add(Transactions);
+            Tables.Add(TransactionsVat);
             Tables.Add(Vat);
             Tables.Add(Lines);
         }
