@@ -147,12 +147,13 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
         }
 
         /// <summary>
-        /// Adds the stored definition row for the type itself, not a copy. The other parameters are
-        /// not used. A type missing from VatDefinitions throws KeyNotFoundException.
+        /// Adds a copy of the stored definition row for the type, with Z_NR set to pZID. The other
+        /// parameters are not used. A type missing from VatDefinitions throws KeyNotFoundException.
         /// </summary>
         public void Add(TaxClassification pType, long pZID, decimal pPercentage = 0.0m, string pDefintions = "")
         {
-            var newVatRow = VatDefinitions[pType];
+            var newVatRow = new VatRow(VatDefinitions[pType]);
+            newVatRow.Z_NR = (int)pZID;
             Add(newVatRow);
         }
 
