@@ -121,13 +121,12 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
                 var detail = new ValidationDetails();
                 detail.AddExpectedAndCurrentValue(expectedCpcNr, currentCpcNr);
 
-                // After a mismatch the expected value advances instead of resyncing to the row's
-                // number. For example, 1, 2, 5, 6 gives a warning at 5 (expected 3) and again at 6
-                // (expected 4): one gap flags every later row.
+                // After a mismatch the expected value resyncs to the row's number. For example,
+                // 1, 2, 5, 6 gives a warning at 5 (expected 3) and none at 6 (expected 6).
                 if (detail.HasValueMissmatch())
                 {
                     AddValidationWarning("Kassenabschlussnummer nicht wie erwaret", detail, origin);
-                    lastCpcNr = expectedCpcNr;
+                    lastCpcNr = currentCpcNr;
                 }
                 else
                 {
@@ -171,12 +170,12 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
                 var expectedSequenceNumber = lastSequenceNumber + 1;
                 detail.AddExpectedAndCurrentValue(expectedSequenceNumber, currentSequenceNumber);
 
-                // As in P103, a mismatch keeps counting from the expected value, so a single gap
-                // produces a warning on every following row.
+                // As in P103, a mismatch resyncs to the row's number, so a single gap produces
+                // a single warning.
                 if (detail.HasValueMissmatch())
                 {
                     AddValidationWarning("Sequenznummer ist nicht wie erwartet",detail,origin);
-                    lastSequenceNumber = expectedSequenceNumber;
+                    lastSequenceNumber = currentSequenceNumber;
                 }
                 else
                 {
@@ -234,10 +233,10 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
                     {
                         AddValidationWarning("sequenznummer ist innerhalb von cpc "+ currentCpcNumber+" nicht eindeutig / fortlaufend", detail, origin);
                     }
-                    // The sequence counter is never reset per closing. For example, rows with
+                    // The sequence counter resyncs to the row's number. For example, rows with
                     // sequence numbers 1, 2 in closing 1 followed by 1 in closing 2 give an info
-                    // at the third row (expected 3), and the count keeps going from 3.
-                    lastSequenceNumber = expectedSequenceNumber;
+                    // at the third row (expected 3), and the count goes on from 1.
+                    lastSequenceNumber = currentSequenceNumber;
                 }
                 else
                 {
