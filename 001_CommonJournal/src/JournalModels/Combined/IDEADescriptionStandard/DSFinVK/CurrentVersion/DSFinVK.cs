@@ -506,22 +506,22 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 					if (string.IsNullOrEmpty(receiptCheckHeaderRow.BON_START) || string.IsNullOrEmpty(receiptCheckHeaderRow.BON_ENDE))
 					{
 						// The transaction is matched on Z_NR, Z_ERSTELLUNG, Z_KASSE_ID and BON_ID,
-						// and only the empty fields are filled. DateTime.Parse uses the current
-						// culture and throws when the TSE time is empty or malformed.
+						// and only the empty fields are filled. The TSE time is read with the current
+						// culture, and a field stays empty when that time is empty or malformed.
 						TSETransaktionenRow? correspondingTseTransaction = tseTransaktionenTable.GetRowByKeys(receiptCheckHeaderRow.Z_NR, receiptCheckHeaderRow.Z_ERSTELLUNG, receiptCheckHeaderRow.Z_KASSE_ID, receiptCheckHeaderRow.BON_ID);
 
 						if (correspondingTseTransaction != null)
 						{
 							if (string.IsNullOrEmpty(receiptCheckHeaderRow.BON_START))
 							{
-								DateTime dateTimeStart = DateTime.Parse(correspondingTseTransaction.TSE_TA_START);
-								receiptCheckHeaderRow.BON_START = DSFinVKConvertHelper.ToDSFinVKDate(dateTimeStart, DSFinVKDateFormat.Normal);
+								if (DateTime.TryParse(correspondingTseTransaction.TSE_TA_START, out DateTime dateTimeStart))
+									receiptCheckHeaderRow.BON_START = DSFinVKConvertHelper.ToDSFinVKDate(dateTimeStart, DSFinVKDateFormat.Normal);
 							}
 
 							if (string.IsNullOrEmpty(receiptCheckHeaderRow.BON_ENDE))
 							{
-								DateTime dateTimeEnd = DateTime.Parse(correspondingTseTransaction.TSE_TA_ENDE);
-								receiptCheckHeaderRow.BON_ENDE = DSFinVKConvertHelper.ToDSFinVKDate(dateTimeEnd, DSFinVKDateFormat.Normal);
+								if (DateTime.TryParse(correspondingTseTransaction.TSE_TA_ENDE, out DateTime dateTimeEnd))
+									receiptCheckHeaderRow.BON_ENDE = DSFinVKConvertHelper.ToDSFinVKDate(dateTimeEnd, DSFinVKDateFormat.Normal);
 							}
 						}
 					}
