@@ -2,6 +2,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.BonKopf_Zahlarten.Rows;
     using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.BonKopf_Zahlarten;
     using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.Bonkopf_Ust.Rows;
@@ -278,10 +279,9 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                         decimal lAmount = 0;
                         if (!string.IsNullOrEmpty(lParsedPaymentAmountRow.ZAHLWAEH_BETRAG))
                         {
-                            // decimal.Parse follows the current culture. A comma-decimal export
-                            // parses differently on a machine with a dot-decimal culture. An empty
-                            // amount counts as 0.
-                            lAmount = decimal.Parse(lParsedPaymentAmountRow.ZAHLWAEH_BETRAG);
+                            // A comma or a dot is read as the decimal separator on every machine.
+                            // An empty amount counts as 0.
+                            lAmount = decimal.Parse(lParsedPaymentAmountRow.ZAHLWAEH_BETRAG.Replace(",", "."), CultureInfo.InvariantCulture);
                         }
 
                         // Rows with the same payment type are merged by AddOrAggregateByType
@@ -312,7 +312,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                 {
                     if (!string.IsNullOrEmpty(lReceiptTaxRowSet.BON_BRUTTO))
                     {
-                        lValue = decimal.Parse(lReceiptTaxRowSet.BON_BRUTTO);
+                        lValue = decimal.Parse(lReceiptTaxRowSet.BON_BRUTTO.Replace(",", "."), CultureInfo.InvariantCulture);
                     }
                 }
 
