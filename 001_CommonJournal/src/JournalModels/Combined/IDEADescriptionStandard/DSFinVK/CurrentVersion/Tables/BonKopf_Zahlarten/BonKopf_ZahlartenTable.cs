@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Payment.Rows;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.BonKopf_Zahlarten.Rows;
@@ -234,11 +235,11 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 
                     decimal lValue  = 0;
 
-                    // Empty amounts count as 0, but decimal.Parse uses the current culture and
-                    // throws on text it cannot read, unlike GetControlSum.
+                    // Empty or unreadable amounts count as 0, as in GetControlSum; a comma or a
+                    // dot is read as the decimal separator on every machine.
                     if(!String.IsNullOrEmpty(lRow.BASISWAEH_BETRAG))
                     {
-                        lValue = decimal.Parse(lRow.BASISWAEH_BETRAG);
+                        decimal.TryParse(lRow.BASISWAEH_BETRAG.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out lValue);
                     }
 
                     lRetVal = lRetVal + lValue;
