@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using CsvHelper.Configuration.Attributes;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.General;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
@@ -37,14 +38,13 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         public String BON_UST { get; set; }
 
         /// <summary>
-        /// Parses with the current culture, so "-1,15" and "-1.15" read differently depending on
-        /// the machine settings.
+        /// Reads a comma or a dot as decimal separator, independent of the machine settings.
         /// </summary>
         public decimal GetGrossAmount()
         {
             try
             {
-                return decimal.Parse(this.BON_BRUTTO);
+                return decimal.Parse(this.BON_BRUTTO.Replace(",", "."), CultureInfo.InvariantCulture);
             }
             catch (Exception )
             {
