@@ -123,7 +123,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                 // property gets whatever GetPropValueByName returns for it.
                 string TransactionDataValue = pRow.GetPropValueByName(currentColumn.Name);
 
-                // Every value is wrapped in double quotes; embedded quotes are not escaped.
+                // Every value is wrapped in double quotes; embedded quotes are doubled.
                 TransactionDataValue = EncloseWithBrackets(TransactionDataValue);
 
                 serializedRow = serializedRow + TransactionDataValue;
@@ -141,7 +141,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 
         private static string EncloseWithBrackets(string pValue)
         {
-            return "\"" + pValue + "\"";
+            return "\"" + pValue?.Replace("\"", "\"\"") + "\"";
         }
 
         /// <summary>
