@@ -1,5 +1,6 @@
 using CsvHelper.Configuration.Attributes;
 using System;
+using System.Globalization;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.General;
 
@@ -54,11 +55,10 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         /// </summary>
         public decimal GetTotalPaymentValue()
         {
-            // Decimal.Parse uses the current thread culture, so a comma or dot decimal separator
-            // parses differently per locale.
+            // A comma or a dot decimal separator parses the same in every locale.
             try
             {
-                return Decimal.Parse(this.Z_SE_ZAHLUNGEN);
+                return Decimal.Parse(this.Z_SE_ZAHLUNGEN.Replace(",", "."), CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
