@@ -35,11 +35,11 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         }
 
         /// <summary>
-        /// Columns are taken from CashpointClosingRow's properties, not from StammabschlussRow's.
+        /// Columns are taken from StammabschlussRow's properties.
         /// </summary>
         public override List<PropertyInfo> GetAllExportableColumns()
         {
-            return GetAllPropertiesByType(typeof(CashpointClosingRow), true);
+            return GetAllPropertiesByType(typeof(StammabschlussRow), true);
         }
 
         /// <summary>
