@@ -22,11 +22,11 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         }
 
         /// <summary>
-        /// Columns are taken from CashregisterRow's properties, not from StammKassenRow's.
+        /// Columns are taken from StammKassenRow's properties.
         /// </summary>
         public override List<PropertyInfo> GetAllExportableColumns()
         {
-            return GetAllPropertiesByType(typeof(CashregisterRow), true);
+            return GetAllPropertiesByType(typeof(StammKassenRow), true);
         }
 
         /// <summary>
