@@ -239,16 +239,28 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             lNew.TSE_PUBLIC_KEY = lPublicKeyByteList.ToBase64String();
             lNew.TSE_ZEITFORMAT = TimeFormat.utcTime.ToString();
 
-            // The Base64 certificate is split at 1000 characters: the first 1000 go to
-            // TSE_ZERTIFIKAT_I and the rest to TSE_ZERTIFIKAT_II. For example, 1500 characters
-            // give 1000 and 500. Columns III to V stay empty.
+            // The Base64 certificate is split into blocks of 1000 characters, filling
+            // TSE_ZERTIFIKAT_I to TSE_ZERTIFIKAT_V in order. For example, 1500 characters
+            // give 1000 and 500.
             string lCertB64 = new ByteList(pCert.RawData).ToBase64String();
             int lCertCnt = 0;
             if (!String.IsNullOrEmpty(lCertB64))
             {
                 foreach (char lCurrentChar in lCertB64)
                 {
-                    if (lCertCnt >= 1000)
+                    if (lCertCnt >= 4000)
+                    {
+                        lNew.TSE_ZERTIFIKAT_V += lCurrentChar;
+                    }
+                    else if (lCertCnt >= 3000)
+                    {
+                        lNew.TSE_ZERTIFIKAT_IV += lCurrentChar;
+                    }
+                    else if (lCertCnt >= 2000)
+                    {
+                        lNew.TSE_ZERTIFIKAT_III += lCurrentChar;
+                    }
+                    else if (lCertCnt >= 1000)
                     {
                         lNew.TSE_ZERTIFIKAT_II += lCurrentChar;
                     }
