@@ -213,12 +213,11 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         }
 
         /// <summary>
-        /// Only pType is used; the template instance itself is added, not a copy, so it carries no
-        /// closing keys.
+        /// Only pType and pZID are used; a copy of the template is added, carrying pZID as Z_NR.
         /// </summary>
         public void Add(DSFinVKTaxrateType pType, long pZID, decimal pPercentage = 0, string pDefintions = "")
         {
-            Stamm_UstRow pVat = this.VatDefinitions[pType];
+            Stamm_UstRow pVat = new Stamm_UstRow(this.VatDefinitions[pType]) { Z_NR = pZID.ToString(CultureInfo.InvariantCulture) };
             AddRow(pVat);
         }
 
@@ -253,8 +252,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         }
 
         /// <summary>
-        /// The dot is replaced by a comma before parsing with the current culture, so the match
-        /// depends on that culture using a comma separator. Returns 0 when no rate matches.
+        /// A comma is replaced by a dot before parsing with the invariant culture, so the match
+        /// does not depend on the current culture. Returns 0 when no rate matches.
         /// </summary>
         public int GetIDByRate(decimal pRate)
         {
@@ -266,7 +265,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                     {
                         if (!String.IsNullOrEmpty(lCurrentPair.Value.UST_SATZ))
                         {
-                            if (decimal.Parse((lCurrentPair.Value.UST_SATZ).Replace(".", ",")) == pRate)
+                            if (decimal.Parse((lCurrentPair.Value.UST_SATZ).Replace(",", "."), CultureInfo.InvariantCulture) == pRate)
                             {
                                 return lCurrentPair.Value.UST_SCHLUESSEL;
                             }
@@ -330,8 +329,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         }
 
         /// <summary>
-        /// Matches on the closing keys only; pUstKey is not compared, so the first row of that
-        /// closing is returned.
+        /// Matches on the closing keys and on pUstKey compared with UST_SCHLUESSEL.
         /// </summary>
         public Stamm_UstRow GetRowByKeys(string pTranZNr, string pTranZErstellung, string pTranZKasseID, string pUstKey)
         {
@@ -342,7 +340,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 
                     if ((lCurrent.Z_ERSTELLUNG == pTranZErstellung) &&
                         (lCurrent.Z_NR == pTranZNr) &&
-                        (lCurrent.Z_KASSE_ID == pTranZKasseID))
+                        (lCurrent.Z_KASSE_ID == pTranZKasseID) &&
+                        (lCurrent.UST_SCHLUESSEL.ToString(CultureInfo.InvariantCulture) == pUstKey))
                     {
                         return lCurrent;
                     }
