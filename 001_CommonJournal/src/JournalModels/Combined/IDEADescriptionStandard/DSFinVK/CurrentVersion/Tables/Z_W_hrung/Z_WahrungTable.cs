@@ -146,8 +146,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                 throw new ArgumentNullException();
             }
 
-            // Rows are gathered by closing number only, so closings from different registers with
-            // the same number share their currency totals.
+            // Rows are gathered by register and closing number, so each closing keeps its own
+            // currency totals.
             Z_WahrungRows zCurrenciesByCPC = GetRowsByCPC(pCPC);
 
             if (zCurrenciesByCPC == null)
@@ -219,7 +219,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             {
                 foreach (Z_WahrungRow row in Rows)
                 {
-                    if (row.Z_NR == pCPC.Z_NR)
+                    if (row.Z_NR == pCPC.Z_NR && row.Z_KASSE_ID == pCPC.Z_KASSE_ID)
                     {
                         result.Add(row);
                     }
