@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.Validation;
@@ -35,9 +36,9 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 
             try
             {
-                // Parses with the current culture, so the decimal separator follows the machine's
+                // A comma or a point is read as the decimal separator, regardless of the machine's
                 // settings.
-                toReturn = decimal.Parse(pRowZSeBarzahlungen);
+                toReturn = decimal.Parse(pRowZSeBarzahlungen.Replace(",", "."), NumberStyles.Number, CultureInfo.InvariantCulture);
 
             }
             catch (Exception)
