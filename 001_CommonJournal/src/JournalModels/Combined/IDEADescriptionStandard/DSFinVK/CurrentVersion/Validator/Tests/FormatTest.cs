@@ -910,13 +910,16 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             //DSFinV-K defined this in a strange manner :/
             //https://de.wikipedia.org/wiki/RFC_3339
             string format = DSFinVKTimeFormats.TSEDate;
-            ValidateDateStringByFormat(pAsString, format, pNfo);
+            if (!ValidateDateStringByFormat(pAsString, format, pNfo))
+                AddValidationError("Date is not in the correct format. " + format + " is valid.", null, pNfo);
         }
 
         private void ValidateRFC3339WithoutTime(string pDateAsString, DataOriginInfo pNfo)
         {
             string format = DSFinVKTimeFormats.NormalWithoutTime;
-            ValidateDateStringByFormat(pDateAsString, format, pNfo);
+            // An empty business day is not written by the export and is skipped.
+            if (!string.IsNullOrEmpty(pDateAsString) && !ValidateDateStringByFormat(pDateAsString, format, pNfo))
+                AddValidationError("Date is not in the correct format. " + format + " is valid.", null, pNfo);
         }
 
         /// <summary>
