@@ -490,10 +490,11 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             var stamm_KassenTable = model.Tables.GetByTableType(typeof(StammKassenTable)) as StammKassenTable;
 
             // This result is checked against the row count straight away. Stamm_Kassen,
-            // Stamm_Abschluss, Stamm_Orte, Stamm_Ust and Z_GV_Typ are all read with Rows.Count
-            // without a prior null test.
+            // Stamm_Abschluss, Stamm_Orte, Stamm_Ust and Z_GV_Typ are read with Rows.Count
+            // only when the table and its rows exist.
             List<string> allKassenAttributes = ValidateTable(stamm_KassenTable);
-            CheckAttributeCountAgainstRows(allKassenAttributes.Count,
+            if (stamm_KassenTable != null && stamm_KassenTable.Rows != null)
+                CheckAttributeCountAgainstRows(allKassenAttributes.Count,
                            stamm_KassenTable.Rows.Count,
                            stamm_KassenTable);
 
@@ -505,7 +506,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             // The same list variable is reused for each table. Every ValidateTable call returns a
             // new list, so no keys carry over from one table to the next.
             allKassenAttributes = ValidateTable(stamm_Abschluss);
-            CheckAttributeCountAgainstRows(allKassenAttributes.Count,
+            if (stamm_Abschluss != null && stamm_Abschluss.Rows != null)
+                CheckAttributeCountAgainstRows(allKassenAttributes.Count,
                            stamm_Abschluss.Rows.Count,
                            stamm_Abschluss);
 
@@ -515,7 +517,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             var stamm_Orte = model.Tables.GetByTableType(typeof(Stamm_OrteTable)) as Stamm_OrteTable;
 
             allKassenAttributes = ValidateTable(stamm_Orte);
-            CheckAttributeCountAgainstRows(allKassenAttributes.Count,
+            if (stamm_Orte != null && stamm_Orte.Rows != null)
+                CheckAttributeCountAgainstRows(allKassenAttributes.Count,
                            stamm_Orte.Rows.Count,
                            stamm_Orte);
 
@@ -525,7 +528,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             var stamm_UST = model.Tables.GetByTableType(typeof(Stamm_UstTable)) as Stamm_UstTable;
 
             allKassenAttributes = ValidateTable(stamm_UST);
-            CheckAttributeCountAgainstRows(allKassenAttributes.Count,
+            if (stamm_UST != null && stamm_UST.Rows != null)
+                CheckAttributeCountAgainstRows(allKassenAttributes.Count,
                            stamm_UST.Rows.Count,
                            stamm_UST);
 
@@ -535,7 +539,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             var z_GV_Typ = model.Tables.GetByTableType(typeof(Z_GV_TypTable)) as Z_GV_TypTable;
 
             allKassenAttributes = ValidateTable(z_GV_Typ);
-            CheckAttributeCountAgainstRows(allKassenAttributes.Count,
+            if (z_GV_Typ != null && z_GV_Typ.Rows != null)
+                CheckAttributeCountAgainstRows(allKassenAttributes.Count,
                            z_GV_Typ.Rows.Count,
                            z_GV_Typ);
 
