@@ -479,7 +479,9 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 					rNfo.TableReference = new OriginInfo.TableOriginInfo(pTable.TableMetadata.Name, rowIndex);
 				}
 
-				// Beyond the BON_STORNO rule, receipt header rows only advance progress here.
+				ValidateRow(row, rNfo, pTable);
+
+				// Beyond the generic field checks, receipt header rows get the BON_STORNO rule.
 				if (!string.IsNullOrEmpty(row.BON_STORNO))
 				{
 					// Only the exact value "1" triggers the warning. Null, empty and every other
@@ -653,7 +655,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 				return;
 			}
 
-			string tableName = pTable.TableMetadata.Name;
+			string tableName = pTable.TableMetadata?.Name;
 
 			// An existing table with a null or empty row list is reported as an error, and
 			// validation stops there. No progress is reported in that case, which matches the zero
