@@ -186,8 +186,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard
         }
 
         /// <summary>
-        /// Each table is written separately. A table whose serialisation throws is left out of the
-        /// returned list, and the other tables are still written.
+        /// Each table is written separately. A table whose serialisation or write throws passes the
+        /// error on to the caller, so the export does not report success with a table file missing.
         /// </summary>
         private IEnumerable<FileInfo> WriteDataTablesToCSV(string pPath)
         {
@@ -200,32 +200,27 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard
 
             if (this.ReceiptTable != null)
             {
-                try { files.Add(this.ReceiptTable.SerializeToCSVFile(pPath)); }
-                catch (System.Exception) { }
+                files.Add(this.ReceiptTable.SerializeToCSVFile(pPath));
             }
 
             if (this.PositionTable != null)
             {
-                try { files.Add(this.PositionTable.SerializeToCSVFile(pPath)); }
-                catch (System.Exception) { }
+                files.Add(this.PositionTable.SerializeToCSVFile(pPath));
             }
 
             if (this.Cashflow != null)
             {
-                try { files.Add(this.Cashflow.SerializeToCSVFile(pPath)); }
-                catch (System.Exception) { }
+                files.Add(this.Cashflow.SerializeToCSVFile(pPath));
             }
 
             if (this.Taxes != null)
             {
-                try { files.Add(this.Taxes.SerializeToCSVFile(pPath)); }
-                catch (System.Exception) { }
+                files.Add(this.Taxes.SerializeToCSVFile(pPath));
             }
 
             if (this.ReportTable != null)
             {
-                try { files.Add(this.ReportTable.SerializeToCSVFile(pPath)); }
-                catch (System.Exception) { }
+                files.Add(this.ReportTable.SerializeToCSVFile(pPath));
             }
 
             #endregion
@@ -971,9 +966,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard
                     tEntryType = CashflowEntryType.ExpectedDrawerStateFinancialZ1;
                 }
                 pReportRow.Cashflow.SetEntryTypeToAll(tEntryType);
-                // This uses the report's FkReceipt, the receipt number passed in, and not
-                // receipt.PkID, which the taxes use above.
-                this.Cashflow.Add(pReportRow.Cashflow, pReportRow.FkReceipt);
+                // This uses receipt.PkID, the same key the taxes use above.
+                this.Cashflow.Add(pReportRow.Cashflow, receipt.PkID);
             }
 
             if (pReportRow.Cashflow != null)
