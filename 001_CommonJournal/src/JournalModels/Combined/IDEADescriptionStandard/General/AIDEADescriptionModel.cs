@@ -303,10 +303,17 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General
         }
 
         /// <summary>
-        /// Formats with a decimal comma, then converts through the string overload.
+        /// Sets a decimal property directly. For other property types it formats with a decimal
+        /// comma, then converts through the string overload.
         /// </summary>
         public void SetPropertyByName(string pName, decimal pValue)
         {
+            var decimalProperty = string.IsNullOrEmpty(pName) ? null : this.GetType().GetProperty(pName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
+            if (decimalProperty != null && decimalProperty.CanWrite && decimalProperty.PropertyType == typeof(decimal))
+            {
+                decimalProperty.SetValue(this, pValue, null);
+                return;
+            }
             string pValueAsString = pValue.ToString(System.Globalization.CultureInfo.InvariantCulture);
             // Turns the invariant decimal point into a comma before the string conversion.
             // Example: 1234.5 becomes "1234.5" and then "1234,5".
