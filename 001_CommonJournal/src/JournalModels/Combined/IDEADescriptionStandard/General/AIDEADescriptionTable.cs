@@ -335,12 +335,12 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General
 
             try
             {
-                // A serialization failure is swallowed and an empty file is written in its place.
+                // A serialization failure is passed on to the caller and no file is written.
                 xCSVString = SerializeToCSVString();
             }
             catch (Exception )
             {
-
+                throw;
             }
 
             // CreateFile never returns null, so the check below always passes. With no
