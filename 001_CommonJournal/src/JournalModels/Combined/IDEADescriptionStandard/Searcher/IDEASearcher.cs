@@ -33,10 +33,10 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Searcher
             }
             var tDataModel = GetModel();
 
-            if (tList != null) // can be null for invalid searches.
+            if (tList != null && tDataModel != null && tDataModel.ReceiptTable != null && tDataModel.ReceiptTable.Rows != null) // can be null for invalid searches.
             {
-                // Dereferences the model without the null checks the search methods use, so a
-                // missing model or ReceiptTable throws here.
+                // Counts the searched rows only when the model and its ReceiptTable are present,
+                // using the same null checks as the search methods.
                 tList.SearchedElements = tDataModel.ReceiptTable.Rows.Count;
             }
 
