@@ -132,8 +132,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.P
 
         /// <summary>
         /// Every flag is overwritten, so each Set... helper below clears all other flags. Offer and
-        /// cancelled rows get Value 0, while SingleItemPrice, Multiplier and the TaxRow's
-        /// GrossAmount keep their old values.
+        /// cancelled rows get Value 0 and a linked TaxRow gets GrossAmount 0, while SingleItemPrice
+        /// and Multiplier keep their old values.
         /// </summary>
         public void SetAttributes(bool pIsOffert, bool pIsCanceled, bool pIsCondiment, bool pVoidModeActive, bool pIsTakeOut,
             bool pIsReturn, bool pIsNegative)
@@ -147,7 +147,11 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.P
             IsNegative = pIsNegative;
 
             if (IsOffert || pIsCanceled)
+            {
                 Value = 0;
+                if (TaxRow != null)
+                    TaxRow.GrossAmount = 0;
+            }
         }
 
         /// <summary>
