@@ -578,6 +578,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
                 return null;
             //
             TaxRow ret = new TaxRow(pBelongingRows[0].DateTime, pBelongingRows[0].DataOrigin, null);
+            bool rateSet = false;
             //
             foreach (var current in pBelongingRows)
             {
@@ -585,7 +586,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
                 {
                     //
                     // has to be the same tax-rate also. tax0 can't be summin up with taxB.
-                    if (ret.Rate != 0.0M && ret.Rate != current.Rate)
+                    if (rateSet && ret.Rate != current.Rate)
                     {
                         throw new ArgumentException("rows that has to be aggregated into one row containing multiple tax-rates.");
                     }
@@ -597,6 +598,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
                     // The rate is copied after the check, so the first non-null row sets the rate
                     // that later rows must match.
                     ret.Rate = current.Rate;
+                    rateSet = true;
                 }
             }
             //
