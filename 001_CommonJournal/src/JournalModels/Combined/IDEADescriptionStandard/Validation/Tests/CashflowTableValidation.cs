@@ -284,7 +284,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
                     {
                         AddValidationError("cashflow-entry has no valid reference to receipt-table. Foreign-key not found", details, origin, sampleRow);
                     }
-                    else if (AnyRowsCorrupt(rowGroups.Values))
+                    else if (group.Value != null && group.Value.Exists(r => r != null && r.IsCorrupt))
                     {
                         AddValidationWarning("the payment-sum cant be fully matched with the total turnover of the receipt, because at least one line was marked as corrupt.\n", details, origin, sampleRow);
                     }
