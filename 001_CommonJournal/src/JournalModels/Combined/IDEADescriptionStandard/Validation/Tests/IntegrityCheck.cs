@@ -111,9 +111,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
                         if (Helper.IDEAValidationHelper.IsReport(row))
                         {
 
-                            // The report table is not null-checked here; a receipt marked as
-                            // report with no report table would fail.
-                            if (false == ReportTable.ForeignKKeyReceiptIDExists(row))
+                            // A missing report table counts as the report row not being found.
+                            if (ReportTable == null || false == ReportTable.ForeignKKeyReceiptIDExists(row))
                             {
                                 string report = "a row in receipt-table (PK: " + row.PkID + "), declared as report, can not be found in report-table";
                                 AddValidationError(report, valDetails, info);
