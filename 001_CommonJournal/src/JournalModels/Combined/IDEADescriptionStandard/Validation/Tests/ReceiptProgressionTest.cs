@@ -56,6 +56,11 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
 								// The group key is used as a primary key of the receipt table, so
 								// the target row is looked up in the same table as its elements.
 								ReceiptRow statusRow = table.GetRowByPrimaryKey(key);
+								if (statusRow == null)
+								{
+									AddValidationError("progression-target not found", details, origin);
+									continue;
+								}
 								// Expected is the target's total, current is the summed elements;
 								// e.g. target 100.00 with elements 60.00 and 40.00 gives no
 								// mismatch.
