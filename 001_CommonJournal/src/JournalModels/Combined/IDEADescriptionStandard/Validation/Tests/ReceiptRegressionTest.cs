@@ -90,8 +90,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
 
             if (pRegistrationReceipt.TotalCashflow != paymentSum)
             {
-                // The details object is reused below, so a cashflow mismatch and a later turnover
-                // mismatch go into the same details.
+                // The fully-paid check below starts with fresh details, so this cashflow mismatch
+                // is kept apart from it.
                 details.AddExpectedAndCurrentValue(pRegistrationReceipt.TotalCashflow, paymentSum);
                 AddValidationError("cashflow from cashflow-table does not match with totalCashflow from receipt-table", details, originRecepitTable, pRegistrationReceipt);
             }
@@ -101,6 +101,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
                 // Tips count toward what must be paid but not toward turnover; for example,
                 // turnover 100 and tip 5 expect payments of 105.
                 decimal tipSum = pRegistrationReceipt.Positions.GetSumByType(PositionType.Tip);
+                //reset details
+                details = new ValidationDetails();
                 details.AddExpectedAndCurrentValue(totalTurnOver + tipSum, paymentSum);
 
                 if (details.HasValueMissmatch() &&
