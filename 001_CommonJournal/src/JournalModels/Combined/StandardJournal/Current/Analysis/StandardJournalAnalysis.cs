@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Common_Journal.General;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.HeaderFooter.Header;
@@ -654,14 +655,16 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Analysis
                             // Software version
                             if (!string.IsNullOrEmpty(cashregReceipt.SoftwareVersion))
                             {
-                                // decimal.Parse uses the current culture and throws on text that
-                                // is not a number. One badly formatted version string aborts the
-                                // whole analysis.
-                                var numericValueOfVersion = decimal.Parse(cashregReceipt.SoftwareVersion);
-                                // AddOrUpdateValue is used here instead of aggregating, because a
-                                // version is a state and summing it would make no sense. Several
-                                // receipts in one interval all write to the same interval point.
-                                result.AddOrUpdateValue("firmware", dateByInterval, numericValueOfVersion);
+                                // The version is parsed with the invariant culture. Text that is
+                                // not a single number is skipped for this receipt.
+                                decimal numericValueOfVersion;
+                                if (decimal.TryParse(cashregReceipt.SoftwareVersion, NumberStyles.Number, CultureInfo.InvariantCulture, out numericValueOfVersion))
+                                {
+                                    // AddOrUpdateValue is used here instead of aggregating, because a
+                                    // version is a state and summing it would make no sense. Several
+                                    // receipts in one interval all write to the same interval point.
+                                    result.AddOrUpdateValue("firmware", dateByInterval, numericValueOfVersion);
+                                }
                             }
 
                             // recording mode
