@@ -580,7 +580,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
             ret.TSE_TA_SIG =
                 pFinishTransaction.Signature.SignatureValue.ToBase64String();
             // Add a start //
-            if (pStartTransaction != null)
+            if (pStartTransaction != null && pStartTransaction.ProtocolData != null)
             {
                 // Only the start message's log time is used; its counter and signature are not
                 // exported.
