@@ -165,10 +165,13 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                     if (currElement is ForeignCurrencyPaymentElement)
                     {
                         ForeignCurrencyPaymentElement _currency = (currElement as ForeignCurrencyPaymentElement);
-                        // Assumes a foreign currency element always has a currency; the currency
-                        // name takes priority over the payment type name.
-                        _Current.ConversionFactor = _currency.Currency.Factor;
-                        _Current.IndividualName = _currency.Currency.Name;
+                        // When a currency is set, the currency name takes priority over the payment
+                        // type name.
+                        if (_currency.Currency != null)
+                        {
+                            _Current.ConversionFactor = _currency.Currency.Factor;
+                            _Current.IndividualName = _currency.Currency.Name;
+                        }
                     }
 
                     _Current.Amount = currElement.Amount;
