@@ -253,9 +253,16 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                                 row.PositionText = "Instant cancel: " + pos.PositionText + " Tax " + rate.Rate + "%";
                                 // The multiplier is negated and the unit price kept, so an
                                 // instant-cancel row offsets the original row. For example 2 x
-                                // 3.50 becomes 3.50 x -2. One row is written per tax rate of the
-                                // canceled position.
-                                row.SetValue_PriceMultiplier(unitPrice, multiplier * -1, rate.Rate, rate.TaxID);
+                                // 3.50 becomes 3.50 x -2. With several tax rates, one row per rate
+                                // offsets that rate's negated gross amount.
+                                if (taxablePos.Taxrates.Count > 1)
+                                {
+                                    row.SetValue_ValueMultiplier(rate.GrossAmount * -1, 1, rate.Rate, rate.TaxID);
+                                }
+                                else
+                                {
+                                    row.SetValue_PriceMultiplier(unitPrice, multiplier * -1, rate.Rate, rate.TaxID);
+                                }
                                 rows.Add(row);
                             }
                         }
@@ -264,6 +271,8 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                     {
                         PositionRow row = CreateNew(pHeader);
                         ARegistrationReceiptAmountPosition pAmountPosition = pos as ARegistrationReceiptAmountPosition;
+                        row.PositionType = PositionType.InstantCancel;
+                        row.PositionText = "Instant cancel: " + pos.PositionText;
                         // An untaxed amount position is offset by its negated amount, with rate
                         // and tax id 0.
                         row.SetValue_ValueMultiplier(pAmountPosition.Amount * -1, 1, 0, 0);
@@ -379,9 +388,16 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
 
                     decimal multiplier = pPosition.Multiplier;
                     decimal price = pPosition.UnitPrice;
-                    // Every split row uses the same unit price and multiplier with its own rate
-                    // and tax id; the price is not divided between the rates.
-                    row.SetValue_PriceMultiplier(price, multiplier, taxrate.Rate, taxrate.TaxID);
+                    // A single-rate row uses unit price and multiplier; each split row carries its
+                    // rate's gross amount with multiplier 1, so the split rows add up to the total.
+                    if (isMultipleTaxrates)
+                    {
+                        row.SetValue_ValueMultiplier(taxrate.GrossAmount, 1, taxrate.Rate, taxrate.TaxID);
+                    }
+                    else
+                    {
+                        row.SetValue_PriceMultiplier(price, multiplier, taxrate.Rate, taxrate.TaxID);
+                    }
 
                     row.ItemID = pPosition.Item.ID;
                     row.PositionText = pPosition.PositionText;
