@@ -56,7 +56,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
 
             // Receipts are sorted by calendar day only, and OrderBy is stable, so receipts from
             // the same day keep their journal order.
-            var receiptListAsReceiptEnumerable = receiptList.OrderBy(pReceipt => pReceipt.Header.DateTime.Date).ToList();
+            var receiptListAsReceiptEnumerable = receiptList.OrderBy(pReceipt => pReceipt?.Header.DateTime.Date).ToList();
             // Progress is sized by the receipt count, and each loop pass below reports one step,
             // null entries included.
             InitMainProcess(name,receiptList.Count);
