@@ -115,8 +115,8 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
 
                         // Security is mapped only when it is an InsikaTransactionSecurityElement;
                         // any other security type leaves the transaction without a security block.
-                        // The operator comes from the header's clerk, so ClerkInfo must not be
-                        // null here.
+                        // The operator comes from the header's clerk and stays unset when there
+                        // is no clerk.
                         if (vTaxableReceipt.Security != null)
                         {
                             var vInsikaSecurityElement = vTaxableReceipt.Security as InsikaTransactionSecurityElement;
@@ -125,7 +125,9 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                             {
                                 vTransaction.security = new TransactionSecurity()
                                 {
-                                    tim_operator = vTaxableReceipt.Header.ClerkInfo.ClerkName,
+                                    tim_operator = vTaxableReceipt.Header.ClerkInfo != null
+                                        ? vTaxableReceipt.Header.ClerkInfo.ClerkName
+                                        : null,
                                     tim_seq_no_transaction = vInsikaSecurityElement.SequenceNumber,
                                     tim_signatur = vInsikaSecurityElement.Signature.SignatureAsHexadecimalString,
                                     TypeAsEnum = vInsikaSecurityElement.Type,
@@ -396,23 +398,22 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                             name = vPaymentName
                         };
 
-                        // The drawback is added to every cash element, not just the first. With
-                        // two cash elements it is counted twice.
+                        // The drawback is added to the first cash element only.
                         if (vPaymentType_.TypeAsEnum == PaymentTypeEnum.Bar)
                         {
                             vPaymentType_.amount += vDrawback;
+                            vDrawback = decimal.Zero;
                         }
 
                         if (vPaymentElement is ForeignCurrencyPaymentElement)
                         {
                             var vForeignCurr = vPaymentElement as ForeignCurrencyPaymentElement;
                             // The foreign currency element replaces the copy built above and keeps
-                            // its type. Its amount is set again as Amount plus Drawback, since
-                            // subtracting Drawback times minus one adds it. Example: Amount 20 and
-                            // Drawback -3 give 17.
+                            // its type and amount, which includes the drawback only if it was
+                            // applied there.
                             vPaymentType_ = new ForeignCurrencyPaymentType(vPaymentType_)
                             {
-                                amount = vForeignCurr.Amount - pReceiptPayment.Drawback*decimal.MinusOne,
+                                amount = vPaymentType_.amount,
                                 foreign_amount = vForeignCurr.ValueForeignCurrency,
                                 name = vForeignCurr.Currency.Name,
                                 CurrencyCodeEnum = ISO.CurrencyCode.Unknown
