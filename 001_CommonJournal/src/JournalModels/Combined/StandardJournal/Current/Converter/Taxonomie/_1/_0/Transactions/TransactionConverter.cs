@@ -337,24 +337,22 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                             name = individualPaymentTypeName
                         };
 
-                        // Every element that maps to Bar gets the full drawback. With two cash
-                        // elements it is counted twice.
+                        // Only the first element that maps to Bar gets the drawback.
                         if (paymentType.TypeAsEnum == PaymentTypeEnum.Bar)
                         {
                             paymentType.amount += drawback;
+                            drawback = Decimal.Zero;
                         }
 
                         if (paymentElement is ForeignCurrencyPaymentElement)
                         {
                             ForeignCurrencyPaymentElement fPaymentElement = paymentElement as
                                 ForeignCurrencyPaymentElement;
-                            // The foreign-currency type replaces the object built above, so the
-                            // amount is recomputed. Amount - Drawback * (-1) equals Amount +
-                            // Drawback, for example 20 + (-5) = 15. It also applies even when the
-                            // element is not Bar.
+                            // The foreign-currency type replaces the object built above and keeps
+                            // its amount, which includes the drawback only if it was applied there.
                             paymentType = new ForeignCurrencyPaymentType(paymentType)
                             {
-                                amount = fPaymentElement.Amount - pReceiptPayment.Drawback * (-1),
+                                amount = paymentType.amount,
                                 foreign_amount = fPaymentElement.ValueForeignCurrency,
                                 name = fPaymentElement.Currency.Name,
                                 CurrencyCodeEnum = CurrencyCode.Unknown
