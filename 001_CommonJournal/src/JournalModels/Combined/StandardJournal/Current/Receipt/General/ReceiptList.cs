@@ -815,7 +815,9 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                             SalesClearReceipt salesCLearReceipt = item as SalesClearReceipt;
                             foreach (AReceipt clearedReceipt in salesCLearReceipt.ClearedReceipts)
                             {
-                                if (clearedReceipt is PayableReceipt)
+                                if (clearedReceipt is PayableReceipt
+                                    && (clearedReceipt.Header == null
+                                        || clearedReceipt.Header.IsTrainingReceipt == false))
                                 {
                                     AddPayableReceiptToResult(result, clearedReceipt as PayableReceipt, true);
                                 }
@@ -845,12 +847,16 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                         AggregateToPaymentTypeDictionary(element.CashflowType, concreteAmount, pResult);
                     }
                 }
-                // The drawback is added to cash with its stored sign, even when pAsNegative is
-                // set.
+                // The drawback is added to cash, with its sign reversed when pAsNegative is set.
                 if (pPayableReceipt.ReceiptPayment.Drawback != Decimal.Zero)
                 {
+                    Decimal drawbackAmount = pPayableReceipt.ReceiptPayment.Drawback;
+                    if (pAsNegative)
+                    {
+                        drawbackAmount *= Decimal.MinusOne;
+                    }
                     AggregateToPaymentTypeDictionary(
-                        CashFlowType.Cash, pPayableReceipt.ReceiptPayment.Drawback, pResult);
+                        CashFlowType.Cash, drawbackAmount, pResult);
                 }
             }
         }
