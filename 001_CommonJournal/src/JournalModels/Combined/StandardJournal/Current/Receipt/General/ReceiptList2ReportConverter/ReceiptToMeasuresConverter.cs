@@ -592,6 +592,8 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                 List<AMeasure> chargeDiscountMeasures = GetChargeDiscuntMeasures(payableReceipt);
                 List<AMeasure> cancelMeasures = GetCancelMeasures(payableReceipt);
                 result.AddRange(cancelMeasures);
+                IEnumerable<AMeasure> returnMeasures = GetReturnMeasures(payableReceipt);
+                result.AddRange(returnMeasures);
                 result.AddRange(drawerStateMeasures);
                 result.AddRange(chargeDiscountMeasures);
                 result.AddRange(paymentMeasures);
