@@ -282,9 +282,15 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
 				var reverseReceiptTaxRate = new RegistrationReceiptTaxRate(reverseTaxRate);
 				reverseReceiptTaxRate.ReverseValues();
 
-				// The percentage factor is used even for absolute values, which would read the
-				// plain amount as a percentage.
+				// Percent values use the percentage factor; absolute values are scaled by their
+				// share of the affected amount.
 				var adjustedChargeDiscountFactor = CreateFactorFromPercentualValue();
+				if (ChargeDiscountValueType == ChargeDiscountValueType.Absolute)
+				{
+					var lastPosition = AffectedPositions.GetLastPosition();
+					var baseAmount = lastPosition is SubTotalPosition ? (lastPosition as SubTotalPosition).Amount : AffectedPositions.GetTotalAmount();
+					adjustedChargeDiscountFactor = baseAmount != 0 ? CreateFactorToTotalAmount(baseAmount) : 1;
+				}
 				var adjustedChargeDiscount = new RegistrationReceiptTaxRate(reverseTaxRate);
 				adjustedChargeDiscount.Factorize(adjustedChargeDiscountFactor);
 
