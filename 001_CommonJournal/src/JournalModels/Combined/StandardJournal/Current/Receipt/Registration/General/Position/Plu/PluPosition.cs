@@ -76,9 +76,9 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
 				return false;
 			}
 
-			// An empty and a null tax list count as equal; only a non-empty list against null
-			// differs.
-			if (self.Taxrates != null && self.Taxrates.Count > 0 && other.Taxrates == null)
+			// An empty and a null tax list count as equal; a non-empty list against a null or
+			// empty one differs.
+			if (self.Taxrates != null && self.Taxrates.Count > 0 && (other.Taxrates == null || other.Taxrates.Count == 0))
 			{
 				return false;
 			}
