@@ -122,11 +122,15 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
         }
 
         /// <summary>
-        /// Walks this list's length only: a longer pOther can still compare equal, and a shorter
-        /// one throws an index error.
+        /// A null pOther or a list of a different length compares unequal.
         /// </summary>
         public bool Equals(RegistrationReceiptPositionList pOther)
         {
+            if (pOther == null || pOther.Count != Count)
+            {
+                return false;
+            }
+
             for (var i = 0; i < Count; i++)
             {
                 var lThisPosition = this[i];
@@ -217,8 +221,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
         }
 
         /// <summary>
-        /// The positions in the result are the same instances, but they are renumbered 1..n, which
-        /// changes their PositionNumber.
+        /// The positions in the result are the same instances and keep their PositionNumber.
         /// </summary>
         public RegistrationReceiptPositionList GetByTaxRate(decimal pRate)
         {
@@ -230,7 +233,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                     var lTaxable = lRegistrationReceiptItem as ATaxablePosition;
                     if (lTaxable.Taxrates != null && lTaxable.Taxrates.ContainsRate(pRate))
                     {
-                        lRet.Add(lRegistrationReceiptItem);
+                        lRet.Add(lRegistrationReceiptItem, false);
                     }
                 }
             }
@@ -378,7 +381,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
             {
                 if (lRegistrationReceiptPosition != null && lRegistrationReceiptPosition.GetType() == pType)
                 {
-                    lRet.Add(lRegistrationReceiptPosition);
+                    lRet.Add(lRegistrationReceiptPosition, false);
                 }
             }
 
@@ -386,7 +389,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
         }
 
         /// <summary>
-        /// The result list renumbers the positions it collects, and Contains relies on the base
+        /// The result list keeps the numbers of the positions it collects, and Contains relies on the base
         /// Equals, which is true for any non-null item, so only the first derived match is added.
         /// </summary>
         public RegistrationReceiptPositionList GetPositionsByType(Type pType, bool pWithDerivedTypes = false)
@@ -397,7 +400,10 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
             }
 
             var lRet = new RegistrationReceiptPositionList();
-            lRet.AddRange(GetPositionsByConcreteType(pType));
+            foreach (var lConcretePosition in GetPositionsByConcreteType(pType))
+            {
+                lRet.Add(lConcretePosition, false);
+            }
 
             foreach (var lDerivedType in GetDerivedTypesOf(pType))
             {
@@ -405,7 +411,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                 {
                     if (!lRet.Contains(lRegistrationReceiptPosition))
                     {
-                        lRet.Add(lRegistrationReceiptPosition);
+                        lRet.Add(lRegistrationReceiptPosition, false);
                     }
                 }
             }
@@ -491,8 +497,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
 
         /// <summary>
         /// A new item is cloned and added, which numbers the clone. An existing item gets its taxes
-        /// merged, and Amount grows once per non-null tax entry: with two entries, an amount of 5
-        /// adds 10.
+        /// merged, and Amount grows once by the added position's amount.
         /// </summary>
         public void AddOrAggregate(PluPosition pPluPosition)
         {
@@ -518,9 +523,10 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                         {
                             lRet.AddGrossTaxAmountByTaxID(lRegistrationReceiptTaxRate.GrossAmount,
                                 lRegistrationReceiptTaxRate.TaxID);
-                            lRet.Amount = lRet.Amount + pPluPosition.Amount;
                         }
                     }
+
+                    lRet.Amount = lRet.Amount + pPluPosition.Amount;
                 }
             }
         }
