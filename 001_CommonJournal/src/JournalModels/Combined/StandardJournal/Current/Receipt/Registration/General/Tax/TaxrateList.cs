@@ -53,8 +53,8 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
 
         /// <summary>
         /// Every rate with the same TaxID after the first is added into that first rate. This
-        /// changes the first rate inside the list while the others stay in the list, so the same
-        /// amounts then appear twice in the list.
+        /// changes the first rate inside the list and removes the others from the list, so each
+        /// amount appears only once in the list.
         /// </summary>
         public RegistrationReceiptTaxRate GetRateByID(int pTaxID)
         {
@@ -73,6 +73,11 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                         toReturn.AddFromOther(rate);
                     }
                 }
+            }
+
+            if (toReturn != null)
+            {
+                this.RemoveAll(r => r != null && !ReferenceEquals(r, toReturn) && r.TaxID == pTaxID);
             }
 
             return toReturn;
@@ -213,8 +218,8 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
         }
 
         /// <summary>
-        /// Unlike the by-rate variant, a rate without a match is added as the caller's own
-        /// instance, so the caller's object and this list then share it.
+        /// Like the by-rate variant, a rate without a match is added as a clone, so the caller's
+        /// object never becomes part of this list.
         /// </summary>
         public void AddOrAggregateByTaxID(RegistrationReceiptTaxRate pTaxRate)
         {
@@ -233,8 +238,8 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
             }
             else
             {
-                // Later aggregations change this shared instance in place.
-                this.Add(pTaxRate);
+                // A clone is stored, so later aggregations leave the caller's rate untouched.
+                this.Add(new RegistrationReceiptTaxRate(pTaxRate));
             }
         }
 
