@@ -25,14 +25,17 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
 		}
 
         /// <summary>
-        /// Measures must not be null here, otherwise the loop throws.
+        /// A null Measures list adds no measure lines.
         /// </summary>
         public override string ToString()
         {
             var returnString = base.ToString();
-            foreach (var lMeasure in Measures)
+            if (Measures != null)
             {
-                returnString += lMeasure + "\r\n"; 
+                foreach (var lMeasure in Measures)
+                {
+                    returnString += lMeasure + "\r\n"; 
+                }
             }
 
             return returnString;
