@@ -40,8 +40,8 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
 		}
 
 		/// <summary>
-		/// Joins every clerk's currency list. A clerk with no measures gives null, which AddRange
-		/// throws on.
+		/// Joins every clerk's currency list. Clerks with no measures are skipped, as they give
+		/// null.
 		/// </summary>
 		public override CountableCurrencyList GetExpectedCurrencies()
 		{
@@ -50,7 +50,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
 			{
 				foreach (var lClerk in Clerks)
 				{
-					if (lClerk != null)
+					if (lClerk != null && lClerk.Measures != null)
 					{
 						returnValue.AddRange(lClerk.GetExpectedCurrencies());
 					}
