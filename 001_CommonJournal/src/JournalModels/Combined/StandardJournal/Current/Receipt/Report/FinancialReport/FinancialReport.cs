@@ -81,7 +81,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
 		/// </summary>
 		public decimal GetTotalTurnover()
 		{
-			// Fewer than two measures counts as no data here.
+			// No measures counts as no data here.
 			if (!HasAnyMeasures())
 			{
 				return 0;
@@ -145,12 +145,11 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
         }
 
         /// <summary>
-        /// Needs more than one measure, which is stricter than MeasuresExists (at least one). A
-        /// single measure gives false.
+        /// Needs at least one measure. A single measure gives true.
         /// </summary>
         public bool HasAnyMeasures()
 		{
-			return (Measures != null && Measures.Count > 1);
+			return (Measures != null && Measures.Count > 0);
 		}
 
 		public bool GrossMeasureExistsByID(int pTaxID)
