@@ -120,7 +120,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current
                 {
                     if (aBalance.ContainingReceipts == null)
                     {
-                        return;
+                        continue;
                     }
 
                     if (aBalance.Measures == null)
