@@ -131,9 +131,9 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
             }
 
             ValidateSignature(reportSecurity.Signature, nfo);
-            // TIMInformation is dereferenced here before ValidateTimInformation checks it for
-            // null, so a report with null TIMInformation throws at this line.
-            ValidateTaxPayer(reportSecurity.TIMInformation.TaxpayerInformation, nfo);
+            // A null TIMInformation passes a null taxpayer on, and ValidateTimInformation then
+            // reports the missing TIM info.
+            ValidateTaxPayer(reportSecurity.TIMInformation?.TaxpayerInformation, nfo);
             ValidateTimInformation(reportSecurity.TIMInformation, nfo, reportSecurity.ReportSequenceNumber, true);
 
             MatchTaxes(reportSecurity, pLastReportSecurity, pReport, nfo);
@@ -235,9 +235,9 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
             var string64= transactionSecurity.InsikaDebugInformation.GetInfoByType(InsikaDebugInfoType.PositionHash);
             ValidateHash(string64, nfo);
             ValidateTransactionNumber(transactionSecurity.SequenceNumber, pLastTransactionNumber, nfo);
-            // TIMInformation is dereferenced here before ValidateTimInformation checks it for
-            // null.
-            ValidateTaxPayer(transactionSecurity.TIMInformation.TaxpayerInformation, nfo);
+            // A null TIMInformation passes a null taxpayer on, and ValidateTimInformation then
+            // reports the missing TIM info.
+            ValidateTaxPayer(transactionSecurity.TIMInformation?.TaxpayerInformation, nfo);
             ValidateTimInformation(transactionSecurity.TIMInformation, nfo, transactionSecurity.SequenceNumber);
             ValidateSignature(transactionSecurity.Signature, nfo);
             
