@@ -89,8 +89,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
 
 
             }
-            // Only the first payment seen per currency name is kept; later payments in the same
-            // currency are neither added nor summed.
+            // Payments are summed per currency name across all receipts of the report.
             Dictionary<string, decimal> receiptsForeigncurrencies = new Dictionary<string, decimal>();
 
             if (receipts != null && receipts.Count > 0)
@@ -111,6 +110,10 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
                                     {
                                         receiptsForeigncurrencies.Add(foreignCurrencyName, value);
                                     }
+                                    else
+                                    {
+                                        receiptsForeigncurrencies[foreignCurrencyName] += value;
+                                    }
                                 }
                             }
                         }
@@ -118,19 +121,21 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
                 }
 
             }
-            // The expected/actual pair starts with 0 as actual, so a currency absent from the
-            // receipts compares the report amount against zero.
+            // A currency absent from the receipts compares the report amount against zero as
+            // actual.
             foreach (KeyValuePair<string, decimal> keyValuePair in amountsForeignCurrencyByName)
             {
                 ValidationDetails validationDetails = new ValidationDetails();
-                validationDetails.AddExpectedAndCurrentValue(keyValuePair.Value, 0);
                 if (receiptsForeigncurrencies.ContainsKey(keyValuePair.Key))
                 {
                     decimal receiptvalues = receiptsForeigncurrencies[keyValuePair.Key];
-                    // When the currency is found, a second expected/actual pair is added after the
-                    // zero pair, so both pairs are in the details.
+                    // When the currency is found, the receipts' amount is the actual value.
                     validationDetails.AddExpectedAndCurrentValue(keyValuePair.Value, receiptvalues);
 
+                }
+                else
+                {
+                    validationDetails.AddExpectedAndCurrentValue(keyValuePair.Value, 0);
                 }
                 if (validationDetails.HasValueMissmatch())
                 {
