@@ -35,6 +35,12 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.CashStatement.
         /// <summary>
         /// Betrag über alle Zahlungsarten in der gleichen Währung
         /// </summary>
+        [IgnoreDataMember]
         public decimal Amount { get; set; }
+
+        /// <summary>
+        /// Betrag über alle Zahlungsarten in der gleichen Währung
+        /// </summary>
+        public decimal amount { get { return Amount; } set { Amount = value; } }
     }
 }
