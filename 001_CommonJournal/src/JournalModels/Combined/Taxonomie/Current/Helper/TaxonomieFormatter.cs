@@ -19,10 +19,10 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Helper
             var minutes = ConvertPartOfDateToNumber(pDate.Minute);
             var seconds = ConvertPartOfDateToNumber(pDate.Second);
             var year = ConvertPartOfDateToNumber(pDate.Year, 4);
-            // The "+" sign is fixed; a negative offset such as "-05:00:00" gives "+-05:0".
+            // The sign follows the offset; a negative offset such as "-05:00:00" gives "-05:00".
             // Example: 2024-03-05 08:07:09 in UTC+1 gives "2024-03-05T08:07:09+01:00".
-            return year + "-" + month + "-" + day + "T" + hour + ":" + minutes + ":" + seconds + "+" +
-                   utcOffset.ToString().Substring(0, 5);
+            return year + "-" + month + "-" + day + "T" + hour + ":" + minutes + ":" + seconds + (utcOffset < TimeSpan.Zero ? "-" : "+") +
+                   utcOffset.Duration().ToString().Substring(0, 5);
         }
 
         /// <summary>
