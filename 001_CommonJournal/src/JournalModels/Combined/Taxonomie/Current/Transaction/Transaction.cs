@@ -105,9 +105,9 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Transaction
             {
                 if (t != null && t.data != null && t.data.amounts_per_vat_id != null)
                 {
-                    // This reads head without a null check, so it throws for a null head only when
+                    // A transaction without a head is treated as taxable, even when
                     // the filter is on.
-                    if (pFilterNotTaxable && (t.head.training || t.head.storno))
+                    if (pFilterNotTaxable && t.head != null && (t.head.training || t.head.storno))
                     {
                         //this transaction is untaxable and the filter has been turned on
                         continue;
