@@ -29,8 +29,14 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Validator.Test
             for (int i = 0; i < Model.CashPointClosings.Count; i++)
             {
                 ReportMainProgress();
-                // A null closing makes the next line throw.
+                // A null closing is reported as missing.
                 var tClosing = Model.CashPointClosings[i];
+                if (tClosing == null)
+                {
+                    AddValidationError($"cashpointClosing is not set", new ValidationDetails(),
+                        new DataOriginInfo() { IndexReference = i });
+                    continue;
+                }
                 var tDOI = new DataOriginInfo()
                 {
                     IndexReference = i,
