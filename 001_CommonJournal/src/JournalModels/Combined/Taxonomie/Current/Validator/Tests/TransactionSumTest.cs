@@ -40,9 +40,8 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Validator.Test
 
                 foreach (var TA in cpc.transactions)
                 {
-                    // Only the data container is checked for null. A transaction or head that is
-                    // null would throw below.
-                    if (TA.data == null)
+                    // Transactions without data container or head are skipped.
+                    if (TA == null || TA.data == null || TA.head == null)
                     {
                         continue;
                     }
