@@ -33,6 +33,11 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General
                 return CashFlowType.ElectronicCash;
             }
 
+            if (lCheck.Contains("unbar") || lCheck.Contains("non-cash") || lCheck.Contains("noncash"))
+            {
+                return CashFlowType.Check;
+            }
+
             // "bar" also matches any name containing those letters, so keep the card test before
             // it.
             if (lCheck.Contains("bar") || lCheck.Contains("cash"))
