@@ -30,7 +30,8 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Validator
                 foreach (var CPC in Model.CashPointClosings)
                 {
                     ReportMainProgress(1);
-                    if (CPC != null && CPC.transactions != null && CPC.cash_statement != null)
+                    if (CPC != null && CPC.transactions != null && CPC.cash_statement != null
+                        && CPC.cash_statement.business_cases != null && CPC.cash_statement.payment != null)
                     {
                         DataOriginInfo DOI = new DataOriginInfo
                         {
@@ -41,8 +42,8 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Validator
                         };
 
                         // GetTotalSum(true) decides how the transactions are summed; the cash
-                        // statement sums are taken without arguments. A null business_cases or
-                        // payment inside the statement is not checked here.
+                        // statement sums are taken without arguments. A closing with a null
+                        // business_cases or payment inside the statement is skipped above.
                         var transactionSum = CPC.transactions.GetTotalSum(true);
                         var businessCaseSum = CPC.cash_statement.business_cases.GetTotalSum();
                         var paymentSum = CPC.cash_statement.payment.GetTotalSum();
