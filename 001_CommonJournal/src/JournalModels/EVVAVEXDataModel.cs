@@ -364,14 +364,15 @@ namespace Common_Journal.JournalModels
 
             if (ReceiptTable != null)
             {
-                // A failed table write is skipped, so the returned list has no file for that
-                // table. Progress still advances.
+                // A failed table write is passed on to the caller, so the export does not
+                // report success with a table file missing.
                 try
                 {
                     lFiles.Add(ReceiptTable.WriteCSV(pPath));
                 }
                 catch (System.Exception)
                 {
+                    throw;
                 }
                 ReportMainProgress(ReceiptTable.Rows.Count);
             }
@@ -384,6 +385,7 @@ namespace Common_Journal.JournalModels
                 }
                 catch (System.Exception)
                 {
+                    throw;
                 }
                 ReportMainProgress(PositionTable.Rows.Count);
             }
@@ -396,6 +398,7 @@ namespace Common_Journal.JournalModels
                 }
                 catch (System.Exception)
                 {
+                    throw;
                 }
                 ReportMainProgress(Cashflow.Rows.Count);
             }
@@ -408,6 +411,7 @@ namespace Common_Journal.JournalModels
                 }
                 catch (System.Exception)
                 {
+                    throw;
                 }
                 ReportMainProgress(Taxes.Rows.Count);
             }
@@ -420,6 +424,7 @@ namespace Common_Journal.JournalModels
                 }
                 catch (System.Exception)
                 {
+                    throw;
                 }
                 ReportMainProgress(ReportTable.Rows.Count);
             }
