@@ -18,7 +18,7 @@ namespace Common_Journal.JournalModels.General.Analysis
     /// </summary>
     protected ASecurityJournalAnalyser()
     {
-      AddSupportedAnalysisType(AnalysisType.ReceiptTypeCount);
+      AddSupportedAnalysisType(AnalysisType.CountByProcessType);
       AddSupportedAnalysisType(AnalysisType.AmountByPaymentType);
       AddSupportedAnalysisType(AnalysisType.AmountByTaxClassification);
       AddSupportedAnalysisType(AnalysisType.CountByProcessDataType);
