@@ -87,9 +87,6 @@ namespace Common_Journal.JournalModels.General.Analysis.AnalysisResult
                 {
                     if (fKVP.Key != null)
                     {
-                        // The parse result is discarded; it only makes the method throw
-                        // FormatException when a key's text is not an integer.
-                        int.Parse(fKVP.Key.ToString());
                         tResult.Add(new KeyValuePair<string, decimal>(fKVP.Key.ToString(), fKVP.Value));
                     }
                 }
