@@ -18,9 +18,9 @@ namespace Common_Journal.JournalModels.General
         public InterpretationParameter(InterpretationParameter pOther)
         {
             if (pOther == null) { return; }
-            DateFilter = new TimeRange(pOther.DateFilter);
-            LogMessageRange = new LogMessageRangeList(pOther.LogMessageRange);
-            IDFilter = new NumberRange(pOther.IDFilter);
+            DateFilter = pOther.DateFilter == null ? null : new TimeRange(pOther.DateFilter);
+            LogMessageRange = pOther.LogMessageRange == null ? null : new LogMessageRangeList(pOther.LogMessageRange);
+            IDFilter = pOther.IDFilter == null ? null : new NumberRange(pOther.IDFilter);
         }
 
         public InterpretationParameter()
