@@ -28,8 +28,8 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
         }
 
         /// <summary>
-        /// Only receipt entries carry the FileInfo; signature counter and transaction entries are
-        /// added without one, so file-based lookups that read FileInfo need receipt entries.
+        /// Receipt and signature counter entries carry the FileInfo; transaction entries are added
+        /// without one, so file-based lookups that read FileInfo need receipt or signature counter entries.
         /// </summary>
         public void AddReceiptNumber(FileInfo pFile, int pIndex, DateTime pDate, long pReceiptNumber, ADataProducerInfo pInfo)
         {
@@ -51,7 +51,7 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
         public void AddSignatureCounter(FileInfo pFile, int pIndex, DateTime pDate, long pSignatureCounter)
         {
 
-            var toAdd = new IndexEntry { Index = pIndex, Date = pDate, SignatureCounter = pSignatureCounter };
+            var toAdd = new IndexEntry { Index = pIndex, Date = pDate, SignatureCounter = pSignatureCounter, FileInfo = pFile };
             Add(toAdd);
         }
 
@@ -142,7 +142,7 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
         {
             foreach (var entry in this)
             {
-                if ((entry.FileInfo.Name == pInfo.Name) && (entry.Index == pIndex))
+                if ((entry.FileInfo != null) && (entry.FileInfo.Name == pInfo.Name) && (entry.Index == pIndex))
                 {
                     return true;
                 }
@@ -372,9 +372,9 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
                     // which is not in the possible range.
                     var index = IndexOf(curEntry) + 1;
                     IndexEntry nextAfterCurrent = null;
-                    // Index is the position after the current entry; the comparison uses Count -
-                    // 1, so the final entry of the list is never taken as the successor.
-                    if (Count - 1 > index)
+                    // Index is the position after the current entry; any following entry,
+                    // including the final entry of the list, can be taken as the successor.
+                    if (Count > index)
                     {
                         nextAfterCurrent = this[index];
                     }
@@ -436,14 +436,14 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
                         var index = GetMaxIndex(pFileInfo, pUseFileAsMax);
                         curEntry.EndIndex = index;
                         // A run that starts on the last entry of the file reaches to the file end,
-                        // and its start defaults to the highest indexed position.
+                        // and its start is that entry's position.
                         if (!hasValidEntry)
                         {
                             index = GetMaxIndex(pFileInfo, true);
                             curEntry.EndIndex = index;
                             if (curEntry.StartIndex == 0)
                             {
-                                curEntry.StartIndex = GetMaxIndex(pFileInfo, false);
+                                curEntry.StartIndex = entry.Index;
                             }
                         }
                     }
@@ -573,17 +573,17 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
                 if (entry != null)
                 {
                     var curNumber = entry.TransactionID;
-                    // The first nonzero number only primes lastNumber, which is never updated
-                    // afterwards; the split branch needs i == 0, which cannot hold once lastNumber
-                    // is set by an earlier entry.
-                    if (lastNumber == 0)
-                    {
-                        lastNumber = curNumber;
-                    }
-                    else if ((curNumber == 0) && (i == 0))
+                    // lastNumber is the previous nonzero number; a 1 after a higher number marks a
+                    // counter reset and starts a new range, while the several log messages of one
+                    // transaction share its number.
+                    if ((curNumber == 1) && (lastNumber > 1))
                     {
                         ranges.Add(curRange);
                         curRange = new NumberRange { Caption = "TID" };
+                    }
+                    if (curNumber != 0)
+                    {
+                        lastNumber = curNumber;
                     }
                     curRange.Add(curNumber);
                 }
