@@ -47,11 +47,11 @@ namespace Common_Journal.JournalModels.General.Validation.Messages
         }
 
         /// <summary>
-        /// Stores the message under the Warning class, not Info, and gives it no MessageID.
+        /// Stores the message under the Info class and gives it a MessageID.
         /// </summary>
         public void AddInfo(string pMessage)
         {
-            ValidationMessage msg = new ValidationMessage(pMessage, this.DataSource, ValidationMessageClass.Warning);
+            ValidationMessage msg = this.CreateMessage(ValidationMessageClass.Info, pMessage);
 
             this.AddMessage(msg);
         }
