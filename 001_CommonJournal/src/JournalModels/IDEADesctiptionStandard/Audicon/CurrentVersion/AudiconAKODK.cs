@@ -40,6 +40,7 @@ namespace Common_Journal.JournalModels.IDEADesctiptionStandard.Audicon.CurrentVe
         public AudiconAKODK(RegisterInfo pRegisterInfo)
             : base(FiscalDataModel.AudiconAKODK, "1.0.5", pRegisterInfo, new Validator.Validator(),new Searcher.AudiconAKODKSearcher(), null)
         {
+            Owner = this;
             // Fill list of tables
             Tables.Add(CashPointClosing);
             // Tables are registered in this fixed order. Anything that walks Tables sees them in
@@ -58,6 +59,7 @@ namespace Common_Journal.JournalModels.IDEADesctiptionStandard.Audicon.CurrentVe
             Tables.Add(Slaves);
             Tables.Add(Subitems);
             Tables.Add(Transactions);
+            Tables.Add(TransactionsVat);
             Tables.Add(Vat);
             Tables.Add(Lines);
         }
