@@ -7,7 +7,7 @@ namespace Common_Journal.JournalModels.IDEADesctiptionStandard.Audicon.CurrentVe
     public enum GVTyp
     {
         Anfangsbestand = 0,
-        Anzahlungsauflösung = 1,
+        Anzahlungsaufloesung = 1,
         Anzahlungseinstellung = 2,
         Aufschlag = 3,
         Auszahlung = 4,
@@ -16,7 +16,7 @@ namespace Common_Journal.JournalModels.IDEADesctiptionStandard.Audicon.CurrentVe
         EinzweckgutscheinEinloesung = 7,
         EinzweckgutscheinKauf = 8,
         Forderungsaufloesung = 9,
-        Forderungsentsehung = 10,
+        Forderungsentstehung = 10,
         Geldtransit = 11,
         Lohnzahlung = 12,
         MehrzweckgutscheinEinloesung = 13,
