@@ -154,13 +154,14 @@ namespace Common_Journal.JournalModels.IDEADesctiptionStandard.Audicon.CurrentVe
         }
 
         /// <summary>
-        /// Adds the shared definition object itself, not a copy, and ignores pZID, pPercentage and
+        /// Adds a copy of the definition with Z_NR set to pZID, and ignores pPercentage and
         /// pDefintions. An undefined type throws KeyNotFoundException.
         /// </summary>
         public void Add(TaxrateType pType, long pZID, decimal pPercentage = 0, string pDefintions = "")
         {
             //get the type
-            VatRow lNew = VatDefinitions[pType];
+            VatRow lNew = new VatRow(VatDefinitions[pType]);
+            lNew.Z_NR = (int)pZID;
             Add(lNew);
 
         }
