@@ -70,8 +70,8 @@ namespace Common_Journal.JournalModels.IDEADesctiptionStandard.General
 
         /// <summary>
         /// Writes the table to "&lt;dir&gt;\&lt;model&gt;_&lt;TableName&gt;.csv" and returns that
-        /// file. A failing serialiser leaves data empty, so an empty file is still written; file
-        /// system errors reach the caller.
+        /// file. Serialiser and file system errors reach the caller, and no file is written when
+        /// serialisation fails.
         /// </summary>
         public FileInfo WriteCSV(string pDirectoryName)
         {
@@ -83,6 +83,7 @@ namespace Common_Journal.JournalModels.IDEADesctiptionStandard.General
             }
             catch (Exception)
             {
+                throw;
             }
 
 
