@@ -44,7 +44,7 @@ namespace Common_Journal.JournalModels.MD_IDEA.Helper
         /// </summary>
         private static string ReplaceForbiddenCharacter(string pString)
         {
-            List<string> lForbiddenChars = new List<string>() {";", "\n", "\r", "\t", "\"\"", "''" };
+            List<string> lForbiddenChars = new List<string>() {";", "\n", "\r", "\t", "\"", "'" };
 
             for (int i = 0; i <  pString.Length; i++)
             {
