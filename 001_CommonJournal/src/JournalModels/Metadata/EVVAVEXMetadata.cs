@@ -1074,7 +1074,7 @@ namespace Common_Journal.JournalModels.Metadata
             retTable.Validity = validity;
 
             retTable.DecimalSymbol = ".";
-            retTable.DigitGroupingSymbol = ".";
+            retTable.DigitGroupingSymbol = ",";
 
             return retTable;
         }
