@@ -227,6 +227,8 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.EJALL
                         {
                             tI  += 57;
                             tState = 0;
+                            tCurrentByteList = new ByteList();
+                            tStartPosOfRecord = 0;
                             break;
                         }
                         if (tOriginalByteX == 0x00)
