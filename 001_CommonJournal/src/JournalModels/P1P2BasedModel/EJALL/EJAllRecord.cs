@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Common_Journal.JournalModels.P1P2BasedModel.Record;
 
 namespace Common_Journal.JournalModels.P1P2BasedModel.EJALL
@@ -35,10 +36,10 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.EJALL
                     var tHourStr = tTimeStr.Substring(0, 2);
                     var tMinStr = tTimeStr.Substring(2, 2);
 
-                    // Builds "dd.MM.yyyy HH:mm", so DateTime.Parse depends on a current culture
-                    // that accepts this order, e.g. "15.01.2024 09:30".
+                    // Builds "dd.MM.yyyy HH:mm" and parses it with that exact format,
+                    // e.g. "15.01.2024 09:30".
                     var tFullDateStr = tDayStr + "." + tMonthStr + "." + tYearStr + " " + tHourStr + ":" + tMinStr;
-                    return DateTime.Parse(tFullDateStr);
+                    return DateTime.ParseExact(tFullDateStr, "dd.MM.yyyy HH:mm", CultureInfo.InvariantCulture);
                 }
                 catch (Exception)
                 {
