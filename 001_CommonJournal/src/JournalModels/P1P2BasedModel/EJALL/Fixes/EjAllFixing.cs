@@ -91,6 +91,8 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.EJALL.Fixes
 								continue;
 
 							P1P2BasedRecord lastRecord = records[i - 1];
+							if (lastRecord == null || lastRecord.Content == null)
+								continue;
 							decimal itemPrice = record.Content.GetContentAsDecimal(3);
 							decimal value = record.Content.GetContentAsDecimal(4);
 							if (itemPrice == 0)
@@ -317,7 +319,9 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.EJALL.Fixes
 				{
 					foreach (P1P2BasedRecord record in pluRecords)
 					{
-						// Content is used without a null check here, unlike the other fixes.
+						// Records without content are skipped, like in the other fixes.
+						if (record.Content == null)
+							continue;
 						var multiplier = record.Content.GetContentAsDecimal(2);
 						var itemPrice = record.Content.GetContentAsDecimal(3);
 						var amount = record.Content.GetContentAsDecimal(4);
@@ -386,6 +390,8 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.EJALL.Fixes
 						//get classification via p1/p2 from header
 						foreach (P1P2BasedRecord content in contentRecords)
 						{
+							if (content == null || content.Classification == null)
+								continue;
 							// Records that carry no header of their own keep their classification.
 							if (P1P2BasedModelQueryHelper.IsRecordWithoutHeader(content) == false)
 							{
