@@ -253,7 +253,15 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.Element
                     tLastElement = t;
             }
             // Reached when the match is the oldest date, or when nothing matched; the return is
-            // then the match's own offset or 0.
+            // then the remembered offset (or the file length) or 0.
+            if (tFlagFound)
+            {
+                if (tLastElement.Key == 0 && FileInfo != null)
+                {
+                    return (int) FileInfo.Length;
+                }
+                return tLastElement.Key;
+            }
             return tS;
         }
 
