@@ -24,7 +24,7 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.IXNOVIK.Classification
             {0x07, P1ContentType.TableSplitReceipt},
             {0x08, P1ContentType.TableMergeReceipt},
             {0x09, P1ContentType.TableChangeReceipt},
-            {0x10, P1ContentType.TableBalanceReceipt},
+            {0x0A, P1ContentType.TableBalanceReceipt},
             {0x11, P1ContentType.ReceiptCopy},
             {0x12, P1ContentType.EqualPayment},   
             {0x13, P1ContentType.CookingMessage},
