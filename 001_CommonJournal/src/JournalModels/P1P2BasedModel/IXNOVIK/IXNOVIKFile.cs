@@ -140,7 +140,7 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.IXNOVIK
                     try
                     {
                         int _Parsed = int.Parse(_DateSplit[2]);
-                        if (_Parsed <= 31 && _Parsed > 0)
+                        if (_Parsed > 0)
                         {
                             _Day = _Parsed;
                         }
@@ -148,7 +148,7 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.IXNOVIK
                     catch (Exception e2)
                     { }
 
-                    _Result = new DateTime(_Hour, _Minute, _Day);
+                    _Result = new DateTime(_Day, _Minute, _Hour);
                 }
             }
 
@@ -211,11 +211,11 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.IXNOVIK
             byte _RecordContentType = 0;
             RecordContent _Content = new RecordContent();
 
-            int _RecordStart = 0;
+            int _RecordStart = -1;
             ByteList _RawBytes = new ByteList();
             for (int i = 0; i < _AllBytes.Count; i++)
             {
-                if (_RecordStart == 0)
+                if (_RecordStart == -1)
                 {
                     _RecordStart = i;
                 }
@@ -252,7 +252,7 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.IXNOVIK
                     _Record.PlainBytes = _RawBytes;
 
                     _RawBytes = new ByteList();
-                    _RecordStart = 0;
+                    _RecordStart = -1;
                     _Records.Add(_Record);
 
                     _Content = new RecordContent();
