@@ -144,11 +144,12 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.IXNOVIK.Validation
                     var actRecord = allRecords[i];
                     var prevRecord = allRecords[i - 1];
 
-                    if (actRecord != null)
+                    if (actRecord != null && actRecord.Classification != null &&
+                        prevRecord != null && prevRecord.Classification != null)
                     {
                         var origin = CreateDataOriginFromRecord(actRecord, allRecords);
                         var actualP1Ct = actRecord.Classification.RecordType;
-                        // The previous record is not null-checked, and its classification is
+                        // The previous record and its classification are checked above and
                         // dereferenced here.
                         var previousP1Ct = prevRecord.Classification.RecordType;
                         var actualP2Ct = actRecord.Classification.ContentType;
