@@ -155,10 +155,13 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.IXNOVIK.Validation
                     return;
                 }
 
-                // Exact decimal comparison with no rounding. Example: 3 × 1.33 = 3.99; a stored
+                // The product is rounded to the decimals of the stored value. Example: 3 × 1.33 = 3.99; a stored
                 // value of 4.00 would be an error. Negative variants are expected to carry the
                 // sign in the stored values themselves.
-                if (fullPricePrice != singlePricePerUnit * multiplier)
+                int scale = (decimal.GetBits(fullPricePrice)[3] >> 16) & 0xFF;
+                decimal product = singlePricePerUnit * multiplier;
+                if (fullPricePrice != Math.Round(product, scale, MidpointRounding.AwayFromZero) &&
+                    fullPricePrice != Math.Round(product, scale, MidpointRounding.ToEven))
                 {
                     string message =
                         "full position-value does not match with item-value and multiplier. Classification: " +
