@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Common_Journal.JournalModels.General;
 
 namespace Common_Journal.JournalModels.P1P2BasedModel.Record
@@ -61,12 +62,12 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.Record
                     return 0;
                 }
 
-                // Turns '.' into ',' before parsing with the current culture, so "12.50" reads as
-                // 12,50 only where ',' is the decimal separator.
-                content = content.Replace(".", ",");
+                // Turns ',' into '.' before parsing with the invariant culture, so "12.50" and
+                // "12,50" both read as 12.5 regardless of the current culture.
+                content = content.Replace(",", ".");
 
                 
-                return decimal.Parse(content);
+                return decimal.Parse(content, CultureInfo.InvariantCulture);
             }
             catch (Exception e)
             {
