@@ -41,8 +41,9 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.Validation.Tests
 
                         var metaData = new DataOriginInfo();
 
-                        // Assumes DataOrigin is set; a record without one throws here.
-                        metaData.OriginalFile = record.DataOrigin.OriginalFile;
+                        // DataOrigin may be unset; OriginalFile is only copied when present.
+                        if (record.DataOrigin != null)
+                            metaData.OriginalFile = record.DataOrigin.OriginalFile;
                         // IndexOf searches the whole list per record, so this loop grows
                         // quadratically with record count.
                         metaData.IndexReference = allRecords.IndexOf(record);
