@@ -68,7 +68,7 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.Validation.Tests
 
                             if (_Details.HasValueMissmatch())
                             {
-                                if (_IsRecordTraining)
+                                if (_IsRecordTraining && _ContainsTrainingData)
                                 {
                                     this.CreateValidationMessage(record, _ExpectedReceiptNumberTraining, _CurrentReceiptNumber, _LastReceiptNumber, _FirstElement, IsTrainingRecord(record), _Records);
                                 }
