@@ -60,7 +60,7 @@ namespace Common_Journal.JournalModels.Sam4POS.Searcher
                         // IndexOf finds the first entry equal to this one, so the index depends on
                         // the entries' equality semantics.
                         var orInfo = new DataOriginInfo {IndexReference = journal.Entries.IndexOf(entry)};
-                        var res = new SearchResult(orInfo, entry.Head.ToString());
+                        var res = new SearchResult(orInfo, entry.Head != null ? entry.Head.ToString() : string.Empty);
                         slist.Add(res);
                     }
                 }
