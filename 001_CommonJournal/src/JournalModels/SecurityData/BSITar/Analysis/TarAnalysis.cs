@@ -427,7 +427,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Analysis
 
                             // AddOrUpdateValue replaces rather than sums, so each bucket keeps the
                             // value of the last message in iteration order.
-                            RetVal.AddOrUpdateValue("SignaturesUsed %", DateString, UsedCountRatio.GetPercentualDifference());
+                            RetVal.AddOrUpdateValue("SignaturesUsed %", DateString, UsedCountRatio.GetPercentualValue());
 
 
 
