@@ -32,6 +32,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
       {
         var tarIn = new TarInputStream(fileStream);
         var i = 0;
+        var failed = 0;
         while(true)
         {
           TarEntry tarOutputEntry = null;
@@ -42,8 +43,12 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
           catch (Exception)
           {
             // A header that cannot be read is skipped and reported as one 512-byte tar block so
-            // progress still moves on.
+            // progress still moves on; more failures than the file has blocks end the count.
             ReportProgress(512);   //block-size
+            if (++failed > pTarFile.Length / 512)
+            {
+              break;
+            }
             continue;
           }
           if (tarOutputEntry == null)
@@ -116,6 +121,10 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
           }
           catch (Exception)
           {
+            if (i > pEndIndex)
+            {
+              break;
+            }
             continue;
           }
           if (tarOutputEntry == null || i > pEndIndex)
