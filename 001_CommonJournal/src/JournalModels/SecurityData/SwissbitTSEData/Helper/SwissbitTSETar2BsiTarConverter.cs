@@ -54,16 +54,16 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData.Helper
 
                 int tPacketCaunt = 0;
 
-                // The whole buffer is written even when the last read was short, so the tail of a
-                // partially filled buffer repeats bytes from the previous read and output size
-                // grows in whole buffer steps.
-                while (stream.Read(tBuffer, 0, tBuffer.Length) > 0)
+                // Only the bytes actually read are written, so a short last read appends just
+                // its own bytes.
+                int tBytesRead;
+                while ((tBytesRead = stream.Read(tBuffer, 0, tBuffer.Length)) > 0)
                 {
                     tPacketCaunt++;
 
                     using (FileStream outputStream = System.IO.File.Open(pOutputFile.FullName, FileMode.Append))
                     {
-                        outputStream.Write(tBuffer, 0, tBuffer.Length);
+                        outputStream.Write(tBuffer, 0, tBytesRead);
 
                         ByteList tNewBytes = new ByteList(tBuffer);
                         // Two all-zero buffers end the copy, since a tar archive ends with zeroed
