@@ -60,7 +60,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Analysis
                 if (receipt is TaxableReceipt)
                 {
                     TaxableReceipt taxReceipt = receipt as TaxableReceipt;
-                    // Stays empty unless the X axis is MonthDimension, so for any other X axis
+                    // Stays empty unless the X axis is MonthDimension or DayDimension, so for any other X axis
                     // every value goes into the "" column.
                     string xVal = "";
 
@@ -69,6 +69,11 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Analysis
                         // Must give the same text as GetMonthDimension, e.g. March 2024 gives "3 /
                         // 2024", or values will not line up with the month nodes.
                         xVal = header.EndDateTime.Month + " / " + header.EndDateTime.Year;
+                    }
+                    else if (pXDimensionType == typeof(DayDimension))
+                    {
+                        // Must give the same text as GetDayDimension.
+                        xVal = header.EndDateTime.Day + "." + header.EndDateTime.Month + "." + header.EndDateTime.Year;
                     }
 
 
@@ -254,8 +259,8 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Analysis
                     {
                         var d = receipt.Header.EndDateTime;
 
-                        // Day node text without zero padding, e.g. "5.3.2024"; CreateValues never
-                        // fills these columns.
+                        // Day node text without zero padding, e.g. "5.3.2024"; CreateValues builds
+                        // the same text for these columns.
                         string node = d.Day + "." + d.Month + "." + d.Year;
                         dayDimension.AddNode(node);
                     }
