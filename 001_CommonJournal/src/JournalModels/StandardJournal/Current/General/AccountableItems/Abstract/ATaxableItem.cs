@@ -10,7 +10,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.General.Accountab
     /// declared.
     /// </summary>
     [System.Serializable]
-    [XmlInclude(typeof(SideDish))]
+    [XmlInclude(typeof(global::Common_Journal.JournalModels.StandardJournal.Current.General.AccountableItems.SideDish.Group.Dish.SideDish))]
     public abstract class ATaxableItem : AListItem
     {
         protected ATaxableItem()
