@@ -28,6 +28,6 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.General.Accountab
         /// BelongsToGroupName persist the link.
         /// </summary>
         [IgnoreDataMember, XmlIgnore]
-        public DepartmentGroup BelongsToGroup { get; set; }
+        public DepartmentGroup.DepartmentGroup BelongsToGroup { get; set; }
     }
 }
