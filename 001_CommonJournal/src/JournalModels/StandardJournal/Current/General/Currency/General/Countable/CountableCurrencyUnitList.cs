@@ -5,6 +5,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.General.Currency.
     /// <summary>
     /// Unit counts of one CountableCurrency.
     /// </summary>
+    [System.Serializable]
     public class CountableCurrencyUnitList : List<CountableCurrencyUnit>
     {
     }
