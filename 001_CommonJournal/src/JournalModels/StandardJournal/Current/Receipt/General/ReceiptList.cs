@@ -309,7 +309,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.General {
         }
 
         /// <summary>
-        /// Unlike the position-based mode, proforma invoices are not skipped here. A
+        /// As in the position-based mode, proforma invoices are skipped here. A
         /// SalesClearReceipt without a header throws.
         /// </summary>
         private static YearTaxesList CalculateTaxesByYearByReceiptList(ReceiptList pList) {
@@ -317,6 +317,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.General {
             if (pList != null) {
                 foreach (AReceipt receipt in pList) {
                     if (receipt == null) continue;
+                    if (receipt is ProformaInvoice) continue;
                     if (receipt is TaxableReceipt) {
                         TaxableReceipt taxableReceipt = receipt as TaxableReceipt;
                         if (taxableReceipt.Header == null || taxableReceipt.Header.IsTrainingReceipt ||
@@ -734,10 +735,10 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.General {
                 }
                 if (nextReceipt is SalesClearReceipt) {
                     SalesClearReceipt clearReceipt = nextReceipt as SalesClearReceipt;
-                    // The sign is flipped only for element amounts. The drawback of a cleared
-                    // receipt is still added with a positive sign.
+                    // The sign is flipped for element amounts and for the drawback of a cleared
+                    // receipt.
                     foreach (AReceipt clearedReceipt in clearReceipt.ClearedReceipts) {
-                        if (clearedReceipt is PayableReceipt) {
+                        if (clearedReceipt is PayableReceipt && (clearedReceipt.Header == null || !clearedReceipt.Header.IsTrainingReceipt)) {
                             AddPayableReceiptToResult(results, clearedReceipt as PayableReceipt, true);
                         }
                     }
@@ -764,7 +765,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.General {
                     }
                 }
                 if (pPayableReceipt.ReceiptPayment.Drawback != 0) {
-                    AggregateToPaymentTypeDictionary(CashFlowType.Cash, pPayableReceipt.ReceiptPayment.Drawback, pResult);
+                    AggregateToPaymentTypeDictionary(CashFlowType.Cash, pAsNegative ? -pPayableReceipt.ReceiptPayment.Drawback : pPayableReceipt.ReceiptPayment.Drawback, pResult);
                 }
             }
         }
