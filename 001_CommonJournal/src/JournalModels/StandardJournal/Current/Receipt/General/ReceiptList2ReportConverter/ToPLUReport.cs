@@ -35,7 +35,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
         foreach (AReceipt aReceipt in taxableReceipts)
         {
           TaxableReceipt taxableReceipt = aReceipt as TaxableReceipt;
-          if (taxableReceipt != null)
+          if (taxableReceipt != null && taxableReceipt.Positions != null)
           {
             RegistrationReceiptPositionList pluPositions = taxableReceipt.Positions.GetPositionsByType(typeof (PluPosition), false);
             foreach (ARegistrationReceiptPosition pluPositionBase in pluPositions)
