@@ -306,7 +306,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                         {
                             lResult.Taxes = lResult.Positions.GetAllTaxesByRate();
                             lResult.Taxes.SetGrossValueToAll(Decimal.Zero);
-                            lResult.ReceiptPayment = new Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment.ReceiptPayment();
+                            lResult.ReceiptPayment = new Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment.ReceiptPayment() { Elements = new Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment.Elements.PaymentElementList() };
                         }
                     }
                     catch (Exception)
