@@ -185,12 +185,12 @@ namespace Common_Journal.Converter.EjAll.SingleConverter.Registration
             if (pResult.Positions == null)
                 pResult.Positions = new RegistrationReceiptPositionList();
 
-            // The cancel position refers to the same list it is then added to. Its amount is the
-            // negated total taken before it is added. Example: positions 5 and 15 give a cancel
-            // amount of -20.
+            // The cancel position refers to a copy of the list it is then added to. Its amount is
+            // the negated total taken before it is added. Example: positions 5 and 15 give a
+            // cancel amount of -20.
             RegistrationReceiptCancelPosition cancelPosition = new RegistrationReceiptCancelPosition()
                 {
-                    CanceledPositions = pResult.Positions,
+                    CanceledPositions = new RegistrationReceiptPositionList(pResult.Positions),
                     Amount = pResult.Positions.GetTotalAmount(false)*-1,
                 };
 
