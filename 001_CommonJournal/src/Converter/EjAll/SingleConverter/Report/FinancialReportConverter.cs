@@ -735,8 +735,8 @@ namespace Common_Journal.Converter.EjAll.SingleConverter.Report
         }
         /// <summary>
         /// Field layout depends on the field count. With one field, only the counter is read, from
-        /// field 0. With two or three fields, the counter comes from field 1 and the value from
-        /// field 2. Any other count returns an empty measure.
+        /// field 0. With two fields, the counter comes from field 0 and the value from field 1;
+        /// with three, from fields 1 and 2. Any other count returns an empty measure.
         /// </summary>
         private static PositivePluMeasure ParsePositivePluTotal(P1P2BasedRecord pRecord)
         {
@@ -747,8 +747,8 @@ namespace Common_Journal.Converter.EjAll.SingleConverter.Report
             }
             else if (pRecord.Content.Count == 2)
             {
-                ppm.CounterPositionLevel = pRecord.Content.GetContentAsDecimal(1);
-                ppm.Value = pRecord.Content.GetContentAsDecimal(2);
+                ppm.CounterPositionLevel = pRecord.Content.GetContentAsDecimal(0);
+                ppm.Value = pRecord.Content.GetContentAsDecimal(1);
             }
             else if (pRecord.Content.Count == 3)
             {
