@@ -41,12 +41,12 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.EJALL.Validation.Tests
                 ReportMainProgress(1);
                 IncreaseValidatedElementCount(1);
                 P1P2BasedRecord current = records[i];
-                // The classification is read here before the null check on current, so a null
-                // record throws at this point.
-                if (!P1P2BasedModelQueryHelper.IsRecordWithoutHeader(current) && current.Classification.ContentType != P2ContentType.Header)
+                // Records without a classification are skipped, as are headers.
+                if (current != null && current.Classification != null
+                    && !P1P2BasedModelQueryHelper.IsRecordWithoutHeader(current) && current.Classification.ContentType != P2ContentType.Header)
                 {
                     P1P2BasedRecord prev = records[i - 1];
-                    if (current != null)
+                    if (prev != null && prev.Classification != null)
                     {
                         DataOriginInfo origin = CreateDataOriginFromRecord(current, records);
                         origin.ByteRange = current.DataOrigin.ByteRange;
