@@ -506,11 +506,11 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
         /// Tells whether a record carries a non-zero number. It uses field 1 of a two-field record
         /// and field 2 of a three-field record, which is the amount position in each layout. A null
         /// record, empty content or any other field count gives false. The amount is read as a
-        /// long, so the result depends on how GetContentAsLong treats decimal text.
+        /// decimal, so a fractional amount such as 0.50 counts as a value.
         /// </summary>
         public static bool MeasureHasValue(P1P2BasedRecord pRecord)
         {
-            long hlCounterValue = 0l;
+            decimal hlCounterValue = 0;
 
             if (pRecord != null &&
                 pRecord.Content != null &&
@@ -518,15 +518,15 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
             {
                 if (pRecord.Content.Count == 2)
                 {
-                    hlCounterValue = pRecord.Content.GetContentAsLong(1);
+                    hlCounterValue = pRecord.Content.GetContentAsDecimal(1);
                 }
                 else if (pRecord.Content.Count == 3)
                 {
-                    hlCounterValue = pRecord.Content.GetContentAsLong(2);
+                    hlCounterValue = pRecord.Content.GetContentAsDecimal(2);
                 }
             }
 
-            return hlCounterValue != 0l;
+            return hlCounterValue != 0;
         }
 
         /// <summary>
