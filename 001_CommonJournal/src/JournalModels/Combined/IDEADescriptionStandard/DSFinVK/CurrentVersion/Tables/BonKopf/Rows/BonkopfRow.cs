@@ -89,8 +89,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
        
 
         /// <summary>
-        /// Returns 0 for empty or unparsable turnover. decimal.Parse uses the current culture, so a
-        /// decimal comma or point may be read differently between machines.
+        /// Returns 0 for empty or unparsable turnover. A decimal comma or point is read the same on
+        /// every machine.
         /// </summary>
         public decimal GetTurnoverAsDecimal()
         {
@@ -99,7 +99,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 
             try
             {
-                return decimal.Parse(UMS_BRUTTO);
+                return decimal.Parse(UMS_BRUTTO.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
