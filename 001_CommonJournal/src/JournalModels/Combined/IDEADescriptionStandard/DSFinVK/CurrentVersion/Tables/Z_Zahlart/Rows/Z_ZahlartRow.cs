@@ -22,8 +22,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 
 
         /// <summary>
-        /// Returns zero for an empty or unparsable amount instead of throwing; parsing uses the
-        /// current culture's decimal format.
+        /// Returns zero for an empty or unparsable amount instead of throwing; a decimal comma or
+        /// point is read the same on every machine.
         /// </summary>
         public decimal GetAmountAsDecimal()
         {
@@ -31,7 +31,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             {
                 if (!String.IsNullOrEmpty(this.Z_ZAHLART_BETRAG))
                 {
-                    return decimal.Parse(this.Z_ZAHLART_BETRAG);
+                    return decimal.Parse(this.Z_ZAHLART_BETRAG.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
             catch (Exception)
