@@ -7,7 +7,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
     public enum GVTyp
     {
         Anfangsbestand,
-        Anzahlungsauflösung,
+        Anzahlungsaufloesung,
         Anzahlungseinstellung,
         Aufschlag,
         Auszahlung,
@@ -16,7 +16,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         EinzweckgutscheinEinloesung,
         EinzweckgutscheinKauf,
         Forderungsaufloesung,
-        Forderungsentsehung,
+        Forderungsentstehung,
         Geldtransit,
         Lohnzahlung,
         MehrzweckgutscheinEinloesung,
