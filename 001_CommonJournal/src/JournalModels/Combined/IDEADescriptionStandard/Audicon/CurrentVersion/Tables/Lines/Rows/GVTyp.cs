@@ -7,7 +7,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
     public enum GVTyp
     {
         Anfangsbestand,
-        Anzahlungsauflösung,
+        Anzahlungsaufloesung,
         Anzahlungseinstellung,
         Aufschlag,
         Auszahlung,
@@ -16,7 +16,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
         EinzweckgutscheinEinloesung,
         EinzweckgutscheinKauf,
         Forderungsaufloesung,
-        Forderungsentsehung,
+        Forderungsentstehung,
         Geldtransit,
         Lohnzahlung,
         MehrzweckgutscheinEinloesung,
