@@ -44,11 +44,10 @@ namespace Common_Journal.JournalModels.Searcher
             var model = GetModel();
 
             // The list is never null here, since it starts as an empty list.
-            if (searchResultList != null)
+            if (searchResultList != null && model != null && model.ReceiptTable != null && model.ReceiptTable.Rows != null)
             {
-                // SearchedElements is the full receipt-row count, not the number of hits. This
-                // throws if the model or its receipt table is missing, even though the helpers
-                // guard against that.
+                // SearchedElements is the full receipt-row count, not the number of hits. It is
+                // set only when the model and its receipt table are present, as in the helpers.
                 searchResultList.SearchedElements = model.ReceiptTable.Rows.Count;
             }
 
