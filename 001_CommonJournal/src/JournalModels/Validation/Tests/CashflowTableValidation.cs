@@ -256,7 +256,7 @@ namespace Common_Journal.JournalModels.Validation.Tests
                     {
                         AddValidationError("cashflow-entry has no valid reference to receipt-table. Foreign-key not found", details, origin, cashflowRow);
                     }
-                    else if (AnyRowsCorrupt(dictionary.Values))
+                    else if (kvPair.Value != null && kvPair.Value.Exists(r => r != null && r.IsCorrupt))
                     {
                         AddValidationWarning("the payment-sum cant be fully matched with the total turnover of the receipt, because at least one line was marked as corrupt.\n",  details, origin, cashflowRow);
                     }
