@@ -125,9 +125,8 @@ namespace Common_Journal.JournalModels.Validation.Tests
                 // Only rows classified as reports need a partner row in the report table.
                 if (IDEAValidationHelper.IsReport(receiptRow))
                 {
-                    // ReportTable is not null-checked here; a report row with no report table
-                    // throws.
-                    if (!ReportTable.ForeignKKeyReceiptIDExists(receiptRow))
+                    // A missing report table counts as the report row not being found.
+                    if (ReportTable == null || !ReportTable.ForeignKKeyReceiptIDExists(receiptRow))
                     {
                         var comm = "a row in receipt-table (PK: " + receiptRow.PkID + "), declared as report, can not be found in report-table";
                         AddValidationError(comm, details, originInfo);
