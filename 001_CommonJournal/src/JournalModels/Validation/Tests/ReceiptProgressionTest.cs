@@ -68,8 +68,13 @@ public class ReceiptProgressionTest : AMDIDEAValidationTest
             {
 
                 // The group's own key is the primary key of the target row. A missing target row
-                // makes the next line throw.
+                // is reported as an error.
                 var progressionRow  = receiptTable.GetRowByPrimaryKey(referencedID);
+                if (progressionRow == null)
+                {
+                    AddValidationError("progression-target not found", details, origin);
+                    continue;
+                }
 
                 var progressionTarget = progressionRow.TotalTurnover;
 
