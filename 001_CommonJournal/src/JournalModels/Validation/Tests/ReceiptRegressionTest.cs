@@ -83,8 +83,8 @@ namespace Common_Journal.JournalModels.Validation.Tests
             DataOriginInfo orgInfo = new DataOriginInfo(){TableReference = new General.OriginInfo.TableOriginInfo(this.ReceiptTable.TableName, pRegistrationReceipt.PkID, 0)};
             ValidationDetails valDetails = new ValidationDetails();
 
-            // This mismatch records its expected/current pair in valDetails, so a later error on
-            // the same receipt reuses that details object with both pairs in it.
+            // The fully-paid check below starts with fresh details, so this cashflow mismatch
+            // is kept apart from it.
             if (pRegistrationReceipt.TotalCashflow != recordedPaymentSum)
             {
                 valDetails.AddExpectedAndCurrentValue(pRegistrationReceipt.TotalCashflow, recordedPaymentSum);
@@ -97,6 +97,7 @@ namespace Common_Journal.JournalModels.Validation.Tests
                 // turnover plus tips. For example, turnover 20.00 with a 2.00 tip expects payments
                 // of 22.00.
                 decimal tipSum = pRegistrationReceipt.Positions.GetSumByType(PositionType.Tip);
+                valDetails = new ValidationDetails();
                 valDetails.AddExpectedAndCurrentValue(recordedTurnover + tipSum, recordedPaymentSum);
                 // Partial receipts are exempt because their payment is expected to cover only part
                 // of the turnover.
