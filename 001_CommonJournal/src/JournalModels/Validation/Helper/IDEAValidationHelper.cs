@@ -378,9 +378,10 @@ namespace Common_Journal.JournalModels.Validation.Helper {
                 return null;
             }
             var wRetval = new TaxRow(pBelongingRows[0].DateTime, pBelongingRows[0].DataOrigin, null);
+            bool wRateSet = false;
             foreach (TaxRow wRow in pBelongingRows) {
                 if (wRow != null) {
-                    if (wRetval.Rate != 0 && (wRetval.Rate != wRow.Rate)) {
+                    if (wRateSet && (wRetval.Rate != wRow.Rate)) {
                         throw new ArgumentException(
                             "rows that has to be aggregated into one row containing multiple tax-rates.");
                     }
@@ -388,6 +389,7 @@ namespace Common_Journal.JournalModels.Validation.Helper {
                     wRetval.NetAmount += wRow.NetAmount;
                     wRetval.TaxAmount += wRow.TaxAmount;
                     wRetval.Rate = wRow.Rate;
+                    wRateSet = true;
                 }
             }
             return wRetval;
