@@ -189,12 +189,14 @@ namespace Common_Journal.JournalModels.Tables.Position
             this.IsReturn = pIsReturn;
             this.IsNegative = pIsNegative;
 
-            // Free and cancelled positions always carry a value of 0. Setting a price afterwards
-            // restores a nonzero value while the flag stays set, so call the value setters before
-            // this.
+            // Free and cancelled positions always carry a value of 0, and so does a linked
+            // TaxRow's GrossAmount. Setting a price afterwards restores a nonzero value while the
+            // flag stays set, so call the value setters before this.
             if (this.IsOffert || pIsCanceled)
             {
                 this.Value = 0.0M;
+                if (this.TaxRow != null)
+                    this.TaxRow.GrossAmount = 0.0M;
             }
         }
 
