@@ -269,10 +269,11 @@ namespace Common_Journal.Converter.StandardJournal.Taxonomie._1._0.Transactions
                                 };
                             if (p.TypeAsEnum == PaymentTypeEnum.Bar) //cash
                             {
-                                // Drawback is added to the cash line, so cash shows the net amount
-                                // kept. For example, 50 tendered with Drawback -7.50 records
-                                // 42.50.
+                                // Drawback is added to the first cash line only, so cash shows the
+                                // net amount kept. For example, 50 tendered with Drawback -7.50
+                                // records 42.50.
                                 p.amount += drawback;
+                                drawback = 0m;
                             }
 
                             if (pe is ForeignCurrencyPaymentElement)
@@ -280,7 +281,7 @@ namespace Common_Journal.Converter.StandardJournal.Taxonomie._1._0.Transactions
                                 ForeignCurrencyPaymentElement fc = pe as ForeignCurrencyPaymentElement;
                                 p = new ForeignCurrencyPaymentType(p)
                                     {
-                                        amount = fc.Amount - pReceiptPayment.Drawback*-1,
+                                        amount = p.amount,
                                         foreign_amount = fc.ValueForeignCurrency,
                                         name = fc.Currency.Name,
                                         CurrencyCodeEnum = CurrencyCode.Unknown
