@@ -11,7 +11,7 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.General
     public static class TaxonomieDateFormatter
     {
         /// <summary>
-        /// Shifts the time by the local UTC offset and appends that offset; fields are not
+        /// Writes the local time and appends the local UTC offset; fields are not
         /// zero-padded, so 9:05 is written as "9:5".
         /// </summary>
         public static string DateToString(System.DateTime pDate)
@@ -19,13 +19,11 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.General
             var lTimeZone = TimeZone.CurrentTimeZone;
 
             var lOffset= lTimeZone.GetUtcOffset(pDate);
-            pDate = pDate.AddHours(lOffset.TotalHours);
 
             var lS = pDate.Year + "-" + pDate.Month + "-" + pDate.Day + "T" + pDate.Hour + ":" + pDate.Minute + ":" + pDate.Second;
 
-            // A negative offset still gets a "+" prefix, and Substring(0, 5) then keeps the minus
-            // sign, giving "+-05:0".
-            lS += "+"+lOffset.ToString().Substring(0, 5);
+            // The sign follows the offset, so "-05:00:00" gives "-05:00".
+            lS += (lOffset < TimeSpan.Zero ? "-" : "+") + lOffset.Duration().ToString().Substring(0, 5);
 
             return lS;
         }
@@ -52,6 +50,10 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.General
             if (lTypeNameLow.Contains("karte") || lTypeNameLow.Contains("card"))
             {
                 return CashFlowType.ElectronicCash;
+            }
+            else if (lTypeNameLow.Contains("unbar") || lTypeNameLow.Contains("non-cash") || lTypeNameLow.Contains("noncash"))
+            {
+                return CashFlowType.Check;
             }
             else if (lTypeNameLow.Contains("bar") || lTypeNameLow.Contains("cash"))
             {
