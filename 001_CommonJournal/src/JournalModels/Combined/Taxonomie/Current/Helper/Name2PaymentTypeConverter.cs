@@ -43,6 +43,11 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Helper
                 return CashFlowType.ElectronicCash;
             }
 
+            if (lowerName.Contains("unbar") || lowerName.Contains("non-cash") || lowerName.Contains("noncash"))
+            {
+                return CashFlowType.Check;
+            }
+
             // The substring match also fires inside other words, for example "Barcode" maps to
             // Cash.
             if (lowerName.Contains("bar") || lowerName.Contains("cash"))
