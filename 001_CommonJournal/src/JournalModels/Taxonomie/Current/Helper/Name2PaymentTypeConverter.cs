@@ -36,6 +36,10 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.Helper
                 return CashFlowType.ElectronicCash;
             }
 
+            if (name.Contains("unbar") || name.Contains("non-cash") || name.Contains("noncash"))
+            {
+                return CashFlowType.Check;
+            }
 
             if (name.Contains("bar") || name.Contains("cash"))
             {
