@@ -661,6 +661,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.General.R
                 // Order of adding sets the order in the result list. Lookups by type return the
                 // first match.
                 result.AddRange(canceldiscountmeasures);
+                result.AddRange(GetReturnMeasures(receiptWithPayment));
                 result.AddRange(drawerstatesmeasure);
                 result.AddRange(chargeanddiscountmeasures);
                 result.AddRange(paymenttypemeasures);
