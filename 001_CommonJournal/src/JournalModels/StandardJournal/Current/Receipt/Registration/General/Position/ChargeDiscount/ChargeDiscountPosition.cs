@@ -261,8 +261,8 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
 
         /// <summary>
         /// For each rate, adds the negated original plus the original times the percent factor, so
-        /// the net is rate times p/100. Example: 20 at -10% gives -20 + 18 = -2. The factor is
-        /// always built from the percent, even for Absolute values.
+        /// the net is rate times p/100. Example: 20 at -10% gives -20 + 18 = -2. For Absolute
+        /// values the factor is built from the amount's share of the affected total.
         /// </summary>
         private void SetTaxAdjustmentByTaxablePosition(ATaxablePosition aTaxableItemPosition)
         {
@@ -279,6 +279,13 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
                 var positiveAdjustment = new RegistrationReceiptTaxRate(taxRate);
 
                 decimal factor = CreateFactorFromPercentualValue();
+
+                if (ChargeDiscountValueType == ChargeDiscountValueType.Absolute)
+                {
+                    ARegistrationReceiptPosition lastPosition = AffectedPositions.GetLastPosition();
+                    decimal total = lastPosition is SubTotalPosition ? (lastPosition as SubTotalPosition).Amount : AffectedPositions.GetTotalAmount(false);
+                    factor = total != 0 ? CreateFactorToTotalAmount(total) : 1;
+                }
 
                 positiveAdjustment.Factorize(factor);
 
