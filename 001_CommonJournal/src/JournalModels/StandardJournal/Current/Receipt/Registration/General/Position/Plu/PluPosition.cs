@@ -85,9 +85,9 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
                 }
             }
 
-            // A null tax list and an empty one count as equal: only a list with entries against a
-            // null list fails.
-            if ((compare.Taxrates != null) && (compare.Taxrates.Count > 0) && (other.Taxrates == null))
+            // A null tax list and an empty one count as equal: a list with entries against a null
+            // or empty list fails.
+            if ((compare.Taxrates != null) && (compare.Taxrates.Count > 0) && ((other.Taxrates == null) || (other.Taxrates.Count == 0)))
             {
                 return false;
             }
@@ -97,8 +97,8 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
                 return false;
             }
 
-            // When the other list is empty, the tax check is skipped, so a filled list on this
-            // side still matches an empty one.
+            // When the other list is empty, the tax check is skipped; a filled list on this side
+            // has already failed above.
             if ((compare.Taxrates != null) && (other.Taxrates != null) && (other.Taxrates.Count > 0))
             {
                 if (other.Taxrates.Equals(compare.Taxrates) == false)
