@@ -219,8 +219,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
         }
 
         /// <summary>
-        /// Returns a new list through the numbering Add, which renumbers the shared positions to
-        /// their place in the result.
+        /// Returns a new list of the shared positions, which keep their PositionNumber.
         /// </summary>
         public RegistrationReceiptPositionList GetByTaxRate(decimal pRate)
         {
@@ -235,7 +234,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
                     {
                         if (taxablePos.Taxrates.ContainsRate(pRate))
                         {
-                            list.Add(position);
+                            list.Add(position, false);
                         }
                     }
                 }
@@ -385,8 +384,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
         }
 
         /// <summary>
-        /// Matches the exact runtime type. The result list renumbers the shared positions through
-        /// Add.
+        /// Matches the exact runtime type. The shared positions keep their PositionNumber.
         /// </summary>
         public RegistrationReceiptPositionList GetPositionsByConcreteType(Type pType)
         {
@@ -398,7 +396,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
                 {
                     if (position.GetType() == pType)
                     {
-                        positions.Add(position);
+                        positions.Add(position, false);
                     }
                 }
             }
@@ -419,7 +417,10 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
             }
 
             RegistrationReceiptPositionList positions = new RegistrationReceiptPositionList();
-            positions.AddRange(GetPositionsByConcreteType(pType));
+            foreach (ARegistrationReceiptPosition concretePos in GetPositionsByConcreteType(pType))
+            {
+                positions.Add(concretePos, false);
+            }
 
             List<Type> derivedTypes = GetDerivedTypesOf(pType);
 
@@ -430,7 +431,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
                 {
                     if (positions.Contains(derivedPos) == false)
                     {
-                        positions.Add(derivedPos);
+                        positions.Add(derivedPos, false);
                     }
                 }
             }
@@ -553,13 +554,10 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
                         if (taxRate != null)
                         {
                             existingPluPosition.AddGrossTaxAmountByTaxID(taxRate.GrossAmount, taxRate.TaxID);
-
-                            // Sits inside the tax loop, so the amount is added once per non-null
-                            // tax entry. A line with two entries adds its amount twice, and a line
-                            // with none adds nothing.
-                            existingPluPosition.Amount += pPluPosition.Amount;
                         }
                     }
+
+                    existingPluPosition.Amount += pPluPosition.Amount;
                 }
             }
         }
