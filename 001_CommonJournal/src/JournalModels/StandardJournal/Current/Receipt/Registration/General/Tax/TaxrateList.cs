@@ -53,8 +53,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
 
         /// <summary>
         /// With several entries of the same TaxID, the later ones are added into the first one
-        /// found and stay in the list. Calling this twice on such a list counts them twice, and the
-        /// total gross amount changes.
+        /// found and removed from the list, so each amount is counted once.
         /// </summary>
         public RegistrationReceiptTaxRate GetRateByID(int pTaxID)
         {
@@ -72,6 +71,11 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
                         foundRate.AddFromOther(rate);
                     }
                 }
+            }
+
+            if (foundRate != null)
+            {
+                RemoveAll(r => r != null && !ReferenceEquals(r, foundRate) && r.TaxID == pTaxID);
             }
 
             return foundRate;
@@ -111,8 +115,8 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
 
         /// <summary>
         /// Aggregation by TaxID adds the three amounts into the existing entry and ignores Rate.
-        /// When no entry matches, the given object itself is stored, not a copy, so later changes
-        /// to it show up in the list.
+        /// When no entry matches, a copy of the given object is stored, so later aggregations leave
+        /// the caller's object untouched.
         /// </summary>
         public void AddOrAggregateByTaxID(RegistrationReceiptTaxRate pTaxRate)
         {
@@ -124,7 +128,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
                 rateById.TaxAmount += pTaxRate.TaxAmount;
                 return;
             }
-            Add(pTaxRate);
+            Add(new RegistrationReceiptTaxRate(pTaxRate));
         }
 
         public void ReverseValues()
