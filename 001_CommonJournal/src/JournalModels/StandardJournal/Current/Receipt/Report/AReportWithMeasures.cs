@@ -19,15 +19,18 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report
         }
 
         /// <summary>
-        /// Throws when Measures is null, even though the other members here check for it.
+        /// A null Measures list adds no measure lines.
         /// </summary>
         public override string ToString()
         {
             var ret = base.ToString();
-            foreach (var measure in Measures)
+            if (Measures != null)
             {
-                ret += measure + "\r\n";
+                foreach (var measure in Measures)
+                {
+                    ret += measure + "\r\n";
 
+                }
             }
             return ret;
         }
