@@ -42,8 +42,8 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.Cl
         }
 
         /// <summary>
-        /// Joins every clerk's currencies into one new list. A clerk with no measures gives null,
-        /// which would make AddRange throw.
+        /// Joins every clerk's currencies into one new list. Clerks with no measures are skipped, as
+        /// they give null.
         /// </summary>
         public override CountableCurrencyList GetExpectedCurrencies()
         {
@@ -53,7 +53,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.Cl
             {
                 foreach (var clerk in Clerks)
                 {
-                    if (clerk != null)
+                    if (clerk != null && clerk.Measures != null)
                     {
                         currencies.AddRange(clerk.GetExpectedCurrencies());
                     }
