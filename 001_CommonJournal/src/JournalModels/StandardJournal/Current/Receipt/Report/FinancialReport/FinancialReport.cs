@@ -71,8 +71,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.Fi
         /// </summary>
         public decimal GetTotalTurnover()
         {
-            // HasAnyMeasures needs at least two measures, so a report holding a single measure
-            // also returns 0 here.
+            // No measures counts as no data here.
             if (!HasAnyMeasures())
                 return 0.0m;
 
@@ -133,11 +132,11 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.Fi
         }
 
         /// <summary>
-        /// More than one measure is required, not just one.
+        /// Needs at least one measure. A single measure gives true.
         /// </summary>
         public bool HasAnyMeasures()
         {
-            return Measures != null && Measures.Count > 1;
+            return Measures != null && Measures.Count > 0;
         }
 
         /// <summary>
@@ -199,7 +198,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.Fi
         }
 
         /// <summary>
-        /// Unlike HasAnyMeasures, a single measure is enough here.
+        /// As with HasAnyMeasures, a single measure is enough here.
         /// </summary>
         public override bool SalesDataExists()
         {
