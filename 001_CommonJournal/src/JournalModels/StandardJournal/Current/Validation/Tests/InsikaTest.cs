@@ -133,7 +133,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Validation.Tests
             }
 
             this.ValidateSignature(reportSecurity.Signature, nfo);
-            this.ValidateTaxPayer(reportSecurity.TIMInformation.TaxpayerInformation, nfo);
+            this.ValidateTaxPayer(reportSecurity.TIMInformation?.TaxpayerInformation, nfo);
             this.ValidateTimInformation(reportSecurity.TIMInformation, nfo, reportSecurity.ReportSequenceNumber, true);
 
             this.MatchTaxes(reportSecurity, pLastReportSecurity, pReport, nfo);
@@ -231,7 +231,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Validation.Tests
 
             // A sequence number of 0 is treated as unset and stops the continuity check.
             this.ValidateTransactionNumber(transactionSecurity.SequenceNumber, pLastTransactionNumber, nfo);
-            this.ValidateTaxPayer(transactionSecurity.TIMInformation.TaxpayerInformation, nfo);
+            this.ValidateTaxPayer(transactionSecurity.TIMInformation?.TaxpayerInformation, nfo);
             this.ValidateTimInformation(transactionSecurity.TIMInformation, nfo, transactionSecurity.SequenceNumber);
 
             this.ValidateSignature(transactionSecurity.Signature, nfo);
