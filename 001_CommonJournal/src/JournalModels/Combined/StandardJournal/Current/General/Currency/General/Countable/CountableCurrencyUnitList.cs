@@ -5,6 +5,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.General.
     /// <summary>
     /// Holds the counted denominations of one currency.
     /// </summary>
+    [System.Serializable]
     public class CountableCurrencyUnitList : List<CountableCurrencyUnit>
     {
     }
