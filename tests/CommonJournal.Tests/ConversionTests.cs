@@ -4,6 +4,10 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Regi
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.FinancialReport;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Report.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.ActualDrawerStateReport;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.DepartmentReport;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.OpenTableReport;
 using Xunit;
 
 namespace CommonJournal.Tests
@@ -70,6 +74,41 @@ namespace CommonJournal.Tests
             Assert.Equal(length, new System.IO.FileInfo(file.FullName).Length);
             Assert.Contains(Assert.Single(journal.Receipts.OfType<FinancialReport>()).Measures, m => m.Value == 3.00m);
             Assert.Equal("DE123456789", journal.TaxpayerInfo.TaxpayerID);
+        }
+
+        [Fact]
+        public void EjAllXReports_KeepTheirModeAndLevel_AndTheDrawerReportItsCountedValue()
+        {
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(Journals.NewFolder(),
+                Journals.Record(0x8F, 0xFF, "20261201", "1200", "19", "1", "3"),
+                Journals.Record(0x8F, 0xFE, "4"),
+                Journals.Record(0x8B, 0xFF, "20261201", "1300", "20", "1", "3"),
+                Journals.Record(0x8B, 0xFE, "5"),
+                Journals.Record(0xCF, 0xFF, "20261201", "1400", "21", "1", "3"),
+                Journals.Record(0xCF, 0xFE, "1", "BAR", "50.00"),
+                Journals.Record(0xCF, 0xFE, "2", "Gutschein", "20.00")));
+
+            Assert.Equal(ReportMode.X, Assert.Single(journal.Receipts.OfType<OpenTableReport>()).ReportMode);
+            var departments = Assert.Single(journal.Receipts.OfType<DepartmentReport>());
+            Assert.Equal(ReportMode.X, departments.ReportMode);
+            Assert.Equal(2, departments.ReportInterval);
+            Assert.Equal(70.00m, Assert.Single(journal.Receipts.OfType<ActualDrawerStateReport>()).CountedDrawerValue);
+        }
+
+        [Fact]
+        public void EjAllIndex_PointsEachHeaderAtItsRecord_AlsoAfterAnEmptyRecord()
+        {
+            var file = Journals.EjAllFile(Journals.NewFolder(), new byte[] { 0 });
+            var bytes = System.IO.File.ReadAllBytes(file.FullName);
+            var model = new EJAll();
+            model.SetFiles(new System.Collections.Generic.List<System.IO.FileInfo> { file });
+            model.CreateIndex_Sync();
+
+            var entries = model.JournalIndex.Select(e => e.Index).ToList();
+            Assert.Equal(3, entries.Count);
+            // each entry starts at a header: the record's second byte is 0xFF
+            Assert.All(entries, i => Assert.Equal(0xFF, bytes[i + 1]));
+            Assert.Equal(new byte[] { 0x92, 0xFF }, bytes.Skip((int)entries[2]).Take(2));
         }
     }
 }
