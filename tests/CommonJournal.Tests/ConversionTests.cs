@@ -2,6 +2,8 @@ using System.Linq;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.Cancel;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.PayinPayout;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.FinancialReport;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Report.General;
@@ -109,6 +111,21 @@ namespace CommonJournal.Tests
             // each entry starts at a header: the record's second byte is 0xFF
             Assert.All(entries, i => Assert.Equal(0xFF, bytes[i + 1]));
             Assert.Equal(new byte[] { 0x92, 0xFF }, bytes.Skip((int)entries[2]).Take(2));
+        }
+
+        [Fact]
+        public void EjAllCanceledPayIn_CancelsItsPositions_WithoutHoldingItself()
+        {
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(Journals.NewFolder(),
+                Journals.Record(0x55, 0xFF, "20261201", "1100", "19", "1", "3"),
+                Journals.Record(0x55, 0x12, "1", "Einlage", "10.00"),
+                Journals.Record(0x55, 0x0F, "1", "BAR", "10.00")));
+
+            var payIn = Assert.Single(journal.Receipts.OfType<PayinPayoutReceipt>());
+            var cancel = Assert.Single(payIn.Positions.OfType<RegistrationReceiptCancelPosition>());
+            Assert.Equal(-10.00m, cancel.Amount);
+            Assert.DoesNotContain(cancel, cancel.CanceledPositions);
+            Assert.Single(cancel.CanceledPositions);
         }
     }
 }
