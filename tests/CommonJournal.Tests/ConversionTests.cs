@@ -1,10 +1,14 @@
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.Cancel;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.PayinPayout;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.FinancialReport;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.ClerkReportDTO;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Report.General;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Report.General;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.ActualDrawerStateReport;
@@ -126,6 +130,52 @@ namespace CommonJournal.Tests
             Assert.Equal(-10.00m, cancel.Amount);
             Assert.DoesNotContain(cancel, cancel.CanceledPositions);
             Assert.Single(cancel.CanceledPositions);
+        }
+
+        [Fact]
+        public void IxnovikAmounts_AreReadAlike_WhereTheDotIsTheDecimalSeparator()
+        {
+            var file = Journals.IxnovikFile(Journals.NewFolder());
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                var receipt = Assert.Single(Journals.ToStandardJournal(new IXNOVIK(), file).Receipts.OfType<DirectRegistrationReceipt>());
+                Assert.Equal(4.00m, receipt.Positions.OfType<ARegistrationReceiptAmountPosition>().Sum(p => p.Amount));
+                Assert.Equal(4.00m, Assert.Single(receipt.Taxes).GrossAmount);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            }
+        }
+
+        [Fact]
+        public void IxnovikLineCancel_OfOneOfTwoItems_TakesBackTheTaxesOfOneItem()
+        {
+            // 2 x Kuchen at 4.00 at 7 %, one of them canceled by reference: the receipt keeps 4.00
+            var file = Journals.Write(Journals.NewFolder(), "JOURNAL1.ej",
+                Journals.Record(0x01, 0x99, "3", "Anna", "01.12.2026", "42", "1", "10:15"),
+                Journals.Record(0x01, 0x04, "2", "Kuchen", "2", "4.00", "8.00", "2"),
+                Journals.Record(0x01, 0x15, "Storno"),
+                Journals.Record(0x01, 0x37, "2", "Kuchen", "-1", "4.00", "-4.00", "2"),
+                Journals.Record(0x01, 0x07, "2", "3.74", "0.26", "7%", "4.00"),
+                Journals.Record(0x01, 0x06, "CASH", "4.00"),
+                Journals.Record(0x62, 0x99, "3", "Anna", "01.12.2026", "43", "1", "22:00"));
+
+            var receipt = Assert.Single(Journals.ToStandardJournal(new IXNOVIK(), file).Receipts.OfType<DirectRegistrationReceipt>());
+            Assert.Equal(4.00m, receipt.Positions.OfType<ARegistrationReceiptAmountPosition>().Sum(p => p.Amount));
+            Assert.Equal(4.00m, Assert.Single(receipt.Taxes).GrossAmount);
+        }
+
+        [Fact]
+        public void IxnovikTrainingClerkZ1Report_IsAZ1Report()
+        {
+            var file = Journals.Write(Journals.NewFolder(), "JOURNAL1.ej",
+                Journals.Record(0x75, 0x99, "3", "Anna", "01.12.2026", "42", "1", "22:00"));
+
+            var report = Assert.Single(Journals.ToStandardJournal(new IXNOVIK(), file).Receipts.OfType<AllClerkReport>());
+            Assert.Equal(ReportMode.Z, report.ReportMode);
+            Assert.Equal(1, report.ReportInterval);
         }
     }
 }
