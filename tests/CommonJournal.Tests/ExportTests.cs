@@ -1,12 +1,16 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Common_Journal.Converter.ResultParameter;
 using Common_Journal.General.Enumerals;
 using Common_Journal.JournalModels;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.Bonkopf_Ust;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.Stamm_Abschluss;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current;
 using Common_Journal.JournalModels.General.DataModel;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
@@ -108,6 +112,32 @@ namespace CommonJournal.Tests
             Assert.Contains(errors, m => m.ToString().Contains("has no tse_transaction"));
             // the rows read back keep their last column clean (the records end with CR LF)
             Assert.DoesNotContain(errors, m => m.ToString().Contains("Boolean"));
+        }
+
+        [Theory]
+        [InlineData("de-DE", "en-US")]
+        [InlineData("en-US", "de-DE")]
+        public void DSFinVKExport_UnderAnotherCulture_KeepsItsSumsAndTaxKeys(string pWriteCulture, string pReadCulture)
+        {
+            var folder = Journals.NewFolder();
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(folder));
+            var dir = Path.Combine(folder.FullName, "dsfinvk");
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(pWriteCulture);
+            ((DSFinVK)Export(journal, FiscalDataModel.DSFinVK)).SerializeCSV(dir);
+            // BON_ID;POS_ZEILE;UST_SCHLUESSEL: the line's 19 % finds its VAT key 1 in every culture
+            Assert.Contains(";2;1;1;", File.ReadAllText(Path.Combine(dir, "lines_vat.csv")));
+
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(pReadCulture);
+            var reread = new DSFinVK();
+            reread.SetFiles(new DirectoryInfo(dir).GetFiles().ToList());
+            reread.Interpret(new Common_Journal.JournalModels.General.InterpretationParameter());
+
+            // 2 x Cola at 1.50, paid 5.00 cash with 2.00 change
+            Assert.Equal(3.00m, reread.Tables.GetByTableType(typeof(StammAbschlussTable)).GetControlSum());
+            Assert.Equal(3.00m, reread.Tables.GetByTableType(typeof(Bonkopf_UstTable)).GetControlSum());
+            var errors = reread.RunValidationTests().GetAllMessages(ValidationMessageClass.Error);
+            Assert.DoesNotContain(errors, m => m.ToString().Contains("do not match with the single transactions"));
+            Assert.DoesNotContain(errors, m => m.ToString().Contains("Zahlungssumme entspricht nicht"));
         }
 
         [Fact]
