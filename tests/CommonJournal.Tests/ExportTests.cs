@@ -20,6 +20,8 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Regi
 using Common_Journal.JournalModels.General.Security.InsikaSpecific;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific.Debug;
 using Common_Journal.JournalModels.General.Validation.Messages;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Transactons.Rows;
 using Xunit;
 
 namespace CommonJournal.Tests
@@ -157,6 +159,24 @@ namespace CommonJournal.Tests
             ((DSFinVK)Export(ixnovik, FiscalDataModel.DSFinVK)).SerializeCSV(dsfinvk);
             // ZAHLART_TYP;ZAHLART_NAME;Z_ZAHLART_BETRAG
             Assert.Contains(";Bar;Bar;4,00", File.ReadAllText(Path.Combine(dsfinvk, "payment.csv")));
+        }
+
+        [Fact]
+        public void Ako_WritesTheTransactionsVatTable_AndFlagsASequenceGapOnce()
+        {
+            var folder = Journals.NewFolder();
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(folder));
+            var ako = Path.Combine(folder.FullName, "ako");
+            ((AIDEADescriptionModel)Export(journal, FiscalDataModel.AKO)).SerializeCSV(ako);
+            Assert.True(File.Exists(Path.Combine(ako, "transactions_vat.csv")));
+
+            // sequence numbers 1, 2, 5, 6: one gap, one warning
+            var model = new AudiconAKODK();
+            foreach (long sequence in new long[] { 1, 2, 5, 6 })
+                model.AddRow(new TransactionRow(model.Transactions) { Z_NR = 1 }, sequence);
+            var warnings = model.RunValidationTests().GetAllMessages(ValidationMessageClass.Warning);
+            Assert.Single(warnings, m => m.ToString().Contains("Sequenznummer ist nicht wie erwartet"));
+            Assert.Single(warnings, m => m.ToString().Contains("nicht eindeutig / fortlaufend"));
         }
     }
 }
