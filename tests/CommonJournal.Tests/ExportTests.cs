@@ -17,6 +17,9 @@ using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.General;
 using Common_Journal.JournalModels.General.Export;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment.Elements;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Tax;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific.Debug;
 using Common_Journal.JournalModels.General.Validation.Messages;
@@ -72,6 +75,59 @@ namespace CommonJournal.Tests
             var lineVat = File.ReadAllLines(Assert.Single(csv.Files, f => f.Name == "lines_vat.csv").FullName);
             // receipt 17, line 1, VAT id 1: 3.00 including VAT
             Assert.Contains("\"17\";\"1\";\"1\";\"3\";", lineVat[1]);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ChangeOfAReceiptPaidInTwoParts_IsTakenOnce_InTheTaxonomieExport(bool pSecondInForeignCurrency)
+        {
+            var folder = Journals.NewFolder();
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(folder));
+            // the 5.00 paid in cash (change 2.00) is paid as 3.00 in cash and 2.00 in cash or in a foreign currency
+            var payment = journal.Receipts.OfType<DirectRegistrationReceipt>().Single().ReceiptPayment;
+            var cash = payment.Elements.Single();
+            cash.Amount = 3.00m;
+            if (pSecondInForeignCurrency)
+            {
+                var foreign = new ForeignCurrencyPaymentElement { Amount = 2.00m, ValueForeignCurrency = 2.00m, IndividualPaymentTypeName = "EUR" };
+                foreign.SetConversionFactorByValues();
+                payment.Elements.Add(foreign);
+            }
+            else
+            {
+                payment.Elements.Add(new PaymentElement(cash) { Amount = 2.00m });
+            }
+
+            var tests = Export(journal, FiscalDataModel.Taxonomie).RunValidationTests();
+
+            // the payments come to the receipt's 3.00
+            Assert.Empty(tests.GetAllMessages(ValidationMessageClass.Error));
+        }
+
+        [Fact]
+        public void ItemSplitOverTwoTaxRates_IsExportedToIdea_WithRowsThatAddUpToItsValue_PastAnEmptyReceiptEntry()
+        {
+            var folder = Journals.NewFolder();
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(folder));
+            // 2 x Cola at 1.50: 2.00 of the 3.00 at 19 %, 1.00 at 7 %
+            var item = journal.Receipts.OfType<DirectRegistrationReceipt>().Single().Positions.OfType<ATaxableItemPosition>().Single();
+            var full = item.Taxrates.Single();
+            full.GrossAmount = 2.00m;
+            full.NetAmount = 1.68m;
+            full.TaxAmount = 0.32m;
+            var reduced = new RegistrationReceiptTaxRate(7m, 2);
+            reduced.AddValues(0.93m, 1.00m, 0.07m);
+            item.Taxrates.Add(reduced);
+
+            // an empty entry in the receipt list is passed over
+            journal.Receipts.Add(null);
+
+            var idea = (Common_Journal.JournalModels.Combined.IDEADescriptionStandard.EVVAVEXDataModel)Export(journal, FiscalDataModel.IDEA);
+
+            var rows = idea.PositionTable.Rows.Where(r => r.PositionText.StartsWith("Cola")).ToList();
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(3.00m, rows.Sum(r => r.Value));
         }
 
         [Fact]
