@@ -1,6 +1,19 @@
 using System.Globalization;
 using System.Linq;
 using System.Threading;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Cashflow;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Report.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.AccountableItems.Plu;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.HeaderFooter.Header;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment.Elements;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.Plu;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.PositionList;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.Return;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Tax;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.Turnover.Negative.Return;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service.SalesClear;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position;
@@ -8,9 +21,7 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Regi
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.PayinPayout;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.FinancialReport;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.ClerkReportDTO;
-using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Report.General;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
-using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Report.General;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.ActualDrawerStateReport;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.DepartmentReport;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.OpenTableReport;
@@ -176,6 +187,73 @@ namespace CommonJournal.Tests
             var report = Assert.Single(Journals.ToStandardJournal(new IXNOVIK(), file).Receipts.OfType<AllClerkReport>());
             Assert.Equal(ReportMode.Z, report.ReportMode);
             Assert.Equal(1, report.ReportInterval);
+        }
+
+        static DirectRegistrationReceipt CashReceipt(decimal pPaid, decimal pDrawback, bool pTraining = false)
+        {
+            return new DirectRegistrationReceipt
+            {
+                Header = new ReceiptHeader { IsTrainingReceipt = pTraining },
+                Positions = new RegistrationReceiptPositionList(),
+                ReceiptPayment = new ReceiptPayment
+                {
+                    Elements = new PaymentElementList { new PaymentElement { CashflowType = CashFlowType.Cash, Amount = pPaid } },
+                    Drawback = pDrawback
+                }
+            };
+        }
+
+        [Fact]
+        public void PaymentTotals_SalesClearOfAReceiptWithChange_AndOfATrainingReceipt_CancelOut()
+        {
+            // paid 5.00 cash, change 2.00 (kept negative, as the converters store it)
+            var sale = CashReceipt(5.00m, -2.00m);
+            var training = CashReceipt(4.00m, 0m, true);
+            var clear = new SalesClearReceipt { Header = new ReceiptHeader(), ClearedReceipts = new ReceiptList { sale, training } };
+
+            var totals = new ReceiptList { sale, training, clear }.GetPaymentTypeValues();
+
+            Assert.Equal(0m, totals[CashFlowType.Cash]);
+        }
+
+        [Fact]
+        public void PositionList_QueriesKeepTheNumbers_AndAPluWithTwoTaxesIsAddedOnce()
+        {
+            var plu = new PluPosition
+            {
+                Item = new Plu { ID = 7, Name = "Cola" },
+                Amount = 5.00m,
+                Taxrates = new TaxrateList
+                {
+                    new RegistrationReceiptTaxRate { TaxID = 1, GrossAmount = 3.00m },
+                    new RegistrationReceiptTaxRate { TaxID = 2, GrossAmount = 2.00m }
+                }
+            };
+            var returned = new ReturnPosition { Amount = -1.00m };
+            var second = new PluPosition { Item = new Plu { ID = 8, Name = "Wasser" }, Amount = 1.00m };
+            var positions = new RegistrationReceiptPositionList { plu, returned, second };
+
+            positions.GetPositionsByType(typeof(PluPosition), true);
+            positions.GetSumOfPostionsByType(typeof(PluPosition));
+            Assert.Equal(new long[] { 1, 2, 3 }, positions.Select(p => (long)p.PositionNumber).ToArray());
+            Assert.Same(returned, positions.GetByPositionNumber(2));
+
+            var aggregated = new RegistrationReceiptPositionList();
+            aggregated.AddOrAggregate(plu);
+            aggregated.AddOrAggregate(plu);
+            Assert.Equal(10.00m, Assert.IsType<PluPosition>(Assert.Single(aggregated)).Amount);
+        }
+
+        [Fact]
+        public void FinancialReportFromReceipts_CountsTheReturns()
+        {
+            var receipt = CashReceipt(-3.00m, 0m);
+            receipt.Positions.Add(new ReturnPosition { Amount = -3.00m });
+            receipt.Taxes = new TaxrateList { new RegistrationReceiptTaxRate { TaxID = 1, Rate = 19m, GrossAmount = -3.00m } };
+
+            var report = (FinancialReport)new ReceiptList { receipt }.ToReport(ReportType.Financial);
+
+            Assert.Equal(-3.00m, Assert.Single(report.Measures.OfType<ReturnMeasure>()).Value);
         }
     }
 }
