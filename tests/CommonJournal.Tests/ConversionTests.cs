@@ -19,6 +19,7 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Regi
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.Cancel;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.PayinPayout;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.Department;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.FinancialReport;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.ClerkReportDTO;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
@@ -42,6 +43,22 @@ namespace CommonJournal.Tests
             Assert.Equal(4.00m, receipt.Positions.OfType<ARegistrationReceiptAmountPosition>().Sum(p => p.Amount));
             Assert.Equal(4.00m, receipt.ReceiptPayment.Elements.Sum(e => e.Amount));
             Assert.Equal(7m, Assert.Single(receipt.Taxes).Rate);
+        }
+
+        [Fact]
+        public void IxnovikHalfPortion_GetsTheMultiplierOneHalf()
+        {
+            var file = Journals.Write(Journals.NewFolder(), "JOURNAL1.ej",
+                Journals.Record(0x01, 0x99, "3", "Anna", "01.12.2026", "42", "1", "10:15"),
+                Journals.Record(0x01, 0x04, "2", "Kuchen", "1/2", "4.00", "2.00", "2"),
+                Journals.Record(0x01, 0x07, "2", "1.87", "0.13", "7%", "2.00"),
+                Journals.Record(0x01, 0x06, "CASH", "2.00"),
+                Journals.Record(0x62, 0x99, "3", "Anna", "01.12.2026", "43", "1", "22:00"));
+            var journal = Journals.ToStandardJournal(new IXNOVIK(), file);
+
+            var receipt = Assert.Single(journal.Receipts.OfType<DirectRegistrationReceipt>());
+            var position = Assert.Single(receipt.Positions.OfType<DepartmentPosition>());
+            Assert.Equal(0.5m, position.Multiplier);
         }
 
         [Fact]
