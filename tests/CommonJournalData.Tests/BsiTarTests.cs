@@ -1,6 +1,9 @@
 using System.IO;
 using System.Linq;
 using Common_Journal.General;
+using Common_Journal.JournalModels.General;
+using Common_Journal.JournalModels.General.Analysis.AnalysisParameter;
+using Common_Journal.JournalModels.General.Analysis.Types;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
 using Common_Journal.JournalModels.General.DataModel;
@@ -58,6 +61,19 @@ namespace CommonJournalData.Tests
 
             Assert.Equal(1, test.ErrorCount);
             Assert.Equal(1, test.WarningCount);
+        }
+
+        [Fact]
+        public void TseInfoAnalysis_ShowsTheUsedShareOfTheSignatures()
+        {
+            var model = new BsiTar();
+            model.SetFiles(new FileInfoList { TestData.WriteTar(TestData.NewFolder(), "TSE_TAR.tar",
+                TestData.JournalTransaction(2000000, 1, "K1", "EJALL_", new byte[] { 1 })) }, true);
+
+            var result = model.Analyzer.Analyze(new AnalyzeParameter { AnalysisType = AnalysisType.TSEInfo, InterpretationParameter = new InterpretationParameter() });
+
+            // 2,000,000 of 20,000,000 signatures
+            Assert.Equal(10m, Assert.Single(result.Datapoints.GetByOrdinate("SignaturesUsed %").Values).Value);
         }
 
         [Fact]
