@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Reflection;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Payment.Rows;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.BonKopf_Zahlarten.Rows;
@@ -239,7 +238,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                     // dot is read as the decimal separator on every machine.
                     if(!String.IsNullOrEmpty(lRow.BASISWAEH_BETRAG))
                     {
-                        decimal.TryParse(lRow.BASISWAEH_BETRAG.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out lValue);
+                        lValue = lRow.GetBaseCurrencyAmountAsDecimal();
                     }
 
                     lRetVal = lRetVal + lValue;

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.Validation;
@@ -38,7 +37,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             {
                 // A comma or a point is read as the decimal separator, regardless of the machine's
                 // settings.
-                toReturn = decimal.Parse(pRowZSeBarzahlungen.Replace(",", "."), NumberStyles.Number, CultureInfo.InvariantCulture);
+                toReturn = Common_Journal.Helper.Converter.ConvertHelper.StringToDecimal3(pRowZSeBarzahlungen);
 
             }
             catch (Exception)

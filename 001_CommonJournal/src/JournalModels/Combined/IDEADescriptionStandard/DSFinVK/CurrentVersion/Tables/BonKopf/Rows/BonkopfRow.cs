@@ -99,7 +99,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 
             try
             {
-                return decimal.Parse(UMS_BRUTTO.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
+                return Common_Journal.Helper.Converter.ConvertHelper.StringToDecimal3(UMS_BRUTTO);
             }
             catch (Exception)
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using CsvHelper.Configuration.Attributes;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.General;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
@@ -44,7 +43,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         {
             try
             {
-                return decimal.Parse(this.BON_BRUTTO.Replace(",", "."), CultureInfo.InvariantCulture);
+                return Common_Journal.Helper.Converter.ConvertHelper.StringToDecimal3(this.BON_BRUTTO);
             }
             catch (Exception )
             {

@@ -1,6 +1,5 @@
 using CsvHelper.Configuration.Attributes;
 using System;
-using System.Globalization;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.General;
 
@@ -58,7 +57,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             // A comma or a dot decimal separator parses the same in every locale.
             try
             {
-                return Decimal.Parse(this.Z_SE_ZAHLUNGEN.Replace(",", "."), CultureInfo.InvariantCulture);
+                return Common_Journal.Helper.Converter.ConvertHelper.StringToDecimal3(this.Z_SE_ZAHLUNGEN);
             }
             catch (Exception)
             {

@@ -31,7 +31,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             {
                 if (!String.IsNullOrEmpty(this.Z_ZAHLART_BETRAG))
                 {
-                    return decimal.Parse(this.Z_ZAHLART_BETRAG.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
+                    return Common_Journal.Helper.Converter.ConvertHelper.StringToDecimal3(this.Z_ZAHLART_BETRAG);
                 }
             }
             catch (Exception)

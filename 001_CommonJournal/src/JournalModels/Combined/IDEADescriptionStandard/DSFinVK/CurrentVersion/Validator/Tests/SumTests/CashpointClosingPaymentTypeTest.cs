@@ -44,7 +44,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                     {
                         // If Z_SE_ZAHLUNGEN cannot be parsed, the expected total stays 0 and the
                         // closing is still compared rather than skipped.
-                        lCashpointClosingAmountForParymentKind = decimal.Parse(lStammAbschlussRow.Z_SE_ZAHLUNGEN.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
+                        lCashpointClosingAmountForParymentKind = Common_Journal.Helper.Converter.ConvertHelper.StringToDecimal3(lStammAbschlussRow.Z_SE_ZAHLUNGEN);
                     }
                     catch (System.Exception)
                     {

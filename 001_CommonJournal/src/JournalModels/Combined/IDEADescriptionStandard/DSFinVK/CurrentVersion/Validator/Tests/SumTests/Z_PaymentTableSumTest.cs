@@ -51,7 +51,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                         // An unparsable amount leaves the expected value at 0, so the row is still
                         // checked against the transaction sum and reported as a mismatch whenever
                         // that sum is not zero.
-                        lCashpointClosingAmountForParymentKind = decimal.Parse(lZParymentRow.Z_ZAHLART_BETRAG.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
+                        lCashpointClosingAmountForParymentKind = Common_Journal.Helper.Converter.ConvertHelper.StringToDecimal3(lZParymentRow.Z_ZAHLART_BETRAG);
                     }
                     catch(Exception)
                     {
