@@ -151,12 +151,10 @@ namespace Common_Journal.Converter.IXNOVIK.Registration
 						        var canceledShare = referencedPosition.Multiplier != 0 ? value / referencedPosition.Multiplier : 0;
 						        foreach (var referencedTax in referencedPosition.Taxrates)
 						        {
-						            newPosition.Taxrates.Add(new RegistrationReceiptTaxRate(referencedTax)
-						            {
-						                GrossAmount = Math.Round(referencedTax.GrossAmount*canceledShare, 2, MidpointRounding.AwayFromZero),
-						                NetAmount = Math.Round(referencedTax.NetAmount*canceledShare, 2, MidpointRounding.AwayFromZero),
-						                TaxAmount = Math.Round(referencedTax.TaxAmount*canceledShare, 2, MidpointRounding.AwayFromZero)
-						            });
+						            var canceledTax = new RegistrationReceiptTaxRate(referencedTax);
+						            canceledTax.Factorize(canceledShare);
+						            canceledTax.Round();
+						            newPosition.Taxrates.Add(canceledTax);
 						        }
 						    }
 

@@ -1787,22 +1787,13 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
         /// </summary>
         private static TaxrateList GetScaledTaxrates(TaxrateList pTaxrates, decimal pFactor)
         {
-            TaxrateList lResult = new TaxrateList();
-            if (pTaxrates == null)
+            TaxrateList lResult = new TaxrateList(pTaxrates);
+            foreach (RegistrationReceiptTaxRate lTaxRate in lResult)
             {
-                return lResult;
+                lTaxRate.Factorize(pFactor);
             }
 
-            foreach (RegistrationReceiptTaxRate lTaxRate in pTaxrates)
-            {
-                lResult.Add(new RegistrationReceiptTaxRate(lTaxRate)
-                            {
-                                GrossAmount           = Math.Round(lTaxRate.GrossAmount * pFactor, 2, MidpointRounding.AwayFromZero),
-                                NetAmount             = Math.Round(lTaxRate.NetAmount   * pFactor, 2, MidpointRounding.AwayFromZero),
-                                TaxAmount             = Math.Round(lTaxRate.TaxAmount   * pFactor, 2, MidpointRounding.AwayFromZero)
-                            });
-            }
-
+            lResult.Round();
             return lResult;
         }
 
