@@ -175,14 +175,9 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
             }
             // The cancel position wraps a copy of the positions as CanceledPositions. Positions
             // totalling 30 give an Amount of -30.
-            var canceledPositions = new RegistrationReceiptPositionList();
-            foreach (var canceledPosition in pResult.Positions)
-            {
-                canceledPositions.Add(canceledPosition);
-            }
             var cancelPosition = new RegistrationReceiptCancelPosition
             {
-                CanceledPositions = canceledPositions,
+                CanceledPositions = new RegistrationReceiptPositionList(pResult.Positions),
                 Amount = pResult.Positions.GetTotalAmount(false) * -1
             };
             // The total is taken before this add, so the cancel position does not offset itself.

@@ -83,47 +83,41 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                         {
                             //PluPosition("IST")
                             PluPosition tmpPluPosition = EjAllPositionConverter.Record2PluPosition(actRecord);
-                            // ChangedPositions is created lazily by the first record that adds
-                            // to it, so it stays null when no such record occurs.
-                            if (actReceipt.ChangedPositions == null)
-                            {
-                                actReceipt.ChangedPositions = new RegistrationReceiptPositionList();
-                            }
-                            actReceipt.ChangedPositions.Add(tmpPluPosition);
+                            GetOrCreateChangedPositions(actReceipt).Add(tmpPluPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.PluVoid)
                         {
                             //RowCancelPosition("SOLL")
                             RowCancelPosition tmpRowCancelPosition = EjAllPositionConverter.Record2CanceledPluPosition(actRecord, actReceipt.Positions);
-                            (actReceipt.ChangedPositions ?? (actReceipt.ChangedPositions = new RegistrationReceiptPositionList())).Add(tmpRowCancelPosition);
+                            GetOrCreateChangedPositions(actReceipt).Add(tmpRowCancelPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.PercentualChargeDiscountOnItem)
                         {
                             // All four charge/discount kinds, percentual or absolute and on item
                             // or on sum, go through the same converter. That converter is handed
                             // the changed positions collected so far as its reference.
-                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.ChangedPositions ?? actReceipt.Positions);
-                            (actReceipt.ChangedPositions ?? (actReceipt.ChangedPositions = new RegistrationReceiptPositionList())).Add(tmpChargeDiscountPosition);
+                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, GetOrCreateChangedPositions(actReceipt));
+                            actReceipt.ChangedPositions.Add(tmpChargeDiscountPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.PercentualChargeDiscountOnSum)
                         {
-                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.ChangedPositions ?? actReceipt.Positions);
-                            (actReceipt.ChangedPositions ?? (actReceipt.ChangedPositions = new RegistrationReceiptPositionList())).Add(tmpChargeDiscountPosition);
+                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, GetOrCreateChangedPositions(actReceipt));
+                            actReceipt.ChangedPositions.Add(tmpChargeDiscountPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.AbsoluteChargeDiscountOnItem)
                         {
-                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.ChangedPositions ?? actReceipt.Positions);
-                            (actReceipt.ChangedPositions ?? (actReceipt.ChangedPositions = new RegistrationReceiptPositionList())).Add(tmpChargeDiscountPosition);
+                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, GetOrCreateChangedPositions(actReceipt));
+                            actReceipt.ChangedPositions.Add(tmpChargeDiscountPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.AbsoluteChargeDiscountOnSum)
                         {
-                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, actReceipt.ChangedPositions ?? actReceipt.Positions);
-                            (actReceipt.ChangedPositions ?? (actReceipt.ChangedPositions = new RegistrationReceiptPositionList())).Add(tmpChargeDiscountPosition);
+                            ChargeDiscountPosition tmpChargeDiscountPosition = EjAllPositionConverter.Record2ChargeDiscount(actRecord, GetOrCreateChangedPositions(actReceipt));
+                            actReceipt.ChangedPositions.Add(tmpChargeDiscountPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.Return)
                         {
                             ReturnPosition tmpReturnPosition = EjAllPositionConverter.Record2ReturnPosition(actRecord);
-                            (actReceipt.ChangedPositions ?? (actReceipt.ChangedPositions = new RegistrationReceiptPositionList())).Add(tmpReturnPosition);
+                            GetOrCreateChangedPositions(actReceipt).Add(tmpReturnPosition);
                         }
                         else if (actRecordClassification.ContentType == P2ContentType.TaxRate)
                         {
@@ -176,6 +170,19 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                 }
             }
             return actReceipt;
+        }
+
+        /// <summary>
+        /// ChangedPositions is created lazily by the first record that adds to it, so it stays null
+        /// when no such record occurs.
+        /// </summary>
+        private static RegistrationReceiptPositionList GetOrCreateChangedPositions(TableBalanceChangedReceipt pReceipt)
+        {
+            if (pReceipt.ChangedPositions == null)
+            {
+                pReceipt.ChangedPositions = new RegistrationReceiptPositionList();
+            }
+            return pReceipt.ChangedPositions;
         }
     }
 }
