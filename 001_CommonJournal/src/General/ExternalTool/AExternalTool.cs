@@ -80,9 +80,16 @@ namespace Common_Journal.General.ExternalTool
             }
             foreach (var process in Process.GetProcesses())
             {
-                if (process.ProcessName.Contains(MonitoredProcessName))
+                try
                 {
-                    return true;
+                    if (process.ProcessName.Contains(MonitoredProcessName))
+                    {
+                        return true;
+                    }
+                }
+                catch (InvalidOperationException)
+                {
+                    // The process ended while the list was scanned: it is no longer there.
                 }
             }
             return false;
