@@ -79,7 +79,10 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
     public bool Equals(ARegistrationReceiptPosition pOther)
     {
       if (pOther == null) return false;
-      return true;
+      return PositionNumber == pOther.PositionNumber
+             && string.Equals(PositionText, pOther.PositionText)
+             && Clerk?.ClerkID == pOther.Clerk?.ClerkID
+             && Clerk?.ClerkName == pOther.Clerk?.ClerkName;
     }
   }
 }
