@@ -56,17 +56,18 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.Pl
         }
 
         /// <summary>
-        /// Price levels are taken over only when this PLU has none yet; if both have levels, the
-        /// other's levels are not merged.
+        /// Price levels of the other PLU are aggregated into this PLU's price levels; a list is
+        /// created when this PLU has none yet.
         /// </summary>
         public void AddValues(PluReportSinglePlu singlePlu)
         {
             Count += singlePlu.Count;
             Amount += singlePlu.Amount;
 
-            if (PriceLevel == null && singlePlu.PriceLevel != null)
+            if (singlePlu.PriceLevel != null)
             {
-                PriceLevel = new PluReportPriceLevelList();
+                if (PriceLevel == null)
+                    PriceLevel = new PluReportPriceLevelList();
                 PriceLevel.AddOrAggregate(singlePlu.PriceLevel);
             }
 
