@@ -18,13 +18,13 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
         public List<string> Texts { get; set; }
 
         /// <summary>
-        /// Texts is not initialized here, so it must be assigned before calling this or the loop
-        /// throws. Each line ends with CRLF, while the base part uses LF.
+        /// Texts is not initialized here; when it is unassigned only the base part is returned.
+        /// Each line ends with CRLF, while the base part uses LF.
         /// </summary>
         public override string ToString()
         {
             string retVal = base.ToString();
-            foreach (var text in Texts)
+            foreach (var text in Texts ?? new List<string>())
             {
                 retVal += text + "\r\n";
             }
