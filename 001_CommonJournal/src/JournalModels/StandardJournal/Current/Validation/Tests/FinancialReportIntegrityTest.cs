@@ -43,6 +43,8 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Validation.Tests
                     this.ReportMainProgress(1);
 
                     this.CheckAdjustedTotalMeasure(finR);
+                    this.CheckSalesMeasures(finR);
+                    this.CheckDrawerState(finR);
                 }
 
                 this.ReportProcessEnded();
