@@ -86,7 +86,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Validation.Tests
 								if (isTrainingReceipt)
 								{
 									//training receipts are always restarting by 1 or something else
-									simulatedExpectedReceiptNumberCount++;
+									simulatedExpectedReceiptNumberCount = 2;
 									this.AddValidationWarning("Training-receipts maybe has own receipt-number-range", details, originInfo);
 									// Skips the updates at the end of the loop, so neither the
 									// main expected number nor the last number moves for this
@@ -110,6 +110,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Validation.Tests
 								if (isTrainingReceipt)
 								{
 									//receiptNumber is not as expected
+									details = new ValidationDetails();
 									details.AddExpectedAndCurrentValue(simulatedExpectedReceiptNumberCount, currentProgress);
 
 									if (details.HasValueMissmatch())
