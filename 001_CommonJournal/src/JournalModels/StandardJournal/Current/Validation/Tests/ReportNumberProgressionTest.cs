@@ -53,7 +53,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Validation.Tests
 					{
 						financialReport = currentReceipt as FinancialReport;
 
-						if (financialReport.ReportMode == ReportMode.Z && financialReport.ReportInterval == 1)
+						if (financialReport.ReportMode == ReportMode.Z && financialReport.ReportInterval == 1 && currentReceipt.Header != null)
 						{
 							this.ReportMainProgress(1);
 							this.IncreaseValidatedElementCount(1);
