@@ -76,9 +76,10 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Validation.Tests
                             AddValidationError("Foreign Currency has no name", new ValidationDetails(), lDataOriginInfo);
                         }
 
-                        // Dictionary.Add throws on a duplicate key, so two foreign-currency
-                        // measures with the same currency name on one report abort this check.
-                        lExpectedCurrencies.Add(lCurrency.ForeignCurrency.Name, lCurrency.AmountInForeignCurrency);
+                        // Measures sharing a currency name on one report are summed under that name.
+                        decimal lExisting;
+                        lExpectedCurrencies.TryGetValue(lCurrency.ForeignCurrency.Name, out lExisting);
+                        lExpectedCurrencies[lCurrency.ForeignCurrency.Name] = lExisting + lCurrency.AmountInForeignCurrency;
                     }
                 }
             }
@@ -129,17 +130,18 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Validation.Tests
                 {
                     var lValidationDetails = new ValidationDetails();
 
-                    // Starts with the receipts' value as 0, so a currency absent from the receipts
-                    // shows up as a mismatch unless the report amount is also 0.
-                    lValidationDetails.AddExpectedAndCurrentValue(lReportCurrencyKeyValuePair.Value, 0);
-
                     if (lExcpectedCurrenciesFromReceipts.ContainsKey(lReportCurrencyKeyValuePair.Key))
                     {
                         var lTotalValue = lExcpectedCurrenciesFromReceipts[lReportCurrencyKeyValuePair.Key];
 
-                        // Adds the real receipt total as a second expected/current pair; the zero
-                        // pair added before stays in the details.
+                        // Adds the real receipt total as the expected/current pair.
                         lValidationDetails.AddExpectedAndCurrentValue(lReportCurrencyKeyValuePair.Value, lTotalValue);
+                    }
+                    else
+                    {
+                        // Uses the receipts' value as 0, so a currency absent from the receipts
+                        // shows up as a mismatch unless the report amount is also 0.
+                        lValidationDetails.AddExpectedAndCurrentValue(lReportCurrencyKeyValuePair.Value, 0);
                     }
 
 
