@@ -190,7 +190,7 @@ namespace Common_Journal.JournalModels.Tables.Cashflow
                 }
                 else
                 {
-                    this.Add(pCashflow);    
+                    this.Add(new CashflowRow(pCashflow));    
                 }
             }
         }
