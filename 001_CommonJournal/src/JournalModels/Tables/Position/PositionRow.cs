@@ -297,9 +297,11 @@ namespace Common_Journal.JournalModels.Tables.Position
         {
             // Negates through the multiplier, so a price of 2.50 times 4 becomes times -4 and
             // Value -10.00. The tax row is rebuilt from the new value. Throws when TaxRow is null.
-            // A value rounded earlier is recomputed from the rounded price, so it can shift by a
-            // cent.
+            // The existing value is negated as is and is not recomputed from the rounded price.
+            decimal reversedValue = this.Value * -1;
             this.SetValue_PriceMultiplier(SingleItemPrice, this.Multiplier * -1, this.TaxRow.Rate, this.TaxRow.TaxID);
+            this.Value = reversedValue;
+            this.TaxRow.GrossAmount = reversedValue;
         }
 
         /// <summary>
