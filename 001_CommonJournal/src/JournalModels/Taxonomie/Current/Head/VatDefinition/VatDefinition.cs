@@ -120,15 +120,14 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.Head.VatDefinition
         }
 
         /// <summary>
-        /// True when the rate is unknown, or when its first match has this id. For rate 0 only id 5
-        /// passes; ids 6 and 7 return false.
+        /// True when the rate is unknown, or when a definition with this rate has this id.
         /// </summary>
         public bool DefinitionExists(long pID, decimal pRate)
         {
             var rate = GetByRate(pRate);
             if (rate != null)
             {
-                if (rate.id != pID)
+                if (!Exists(d => d != null && d.id == pID && d.percentage == pRate))
                 {
                     return false;
                 }
