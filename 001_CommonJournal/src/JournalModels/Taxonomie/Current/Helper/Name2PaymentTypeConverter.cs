@@ -18,7 +18,7 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.Helper
 
         /// <summary>
         /// Case-insensitive substring match in a fixed order, so the first match wins.
-        /// "Kreditkarte" contains "karte" and maps to ElectronicCash, not Credit. A name containing
+        /// "Kreditkarte" contains "karte" but maps to Credit, not ElectronicCash. A name containing
         /// "bar" anywhere, such as "Barcode", maps to Cash.
         /// </summary>
         public static CashFlowType Name2CashflowType(string pTypeName)
@@ -31,7 +31,7 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.Helper
             // ToLower uses the current culture.
             var name = pTypeName.ToLower();
 
-            if (name.Contains("karte") || name.Contains("card"))
+            if ((name.Contains("karte") || name.Contains("card")) && !name.Contains("kredit") && !name.Contains("credit"))
             {
                 return CashFlowType.ElectronicCash;
             }
