@@ -28,8 +28,8 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.Transaction
                 if (transaction != null && transaction.data != null && transaction.data.amounts_per_vat_id != null)
                 {
                     // Without the filter every receipt counts; with it, training and storno
-                    // receipts are dropped. head is not null-checked on the filtered path.
-                    if (pFilterNotTaxable == false || (transaction.head.training == false && transaction.head.storno == false))//I cannot know if storno and training were taxaware at the time
+                    // receipts are dropped. A receipt with no head always counts.
+                    if (pFilterNotTaxable == false || transaction.head == null || (transaction.head.training == false && transaction.head.storno == false))//I cannot know if storno and training were taxaware at the time
                     {
                         var amounts = transaction.data.amounts_per_vat_id;
                         list.AddOrAggregate(amounts);
