@@ -43,6 +43,7 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.Validator.Tests
                 ReportMainProgress(1);
 
                 CashPointClosing closing = Model.CashPointClosings[i];
+                if (closing == null) { continue; }
 
                 // IndexReference keeps the list position, so a closing whose number is missing or
                 // repeated can still be located.
