@@ -39,7 +39,8 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.Validator.Tests
 
                     // Closings lacking transactions or a cash statement cannot be compared and are
                     // skipped.
-                    if(cashPointClosing == null || cashPointClosing.transactions == null || cashPointClosing.cash_statement == null) { continue; }
+                    if(cashPointClosing == null || cashPointClosing.transactions == null || cashPointClosing.cash_statement == null
+                        || cashPointClosing.cash_statement.business_cases == null || cashPointClosing.cash_statement.payment == null) { continue; }
                     DataOriginInfo nfo = new DataOriginInfo() {
                         CashpointClosingReference = new CashpointClosingReference() {
                             CashpointClosingNumber = cashPointClosing.number
@@ -62,11 +63,13 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.Validator.Tests
                     }
 
                     if (transactionSum != paymentSum) {
+                        details = new ValidationDetails();
                         details.AddExpectedAndCurrentValue(transactionSum, paymentSum);
                         AddValidationError("Transaction-sum does not match payment-sum", details, nfo);
                     }
 
                     if (bcSum != paymentSum) {
+                        details = new ValidationDetails();
                         details.AddExpectedAndCurrentValue(bcSum, paymentSum);
                         AddValidationError("bc-sum does not match payment-sum", details, nfo);
                     }
