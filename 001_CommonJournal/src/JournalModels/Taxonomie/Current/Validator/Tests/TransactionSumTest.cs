@@ -66,13 +66,15 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.Validator.Tests
                         }
 
 
-                        // Reads transaction.head without a null test, unlike the line-number test.
+                        // Reads transaction.head only when it is present.
                         DataOriginInfo nfo = new DataOriginInfo() {
                             CashpointClosingReference = new CashpointClosingReference() {
-                                CashpointClosingNumber = cpc.number,
-                                TransactionNumber = transaction.head.number
+                                CashpointClosingNumber = cpc.number
                             }
                         };
+                        if(transaction.head != null) {
+                            nfo.CashpointClosingReference.TransactionNumber = transaction.head.number;
+                        }
 
                         ValidationDetails vDetails = new ValidationDetails();
 
