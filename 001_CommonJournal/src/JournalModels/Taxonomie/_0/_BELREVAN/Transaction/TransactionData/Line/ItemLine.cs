@@ -10,9 +10,9 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.Transaction.Transa
         public Item item { get; set; }
         public int purchaser_agency_id { get; set; }
         /// <summary>
-        /// Hides the base property of the same name, so the two values can differ depending on the
-        /// reference type.
+        /// Hides the base property of the same name and stores its value there, so both references
+        /// see the same value.
         /// </summary>
-        public string external_invoice_number { get; set; }
+        public new string external_invoice_number { get => base.external_invoice_number; set => base.external_invoice_number = value; }
     }
 }
