@@ -65,8 +65,9 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.Validator.Tests
                             {
                                 long lThisLineNumber = lTransactionLine.LineNumberAsLong;
 
-                                // The same details object is reused within a transaction, so
-                                // values from earlier lines stay in it.
+                                // A fresh details object is used for each line, so values from
+                                // earlier lines do not stay in it.
+                                lDetails = new ValidationDetails();
                                 lDetails.AddExpectedAndCurrentValue(lLastLineNumber, lThisLineNumber);
 
                                 if(lDetails.HasValueMissmatch())
