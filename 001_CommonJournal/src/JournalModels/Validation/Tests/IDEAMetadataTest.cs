@@ -38,7 +38,7 @@ public class IDEAMetadataTest : AMDIDEAValidationTest
 
         var receiptMetadata = Model.SchemeMetadata.DataSet.Media.GetTableByName(Model.ReceiptTable.TableName);
         // A table whose name is not found in the metadata passes null metadata on, and the match
-        // step dereferences it.
+        // step reports it as an error.
         MatchTableAgainstMetadata(Model.ReceiptTable,receiptMetadata);
 
         ReportMainProgress(1); // Offer the consuming engine the ability to show a progress indicator
@@ -107,6 +107,12 @@ public class IDEAMetadataTest : AMDIDEAValidationTest
         {
             TableReference = new TableOriginInfo(pDataTable.TableName, 1)
         };
+
+        if (pTableMetadata == null)
+        {
+            AddValidationError(pDataTable.TableName + ": table is not described in metadata", new ValidationDetails(), origin);
+            return;
+        }
 
         // is the count of columns equal
 
