@@ -48,7 +48,7 @@ namespace Common_Journal.JournalModels.Validation.Tests
 					if (row.FKTaxesTable == 0 && Helper.IDEAValidationHelper.PositionRowIsTaxable(row))
 					{
                         //Check if it is a receipt we can check for taxes
-                        var receipt = ReceiptTable.GetRowByPrimaryKey(row.FkReceiptID);
+                        var receipt = ReceiptTable != null ? ReceiptTable.GetRowByPrimaryKey(row.FkReceiptID) : null;
                         // A missing receipt gives an error, not the info message, because only a
                         // found copy, training or non-taxable receipt excuses the missing tax.
                         if (receipt != null && (receipt.IsCopy || receipt.IsTraining || !receipt.IsTaxableReceipt))
