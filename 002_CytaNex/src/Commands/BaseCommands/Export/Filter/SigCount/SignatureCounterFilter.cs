@@ -36,7 +36,7 @@ namespace CytaNex.Commands.BaseCommands.Export.Filter.SigCount
 
 
             //true = filter weg, false behalten
-            if(Start < messageMD.SigCounter || End > messageMD.SigCounter)
+            if(Start <= messageMD.SigCounter && End >= messageMD.SigCounter)
             {
                 return false;
             }
