@@ -18,7 +18,7 @@ namespace CytaNex.Commands.BaseCommands.LoginLogOut.Authenticate
             // copy constructor.
             Parameter = new AuthenticateUserParameter(pOther.Parameter as AuthenticateUserParameter);
             // A null result is accepted here.
-            Result = new AuthenticateUserResult(pOther.Result as AuthenticateUserResult);
+            Result = pOther.Result != null ? new AuthenticateUserResult(pOther.Result as AuthenticateUserResult) : null;
         }
     }
 }
