@@ -13,9 +13,10 @@ namespace CytaNex.Commands.BaseCommands.SetTime
 
         public UpdateTimeCommand(UpdateTimeCommand pOther) : base(pOther)
         {
-            // The source parameter must be an UpdateTimeParameter. The copy constructor reads it
-            // without a null check.
-            Parameter = new UpdateTimeParameter(pOther.Parameter as UpdateTimeParameter);
+            // The source parameter is copied only when it is an UpdateTimeParameter. The copy
+            // constructor reads it without a null check.
+            if (pOther.Parameter is UpdateTimeParameter)
+                Parameter = new UpdateTimeParameter(pOther.Parameter as UpdateTimeParameter);
         }
     }
 }
