@@ -70,15 +70,15 @@ namespace CytaNex.Commands.ComposedCommands.Connect {
         public ConnectCommandParameter() { }
 
         /// <summary>
-        /// SerialOfKnownTSE and TaxID are not printed; the PINs and the PUK are, in plain text.
+        /// SerialOfKnownTSE and TaxID are not printed; the PINs and the PUK are masked.
         /// </summary>
         public override string ToString()
-            => $"TAPIN: {TimeAdminPin}\n" +
-               $"APIN: {AdminPin}\n" +
+            => $"TAPIN: {(string.IsNullOrEmpty(TimeAdminPin) ? "" : "***")}\n" +
+               $"APIN: {(string.IsNullOrEmpty(AdminPin) ? "" : "***")}\n" +
                $"Time: {HostTime}\n" +
                $"ForceValidTime: {ForceValidTime}\n" +
                $"Client: {ClientID}\n" +
-               $"PUK: {PUK}\n" +
+               $"PUK: {(string.IsNullOrEmpty(PUK) ? "" : "***")}\n" +
                $"AllowNewTSE: {AllowNewTSE}\n" +
                $"AllowDeregisterClients: {AllowDeregisterClients}\n" +
                $"AllowCloseTransactions: {AllowCloseTransactions}\n"; //does not seem to be of astronomic relevance to print SerialOfKnownTSE in Stati and Error_Queue
