@@ -594,13 +594,13 @@ namespace CytaNex.Helper.ByteList
 
         /// <summary>
         /// Truncates or zero-extends to exactly pHeaderSize bytes. If the list is shorter,
-        /// Array.Copy throws.
+        /// zeros are appended.
         /// </summary>
         public void TrimToSize(long pHeaderSize)
         {
             var lByteArray = ToArray();
             var lByteArrayNew = new byte[pHeaderSize];
-            Array.Copy(sourceArray: lByteArray, destinationArray: lByteArrayNew, length: lByteArrayNew.Length);
+            Array.Copy(sourceArray: lByteArray, destinationArray: lByteArrayNew, length: Math.Min(lByteArray.Length, lByteArrayNew.Length));
             Clear();
             AddRange(collection: lByteArrayNew);
         }
@@ -655,20 +655,15 @@ namespace CytaNex.Helper.ByteList
             for (var lI = 0; lI < Count; lI++)
             {
                 var lB = this[lI];
-                if (lT.Count < pSearch.Count)
+                // Sliding window over every offset.
+                lT.Add(item: lB);
+                if (lT.Count > pSearch.Count)
                 {
-                    lT.Add(item: lB);
+                    lT.RemoveAt(0);
                 }
-                else
+                if (lT.Count == pSearch.Count && lT.Equals(pOther: pSearch))
                 {
-                    // Compares consecutive, non-overlapping windows, and the byte that triggers
-                    // the check is not added to the next window, so matches are not found at every
-                    // offset.
-                    if (lT.Equals(pOther: pSearch))
-                    {
-                        return true;
-                    }
-                    lT = new ByteList();
+                    return true;
                 }
             }
 
