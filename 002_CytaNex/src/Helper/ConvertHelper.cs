@@ -86,9 +86,9 @@ namespace CytaNex.Helper
             }
 
 
-            // Dots become commas, so parsing depends on the current culture using a comma as
-            // decimal separator; for example "1.5" gives 1,5 only there.
-            var decValue = decimal.Parse(tmpString.Replace('.', ','));
+            // Commas become dots and parsing uses the invariant culture, so "1.5" and "1,5" both
+            // give 1.5 on any machine.
+            var decValue = decimal.Parse(tmpString.Replace(',', '.'), CultureInfo.InvariantCulture);
 
             if (neg)
             {
@@ -111,6 +111,8 @@ namespace CytaNex.Helper
             var bcdByteCount = (int)Math.Round(pInput.ToString(CultureInfo.InvariantCulture).Length / 2d, 3);
 
             // convert int to unpadded BCD first, i.e. 10000 -> 1 0000
+            var gtHigh = pInput / 10000;
+            pInput -= gtHigh * 10000;
             var gt = pInput / 1000;
             pInput -= gt * 1000;
             var hu = pInput / 100;
@@ -119,11 +121,11 @@ namespace CytaNex.Helper
             var eh = pInput - zh * 10;
 
             // now pad with another 4 bit zero leading the byte representation - couldn't find a fancy way...
-            var arrayToMerge = new[]
+            var arrayToMerge = (gtHigh > 0 ? IntToUnsigendBCD(gtHigh).ToArray() : new byte[0]).Concat(new[]
             {
                 (byte)((gt << 4) | hu),
                 (byte)((zh << 4) | eh)
-            };
+            }).ToArray();
 
 
             if (arrayToMerge.Count() == bcdByteCount)
@@ -132,8 +134,8 @@ namespace CytaNex.Helper
             }
             else
             {
-                // remove zeros from result...
-                var zerorLess = arrayToMerge.Where(pB => pB != 0).ToList();
+                // remove leading zeros from result...
+                var zerorLess = arrayToMerge.SkipWhile(pB => pB == 0).ToList();
                 if (zerorLess.Count == 0)
                 {
                     zerorLess.Add(0);
