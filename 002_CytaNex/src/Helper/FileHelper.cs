@@ -40,18 +40,18 @@ namespace CytaNex.Helper
                 return null;
             }
 
-            // pBytesToRead is also used as the stream buffer size, and FileStream throws if it is
-            // not positive, so the default of 0 fails. FileShare.None makes opening fail while
+            // pBytesToRead is also used as the stream buffer size; FileStream needs a positive
+            // size, so 1 is used when it is 0. FileShare.None makes opening fail while
             // another handle has the file open.
             using (var str = new FileStream(info.FullName, FileMode.Open, FileAccess.Read, FileShare.None,
-                pBytesToRead, (FileOptions)0x20000000 | FileOptions.SequentialScan))
+                pBytesToRead > 0 ? pBytesToRead : 1, (FileOptions)0x20000000 | FileOptions.SequentialScan))
             {
                 var buffer = new byte[pBytesToRead];
 
-                // pStartIndex is an offset into the buffer, not the file: reading always starts at
-                // file position 0, and a non-zero start with the full length throws. The return
+                // The stream is positioned at pStartIndex before reading. The return
                 // value of Read is ignored, so a short read leaves trailing zeros.
-                str.Read(buffer, pStartIndex, pBytesToRead);
+                str.Seek(pStartIndex, SeekOrigin.Begin);
+                str.Read(buffer, 0, pBytesToRead);
 
                 return new ByteList.ByteList(buffer);
             }
@@ -75,14 +75,14 @@ namespace CytaNex.Helper
             var retVal = new ByteList.ByteList();
             using (var fs = File.Open(pFile.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
+                fs.Seek(pStartIndex, SeekOrigin.Begin);
                 using (var bs = new BufferedStream(fs))
                 {
                     using (var reader = new BinaryReader(bs))
                     {
-                        // Reads blockCount + 1 blocks of 512 bytes, so up to 511 bytes more than
-                        // asked; 1024 gives three blocks, 1536 bytes. pStartIndex is not used and
-                        // reading starts at the beginning.
-                        var blockCount = pBytesToRead / 512;
+                        // Reads whole blocks of 512 bytes, at least one, so up to 511 bytes more than
+                        // asked; 1024 gives two blocks, 1024 bytes. Reading starts at pStartIndex.
+                        var blockCount = (pBytesToRead - 1) / 512;
                         for (var blockIndex = 0; blockIndex <= blockCount; ++blockIndex)
                         {
                             var bytesOfBlock = new ByteList.ByteList(reader.ReadBytes(512));
