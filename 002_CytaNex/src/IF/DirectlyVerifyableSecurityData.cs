@@ -101,7 +101,14 @@ namespace CytaNex.IF
             }
 
             //comparing byte lists
-            if (PublicKey != null && !PublicKey.Equals(pOther.PublicKey))
+            if (PublicKey != null)
+            {
+                if (!PublicKey.Equals(pOther.PublicKey))
+                {
+                    return false;
+                }
+            }
+            else if (pOther.PublicKey != null)
             {
                 return false;
             }
