@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -281,7 +282,7 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.H
 				{
 					Quantity = decimal.Parse(elements[0]),
 					Caption = elements[1],
-					PricePerUnit = decimal.Parse(elements[2].Replace(".", ","))
+					PricePerUnit = decimal.Parse(elements[2], CultureInfo.InvariantCulture)
 				};
 				result.Add(pos);
 			}
