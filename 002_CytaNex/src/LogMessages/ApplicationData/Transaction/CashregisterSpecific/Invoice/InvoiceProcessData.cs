@@ -19,6 +19,7 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.I
                 return;
             }
 
+            DSFinVKProcessType = pOther.DSFinVKProcessType;
             Taxes = new TaxesList(pOther.Taxes);
             PaymentAmounts = new PaymentAmounts(pOther.PaymentAmounts);
         }
@@ -58,7 +59,7 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.I
             {
                 PaymentAmounts = new PaymentAmounts();
             }
-            PaymentAmounts.AddOrAggregateByType(pSum, pType, CurrencyCodes.EUR);
+            PaymentAmounts.AddOrAggregateByType(pSum, pType, pCurrency);
         }
 
         public override string ToString()
