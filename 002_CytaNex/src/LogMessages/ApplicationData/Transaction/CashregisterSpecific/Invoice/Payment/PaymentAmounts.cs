@@ -21,7 +21,7 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.I
 
         public void AddOrAggregateByType(decimal pAmount, DSFinVKPaymentType pType, CurrencyCodes pCurrency = CurrencyCodes.EUR)
         {
-            PaymentAmount lNewPaytamzent = GetByType(pType);
+            PaymentAmount lNewPaytamzent = GetPaymentAmountByPaymentType(pType, pCurrency).FirstOrDefault();
             if (lNewPaytamzent  == null)
             {
                 Add(new PaymentAmount
@@ -45,7 +45,7 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.I
                 {
                     if(lPaymentAmount !=null)
                     {
-                        AddOrAggregateByType(lPaymentAmount.Amount, lPaymentAmount.PaymentType, CurrencyCodes.EUR);
+                        AddOrAggregateByType(lPaymentAmount.Amount, lPaymentAmount.PaymentType, lPaymentAmount.CurrencyCode);
                     }
                 }
             }
