@@ -41,6 +41,10 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.I
             {
                 return false;
             }
+            if(!object.Equals(TaxClassification, pOther.TaxClassification))
+            {
+                return false;
+            }
             if(Rate != pOther.Rate)
             {
                 return false;
