@@ -181,7 +181,7 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.I
             TaxAmount lTax = GetTaxByID(pTaxID);
             if (lTax!= null)
             {
-                AddOrAggregateByClass(pValue, lTax.TaxClassification);
+                lTax.GrossAmount = lTax.GrossAmount + pValue;
             }
             else
             {
