@@ -23,11 +23,16 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.M
         }
 
         /// <summary>
-        /// Data is not copied from the source, so the copy starts with Data set to null.
+        /// Data is taken over from the source; a null source leaves Data null.
         /// </summary>
         public ProcessDataMiscReceipt(ProcessDataMiscReceipt pOther)
             : base(pOther)
         {
+            if (pOther == null)
+            {
+                return;
+            }
+            Data = pOther.Data;
         }
 
         /// <summary>
