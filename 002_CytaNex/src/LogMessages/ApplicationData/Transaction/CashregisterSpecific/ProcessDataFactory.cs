@@ -54,6 +54,11 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific
                 return new ProcessDataMiscReceipt(pOther as ProcessDataMiscReceipt);
             }
 
+            if (pOther is PlainProcessData)
+            {
+                return new PlainProcessData(pOther as PlainProcessData);
+            }
+
             throw new NotImplementedException();
         }
     }
