@@ -71,9 +71,9 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction
             // A null ProcessDataType throws here, because the call is made without a check.
             res.Add(0x83, "processType", ProcessDataType.ToProcessTypeString());
 
-            // Entry 0x84 is written only when AdditionalInternalData is set, but it carries
+            // Entry 0x84 is written only when AdditionalExternalData is set, and it carries
             // AdditionalExternalData.
-            if (!String.IsNullOrEmpty(AdditionalInternalData))
+            if (!String.IsNullOrEmpty(AdditionalExternalData))
             {
                 res.Add(0x84, "additionalData", AdditionalExternalData);
             }
