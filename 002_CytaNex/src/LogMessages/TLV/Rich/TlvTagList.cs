@@ -316,10 +316,9 @@ namespace CytaNex.LogMessages.TLV.Rich
         public void Add(byte pTag, String pDescription, DateTime pDateTime)
         {
             var lTag = new TLVTag(pTag, pDescription, TLVDataType.Ascii);
-            // The ASN.1 string is computed, but the element stores the DateTime itself, and
-            // RawData has no branch for DateTime.
+            // The element stores the computed ASN.1 date string.
             var lDateString = ConvertHelper.DateTime2UTCAsn1(pDateTime);
-            TlvData lData = new TlvData(lTag, pDateTime);
+            TlvData lData = new TlvData(lTag, lDateString);
             Add(lData);
         }
 
