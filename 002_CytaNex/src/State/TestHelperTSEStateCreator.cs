@@ -206,9 +206,9 @@ namespace CytaNex.State
             }
 
             SetInitializedNonStandardCredentials(pParaTSE, pParaConnectionParameter);
-            // First blocks the admin PIN. Then three unblock attempts use the reversed PUK, which
+            // First blocks the admin PIN. Then two unblock attempts use the reversed PUK, which
             // differs from the real PUK unless the PUK is a palindrome. With "654321" the attempts
-            // use "123456", which leaves the PUK retry count used up but not past blocking.
+            // use "123456", which leaves the PUK one attempt short of blocking.
             BlockUser("1", pParaTSE);
             var para = new UnblockUserParameter
             {
@@ -217,8 +217,8 @@ namespace CytaNex.State
             para.NewPin = pParaConnectionParameter.AdminPin;
             para.UserID = "1";
 
-            // This loop runs three times, for i = 0, 1 and 2.
-            for (int i = 0; i <= 2; i++)
+            // This loop runs two times, for i = 0 and 1.
+            for (int i = 0; i < 2; i++)
             {
                 pParaTSE.UnblockUser(para);
             }
