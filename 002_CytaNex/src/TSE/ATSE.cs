@@ -280,9 +280,8 @@ namespace CytaNex.TSE
             {
                 try
                 {
-                    // The logout result is not assigned, so a successful logout returns the
-                    // UnspecificResult created at the start, with no exception set.
-                    this.LogOut(pCommand.Parameter as LogoutParameter);
+                    // The logout result replaces the UnspecificResult created at the start.
+                    pCommand.Result = this.LogOut(pCommand.Parameter as LogoutParameter);
                 }
                 catch (Exception ex)
                 {
@@ -459,9 +458,9 @@ namespace CytaNex.TSE
             {
                 try
                 {
-                    // Like logout, the returned DisableSecureElementResult is discarded and the
-                    // caller gets the UnspecificResult.
-                    this.DisableSecureElement();
+                    // Like logout, the returned DisableSecureElementResult is handed to the
+                    // caller.
+                    pCommand.Result = this.DisableSecureElement();
                 }
                 catch (Exception ex)
                 {
