@@ -146,11 +146,11 @@ namespace CytaNex.TSE.CashregisterTSE
 
       AProcess lProcessFromCache;
 
-      // A non-zero LongProcessID takes priority: the cache is searched by LongProcessID alone, and
-      // the ShortProcessID is ignored for the lookup.
+      // A non-zero LongProcessID takes priority: the cache is searched by LongProcessID together
+      // with the ShortProcessID.
       if (pProcess.LongProcessID != 0)
       {
-        lProcessFromCache = this.TSEProcessCache.GetByLongProcessID(pProcess.LongProcessID);
+        lProcessFromCache = this.TSEProcessCache.GetByLongProcessAndShortProcessID(pProcess.LongProcessID, pProcess.ShortProcessID);
       }
       else
       {
@@ -258,8 +258,7 @@ namespace CytaNex.TSE.CashregisterTSE
         throw new ArgumentException("ShortProcessID cannot be 0");
       }
 
-      // A long process must match both IDs, unlike the short path, which checks LongProcessID
-      // alone.
+      // A long process must match both IDs, as the short path does when LongProcessID is set.
       var lProcessFromCache = this.TSEProcessCache.GetByLongProcessAndShortProcessID(pProcess.LongProcessID, pProcess.ShortProcessID);
 
       if (lProcessFromCache == null) { throw new ArgumentException("TSE-Process not found"); }
