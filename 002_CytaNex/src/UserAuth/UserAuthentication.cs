@@ -94,9 +94,9 @@ namespace CytaNex.UserAuth
         public void Logout(string pUserID)
         {
             TSEUser user = GetUserByID(pUserID);
-            if (user != null)
+            if (user != null && user.Status != UserStatus.Blocked)
             {
-                // Resets LoggedIn to Normal; a Blocked user would also be set to Normal here.
+                // Resets LoggedIn to Normal; a Blocked user stays Blocked until unblocked with the PUK.
                 user.Status = UserStatus.Normal;
             }
         }
