@@ -577,7 +577,7 @@ namespace Main.Program
             catch (Exception e)
             {
                 // Transfer errors are captured as result text and do not reach e.Error, so the
-                // completion handler decides success from commResult alone.
+                // completion handler judges the transfer from commResult.
                 CommResult( e.Message );
             }
             finally
@@ -604,7 +604,11 @@ namespace Main.Program
 
             // Success is recognised only when commResult holds exactly one of the two messages
             // followed by a line break. Any extra or different message is shown as an error.
-            if ( commResult == Resource.MSG_UPLOADED + "\r\n" || commResult == Resource.MSG_DOWNLOADED + "\r\n" )
+            if (e.Error != null)
+            {
+                MainForm.MainFormV.ClosePlzWait(e.Error.Message, System.Windows.Forms.MessageBoxIcon.Error);
+            }
+            else if ( commResult == Resource.MSG_UPLOADED + "\r\n" || commResult == Resource.MSG_DOWNLOADED + "\r\n" )
             {
                 MainForm.MainFormV.ClosePlzWait(commResult, System.Windows.Forms.MessageBoxIcon.Information);
 
