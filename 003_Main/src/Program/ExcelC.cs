@@ -418,12 +418,12 @@ namespace Main.Program
                 case ExcelV.DataType.CLERK:
                     AppLib_UI.CreateDgvColumn(View.dgvTable, colIndex++, DescList.DESCRIPTION,                                   colWidth, DataGridViewContentAlignment.MiddleLeft);
                     AppLib_UI.CreateDgvColumn(View.dgvTable, colIndex++, DescList.PASSWORD,                                      colWidth, DataGridViewContentAlignment.MiddleLeft);
-                    AppLib_UI.CreateDgvColumn(View.dgvTable, colIndex++, DescList.TRAIN_CLERK,                                   colWidth, DataGridViewContentAlignment.MiddleLeft);
                     AppLib_UI.CreateDgvColumn(View.dgvTable, colIndex++, DescList.ALLOW_X_REPORTS,                               colWidth, DataGridViewContentAlignment.MiddleLeft);
                     AppLib_UI.CreateDgvColumn(View.dgvTable, colIndex++, DescList.ALLOW_Z_MODE,                                  colWidth, DataGridViewContentAlignment.MiddleLeft);
                     AppLib_UI.CreateDgvColumn(View.dgvTable, colIndex++, DescList.ALLOW_P_MODE,                                  colWidth, DataGridViewContentAlignment.MiddleLeft);
                     AppLib_UI.CreateDgvColumn(View.dgvTable, colIndex++, DescList.ALLOW_S_MODE,                                  colWidth, DataGridViewContentAlignment.MiddleLeft);
                     AppLib_UI.CreateDgvColumn(View.dgvTable, colIndex++, DescList.ALLOW_VOID_MODE,                               colWidth, DataGridViewContentAlignment.MiddleLeft);
+                    AppLib_UI.CreateDgvColumn(View.dgvTable, colIndex++, DescList.TRAIN_CLERK,                                   colWidth, DataGridViewContentAlignment.MiddleLeft);
                     // Thirty numbered code headers, "#1" to "#30". saveClerkWorker_DoWork reads
                     // the same 30 cells.
                     for (int i = 1; i <= 30; i++)
@@ -787,9 +787,11 @@ namespace Main.Program
                     break;
             }
 
-            // 3 is the same offset as the three hidden key columns at the start of the grid. The
-            // file therefore starts with the first visible data column.
-            AppLib_UI.ExportDgvToCsv(View.dgvTable, 3, exportFileFullPath, "");
+            // 3 is the same offset as the three hidden key columns at the start of a loaded grid;
+            // an imported grid has no key columns and starts at 0. The file therefore starts with
+            // the first visible data column.
+            int startColumn = View.dgvTable.ColumnCount > 0 && View.dgvTable.Columns[0].Visible ? 0 : 3;
+            AppLib_UI.ExportDgvToCsv(View.dgvTable, startColumn, exportFileFullPath, "");
         }
 
         /// <summary>
