@@ -699,10 +699,11 @@ namespace Main.Program
                         case ConstDefine.FuncKeyList.PERCENT:
                         case ConstDefine.FuncKeyList.NOSALE:
                         case ConstDefine.FuncKeyList.NOSALENONADD:
-                        case ConstDefine.FuncKeyList.CHARGE:
                         case ConstDefine.FuncKeyList.CHECK:
                         case ConstDefine.FuncKeyList.CASH:
                         case ConstDefine.FuncKeyList.CHECK_CASHING:
+                            break;
+                        case ConstDefine.FuncKeyList.CHARGE:
                             View.dgvOption[0, 18].Value = DescList.EFT_PORT + " (0-3)";
                             break;
                         case ConstDefine.FuncKeyList.CHKENDOR:
@@ -1191,7 +1192,9 @@ namespace Main.Program
         private void upDownWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             View.mainFormV.Enabled = true;
-            if (commResult == DescList.MSG_UPLOADED + "\r\n" || commResult == DescList.MSG_DOWNLOADED + "\r\n")
+            if (e.Error != null)
+                MainForm.MainFormV.ClosePlzWait(e.Error.Message, MessageBoxIcon.Error);
+            else if (commResult == DescList.MSG_UPLOADED + "\r\n" || commResult == DescList.MSG_DOWNLOADED + "\r\n")
             {
                 MainForm.MainFormV.ClosePlzWait(commResult, MessageBoxIcon.Information);
                 LoadForm();
