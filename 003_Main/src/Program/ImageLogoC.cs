@@ -711,7 +711,7 @@ namespace Main.Program
                     B = srcArr[(y * width + x) * 3];
                     G = srcArr[(y * width + x) * 3 + 1];
                     R = srcArr[(y * width + x) * 3 + 2];
-                    float gray = 0.299f * B + 0.587f * G + 0.114f * R;
+                    float gray = 0.299f * R + 0.587f * G + 0.114f * B;
                     B = (int)gray;
 
                     // Brightness gain. For example, trackbar 50 gives m_divPorint 0, so gray is
