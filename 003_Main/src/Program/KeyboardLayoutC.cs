@@ -1103,7 +1103,7 @@ namespace Main.Program
 
         /// <summary>
         /// Runs on a worker thread. All outcomes, including exceptions, are reported only through
-        /// CommResult, so the completed handler relies on commResult instead of e.Error.
+        /// CommResult, so the completed handler relies on commResult for them.
         /// </summary>
         private void UpDownData()
         {
@@ -1171,7 +1171,11 @@ namespace Main.Program
             // Success means commResult holds exactly one line with the success message. Any extra
             // line, such as an exception message, makes the result show as an error. After success
             // the screen is reloaded from the DB.
-            if (commResult == Resources.Language.DescList.MSG_UPLOADED + "\r\n" || commResult == Resources.Language.DescList.MSG_DOWNLOADED + "\r\n")
+            if (e.Error != null)
+            {
+                Main.MainForm.MainFormV.ClosePlzWait(e.Error.Message, System.Windows.Forms.MessageBoxIcon.Error);
+            }
+            else if (commResult == Resources.Language.DescList.MSG_UPLOADED + "\r\n" || commResult == Resources.Language.DescList.MSG_DOWNLOADED + "\r\n")
             {
                 Main.MainForm.MainFormV.ClosePlzWait(commResult, System.Windows.Forms.MessageBoxIcon.Information);
                 LoadForm();
