@@ -484,6 +484,8 @@ namespace Main.Program
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 DataTable innerTable = MacroM.SelectMacroKeyTable(SelectedEcr.StoreId, SelectedEcr.RegId, i);
+                for (int j = 0; j < 51; j++)
+                    View.TempBuf[i, j] = 0;
                 for (int j = 0; j < innerTable.Rows.Count; j++)
                 {
                     DataRow row;
