@@ -452,6 +452,12 @@ namespace Main.Program
         {
             View.mainFormV.Enabled = true;
 
+            if (e.Error != null)
+            {
+                MainFormV.ClosePlzWait(e.Error.Message, MessageBoxIcon.Error);
+                return;
+            }
+
             // Success means exactly one success line; any other text, such as an error, is shown
             // as an error and the form is not reloaded.
             if (commResult == DescList.MSG_UPLOADED + "\r\n" ||
