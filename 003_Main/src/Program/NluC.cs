@@ -171,6 +171,7 @@ namespace Main.Program
             {
                 if (MainFormV.ShowQuestionMsg(DescList.MSG_Q_SAVED) == DialogResult.Yes)
                 {
+                    doneEvent.Reset();
                     Save();
                     // This blocks until SaveData signals doneEvent from the worker thread.
                     doneEvent.WaitOne();
@@ -193,10 +194,8 @@ namespace Main.Program
         {
             try
             {
-                // All stored rows for this register are deleted and then rebuilt from the grid,
-                // one unit per row in grid order.
-                NluM.DeleteData(SelectedEcr.StoreId, SelectedEcr.RegId);
-
+                // The units are built from the grid first, one unit per row in grid order, and
+                // then all stored rows for this register are deleted and replaced by them.
                 EcrData<Nlu> insertData = new EcrData<Nlu>();
 
                 for (int ii = 0; ii < View.dgvList.RowCount; ii++)
@@ -210,6 +209,7 @@ namespace Main.Program
                     insertData.AddUnit(unit);
                 }
 
+                NluM.DeleteData(SelectedEcr.StoreId, SelectedEcr.RegId);
                 NluM.InsertData(insertData, SelectedEcr.StoreId, SelectedEcr.RegId);
             }
             finally
@@ -377,6 +377,12 @@ namespace Main.Program
         private void upDownWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             View.mainFormV.Enabled = true;
+
+            if (e.Error != null)
+            {
+                MainFormV.ClosePlzWait(e.Error.Message, System.Windows.Forms.MessageBoxIcon.Error);
+                return;
+            }
 
             // Success is shown only when commResult is exactly one success message plus CRLF. Any
             // other text, including an exception message, is shown as an error.
