@@ -204,6 +204,7 @@ namespace Main.Program
                     return;
                 }
 
+                object[] workerArgs             = new object[] { CreateDirectory(View.txtPath.Text), GetSelectedRows() };
                 BackgroundWorker exportWorker   = new BackgroundWorker();
                 exportWorker.DoWork             += exportWorker_DoWork;
                 exportWorker.RunWorkerCompleted += exportWorker_RunWorkerCompleted;
@@ -212,7 +213,7 @@ namespace Main.Program
                 // The main form stays disabled until RunWorkerCompleted turns it back on, so every
                 // path the worker takes must end in that handler.
                 View.mainFormV.Enabled          = false;
-                exportWorker.RunWorkerAsync();
+                exportWorker.RunWorkerAsync(workerArgs);
             }
             catch (Exception ex)
             {
@@ -221,19 +222,34 @@ namespace Main.Program
         }
 
         /// <summary>
-        /// Runs on a worker thread but still reads View.txtPath and the grid cells. Any exception
+        /// Reads, on the UI thread, which rows are both ticked and visible.
+        /// </summary>
+        private bool[] GetSelectedRows()
+        {
+            bool[] selected = new bool[View.dgvList.RowCount];
+            for (int row = 0; row < selected.Length; row++)
+            {
+                selected[row] = Convert.ToBoolean(View.dgvList[0, row].Value) && View.dgvList.Rows[row].Visible;
+            }
+            return selected;
+        }
+
+        /// <summary>
+        /// Runs on a worker thread and uses the path and row selection read on the UI thread. Any exception
         /// thrown here stops the remaining rows and comes back as e.Error. Groups already written
         /// before the failure stay on disk.
         /// </summary>
         private void exportWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            string filePath                         = CreateDirectory(View.txtPath.Text);
+            object[] args                           = (object[])e.Argument;
+            string filePath                         = (string)args[0];
+            bool[] selected                         = (bool[])args[1];
 
-            for (int row = 0; row < View.dgvList.RowCount; row++)
+            for (int row = 0; row < selected.Length; row++)
             {
                 // Only rows that are both ticked and visible are handled, so a hidden row whose
                 // box was set by the header tick-all is skipped here.
-                if (Convert.ToBoolean(View.dgvList[0, row].Value) && View.dgvList.Rows[row].Visible)
+                if (selected[row])
                 {
                     // Each case writes one fixed file name in the chosen folder. Import looks for
                     // the same names, so a name changed here must also change in ImportPgmFile and
@@ -509,13 +525,14 @@ namespace Main.Program
                 // The worker starts only after all files have been checked, but they are not
                 // locked. A file removed in between fails inside the worker and shows up as
                 // e.Error.
+                object[] workerArgs             = new object[] { path, GetSelectedRows() };
                 BackgroundWorker importWorker   = new BackgroundWorker();
                 importWorker.DoWork             += importWorker_DoWork;
                 importWorker.RunWorkerCompleted += importWorker_RunWorkerCompleted;
 
                 MainFormV.ShowPlzWait();
                 View.mainFormV.Enabled          = false;
-                importWorker.RunWorkerAsync();
+                importWorker.RunWorkerAsync(workerArgs);
             }
             catch (Exception ex)
             {
@@ -526,15 +543,17 @@ namespace Main.Program
 
         /// <summary>
         /// Mirrors exportWorker_DoWork with the direction set to UP, using the same file names.
-        /// It also reads UI controls from the worker thread.
+        /// It also uses the path and row selection read on the UI thread.
         /// </summary>
         private void importWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            string filePath                         = CreateDirectory(View.txtPath.Text);
+            object[] args                           = (object[])e.Argument;
+            string filePath                         = (string)args[0];
+            bool[] selected                         = (bool[])args[1];
 
-            for (int row = 0; row < View.dgvList.RowCount; row++)
+            for (int row = 0; row < selected.Length; row++)
             {
-                if (Convert.ToBoolean(View.dgvList[0, row].Value) && View.dgvList.Rows[row].Visible)
+                if (selected[row])
                 {
                     switch (row)
                     {
