@@ -226,9 +226,10 @@ namespace Main.Program
                         }
                         catch
                         {
-                            // Any failing row rolls back the whole batch, and the error is not
-                            // passed to the caller.
+                            // Any failing row rolls back the whole batch, and the error is
+                            // passed on to the caller.
                             transaction.Rollback();
+                            throw;
                         }
                         finally
                         {
