@@ -892,7 +892,11 @@ namespace Main.Program
             // Success means commResult holds exactly one success message. Any extra message, such
             // as an error raised during the transfer, makes the result show as a failure. After
             // success, the screen reloads from the database.
-            if (commResult == DescList.MSG_UPLOADED + "\r\n" || commResult == DescList.MSG_DOWNLOADED + "\r\n")
+            if (e.Error != null)
+            {
+                MainFormV.ClosePlzWait(e.Error.Message, MessageBoxIcon.Hand);
+            }
+            else if (commResult == DescList.MSG_UPLOADED + "\r\n" || commResult == DescList.MSG_DOWNLOADED + "\r\n")
             {
                 MainFormV.ClosePlzWait(commResult, MessageBoxIcon.Asterisk);
                 LoadForm();
