@@ -135,9 +135,10 @@ namespace Main.Report
                         }
                         catch
                         {
-                            // A failed insert is rolled back and swallowed. The caller gets no
-                            // error and the report is simply absent.
+                            // A failed insert is rolled back and the error is passed on to the
+                            // caller.
                             trans.Rollback();
+                            throw;
                         }
                         finally
                         {
