@@ -77,8 +77,7 @@ namespace Main.Report
 
         /// <summary>
         /// Inserts all rows of one report in a single transaction, so a report is stored whole or
-        /// not at all. On failure the rollback happens and the exception is swallowed, so callers
-        /// cannot tell that nothing was saved.
+        /// not at all. On failure the rollback happens and the exception is rethrown to the caller.
         /// </summary>
         public static void InsertData<T>(EcrData<T> _dataBuf, Int32 _storeid, Int32 _regid, ConstDefine.RptType _type, string _datetime) where T : OpenTableReport, new()
         {
@@ -118,6 +117,7 @@ namespace Main.Report
                         catch
                         {
                             trans.Rollback();
+                            throw;
                         }
                         finally
                         {
