@@ -209,8 +209,10 @@ namespace Main.Setting
                         {
                             int[] allEcrId = EcrInfo.GetAllRegId(_storeid);
                             // An index outside the list throws here and is rolled back silently.
-                            // The condition filters on ID only, not STORE_ID.
-                            string condition = "ID=" + allEcrId[_selectedIndex];
+                            // The condition filters on both STORE_ID and ID.
+                            string condition = "STORE_ID = @storeId AND ID = @regId";
+                            command.Parameters.AddWithValue("@storeId", _storeid);
+                            command.Parameters.AddWithValue("@regId", allEcrId[_selectedIndex]);
                             command.CommandText = db.GetDeleteQuery(tableName, condition);
                             command.ExecuteNonQuery();
                             transaction.Commit();
