@@ -62,6 +62,12 @@ namespace GUI_Common_Journal.JournalModels.Cashregister
         {
             // A result that is not a LogMessage becomes null, and a view model is still built from
             // it and shown.
+            if (pE.Error != null || pE.Cancelled)
+            {
+                LogMessageLoadingVisibility = Visibility.Collapsed;
+                return;
+            }
+
             var message = pE.Result as LogMessage;
 
             SelectedLogMessage = new LogMessageVM(message);
