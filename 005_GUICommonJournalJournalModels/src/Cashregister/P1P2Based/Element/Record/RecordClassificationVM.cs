@@ -30,6 +30,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.P1P2Based.Element.Record
 
             P1AsString = ConvertIntToString(Model.P1);
             P2AsString = ConvertIntToString(Model.P2);
+            SetColorByType();
         }
 
         public override string ToString()
