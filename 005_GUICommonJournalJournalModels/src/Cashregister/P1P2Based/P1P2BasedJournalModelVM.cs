@@ -180,7 +180,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.P1P2Based
             // index given".
             if (pDataOrigin.IndexReference != 0)
             {
-                RecordList.SelectItemByIndex(pDataOrigin.IndexReference);
+                RecordList.SelectRecordByIndex(pDataOrigin.IndexReference);
                 return;
             }
 
