@@ -236,8 +236,8 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             Model = pModel;
 
             ExpectedValue = pModel.ExpectedValue;
-            // Difference is worked out only here, from the stored values. Later counting updates
-            // TotalCountedValue but leaves Difference unchanged.
+            // Difference is worked out here from the stored values. Later counting recalculates
+            // it in RefreshTotalCountedValue.
             TotalCountedValue = pModel.CountedValue;
             Difference = TotalCountedValue - ExpectedValue;
 
@@ -301,6 +301,8 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             {
                 TotalCountedValue += Units.GetCountedSum();
             }
+
+            Difference = TotalCountedValue - ExpectedValue;
 
             // Owner must not be null here, or this call throws.
             Owner.OnAnythingCounted(new CountableCurrencyListVM.AnythingCountedEventArgs());
