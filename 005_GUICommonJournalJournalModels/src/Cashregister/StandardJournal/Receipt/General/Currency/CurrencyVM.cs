@@ -196,6 +196,10 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
       Model = pModel;
       Name = pModel.Name;
       Symbol = pModel.Symbol;
+      IsDomestic = pModel.IsDomestic;
+      if ( pModel is Common_Journal.JournalModels.Combined.StandardJournal.Current.General.Currency.ForeignCurrency lForeign ) {
+        ConversionFactor = lForeign.Factor;
+      }
     }
 
     /// <summary>
@@ -208,7 +212,9 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
       }
       Model.Name = Name;
       Model.Symbol = Symbol;
-      ConversionFactor = ConversionFactor;
+      if ( Model is Common_Journal.JournalModels.Combined.StandardJournal.Current.General.Currency.ForeignCurrency lForeign ) {
+        lForeign.Factor = ConversionFactor;
+      }
       Model.IsDomestic = IsDomestic;
 
       return Model;
