@@ -5,6 +5,7 @@ using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.List
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.General;
 using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.General;
 
@@ -148,8 +149,8 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
       }
 
       /// <summary>
-      /// A null span list leaves the default 24 hours in place; otherwise the list is rebuilt only
-      /// from the stored spans, all marked selected.
+      /// A null span list leaves the default 24 hours in place; otherwise the default 24 hours are
+      /// rebuilt and the stored spans are marked selected.
       /// </summary>
       public sealed override void SetValues(HourFilterDTO pModel)
       {
@@ -157,11 +158,19 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
          {
             return;
          }
-         Spans = new ObservableCollection<HourSpanVM>();
+         InitSpans();
 
          foreach (DayTimeSpan timeSpan in pModel.Spans)
          {
-            AddSpan(new HourSpanVM(timeSpan));
+            HourSpanVM existing = timeSpan == null ? null : Spans.FirstOrDefault(s => s != null && s.Model != null && s.Model.From == timeSpan.From && s.Model.Until == timeSpan.Until);
+            if (existing != null)
+            {
+               existing.IsSelected = true;
+            }
+            else
+            {
+               AddSpan(new HourSpanVM(timeSpan));
+            }
          }
       }
 
@@ -241,14 +250,19 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             var visibleReceipts = receiptListVM.GetVisibleItems();
             foreach (AReceiptVM abstractReceiptVM in visibleReceipts)
             {
+               bool inSelectedSpan = false;
                foreach (HourSpanVM span in Spans)
                {
                   // Compares whole hours only, so a receipt at 14:37 falls within the 14:00 to
-                  // 14:59 span; every span in Spans is tested, whether selected or not.
-                  if (abstractReceiptVM.Model.Header.DateTime.Hour <= span.Model.Until.Hours && abstractReceiptVM.Model.Header.DateTime.Hour >= span.Model.From.Hours)
+                  // 14:59 span; only selected spans are tested.
+                  if (span.IsSelected && abstractReceiptVM.Model.Header.DateTime.Hour <= span.Model.Until.Hours && abstractReceiptVM.Model.Header.DateTime.Hour >= span.Model.From.Hours)
                   {
-                     abstractReceiptVM.VMVisibility = System.Windows.Visibility.Collapsed;
+                     inSelectedSpan = true;
                   }
+               }
+               if (!inSelectedSpan)
+               {
+                  abstractReceiptVM.VMVisibility = System.Windows.Visibility.Collapsed;
                }
             }
          }
