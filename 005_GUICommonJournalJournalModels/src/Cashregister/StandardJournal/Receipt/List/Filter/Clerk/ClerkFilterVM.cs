@@ -137,12 +137,18 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
       }
 
       /// <summary>
-      /// Only replaces Model; the visible properties keep their current values until something else
-      /// sets them.
+      /// Replaces Model and applies its stored values to the visible properties.
       /// </summary>
       public override void SetValues(ClerkFilterDTO pModel)
       {
          Model = pModel;
+         FilterActive = pModel.IsActive;
+         FilterType.SelectedItemChanged -= SelectedFilterTypeChanged;
+         FilterType = new EnumSelectionVM<ClerkFilterType>(pModel.ClerkFilterType);
+         FilterType.SelectedItemChanged += SelectedFilterTypeChanged;
+         SetInputVisibility();
+         ClerkName = pModel.ClerkName ?? "";
+         ClerkNumber = pModel.ClerkNumber;
       }
 
       #endregion
@@ -166,8 +172,8 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
                {
                   case ClerkFilterType.ByName:
                      // Case-insensitive comparison: "Anna" and "ANNA" match; a null clerk name on
-                     // the receipt would throw here.
-                     if (ClerkName.ToLower() != visibleReceiptVM.Model.Header.ClerkInfo.ClerkName.ToLower())
+                     // the receipt is treated as empty.
+                     if (ClerkName.ToLower() != (visibleReceiptVM.Model.Header.ClerkInfo.ClerkName ?? "").ToLower())
                      {
                         visibleReceiptVM.VMVisibility = Visibility.Collapsed;
                      }
