@@ -99,9 +99,13 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             }
             set
             {
-                // A value outside Min to Max becomes Max. It is not moved to the nearest bound.
-                // For example, with Min 100 and Max 250, both 50 and 300 become 250.
-                if (value < Min || value > Max)
+                // A value outside Min to Max is moved to the nearest bound.
+                // For example, with Min 100 and Max 250, 50 becomes 100 and 300 becomes 250.
+                if (value < Min)
+                {
+                    value = Min;
+                }
+                else if (value > Max)
                 {
                     value = Max;
                 }
