@@ -498,10 +498,12 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             if (this.Model == null)            
                 this.Model = new ReceiptList();
             
-            ((List<AReceipt>)this.Model).Clear();
+            var lModelList = (List<AReceipt>)this.Model;
 
             if (Items != null)
             {
+                var lConverted = new List<AReceipt>();
+
                 foreach (var lReceipt in Items)
                 {
                     AReceipt lReceiptModel = null;
@@ -521,7 +523,18 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
                     else
                         throw new NotImplementedException("Receipt conversion not implemented for: " + lReceipt.GetType().Name);
 
-                    ((List<AReceipt>)this.Model).Add(lReceiptModel);
+                    lConverted.Add(lReceiptModel);
+                }
+
+                // Only the receipts of the current page are replaced; receipts on other pages stay.
+                for (int i = 0; i < Items.Count; i++)
+                {
+                    int lIndex = lModelList.IndexOf(Items[i].Model);
+
+                    if (lIndex >= 0)
+                        lModelList[lIndex] = lConverted[i];
+                    else
+                        lModelList.Add(lConverted[i]);
                 }
             }
             return this.Model;
