@@ -103,7 +103,8 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
             Model = pModel;
             CurrencyAmount = Model.ValueForeignCurrency;
-            Currency.ConversionFactor = pModel.Currency.Factor;
+            if (pModel.Currency != null)
+                Currency.ConversionFactor = pModel.Currency.Factor;
             Drawback = Model.DrawbackThisCurrency;
          
             // The drawback row is hidden when there is nothing to return or owe in this currency.
