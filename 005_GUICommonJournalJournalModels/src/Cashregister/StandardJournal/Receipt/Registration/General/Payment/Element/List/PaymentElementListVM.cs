@@ -38,7 +38,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
         #region Members
 
         /// <summary>
-        /// Items are appended to whatever the list already holds, one per model element. A null
+        /// Items the list already holds are replaced by new ones, one per model element. A null
         /// model gives an empty list.
         /// </summary>
         public void SetValues(PaymentElementList pModel)
@@ -47,6 +47,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
                 pModel = new PaymentElementList();
 
             Model = pModel;
+            Clear();
 
             foreach (var element in Model)
             {
