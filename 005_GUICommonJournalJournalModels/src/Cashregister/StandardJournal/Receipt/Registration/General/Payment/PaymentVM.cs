@@ -122,14 +122,19 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
             Model = pModel;
 
-            // With a zero drawback, neither the caption nor the Drawback text is set, so both keep
-            // their earlier values (null on first use).
+            // With a zero drawback, the caption and the Drawback text are both reset to null, as
+            // on first use.
             if (Model.Drawback != 0)
             {
                 SetDrawbackCaption();
                 // The "C" format uses the current culture, so the currency symbol and separators
                 // follow the thread culture rather than the receipt.
                 Drawback = Model.Drawback.ToString("C");
+            }
+            else
+            {
+                DrawBackCaption = null;
+                Drawback = null;
             }
 
             // The sum excludes the drawback, so the change or remainder shows as its own line and
