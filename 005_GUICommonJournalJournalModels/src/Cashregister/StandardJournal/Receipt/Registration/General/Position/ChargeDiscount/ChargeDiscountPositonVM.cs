@@ -6,7 +6,7 @@ using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.Regi
 namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.Registration.General.Position.ChargeDiscount
 {
     /// <summary>
-    /// Surcharge or discount line; its display text is taken from the record.
+    /// Surcharge or discount line; its display text is taken from the record, or generated when the record has none.
     /// </summary>
     public class ChargeDiscountPositonVM : TaxablePositionVM, IConvertableViewModel<ChargeDiscountPosition>
     {
@@ -28,8 +28,8 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
             if (string.IsNullOrEmpty(Model.PositionText))
                 PositionText = GetPositionText();
-
-            PositionText = Model.PositionText;
+            else
+                PositionText = Model.PositionText;
         }
 
         /// <summary>
