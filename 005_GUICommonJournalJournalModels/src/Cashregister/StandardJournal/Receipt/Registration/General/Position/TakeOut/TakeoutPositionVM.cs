@@ -62,6 +62,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             this.SourceTax = GetLoweredTaxrate();
             this.TargetTax = GetAddedTaxrate();
             this.Model = pModel;
+            SetCaption();
         }
 
         public TakeOutPosition ToDataTransferObject()
