@@ -13,13 +13,14 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
     public class SecurityInvoiceVM : DirectRegistrationReceiptVM, IConvertableViewModel<SecurityInvoice>
     {
         /// <summary>
-        /// The constructor only fills the base model through base.SetValues. The hiding Model of
-        /// type SecurityInvoice stays unset until SetValues(SecurityInvoice) is called.
+        /// The constructor fills the base model through base.SetValues and the hiding Model of
+        /// type SecurityInvoice through SetValues(SecurityInvoice).
         /// </summary>
         public SecurityInvoiceVM(DirectRegistrationReceipt pModel,StandardJournalVM pOwner) :base(pModel,pOwner: pOwner)
         {
             SetReceiptCaption("Absicherung Rechnung");
             base.SetValues(pModel);
+            SetValues(pModel as SecurityInvoice);
         }
 
         public new SecurityInvoice Model { get; set; }
