@@ -56,7 +56,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             {
                 if (mDrawer_state == null)
                 {
-                    if (Model.DrawerState != null)
+                    if (Model != null && Model.DrawerState != null)
                     {
                         this.mDrawer_state = new ActualDrawerStateReportVM(Model.DrawerState, this.BelongsToJournal);
                         this.DrawerStateVisibility = Visibility.Visible;
