@@ -19,6 +19,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             // The explicit base call selects the base overload that takes the general counter
             // measure, not the typed SetValues below.
             base.SetValues(pModel);
+            SetValues(pModel as VoidModeCancelMeasure);
             SetMeasureCaption("Void-Modus Buchungen");
         }
 
