@@ -16,6 +16,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             // The explicit base call selects the base overload that takes the general counter
             // measure, not the typed SetValues below.
             base.SetValues(pModel);
+            Model = pModel as TurnoverExclusiveTaxesMeasure;
             Caption = "Netto-Umsatz";
         }
 
