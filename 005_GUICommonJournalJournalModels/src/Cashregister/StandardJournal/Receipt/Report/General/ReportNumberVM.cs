@@ -58,11 +58,11 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
         }
 
         /// <summary>
-        /// Value is cast to decimal for the base class. Model is not set here, so it stays null
-        /// until SetValues is called.
+        /// Value is cast to decimal for the base class. Model is set here to pModel.
         /// </summary>
         public ReportNumberVM(ReportCounter pModel) : base((decimal)pModel.Value, "", false)
         {
+            Model = pModel;
             if (pModel.Value == 0)
             {
                 VMVisibility = Visibility.Collapsed;
