@@ -85,6 +85,9 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal {
 		/// current journal untouched.
 		/// </summary>
 		private void LoadJournalBGWCompleted(object pSender, RunWorkerCompletedEventArgs pE) {
+			if (pE.Error != null || pE.Cancelled) {
+				return;
+			}
 			var journal = pE.Result as StandardJournal;
 			if (journal == null) {
 				return;
