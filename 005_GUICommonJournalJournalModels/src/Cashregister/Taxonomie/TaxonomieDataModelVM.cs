@@ -40,6 +40,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.Taxonomie
         public void SetValues(TaxonomieJournalDataModel pModel)
         {
             Model = pModel;
+            CashpointClosings = null;
         }
 
         public TaxonomieJournalDataModel ToDataTransferObject()
