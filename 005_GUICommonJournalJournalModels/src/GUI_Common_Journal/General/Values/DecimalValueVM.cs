@@ -2,6 +2,7 @@ namespace GUI_Common_Journal.General.Values
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Windows;
     using System.Windows.Media;
 
@@ -64,6 +65,7 @@ namespace GUI_Common_Journal.General.Values
         public DecimalValueVM(DecimalValue pModel, bool pVisualizePositiveNegative = true)
         {
             SetValues(pModel);
+            MaxPrecision = pModel.Precision;
             // Runs after SetValues so the visibility is set even though SetValues already reset
             // the sign.
             VisualizeNegativePositive = pVisualizePositiveNegative;
@@ -100,6 +102,7 @@ namespace GUI_Common_Journal.General.Values
         {
             var model = new DecimalValue(pValue);
             SetValues(model);
+            MaxPrecision = model.Precision;
             VisualizeNegativePositive = pVisualizePositiveNegative;
         }
 
@@ -263,12 +266,12 @@ namespace GUI_Common_Journal.General.Values
                 return pValue;
             }
 
-            // Separators are not counted as digits; with MaxDigits 4, "12345" becomes "123", one
-            // character shorter than the limit, and the cut counts the separators that remain.
+            // Separators are not counted as digits; with MaxDigits 4, "12345" becomes "1234", and
+            // only the excess characters are cut from the end.
             if (FilterAllowedChars(pValue, true).Length > MaxDigits)
             {
-                // With MaxDigits 1 this takes zero characters and returns an empty string.
-                return pValue.Substring(0, MaxDigits - 1);
+                // Removes as many trailing characters as there are digits over the limit.
+                return pValue.Substring(0, pValue.Length - (FilterAllowedChars(pValue, true).Length - MaxDigits));
             }
 
             return pValue;
@@ -375,9 +378,8 @@ namespace GUI_Common_Journal.General.Values
         /// <returns></returns>
         protected decimal GetValueAsDecimal()
         {
-            // Parses with the current culture, so whether "." or "," is the decimal separator
-            // depends on that culture; more than one separator throws.
-            return Decimal.Parse(ValueAsString);
+            // Both "." and "," are read as the decimal separator; more than one separator throws.
+            return Decimal.Parse(ValueAsString.Replace(",", "."), CultureInfo.InvariantCulture);
         }
 
         /// <summary>
