@@ -98,7 +98,9 @@ namespace GUI_Common_Journal.Helper.DataLoader.General.Result {
         /// </summary>
         private void JournalExtractionCompletedHandler(object pSender, RunWorkerCompletedEventArgs pE) {
             Common_Journal.JournalModels.General.DataModel.CashregisterJournalList lList =
-                                  pE.Result as Common_Journal.JournalModels.General.DataModel.CashregisterJournalList;
+                                  pE.Error == null
+                                  ? pE.Result as Common_Journal.JournalModels.General.DataModel.CashregisterJournalList
+                                  : null;
 
             Add(lList);
             Owner.IsEnabled = true;
