@@ -14,8 +14,10 @@ namespace GUI_Common_Journal.Status.SystemInformation
     /// </summary>
     private void InitializeRefreshTimeTicker()
     {
-      mTickTimer = new DispatcherTimer();
-      mTickTimer.Tick += ( (b, e) => { TimerTickHandler ();} );
+      DispatcherTimer timer = new DispatcherTimer();
+      WeakReference weakSelf = new WeakReference(this);
+      mTickTimer = timer;
+      mTickTimer.Tick += ( (b, e) => { APerformanceInfoVM self = weakSelf.Target as APerformanceInfoVM; if (self != null) self.TimerTickHandler(); else timer.Stop(); } );
       mTickTimer.Interval = new TimeSpan ( hours: 0, minutes: 0, seconds: 2 );
       mTickTimer.Start();
     }
