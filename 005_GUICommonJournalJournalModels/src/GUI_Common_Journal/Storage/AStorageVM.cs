@@ -147,8 +147,8 @@ namespace GUI_Common_Journal.Storage
             get
             {
                 // The getter lazily creates an empty list and wires its count event. A list
-                // assigned through the setter is not wired, so AnyDataFound only follows the
-                // lazily created list.
+                // assigned through the setter is wired there as well, so AnyDataFound follows
+                // the current list.
                 if (mResult == null)
                 {
                     mResult = new AJournalDataModelListVM();
@@ -158,7 +158,16 @@ namespace GUI_Common_Journal.Storage
             }
             set
             {
+                if (mResult != null)
+                {
+                    mResult.ItemCountChanged -= ResultCountChangedHandler;
+                }
                 mResult = value;
+                if (mResult != null)
+                {
+                    mResult.ItemCountChanged += ResultCountChangedHandler;
+                }
+                ResultCountChangedHandler(this, null);
                 ThrowPropertyChangedEvent("Result");
             }
         }
@@ -240,12 +249,17 @@ namespace GUI_Common_Journal.Storage
                 return;
             }
 
-            // On error, no ScanDataCompleted is raised and ReportProcessEnded is not called.
-            // StorageListVM listeners therefore do not re-enable on failure.
+            // On error, the process is still reported ended and ScanDataCompleted is raised
+            // without a result, so StorageListVM listeners re-enable on failure.
             if (pE.Result is Exception)
             {
                 Exception e = pE.Result as Exception;
                 System.Windows.MessageBox.Show("An error occurs: " + e.Message);
+                OnScanDataCompleted(this, new ScanDataCompletedEventArgs(null));
+                if (Model != null)
+                {
+                    Model.ReportProcessEnded();
+                }
                 return;
             }
             

@@ -197,8 +197,8 @@ namespace GUI_Common_Journal.Storage
             {
                 OnSingeResultAvailable(this, new SingleResultAvailableEventArgs(pArgs.Result, pSender as AStorageVM));
             }
-            // Re-enabled only through ScanDataCompleted, which is not raised when a scan fails.
-            // After an error the list stays disabled.
+            // Re-enabled through ScanDataCompleted, which a failed scan raises as well, without a
+            // result.
             SetEnabled(true);
             OnScanningComplete(this, null);
         }
