@@ -132,11 +132,15 @@ namespace GUI_Common_Journal.Storage.LocalFileSystem.GenericLocalStorage
 
         private void LoadingWorkerCompleted(object pSender, RunWorkerCompletedEventArgs pE)
         {
-            AJournalDataModel journalModel = pE.Result as AJournalDataModel;
-            // A result that is not a journal model ends here, so Status stays visible and
-            // IsEnabled stays false.
+            AJournalDataModel journalModel = pE.Error == null ? pE.Result as AJournalDataModel : null;
+            // An error or a result that is not a journal model ends here, after hiding Status
+            // and enabling the view again.
             if (journalModel == null) //nothing to do
+            {
+                Status.SetInvisible();
+                IsEnabled = true;
                 return;
+            }
 
             try
             {
