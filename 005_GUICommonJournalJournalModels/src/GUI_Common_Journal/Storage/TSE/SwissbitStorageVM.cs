@@ -145,8 +145,8 @@ namespace GUI_Common_Journal.Storage.TSE
                 QuickConnectTse.SetInvisible();
             }
 
-            // Passes the current SecurityData field, which this class only sets through its
-            // setter; a connection attempt does not fill it.
+            // Exports the device data into SecurityData through its setter before passing it on.
+            SecurityData = ExportSecurityDataToMemory();
             OnSecurityDataLoaded(this, new SecurityDataLoadedEventArgs(SecurityData, TSE));
         }
 
