@@ -77,6 +77,11 @@ namespace GUI_Common_Journal.JournalModels.P1P2Based.Element.Record
             str = str.Replace("0x", "");
             str = str.ToUpper();
 
+            if (str.Length % 2 != 0)
+            {
+                str = "0" + str;
+            }
+
             byte[] bytes = StringToByteArray(str);
 
             if (bytes.Length > 0)
