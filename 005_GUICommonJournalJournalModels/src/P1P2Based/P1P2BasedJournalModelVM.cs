@@ -260,7 +260,10 @@ namespace GUI_Common_Journal.JournalModels.P1P2Based
         {
             // When the worker is started from the UI thread, RunWorkerCompleted runs on that
             // thread, so the record list is built there after Interprete has finished.
-            InitRecordList();
+            if (pE.Error == null)
+            {
+                InitRecordList();
+            }
 
             IsEnabled = true;
         }
@@ -295,6 +298,10 @@ namespace GUI_Common_Journal.JournalModels.P1P2Based
 
             // BackgroundWorker throws InvalidOperationException if it is started again while it is
             // still busy.
+            if (LoadWorker.IsBusy)
+            {
+                return;
+            }
             LoadWorker.RunWorkerAsync(dtp);
         }
 
@@ -324,7 +331,7 @@ namespace GUI_Common_Journal.JournalModels.P1P2Based
 
         private bool LoadDataCommandCanExecute(object pObj)
         {
-            return true;
+            return !LoadWorker.IsBusy;
         }
 
         #endregion
