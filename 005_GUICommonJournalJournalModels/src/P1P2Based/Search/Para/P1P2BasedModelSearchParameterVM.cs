@@ -53,11 +53,15 @@ namespace GUI_Common_Journal.JournalModels.P1P2Based.Search.Para
         public P1P2BasedSearchParameter Model { get; set; }
 
         /// <summary>
-        /// Passes pModel to the base only; Model and Classification keep their current values.
+        /// Passes pModel to the base and copies its classification, if any; Model keeps its current value.
         /// </summary>
         public void SetValues(P1P2BasedSearchParameter pModel)
         {
             base.SetValues(pModel);
+            if (pModel != null && pModel.Classification != null)
+            {
+                Classification.SetValues(pModel.Classification);
+            }
         }
 
         public P1P2BasedSearchParameter ToDataTransferObject()
