@@ -191,9 +191,9 @@ namespace GUI_Common_Journal.JournalModels.Security.List
             {
                 return;
             }
-            // Serial text here comes from ToString rather than the hexadecimal form used in
+            // Serial text here uses the same hexadecimal form as in
             // SelectSecurityByLogMessageLink.
-            var tsevm = GetBySerial(pLinkTSESerial.ToString());
+            var tsevm = GetBySerial(pLinkTSESerial.ToHexadecimalString());
             if (tsevm != null)
             {
                 tsevm.SetVisible(true);
