@@ -356,6 +356,8 @@ namespace GUI_Common_Journal.JournalModels.Security.VerificationTextComparer
             // message fetched by signature counter.
             LogMessage lm = new LogMessage(OriginalLogMessageText);
             OriginalLogMessage = new LogMessageVM(lm);
+            HighlightImportantBytes();
+            CreateDifference();
         }
 
         /// <summary>
