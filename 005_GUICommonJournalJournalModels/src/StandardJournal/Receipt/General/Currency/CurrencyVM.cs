@@ -20,8 +20,8 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.General.Curre
             SetValues(pModel);
             SetVisibilities();
 
-            // Reads Model.IsDomestic rather than the IsDomestic property, which SetValues does not
-            // fill. Hidden keeps the layout space, unlike Collapsed.
+            // Reads Model.IsDomestic, which SetValues also copies into the IsDomestic
+            // property. Hidden keeps the layout space, unlike Collapsed.
             if (Model.IsDomestic)
             {
                 ConversionFactorCanBeSetVisibility = System.Windows.Visibility.Hidden;
@@ -122,8 +122,8 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.General.Curre
         #region Methods
 
         /// <summary>
-        /// A null model is replaced by a new Currency. Only Name and Symbol are copied, so
-        /// IsDomestic and ConversionFactor keep their current values.
+        /// A null model is replaced by a new Currency. Only Name, Symbol and IsDomestic are copied, so
+        /// ConversionFactor keeps its current value.
         /// </summary>
         public void SetValues(Common_Journal.JournalModels.StandardJournal.Current.General.Currency.General.Currency pModel)
         {
@@ -136,6 +136,7 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.General.Curre
 
             Name = pModel.Name;
             Symbol = pModel.Symbol;
+            IsDomestic = pModel.IsDomestic;
         }
 
         /// <summary>
