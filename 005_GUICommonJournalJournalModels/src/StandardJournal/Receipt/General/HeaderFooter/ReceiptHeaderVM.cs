@@ -196,7 +196,14 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.General.Heade
         {
             if (Notes != null)
             {
-                Notes.SetInvisible();
+                if (pVisible && Notes.AnyItemsExist)
+                {
+                    Notes.SetVisible(true);
+                }
+                else
+                {
+                    Notes.SetInvisible();
+                }
             }
         }
     }
