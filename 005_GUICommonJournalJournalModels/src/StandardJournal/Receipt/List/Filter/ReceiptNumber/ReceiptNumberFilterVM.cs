@@ -64,9 +64,13 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.List.Filter.R
       }
       set
       {
-        // An out-of-range From is set to Max, not to the nearer bound. For example, with Min 10
-        // and Max 50, From = 5 becomes 50.
-        if(value < Min || value > Max)
+        // An out-of-range From is set to the nearer bound. For example, with Min 10
+        // and Max 50, From = 5 becomes 10.
+        if(value < Min)
+        {
+          value = Min;
+        }
+        else if(value > Max)
         {
           value = Max;
         }
