@@ -17,6 +17,13 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.List.Filter.W
     public ReceiptListFilterVM Owner { get; set; }
     public WeekdayFilterVM(WeekdayFilterDTO pDto) : base(pDto)
     {
+      AddWeekDay(DayOfWeek.Monday);
+      AddWeekDay(DayOfWeek.Tuesday);
+      AddWeekDay(DayOfWeek.Wednesday);
+      AddWeekDay(DayOfWeek.Thursday);
+      AddWeekDay(DayOfWeek.Friday);
+      AddWeekDay(DayOfWeek.Saturday);
+      AddWeekDay(DayOfWeek.Sunday);
       SetValues(pDto);
     }
     
