@@ -72,7 +72,7 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.Registration.
             // value stays null when no matching rate exists or the list is missing.
             this.SourceTax = this.GetLoweredTaxrate();
             this.TargetTax = this.GetAddedTaxrate();
-            
+            this.SetCaption();
 
             this.Model = pModel;
         }
