@@ -94,12 +94,13 @@ namespace GUI_Common_Journal.JournalModels.Taxonomie.CashpointClosing.Head.Compa
             // instance to write into.
             if( pModel == null ) {
                 pModel = new Adress();
+                pModel.CountryCodeAsEnum = global::Common_Journal.General.ISO.CountryCode.AT;
             }
             this.Model = pModel;
             this.Street = this.Model.Street;
             this.PostalCode = this.Model.PostalCode;
             this.City = this.Model.City;
-            this.CountryCode.SelectItem( global::Common_Journal.General.ISO.CountryCode.AT, false );
+            this.CountryCode.SelectItem( this.Model.CountryCodeAsEnum, false );
         }
 
         /// <summary>
