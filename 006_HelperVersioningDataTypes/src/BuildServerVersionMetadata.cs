@@ -108,9 +108,8 @@ namespace Helper_Versioning.DataTypes
         }
 
         /// <summary>
-        /// Copies only the listed fields. Releases, IsOnline, VersionIdentifier, Source and
-        /// ReleaseNotes keep their current values. A null model resets the listed fields to the
-        /// defaults of a new instance.
+        /// Copies only the listed fields. Source keeps its current value. A null model resets the
+        /// listed fields to the defaults of a new instance.
         /// </summary>
         private void SetValues(BuildServerVersionMetadata pModel)
         {
@@ -125,6 +124,10 @@ namespace Helper_Versioning.DataTypes
             ReleaseStadium = pModel.ReleaseStadium;
             UpdateType = pModel.UpdateType;
             ApplicationName = pModel.ApplicationName;
+            Releases = pModel.Releases;
+            IsOnline = pModel.IsOnline;
+            VersionIdentifier = pModel.VersionIdentifier;
+            ReleaseNotes = pModel.ReleaseNotes;
         }
 
         public override string ToString()
