@@ -33,7 +33,7 @@ namespace Helper_Versioning.DataTypes
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(pFile.FullName, FileMode.Open);
+                fileStream = new FileStream(pFile.FullName, FileMode.Open, FileAccess.Read);
                 T obj = (T) Serializer.Deserialize(fileStream);
                 return obj;
             }
