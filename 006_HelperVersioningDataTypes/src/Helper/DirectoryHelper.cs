@@ -53,7 +53,7 @@ namespace Helper_Versioning.DataTypes.Helper
             List<string> dirsToCopyFinal = new List<string>();
             foreach(string dirToCopy in dirsToCopy)
             {
-                // Subfolder paths are lower-cased, and that lower-cased path is used for the
+                // Subfolder paths are lower-cased only for comparison; the original path is used for the
                 // recursive copy. Excluded names are compared case-insensitively against the full
                 // path.
                 string pTest = dirToCopy.ToLower();
@@ -81,12 +81,12 @@ namespace Helper_Versioning.DataTypes.Helper
                     }
                     if(!isExcluded)
                     {
-                        dirsToCopyFinal.Add(pTest);
+                        dirsToCopyFinal.Add(dirToCopy);
                     }
                 }
                 else
                 {
-                    dirsToCopyFinal.Add(pTest);
+                    dirsToCopyFinal.Add(dirToCopy);
                 }
             }
             // Forward slashes are turned into backslashes before the last segment is cut off. The
