@@ -63,7 +63,7 @@ namespace Helper_Versioning.DataTypes.SoftwareRelease
         }
 
         /// <summary>
-        /// Copies only Name, ExecuteableFile and ReleaseRootPath. ProductVariant is not copied. A
+        /// Copies Name, ExecuteableFile, ReleaseRootPath and ProductVariant. A
         /// null DTO, which is what a failed read returns, throws NullReferenceException.
         /// </summary>
         private void SetValues(Release pReleaseDTO)
@@ -71,6 +71,7 @@ namespace Helper_Versioning.DataTypes.SoftwareRelease
             Name = pReleaseDTO.Name;
             ExecuteableFile = pReleaseDTO.ExecuteableFile;
             ReleaseRootPath = pReleaseDTO.ReleaseRootPath;
+            ProductVariant = pReleaseDTO.ProductVariant;
         }
 
         public void LoadFromMetadata()
