@@ -71,8 +71,9 @@ namespace DALNETEC_CommandLine
                     cashregisterDatafromSecurityData.AddRange(securityDataCasregisterJournal);
                 }              
 
-                //load cashregisterdata
-                cashregisterDatafromSecurityData.AddRange(LoadCashregisterData(pPara));
+                //load cashregisterdata (the extraction above already read the whole working directory)
+                if (securityData == null || securityData.Count == 0)
+                    cashregisterDatafromSecurityData.AddRange(LoadCashregisterData(pPara));
 
                 //integrate to DALNETEC
                 IntegrateToDALNETEC(pPara.IntegrationParameter, cashregisterDatafromSecurityData, securityData);
@@ -165,8 +166,7 @@ namespace DALNETEC_CommandLine
 
         /// <summary>
         /// Each security-data result extracts its journal into the same working directory, which is
-        /// then loaded in full. With more than one result, files from earlier ones get loaded again
-        /// and may show up twice.
+        /// then loaded in full once, after all results have been extracted.
         /// </summary>
         private static CashregisterDataResultList ExtractCashregisterData(SecurityDataResultList securityData, DirectoryInfo pWorkingDir)
         {
@@ -178,6 +178,7 @@ namespace DALNETEC_CommandLine
                 foreach (ASecurityDataResult securityDataResult in securityData)
                 {
                     securityDataResult.TarContainer.ExtractCashregisterJournal(pWorkingDir.FullName);
+                }
                     CashregisterDataLoaderParameter cashregisterDataPara = new CashregisterDataLoaderParameter();
                     cashregisterDataPara.StoragesToLoadFrom = new StorageList() {
                     
@@ -187,7 +188,6 @@ namespace DALNETEC_CommandLine
                     CashregisterDataResultList cashregisterDataFromDirectory = ServiceFactory.Instance.CashregisterJournalDataLoaderService.LoadCashregisterData(cashregisterDataPara);
 
                     cashregisterDataFromSecurityData.AddRange(cashregisterDataFromDirectory);
-                }
             }
 
             if (cashregisterDataFromSecurityData.Count > 0)
