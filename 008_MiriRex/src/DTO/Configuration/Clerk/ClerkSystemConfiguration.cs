@@ -25,13 +25,13 @@ namespace MiriRex.DTO.Configuration.Clerk
                 return;
             }
 
-            // Only these five switches are copied. SecurityCodeCompulsory stays at 0 in the copy
-            // whatever the source holds.
+            // All six switches are copied.
             ClerkChangeSetting = pOther.ClerkChangeSetting;
             ClerkSystemActivity = pOther.ClerkSystemActivity;
             ClerkEntryType = pOther.ClerkEntryType;
             LoginEachTransaction = pOther.LoginEachTransaction;
             AutoSignOff = pOther.AutoSignOff;
+            SecurityCodeCompulsory = pOther.SecurityCodeCompulsory;
         }
 
         public int ClerkSystemActivityAsInt { get; set; }
