@@ -27,6 +27,7 @@ namespace MiriRex.DTO.Configuration
             ClerkID = pClerkDTO.ClerkID;
             Name = pClerkDTO.Name;
             ClerkType = pClerkDTO.ClerkType;
+            ClerkType2 = pClerkDTO.ClerkType2;
             Pin = pClerkDTO.Pin;
             ID = pClerkDTO.ID;
             
@@ -37,6 +38,9 @@ namespace MiriRex.DTO.Configuration
             PlusMinusTwo = pClerkDTO.PlusMinusTwo;
             ConditionClear = pClerkDTO.ConditionClear;
             Void = pClerkDTO.Void;
+            Return = pClerkDTO.Return;
+            PercentOne = pClerkDTO.PercentOne;
+            PercentTwo = pClerkDTO.PercentTwo;
             NegativeEntry = pClerkDTO.NegativeEntry;
             TaxExemption = pClerkDTO.TaxExemption;
             Po = pClerkDTO.Po;
