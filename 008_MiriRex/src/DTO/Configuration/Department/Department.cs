@@ -338,13 +338,42 @@ namespace MiriRex.DTO.Configuration.Department
 
             for (int i = 0; i < Departments.Count; i++)
             {
-                if (!Departments[i].Equals(pOther.Departments[i]))
+                if (!DepartmentsEqual(Departments[i], pOther.Departments[i]))
                 {
                     return false;
                 }
             }
 
             return true;
+        }
+
+        private static bool DepartmentsEqual(Department pA, Department pB)
+        {
+            if (ReferenceEquals(pA, pB)) return true;
+            if (pA == null || pB == null) return false;
+
+            return pA.DepartmentID == pB.DepartmentID
+                && pA.Name == pB.Name
+                && pA.NormalSingleAsInt == pB.NormalSingleAsInt
+                && pA.PositiveNegativeAsInt == pB.PositiveNegativeAsInt
+                && TaxratesEqual(pA.Taxrate, pB.Taxrate)
+                && TaxratesEqual(pA.TakeOutTaxrate, pB.TakeOutTaxrate)
+                && pA.Price == pB.Price
+                && pA.HashAsInt == pB.HashAsInt
+                && pA.DepartmentGroupID == pB.DepartmentGroupID
+                && pA.HaloAsInt == pB.HaloAsInt
+                && pA.LaloAsInt == pB.LaloAsInt;
+        }
+
+        private static bool TaxratesEqual(System.TaxConfig.TaxRate pA, System.TaxConfig.TaxRate pB)
+        {
+            if (ReferenceEquals(pA, pB)) return true;
+            if (pA == null || pB == null) return false;
+
+            return pA.TaxID == pB.TaxID
+                && pA.Rate == pB.Rate
+                && pA.RateAsDouble == pB.RateAsDouble
+                && pA.TaxClassification == pB.TaxClassification;
         }
         #endregion
 
