@@ -53,18 +53,23 @@ namespace MiriRex.DTO.Configuration.Logo
         public ECRLogoDTO FooterLogo { get; set; }
 
         /// <summary>
-        /// The cast throws InvalidCastException for objects of other types.
+        /// Objects of other types are not equal.
         /// </summary>
         public override bool Equals(object pObj)
         {
-            return Equals((ECRLogoConfigurationDTO)pObj);
+            return Equals(pObj as ECRLogoConfigurationDTO);
         }
 
         /// <summary>
-        /// A null argument or a null HeaderLogo throws.
+        /// A null argument is not equal.
         /// </summary>
         public bool Equals(ECRLogoConfigurationDTO pOther)
         {
+            if (ReferenceEquals(pOther, null))
+            {
+                return false;
+            }
+
             if(ConfigurationName != pOther.ConfigurationName)
             {
                 return false;
@@ -80,7 +85,7 @@ namespace MiriRex.DTO.Configuration.Logo
                 return false;
             }
 
-            if(HeaderLogo.Equals(pOther.HeaderLogo) == false)
+            if(HeaderLogo == null ? pOther.HeaderLogo != null : HeaderLogo.Equals(pOther.HeaderLogo) == false)
             {
                 return false;
             }
