@@ -40,9 +40,10 @@ namespace MiriRex.DTO.Configuration.Logo
 
             Filename = pFilename;
    
-            var wBitmap = new Bitmap(pFilename);
-
-            AsByteArray = ImageHelper.ConvertBitmapToByteArray(wBitmap);
+            using (var wBitmap = new Bitmap(pFilename))
+            {
+                AsByteArray = ImageHelper.ConvertBitmapToByteArray(wBitmap);
+            }
         }
 
         public ECRLogoDTO()
@@ -51,11 +52,17 @@ namespace MiriRex.DTO.Configuration.Logo
         }
 
         /// <summary>
-        /// The cast throws InvalidCastException for objects of other types.
+        /// Returns false for null and for objects of other types.
         /// </summary>
         public override bool Equals(object pObj)
         {
-            return Equals((ECRLogoDTO)pObj);
+            var wOther = pObj as ECRLogoDTO;
+            return wOther != null && Equals(wOther);
+        }
+
+        public override int GetHashCode()
+        {
+            return ID.GetHashCode() ^ (Filename == null ? 0 : Filename.GetHashCode());
         }
 
         /// <summary>
