@@ -58,8 +58,12 @@ namespace MiriRex.DTO.Configuration.Plu
 
             Halo = pOther.Halo;
             BonOutputLocation = pOther.BonOutputLocation;
-            // PluType, BelongsToConfigurationID and both tax rates are not copied, so the copy has
-            // 0 and null for them.
+            // PluType, BelongsToConfigurationID and both tax rates are copied too; the tax rates
+            // by reference.
+            PluType = pOther.PluType;
+            this.BelongsToConfigurationID = pOther.BelongsToConfigurationID;
+            this.TakeOutTaxrate = pOther.TakeOutTaxrate;
+            this.StandardTaxrate = pOther.StandardTaxrate;
             BonOutputLocation1280 = pOther.BonOutputLocation1280;
             OrderCount = pOther.OrderCount;
             OrderRec = pOther.OrderRec;
