@@ -34,10 +34,10 @@ namespace MiriRex.DTO.Configuration.System
             NonAdressNumberLimit = pDto.NonAdressNumberLimit;
             PostTender = pDto.PostTender;
             PluPrintOnOrder = pDto.PluPrintOnOrder;
+            OrderOut = pDto.OrderOut;
             OrderRecWoTable = pDto.OrderRecWoTable;
             ScaleWeightType = pDto.ScaleWeightType;
-            // ManualWeight is copied, but OrderOut is not; a copy always has OrderOutAsInt at 0
-            // whatever the source holds.
+            // ManualWeight and OrderOut are both copied from the source.
             ManualWeight = pDto.ManualWeight;
             TaxSymbolDisplay = pDto.TaxSymbolDisplay;
             PageShift = pDto.PageShift;
@@ -251,7 +251,7 @@ namespace MiriRex.DTO.Configuration.System
         /// </summary>
         public RealTimeTransactionEnd OrderOut
         {
-            // This value is never copied by the copy constructor.
+            // This value is copied by the copy constructor.
             get { return (RealTimeTransactionEnd)OrderOutAsInt; }
             set { OrderOutAsInt = (int)value; }
         }
