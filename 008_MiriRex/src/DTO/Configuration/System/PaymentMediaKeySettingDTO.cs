@@ -20,6 +20,7 @@ namespace MiriRex.DTO.Configuration.System
         /// </summary>
         public PaymentMediaKeySettingDTO(PaymentMediaKeySettingDTO pPaymentMediaKeySettingDTO): this()
         {
+            Type = pPaymentMediaKeySettingDTO.Type;
             Name = pPaymentMediaKeySettingDTO.Name;
 
             Drawer = pPaymentMediaKeySettingDTO.Drawer;
