@@ -79,17 +79,18 @@ namespace MiriRex.DTO.ConfigurationTypes
                 return false;
             }
 
-            // Throws if either Departments list is null, even though the copy constructor and
-            // ToString allow a null list.
-            if (Departments.Count != pOther.Departments.Count)
+            // A null Departments list counts as empty, as in the copy constructor and ToString.
+            var fDepartments = Departments ?? new List<DepartmentDTO>();
+            var fOtherDepartments = pOther.Departments ?? new List<DepartmentDTO>();
+            if (fDepartments.Count != fOtherDepartments.Count)
             {
                 return false;
             }
 
             // Compares by position, so the same departments in another order count as different.
-            for (int index = 0; index < Departments.Count; index++)
+            for (int index = 0; index < fDepartments.Count; index++)
             {
-                if (!Departments[index].Equals(pOther.Departments[index]))
+                if (!fDepartments[index].Equals(fOtherDepartments[index]))
                 {
                     return false;
                 }
