@@ -12,7 +12,7 @@ namespace MiriRex.DTO.ConfigurationTypes
         }
 
         /// <summary>
-        /// A null source leaves all members at defaults. FooterLogo is not copied and stays null.
+        /// A null source leaves all members at defaults. FooterLogo is copied when set.
         /// </summary>
         public ECRLogoConfigurationDTO(ECRLogoConfigurationDTO pLogoConfiguration)
         {
@@ -26,6 +26,7 @@ namespace MiriRex.DTO.ConfigurationTypes
             ID = pLogoConfiguration.ID;
             // A new ECRLogoDTO is always built, even when the source header is null.
             HeaderLogo = new ECRLogoDTO(pLogoConfiguration.HeaderLogo);
+            FooterLogo = pLogoConfiguration.FooterLogo == null ? null : new ECRLogoDTO(pLogoConfiguration.FooterLogo);
         }
 
         /// <summary>
@@ -76,8 +77,8 @@ namespace MiriRex.DTO.ConfigurationTypes
                 return false;
             }
 
-            // Throws when this HeaderLogo is null.
-            if (!HeaderLogo.Equals(pOther.HeaderLogo))
+            // Two null header logos count as equal.
+            if (!object.Equals(HeaderLogo, pOther.HeaderLogo))
             {
                 return false;
             }
