@@ -114,9 +114,14 @@ namespace MiriRex.DTO.ConfigurationTypes
                 return false;
             }
 
-            // DecimalPointSymbol is not compared, so two settings that differ only in it count as
+            // DecimalPointSymbol is compared too, so two settings that differ only in it are not
             // equal.
             if (DecimalPointPosition != pOther.DecimalPointPosition)
+            {
+                return false;
+            }
+
+            if (DecimalPointSymbol != pOther.DecimalPointSymbol)
             {
                 return false;
             }
