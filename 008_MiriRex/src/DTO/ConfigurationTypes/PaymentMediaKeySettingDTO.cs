@@ -23,6 +23,7 @@ namespace MiriRex.DTO.ConfigurationTypes
         {
             // Copies each switch through its enum property, which writes the same int back into
             // the matching backing field.
+            this.Type = pPaymentMediaKeySettingDTO.Type;
             this.Name = pPaymentMediaKeySettingDTO.Name;
             this.Drawer = pPaymentMediaKeySettingDTO.Drawer;
             this.OverTender = pPaymentMediaKeySettingDTO.OverTender;
