@@ -45,8 +45,8 @@ namespace MiriRex.DTO.ConfigurationTypes
             // AllClerkGrandTotalOutput here is the plain integer property, not the enum view
             // AllClerkGranTotalOutput, so the raw stored value is copied directly.
             AllClerkGrandTotalOutput = pReportOptions.AllClerkGrandTotalOutput;
-            // The copy constructor assigns only the properties listed here; AllPluGranTotalOutput
-            // is not among them and stays 0 in a copy.
+            // The copy constructor assigns only the properties listed here.
+            AllPluGranTotalOutput = pReportOptions.AllPluGranTotalOutput;
             AllDepartmentGranTotalOutput = pReportOptions.AllDepartmentGranTotalOutput;
             AllTrainingClerkGranTotalOutput = pReportOptions.AllTrainingClerkGranTotalOutput;
             AllTrainingClerkOutput = pReportOptions.AllTrainingClerkOutput;
@@ -304,8 +304,7 @@ namespace MiriRex.DTO.ConfigurationTypes
         /// </summary>
         public ECRConfigurationSwitches.PrintOutputLocation AllPluGranTotalOutput
         {
-            // Nothing in this class copies AllPluGrandTotalOutputAsInt, so a copy holds 0 for this
-            // output location.
+            // The copy constructor copies AllPluGrandTotalOutputAsInt through this enum property.
             get { return (ECRConfigurationSwitches.PrintOutputLocation)AllPluGrandTotalOutputAsInt; }
             set { AllPluGrandTotalOutputAsInt = (int)value; }
         }
