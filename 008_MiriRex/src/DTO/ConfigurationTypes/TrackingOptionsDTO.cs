@@ -35,7 +35,8 @@ namespace MiriRex.DTO.ConfigurationTypes
             TableNumberCompulsory = pDto.TableNumberCompulsory;
             GuestNumberCompulsory = pDto.GuestNumberCompulsory;
             SecondTableCompulsory = pDto.SecondTableCompulsory;
-            // NbReceiptPrint is not copied, so in a copy it stays 0 whatever the source holds.
+            // NbReceiptPrint is copied like the other switches.
+            NbReceiptPrint = pDto.NbReceiptPrint;
             PayChange = pDto.PayChange;
 
             TableAutoInc = pDto.TableAutoInc;
