@@ -132,10 +132,9 @@ namespace MiriRex.Helper {
             var listFileInfo  = new List<FileInfo>();
             try {
                 Log.Info("trying to copy directory recursively");
-                // AllDirectories already returns every nested folder, and the loop below copies
-                // each one recursively as well. Deeper folders are therefore visited more than
-                // once, and the result list can hold the same file several times.
-                String[] directories = Directory.GetDirectories(pDirCopySource, "*.*", SearchOption.AllDirectories);
+                // Only the direct subfolders are listed here. The loop below copies each one
+                // recursively, which handles the deeper levels.
+                String[] directories = Directory.GetDirectories(pDirCopySource, "*.*", SearchOption.TopDirectoryOnly);
                 List<string> includedDirectories = new List<string>();
                 foreach (String dirToCopy in directories) {
                     // The paths are lowercased before they are copied, so target folder names come
