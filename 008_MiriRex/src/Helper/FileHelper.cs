@@ -217,7 +217,7 @@ namespace MiriRex.Helper
 					lret += pLines;
 				}
 
-				var lstw = new StreamWriter(pFilename);
+				var lstw = new StreamWriter(pFilename, false, Encoding.Default);
 
 				lstw.Write(lret);
 
@@ -317,8 +317,8 @@ namespace MiriRex.Helper
 			var lTempName = "";
 			foreach (var lFilename in lFilenames)
 			{
-				lTempName = pFile.Name.Replace(pFile.Extension, "") + "_" + lNumberOfConflictingFiles.ToString() + pFile.Extension;
-				if (lFilename == pFile.Name)
+				lTempName = Path.Combine(lDirectory.FullName, pFile.Name.Replace(pFile.Extension, "") + "_" + lNumberOfConflictingFiles.ToString() + pFile.Extension);
+				if (Path.GetFileName(lFilename) == pFile.Name)
 				{
 					lNumberOfConflictingFiles++;
 				}
@@ -327,6 +327,11 @@ namespace MiriRex.Helper
 			if (string.IsNullOrEmpty(lTempName))
 			{
 				return pFile;
+			}
+			while (File.Exists(lTempName))
+			{
+				lNumberOfConflictingFiles++;
+				lTempName = Path.Combine(lDirectory.FullName, pFile.Name.Replace(pFile.Extension, "") + "_" + lNumberOfConflictingFiles.ToString() + pFile.Extension);
 			}
 			return new FileInfo(lTempName);
 		}
