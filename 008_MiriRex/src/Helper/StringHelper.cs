@@ -36,7 +36,7 @@ namespace MiriRex.Helper
                     }
                     tempString += pString[i].ToString();
                 }
-                temp[temp.Length - 1] = tempString;
+                if (temp.Length > 0) temp[temp.Length - 1] = tempString;
                 return temp;
             }
             catch (Exception ex)
