@@ -116,7 +116,7 @@ namespace DALNETEC_ComWrapper
             // daily report, copy count. Quotes are removed from the folder so they cannot end the
             // surrounding quotes early. The extension is not quoted, so it must not contain
             // spaces.
-            string arguments = pComportNumber.ToString() + " " + pBaudRate.ToString() + " " + communicationMode.ToString() + " " + "\"" + StripQuotes(directory) + "\"" + " " +
+            string arguments = pComportNumber.ToString() + " " + pBaudRate.ToString() + " " + communicationMode.ToString() + " " + "\"" + EscapeTrailingBackslashes(StripQuotes(directory)) + "\"" + " " +
                 pFilenumber.ToString() + " " + StripQuotes(Extension) + " " +
                 reportFlag.ToString() + " " + removeNegativeReceiptFlag.ToString() + " " +
                 dailyReport.ToString() + " " + copyCount.ToString();
@@ -212,6 +212,14 @@ namespace DALNETEC_ComWrapper
             // A timed-out upload raises TimeoutException naming the file type.
             if (!process.WaitForExit(TimeOutMilliseconds))
             {
+                try
+                {
+                    process.Kill();
+                }
+                catch (System.Exception e)
+                {
+                    Log.Warn(e);
+                }
                 throw new TimeoutException(("Sending of file " + Filenumber2FileType(pFilenumber).ToString() + " timed out"));
             }
             if (process.ExitCode != 0)
@@ -302,6 +310,13 @@ namespace DALNETEC_ComWrapper
         private static string StripQuotes(string pValue)
         {
             return pValue == null ? null : pValue.Replace("\"", string.Empty);
+        }
+
+        private static string EscapeTrailingBackslashes(string pValue)
+        {
+            if (pValue == null) return null;
+            int count = pValue.Length - pValue.TrimEnd('\\').Length;
+            return pValue + new string('\\', count);
         }
 
         private Process StartProcess(string pArgs)
