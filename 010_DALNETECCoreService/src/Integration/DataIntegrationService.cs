@@ -55,6 +55,9 @@ namespace DALNETEC_Core.Service.Integration
             // journals came from several media.
             pLoaderResults.MergeCashregisterResults();
 
+            // A failing item does not stop the others; the first error is rethrown once all items
+            // are done and the process end is reported.
+            Exception firstError = null;
             foreach (ADataloaderResult item in pLoaderResults)
             {
                 ReportMainProgress(1);
@@ -66,7 +69,17 @@ namespace DALNETEC_Core.Service.Integration
                     continue;
                 }
 
-                var result = IntegrateSingleResult(item);
+                IntegrationResult result;
+                try
+                {
+                    result = IntegrateSingleResult(item);
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(ex);
+                    if (firstError == null) firstError = ex;
+                    result = null;
+                }
 
                 if (result == null)
                 {
@@ -88,6 +101,11 @@ namespace DALNETEC_Core.Service.Integration
             }
 
             ReportProcessEnded();
+
+            if (firstError != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(firstError).Throw();
+            }
 
             return results;
         }
