@@ -55,7 +55,7 @@ namespace DALNETEC_Core.Service.SoftwareUpdate
 
             ReportMainProgress(1);
 
-            r.RootPath = r.RootPath.Replace("http", "https");
+            r.RootPath = r.RootPath.Replace("http://", "https://");
 
             var lFileInfo = WebHelper.DownloadFile($"{r.RootPath}/", SETUP_ROUTINE_NAME);
             if (lFileInfo != null && lFileInfo.Name.ToLower() == SETUP_ROUTINE_NAME)
@@ -127,7 +127,7 @@ namespace DALNETEC_Core.Service.SoftwareUpdate
 
             if (internetConnectionExist)
             {
-                if (LatestSoftwareVersionCache == null|| pForcRefresh || LatestSoftwareVersionCache.SoftwareVersionNumber.CompareTo(new SoftwareVersionNumber(0, 0, 0)) == 0)
+                if (LatestSoftwareVersionCache == null|| pForcRefresh || LatestSoftwareVersionCache.SoftwareVersionNumber == null || LatestSoftwareVersionCache.SoftwareVersionNumber.CompareTo(new SoftwareVersionNumber(0, 0, 0)) == 0)
                 {
                     try
                     {
