@@ -83,7 +83,7 @@ namespace DALNETEC_Core.Service {
                             Log.Warn("Error while updating the changelog from server", e);
                         }
 
-                        return metadata.SoftwareVersionNumber;
+                        return this.LatestSoftwareVersionCache;
                     }
                     catch (Exception e) {
                         Log.Warn(e);
