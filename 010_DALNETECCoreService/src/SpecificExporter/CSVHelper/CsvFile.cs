@@ -48,7 +48,7 @@ namespace DALNETEC_Core.Service.SpecificExporter.CSVHelper
             foreach (var val in pLine)
             {
                 col_count++;
-                retLine += val;
+                retLine += EscapeValue(val);
 
                 if (ColumnHeader.Count == col_count)
                 {
@@ -60,6 +60,19 @@ namespace DALNETEC_Core.Service.SpecificExporter.CSVHelper
                 }
             }
             return retLine;
+        }
+
+        private static string EscapeValue(string pValue)
+        {
+            if (pValue == null)
+            {
+                return pValue;
+            }
+            if (pValue.Contains(COLUMN_DELIMITER) || pValue.Contains("\n") || pValue.Contains("\r") || pValue.Contains("\""))
+            {
+                return "\"" + pValue.Replace("\"", "\"\"") + "\"";
+            }
+            return pValue;
         }
 
         public FileInfo GetAsFileInfo()
