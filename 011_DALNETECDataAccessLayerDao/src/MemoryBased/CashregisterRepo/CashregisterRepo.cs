@@ -244,7 +244,7 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased.CashregisterRepo
 
       if (lData == null)
       {
-        throw new Exception("no cashregisterModels defined");
+        throw new global::System.Exception("no cashregisterModels defined");
       }
 
       if (string.IsNullOrEmpty (pInfoCashregisterModel))
