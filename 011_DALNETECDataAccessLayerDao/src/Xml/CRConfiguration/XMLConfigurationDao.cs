@@ -41,9 +41,13 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml.CRConfiguration
             // The creation date is stamped here, overwriting any incoming value, because the file
             // name is built from it.
             toSerialize.CreationDate = System.DateTime.Now;
+            while (File.Exists(directory + "/" + toSerialize.CreationDate.Ticks.ToString(CultureInfo.InvariantCulture) + ".xml"))
+            {
+                toSerialize.CreationDate = toSerialize.CreationDate.AddTicks(1);
+            }
 
-            // File names are the creation ticks in invariant culture, e.g. 638000000000000000.xml,
-            // so two saves within the same tick resolve to the same file name.
+            // File names are the creation ticks in invariant culture, e.g. 638000000000000000.xml;
+            // the date is moved on by single ticks until the name is not yet taken.
             string filename = toSerialize.CreationDate.Ticks.ToString(CultureInfo.InvariantCulture) + ".xml";
 
             CashregisterConfiguration result = Serialize(toSerialize, directory, filename);
@@ -257,7 +261,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml.CRConfiguration
             {
                 // FileMode.Open throws if the file is missing; the outer catch logs and rethrows,
                 // so callers receive the exception.
-                stream = new FileStream(pFilename, FileMode.Open);
+                stream = new FileStream(pFilename, FileMode.Open, FileAccess.Read, FileShare.Read);
                 XmlSerializer serializer = new XmlSerializer(typeof(CashregisterConfiguration));
 
                 try
