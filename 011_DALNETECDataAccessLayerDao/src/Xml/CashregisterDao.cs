@@ -429,14 +429,17 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
             CashRegister result = CreateNewCashregister(pManufacturer, pSerial);
             try
             {
-                // A failed read is logged and the skeleton is kept, so the later steps fill in and
-                // store data for the skeleton instead.
+                // When no stored XML exists, the failed read is logged and the skeleton is kept, so
+                // the later steps fill in and store data for the skeleton instead.
                 result = ReadXml(result);
             }
             catch (Exception ex)
             {
                 Log.Error(ex);
-
+                if (File.Exists(Path.Combine(workingDirectory, NAME_OF_ECR_XML)))
+                {
+                    throw;
+                }
             }
 
             if (result == null)
