@@ -254,7 +254,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
 					{
 						case JournalFileUpdateAction.Created:
 							//save with different name
-							FileInfo newFileDescriptor = FileHelper.CreateUniqueNameInCurrentDirectory(file);
+							FileInfo newFileDescriptor = FileHelper.CreateUniqueNameInCurrentDirectory(new FileInfo(targetFilePath));
 							targetFilePath = rawJournalDirPath + @"\" + newFileDescriptor.Name;
 							File.Copy(file.FullName, targetFilePath, true);
 							result[action].Add(file);
