@@ -370,6 +370,7 @@ namespace DALNETEC_ECRWrapper.Driver.Abstract
             catch (Exception e)
             {
                 Log.Error("Error writing DepartmentConfiguration: " + e.Message);
+                throw;
             }
 
             try
