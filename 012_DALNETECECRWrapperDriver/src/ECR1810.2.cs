@@ -215,9 +215,9 @@ namespace DALNETEC_ECRWrapper.Driver {
             foreach(TareKeySettingDTO lTare in lConfig.TareKeySettings) {
                 pFile.Add(lTare.Weight, 2, DataFormat.Binary);
                 lCount++;
-                // The counter is incremented before a >= test, so at most eight tare weights are
-                // written, not nine; the ninth item is never reached.
-                if (lCount >= lTareKeyMax) { break; }
+                // The counter is incremented before a > test, so at most nine tare weights are
+                // written, ending before the receipt print options at 592.
+                if (lCount > lTareKeyMax) { break; }
             }
             #endregion
             #region ReceiptPrintOption
