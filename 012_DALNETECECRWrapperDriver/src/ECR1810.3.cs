@@ -171,10 +171,9 @@ namespace DALNETEC_ECRWrapper.Driver
                     {
                         if (item == null)
                         {
-                            // An empty PLU slot is written 7 bytes wide, while a filled slot is 8
-                            // bytes wide. A null entry therefore shifts every later entry by one
-                            // byte compared with a filled one.
-                            result.Add(0, 7, DataFormat.INTEGER);
+                            // An empty PLU slot is written 8 bytes wide, the same as a filled
+                            // slot, so every later entry keeps its fixed offset.
+                            result.Add(0, 8, DataFormat.INTEGER);
                         }
                         else
                         {
@@ -238,9 +237,9 @@ namespace DALNETEC_ECRWrapper.Driver
                 result.Y = 6;
             }
 
-            // KeyboardKeyType is reported as FLAT for every register, even when the hub grid and
-            // hub reserved keys were chosen above.
-            result.KeyboardKeyType = Common_Journal.General.Enumerals.KeyboardKeyType.FLAT;
+            // KeyboardKeyType is reported from the register's model, matching the grid and
+            // reserved keys chosen here.
+            result.KeyboardKeyType = pRegister.CashregisterModel.KeyboardType.KeyboardKeyType;
             result.MaxNumberDepartmentKeys = 100;
             result.MaxNumberPluKeys = 100;
             result.MaxPluLevel = 3;
