@@ -793,12 +793,12 @@ namespace DALNETEC_ECRWrapper.Driver
             f.SetBytePointerPosition(0x1D5);
 
             int pos = 0;
+            var keySlots = new List<int>();
             for (int iterator = 0; iterator <= 99; iterator++)
             {
 
-                // pos only advances for keys that were added successfully. After a skipped key,
-                // the next pass re-reads the same code byte, so one unmapped code is read again on
-                // every later pass and the rest of the table is not reached.
+                // pos advances once per slot, whether the key was added or skipped, so every
+                // pass reads the next code byte.
                 f.SetBytePointerPosition(0x0171 + pos);
                 var key = new KeyboardKey();
                 var x = (int)f.ReadBytesAsNumber(1, DataFormat.BinaryCodedDecimal);
@@ -826,8 +826,10 @@ namespace DALNETEC_ECRWrapper.Driver
                 catch (Exception ex)
                 {
                     Log.Warn(ex);
+                    pos++;
                     continue;
                 }
+                keySlots.Add(pos);
                 result.Add(key);
                 pos++;
 
@@ -835,17 +837,17 @@ namespace DALNETEC_ECRWrapper.Driver
 
             //read pluid
             int keyIteration = 0;
-            // The PLU block is indexed by the key's position in the result, not by its slot in the
-            // code table. This only lines up with the file while no key has been skipped above.
+            // The PLU block is indexed by the key's slot in the code table, which is kept for each
+            // added key, so skipped slots do not shift later keys.
             foreach (KeyboardKey key in result)
             {
                 if (key.KeyNumber == 110)
                 {
                     Console.WriteLine("bla");
                 }
-                // For example, the third key (keyIteration = 2) starts at 0x1D5 + 48 = 0x205. Its
+                // For example, the key in the third slot (slot 2) starts at 0x1D5 + 48 = 0x205. Its
                 // level 2 PLU is at 0x20D and its level 3 PLU at 0x215.
-                int offset = 0x1D5 + keyIteration * 24;
+                int offset = 0x1D5 + keySlots[keyIteration] * 24;
                 f.SetBytePointerPosition(offset);
                 for (int i = 0; i <= 2; i++)
                 {
