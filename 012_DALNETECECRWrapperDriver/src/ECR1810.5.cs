@@ -337,8 +337,9 @@ namespace DALNETEC_ECRWrapper.Driver
                 }
                 catch (Exception)
                 {
-                    // A key missing from the map writes no byte, so every following key code
-                    // shifts one slot left.
+                    // A key missing from the map is written as 0xFF so the later slots stay
+                    // aligned.
+                    file.Add(0xFF, DataFormat.En_Hex);
                     continue;
                 }
 
@@ -467,8 +468,9 @@ namespace DALNETEC_ECRWrapper.Driver
                 }
                 catch (Exception)
                 {
-                    // As in the hub layout, a key missing from the map writes no byte and shifts
-                    // the following codes.
+                    // As in the hub layout, a key missing from the map is written as 0xFF so the
+                    // following codes stay aligned.
+                    file.Add((byte)0xFF);
                     continue;
                 }
 
@@ -640,6 +642,10 @@ namespace DALNETEC_ECRWrapper.Driver
         private int AppendToLinkPluTable(long pPluNumber, ECRBinaryFile pFile)
         {
             List<long> currentLinkPluTableContent = ReadLinkPluTable(pFile);
+            if (currentLinkPluTableContent.Count >= 50)
+            {
+                throw new InvalidOperationException("link PLU table is full (50 entries)");
+            }
             currentLinkPluTableContent.Add(pPluNumber);
 
             //Set Filepointer to Textposition and delete until PLU Files Header
