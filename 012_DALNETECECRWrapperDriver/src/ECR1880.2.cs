@@ -114,7 +114,7 @@ namespace DALNETEC_ECRWrapper.Driver
                 count++;
                 // The check after increment allows at most 30 barcode types, starting at offset
                 // 60.
-                if (count > 31)
+                if (count > 30)
                     break;
             }
 
