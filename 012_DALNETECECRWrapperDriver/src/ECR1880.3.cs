@@ -214,7 +214,7 @@ namespace DALNETEC_ECRWrapper.Driver
 						// BCD ID. Both take the same fixed slot width on the register.
 						if (plu == null)
 						{
-							file.Add(0, maxLength: 7, pConvertMethod: DataFormat.WrongBcd);
+							file.Add(0, maxLength: 8, pConvertMethod: DataFormat.WrongBcd);
 						}
 						else
 						{
