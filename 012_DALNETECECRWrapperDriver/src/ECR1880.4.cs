@@ -288,6 +288,7 @@ namespace DALNETEC_ECRWrapper.Driver
         private List<KeyboardKey> GetPluKeys(CashRegister pRegister)
         {
             List<KeyboardKey> lPluKeys = new List<KeyboardKey>();
+            List<int> lSlots = new List<int>();
 
             ECRBinaryFile binaryFile = GetBinaryFile(MiriRex.Enum.SoftwareSwitches.ECRConfigurationFileType.ECRDepBin, false);
             binaryFile.SetBytePointerPosition(469);
@@ -297,9 +298,8 @@ namespace DALNETEC_ECRWrapper.Driver
             // dropped.
             for (int ikey = 0; ikey < 100; ikey++)
             {
-                // index advances only when a key is added, so a dropped key does not move the read
-                // position forward.
-                int pos = 369 + index;
+                // The read position follows ikey, so a dropped key still moves it forward.
+                int pos = 369 + ikey;
                 binaryFile.SetBytePointerPosition(pos);
                 var keyboardKey = new KeyboardKey();
                 // The hardware code is read outside the try block, so a read failure here is not
@@ -330,17 +330,18 @@ namespace DALNETEC_ECRWrapper.Driver
                     continue;
                 }
                 lPluKeys.Add(keyboardKey);
+                lSlots.Add(ikey);
                 index++;
             }
 
-            // The PLU blocks are matched to keys by their position in lPluKeys, not by ikey. They
-            // stay aligned only while every key was added.
+            // The PLU blocks are matched to keys by the slot recorded for each key in lSlots, so
+            // they stay aligned when keys were dropped.
             int cnt = 0;
             foreach (KeyboardKey item in lPluKeys)
             {
                 // Each key has a 24-byte block made of three 8-byte PLU IDs. For example, key 2
                 // starts at 469 + 48 = 517 and reads 517, 525 and 533.
-                int basePosition = 469 + cnt * 24;
+                int basePosition = 469 + lSlots[cnt] * 24;
                 // This positioning is repeated for every level below, so it does not affect the
                 // reads.
                 binaryFile.SetBytePointerPosition(basePosition);
