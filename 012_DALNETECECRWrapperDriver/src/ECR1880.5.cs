@@ -475,6 +475,7 @@ namespace DALNETEC_ECRWrapper.Driver
                 }
                 catch (Exception)
                 {
+                    vFile.Add(255);
                     continue;
                 }
 
@@ -611,6 +612,7 @@ namespace DALNETEC_ECRWrapper.Driver
                 }
                 catch (Exception)
                 {
+                    vFile.Add((byte)255);
                     continue;
                 }
 
