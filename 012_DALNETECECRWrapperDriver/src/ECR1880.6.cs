@@ -106,6 +106,10 @@ namespace DALNETEC_ECRWrapper.Driver
         private int AppendToLinkPluTable(long pPluNumber, ECRBinaryFile pFile)
         {
             var linkPluTable = ReadLinkPluTable(pFile);
+            if (linkPluTable.Count >= 50)
+            {
+                throw new Exception("Link PLU table is full: " + pPluNumber);
+            }
             linkPluTable.Add(pPluNumber);
             // The pointer is reset because ReadLinkPluTable left it after the last slot it read.
             pFile.SetBytePointerPosition(657);
