@@ -664,7 +664,7 @@ namespace DALNETEC_ECRWrapper.Driver
                     // Write status bits (25)
                     byte statusBits = 0;
                     // These bit positions must match the ones ReadPlus tests: 0 is negative, 1 is
-                    // open, 2 is preset, 5 is long and 6 is short.
+                    // open, 2 is preset, 3 is order receipt, 5 is long and 6 is short.
                     if (plu.PositiveNegative == ECRConfigurationSwitches.PositiveNegative.Negative)
                     {
                         statusBits = BinaryHelper.SetBit(statusBits, 0);
@@ -675,6 +675,10 @@ namespace DALNETEC_ECRWrapper.Driver
                     }else if(plu.OpenPreset == ECRConfigurationSwitches.OpenPreset.Preset)
                     {
                         statusBits = BinaryHelper.SetBit(statusBits, 2);
+                    }
+                    if (plu.OrderRec == ECRConfigurationSwitches.OrderRec.Yes)
+                    {
+                        statusBits = BinaryHelper.SetBit(statusBits, 3);
                     }
                    
                     switch (plu.PluType)
