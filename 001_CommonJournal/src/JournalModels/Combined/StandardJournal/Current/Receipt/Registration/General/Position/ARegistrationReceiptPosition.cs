@@ -108,7 +108,10 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                 return false;
             }
 
-            return true;
+            return PositionNumber == pOther.PositionNumber
+                   && string.Equals(PositionText, pOther.PositionText)
+                   && Clerk?.ClerkID == pOther.Clerk?.ClerkID
+                   && Clerk?.ClerkName == pOther.Clerk?.ClerkName;
         }
     }
 }
