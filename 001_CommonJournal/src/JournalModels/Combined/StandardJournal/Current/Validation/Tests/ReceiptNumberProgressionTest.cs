@@ -70,7 +70,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
                                         //receipt-number-reset?
                                         if (training)
                                         {
-                                            trainingReceiptNumber++;
+                                            trainingReceiptNumber = 2;
                                             AddValidationWarning("Training-receipts maybe has own receipt-number-range", dets, reference);
                                             // The continue skips the updates of the expected
                                             // number, last number and first flag, so the normal
