@@ -76,9 +76,16 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
                         if (!string.IsNullOrEmpty(foreigncurrencyMeasureTyped.ForeignCurrency.Name))
                         {
 
-                            // Dictionary.Add throws when two measures share a currency name, so
-                            // each name may appear only once per report.
-                            amountsForeignCurrencyByName.Add(foreigncurrencyMeasureTyped.ForeignCurrency.Name, foreigncurrencyMeasureTyped.AmountInForeignCurrency);
+                            // Measures sharing a currency name on one report are summed under
+                            // that name.
+                            if (!amountsForeignCurrencyByName.ContainsKey(foreigncurrencyMeasureTyped.ForeignCurrency.Name))
+                            {
+                                amountsForeignCurrencyByName.Add(foreigncurrencyMeasureTyped.ForeignCurrency.Name, foreigncurrencyMeasureTyped.AmountInForeignCurrency);
+                            }
+                            else
+                            {
+                                amountsForeignCurrencyByName[foreigncurrencyMeasureTyped.ForeignCurrency.Name] += foreigncurrencyMeasureTyped.AmountInForeignCurrency;
+                            }
                         }
                         else
                         {
