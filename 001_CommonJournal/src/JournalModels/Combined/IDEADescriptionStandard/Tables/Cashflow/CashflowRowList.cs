@@ -44,8 +44,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.C
 
         /// <summary>
         /// When a row of the same Type exists, only its Amount grows; the incoming row's conversion
-        /// factor, name and entry type are dropped. Otherwise the incoming instance itself is
-        /// stored, not a copy.
+        /// factor, name and entry type are dropped. Otherwise a copy of the incoming row is stored.
         /// </summary>
         public void AddOrAggregate(CashflowRow pCashflow)
         {
@@ -58,7 +57,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.C
                 item.AddValue(pCashflow.Amount);
             }
             else
-                Add(pCashflow);
+                Add(new CashflowRow(pCashflow));
         }
 
         private CashflowRow GetRowByCashflowType_FirstMatch(CashFlowType pType)
