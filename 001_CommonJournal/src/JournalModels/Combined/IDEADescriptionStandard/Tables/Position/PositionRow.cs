@@ -224,13 +224,16 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.P
         }
 
         /// <summary>
-        /// Negates the quantity and recomputes Value and a new TaxRow. TaxRow must not be null. The
-        /// new TaxRow also gets a GrossAmount recomputed from price and quantity, so an earlier
-        /// zeroing of Value by an offer or cancel flag is undone.
+        /// Negates the quantity and builds a new TaxRow. TaxRow must not be null. Value and the new
+        /// TaxRow's GrossAmount are the existing Value negated as is, not recomputed from the
+        /// rounded price, so a zero Value of an offer or cancelled row stays zero.
         /// </summary>
         public void ReverseValues()
         {
+            decimal reversedValue = Value * -1;
             SetValue_PriceMultiplier(SingleItemPrice, Multiplier * -1, TaxRow.Rate, TaxRow.TaxID);
+            Value = reversedValue;
+            TaxRow.GrossAmount = reversedValue;
         }
 
         /// <summary>
