@@ -36,9 +36,9 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Helper
             // ToLower uses the current culture, and the matching is by substring, so "Barkarte"
             // and "Kreditkarte" both contain "karte".
             var lowerName = pTypeName.ToLower();
-            // Checked first, so a name with both "karte" and "kredit" becomes ElectronicCash
-            // rather than Credit.
-            if (lowerName.Contains("karte") || lowerName.Contains("card"))
+            // Checked first, but a name with "karte" and "kredit" (or "card" and "credit") is
+            // left to the Credit check below.
+            if ((lowerName.Contains("karte") || lowerName.Contains("card")) && !lowerName.Contains("kredit") && !lowerName.Contains("credit"))
             {
                 return CashFlowType.ElectronicCash;
             }
