@@ -31,13 +31,14 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Validator
             if (Model == null || Model.CashPointClosings == null)
                 return;
 
-            // Unlike the other loops, a null entry in CashPointClosings is not skipped; CPC.number
-            // then throws.
+            // Like the other loops, a null entry in CashPointClosings is skipped.
             InitMainProcess(Model.CashPointClosings.Count);
             for (int cashpointClosingIndex = 0; cashpointClosingIndex < Model.CashPointClosings.Count; cashpointClosingIndex++)
             {
                 ReportMainProgress(1);
                 var CPC = Model.CashPointClosings[cashpointClosingIndex];
+                if (CPC == null)
+                    continue;
                 DataOriginInfo cpcOrigin = new DataOriginInfo
                 {
                     IndexReference = cashpointClosingIndex,
