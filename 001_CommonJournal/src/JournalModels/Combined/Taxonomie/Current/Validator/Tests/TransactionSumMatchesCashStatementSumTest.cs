@@ -30,7 +30,8 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Validator.Test
                 {
                     ReportMainProgress(1);
 
-                    if (cpc == null || cpc.transactions == null || cpc.cash_statement == null)
+                    if (cpc == null || cpc.transactions == null || cpc.cash_statement == null
+                        || cpc.cash_statement.business_cases == null || cpc.cash_statement.payment == null)
                     {
                         continue;
                     }
@@ -49,8 +50,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Validator.Test
                     decimal lInCashStatementBcsSum = cpc.cash_statement.business_cases.GetTotalSum();
                     decimal lInCashStatementPaymentSum = cpc.cash_statement.payment.GetTotalSum();
 
-                    // One details object is shared by all three checks, so a later error also
-                    // carries the values added for earlier mismatches.
+                    // Each error gets its own details object, so it keeps its own values.
                     ValidationDetails validationDetails = new ValidationDetails();
                     if (lInTransactionsSum != lInCashStatementBcsSum)
                     {
@@ -60,12 +60,14 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Validator.Test
 
                     if (lInTransactionsSum != lInCashStatementPaymentSum)
                     {
+                        validationDetails = new ValidationDetails();
                         validationDetails.AddExpectedAndCurrentValue(lInTransactionsSum, lInCashStatementPaymentSum);
                         AddValidationError("Transaction-sum does not match payment-sum", validationDetails, dataOriginInfo);
                     }
 
                     if (lInCashStatementBcsSum != lInCashStatementPaymentSum)
                     {
+                        validationDetails = new ValidationDetails();
                         validationDetails.AddExpectedAndCurrentValue(lInCashStatementBcsSum, lInCashStatementPaymentSum);
                         AddValidationError("bc-sum does not match payment-sum", validationDetails, dataOriginInfo);
                     }
