@@ -64,10 +64,9 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Validator
 
                     foreach (Transaction.Transaction currentTransaction in currentClosing.transactions)
                     {
-                        // Transactions without data are skipped without any entry. The head is
-                        // read below without a null check, so a transaction with data but no head
-                        // throws.
-                        if (currentTransaction.data != null)
+                        // Transactions without data or without head are skipped without any
+                        // entry.
+                        if (currentTransaction.data != null && currentTransaction.head != null)
                         {
                             ///SUMCHECK 1 -> Quersumme der LineSums == gesamtsteuer
                             decimal lineSums = 0;
