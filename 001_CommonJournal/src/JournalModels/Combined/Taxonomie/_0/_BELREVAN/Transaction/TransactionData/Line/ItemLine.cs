@@ -11,11 +11,11 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Transacti
     {
         /// <summary>
         /// Declares its own external_invoice_number, which hides the base-class member of the same
-        /// name. Which one is used depends on the static type of the reference.
+        /// name and stores its value there, so both references see the same value.
         /// </summary>
         public Item item { get; set; }
 
         public int purchaser_agency_id { get; set; }
-        public string external_invoice_number { get; set; }
+        public new string external_invoice_number { get => base.external_invoice_number; set => base.external_invoice_number = value; }
     }
 }
