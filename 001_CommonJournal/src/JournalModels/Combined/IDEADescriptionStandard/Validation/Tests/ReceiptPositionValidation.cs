@@ -59,7 +59,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
                         {
                             // A position whose receipt cannot be found falls into the error
                             // branch.
-                            ReceiptRow receiptRow = ReceiptTable.GetRowByPrimaryKey(positionRow.FkReceiptID);
+                            ReceiptRow receiptRow = ReceiptTable != null ? ReceiptTable.GetRowByPrimaryKey(positionRow.FkReceiptID) : null;
                             if (receiptRow != null && (receiptRow.IsCopy || receiptRow.IsTraining || (receiptRow.IsTaxableReceipt == false)))
                             {
                                 AddValidationInfo("a taxable position has no taxes, because it is a non-taxable type",
