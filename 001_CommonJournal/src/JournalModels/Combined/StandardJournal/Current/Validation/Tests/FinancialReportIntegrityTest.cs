@@ -18,8 +18,8 @@ using Common_Journal.JournalModels.General.Validation.Details;
 namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validation.Tests
 {
     /// <summary>
-    /// Checks that a financial report's measures agree with each other; only the adjusted-total
-    /// check is run from DoValidation.
+    /// Checks that a financial report's measures agree with each other: adjusted total, gross
+    /// sales and drawer state are checked from DoValidation.
     /// </summary>
     public class FinancialReportIntegrityTest : AStandardJournalValidationTest
     {
@@ -52,6 +52,8 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
                 {
                     ReportMainProgress(1);
                     CheckAdjustedTotalMeasure(r);
+                    CheckSalesMeasures(r);
+                    CheckDrawerState(r);
                 }
 
                 // Called only when the report list exists, unlike the measure-exists test, which
