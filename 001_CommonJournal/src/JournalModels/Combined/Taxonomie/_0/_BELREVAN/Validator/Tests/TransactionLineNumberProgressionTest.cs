@@ -45,8 +45,6 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Validator
                             TransactionNumber = transaction.head.number
                         }
                     };
-                    // One details object is shared by all lines of a transaction, so the error for
-                    // a later line holds every expected/actual pair added before it.
                     ValidationDetails details = new ValidationDetails();
                     if (transaction.data != null && transaction.data.lines != null)
                     {
@@ -59,6 +57,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Validator
                             if (line != null)
                             {
                                 long actualLineNumber = line.LineNumberAsLong;
+                                details = new ValidationDetails();
                                 details.AddExpectedAndCurrentValue(expectedLineNumber, actualLineNumber);
                                 if (details.HasValueMissmatch() == true)
                                 {
