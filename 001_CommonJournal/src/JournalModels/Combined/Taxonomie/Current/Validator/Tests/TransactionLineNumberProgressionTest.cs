@@ -74,6 +74,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Validator.Test
 
                         Int64 lCurrentTANumber = atl.LineNumberAsLong;
 
+                        lValidationDetails = new ValidationDetails();
                         lValidationDetails.AddExpectedAndCurrentValue(lNumberOnListStartingFrom1, lCurrentTANumber);
                         if (lValidationDetails.HasValueMissmatch())
                         {
