@@ -13,8 +13,8 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.Transaction
     public class Transactions:List<Transaction>
     {
         /// <summary>
-        /// With pFilterNotTaxable, training and cancelled transactions are left out; head must then
-        /// be set or this throws.
+        /// With pFilterNotTaxable, training and cancelled transactions are left out; a transaction
+        /// without head always counts.
         /// </summary>
         public AmountsPerVatID GetAggregatedTaxes(bool pFilterNotTaxable = false)
         {
@@ -26,7 +26,7 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.Transaction
                 {
                     // Head is only read when filtering, so an unfiltered run accepts transactions
                     // without head.
-                    bool lResult = !pFilterNotTaxable || (!lTransaction.head.training && !lTransaction.head.storno);
+                    bool lResult = !pFilterNotTaxable || lTransaction.head == null || (!lTransaction.head.training && !lTransaction.head.storno);
 
                     if(lResult)
                     {
