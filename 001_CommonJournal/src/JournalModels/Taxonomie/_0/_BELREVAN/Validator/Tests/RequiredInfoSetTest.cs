@@ -40,8 +40,11 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.Validator.Tests
 			{
                 ReportMainProgress(1); //Mainprogress
 
-				// A null closing throws at lCashpointClosing.number; entries are assumed non null.
 				CashPointClosing lCashpointClosing = Model.CashPointClosings[iCashpointClosingCounter];
+				if(lCashpointClosing == null)
+				{
+					continue;
+				}
 
                 var lNfo = new DataOriginInfo
                 {
