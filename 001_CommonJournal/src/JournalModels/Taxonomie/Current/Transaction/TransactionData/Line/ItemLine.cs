@@ -11,8 +11,9 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.Transaction.Transaction
 
 
         /// <summary>
-        /// Hides the base property of the same name, so the two can hold different values.
+        /// Hides the base property of the same name and stores its value there, so both references
+        /// see the same value.
         /// </summary>
-        public string external_invoice_number { get; set; }
+        public new string external_invoice_number { get => base.external_invoice_number; set => base.external_invoice_number = value; }
     }
 }
