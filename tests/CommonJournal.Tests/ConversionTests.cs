@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Cashflow;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Position;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Report.General;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.AccountableItems.Plu;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
@@ -271,6 +272,23 @@ namespace CommonJournal.Tests
             var report = (FinancialReport)new ReceiptList { receipt }.ToReport(ReportType.Financial);
 
             Assert.Equal(-3.00m, Assert.Single(report.Measures.OfType<ReturnMeasure>()).Value);
+        }
+
+        [Fact]
+        public void ReversedPositionRow_KeepsItsValue_AndACancelledOneStaysZero()
+        {
+            // 10.00 over 3 gives the rounded price 3.33; reversed it is still 10.00, not 9.99
+            var row = new PositionRow(System.DateTime.Now, "test");
+            row.SetValue_ValueMultiplier(10.00m, 3m, 19m, 1);
+            row.ReverseValues();
+            Assert.Equal(-10.00m, row.Value);
+            Assert.Equal(-10.00m, row.TaxRow.GrossAmount);
+
+            var cancelled = new PositionRow(System.DateTime.Now, "test");
+            cancelled.SetValue_PriceMultiplier(2.50m, 4m, 19m, 1);
+            cancelled.SetPositionCanceled();
+            cancelled.ReverseValues();
+            Assert.Equal(0m, cancelled.Value);
         }
     }
 }
