@@ -15,6 +15,7 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Regi
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Tax;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.Turnover.Negative.Return;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service.SalesClear;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service.SoftwareUpdate;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position;
@@ -289,6 +290,14 @@ namespace CommonJournal.Tests
             cancelled.SetPositionCanceled();
             cancelled.ReverseValues();
             Assert.Equal(0m, cancelled.Value);
+        }
+
+        [Fact]
+        public void SoftwareUpdateReceiptWithoutTexts_IsWrittenAsText()
+        {
+            var receipt = new SoftwareUpdateReceipt { Header = new ReceiptHeader() };
+
+            Assert.Contains("SoftwareUpdateReceipt", receipt.ToString());
         }
     }
 }
