@@ -299,5 +299,17 @@ namespace CommonJournal.Tests
 
             Assert.Contains("SoftwareUpdateReceipt", receipt.ToString());
         }
+
+        [Fact]
+        public void CashflowListAggregatedIntoAnother_KeepsItsOwnAmounts()
+        {
+            var source = new CashflowRowList { new CashflowRow { Type = CashFlowType.Cash, Amount = 5.00m } };
+            var total = new CashflowRowList();
+            total.AddOrAggregate(source);
+            total.AddOrAggregate(new CashflowRow { Type = CashFlowType.Cash, Amount = 3.00m });
+
+            Assert.Equal(8.00m, total.GetTotalCashflow());
+            Assert.Equal(5.00m, source[0].Amount);
+        }
     }
 }
