@@ -195,9 +195,10 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
             SetPositionText();
 
 
-            // Taxrates is null only if the affected position is neither a subtotal nor a taxable
-            // item, and this line then throws.
-            Taxrates.Round();
+            // Taxrates stays null when no taxable position was affected (e.g. a subtotal without
+            // taxable summed positions); Amount then keeps the value set above.
+            if (Taxrates != null)
+                Taxrates.Round();
 
             SetAmountByTaxrates();
         }
