@@ -206,9 +206,9 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
 				SetTaxAdjustmentByTaxablePosition(affectedPosition as ATaxableItemPosition);
 			}
 			SetPositionText();
-			// Taxrates must not be null here; an affected position that is neither a subtotal nor
-			// a taxable item leaves it unset.
-			Taxrates.Round();
+			// Taxrates stays null when no taxable position was affected (e.g. a subtotal without
+			// taxable summed lines); Amount then keeps the value set above.
+			Taxrates?.Round();
 			SetAmountByTaxrates();
 		}
 
