@@ -527,7 +527,8 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
 
         /// <summary>
         /// The first occurrence of an item is added as a copy, through the copy constructor. Later
-        /// ones merge their gross tax amounts into that copy. Lines without an Item are ignored.
+        /// ones merge their amount, multiplier and gross tax amounts into that copy. Lines without
+        /// an Item are ignored.
         /// </summary>
         public void AddOrAggregate(PluPosition pPluPosition)
         {
@@ -556,9 +557,10 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Receipt.Registrat
                             existingPluPosition.AddGrossTaxAmountByTaxID(taxRate.GrossAmount, taxRate.TaxID);
                         }
                     }
-
-                    existingPluPosition.Amount += pPluPosition.Amount;
                 }
+
+                existingPluPosition.Amount += pPluPosition.Amount;
+                existingPluPosition.Multiplier += pPluPosition.Multiplier;
             }
         }
 
