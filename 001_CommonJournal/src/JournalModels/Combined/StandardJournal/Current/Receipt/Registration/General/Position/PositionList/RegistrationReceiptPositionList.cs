@@ -497,7 +497,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
 
         /// <summary>
         /// A new item is cloned and added, which numbers the clone. An existing item gets its taxes
-        /// merged, and Amount grows once by the added position's amount.
+        /// merged, and Amount and Multiplier grow once by the added position's values.
         /// </summary>
         public void AddOrAggregate(PluPosition pPluPosition)
         {
@@ -525,9 +525,10 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                                 lRegistrationReceiptTaxRate.TaxID);
                         }
                     }
-
-                    lRet.Amount = lRet.Amount + pPluPosition.Amount;
                 }
+
+                lRet.Amount = lRet.Amount + pPluPosition.Amount;
+                lRet.Multiplier = lRet.Multiplier + pPluPosition.Multiplier;
             }
         }
 
