@@ -46,8 +46,8 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.General
             var lTypeNameLow = pTypeName.ToLower();
 
             // Order matters: "card" is tested first, so a name such as "Cash card" maps to
-            // ElectronicCash, not Cash.
-            if (lTypeNameLow.Contains("karte") || lTypeNameLow.Contains("card"))
+            // ElectronicCash, not Cash; a credit card ("Kreditkarte") goes on to Credit.
+            if ((lTypeNameLow.Contains("karte") || lTypeNameLow.Contains("card")) && !lTypeNameLow.Contains("credit") && !lTypeNameLow.Contains("kredit"))
             {
                 return CashFlowType.ElectronicCash;
             }
@@ -92,7 +92,7 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.General
                 case CashFlowType.ElectronicCash:
                     return PaymentTypeEnum.ECKarte;
                 case CashFlowType.Credit:
-                    return PaymentTypeEnum.Kredit;
+                    return PaymentTypeEnum.Kreditkarte;
                 case CashFlowType.Unknown:
                     return PaymentTypeEnum.Bar;
                 case CashFlowType.Check:
