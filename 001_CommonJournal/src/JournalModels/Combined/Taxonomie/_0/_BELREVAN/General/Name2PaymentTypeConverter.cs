@@ -16,8 +16,8 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General
 
         /// <summary>
         /// Matching is by substring after lowercasing, and the checks run in a fixed order.
-        /// "Kreditkarte" contains "karte" and is tested first, so it becomes ElectronicCash, not
-        /// Credit. Moving a check changes these results.
+        /// "Kreditkarte" contains "karte", but card names that also name credit are left to the
+        /// Credit test, so it becomes Credit, not ElectronicCash. Moving a check changes these results.
         /// </summary>
         public static CashFlowType Name2CashflowType(string pTypeName)
         {
@@ -28,7 +28,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General
 
             // ToLower uses the current culture, so the comparison depends on the machine's locale.
             var lCheck = pTypeName.ToLower();
-            if (lCheck.Contains("karte") || lCheck.Contains("card"))
+            if ((lCheck.Contains("karte") || lCheck.Contains("card")) && !lCheck.Contains("credit") && !lCheck.Contains("kredit"))
             {
                 return CashFlowType.ElectronicCash;
             }
@@ -76,7 +76,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General
                 case CashFlowType.ElectronicCash:
                     return PaymentTypeEnum.ECKarte;
                 case CashFlowType.Credit:
-                    return PaymentTypeEnum.Kredit;
+                    return PaymentTypeEnum.Kreditkarte;
                 case CashFlowType.Unknown:
                     return PaymentTypeEnum.Bar;
                 case CashFlowType.Check:
