@@ -28,6 +28,10 @@ using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.ActualDrawerStateReport;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.DepartmentReport;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.OpenTableReport;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.ChargeDiscount;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.SubTotal;
+using PayinPayout = Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.PayinPayoutPosition;
 using Xunit;
 
 namespace CommonJournal.Tests
@@ -310,6 +314,21 @@ namespace CommonJournal.Tests
 
             Assert.Equal(8.00m, total.GetTotalCashflow());
             Assert.Equal(5.00m, source[0].Amount);
+        }
+
+        [Fact]
+        public void DiscountOnASubtotalWithoutTaxedLines_KeepsItsAmount()
+        {
+            var subtotal = new SubTotalPosition
+            {
+                Amount = 40.00m,
+                SummedPositions = new RegistrationReceiptPositionList { new PayinPayout.PayinPayoutPosition { Amount = 40.00m } }
+            };
+            var discount = new ChargeDiscountPosition();
+
+            discount.SetValuesByAffectedPosition(subtotal, -10m, ChargeDiscountValueType.Percent);
+
+            Assert.Equal(-4.00m, discount.Amount);
         }
     }
 }
