@@ -330,5 +330,17 @@ namespace CommonJournal.Tests
 
             Assert.Equal(-4.00m, discount.Amount);
         }
+
+        [Fact]
+        public void AggregatedPluLines_AddUpAmountAndCount_AlsoWithoutATaxList()
+        {
+            var aggregated = new RegistrationReceiptPositionList();
+            aggregated.AddOrAggregate(new PluPosition { Item = new Plu { ID = 7, Name = "Cola" }, Multiplier = 2m, Amount = 4.00m });
+            aggregated.AddOrAggregate(new PluPosition { Item = new Plu { ID = 7, Name = "Cola" }, Multiplier = 3m, Amount = 6.00m });
+
+            var cola = Assert.IsType<PluPosition>(Assert.Single(aggregated));
+            Assert.Equal(10.00m, cola.Amount);
+            Assert.Equal(5m, cola.Multiplier);
+        }
     }
 }
