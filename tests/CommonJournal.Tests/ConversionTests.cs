@@ -342,5 +342,21 @@ namespace CommonJournal.Tests
             Assert.Equal(10.00m, cola.Amount);
             Assert.Equal(5m, cola.Multiplier);
         }
+
+        [Fact]
+        public void CreditCardPaymentNames_AreCredit_NotECCard_AndNonCashNames_AreNotCash()
+        {
+            foreach (var name in new[] { "Kreditkarte", "Credit card" })
+            {
+                Assert.Equal(CashFlowType.Credit, Common_Journal.JournalModels.Combined.Taxonomie.Current.Helper.Name2PaymentTypeConverter.Name2CashflowType(name));
+                Assert.Equal(CashFlowType.Credit, Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General.Name2PaymentTypeConverter.Name2CashflowType(name));
+                Assert.Equal(Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General.PaymentType.PaymentTypeEnum.Kreditkarte, Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General.Name2PaymentTypeConverter.ConvertName2PaymentType(name));
+            }
+            foreach (var name in new[] { "Bargeldlos", "Cashless" })
+            {
+                Assert.Equal(CashFlowType.Check, Common_Journal.JournalModels.Combined.Taxonomie.Current.Helper.Name2PaymentTypeConverter.Name2CashflowType(name));
+                Assert.Equal(CashFlowType.Check, Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General.Name2PaymentTypeConverter.Name2CashflowType(name));
+            }
+        }
     }
 }
