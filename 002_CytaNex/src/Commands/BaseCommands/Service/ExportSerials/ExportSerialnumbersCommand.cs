@@ -13,8 +13,8 @@ namespace CytaNex.Commands.BaseCommands.Service.ExportSerials
 
         public ExportSerialnumbersCommand(ExportSerialnumbersCommand pOther) : base(pOther)
         {
-            // Copies the result list so the clone gets its own list.
-            Result = new ExportSerialnumbersResult(pOther.Result as ExportSerialnumbersResult);
+            // Copies the result list so the clone gets its own list; no result stays no result.
+            Result = pOther.Result != null ? new ExportSerialnumbersResult(pOther.Result as ExportSerialnumbersResult) : null;
         }
     }
 }
