@@ -13,8 +13,9 @@ namespace CytaNex.Commands.BaseCommands.Service.NumberClients
 
         public GetCurrentNumberClientsCommand(GetCurrentNumberClientsCommand pOther) : base(pOther)
         {
-            // Any other result type casts to null, giving an empty result with a count of 0.
-            Result = new CurrentNumberClientsResult(pOther.Result as CurrentNumberClientsResult);
+            // Any other result type casts to null, giving an empty result with a count of 0; no
+            // result stays no result.
+            Result = pOther.Result != null ? new CurrentNumberClientsResult(pOther.Result as CurrentNumberClientsResult) : null;
         }
     }
 }
