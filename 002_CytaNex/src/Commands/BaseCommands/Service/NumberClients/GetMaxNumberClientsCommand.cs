@@ -13,8 +13,8 @@ namespace CytaNex.Commands.BaseCommands.Service.NumberClients
 
         public GetMaxNumberClientsCommand(GetMaxNumberClientsCommand pOther) : base(pOther)
         {
-            // A non-matching or null result yields a result with a count of 0.
-            Result = new MaxNumberClientsResult(pOther.Result as MaxNumberClientsResult);
+            // A non-matching result yields a result with a count of 0; no result stays no result.
+            Result = pOther.Result != null ? new MaxNumberClientsResult(pOther.Result as MaxNumberClientsResult) : null;
         }
     }
 }
