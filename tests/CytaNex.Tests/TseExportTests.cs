@@ -4,6 +4,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using CytaNex.Commands.BaseCommands.Export.Filter.SigCount;
 using CytaNex.Helper.ByteList;
 using CytaNex.Helper.TarContainer;
 using CytaNex.IF;
@@ -182,6 +183,21 @@ namespace CytaNex.Tests
             Assert.Equal(7, transaction.TransactionID);
             Assert.Equal(12.50m, ((InvoiceProcessData)transaction.ProcessData).PaymentAmounts.Single().Amount);
             Assert.True(message.Verify(Tse.Certificate));
+        }
+
+        [Fact]
+        public void SignatureCounterFilter_KeepsOnlyFilesInsideItsRange()
+        {
+            var filter = new SignatureCounterFilter { Start = 10, End = 20 };
+            TarContainerFile Entry(long pCounter) => new TarContainerFile
+            {
+                Header = new TarHeader { Name = "Unixt_1797156000_Sig-" + pCounter + "_Log-Tra_No-7_Finish_Client-KASSE1.log" }
+            };
+
+            Assert.False(filter.IsFilteredOut(Entry(10)));
+            Assert.False(filter.IsFilteredOut(Entry(20)));
+            Assert.True(filter.IsFilteredOut(Entry(9)));
+            Assert.True(filter.IsFilteredOut(Entry(21)));
         }
     }
 }
