@@ -1,10 +1,17 @@
+using System.Globalization;
 using System.Linq;
+using System.Threading;
+using CytaNex.Helper;
+using CytaNex.Helper.ByteList;
 using CytaNex.LogMessages.ApplicationData.Transaction;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Helper;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes;
+using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.MiscData;
+using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.OrderReceipt;
+using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific;
 using Xunit;
 
 namespace CytaNex.Tests
@@ -27,6 +34,22 @@ namespace CytaNex.Tests
             Assert.Equal(DSFinVKPaymentType.Unbar, read.PaymentAmounts.Single().PaymentType);
             Assert.Equal(bytes, read.PlainContent);
             Assert.IsType<PlainProcessData>(converter.Convert(bytes, new ProcessDataDataType(AoProcessDataType.Bestellung)));
+        }
+
+        [Fact]
+        public void Invoice_SumsTaxesPerID_AndKeepsTheCurrencyOfEachPayment()
+        {
+            var invoice = new InvoiceProcessData();
+            invoice.AddTaxSum(10m, 1);
+            invoice.AddTaxSum(5m, 2);
+            invoice.AddTaxSum(3m, 2);
+            invoice.AddPaymentSum(10m, DSFinVKPaymentType.Bar);
+            invoice.AddPaymentSum(8m, DSFinVKPaymentType.Bar, CurrencyCodes.USD);
+
+            Assert.Equal(10m, invoice.Taxes.GetTaxByID(1).GrossAmount);
+            Assert.Equal(8m, invoice.Taxes.GetTaxByID(2).GrossAmount);
+            Assert.Equal(8m, invoice.PaymentAmounts.GetPaymentAmountByPaymentType(DSFinVKPaymentType.Bar, CurrencyCodes.USD).Single().Amount);
+            Assert.Equal(10m, invoice.PaymentAmounts.GetPaymentAmountByPaymentType(DSFinVKPaymentType.Bar).Single().Amount);
         }
     }
 }
