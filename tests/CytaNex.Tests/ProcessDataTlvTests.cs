@@ -51,5 +51,25 @@ namespace CytaNex.Tests
             Assert.Equal(8m, invoice.PaymentAmounts.GetPaymentAmountByPaymentType(DSFinVKPaymentType.Bar, CurrencyCodes.USD).Single().Amount);
             Assert.Equal(10m, invoice.PaymentAmounts.GetPaymentAmountByPaymentType(DSFinVKPaymentType.Bar).Single().Amount);
         }
+
+        [Fact]
+        public void OrderPrices_ReadBackAlike_OnADotDecimalMachine()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                var converter = new ProcessProcessDataStringConverter();
+                var order = new ProcessDataOrderReceipt { Positions = new PositionList { new Position { Quantity = 2, Caption = "Tea", PricePerUnit = 1.50m } } };
+
+                var read = converter.ConvertOrderingData(converter.ConvertOrderingData(order));
+
+                Assert.Equal(1.50m, read.Positions.Single().PricePerUnit);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }
