@@ -71,5 +71,17 @@ namespace CytaNex.Tests
                 Thread.CurrentThread.CurrentCulture = culture;
             }
         }
+
+        [Fact]
+        public void CopiedPlainAndMiscProcessData_KeepTheirBytes()
+        {
+            var bytes = new ByteList(new byte[] { 1, 2, 3 });
+
+            var plain = Assert.IsType<PlainProcessData>(ProcessDataFactory.Copy(new PlainProcessData { PlainContent = bytes }));
+            var misc = Assert.IsType<ProcessDataMiscReceipt>(ProcessDataFactory.Copy(new ProcessDataMiscReceipt { Data = bytes }));
+
+            Assert.Equal(bytes, plain.PlainContent);
+            Assert.Equal(bytes, misc.Data);
+        }
     }
 }
