@@ -83,5 +83,12 @@ namespace CytaNex.Tests
             Assert.Equal(bytes, plain.PlainContent);
             Assert.Equal(bytes, misc.Data);
         }
+
+        [Fact]
+        public void UnsignedBcd_KeepsInnerZeroBytesAndTheFifthDigit()
+        {
+            Assert.Equal(new byte[] { 0x01, 0x00 }, ConvertHelper.IntToUnsigendBCD(100).ToArray());
+            Assert.Equal(new byte[] { 0x01, 0x23, 0x45 }, ConvertHelper.IntToUnsigendBCD(12345).ToArray());
+        }
     }
 }
