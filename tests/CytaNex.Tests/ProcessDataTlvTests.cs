@@ -90,5 +90,16 @@ namespace CytaNex.Tests
             Assert.Equal(new byte[] { 0x01, 0x00 }, ConvertHelper.IntToUnsigendBCD(100).ToArray());
             Assert.Equal(new byte[] { 0x01, 0x23, 0x45 }, ConvertHelper.IntToUnsigendBCD(12345).ToArray());
         }
+
+        [Fact]
+        public void ByteList_FindsAPatternAtAnyOffset_AndTrimToSizePadsWithZeros()
+        {
+            var list = new ByteList(new byte[] { 1, 2, 3 });
+
+            Assert.True(list.Contains(new ByteList(new byte[] { 1, 2, 3 })));
+            Assert.True(list.Contains(new ByteList(new byte[] { 2, 3 })));
+            list.TrimToSize(5);
+            Assert.Equal(new byte[] { 1, 2, 3, 0, 0 }, list.ToArray());
+        }
     }
 }
