@@ -108,6 +108,45 @@ namespace Main.Tests
         }
 
         [Fact]
+        public void ClerkSheetShowsFlagsUnderTheirHeadersAndExportsWholeAfterImport()
+        {
+            using (MainFormV main = new MainFormV())
+            {
+                main.Show();
+                int store = MainFormC.AddStore("Clerk csv shop");
+                SetRegisterM.InsertData(new EcrInfo { StoreId = store, RegDesc = "Till D", Model = "NR-400", CommType = "ETHERNET", Printer = "RECEIPT,1ST" });
+                main.Controller.SelectRegister(store, EcrInfo.GetRegIdwithDesc(store, "Till D"));
+                EcrInfo c = main.selectedEcr;
+                Clerk trainee = new Clerk { Description = "ANNA", Code = 7 };
+                trainee.SetStatus(Clerk.Status.TRAIN_CLERK, 1);
+                Common.EcrData.EcrData<Clerk> clerks = new Common.EcrData.EcrData<Clerk>();
+                clerks.AddUnit(trainee);
+                ClerkM.InsertData(clerks, c.StoreId, c.RegId);
+
+                main.ShowChildForm(MainFormV.FormList.Excel);
+                ExcelV excel = (ExcelV)main.childForm;
+                excel.cmbType.SelectedIndex = (int)ExcelV.DataType.CLERK;
+                string csvDir = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\" + "eSpresso" + @"\" + "Clerk csv shop" + @"\" + "Till D" + @"\" + "CSV" + @"\";
+                string file = csvDir + "CLERK.csv";
+                try
+                {
+                    excel.Controller.ExportCsv(ExcelV.DataType.CLERK);
+                    string[] exported = File.ReadAllLines(file);
+                    string[] headers = exported[0].Split(',');
+                    string[] anna = exported.Select(l => l.Split(',')).First(cells => cells[0] == "ANNA");
+                    Assert.Equal("Y", anna[Array.IndexOf(headers, Resources.Language.DescList.TRAIN_CLERK)]);
+                    Assert.Equal("N", anna[Array.IndexOf(headers, Resources.Language.DescList.ALLOW_X_REPORTS)]);
+
+                    // Exported again after the import, the sheet keeps all its columns.
+                    excel.Controller.ImportExcel(ExcelV.DataType.CLERK);
+                    excel.Controller.ExportCsv(ExcelV.DataType.CLERK);
+                    Assert.Equal(exported, File.ReadAllLines(file));
+                }
+                finally { File.Delete(file); Directory.Delete(csvDir); }
+            }
+        }
+
+        [Fact]
         public void ImageLogoIsConvertedAndSentToTheRegister()
         {
             string dir = Path.Combine(Common.SQLiteDatabase.DataFolder, "register");
