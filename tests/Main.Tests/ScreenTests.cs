@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.Linq;
 using Main.Program;
 using Main.MainForm;
@@ -84,6 +86,37 @@ namespace Main.Tests
                 // Opening the macro screen keeps the function keys stored.
                 Assert.Equal("CASH IN", FunctionKeyM.GetFunctionKeyDesc(e.StoreId, e.RegId, (int)Common.Define.ConstDefine.FuncKeyList.CASH));
             }
+        }
+
+        [Fact]
+        public void LogoDithersRedLighterThanBlue()
+        {
+            using (MainFormV main = new MainFormV())
+            {
+                main.Show();
+                int store = MainFormC.AddStore("Logo colour shop");
+                SetRegisterM.InsertData(new EcrInfo { StoreId = store, RegDesc = "Till G", Model = "NR-400", CommType = "ETHERNET", Printer = "RECEIPT,1ST" });
+                main.Controller.SelectRegister(store, EcrInfo.GetRegIdwithDesc(store, "Till G"));
+                main.ShowChildForm(MainFormV.FormList.ImageLogo);
+                Register.WaitDone(main);
+                ImageLogoC logo = ((ImageLogoV)main.childForm).Controller;
+                // In the gray level red weighs 0.299 and blue 0.114, so red leaves more paper white.
+                Assert.True(WhitePixels(logo, Color.Red) > WhitePixels(logo, Color.Blue));
+            }
+        }
+
+        private static int WhitePixels(ImageLogoC logo, Color colour)
+        {
+            using (Bitmap bmp = new Bitmap(96, 48, PixelFormat.Format24bppRgb))
+            {
+                using (Graphics g = Graphics.FromImage(bmp)) g.Clear(colour);
+                logo.addImage(bmp, 96, 48, 76, false, 0);
+            }
+            int white = 0;
+            for (int y = 0; y < 48; y++)
+                for (int x = 0; x < 96; x++)
+                    if (logo.BmpDown.GetPixel(x, y).ToArgb() == Color.White.ToArgb()) white++;
+            return white;
         }
     }
 }
