@@ -213,6 +213,7 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.General.Curre
             {
                 TotalCountedValue = TotalCountedValue + Units.GetCountedSum();
             }
+            Difference = TotalCountedValue - ExpectedValue;
 
             Owner.OnAnythingCounted(new CountableCurrencyListVM.AnythingCountedEventArgs());
 
