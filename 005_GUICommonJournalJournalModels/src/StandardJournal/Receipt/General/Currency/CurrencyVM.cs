@@ -122,8 +122,8 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.General.Curre
         #region Methods
 
         /// <summary>
-        /// A null model is replaced by a new Currency. Only Name, Symbol and IsDomestic are copied, so
-        /// ConversionFactor keeps its current value.
+        /// A null model is replaced by a new Currency. Name, Symbol and IsDomestic are copied, and
+        /// ConversionFactor from the Factor of a foreign currency.
         /// </summary>
         public void SetValues(Common_Journal.JournalModels.StandardJournal.Current.General.Currency.General.Currency pModel)
         {
@@ -137,10 +137,15 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.General.Curre
             Name = pModel.Name;
             Symbol = pModel.Symbol;
             IsDomestic = pModel.IsDomestic;
+            if (pModel is Common_Journal.JournalModels.StandardJournal.Current.General.Currency.ForeignCurrency foreignCurrency)
+            {
+                ConversionFactor = foreignCurrency.Factor;
+            }
         }
 
         /// <summary>
-        /// Writes Name, Symbol and IsDomestic into the same model instance and returns it.
+        /// Writes Name, Symbol, IsDomestic and, for a foreign currency, the factor into the same
+        /// model instance and returns it.
         /// </summary>
         public Common_Journal.JournalModels.StandardJournal.Current.General.Currency.General.Currency ToDataTransferObject()
         {
@@ -150,7 +155,10 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.General.Curre
             }
             Model.Name = Name;
             Model.Symbol = Symbol;
-            ConversionFactor = ConversionFactor;
+            if (Model is Common_Journal.JournalModels.StandardJournal.Current.General.Currency.ForeignCurrency foreignCurrency)
+            {
+                foreignCurrency.Factor = ConversionFactor;
+            }
             Model.IsDomestic = IsDomestic;
             return Model;
         }
