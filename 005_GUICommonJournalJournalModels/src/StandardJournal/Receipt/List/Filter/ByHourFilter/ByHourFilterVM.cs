@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Common_Journal.JournalModels.StandardJournal.Current.General;
 using Common_Journal.JournalModels.StandardJournal.Current.JournalFilter.ByHourFilter;
 using GUI_Common_Journal.Common;
@@ -163,17 +164,25 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.List.Filter.B
         }
 
         /// <summary>
-        /// A model without spans keeps the current list. Otherwise the list is replaced by exactly
-        /// the model's spans, all marked selected, and duplicates are dropped.
+        /// A model without spans keeps the current list. Otherwise the 24 hours are rebuilt and the
+        /// model's spans are marked selected; a span that is not one of them is added, selected.
         /// </summary>
         public sealed override void SetValues(HourFilterDTO pModel)
         {
             // if the model has no spans, there is nothing to translate to viewmodel
             if (pModel.Spans == null) return;
-            Spans = new ObservableCollection<HourSpanVM>();
+            InitSpans();
             foreach (var span in pModel.Spans)
             {
-                AddSpan(new HourSpanVM(span));
+                var lExisting = span == null ? null : Spans.FirstOrDefault(s => s != null && s.Model != null && s.Model.From == span.From && s.Model.Until == span.Until);
+                if (lExisting != null)
+                {
+                    lExisting.IsSelected = true;
+                }
+                else
+                {
+                    AddSpan(new HourSpanVM(span));
+                }
             }
         }
 
