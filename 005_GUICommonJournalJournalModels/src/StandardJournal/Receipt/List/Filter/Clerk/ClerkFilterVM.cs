@@ -136,11 +136,18 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.List.Filter.C
         }
 
         /// <summary>
-        /// Only stores the model. FilterType, ClerkName and ClerkNumber keep their current values.
+        /// Stores the model and applies its stored values to the visible properties.
         /// </summary>
         public override void SetValues(ClerkFilterDTO pModel)
         {
             Model = pModel;
+            FilterActive = pModel.IsActive;
+            FilterType.SelectedItemChanged -= SelectedFilterTypeChanged;
+            FilterType = new EnumSelectionVM<ClerkFilterType>(pModel.ClerkFilterType);
+            FilterType.SelectedItemChanged += SelectedFilterTypeChanged;
+            SetInputVisibility();
+            ClerkName = pModel.ClerkName ?? "";
+            ClerkNumber = pModel.ClerkNumber;
         }
 
         /// <summary>
@@ -160,8 +167,9 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.List.Filter.C
                 {
                     case ClerkFilterType.BY_NAME:
                         var name = ClerkName;
-                        // The name is compared without regard to case, so "Anna" matches "anna".
-                        if (name.ToLower() != r.Model.Header.ClerkInfo.ClerkName.ToLower())
+                        // The name is compared without regard to case, so "Anna" matches "anna";
+                        // a missing clerk name on the receipt counts as empty.
+                        if (name.ToLower() != (r.Model.Header.ClerkInfo.ClerkName ?? "").ToLower())
                         {
                             //remove the receipt from the view
                             r.VMVisibility = Visibility.Collapsed;
