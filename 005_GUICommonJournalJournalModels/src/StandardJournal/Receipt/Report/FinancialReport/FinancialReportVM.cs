@@ -69,7 +69,7 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.Report.Financ
                 {
                     // With no drawer state nothing is cached, so every read repeats this check and
                     // sets Collapsed again.
-                    if(Model.DrawerState != null)
+                    if(Model != null && Model.DrawerState != null)
                     {
                         mDrawer_state = new ActualDrawerStateReportVM(Model.DrawerState, this.BelongsToJournal);
                         DrawerStateVisibility = Visibility.Visible;
