@@ -7,7 +7,9 @@ using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.Curr
 using Common_Journal.JournalModels.Combined.Taxonomie.Current;
 using Common_Journal.JournalModels.Insika.Xml;
 using GUI_Common_Journal.JournalModels;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.Currency;
 using GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.DSFinVK;
+using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.General.Currency;
 using GUI_Common_Journal.JournalModels.Cashregister.Taxonomie;
 using GUI_Common_Journal.JournalModels.NoneVisualization;
 using Xunit;
@@ -50,6 +52,17 @@ namespace JournalGUI.Tests
             Assert.False(plain.Validator.IsEnabled);
             Assert.Null(plain.Validator.Tests);
             Assert.Null(JournalVMFactory.Build((Common_Journal.JournalModels.General.DataModel.AJournalDataModel)null));
+        }
+
+        [Fact]
+        public void Currency_ConvertsWithTheModelsFactor_AndKeepsTheDomesticFlagWhenConvertedBack()
+        {
+            var foreign = new CurrencyVM(new ForeignCurrency { Factor = 1.5m });
+            foreign.SetForeignValue(10m);
+            Assert.Equal(15m, foreign.DomesticCurrencyValue);
+
+            var domestic = new Common_Journal.JournalModels.Combined.StandardJournal.Current.General.Currency.General.Currency { IsDomestic = true };
+            Assert.True(new CurrencyVM(domestic).ToDataTransferObject().IsDomestic);
         }
 
         [Fact]
