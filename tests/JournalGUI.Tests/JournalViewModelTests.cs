@@ -8,8 +8,10 @@ using Common_Journal.JournalModels.Combined.Taxonomie.Current;
 using Common_Journal.JournalModels.Insika.Xml;
 using GUI_Common_Journal.JournalModels;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.Currency;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.Currency.General.Countable;
 using GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.DSFinVK;
 using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.General.Currency;
+using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.General.Currency.Countable;
 using GUI_Common_Journal.JournalModels.Cashregister.Taxonomie;
 using GUI_Common_Journal.JournalModels.NoneVisualization;
 using Xunit;
@@ -63,6 +65,16 @@ namespace JournalGUI.Tests
 
             var domestic = new Common_Journal.JournalModels.Combined.StandardJournal.Current.General.Currency.General.Currency { IsDomestic = true };
             Assert.True(new CurrencyVM(domestic).ToDataTransferObject().IsDomestic);
+        }
+
+        [Fact]
+        public void CountableCurrency_CountingAfterLoading_UpdatesTheDifference()
+        {
+            var list = new CountableCurrencyListVM(new CountableCurrencyList { new CountableCurrency { ExpectedValue = 100m, CountedCurrencyUnits = new CountableCurrencyUnitList() } });
+            var currency = list.Items.Single();
+            currency.GeneralValueInput = 105m;
+            Assert.Equal(5m, currency.Difference);
+            Assert.Equal("\u00dcberbestand!", currency.DifferenceText);
         }
 
         [Fact]
