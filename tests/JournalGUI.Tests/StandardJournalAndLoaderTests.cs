@@ -106,6 +106,17 @@ namespace JournalGUI.Tests
         }
 
         [Fact]
+        public void ReceiptNumberFilter_FromBelowTheLowestNumber_KeepsAllReceipts()
+        {
+            var vm = Journal(42, 43);
+            var filter = vm.Receipts.Filter.ReceiptNumberFilter;
+            filter.FilterActive = true;
+            filter.From = 1;
+            vm.Receipts.Filter.ApplyFilter();
+            Assert.Equal(new long[] { 42, 43 }, Visible(vm));
+        }
+
+        [Fact]
         public void Validator_RunSelectedTests_ShowsTheTestsOfTheRun()
         {
             var validator = JournalVMFactory.Build(Ixnovik(42, 43)).Validator;
