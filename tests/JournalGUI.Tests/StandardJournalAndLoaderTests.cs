@@ -117,6 +117,22 @@ namespace JournalGUI.Tests
         }
 
         [Fact]
+        public void ByHourFilter_ShowsOnlyTheReceiptsOfTheSelectedHours()
+        {
+            var vm = Journal(42, 43);
+            var filter = vm.Receipts.Filter.ByHourFilter;
+            filter.FilterActive = true;
+            filter.Spans[10].IsSelected = true;
+            vm.Receipts.Filter.ApplyFilter();
+            Assert.Equal(new long[] { 42, 43 }, Visible(vm));
+
+            filter.Spans[10].IsSelected = false;
+            filter.Spans[11].IsSelected = true;
+            vm.Receipts.Filter.ApplyFilter();
+            Assert.Empty(Visible(vm));
+        }
+
+        [Fact]
         public void Validator_RunSelectedTests_ShowsTheTestsOfTheRun()
         {
             var validator = JournalVMFactory.Build(Ixnovik(42, 43)).Validator;
