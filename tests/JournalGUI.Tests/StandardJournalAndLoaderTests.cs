@@ -133,6 +133,15 @@ namespace JournalGUI.Tests
         }
 
         [Fact]
+        public void ReceiptList_ConvertedBack_KeepsTheReceiptsOfTheOtherPages()
+        {
+            // 101 receipts: one more than a page holds
+            var vm = Journal(Enumerable.Range(42, 101).ToArray());
+            Assert.Equal(101, vm.Receipts.Model.Count);
+            Assert.Equal(101, vm.Receipts.ToDataTransferObject().Count);
+        }
+
+        [Fact]
         public void Validator_RunSelectedTests_ShowsTheTestsOfTheRun()
         {
             var validator = JournalVMFactory.Build(Ixnovik(42, 43)).Validator;
