@@ -43,11 +43,15 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.P1P2Based.Search.Para
         }
 
         /// <summary>
-        /// Only the base fields are set; Model and Classification stay as they were.
+        /// Sets the base fields and copies the classification, if any; Model stays as it was.
         /// </summary>
         public void SetValues(P1P2BasedSearchParameter pModel)
         {
             base.SetValues(pModel);
+            if (pModel != null && pModel.Classification != null)
+            {
+                Classification.SetValues(pModel.Classification);
+            }
         }
 
         /// <summary>
