@@ -173,7 +173,11 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
     public void SetNotesVisiblity(bool pVisible) {
       if ( Notes != null ) {
-        Notes.SetInvisible();
+        if ( pVisible && Notes.AnyItemsExist ) {
+          Notes.SetVisible(true);
+        } else {
+          Notes.SetInvisible();
+        }
       }
     }
   }
