@@ -20,6 +20,13 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
         public WeekdayFilterVM(Common_Journal.JournalModels.Combined.StandardJournal.Current.JournalFilter.WeekdayFilterDTO pDto) : base(pDto)
         {
+            AddWeekDay(DayOfWeek.Monday);
+            AddWeekDay(DayOfWeek.Tuesday);
+            AddWeekDay(DayOfWeek.Wednesday);
+            AddWeekDay(DayOfWeek.Thursday);
+            AddWeekDay(DayOfWeek.Friday);
+            AddWeekDay(DayOfWeek.Saturday);
+            AddWeekDay(DayOfWeek.Sunday);
             SetValues(pDto);
         }
 
