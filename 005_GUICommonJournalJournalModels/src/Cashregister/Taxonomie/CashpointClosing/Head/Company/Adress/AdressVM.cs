@@ -94,9 +94,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.Taxonomie.CashpointClosi
             Street = Model.Street;
             PostalCode = Model.PostalCode;
             City = Model.City;
-            // The country selection is set to DE whatever country the model holds, so
-            // ToDataTransferObject writes DE back unless the user changes it.
-            CountryCode.SelectItem(Common_Journal.General.ISO.CountryCode.DEU, false);
+            CountryCode.SelectItem(Model.CountryCodeAsEnum, false);
         }
 
         /// <summary>
