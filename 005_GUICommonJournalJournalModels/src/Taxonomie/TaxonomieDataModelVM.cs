@@ -72,6 +72,7 @@ namespace GUI_Common_Journal.JournalModels.Taxonomie
 		public void SetValues(TaxonomieJournalDataModel pModel)
 		{
 			this.Model = pModel;
+			this.CashpointClosings = null;
 		}
 
 
