@@ -95,8 +95,9 @@ namespace GUI_Common_Journal.JournalModels.Security
         /// <param name="pE">The event arguments.</param>
         private void JournalExtractionCompletedHandler(object pSender, RunWorkerCompletedEventArgs pE)
         {
-            // A result that is not an AJournalDataModelList, including null, is ignored.
-            var result = pE.Result as AJournalDataModelList;
+            // A failed run, or a result that is not an AJournalDataModelList, including null, is
+            // ignored.
+            var result = pE.Error == null ? pE.Result as AJournalDataModelList : null;
             if (result != null)
             {
                 foreach (var item in result)
