@@ -87,5 +87,17 @@ namespace JournalGUI.Tests
             var vm = Assert.IsType<TaxonomieDataModelVM>(JournalVMFactory.Build(model));
             Assert.Equal(2, vm.CashpointClosings.Items.Count);
         }
+
+        [Fact]
+        public void Taxonomie_ShowsTheClosingsOfANewModel()
+        {
+            var vm = new TaxonomieDataModelVM(new TaxonomieJournalDataModel
+            {
+                CashPointClosings = new List<CashPointClosing> { new CashPointClosing(), new CashPointClosing() }
+            });
+            Assert.Equal(2, vm.CashpointClosings.Items.Count);
+            vm.SetValues(new TaxonomieJournalDataModel { CashPointClosings = new List<CashPointClosing> { new CashPointClosing() } });
+            Assert.Single(vm.CashpointClosings.Items);
+        }
     }
 }
