@@ -5,7 +5,9 @@ using System.Linq;
 using System.Threading;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion;
 using Common_Journal.JournalModels.Combined.Taxonomie.Current;
+using Common_Journal.General.Values;
 using Common_Journal.JournalModels.Insika.Xml;
+using GUI_Common_Journal.General.Values;
 using GUI_Common_Journal.JournalModels;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.Currency;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.Currency.General.Countable;
@@ -98,6 +100,18 @@ namespace JournalGUI.Tests
             Assert.Equal(2, vm.CashpointClosings.Items.Count);
             vm.SetValues(new TaxonomieJournalDataModel { CashPointClosings = new List<CashPointClosing> { new CashPointClosing() } });
             Assert.Single(vm.CashpointClosings.Items);
+        }
+
+        [Fact]
+        public void DecimalValue_KeepsEnteredDecimals_ReadsACommaAsSeparator_AndCutsOnlyTheExcessDigit()
+        {
+            var fromModel = new DecimalValueVM(new DecimalValue(0m, 2)) { ValueAsString = "1,25" };
+            Assert.Equal(1.25m, fromModel.ToDataTransferObject().Value);
+
+            var limited = new DecimalValueVM(0, 2, 4, 2) { ValueAsString = "12345" };
+            Assert.Equal("1234", limited.ValueAsString);
+            limited.ValueAsString = "12,5";
+            Assert.Equal(12.5m, limited.ToDataTransferObject().Value);
         }
     }
 }
