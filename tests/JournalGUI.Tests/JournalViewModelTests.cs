@@ -5,7 +5,12 @@ using System.Linq;
 using System.Threading;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion;
 using Common_Journal.JournalModels.Combined.Taxonomie.Current;
+using Common_Journal.General.ISO;
+using Common_Journal.General.TaxpayerInfo;
 using Common_Journal.General.Values;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Record;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Searcher;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.JournalFilter;
 using Common_Journal.JournalModels.Insika.Xml;
 using GUI_Common_Journal.General.Values;
 using GUI_Common_Journal.JournalModels;
@@ -14,7 +19,10 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.Curr
 using GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.DSFinVK;
 using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.General.Currency;
 using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.General.Currency.Countable;
+using GUI_Common_Journal.JournalModels.Cashregister.P1P2Based.Search.Para;
+using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.List.Filter.WeekdayFilter;
 using GUI_Common_Journal.JournalModels.Cashregister.Taxonomie;
+using GUI_Common_Journal.JournalModels.Cashregister.Taxonomie.CashpointClosing.Head.Company.Adress;
 using GUI_Common_Journal.JournalModels.NoneVisualization;
 using Xunit;
 
@@ -112,6 +120,22 @@ namespace JournalGUI.Tests
             Assert.Equal("1234", limited.ValueAsString);
             limited.ValueAsString = "12,5";
             Assert.Equal(12.5m, limited.ToDataTransferObject().Value);
+        }
+
+        [Fact]
+        public void EditedModels_KeepTheirCountryAndClassification_AndAWeekdayFilterFromItsDtoConverts()
+        {
+            var adress = new AdressVM(new Adress { CountryCodeAsEnum = CountryCode.AUT });
+            Assert.Equal(CountryCode.AUT, adress.ToDataTransferObject().CountryCodeAsEnum);
+
+            var parameter = new P1P2BasedModelSearchParameterVM(null);
+            parameter.SetValues(new P1P2BasedSearchParameter { Classification = new RecordClassification(0x12, 0x34) });
+            var classification = parameter.ToDataTransferObject().Classification;
+            Assert.Equal(0x12, classification.P1);
+            Assert.Equal(0x34, classification.P2);
+
+            var weekdays = new WeekdayFilterVM(new WeekdayFilterDTO()).ToDataTransferObject();
+            Assert.Empty(weekdays.Weekdays);
         }
     }
 }
