@@ -313,7 +313,7 @@ namespace MiriRex.DTO.Configuration.Department
 
         /// <summary>
         /// ID and DepartmentGroups are ignored. Departments are compared position by position, so
-        /// the order matters. A null Departments list on either side throws.
+        /// the order matters. A null Departments list counts as empty, as in the copy constructor.
         /// </summary>
         public bool Equals(CashregisterDepartmerntConfiguration pOther)
         {
@@ -331,14 +331,16 @@ namespace MiriRex.DTO.Configuration.Department
                 return false;
             }
 
-            if (Departments.Count != pOther.Departments.Count)
+            var departments = Departments ?? new DepartmentList();
+            var otherDepartments = pOther.Departments ?? new DepartmentList();
+            if (departments.Count != otherDepartments.Count)
             {
                 return false;
             }
 
-            for (int i = 0; i < Departments.Count; i++)
+            for (int i = 0; i < departments.Count; i++)
             {
-                if (!DepartmentsEqual(Departments[i], pOther.Departments[i]))
+                if (!DepartmentsEqual(departments[i], otherDepartments[i]))
                 {
                     return false;
                 }
