@@ -90,13 +90,31 @@ namespace MiriRex.DTO.ConfigurationTypes
             // Compares by position, so the same departments in another order count as different.
             for (int index = 0; index < fDepartments.Count; index++)
             {
-                if (!fDepartments[index].Equals(fOtherDepartments[index]))
+                if (!DepartmentsEqual(fDepartments[index], fOtherDepartments[index]))
                 {
                     return false;
                 }
             }
 
             return true;
+        }
+
+        private static bool DepartmentsEqual(DepartmentDTO pA, DepartmentDTO pB)
+        {
+            if (ReferenceEquals(pA, pB)) return true;
+            if (pA == null || pB == null) return false;
+
+            return pA.DepartmentID == pB.DepartmentID
+                && pA.Name == pB.Name
+                && pA.NormalSingleAsInt == pB.NormalSingleAsInt
+                && pA.PositiveNegativeAsInt == pB.PositiveNegativeAsInt
+                && pA.Taxrate == pB.Taxrate
+                && pA.TakeOutTaxrate == pB.TakeOutTaxrate
+                && pA.Price == pB.Price
+                && pA.HashAsInt == pB.HashAsInt
+                && pA.DepartmentGroupID == pB.DepartmentGroupID
+                && pA.HaloAsInt == pB.HaloAsInt
+                && pA.LaloAsInt == pB.LaloAsInt;
         }
 
         #endregion
