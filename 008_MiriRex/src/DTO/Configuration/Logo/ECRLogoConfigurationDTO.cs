@@ -14,7 +14,7 @@ namespace MiriRex.DTO.Configuration.Logo
 
         /// <summary>
         /// Copy constructor. The header logo gets a new object, but its byte array is shared with
-        /// the source. FooterLogo is not copied. A null source gives empty defaults.
+        /// the source. FooterLogo is copied when set. A null source gives empty defaults.
         /// </summary>
         public ECRLogoConfigurationDTO(ECRLogoConfigurationDTO pLogoConfiguration)
         {
@@ -25,6 +25,7 @@ namespace MiriRex.DTO.Configuration.Logo
             IsCurrentConfiguration = pLogoConfiguration.IsCurrentConfiguration;
             ID = pLogoConfiguration.ID;
             HeaderLogo = new ECRLogoDTO(pLogoConfiguration.HeaderLogo);
+            FooterLogo = pLogoConfiguration.FooterLogo == null ? null : new ECRLogoDTO(pLogoConfiguration.FooterLogo);
         }
 
         /// <summary>
