@@ -85,6 +85,7 @@ namespace MiriRex.DTO.Configuration
 
             // Configuration data stuff:
             BelongsToConfiguration = pPluDTO.BelongsToConfiguration;
+            BelongsToConfigurationID = pPluDTO.BelongsToConfigurationID;
             // With pCopyID false, PluID and ID stay 0, so the copy carries no identity of its
             // source. The owner reference assigned above is shared with the source, not cloned.
             if (pCopyID)
