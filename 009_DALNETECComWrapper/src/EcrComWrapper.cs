@@ -203,7 +203,7 @@ namespace DALNETEC_ComWrapper
             const int removeNegativeReceiptFlag = 0;
             const int dailyReport = 0;
             const int copyCount = 1;
-            var arguments = pComportNumber.ToString() + " " + pBaudRate.ToString() + " " + communicationMode.ToString() + " " + @"""" + StripQuotes(pDirectory) + @"""" + " " +
+            var arguments = pComportNumber.ToString() + " " + pBaudRate.ToString() + " " + communicationMode.ToString() + " " + @"""" + EscapeTrailingBackslashes(StripQuotes(pDirectory)) + @"""" + " " +
                     pFilenumber.ToString() + " " + StripQuotes(Extension) + " " +
                     reportFlag.ToString() + " " + removeNegativeReceiptFlag.ToString() + " " +
                     dailyReport.ToString() + " " + copyCount.ToString();
