@@ -106,6 +106,22 @@ namespace MiriRex.Tests
         }
 
         [Fact]
+        public void TwoReadsOfAFolderAndACopyHaveEqualDepartmentConfigurations()
+        {
+            string dir = MakeFolder();
+            try
+            {
+                var first = DriverFactory.Instance.Read(Ecr220(), dir).DepartmentConfiguration;
+                var second = DriverFactory.Instance.Read(Ecr220(), dir).DepartmentConfiguration;
+                Assert.True(first.Equals(second));
+                Assert.True(first.Equals(new MiriRex.DTO.Configuration.Department.CashregisterDepartmerntConfiguration(first)));
+                second.Departments[0].Price = 100;
+                Assert.False(first.Equals(second));
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
         public void ConsistencyCheckRejectsAFileOfTheWrongSize()
         {
             string dir = MakeFolder();
