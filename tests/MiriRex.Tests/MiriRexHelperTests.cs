@@ -1,7 +1,9 @@
 using System;
+using System.IO;
 using Common_Journal.General.Enumerals;
 using Helper_Versioning.DataTypes;
 using Helper_Versioning.DataTypes.SoftwareRelease;
+using MiriRex.Enum;
 using MiriRex.Helper;
 using Xunit;
 
@@ -35,6 +37,20 @@ namespace MiriRex.Tests
             Assert.True(VersionComparer.SmallerThan("3.9", "3.10"));
             Assert.False(VersionComparer.AtLeast("2.99.1", "3.0.0"));
             Assert.Throws<ArgumentOutOfRangeException>(() => VersionComparer.Compare("1.2.3.4", "1.2.3"));
+        }
+
+        [Fact]
+        public void CopyDirectoryRecursiveKeepsNestedFoldersInPlace()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "dircopy_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "src", "a", "b"));
+            try
+            {
+                DirectoryHelper.CopyDirectoryRecursive(Path.Combine(root, "src"), Path.Combine(root, "out"));
+                Assert.True(Directory.Exists(Path.Combine(root, "out", "src", "a", "b")));
+                Assert.False(Directory.Exists(Path.Combine(root, "out", "src", "b")));
+            }
+            finally { Directory.Delete(root, true); }
         }
 
         [Fact]
