@@ -54,6 +54,21 @@ namespace MiriRex.Tests
         }
 
         [Fact]
+        public void CreateUniqueNameGivesAFreeNameInTheFilesFolder()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "unique_" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                File.WriteAllText(Path.Combine(dir, "j.ej"), "1");
+                File.WriteAllText(Path.Combine(dir, "j_1.ej"), "2");
+                var free = FileHelper.CreateUniqueNameInCurrentDirectory(new FileInfo(Path.Combine(dir, "j.ej")));
+                Assert.Equal(dir, free.DirectoryName);
+                Assert.False(free.Exists);
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
         public void ValueConverterScalesTaxRatesByModel()
         {
             Assert.Equal(19.0, ValueConverter.ECRIntegerPercentToPercent(19000, ECRModel.ECR120));
