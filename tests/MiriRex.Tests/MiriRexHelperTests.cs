@@ -69,6 +69,19 @@ namespace MiriRex.Tests
         }
 
         [Fact]
+        public void ConfigurationsCompareByValue()
+        {
+            var comma = new DTO.ConfigurationTypes.NumberHandlingSettingsDTO { DecimalPointSymbol = ECRConfigurationSwitches.DecimalPointSymbol.Comma };
+            Assert.False(((IEquatable<DTO.ConfigurationTypes.NumberHandlingSettingsDTO>)new DTO.ConfigurationTypes.NumberHandlingSettingsDTO()).Equals(comma));
+            // Configurations made with the default constructor (no logo, no department list) and null.
+            Assert.True(new DTO.Configuration.Logo.ECRLogoConfigurationDTO().Equals(new DTO.Configuration.Logo.ECRLogoConfigurationDTO()));
+            Assert.False(new DTO.Configuration.Logo.ECRLogoConfigurationDTO().Equals((object)null));
+            Assert.False(new DTO.Configuration.Logo.ECRLogoDTO().Equals((object)null));
+            Assert.True(new DTO.ConfigurationTypes.ECRLogoConfigurationDTO().Equals(new DTO.ConfigurationTypes.ECRLogoConfigurationDTO()));
+            Assert.True(new DTO.ConfigurationTypes.ECRDepartmentConfigurationDTO().Equals(new DTO.ConfigurationTypes.ECRDepartmentConfigurationDTO()));
+        }
+
+        [Fact]
         public void ValueConverterScalesTaxRatesByModel()
         {
             Assert.Equal(19.0, ValueConverter.ECRIntegerPercentToPercent(19000, ECRModel.ECR120));
