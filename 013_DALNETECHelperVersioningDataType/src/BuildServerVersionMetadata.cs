@@ -89,9 +89,9 @@ namespace DALNETEC_Helper_Versioning.DataTypes
         }
 
         /// <summary>
-        /// Copies only version, dates, RootPath, stadium, update type and application name;
-        /// Releases, IsOnline, VersionIdentifier, Source and ReleaseNotes keep their current
-        /// values. A null model, e.g. from a failed load, changes nothing.
+        /// Copies version, dates, RootPath, stadium, update type, application name, Releases,
+        /// IsOnline, VersionIdentifier and ReleaseNotes; Source keeps its current value. A null
+        /// model, e.g. from a failed load, changes nothing.
         /// </summary>
         private void SetValues(BuildServerVersionMetadata pModel)
         {
@@ -107,6 +107,10 @@ namespace DALNETEC_Helper_Versioning.DataTypes
             ReleaseStadium = pModel.ReleaseStadium;
             UpdateType = pModel.UpdateType;
             ApplicationName = pModel.ApplicationName;
+            Releases = pModel.Releases;
+            IsOnline = pModel.IsOnline;
+            VersionIdentifier = pModel.VersionIdentifier;
+            ReleaseNotes = pModel.ReleaseNotes;
         }
 
         public override string ToString()
