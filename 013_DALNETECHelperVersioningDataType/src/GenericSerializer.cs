@@ -28,7 +28,7 @@ namespace DALNETEC_Helper_Versioning.DataTypes
             T ret = default(T);
             try
             {
-                fs = new FileStream(pFile.FullName, FileMode.Open);
+                fs = new FileStream(pFile.FullName, FileMode.Open, FileAccess.Read);
                 ret = (T)Serializer.Deserialize(fs);
             }
             catch (Exception)
