@@ -84,14 +84,13 @@ namespace DALNETEC_Helper_Versioning.DataTypes.Helper
 
                         if (!isExcluded)
                         {
-                            // Paths are stored lowercased, so recursive targets get lowercase
-                            // folder names.
-                            filteredDirs.Add(lowerCaseCheckDir);
+                            // The original path is stored; only the check uses lower case.
+                            filteredDirs.Add(dir);
                         }
                     }
                     else
                     {
-                        filteredDirs.Add(lowerCaseCheckDir);
+                        filteredDirs.Add(dir);
                     }
                 }
 
