@@ -51,13 +51,14 @@ namespace DALNETEC_Helper_Versioning.DataTypes.SoftwareRelease
 
         /// <summary>
         /// Throws NullReferenceException when the load failed and Deserialize returned null;
-        /// ProductVariant is not copied.
+        /// ProductVariant is copied too.
         /// </summary>
         private void SetValues(Release pReleaseDTO)
         {
             Name = pReleaseDTO.Name;
             ExecuteableFile = pReleaseDTO.ExecuteableFile;
             ReleaseRootPath = pReleaseDTO.ReleaseRootPath;
+            ProductVariant = pReleaseDTO.ProductVariant;
         }
 
         public void LoadFromMetadata()
