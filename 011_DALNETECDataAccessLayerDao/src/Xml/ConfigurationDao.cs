@@ -58,8 +58,12 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
             // Overwrites any creation date the caller set. The saved file therefore always carries
             // the time of writing.
             template.CreationDate = DateTime.Now;
-            // The file name is the creation time in ticks, so names sort in time order. Two
-            // creates within the same tick would overwrite each other.
+            while (File.Exists(rootDir + "/" + template.CreationDate.Ticks.ToString(CultureInfo.InvariantCulture) + ".xml"))
+            {
+                template.CreationDate = template.CreationDate.AddTicks(1);
+            }
+            // The file name is the creation time in ticks, so names sort in time order; the date
+            // is moved on by single ticks until the name is not yet taken.
             string fileName = template.CreationDate.Ticks.ToString(CultureInfo.InvariantCulture) + ".xml";
             return Serialize(template,rootDir, fileName);
         }
@@ -308,9 +312,9 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
             ECRConfigurationDTO template = null;
             try
             {
-                // Opened without an explicit share mode, so the file must not be held open for
-                // writing elsewhere.
-                fileStream = new FileStream(pFilename, FileMode.Open);
+                // Opened for reading only, so a read-only install folder works; the file must not
+                // be held open for writing elsewhere.
+                fileStream = new FileStream(pFilename, FileMode.Open, FileAccess.Read, FileShare.Read);
                 XmlSerializer xmlSerializer = new XmlSerializer(typeof(ECRConfigurationDTO));
 
                 //Deserialize XML templates
