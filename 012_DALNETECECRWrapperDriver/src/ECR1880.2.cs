@@ -229,14 +229,14 @@ namespace DALNETEC_ECRWrapper.Driver
             configsInformation.SetBytePointerPosition(572);
             count = 1;
             max = 9;
-            // count is incremented before the >= check, so at most eight tare weights are written,
-            // offsets 572-587.
+            // count is incremented before the > check, so at most nine tare weights are written,
+            // offsets 572-589.
             foreach (var tare in config.TareKeySettings)
             {
                 configsInformation.Add(tare.Weight, 2, DataFormat.AsciiToHex);
 
                 count++;
-                if (count >= max)
+                if (count > max)
                     break;
             }
 
