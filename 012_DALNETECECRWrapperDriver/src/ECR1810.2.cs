@@ -94,10 +94,10 @@ namespace DALNETEC_ECRWrapper.Driver {
                 pFile.Add(lType.MultiplicationAsInt, 1, DataFormat.Binary);
                 pFile.Add(lType.ForeignCurrencyAsInt, 1, DataFormat.Binary);
                 lCount++;
-                // Up to 31 barcode types are written from offset 60. Each entry's width is
+                // Up to 30 barcode types are written from offset 60. Each entry's width is
                 // whatever these Add calls emit, so the block must stay within the space before
                 // the register number at 300.
-                if (lCount > 31) { break; }
+                if (lCount > 30) { break; }
             }
             #endregion
             pFile.SetBytePointerPosition(300);
