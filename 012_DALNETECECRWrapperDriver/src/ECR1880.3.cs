@@ -408,9 +408,9 @@ namespace DALNETEC_ECRWrapper.Driver
 			}
 
 
-			// KeyboardKeyType is always reported as flat here, even for a raised keyboard. The
-			// reserved keys and row count below still follow the real type.
-			layoutMetadata.KeyboardKeyType = KeyboardKeyType.Flat;
+			// KeyboardKeyType is reported from the register's model, like the reserved keys and
+			// row count.
+			layoutMetadata.KeyboardKeyType = pRegister.CashregisterModel.KeyboardType.KeyboardKeyType;
 
 
 			layoutMetadata.MaxNumberDepartmentKeys = 100;
