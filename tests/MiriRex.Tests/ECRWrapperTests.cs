@@ -72,6 +72,22 @@ namespace MiriRex.Tests
         }
 
         [Fact]
+        public void WritesAndReadsBackTheOrderReceiptSettingOfAnEcr220Plu()
+        {
+            string dir = MakeFolder();
+            try
+            {
+                var config = DriverFactory.Instance.Read(Ecr220(), dir);
+                var tax = new MiriRex.DTO.Configuration.System.TaxConfig.TaxRate { TaxID = 1 };
+                config.PLUConfiguration.Plus.Add(new MiriRex.DTO.Configuration.Plu.PluDTO { PluID = 7, Name = "KAFFEE", DepartmentID = 1, StandardTaxrate = tax, TakeOutTaxrate = tax, OrderRec = MiriRex.Enum.ECRConfigurationSwitches.OrderRec.Yes });
+                DriverFactory.Instance.WriteConfig(Ecr220(), config, dir);
+                var again = DriverFactory.Instance.Read(Ecr220(), dir);
+                Assert.Equal(MiriRex.Enum.ECRConfigurationSwitches.OrderRec.Yes, again.PLUConfiguration.Plus.Single(p => p.PluID == 7).OrderRec);
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
         public void ReadsAndWritesTheConfigurationOfAnEcr120Folder()
         {
             string dir = Path.Combine(Path.GetTempPath(), "ecr120_" + Guid.NewGuid().ToString("N"));
