@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Windows.Threading;
 using Helper_Versioning.DataTypes;
+using Helper_Versioning.DataTypes.Helper;
+using Helper_Versioning.DataTypes.SoftwareRelease;
 using PelveNo;
 using Xunit;
 
@@ -18,6 +22,42 @@ namespace Leaf.Tests
             Assert.True(v.Equals(new SoftwareVersionNumber(1, 4, 0)));
             v.AddMajor();
             Assert.Equal("2.0.0", v.ToString());
+        }
+
+        [Fact]
+        public void VersionAndReleaseMetadata_KeepWhatWasSaved()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "leaf_" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                var release = new Release(dir) { Name = "Setup", ProductVariant = ProductVariant.Premium };
+                release.SaveMetadata();
+                var loadedRelease = new Release(dir);
+                loadedRelease.LoadFromMetadata();
+                Assert.Equal(ProductVariant.Premium, loadedRelease.ProductVariant);
+
+                var version = new BuildServerVersionMetadata { RootPath = dir, VersionIdentifier = "build-42", IsOnline = true, Releases = new List<Release> { release } };
+                version.SaveMetadata();
+                var loaded = new BuildServerVersionMetadata(version.GetMetadataFile());
+                Assert.Equal("build-42", loaded.VersionIdentifier);
+                Assert.True(loaded.IsOnline);
+                Assert.Equal("Setup", Assert.Single(loaded.Releases).Name);
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void CopyDirectoryRecursive_KeepsTheCaseOfSubfolderNames()
+        {
+            string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "leaf_" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                string source = Directory.CreateDirectory(Path.Combine(root, "src", "SubFolder")).Parent.FullName;
+                string target = Directory.CreateDirectory(Path.Combine(root, "out")).FullName;
+                DirectoryHelper.CopyDirectoryRecursive(source, target, false, null, false);
+                Assert.Equal("SubFolder", Path.GetFileName(Assert.Single(Directory.GetDirectories(Path.Combine(target, "src")))));
+            }
+            finally { Directory.Delete(root, true); }
         }
 
         [Fact]
