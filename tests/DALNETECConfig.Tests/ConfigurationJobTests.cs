@@ -264,5 +264,26 @@ namespace DALNETECConfig.Tests
             Assert.Null(service.Check(true).Latest); // the server is gone
             Assert.Null(service.DownloadLatestSetupRoutine());
         }
+
+        [Fact]
+        public void UpdateCheck_DownloadsTheSetupFromAnHttpsRoot()
+        {
+            string served = Directory.CreateDirectory(Path.Combine(Root, "serverHttps", "Stable", "Standard")).FullName;
+            var listener = UpdateServer.Program.Start(Path.Combine(Root, "serverHttps"), 8581);
+            var service = ServiceFactory.Instance.SoftwareUpdateService;
+            ServicePointManager.ServerCertificateValidationCallback = (pSender, pCert, pChain, pErrors) => true;
+            try
+            {
+                var offered = new BuildServerVersionMetadata { SoftwareVersionNumber = new SoftwareVersionNumber(3, 1, 0), RootPath = "https://127.0.0.1:8582/Stable/Standard" };
+                offered.SaveMetadata(new FileInfo(Path.Combine(served, "versionMD.xml")));
+                File.WriteAllBytes(Path.Combine(served, "setup.exe"), new byte[] { 77, 90, 2 });
+                Assert.True(service.Check(true).UpdateAvailable);
+                Assert.Equal(new byte[] { 77, 90, 2 }, File.ReadAllBytes(service.DownloadLatestSetupRoutine().FullName));
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
     }
 }
