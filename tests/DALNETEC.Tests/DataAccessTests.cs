@@ -55,6 +55,24 @@ namespace DALNETEC.Tests
         }
 
         [Fact]
+        public void RawJournal_KeepsEveryConflictingVersionOfAFile()
+        {
+            string dir = Registers.NewFolder("journalConflicts");
+            string journal = Path.Combine(dir, "IXNOVIK_8.ej");
+            var files = new JournalFiles { new FileInfo(journal) };
+            var info = new RegisterInfo("Sampos", "30.27") { Serial = "ECR220210" };
+            foreach (var content in new[] { new byte[] { 1, 2, 0 }, new byte[] { 3, 4, 0 }, new byte[] { 5, 6, 0 } })
+            {
+                File.WriteAllBytes(journal, content);
+                DaoFactory.Instance.RawCashregisterJournalDao.CreateRawJournalDirectory(files, info);
+            }
+
+            string raw = DaoDirectoryHelper.GetRawJournalDir(Manufacturer.Sampos, "ECR220210");
+            Assert.Equal(new[] { 1, 3, 5 }, Directory.GetFiles(raw).Select(f => (int)File.ReadAllBytes(f)[0]).OrderBy(b => b).ToArray());
+            Directory.Delete(DaoDirectoryHelper.GetCashregisterRootPath(Manufacturer.Sampos, "ECR220210"), true);
+        }
+
+        [Fact]
         public void Configuration_IsStoredPerRegister_AndReadBackNewestFirst()
         {
             var register = DaoFactory.Instance.CashRegisterDao.CreateUpdate(Registers.Ecr220("ECR220300"));
