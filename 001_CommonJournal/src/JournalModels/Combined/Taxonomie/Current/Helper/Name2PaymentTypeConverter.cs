@@ -43,7 +43,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Helper
                 return CashFlowType.ElectronicCash;
             }
 
-            if (lowerName.Contains("unbar") || lowerName.Contains("non-cash") || lowerName.Contains("noncash"))
+            if (lowerName.Contains("unbar") || lowerName.Contains("non-cash") || lowerName.Contains("noncash") || lowerName.Contains("bargeldlos") || lowerName.Contains("cashless"))
             {
                 return CashFlowType.Check;
             }
