@@ -33,7 +33,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General
                 return CashFlowType.ElectronicCash;
             }
 
-            if (lCheck.Contains("unbar") || lCheck.Contains("non-cash") || lCheck.Contains("noncash"))
+            if (lCheck.Contains("unbar") || lCheck.Contains("non-cash") || lCheck.Contains("noncash") || lCheck.Contains("bargeldlos") || lCheck.Contains("cashless"))
             {
                 return CashFlowType.Check;
             }
