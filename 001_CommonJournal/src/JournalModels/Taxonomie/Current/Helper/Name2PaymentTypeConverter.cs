@@ -36,7 +36,7 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.Helper
                 return CashFlowType.ElectronicCash;
             }
 
-            if (name.Contains("unbar") || name.Contains("non-cash") || name.Contains("noncash"))
+            if (name.Contains("unbar") || name.Contains("non-cash") || name.Contains("noncash") || name.Contains("bargeldlos") || name.Contains("cashless"))
             {
                 return CashFlowType.Check;
             }
