@@ -51,7 +51,7 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.General
             {
                 return CashFlowType.ElectronicCash;
             }
-            else if (lTypeNameLow.Contains("unbar") || lTypeNameLow.Contains("non-cash") || lTypeNameLow.Contains("noncash"))
+            else if (lTypeNameLow.Contains("unbar") || lTypeNameLow.Contains("non-cash") || lTypeNameLow.Contains("noncash") || lTypeNameLow.Contains("bargeldlos") || lTypeNameLow.Contains("cashless"))
             {
                 return CashFlowType.Check;
             }
