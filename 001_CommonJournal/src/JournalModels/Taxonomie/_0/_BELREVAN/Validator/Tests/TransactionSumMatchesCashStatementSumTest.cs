@@ -31,7 +31,8 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.Validator.Tests
 
                     // Closings missing transactions or a cash statement are skipped without a
                     // message.
-                    if(lClosing != null && lClosing.transactions != null && lClosing.cash_statement != null)
+                    if(lClosing != null && lClosing.transactions != null && lClosing.cash_statement != null
+                        && lClosing.cash_statement.business_cases != null && lClosing.cash_statement.payment != null)
                     {
                         var lNfo = new DataOriginInfo
                         {
@@ -46,8 +47,7 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.Validator.Tests
                         decimal lBcSum = lClosing.cash_statement.business_cases.GetTotalSum();
                         decimal lPaymentSum = lClosing.cash_statement.payment.GetTotalSum();
 
-                        // One details object collects all value pairs, so later errors also carry
-                        // the earlier pairs.
+                        // Each error gets its own details object, so it keeps its own values.
                         ValidationDetails lDetails = new ValidationDetails();
 
                         if(lTransactionSum != lBcSum)
@@ -58,12 +58,14 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.Validator.Tests
 
                         if(lTransactionSum != lPaymentSum)
                         {
+                            lDetails = new ValidationDetails();
                             lDetails.AddExpectedAndCurrentValue(lTransactionSum, lPaymentSum);
                             AddValidationError("Transaction-sum does not match payment-sum", lDetails, lNfo);
                         }
 
                         if(lBcSum != lPaymentSum)
                         {
+                            lDetails = new ValidationDetails();
                             lDetails.AddExpectedAndCurrentValue(lBcSum, lPaymentSum);
                             AddValidationError("bc-sum does not match payment-sum", lDetails, lNfo);
                         }
