@@ -48,8 +48,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Validator
                         var businessCaseSum = CPC.cash_statement.business_cases.GetTotalSum();
                         var paymentSum = CPC.cash_statement.payment.GetTotalSum();
 
-                        // All three comparisons add to one details object, so a later error also
-                        // lists the value pairs of earlier mismatches.
+                        // Each error gets its own details object, so it keeps its own values.
                         ValidationDetails details = new ValidationDetails();
 
                         if (transactionSum != businessCaseSum)
@@ -59,11 +58,13 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Validator
                         }
                         if (transactionSum != paymentSum)
                         {
+                            details = new ValidationDetails();
                             details.AddExpectedAndCurrentValue(transactionSum, paymentSum);
                             AddValidationError("Transaction-sum does not match payment-sum", details, DOI);
                         }
                         if (businessCaseSum != paymentSum)
                         {
+                            details = new ValidationDetails();
                             details.AddExpectedAndCurrentValue(businessCaseSum, paymentSum);
                             AddValidationError("bc-sum does not match payment-sum", details, DOI);
                         }
