@@ -47,9 +47,9 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.Validator.Tests
 
                 foreach (Transaction.Transaction transaction in cashPointClosing.transactions)
                 {
-                    // A transaction without data is skipped, and it produces no info, warning or
-                    // error.
-                    if (transaction.data == null)
+                    // A transaction without data or head is skipped, and it produces no info,
+                    // warning or error.
+                    if (transaction.data == null || transaction.head == null)
                     {
                         continue;
                     }
@@ -70,8 +70,6 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.Validator.Tests
                     {
                         taxSum = transaction.data.amounts_per_vat_id.GetFullAmount();
                     }
-                    // Reads transaction.head without a null check, so a transaction with data but
-                    // no head throws here.
                     DataOriginInfo originInfo = new DataOriginInfo()
                     {
                         CashpointClosingReference = new OriginInfo.CashpointClosingReference()
