@@ -69,6 +69,7 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.Validator.Tests
 
                         // Expected is the previous number plus one; for lines 1, 2, 4 the third
                         // check compares 3 against 4.
+                        details = new ValidationDetails();
                         details.AddExpectedAndCurrentValue(prevLinenumber, currLinenumber);
                         if(details.HasValueMissmatch()) {
                             AddValidationError("Expected line-number missing", details, nfo);
