@@ -15,15 +15,12 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.List.Filter.W
   public class WeekdayFilterVM : AFilterVM<WeekdayFilterDTO>
   {
     public ReceiptListFilterVM Owner { get; set; }
-    public WeekdayFilterVM(WeekdayFilterDTO pDto) : base(pDto)
+    public WeekdayFilterVM(WeekdayFilterDTO pDto) : this()
     {
-      AddWeekDay(DayOfWeek.Monday);
-      AddWeekDay(DayOfWeek.Tuesday);
-      AddWeekDay(DayOfWeek.Wednesday);
-      AddWeekDay(DayOfWeek.Thursday);
-      AddWeekDay(DayOfWeek.Friday);
-      AddWeekDay(DayOfWeek.Saturday);
-      AddWeekDay(DayOfWeek.Sunday);
+      if (pDto != null)
+      {
+        Model = pDto;
+      }
       SetValues(pDto);
     }
     

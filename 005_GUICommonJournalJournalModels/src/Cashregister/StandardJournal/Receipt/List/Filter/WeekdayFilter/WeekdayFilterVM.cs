@@ -18,15 +18,12 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
         public ReceiptListFilterVM Owner { get; set; }
 
-        public WeekdayFilterVM(Common_Journal.JournalModels.Combined.StandardJournal.Current.JournalFilter.WeekdayFilterDTO pDto) : base(pDto)
+        public WeekdayFilterVM(Common_Journal.JournalModels.Combined.StandardJournal.Current.JournalFilter.WeekdayFilterDTO pDto) : this()
         {
-            AddWeekDay(DayOfWeek.Monday);
-            AddWeekDay(DayOfWeek.Tuesday);
-            AddWeekDay(DayOfWeek.Wednesday);
-            AddWeekDay(DayOfWeek.Thursday);
-            AddWeekDay(DayOfWeek.Friday);
-            AddWeekDay(DayOfWeek.Saturday);
-            AddWeekDay(DayOfWeek.Sunday);
+            if (pDto != null)
+            {
+                Model = pDto;
+            }
             SetValues(pDto);
         }
 
