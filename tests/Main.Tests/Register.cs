@@ -46,6 +46,15 @@ namespace Main.Tests
             return main.selectedEcr;
         }
 
+        /// <summary>A store with an NR-400 register that is not connected, selected in the main window.</summary>
+        public static EcrInfo AddOffline(MainFormV main, string storeName, string regName)
+        {
+            int storeId = MainFormC.AddStore(storeName);
+            SetRegisterM.InsertData(new EcrInfo { StoreId = storeId, RegDesc = regName, Model = "NR-400", CommType = "ETHERNET", Printer = "RECEIPT,1ST" });
+            main.Controller.SelectRegister(storeId, EcrInfo.GetRegIdwithDesc(storeId, regName));
+            return main.selectedEcr;
+        }
+
         /// <summary>Runs the message loop until the main window is enabled again (a transfer has ended).</summary>
         public static void WaitDone(MainFormV main)
         {

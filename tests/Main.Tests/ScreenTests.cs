@@ -42,10 +42,7 @@ namespace Main.Tests
             using (MainFormV main = new MainFormV())
             {
                 main.Show();
-                int store = MainFormC.AddStore("Edit shop");
-                SetRegisterM.InsertData(new EcrInfo { StoreId = store, RegDesc = "Till E", Model = "NR-400", CommType = "ETHERNET", Printer = "RECEIPT,1ST" });
-                main.Controller.SelectRegister(store, EcrInfo.GetRegIdwithDesc(store, "Till E"));
-                EcrInfo e = main.selectedEcr;
+                EcrInfo e = Register.AddOffline(main, "Edit shop", "Till E");
 
                 main.ShowChildForm(MainFormV.FormList.Clerk);
                 Register.WaitDone(main);
@@ -94,9 +91,7 @@ namespace Main.Tests
             using (MainFormV main = new MainFormV())
             {
                 main.Show();
-                int store = MainFormC.AddStore("Logo colour shop");
-                SetRegisterM.InsertData(new EcrInfo { StoreId = store, RegDesc = "Till G", Model = "NR-400", CommType = "ETHERNET", Printer = "RECEIPT,1ST" });
-                main.Controller.SelectRegister(store, EcrInfo.GetRegIdwithDesc(store, "Till G"));
+                Register.AddOffline(main, "Logo colour shop", "Till G");
                 main.ShowChildForm(MainFormV.FormList.ImageLogo);
                 Register.WaitDone(main);
                 ImageLogoC logo = ((ImageLogoV)main.childForm).Controller;

@@ -79,10 +79,7 @@ namespace Main.Tests
             using (MainFormV main = new MainFormV())
             {
                 main.Show();
-                int store = MainFormC.AddStore("Csv shop");
-                SetRegisterM.InsertData(new EcrInfo { StoreId = store, RegDesc = "Till C", Model = "NR-400", CommType = "ETHERNET", Printer = "RECEIPT,1ST" });
-                main.Controller.SelectRegister(store, EcrInfo.GetRegIdwithDesc(store, "Till C"));
-                EcrInfo c = main.selectedEcr;
+                EcrInfo c = Register.AddOffline(main, "Csv shop", "Till C");
                 PluM.PgmUpDown(new Communication.CommC(AppLibrary.AppLib_UI.GetResourcePath(c.Model) + "/plu.pgm", 1), c.StoreId, c.RegId, ConstDefine.CommDirection.UP);
 
                 main.ShowChildForm(MainFormV.FormList.Excel);
@@ -113,10 +110,7 @@ namespace Main.Tests
             using (MainFormV main = new MainFormV())
             {
                 main.Show();
-                int store = MainFormC.AddStore("Clerk csv shop");
-                SetRegisterM.InsertData(new EcrInfo { StoreId = store, RegDesc = "Till D", Model = "NR-400", CommType = "ETHERNET", Printer = "RECEIPT,1ST" });
-                main.Controller.SelectRegister(store, EcrInfo.GetRegIdwithDesc(store, "Till D"));
-                EcrInfo c = main.selectedEcr;
+                EcrInfo c = Register.AddOffline(main, "Clerk csv shop", "Till D");
                 Clerk trainee = new Clerk { Description = "ANNA", Code = 7 };
                 trainee.SetStatus(Clerk.Status.TRAIN_CLERK, 1);
                 Common.EcrData.EcrData<Clerk> clerks = new Common.EcrData.EcrData<Clerk>();
