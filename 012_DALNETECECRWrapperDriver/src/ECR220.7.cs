@@ -269,10 +269,10 @@ namespace DALNETEC_ECRWrapper.Driver
                 // ReadDepartments reads it with the Hex format.
                 pFile.Add(department.Price, 4, MiriRex.Helper.DataFormat.HexReversed);
 
-                // The TaxID is written as it is; the read side maps stored 4 to 0 and other values
-                // up by one.
-                pFile.Add(department.Taxrate.TaxID, MiriRex.Helper.DataFormat.HexPadded);
-                pFile.Add(department.TakeOutTaxrate.TaxID, MiriRex.Helper.DataFormat.HexPadded);
+                // The TaxID is stored as the read side expects: ID 0 is stored as 4 and other IDs
+                // one lower.
+                pFile.Add(department.Taxrate.TaxID == 0 ? 4 : department.Taxrate.TaxID - 1, MiriRex.Helper.DataFormat.HexPadded);
+                pFile.Add(department.TakeOutTaxrate.TaxID == 0 ? 4 : department.TakeOutTaxrate.TaxID - 1, MiriRex.Helper.DataFormat.HexPadded);
 
                 pFile.Add(department.HaloAsInt, MiriRex.Helper.DataFormat.HexPadded);
                 pFile.Add(department.LaloAsInt, MiriRex.Helper.DataFormat.HexPadded);
@@ -462,12 +462,12 @@ namespace DALNETEC_ECRWrapper.Driver
                         captionDTO.Caption = pFile.ReadByteAsCharacter(caption.Value, false, false);
                     }catch(Exception ex) {
                         Log.Warn(ex);
-                        // After a failed read the counter is not increased, so later captions take
-                        // the failed one's type and ID.
+                        // After a failed read the counter is still increased, so later captions keep
+                        // their own type and ID.
+                        counter++;
                         continue;
                     }
-                    // The type is taken by position, so it is right only while no caption was
-                    // skipped.
+                    // The type is taken by position in mCaptionMapping.
                     captionDTO.Type = GetCaptionByOrderNumber(counter);
                     captionDTO.ID = counter;
 
