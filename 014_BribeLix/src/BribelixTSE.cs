@@ -988,9 +988,9 @@ namespace BribeLix
             var resp = WriteCommand(cmd);
             SetGeneralResultInfosFromSBResult(resp, result);
 
-            // The state is read from the cache without a refresh, so it can show the value from
-            // before this command ran.
-            var info = BribelixInfoCache;
+            // The state is read from freshly loaded info, so it shows the value after this
+            // command ran.
+            var info = GetBribelixInfo(true);
             if (info == null || info.TSESecurity == null) { throw new Exception(); }
 
             result.APIActive = info.TSESecurity.InterfaceActive;
@@ -1007,7 +1007,7 @@ namespace BribeLix
             var resp = WriteCommand(cmd);
             SetGeneralResultInfosFromSBResult(resp, result);
 
-            var info = BribelixInfoCache;
+            var info = GetBribelixInfo(true);
             if (info == null || info.TSESecurity == null) { throw new Exception(); }
 
             result.APIActive = info.TSESecurity.InterfaceActive;
@@ -1177,12 +1177,12 @@ namespace BribeLix
 
             //Currently user an number for userId "1" and "2"
             short user = 0;
-            // Only numeric user IDs can be logged out. An empty ID or "0" returns Success = false
-            // without contacting the module, so the "-PUK-" user added in InitUsers is parsed by
-            // Int16.Parse, which throws.
+            // Only numeric user IDs can be logged out. An empty, non-numeric or "0" ID, such as
+            // the "-PUK-" user added in InitUsers, returns Success = false without contacting
+            // the module.
             if (!String.IsNullOrEmpty(pParameter.UserID))
             {
-                 user = Int16.Parse(pParameter.UserID);
+                 Int16.TryParse(pParameter.UserID, out user);
             }
             if (user == 0)
             {
@@ -1383,6 +1383,12 @@ namespace BribeLix
 
             //Write Command
             var result = WriteCommand(cmd);
+            if (result != null && result.StatusWord != StatusWordEnum.NoError)
+            {
+                res = SBTransactionResult2TransactionResult(result, TransactionType);
+                SetGeneralResultInfosFromSBResult(result, res);
+                return res;
+            }
 
             // The process data goes to the store only after the command that announced its length,
             // and before finalize, so that the finalize step signs the bytes written here. Without
@@ -1394,8 +1400,8 @@ namespace BribeLix
 
           
             // The returned result is built from the finalize response, not from the transaction
-            // command response. An error status from the first command is therefore not reflected
-            // in the result.
+            // command response. An error status from the first command is returned earlier,
+            // before any process data is written.
             var fin = TransactionFinalize();
             res = SBTransactionResult2TransactionResult(fin, TransactionType);
             SetGeneralResultInfosFromSBResult(fin, res);
