@@ -63,7 +63,7 @@ namespace BribeLix.FileInterpreter
                 try
                 {
                     var status = GetPlainStatusWord();
-                    if (status == null || status.Count < 2)
+                    if (status == null || status.Count < 2 || Payload == null || Payload.Count < 2)
                     {
                         return StatusWordEnum.NotSet;
                     }
@@ -120,8 +120,8 @@ namespace BribeLix.FileInterpreter
         }
 
         /// <summary>
-        /// Always returns two bytes; missing or too-short payload yields 0x00 0x00, which resolves
-        /// to NoError.
+        /// Always returns two bytes; missing or too-short payload yields 0x00 0x00, for which
+        /// StatusWord reports NotSet.
         /// </summary>
         public ByteList GetPlainStatusWord()
         {
