@@ -290,7 +290,7 @@ namespace BribeLix.FileInterpreter.WormInfo
             {
                 // FWType keeps its default when the text matches none of the three codes. The
                 // comparison ignores case because of ToLower.
-                string tDev = tPlainContent.GetRangeAsAscii(4, 4);
+                string tDev = tPlainContent.GetRangeAsAscii(4, 3);
 
                 if (!string.IsNullOrEmpty(tDev))
                 {

@@ -20,7 +20,7 @@ namespace BribeLix.FileInterpreter.WormInfo.Data
     }
 
     /// <summary>
-    /// Firmware build type, read from the text at bytes 4-7 ("rls", "dev", "tst").
+    /// Firmware build type, read from the text at bytes 4-6 ("rls", "dev", "tst").
     /// </summary>
     public enum FWType
     {
