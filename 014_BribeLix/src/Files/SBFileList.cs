@@ -234,9 +234,9 @@ namespace BribeLix.Files
                         var next = new SwissbitCommand(131, 0, "FetchResponse");
                         return this.WriteCommand(next, pLogNotes);
                     }
-                    else if (resp.ResultCode == ResultCodeEnum.Completed)
+                    else
                     {
-                        // Any other result code would keep looping until the timeout.
+                        // Completed and any other final result code end polling and are returned.
                         break;
                     }
                 }
