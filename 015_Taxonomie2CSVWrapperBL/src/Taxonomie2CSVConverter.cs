@@ -35,6 +35,7 @@ namespace Taxonomie2CSVWrapper_BL
                 throw new FileNotFoundException("PHP.exe not found");
             }
 
+            bool targetCleared = false;
             foreach (FileInfo fileInfo in pPara.Files2Convert)
             {
                 if (fileInfo.Exists)
@@ -54,9 +55,10 @@ namespace Taxonomie2CSVWrapper_BL
                         // ones.
                         ClearOutputDirectory(taxoScript);
                         RunScript(phpInfo, taxoScript);
-                        // The target folder is deleted and refilled each pass, so only the last
-                        // converted file's output survives.
-                        CopyResultFilesToTargetDir(taxoScript, pPara.TargetDirectory);
+                        // The target folder is cleared on the first pass only, so every pass's
+                        // output is kept.
+                        CopyResultFilesToTargetDir(taxoScript, pPara.TargetDirectory, !targetCleared);
+                        targetCleared = true;
                     }
                 }
             }
@@ -109,14 +111,14 @@ namespace Taxonomie2CSVWrapper_BL
             return null;
         }
 
-        private static void CopyResultFilesToTargetDir(FileInfo pTaxoScript, DirectoryInfo pTargetDirectory)
+        private static void CopyResultFilesToTargetDir(FileInfo pTaxoScript, DirectoryInfo pTargetDirectory, bool pClearTarget)
         {
             
             DirectoryInfo taxoCsvOutputDirectory =
                 new DirectoryInfo(Path.Combine(pTaxoScript.DirectoryName, OutputDirName));
             List<FileInfo> resultFiles = ReadResultFiles(taxoCsvOutputDirectory);
 
-            if (pTargetDirectory.Exists)
+            if (pClearTarget && pTargetDirectory.Exists)
             {
                 // Recursive delete removes everything already in the target folder, including
                 // unrelated files.
