@@ -273,13 +273,9 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Registration.DirectRegistration
             {
                 lType = pObj.ToString();
             }
-            // Fixed 0.5 amount. Void mode negates it, and a discount negates it again: for
-            // example, a discount in normal mode is -0.5 and a discount in void mode is +0.5.
+            // Fixed 0.5 amount. A discount negates it, and AddPosition negates it again in void
+            // mode: for example, a discount in normal mode is -0.5 and a discount in void mode is +0.5.
             decimal lAmount = 0.5M;
-            if (GetMode() == RegistrationModeMode.Void)
-            {
-                lAmount *= -1;
-            }
 
             // Only the exact text "Charge" adds a charge; any other parameter adds a discount.
             if (lType == "Charge")
@@ -403,13 +399,28 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Registration.DirectRegistration
             }
             PositionVM lCancelPositionForEachPosition = PositionCreator.CreateCancelPosition(this.Receipt.PositionList);
 
+            // The offset position is built from already negated values in void mode, so it is
+            // negated here and again inside AddPosition, and the two negations cancel out.
+            if (IsVoidMode() && lCancelPositionForEachPosition != null)
+            {
+                lCancelPositionForEachPosition.ReverseAllValues();
+            }
+
             this.AddPosition(lCancelPositionForEachPosition);
             if (this.Receipt != null)
             {
                 this.Receipt.FinalizeReceipt();
             }
-            // Reset does not set the host state back to idle or unlock the mode selector.
+            // Reset clears the receipt; the host returns to idle and the mode selector is unlocked.
             Reset();
+            if (Owner != null && Owner.HostState != null)
+            {
+                Owner.HostState.AsEnum = HostMainStatus.Idle;
+            }
+            if (Owner != null && Owner.RegistrationMode != null && Owner.RegistrationMode.RegistrationModeMode != null)
+            {
+                Owner.RegistrationMode.RegistrationModeMode.IsEnabled = true;
+            }
         }
 
     }
