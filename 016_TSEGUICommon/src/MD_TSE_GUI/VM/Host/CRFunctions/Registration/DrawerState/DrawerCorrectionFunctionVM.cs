@@ -14,7 +14,20 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Registration.DrawerState
     /// </summary>
     public class DrawerCorrectionFunctionVM : ABaseVM
     {
-        public DirectRegistrationReceiptVM Receipt { get; set; }
+        private DirectRegistrationReceiptVM mReceipt;
+
+        public DirectRegistrationReceiptVM Receipt
+        {
+            get
+            {
+                return mReceipt;
+            }
+            set
+            {
+                mReceipt = value;
+                ThrowPropertyChangedEvent("Receipt");
+            }
+        }
 
         public DirectDrawerStateChangesVM Owner { get; set; }
 
