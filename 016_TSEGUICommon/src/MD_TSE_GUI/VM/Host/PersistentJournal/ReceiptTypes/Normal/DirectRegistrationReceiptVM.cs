@@ -163,8 +163,8 @@ namespace MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.Normal
         }
 
         /// <summary>
-        /// Adds a payment of pAmount. Change is only added when the total owed is still above what
-        /// has been paid and pAddReturnMoney is set. ReceiptFinished is raised only in that case.
+        /// Adds a payment of pAmount. Change is only added when what has been paid is above the
+        /// total owed and pAddReturnMoney is set. ReceiptFinished is raised only in that case.
         /// </summary>
         public void AddPayment(DSFinVKPaymentType pPaymentType, CurrencyCodes pCurrencyCode, string pIndividualTypeCaption, decimal pAmount, bool pAddReturnMoney)
         {
@@ -183,11 +183,11 @@ namespace MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.Normal
             PaymentElementList.Add(lNewPayment);
             // This sum covers every payment in the list, including earlier ones.
             decimal lPaid = PaymentElementList.GetTotalPaymentAmount();
-            if(lPaymentAmount > lPaid && pAddReturnMoney)
+            if(lPaid > lPaymentAmount && pAddReturnMoney)
             {
-                // Paid minus owed, so the value is negative. For example, 10.00 owed and 8.00 paid
+                // Owed minus paid, so the value is negative. For example, 8.00 owed and 10.00 paid
                 // gives -2.00.
-                decimal lReturnMoney = lPaid  - lPaymentAmount;
+                decimal lReturnMoney = lPaymentAmount - lPaid;
                 PaymentElementVM lReturn = new PaymentElementVM(1, DSFinVKPaymentType.Bar, pCurrencyCode, "") { Value = lReturnMoney, IndividualCaption = "Return Money" };
                 PaymentElementList.Add(lReturn);
 
