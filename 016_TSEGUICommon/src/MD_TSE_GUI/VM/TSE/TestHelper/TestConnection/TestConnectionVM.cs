@@ -141,8 +141,8 @@ namespace MD_TSE_GUI.VM.TSE.TestHelper.TestConnection
                 return;
             }
 
-            // This is the shared standard parameter object, not a copy, so the PIN changes below
-            // stay on it for every later connect.
+            // StandardParameter builds a new object on each read, so the changes below stay on
+            // this connect.
             ConnectCommandParameter lPara = ConnectionStandardParameter.StandardParameter; //WICHTIG, DURCH KOPIE ALLE INFOS UEBERPRUEFEN!
 
             if (lPara == null)
@@ -357,7 +357,7 @@ namespace MD_TSE_GUI.VM.TSE.TestHelper.TestConnection
                 Owner.SetLoading(false);
             }
 
-            if (pE == null || pE.Result == null)
+            if (pE == null || pE.Error != null || pE.Cancelled || pE.Result == null)
             {
                 return;
             }
@@ -379,7 +379,7 @@ namespace MD_TSE_GUI.VM.TSE.TestHelper.TestConnection
 
         /// <summary>
         /// Runs off the UI thread; an exception from Connect ends up in RunWorkerCompleted as an
-        /// error, and then reading Result throws there.
+        /// error, which is checked there before Result is read.
         /// </summary>
         private static void ConnectionWorkerDoWork(object pSender, DoWorkEventArgs pE)
         {
