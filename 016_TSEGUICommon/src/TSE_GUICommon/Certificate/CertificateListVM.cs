@@ -59,7 +59,7 @@ namespace TSE_GUICommon.Certificate
 
         ValidTime = pModel.GetEffectiveDateString() + " - " + pModel.GetExpirationDateString();
         Format = pModel.GetFormat();
-        Issuer = pModel.GetName();
+        Issuer = pModel.Issuer;
         var pk = pModel.PublicKey.EncodedKeyValue.RawData;
         PublicKey = new ByteListVM(new ByteList(pk));
         Serial = pModel.SerialNumber;
