@@ -55,13 +55,14 @@ namespace TSE_GUICommon.CertifiedData.Transaction.ProcessData.AEAO146a.Invoice.P
     }
 
     /// <summary>
-    /// Appends every item to the existing Model, so calling this twice, or after SetValues filled
-    /// Model, adds the same amounts to it again.
+    /// Rebuilds Model from the items on each call, so calling this twice, or after SetValues filled
+    /// Model, yields the same amounts without repeating them.
     /// </summary>
     public PaymentAmounts ToDataTransferObject()
     {
       if (Model == null)
         Model = new PaymentAmounts();
+      Model.Clear();
 
       if (this.Items != null)
       {
@@ -131,7 +132,7 @@ namespace TSE_GUICommon.CertifiedData.Transaction.ProcessData.AEAO146a.Invoice.P
       {
         foreach (PaymentAmountVM pav in pOther.Items)
         {
-          AddOrAggregate(pav.Model);
+          AddOrAggregate(pav.ToDataTransferObject());
         }
       }
     }
