@@ -60,6 +60,7 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.ChangePUK
             {
                 pModel = new ChangePUKCommandParameter();
             }
+            Model = pModel;
             OldValue = pModel.OldValue;
             NewValue = pModel.NewValue;
         }
