@@ -19,8 +19,8 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.CloseOpenTransactions.Para
         /// <param name="pModel"></param>
         public CloseOpenTransactionParameterVM(CloseOpenTransactionsParameter pModel) : base(pModel)
         {
-            // SetValues runs after the base constructor, so ClientID is filled from the connection
-            // defaults, not from the passed model.
+            // SetValues runs after the base constructor, so ClientID is filled from the passed model,
+            // falling back to the connection defaults when it carries none.
             this.SetValues(pModel);
         }
         #endregion CloseOpenTransactionParameterVM(CloseOpenTransactionsParameter pModel)
@@ -78,9 +78,13 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.CloseOpenTransactions.Para
 
             this.Model = pModel;
 
-            // ClientID always comes from the shared connection defaults, overwriting any ClientID
-            // the passed model carried.
-            this.ClientID = ConnectionStandardParameter.StandardParameter.ClientID;
+            // ClientID comes from the passed model; when it carries none, the shared connection
+            // defaults are used.
+            this.ClientID = pModel.ClientID;
+            if (string.IsNullOrEmpty(this.ClientID))
+            {
+                this.ClientID = ConnectionStandardParameter.StandardParameter.ClientID;
+            }
         }
         #endregion SetValues(CloseOpenTransactionsParameter pModel)
 
