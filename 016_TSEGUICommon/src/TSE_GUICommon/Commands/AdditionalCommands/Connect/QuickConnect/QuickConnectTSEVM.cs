@@ -451,7 +451,7 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.Connect.QuickConnect
         /// <summary>
         /// Blocked credentials get the PIN and PUK view; other authentication failures show the
         /// exception text with the admin PIN field. Communication and read/write errors show the
-        /// Problem view. Other exception types change nothing on screen.
+        /// Problem view. Other exception types also show the Problem view with the exception text.
         /// </summary>
         private void HandleConnectionException(Exception pExc)
         {
@@ -488,6 +488,11 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.Connect.QuickConnect
                 {
                     Message += " Bitte prüfen sie den Hardware-Switch für den Schreibschutz der TSE";
                 }
+                SetView(ViewType.Problem);
+            }
+            if (!(pExc is TSEUnexpectedResponseException) && !(pExc is System.IO.IOException))
+            {
+                Message = "Es gibt ein Problem bei der Verbindung mit der TSE: " + pExc.Message;
                 SetView(ViewType.Problem);
             }
         }
