@@ -45,8 +45,7 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.FirmwareUpdate
                 pModel = new FirmwareUpdateParameter();
             }
             Model = pModel;
-            // SelectedFile is only filled from the model; setting it later does not write a file
-            // back into Model.
+            // SelectedFile is filled from the model; ToDataTransferObject writes it back.
             if (Model.FileInfo != null)
             {
                 SelectedFile = Model.FileInfo.FullName;
@@ -54,13 +53,17 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.FirmwareUpdate
         }
 
         /// <summary>
-        /// Returns the stored model as is, creating an empty one if Model was cleared to null.
+        /// Returns the stored model with the selected file, creating an empty one if Model was cleared to null.
         /// </summary>
         public FirmwareUpdateParameter ToDataTransferObject()
         {
             if (Model == null)
             {
                 Model = new FirmwareUpdateParameter();
+            }
+            if (!string.IsNullOrEmpty(SelectedFile))
+            {
+                Model.FileInfo = new FileInfo(SelectedFile);
             }
             return Model;
         }
