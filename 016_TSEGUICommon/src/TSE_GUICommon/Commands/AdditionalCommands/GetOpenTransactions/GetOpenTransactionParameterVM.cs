@@ -15,6 +15,7 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.GetOpenTransactions
 
         public GetOpenTransactionParameterVM(GetOpenTransactionsParameter pModel) : base(pModel)
         {
+            SetValues(pModel);
         }
         #endregion
 
@@ -67,7 +68,7 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.GetOpenTransactions
         /// </summary>
         public GetOpenTransactionsParameter ToDataTransferObject()
         {
-            // Allows conversion even when SetValues was never called.
+            // Allows conversion even when Model was cleared to null.
             if (Model == null)
             {
                 Model = new GetOpenTransactionsParameter();
