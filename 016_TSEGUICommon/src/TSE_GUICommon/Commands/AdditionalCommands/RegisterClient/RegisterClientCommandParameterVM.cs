@@ -38,8 +38,9 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.RegisterClient
         public void SetValues(RegisterClientParameter pModel)
         {
             if (pModel == null) { pModel = new RegisterClientParameter(); }
-            // Model is not assigned here, so ToDataTransferObject writes into a new object, not
-            // the one passed in.
+            // Model is assigned here, so ToDataTransferObject writes into the object
+            // passed in.
+            Model = pModel;
             ClientID = pModel.ClientID;
         }
         public RegisterClientParameter ToDataTransferObject()
