@@ -56,8 +56,8 @@ namespace TSE_GUICommon.Commands.BaseCommands.Export.Filter.DateFilter
             if (!To.IsValid()) { Message = "ToDate is not valid"; return; }
             DateTime from = From.ToDataTransferObject();
             DateTime to = To.ToDataTransferObject();
-            // Equal dates count as invalid here, although the exported range spans whole days.
-            if (from >= to) { Message = "invalid timeRange"; return; }
+            // Equal dates are valid, since the exported range spans whole days.
+            if (from.Date > to.Date) { Message = "invalid timeRange"; return; }
         }
 
         private string mMessage;
@@ -108,7 +108,7 @@ namespace TSE_GUICommon.Commands.BaseCommands.Export.Filter.DateFilter
                 // Setting Day, Month and Year one by one raises the handler between steps, so
                 // Message may briefly show an intermediate state.
                 To.SetValues(DateTime.Now);
-                // From and To both get today, which the handler reports as "invalid timeRange".
+                // From and To both get today, a valid one-day range.
                 From.SetValues(DateTime.Now);
             }
             else  if( condition == "thisMonth")
