@@ -12,7 +12,7 @@ namespace TSE_GUICommon.Commands.BaseCommands.Export.Filter.TransactionID
     public class TransactionIDFilterVM : AExportFilterVM, IConvertableViewModel<TransactionIDFilter>
     {
         /// <summary>
-        /// Both bounds start at zero, and SetValues does not read them from the model.
+        /// Both bounds are read from the model in SetValues.
         /// </summary>
         private Int64 mFromTransactionID;
         private Int64 mToTransactionID;
@@ -73,6 +73,8 @@ namespace TSE_GUICommon.Commands.BaseCommands.Export.Filter.TransactionID
                 pModel = new TransactionIDFilter();
             }
             Model = pModel;
+            mFromTransactionID = pModel.TransactionNumberStart;
+            mToTransactionID = pModel.TransactionNumberEnd;
         }
 
         /// <summary>
