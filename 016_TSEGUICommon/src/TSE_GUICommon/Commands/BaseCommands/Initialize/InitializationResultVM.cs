@@ -13,9 +13,8 @@ namespace TSE_GUICommon.Commands.BaseCommands.Initialize
         public InitializationResultVM(AResult pModel) : base(pModel)
         {
             Caption = "InitializationResult";
-            // Which SetValues overload runs for an AResult argument depends on members outside
-            // this class.
-            SetValues(pModel);
+            // The argument is cast so that the InitializeResult overload of SetValues runs.
+            SetValues(pModel as InitializeResult);
         }
 
         public InitializeResult Model { get; set; }
