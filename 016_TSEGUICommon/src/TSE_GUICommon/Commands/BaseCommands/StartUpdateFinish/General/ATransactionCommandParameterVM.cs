@@ -116,6 +116,7 @@ namespace TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.General
             {
                 this.ClientID = pModel.ClientID;
                 this.AdditionalData = pModel.AdditionalData; 
+                this.ProcessData = null;
             }
         }
 
@@ -127,13 +128,26 @@ namespace TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.General
             {
                 Model = new FinishTransactionParameter();
             }
-            // All four fields are written from the view model on every call, overwriting what the
-            // model held.
+            // The first three fields are written from the view model on every call, overwriting
+            // what the model held; the process type is kept while no type was selected.
             this.Model.ProcessData = ProcessDataVMFactory.ToModel(ProcessData);
             this.Model.ClientID = ClientID;
             this.Model.AdditionalData = AdditionalData ;
-            this.Model.ProcessType = new ProcessDataDataType(ProcessType.GetEnum());
+            this.Model.ProcessType = GetProcessTypeForModel(this.Model.ProcessType);
             return Model;
+        }
+
+        /// <summary>
+        /// Keeps the model's process type while the selection has not been created; otherwise,
+        /// or when the model has none, the selected type is used.
+        /// </summary>
+        protected ProcessDataDataType GetProcessTypeForModel(ProcessDataDataType pModelType)
+        {
+            if (mProcessType == null && pModelType != null)
+            {
+                return pModelType;
+            }
+            return new ProcessDataDataType(ProcessType.GetEnum());
         }
     }
 }
