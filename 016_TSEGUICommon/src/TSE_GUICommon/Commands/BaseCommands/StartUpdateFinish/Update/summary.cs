@@ -34,10 +34,10 @@ namespace TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.Update {
     public class UpdateTransactionCommandVM : TSE_GUICommon.Commands.General.ACommandVM, TSE_GUICommon.General.IConvertableViewModel<CytaNex.Commands.BaseCommands.Transaction.Update.UpdateTransactionCommand> {
         public UpdateTransactionCommandVM(CytaNex.Commands.BaseCommands.Transaction.Update.UpdateTransactionCommand pModel) : base(pModel) {
             SetValues(pModel);
-            // The constructor replaces Parameter with a view model built from null, after
-            // SetValues has run. Editing therefore starts from a fresh UpdateTransactionParameter,
-            // and any parameter already on the command model is not shown.
-            Parameter = new UpdateTransactionParameterVM(null);
+            // The constructor replaces Parameter with a view model built from the command's own
+            // parameter, after SetValues has run. Without one, editing starts from a fresh
+            // UpdateTransactionParameter.
+            Parameter = new UpdateTransactionParameterVM(pModel != null ? pModel.Parameter as CytaNex.Commands.BaseCommands.Transaction.Update.UpdateTransactionParameter : null);
         }
         public CytaNex.Commands.BaseCommands.Transaction.Update.UpdateTransactionCommand Model { get; set; }
         public void SetValues(CytaNex.Commands.BaseCommands.Transaction.Update.UpdateTransactionCommand pModel) {
