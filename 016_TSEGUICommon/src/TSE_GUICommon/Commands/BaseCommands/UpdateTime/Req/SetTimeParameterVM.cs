@@ -127,6 +127,7 @@ namespace TSE_GUICommon.Commands.BaseCommands.UpdateTime.Req
             // NewTime is rebuilt from the fields on every call, so field edits reach the model
             // only here.
             Model.NewTime = GetAsDateTime();
+            Model.UseTimeSync = UseTimeSync;
             return Model;
         }
 
