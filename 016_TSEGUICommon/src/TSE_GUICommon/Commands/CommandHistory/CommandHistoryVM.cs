@@ -11,6 +11,8 @@ namespace TSE_GUICommon.Commands.CommandHistory
         {
             // Owner is read on every refresh, so it must stay set for RefreshCommand to work.
             Owner = pOwner;
+            // The base constructor fills the list but sets only the base Model.
+            Model = pModel as CytaNex.Commands.CommandHistory.CommandHistory;
         }
 
         private RelayCommand mRefreshCommand;
@@ -45,6 +47,7 @@ namespace TSE_GUICommon.Commands.CommandHistory
             // Clearing first keeps entries from appearing twice; a null history leaves the list
             // empty.
             Clear();
+            Model = pModel;
             if (pModel != null)
             {
                 foreach (ACommand t in pModel)
