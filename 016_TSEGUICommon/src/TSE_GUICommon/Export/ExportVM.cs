@@ -197,6 +197,17 @@ namespace TSE_GUICommon.Export
       }
 
 
+      if (pE.Error != null)
+      {
+        if (Log != null)
+        {
+          Log.Error(pE.Error);
+        }
+        this.LoadingMessageVisibility = Visibility.Collapsed;
+        this.IsEnabled = true;
+        return;
+      }
+
       ExportResult tmpResult = pE.Result as ExportResult;
       // With no result, the loading message, IsEnabled and DataLoaded are all left untouched.
       if (tmpResult == null)
