@@ -78,6 +78,8 @@ namespace TSE_GUICommon.General.ByteList
           return this.Model.ToAsciiString();
         case ByteListViewStyle.Numeric:
           return this.Model.ToNumericString();
+        case ByteListViewStyle.UTF8:
+          return Encoding.UTF8.GetString(this.Model.ToArray());
         default:
           throw new ArgumentOutOfRangeException();
       }
