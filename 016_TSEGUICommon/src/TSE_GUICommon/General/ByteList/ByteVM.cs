@@ -18,6 +18,7 @@ namespace TSE_GUICommon.General.ByteList
       HexVisibility = System.Windows.Visibility.Visible;
       AsciiVisibility = System.Windows.Visibility.Collapsed;
       NumericVisibility = System.Windows.Visibility.Collapsed;
+      UTF8Visibility = System.Windows.Visibility.Collapsed;
     }
 
 
