@@ -41,8 +41,10 @@ namespace TSE_GUICommon.General.List {
 
 		protected PagedListVM(List<T> pModel, int pItemsPerPage) : base(pModel) {
 			ItemsPerPage = pItemsPerPage;
-			// This setter already runs SetCurrentPageItems. NumberOfPages is still 0 on this path,
-			// so InitViewModel receives the whole item range.
+			TotalItemCount = pModel?.Count ?? 0;
+			NumberOfPages = CalculateNumberOfPages(TotalItemCount, ItemsPerPage);
+			// This setter already runs SetCurrentPageItems. The counts are set above, so
+			// InitViewModel receives the first page's item range.
 			CurrentPage = 1;
 		}
 
@@ -267,7 +269,7 @@ namespace TSE_GUICommon.General.List {
 		/// </summary>
 		public void SelectItemByIndex(int pIndex) {
 			SetPageByIndex(pIndex);
-			int shortIndex = pIndex % ItemsPerPage;
+			int shortIndex = (PagingDisabled || NumberOfPages <= 1) ? pIndex : pIndex % ItemsPerPage;
 			base.SelectItemByIndex(shortIndex);
 		}
 
