@@ -73,7 +73,7 @@ namespace TSE_GUICommon.IF.LogMessageLink
                 {
                     mTSESerial = new ByteListVM(this.Model.TSESerial);
                 }
-                else
+                else if (mTSESerial == null)
                 {
                     mTSESerial = new ByteListVM(null);
                     mTSESerial.SetInvisible();
