@@ -96,9 +96,17 @@ namespace TSE_GUICommon.SpecificTSE
 
 			#endregion
 
-			// DriveInfo throws for a name that is not a valid drive, and that exception is not
-			// caught here.
-			DriveInfo d = new DriveInfo(DriveLetterToScan);
+			// DriveInfo throws for a name that is not a valid drive; that case only shows a message.
+			DriveInfo d;
+			try
+			{
+				d = new DriveInfo(DriveLetterToScan);
+			}
+			catch (System.ArgumentException)
+			{
+				MessageBox.Show("Drive " + DriveLetterToScan + " is not a valid drive");
+				return;
+			}
 			if (d.IsReady == false)
 			{
 				MessageBox.Show("Drive " + d + " not ready");
