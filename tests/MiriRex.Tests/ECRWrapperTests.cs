@@ -88,6 +88,23 @@ namespace MiriRex.Tests
         }
 
         [Fact]
+        public void WritesAndReadsBackTheTaxRatesOfAnEcr220Department()
+        {
+            string dir = MakeFolder();
+            try
+            {
+                var config = DriverFactory.Instance.Read(Ecr220(), dir);
+                var department = config.DepartmentConfiguration.Departments.Single();
+                department.Taxrate = DALNETEC_ECRWrapper.Driver.Helper.TaxrateFactory.GetStandardTaxrateByID(2);
+                department.TakeOutTaxrate = DALNETEC_ECRWrapper.Driver.Helper.TaxrateFactory.GetStandardTaxrateByID(0);
+                DriverFactory.Instance.WriteConfig(Ecr220(), config, dir);
+                var again = DriverFactory.Instance.Read(Ecr220(), dir).DepartmentConfiguration.Departments.Single();
+                Assert.Equal(new[] { 2, 0 }, new[] { again.Taxrate.TaxID, again.TakeOutTaxrate.TaxID });
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
         public void ReadsAndWritesTheConfigurationOfAnEcr120Folder()
         {
             string dir = Path.Combine(Path.GetTempPath(), "ecr120_" + Guid.NewGuid().ToString("N"));
