@@ -17,6 +17,7 @@ using CytaNex.Helper.TarContainer;
 using CytaNex.LogMessages.ApplicationData.Transaction;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.OrderReceipt;
+using CytaNex.TSE;
 using TSEDrive;
 using Xunit;
 
@@ -103,6 +104,34 @@ namespace BribeLix.Tests
         }
 
         [Fact]
+        public void ApiStateIsReadAfterTheCommandAndLogoutAllUserLogsOut()
+        {
+            Connect();
+            Assert.True(mTse.GetBribelixInfo(true).TSESecurity.InterfaceActive);
+            ATSE.LoggingEnabled = false; // the command log cannot copy a DisableAPIResult
+            try
+            {
+                Assert.False(mTse.DisableAPI().APIActive);
+                Assert.True(mTse.EnableAPI().APIActive);
+                mTse.LogoutAllUser();
+                Assert.IsType<GeneralTSEException>(mTse.DisableAPI().Exception);
+            }
+            finally
+            {
+                ATSE.LoggingEnabled = true;
+            }
+        }
+
+        [Fact]
+        public void RefusedTransactionStartReportsItsOwnStatus()
+        {
+            Connect();
+            var start = mTse.StartTransaction(new TransactionStartParameter { ClientID = "KASSE2", ProcessType = new ProcessDataDataType(AoProcessDataType.Bestellung) });
+
+            Assert.Equal(StatusWordEnum.ClientNotRegistered.ToString(), start.Exception.Message);
+        }
+
+        [Fact]
         public void ConnectRefusesAnotherTseUnlessAllowed()
         {
             var result = mTse.Connect(new ConnectCommandParameter
@@ -127,6 +156,15 @@ namespace BribeLix.Tests
             Assert.Equal(2, result.RemainingRetries);
             var answer = new SwissbitResponse(mTse.GetCommunicationFileLog().GetLast().Content);
             Assert.Equal(StatusWordEnum.AuthenticationFailed, answer.StatusWord);
+        }
+
+        [Fact]
+        public void AnswerWithoutStatusWordIsNotReadAsNoError()
+        {
+            var answer = new SwissbitResponse(new ByteList(new byte[] { 0, 0, 0, 1, 0xFF, 0, 0 }));
+
+            Assert.Equal(ResultCodeEnum.Completed, answer.ResultCode);
+            Assert.Equal(StatusWordEnum.NotSet, answer.StatusWord);
         }
 
         [Fact]
