@@ -1,18 +1,23 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using BribeLix;
+using CytaNex.Commands.ComposedCommands.Connect;
 using CytaNex.TSE;
 using CytaNex.TSE.CashregisterTSE;
 using MD_TSE_GUI.VM;
 using MD_TSE_GUI.VM.Host;
 using MD_TSE_GUI.VM.Host.Clock;
 using MD_TSE_GUI.VM.Host.CRFunctions.Helper;
+using MD_TSE_GUI.VM.Host.CRFunctions.Registration;
 using MD_TSE_GUI.VM.Host.CRFunctions.Registration.Tables;
 using MD_TSE_GUI.VM.Host.HostStatus;
 using MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.Normal;
 using MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.Service.OpenTransactions;
 using MD_TSE_GUI.VM.Host.TSECommunication;
+using MD_TSE_GUI.VM.TSE.TestHelper;
 using TSE_GUICommon.SpecificTSE;
 using TSEDrive;
 using Xunit;
@@ -118,6 +123,72 @@ namespace TSEGUI.Tests
             tables.MergeTablesCommand.Execute(null);
             Assert.Empty(source.Positions.Items);
             Assert.Equal(4, target.Positions.Items.Count);
+        }
+
+        [Fact]
+        public void AVoidReceiptTakesItsDiscountReversedAndItsCancelBringsItToZeroAndTheHostToIdle()
+        {
+            HostVM host = CreateHost();
+            host.PowerUp();
+            host.ServiceMode.TSEUtilityMenu.TSEConnectFunctionVM.Parameter.PUK = "123456";
+            host.ServiceMode.TSEUtilityMenu.TSEConnectFunctionVM.Parameter.AllowNewTSE = true;
+            host.CashregisterInitFunction.InitCommand.Execute(null);
+            host.RegistrationMode.RegistrationModeMode.SelectedItem = RegistrationModeMode.Void;
+
+            var registration = host.RegistrationMode.DirectTransaction;
+            registration.StartNewTransactionCommand.Execute(null);
+            registration.AddSimplePositionCommand.Execute(null);
+            registration.AddChargeDiscountCommand.Execute("Discount");
+            DirectRegistrationReceiptVM receipt = registration.Receipt;
+            Assert.True(receipt.PositionList.Items[0].Taxes.GetTotalSum() < 0);
+            Assert.Equal(0.5m, receipt.GetLastPosition().Taxes.GetTotalSum());
+
+            registration.CancelReceiptCommand.Execute(null);
+            Assert.Equal(0m, receipt.PositionList.GetTotalSum());
+            Assert.True(host.IsIdle());
+            Assert.True(host.RegistrationMode.RegistrationModeMode.IsEnabled);
+        }
+
+        /// <summary>
+        /// A device whose connect fails, as when the drive is pulled during the connect.
+        /// </summary>
+        private sealed class FailingConnectTSE : BribelixTSE
+        {
+            public FailingConnectTSE(string pFolder) : base(pFolder) { }
+
+            public override ConnectCommandResult Connect(ConnectCommandParameter pPara) => throw new IOException("drive removed");
+        }
+
+        /// <summary>
+        /// Keeps what a background worker posts back, to run it on the test's thread.
+        /// </summary>
+        private sealed class PostedContext : SynchronizationContext
+        {
+            public readonly BlockingCollection<Action> Posted = new BlockingCollection<Action>();
+
+            public override void Post(SendOrPostCallback pCallback, object pState) => Posted.Add(() => pCallback(pState));
+        }
+
+        [Fact]
+        public void AFailedTestConnectEndsQuietlyAndFreesTheView()
+        {
+            TestHelperVM helper = new TestHelperVM(TSEVMFactory.ToVM(new FailingConnectTSE(mFolder + Path.DirectorySeparatorChar)));
+            PostedContext context = new PostedContext();
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                helper.TestConnection.ConnectCommand.Execute("standard");
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+
+            Assert.True(context.Posted.TryTake(out Action completed, 60000));
+            completed();
+            Assert.True(helper.IsEnabled);
+            Assert.Null(helper.TestConnection.ConnectionResult);
         }
     }
 }
