@@ -14,7 +14,7 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.DeRegisterClient
     {
         public DeregisterClientParameterVM(AParameter pModel) : base(pModel)
         {
-
+            SetValues(pModel as DeRegisterClientParameter);
         }
 
         private String mClientID;
