@@ -5,16 +5,27 @@ using System.Text;
 using System.Threading;
 using System.Windows.Threading;
 using BribeLix;
+using CytaNex.Commands.AdditionalCommands.DeRegisterClient;
+using CytaNex.Commands.AdditionalCommands.FirmwareUpdate;
+using CytaNex.Commands.AdditionalCommands.GetOpenTransactions;
+using CytaNex.Commands.ComposedCommands.CloseOpenTransactions;
+using CytaNex.Commands.ComposedCommands.Connect;
 using CytaNex.Commands.BaseCommands.Transaction.Start;
 using CytaNex.Commands.General;
+using CytaNex.Commands.General.Para;
+using CytaNex.Helper.ByteList;
 using CytaNex.LogMessages.ApplicationData.Transaction;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General;
+using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment;
 using CytaNex.UserAuth;
+using TSE_GUICommon.CertifiedData.Transaction.ProcessData.AEAO146a.Invoice.Payment;
 using TSE_GUICommon.Commands;
 using TSE_GUICommon.Commands.AdditionalCommands.Connect.Para;
+using TSE_GUICommon.Commands.AdditionalCommands.Connect.QuickConnect;
 using TSE_GUICommon.Commands.AdditionalCommands.GetTSEInfo;
 using TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.Update;
 using TSE_GUICommon.Commands.General;
+using TSE_GUICommon.Commands.General.Request;
 using TSE_GUICommon.Export;
 using TSE_GUICommon.SpecificTSE;
 using TSE_GUICommon.SpecificTSE.Swissbit;
@@ -157,6 +168,54 @@ namespace TSEGUI.Tests
             Assert.Equal(new[] { start.TransactionNumber }, mTse.OpenTransactions.Items);
             Assert.Equal(mTse.Model.GetUsers().Select(u => u.UserID), mTse.TSEUserList.Items.Select(u => u.UserID));
             Assert.Contains(mTse.TSEUserList.Items, u => u.TSEUserType == TSEUserType.Admin);
+        }
+
+        [Fact]
+        public void ParameterViewModelsSendTheValuesTheyWereBuiltFromOrGiven()
+        {
+            Func<AParameter, AParameter> roundTrip = p => ParameterFactory.ToModel(ParameterFactory.ToVM(p));
+            Assert.Equal("KASSE1", ((GetOpenTransactionsParameter)roundTrip(new GetOpenTransactionsParameter { ClientID = "KASSE1" })).ClientID);
+            Assert.Equal("KASSE1", ((DeRegisterClientParameter)roundTrip(new DeRegisterClientParameter { ClientID = "KASSE1" })).ClientID);
+            Assert.Equal("KASSE1", ((CloseOpenTransactionsParameter)roundTrip(new CloseOpenTransactionsParameter { ClientID = "KASSE1" })).ClientID);
+
+            ACommandParameterVM firmware = ParameterFactory.ToVM(new FirmwareUpdateParameter());
+            firmware.GetType().GetProperty("SelectedFile").SetValue(firmware, mFolder);
+            Assert.Equal(mFolder, ((FirmwareUpdateParameter)ParameterFactory.ToModel(firmware)).FileInfo.FullName);
+        }
+
+        [Fact]
+        public void PaymentListMergesEditedAmountsAndConvertsThemOnce()
+        {
+            var list = new PaymentListVM(new PaymentAmounts { new PaymentAmount { Amount = 10m, PaymentType = DSFinVKPaymentType.Bar } });
+            list.Items[0].Amount = 12m;
+            var total = new PaymentListVM();
+            total.AddOrAggregate(list);
+            Assert.Equal(12m, total.GetByPaymentType(DSFinVKPaymentType.Bar).Amount);
+
+            list.ToDataTransferObject();
+            Assert.Equal(12m, list.ToDataTransferObject().Sum(p => p.Amount));
+        }
+
+        [Fact]
+        public void QuickConnectShowsAChangedTSEAsAProblem()
+        {
+            var quick = new QuickConnectTSEVM(mTse.Model, new ConnectCommandParameter
+            {
+                ClientID = "KASSE1", AdminPin = "24680", SerialOfKnownTSE = new ByteList(new byte[] { 1, 2, 3 })
+            });
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new DispatcherContext());
+            try
+            {
+                quick.Connect();
+                PumpUntil(() => !quick.ConnectionWorker.IsBusy);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+
+            Assert.Contains("the TSE has changed", quick.Message);
         }
     }
 }
