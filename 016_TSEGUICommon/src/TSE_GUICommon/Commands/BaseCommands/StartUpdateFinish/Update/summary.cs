@@ -94,7 +94,7 @@ namespace TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.Update {
             // ProcessData is converted by the factory on each call, so edits made in the view
             // after an export need another export to reach the model.
             Model.ProcessData = TSE_GUICommon.CertifiedData.Transaction.ProcessData.ProcessDataVMFactory.ToModel(ProcessData);
-            Model.ProcessType = new CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.ProcessDataDataType(ProcessType.GetEnum());
+            Model.ProcessType = GetProcessTypeForModel(Model.ProcessType);
             Model.TransactionID = TransactionID;
             return Model;
         }
@@ -166,9 +166,9 @@ namespace TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.Start {
             Model.ClientID = ClientID;
             Model.AdditionalData = AdditionalData;
             Model.ProcessData = TSE_GUICommon.CertifiedData.Transaction.ProcessData.ProcessDataVMFactory.ToModel(ProcessData);
-            // The selected process type is converted to its enum and wrapped in a new data type
-            // object on each call.
-            Model.ProcessType = new CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.ProcessDataDataType(ProcessType.GetEnum());
+            // The model's process type is kept until a type is selected; a selected type is
+            // wrapped in a new data type object on each call.
+            Model.ProcessType = GetProcessTypeForModel(Model.ProcessType);
             return Model;
         }
     }
@@ -252,7 +252,7 @@ namespace TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.Finish {
             }
             Model.TransactionID = TransactionID;
             Model.ProcessData = TSE_GUICommon.CertifiedData.Transaction.ProcessData.ProcessDataVMFactory.ToModel(ProcessData);
-            Model.ProcessType = new CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General.ProcessDataDataType(ProcessType.GetEnum());
+            Model.ProcessType = GetProcessTypeForModel(Model.ProcessType);
             Model.AdditionalData = AdditionalData;
             Model.ClientID = ClientID;
             return Model;
