@@ -9,9 +9,9 @@ namespace TSE_GUICommon.Commands.BaseCommands.UpdateTime
     {
         public UpdateTimeCommandVM(UpdateTimeCommand pModel) : base(pModel)
         {
-            // The parameter starts from a fresh UpdateTimeParameter, not from anything the command
-            // holds.
-            Parameter = new SetTimeParameterVM(new UpdateTimeParameter());
+            // The parameter is built from the command's own parameter; without one it starts from
+            // a fresh UpdateTimeParameter.
+            Parameter = new SetTimeParameterVM(pModel.Parameter as UpdateTimeParameter ?? new UpdateTimeParameter());
         }
     }
 }
