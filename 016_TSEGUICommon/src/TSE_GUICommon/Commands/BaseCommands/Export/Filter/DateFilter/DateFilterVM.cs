@@ -130,11 +130,13 @@ namespace TSE_GUICommon.Commands.BaseCommands.Export.Filter.DateFilter
         //IConvertableViewModel
         public CytaNex.Commands.BaseCommands.Export.Filter.Date.DateFilter Model { get; set; }
         /// <summary>
-        /// A null model is replaced by a new DateFilter, so Model is never null afterwards.
+        /// A null model is replaced by a new DateFilter, so Model is never null afterwards; the
+        /// dates of a given model are loaded into From and To.
         /// </summary>
         public void SetValues(CytaNex.Commands.BaseCommands.Export.Filter.Date.DateFilter pModel)
         {
             if (pModel == null) { pModel = new CytaNex.Commands.BaseCommands.Export.Filter.Date.DateFilter(); }
+            else { From.SetValues(pModel.StartDate); To.SetValues(pModel.EndDate); }
             Model = pModel;
         }
         /// <summary>
