@@ -153,7 +153,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.
             // A new list replaces the old one so rows of an earlier selection do not stay in it.
             ReferencedTables = new IDEADescriptionTableListVM(null, this);
 
-            List<ADSFinVKRow> references = pE.Result as List<ADSFinVKRow>;
+            List<ADSFinVKRow> references = pE.Error == null ? pE.Result as List<ADSFinVKRow> : null;
 
             if (references != null)
             {
