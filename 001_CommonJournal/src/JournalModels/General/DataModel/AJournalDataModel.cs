@@ -508,9 +508,8 @@ namespace Common_Journal.JournalModels.General.DataModel
             {
                 return;
             }
-            // Runs on completion; a failed or cancelled build leaves Result null or throws on
-            // access, so the index may stay null.
-            JournalIndex = pE.Result as JournalIndex;
+            // Runs on completion; a failed build leaves the index null.
+            JournalIndex = pE.Error == null ? pE.Result as JournalIndex : null;
         }
 
         private  void IndexCreatorDoWork(object pSender, DoWorkEventArgs pE)
