@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -8,9 +9,11 @@ using BribeLix;
 using CytaNex.Commands.AdditionalCommands.DeRegisterClient;
 using CytaNex.Commands.AdditionalCommands.FirmwareUpdate;
 using CytaNex.Commands.AdditionalCommands.GetOpenTransactions;
+using CytaNex.Commands.BaseCommands.SetTime;
+using CytaNex.Commands.BaseCommands.Transaction.Start;
+using CytaNex.Commands.BaseCommands.Transaction.Update;
 using CytaNex.Commands.ComposedCommands.CloseOpenTransactions;
 using CytaNex.Commands.ComposedCommands.Connect;
-using CytaNex.Commands.BaseCommands.Transaction.Start;
 using CytaNex.Commands.General;
 using CytaNex.Commands.General.Para;
 using CytaNex.Helper.ByteList;
@@ -23,7 +26,11 @@ using TSE_GUICommon.Commands;
 using TSE_GUICommon.Commands.AdditionalCommands.Connect.Para;
 using TSE_GUICommon.Commands.AdditionalCommands.Connect.QuickConnect;
 using TSE_GUICommon.Commands.AdditionalCommands.GetTSEInfo;
+using TSE_GUICommon.Commands.BaseCommands.Export.Filter.DateFilter;
+using TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.General;
 using TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.Update;
+using TSE_GUICommon.Commands.BaseCommands.UpdateTime;
+using TSE_GUICommon.Commands.BaseCommands.UpdateTime.Req;
 using TSE_GUICommon.Commands.General;
 using TSE_GUICommon.Commands.General.Request;
 using TSE_GUICommon.Export;
@@ -216,6 +223,64 @@ namespace TSEGUI.Tests
             }
 
             Assert.Contains("the TSE has changed", quick.Message);
+        }
+
+        [Fact]
+        public void ExportWhoseWorkerFailsCompletesWithoutThrowing()
+        {
+            ExportVM export = mTse.Export;
+            export.Parameter.OutputDirectory = null;
+            bool completed = false;
+            export.DataLoaderWorker.RunWorkerCompleted += (s, e) => completed = true;
+
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new DispatcherContext());
+            try
+            {
+                export.LoadAsSync();
+                PumpUntil(() => completed);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+
+            Assert.True(completed);
+            Assert.True(export.IsEnabled);
+        }
+
+        [Fact]
+        public void CommandViewModelsBuiltFromACommandExportItsParameter()
+        {
+            var update = new UpdateTransactionCommandVM(new UpdateTransactionCommand { Parameter = new UpdateTransactionParameter
+                { TransactionID = 7, ProcessType = new ProcessDataDataType(AoProcessDataType.Kassenbeleg) } });
+            var updatePara = (UpdateTransactionParameter)update.ToDataTransferObject().Parameter;
+            Assert.Equal(7, updatePara.TransactionID);
+            Assert.Equal(AoProcessDataType.Kassenbeleg, updatePara.ProcessType.AsEnum);
+            Assert.Equal(AoProcessDataType.Kassenbeleg, ((ATransactionCommandParameterVM)update.Parameter).ToDataTransferObject().ProcessType.AsEnum);
+
+            var time = new UpdateTimeCommandVM(new UpdateTimeCommand { Parameter = new UpdateTimeParameter(new DateTime(2024, 5, 6, 7, 8, 0)) { UseTimeSync = true } });
+            ((SetTimeParameterVM)time.Parameter).UseTimeSync = false;
+            var timePara = (UpdateTimeParameter)time.ToDataTransferObject().Parameter;
+            Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 0), timePara.NewTime);
+            Assert.False(timePara.UseTimeSync);
+        }
+
+        [Fact]
+        public void DateFilterAcceptsTodayAsRange()
+        {
+            CultureInfo previous = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var filter = new DateFilterVM(null);
+                filter.SetTimeRangeCommand.Execute("today");
+                Assert.Equal("", filter.Message);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = previous;
+            }
         }
     }
 }
