@@ -17,6 +17,7 @@ using CytaNex.Commands.ComposedCommands.Connect;
 using CytaNex.Commands.General;
 using CytaNex.Commands.General.Para;
 using CytaNex.Helper.ByteList;
+using CytaNex.IF.LogMessageLink;
 using CytaNex.LogMessages.ApplicationData.Transaction;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.General;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment;
@@ -34,6 +35,8 @@ using TSE_GUICommon.Commands.BaseCommands.UpdateTime.Req;
 using TSE_GUICommon.Commands.General;
 using TSE_GUICommon.Commands.General.Request;
 using TSE_GUICommon.Export;
+using TSE_GUICommon.General.ByteList;
+using TSE_GUICommon.IF.LogMessageLink;
 using TSE_GUICommon.SpecificTSE;
 using TSE_GUICommon.SpecificTSE.Swissbit;
 using TSEDrive;
@@ -281,6 +284,27 @@ namespace TSEGUI.Tests
             {
                 Thread.CurrentThread.CurrentCulture = previous;
             }
+        }
+
+        [Fact]
+        public void ScanOfAnInvalidDriveNameOnlyShowsAMessage()
+        {
+            TSEListVM list = new TSEListVM { DriveLetterToScan = "1:" };
+            list.ScanDefinedDriveLetterCommand.Execute(null);
+            Assert.Empty(list.Items);
+        }
+
+        [Fact]
+        public void LogMessageLinkKeepsItsSerialAndCopiesItAsUTF8()
+        {
+            LogMessageLinkVM link = new LogMessageLinkVM(new LogMessageLink(new ByteList(Encoding.UTF8.GetBytes("Kassé")), 7));
+            Assert.Equal(6, link.TSESerial.Items.Count);
+
+            ByteListVM serial = link.TSESerial;
+            Assert.Equal(6, serial.Items.Count);
+            serial.ViewStyle.SelectedItem = ByteListViewStyle.UTF8;
+            serial.CopyCommand.Execute(null);
+            Assert.Equal("Kassé", System.Windows.Clipboard.GetText());
         }
     }
 }
