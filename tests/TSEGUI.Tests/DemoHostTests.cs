@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -159,34 +158,22 @@ namespace TSEGUI.Tests
             public override ConnectCommandResult Connect(ConnectCommandParameter pPara) => throw new IOException("drive removed");
         }
 
-        /// <summary>
-        /// Keeps what a background worker posts back, to run it on the test's thread.
-        /// </summary>
-        private sealed class PostedContext : SynchronizationContext
-        {
-            public readonly BlockingCollection<Action> Posted = new BlockingCollection<Action>();
-
-            public override void Post(SendOrPostCallback pCallback, object pState) => Posted.Add(() => pCallback(pState));
-        }
-
         [Fact]
         public void AFailedTestConnectEndsQuietlyAndFreesTheView()
         {
             TestHelperVM helper = new TestHelperVM(TSEVMFactory.ToVM(new FailingConnectTSE(mFolder + Path.DirectorySeparatorChar)));
-            PostedContext context = new PostedContext();
             SynchronizationContext previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(context);
+            SynchronizationContext.SetSynchronizationContext(new TSEViewModelTests.DispatcherContext());
             try
             {
                 helper.TestConnection.ConnectCommand.Execute("standard");
+                TSEViewModelTests.PumpUntil(() => !helper.TestConnection.ConnectionWorker.IsBusy);
             }
             finally
             {
                 SynchronizationContext.SetSynchronizationContext(previous);
             }
 
-            Assert.True(context.Posted.TryTake(out Action completed, 60000));
-            completed();
             Assert.True(helper.IsEnabled);
             Assert.Null(helper.TestConnection.ConnectionResult);
         }

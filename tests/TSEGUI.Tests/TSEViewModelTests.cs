@@ -83,7 +83,7 @@ namespace TSEGUI.Tests
         /// <summary>
         /// Posts to this thread's dispatcher, as WPF's context does (mono's WindowsBase lacks it).
         /// </summary>
-        private sealed class DispatcherContext : SynchronizationContext
+        internal sealed class DispatcherContext : SynchronizationContext
         {
             private readonly Dispatcher mDispatcher = Dispatcher.CurrentDispatcher;
 
