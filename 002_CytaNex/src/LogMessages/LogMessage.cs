@@ -253,8 +253,7 @@ namespace CytaNex.LogMessages
 
             // Takes every even index as the start of a byte pair, so the string length must be
             // even.
-            byte[] barray = Enumerable.Range(0, pAsString.Length).Where(pX => pX % 2 == 0).Select(pX => Convert.ToByte(pAsString.Substring(pX, 2), 16)).ToArray();
-            return barray;
+            return Enumerable.Range(0, pAsString.Length).Where(pX => pX % 2 == 0).Select(pX => Convert.ToByte(pAsString.Substring(pX, 2), 16)).ToArray();
         }
 
         public Byte[] ToByteArray()

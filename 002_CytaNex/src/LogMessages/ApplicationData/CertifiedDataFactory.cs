@@ -347,14 +347,12 @@ namespace CytaNex.LogMessages.ApplicationData
             if (pData == null) return null;
             ProcessProcessDataStringConverter converter = new ProcessProcessDataStringConverter();
 
-            AProcessData res = converter.Convert(pData, pType);
-            return res;
+            return converter.Convert(pData, pType);
         }
 
         private static AProcessData InterpreteProcessDataAsOrder(List<Tlv> toList)
         {
-            ProcessDataOrderReceipt res = new ProcessDataOrderReceipt();
-            return res;
+            return new ProcessDataOrderReceipt();
         }
 
         private static InvoiceProcessData InterpreteProcessDataAsInvoice(List<Tlv> asTlv)

@@ -39,9 +39,7 @@ namespace CytaNex.LogMessages.General
             Tlv lAsTlv = lAsList[0];
             ByteList.ByteList lValue = new ByteList.ByteList(lAsTlv.Value);
 
-            string lResult = ConvertHelper.RawDataToString(lValue, TLVDataType.Ascii);
-
-            return lResult;
+            return ConvertHelper.RawDataToString(lValue, TLVDataType.Ascii);
         }
 
         /// <summary>
@@ -56,22 +54,18 @@ namespace CytaNex.LogMessages.General
             Tlv lTlvInt = lAsList[0];
             ByteList.ByteList lTlvValueBytes = new ByteList.ByteList(lTlvInt.Value);
 
-            decimal lResult = Int2Decimal(lTlvValueBytes.GetRangeAsInt(0, lTlvValueBytes.Count), pPrecision);
-
-            return lResult;
+            return Int2Decimal(lTlvValueBytes.GetRangeAsInt(0, lTlvValueBytes.Count), pPrecision);
         }
 
         private static decimal Int2Decimal(int asInt, int pPrecision)
         {
-            decimal lResult = asInt / GetPrecisionFactor(pPrecision);
-            return lResult;
+            return asInt / GetPrecisionFactor(pPrecision);
         }
         
         protected long Decimal2Integer(decimal pAsInt, int pPrecision)
         {
             // The cast truncates toward zero. For example 12.345 with precision 2 gives 1234.
-            long lResult = (long)(pAsInt * GetPrecisionFactor(pPrecision));
-            return lResult;
+            return (long)(pAsInt * GetPrecisionFactor(pPrecision));
         }
 
 

@@ -232,8 +232,7 @@ namespace CytaNex.LogMessages.Helper
 
         private static ACertifiedData ParseCertifiedData(List<Tlv> pData)
         {
-            ACertifiedData lResult = CertifiedDataFactory.Create(pData);
-            return lResult;
+            return CertifiedDataFactory.Create(pData);
         }
 
         private static SignatureAlgorithm AlgorithmIdentifier2Enum(ByteList.ByteList pAlgOid)
