@@ -314,8 +314,7 @@ namespace CytaNex.State
             pPara.TimeAdminPin = newPinPUK;
             pTSE.Connect(pPara);
 
-            var result = pTSE.GetTSEInfo();
-            return result;
+            return pTSE.GetTSEInfo();
         }
 
         private static TSEInfoResult CreateHighSignatureCounter(ATSE pTSE, ConnectCommandParameter pParameter)

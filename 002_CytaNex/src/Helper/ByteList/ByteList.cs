@@ -640,8 +640,7 @@ namespace CytaNex.Helper.ByteList
                 return null;
             }
 
-            var lResult = Convert.ToBase64String(inArray: Encoding.UTF8.GetBytes(s: pString));
-            return lResult;
+            return Convert.ToBase64String(inArray: Encoding.UTF8.GetBytes(s: pString));
         }
 
         public bool Contains(ByteList pSearch)

@@ -383,9 +383,7 @@ namespace CytaNex.TSE.CashregisterTSE
     {
       if (this.TSE == null) { return null; }
 
-      var lInfoResult = this.TSE.GetTSEInfo();
-
-      return lInfoResult;
+      return this.TSE.GetTSEInfo();
     }
 
     #endregion TSE Infos
