@@ -167,7 +167,7 @@ namespace CytaNex.Helper.TarContainer
                             continue;
                         }
 
-                        var lLogMessage = new LogMessage((IReadOnlyCollection<byte>)lTarContainerFile.Content);
+                        var lLogMessage = new LogMessage(lTarContainerFile.Content);
                         if (lTarContainerFile.Header != null)
                         {
                             lLogMessage.UniqueName = lTarContainerFile.Header.Name;
