@@ -135,13 +135,13 @@ namespace CytaNex.Helper
             else
             {
                 // remove leading zeros from result...
-                var zerorLess = arrayToMerge.SkipWhile(pB => pB == 0).ToList();
-                if (zerorLess.Count == 0)
+                var withoutLeadingZeros = arrayToMerge.SkipWhile(pB => pB == 0).ToList();
+                if (withoutLeadingZeros.Count == 0)
                 {
-                    zerorLess.Add(0);
+                    withoutLeadingZeros.Add(0);
                 }
 
-                return new ByteList.ByteList(zerorLess);
+                return new ByteList.ByteList(withoutLeadingZeros);
             }
         }
 

@@ -457,10 +457,10 @@ namespace CytaNex.Helper.ByteList
         public BitArray GetBitList(int pOffset, int pBytesToRead)
         {
             var lByteList =  GetBytesByOffset(pOffset: pOffset, pBytesToRead: pBytesToRead);
-            return lByteList.ToBitArqay();
+            return lByteList.ToBitArray();
         }
 
-        private BitArray ToBitArqay()
+        private BitArray ToBitArray()
         {
             var lBitsList = new List<bool>();
             foreach (var lByte in this)
