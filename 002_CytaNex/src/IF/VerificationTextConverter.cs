@@ -86,8 +86,8 @@ namespace CytaNex.IF
             logMessage.ApplicationData.CertifiedData = certifiedData;
 
             //Creating protocol data
-            var prF = SHA256.Create();
-            if (prF == null)
+            var sha256 = SHA256.Create();
+            if (sha256 == null)
             {
                 throw new Exception();
             }
@@ -97,7 +97,7 @@ namespace CytaNex.IF
             {
                 // The serial number is the SHA-256 hash of the public key. With no key,
                 // SerialNumber stays null.
-                signatureSerial = new ByteList(prF.ComputeHash(pData.PublicKey.ToArray()));
+                signatureSerial = new ByteList(sha256.ComputeHash(pData.PublicKey.ToArray()));
             }
 
             logMessage.ProtocolData = new ProtocolData
@@ -154,15 +154,15 @@ namespace CytaNex.IF
                 throw new ArgumentNullException();
             }
 
-            var signingceBytes = Convert(pData);
-            if (signingceBytes == null)
+            var plainBytes = Convert(pData);
+            if (plainBytes == null)
             {
                 // Null bytes are turned into an exception here, so callers never get a null
                 // string.
                 throw new Exception();
             }
 
-            return signingceBytes.ToHexadecimalString();
+            return plainBytes.ToHexadecimalString();
         }
 
         #endregion Methods
