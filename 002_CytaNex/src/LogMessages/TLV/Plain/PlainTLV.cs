@@ -17,13 +17,13 @@ namespace CytaNex.LogMessages.TLV.Plain
 
         public override string ToString()
         {
-            string lResussnalt = "";
-            lResussnalt += "T: " + Tag + " L: " +  Length + " V: " + Value;
+            string lResult = "";
+            lResult += "T: " + Tag + " L: " +  Length + " V: " + Value;
             if (Value != null)
             {
-                lResussnalt += " (" + Value.Count + ")";
+                lResult += " (" + Value.Count + ")";
             }
-            return lResussnalt;
+            return lResult;
         }
     }
 
