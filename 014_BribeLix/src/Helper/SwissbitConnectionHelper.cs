@@ -387,18 +387,18 @@ namespace BribeLix.Helper
                 ClientID = pClientID
             };
 
-            var tCopenTransactionsResult = pTse.CloseOpenTransactions(tParameter);
-            if (tCopenTransactionsResult == null)
+            var tCloseOpenTransactionsResult = pTse.CloseOpenTransactions(tParameter);
+            if (tCloseOpenTransactionsResult == null)
             {
                 return new List<long>();
             }
 
-            if (tCopenTransactionsResult.ClosedTransactionIDs != null &&
-                tCopenTransactionsResult.ClosedTransactionIDs.Count > 0)
-                CustomInfos.Add(tCopenTransactionsResult.ClosedTransactionIDs.Count + " open transaction(s) closed");
+            if (tCloseOpenTransactionsResult.ClosedTransactionIDs != null &&
+                tCloseOpenTransactionsResult.ClosedTransactionIDs.Count > 0)
+                CustomInfos.Add(tCloseOpenTransactionsResult.ClosedTransactionIDs.Count + " open transaction(s) closed");
 
             // Can be null when the device result carries no ID list.
-            return tCopenTransactionsResult.ClosedTransactionIDs;
+            return tCloseOpenTransactionsResult.ClosedTransactionIDs;
         }
 
         private static void SetTime(DateTime pHostTime, ATSE pTse, DateTime pCertificateExpiration, bool pForceValidTime)
@@ -535,8 +535,8 @@ namespace BribeLix.Helper
 
             RegisterClientCommand tRegisterCommand = new RegisterClientCommand();
             tRegisterCommand.Parameter = new RegisterClientParameter(pClientID);
-            var tRegisterREsult = pTse.RunCommand(tRegisterCommand) as RegisterClientResult;
-            if (tRegisterREsult == null || tRegisterREsult.ReturnValue != ReturnValues.EXECUTION_OK)
+            var tRegisterResult = pTse.RunCommand(tRegisterCommand) as RegisterClientResult;
+            if (tRegisterResult == null || tRegisterResult.ReturnValue != ReturnValues.EXECUTION_OK)
             {
                 var tMessage = "RegisterClient could not been done";
                 CustomInfos.Add("Register client failed");
