@@ -1290,7 +1290,7 @@ namespace BribeLix
             }
         }
 
-        private void WriteToTSESTore(int pOffset, ByteList pProcessData)
+        private void WriteToTSEStore(int pOffset, ByteList pProcessData)
         {
             if (pProcessData == null) { throw new ArgumentNullException(); }
             if (SBFiles == null) { return; }
@@ -1395,7 +1395,7 @@ namespace BribeLix
             // process data nothing is written and the announced length is 0.
             if (processLength > 0)
             {
-                WriteToTSESTore(0, processDatum);
+                WriteToTSEStore(0, processDatum);
             }
 
           
