@@ -630,7 +630,7 @@ namespace Main.Program
                 // ordered and without gaps from 313.
                 for (int i = 0; i < tbl.Rows.Count; i++)
                 {
-                    if (CheckNotUsedFunctionKey(i + 313) == false)
+                    if (CheckNotUsedFunctionKey(i + FunctionKeyM.FIRST_CODE) == false)
                         View.dgvList.Rows[i].Visible = false;
                 }
                 #endregion
@@ -773,7 +773,7 @@ namespace Main.Program
                 #region Get Information
                 int idx = 0;
                 // Record index for the code. For example, code 372 gives DataUnit[59].
-                int funcCodeIdx = (int)_code - 313;
+                int funcCodeIdx = (int)_code - FunctionKeyM.FIRST_CODE;
 
                 Common.EcrData.Program.FunctionKey tmpDt = TempBuf.DataUnit[funcCodeIdx];
 
