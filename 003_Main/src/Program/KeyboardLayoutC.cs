@@ -691,7 +691,7 @@ namespace Main.Program
             {
                 for (int i = 0; i < keyPos.Count; i++)
                 {
-                    int[] n = keyPos[i] as int[];
+                    int[] n = keyPos[i];
 
                     if (_row == n[0] && _col == n[1])
                     {
@@ -704,7 +704,7 @@ namespace Main.Program
             {
                 for (int i = 0; i < shiftKeyPos.Count; i++)
                 {
-                    int[] n = shiftKeyPos[i] as int[];
+                    int[] n = shiftKeyPos[i];
 
                     if (_row == n[0] && _col == n[1])
                     {

@@ -407,7 +407,7 @@ namespace Main.Report
                 if (View.dgvList[3, ri].Value.ToString().Contains(","))
                 {
                     double tempPercent = System.Convert.ToDouble(View.dgvList[3, ri].Value.ToString());
-                    dTemp1 = Math.Truncate((double)tempPercent);
+                    dTemp1 = Math.Truncate(tempPercent);
                     View.dgvList[3, ri].Value = AppLib_UI.ConvDecimalTtl(dTemp1.ToString(), 2);
                 }
                 else
@@ -473,7 +473,7 @@ namespace Main.Report
                 if (View.dgvList[3, ri].Value.ToString().Contains(","))
                 {
                     double tempPercent = System.Convert.ToDouble(View.dgvList[3, ri].Value);
-                    dTemp1 = Math.Truncate((double)tempPercent);
+                    dTemp1 = Math.Truncate(tempPercent);
                     View.dgvList[3, ri].Value = AppLib_UI.ConvDecimalTtl(dTemp1.ToString(), 2);
                 }
                 else
