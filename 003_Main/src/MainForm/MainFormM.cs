@@ -25,10 +25,8 @@ namespace Main.MainForm
         /// </summary>
         public static DataTable SelectFavorTree()
         {
-            DataTable dt;
             string sql = "SELECT * FROM TB_FAVORITE";
-            dt = db.GetDataTable(sql);
-            return dt;
+            return db.GetDataTable(sql);
         }
         /// <summary>
         /// Favorite内にあるか確認する。

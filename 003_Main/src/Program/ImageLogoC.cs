@@ -1043,8 +1043,7 @@ namespace Main.Program
             }
             
 
-            Bitmap dest = ByteArrayToBitmap(destArr, dest_width, dest_height);
-            return dest;
+            return ByteArrayToBitmap(destArr, dest_width, dest_height);
         }
 
         /// <summary>

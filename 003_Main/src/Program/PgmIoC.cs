@@ -186,8 +186,7 @@ namespace Main.Program
         public static string GetDefaultDirectoryPath(string _storeName, string _regName, string _lastFolderName)
         {
             string defaultPath              = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + '\\' + "eSpresso" + '\\';
-            string directoryPath            = defaultPath + _storeName + '\\' + _regName + '\\' + _lastFolderName;
-            return directoryPath;
+            return defaultPath + _storeName + '\\' + _regName + '\\' + _lastFolderName;
         }
         /// <summary>
         /// Pgm 파일 Export

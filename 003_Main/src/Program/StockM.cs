@@ -43,30 +43,22 @@ namespace Main.Program
         #region GetData
         public static DataTable SelectTable( int _storeid, int _regid )
         {
-            DataTable data_table;
-
             // Store and register ids are quoted, so the comparison relies on SQLite type affinity
             // to match the integer columns.
             string select_query = "SELECT * FROM " + tableName +
                                     " WHERE STORE_ID = '" + _storeid + "'" +
                                     "   AND REG_ID   = '" + _regid + "';";
-            data_table = db.GetDataTable( select_query );
-
-            return data_table;
+            return db.GetDataTable( select_query );
         }
 
         public static DataTable SelectList(int _storeid, int _regid)
         {
-            DataTable data_table;
-
             // The LEFT JOIN lists every inventory PLU even when it has no stock row, and coalesce
             // turns a missing TOTAL into 0.
             string select_query = "SELECT PLU.CODE, PLU.DESC, coalesce(STOCK.TOTAL, 0) TOTAL FROM TB_PLU AS PLU "
                                 + "LEFT JOIN TB_STOCK AS STOCK ON PLU.CODE = STOCK.CODE AND PLU.STORE_ID = STOCK.STORE_ID AND PLU.REG_ID = STOCK.REG_ID "
                                 + "WHERE PLU.STORE_ID = " + _storeid + "  AND PLU.REG_ID = " + _regid + "  AND PLU.INVENTORY_ITEM = 1;";
-            data_table = db.GetDataTable(select_query);
-
-            return data_table;
+            return db.GetDataTable(select_query);
         }
 
         /// <summary>

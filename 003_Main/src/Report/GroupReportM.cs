@@ -154,14 +154,12 @@ namespace Main.Report
         /// </summary>
         public static DataTable SelectTable(int _storeid, int _regid, ReportInfo _repInfo)
         {
-            DataTable dt;
             string sql = "";
             sql = "SELECT * FROM " + tableName
                                 + " WHERE STORE_ID = '" + _storeid + "'"
                                 + "   AND REG_ID   = '" + _regid + "'"
                                 + "   AND TYPE = '" + _repInfo.Type + "';";
-            dt = db.GetDataTable(sql);
-            return dt;
+            return db.GetDataTable(sql);
         }
 
         /// <summary>
@@ -170,15 +168,13 @@ namespace Main.Report
         /// </summary>
         public static DataTable SelectReport(int _storeid, int _regid, ReportInfo _repInfo)
         {
-            DataTable dt;
             string sql = "";
             sql = "SELECT DESC, COUNT, TOTAL FROM " + tableName
                                 + " WHERE STORE_ID = " + _storeid
                                 + "   AND REG_ID   = " + _regid
                                 + "   AND TYPE     = '" + _repInfo.Type + "'"
                                 + "   AND DATE_TIME = '" + (_repInfo.DateTime ?? string.Empty).Replace("'", "''") + "'";
-            dt = db.GetDataTable(sql);
-            return dt;
+            return db.GetDataTable(sql);
         }
         /// <summary>
         /// 削除処理

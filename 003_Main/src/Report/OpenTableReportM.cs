@@ -130,8 +130,6 @@ namespace Main.Report
 
         public static DataTable SelectTable(Int32 _storeid, Int32 _regid, ReportInfo _repInfo)
         {
-            DataTable dt;
-
             // STORE_ID and REG_ID are compared as quoted text here but as numbers in SelectReport;
             // both rely on SQLite type affinity to match.
             string query = "SELECT * "
@@ -140,8 +138,7 @@ namespace Main.Report
                      + "   AND REG_ID   = '" + _regid + "'"
                      + "   AND TYPE = '" + _repInfo.Type.ToString() + "';";
 
-            dt = db.GetDataTable(query);
-            return dt;
+            return db.GetDataTable(query);
         }
 
         /// <summary>

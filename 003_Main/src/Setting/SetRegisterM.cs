@@ -22,26 +22,20 @@ namespace Main.Setting
         /// </summary>
         public static DataTable SelectTable(int _storeid, int _regid)
         {
-            DataTable dt;
             string sql = "SELECT * FROM " +
                 tableName + " WHERE STORE_ID = '" + _storeid + "'" +
                 "   AND ID       = '" + _regid + "';";
-            dt = db.GetDataTable(sql);
-            return dt;
+            return db.GetDataTable(sql);
         }
         public static DataTable SelectTable(int _storeid)
         {
-            DataTable dt;
             string sql = "SELECT * FROM " + tableName + " WHERE STORE_ID = '" + _storeid + "';";
-            dt = db.GetDataTable(sql);
-            return dt;
+            return db.GetDataTable(sql);
         }
         public static DataTable SelectTable()
         {
-            DataTable dt;
             string sql = "SELECT * FROM " + tableName + ";";
-            dt = db.GetDataTable(sql);
-            return dt;
+            return db.GetDataTable(sql);
         }
         /// <summary>
         /// Errors are shown to the user and swallowed, so callers cannot tell whether the row was
