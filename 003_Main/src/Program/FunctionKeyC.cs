@@ -1211,14 +1211,14 @@ namespace Main.Program
         /// </summary>
         public int GetDecimalPlace()
         {
-            int optIdx = 6;
+            int optNum = 6;
 
             int decimalPlace = 2;//Default Value is 2
 
             DataTable tbl = OptionsM.SelectTable(SelectedEcr.StoreId, SelectedEcr.RegId);
             if (tbl.Rows.Count > 0)
             {
-                decimalPlace = OptionsM.GetOneData(SelectedEcr.StoreId, SelectedEcr.RegId, optIdx, OptionsM.OptionsColumns.OPT_SYSTEM);
+                decimalPlace = OptionsM.GetOneData(SelectedEcr.StoreId, SelectedEcr.RegId, optNum, OptionsM.OptionsColumns.OPT_SYSTEM);
             }
 
             return decimalPlace;

@@ -912,14 +912,14 @@ namespace Main.Program
 		/// </summary>
 		public int GetDecimalPlace()
 		{
-			int opt_num_opt_1 = 6;
+			int optNum = 6;
             int value = 2;
 
             DataTable table = OptionsM.SelectTable(SelectedEcr.StoreId, SelectedEcr.RegId);
 
             if (table.Rows.Count > 0)
             {
-                value = OptionsM.GetOneData(SelectedEcr.StoreId, SelectedEcr.RegId, opt_num_opt_1, OptionsM.OptionsColumns.OPT_SYSTEM);
+                value = OptionsM.GetOneData(SelectedEcr.StoreId, SelectedEcr.RegId, optNum, OptionsM.OptionsColumns.OPT_SYSTEM);
             }
 
 			return value;

@@ -126,12 +126,12 @@ namespace Main.Report
         /// </summary>
         public int GetDecimalPlace()
         {
-            int optType = 6;
+            int optNum = 6;
             int optDecPlace = 2;
             DataTable tblOptions = OptionsM.SelectTable(SelectedEcr.StoreId, SelectedEcr.RegId);
             if (tblOptions.Rows.Count > 0)
             {
-                optDecPlace = OptionsM.GetOneData(SelectedEcr.StoreId, SelectedEcr.RegId, optType, OptionsM.OptionsColumns.OPT_SYSTEM);
+                optDecPlace = OptionsM.GetOneData(SelectedEcr.StoreId, SelectedEcr.RegId, optNum, OptionsM.OptionsColumns.OPT_SYSTEM);
             }
             return optDecPlace;
         }
