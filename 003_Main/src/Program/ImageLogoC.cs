@@ -695,7 +695,7 @@ namespace Main.Program
             int x, y, i;
             int stride, pix_fmt2bit;
             int R = 0, G = 0, B = 0;
-            int t_R, t_B;
+            int error, pixel;
             pix_fmt2bit = Image.GetPixelFormatSize(srcBmp.PixelFormat);
             stride = GetBitmapStride(srcBmp);
 
@@ -733,23 +733,23 @@ namespace Main.Program
             {
                 for (x = 0; x < width; x++)
                 {
-                    t_B = dstArr[y * width + x];
-                    if (t_B > 127)
+                    pixel = dstArr[y * width + x];
+                    if (pixel > 127)
                     {
                         dstArr[y * width + x] = 0;
                         // The error is signed. A white pixel of value 200 pushes -55 onto its
                         // neighbours, and a black pixel pushes its full value.
-                        t_R = (t_B - 255);
+                        error = (pixel - 255);
                     }
                     else
                     {
                         dstArr[y * width + x] = (byte)(1);//필기, 음영은 1을 빼자!!
-                        t_R = t_B;
+                        error = pixel;
                     }
 
                     if (x < (width - 1))
                     {
-                        i = dstArr[y * width + x + 1] + (int)(t_R * 7 / 16.0f);
+                        i = dstArr[y * width + x + 1] + (int)(error * 7 / 16.0f);
                         // Neighbour values are clamped to 0..255 after each spread, so the 0/1
                         // markers written earlier are never disturbed; only pixels not yet visited
                         // receive error.
@@ -760,18 +760,18 @@ namespace Main.Program
                     {
                         if (x != 0) //dst[i-1]
                         {
-                            i = dstArr[(y + 1) * width + x - 1] + (int)(t_R * 3 / 16.0f);
+                            i = dstArr[(y + 1) * width + x - 1] + (int)(error * 3 / 16.0f);
                             i = (i > 0) ? i : 0;
                             dstArr[(y + 1) * width + x - 1] = System.Convert.ToByte(((i < 255) ? i : 255));
                         }
                         //dst[i]
-                        i = dstArr[(y + 1) * width + x] + (int)(t_R * 5 / 16.0f);
+                        i = dstArr[(y + 1) * width + x] + (int)(error * 5 / 16.0f);
                         i = (i > 0) ? i : 0;
                         dstArr[(y + 1) * width + x] = System.Convert.ToByte(((i < 255) ? i : 255));
 
                         if (x < (width - 1)) //dst[i+1]
                         {
-                            i = dstArr[(y + 1) * width + x + 1] + (int)(t_R * 1 / 16.0f);
+                            i = dstArr[(y + 1) * width + x + 1] + (int)(error * 1 / 16.0f);
                             i = (i > 0) ? i : 0;
                             dstArr[(y + 1) * width + x + 1] = System.Convert.ToByte(((i < 255) ? i : 255));
                         }
