@@ -191,7 +191,7 @@ namespace Main.Program
         {
             // Fixed 384x192 logo: 384 pixels pack into 48 bytes per row (384 / 8), and each output
             // row is padded to 50 bytes, so the buffer is 192 * 50 = 9600 bytes.
-            int height = 192, width = 384, stride;
+            int height = ImageLogoV.LOGO_HEIGHT, width = ImageLogoV.LOGO_WIDTH, stride;
             /* Get the BMP stride */
             stride = GetBitmapStride(_bmp);
 
@@ -199,15 +199,15 @@ namespace Main.Program
             // per pixel at stride offsets and sets a bit only where that byte is 255 (white).
             byte[] data = createRawMonochromeData(BitmapToByteArray(_bmp), width, height, stride);
 
-            byte[,] iImage = new byte[192, 48];
-            byte[,] iImage1 = new byte[192, 50];
+            byte[,] iImage = new byte[ImageLogoV.LOGO_HEIGHT, 48];
+            byte[,] iImage1 = new byte[ImageLogoV.LOGO_HEIGHT, 50];
             byte[] buf = new byte[9600];
 
             // The first pass copies the rows bottom-up, and the second pass reads them back
             // bottom-up again. Output row r therefore holds packed row r, inverted.
             int row = 0, temp = height - 1;
 
-            for (; row < 192; row++)
+            for (; row < ImageLogoV.LOGO_HEIGHT; row++)
             {
                 for (int col = 0; col < 48; col++)
                 {
@@ -248,15 +248,15 @@ namespace Main.Program
         {
             // The .Img layout read here is a 15-byte header followed by 192 rows of 48 packed
             // bytes, so the file must hold at least 15 + 9216 bytes or the indexing throws.
-            int height = 192, width = 384, file_header_size = 15;
+            int height = ImageLogoV.LOGO_HEIGHT, width = ImageLogoV.LOGO_WIDTH, file_header_size = 15;
 
             byte[] data = File.ReadAllBytes(_path);
 
-            byte[,] iImage  = new byte[192, 48];
-            byte[,] iImage1 = new byte[192, 50];
+            byte[,] iImage  = new byte[ImageLogoV.LOGO_HEIGHT, 48];
+            byte[,] iImage1 = new byte[ImageLogoV.LOGO_HEIGHT, 50];
             byte[] buf      = new byte[9600];
 
-            for (int row = 0; row < 192; row++)
+            for (int row = 0; row < ImageLogoV.LOGO_HEIGHT; row++)
             {
                 for (int col = 0; col < 48; col++)
                 {
