@@ -51,7 +51,7 @@ namespace Main.Program
             { ConstDefine.PgmUpCmdList.MEMORY_ALLOCATION, DescList.MEMORY_ALLOCATION },
         };
 
-        private GetCommResult ap;
+        private GetCommResult commResultHandler;
 		private MainForm.EcrInfo SelectedEcr;
         private PgmUpV View;
         public int RegCol_CheckBox = 0;
@@ -66,16 +66,16 @@ namespace Main.Program
                 // Delegates are immutable, so each pass builds a new combined delegate from the
                 // snapshot.
                 GetCommResult comdEvent;
-                GetCommResult oldComdEvent = ap;
+                GetCommResult oldComdEvent = commResultHandler;
                 GetCommResult prevComdEvent;
                 do
                 {
                     prevComdEvent = oldComdEvent;
                     comdEvent = prevComdEvent + value;
-                    // The exchange succeeds only if ap still holds the snapshot. If another thread
-                    // changed ap in between, the returned value differs and the loop retries with
-                    // it.
-                    oldComdEvent = System.Threading.Interlocked.CompareExchange(ref ap, comdEvent, prevComdEvent);
+                    // The exchange succeeds only if commResultHandler still holds the snapshot. If
+                    // another thread changed commResultHandler in between, the returned value
+                    // differs and the loop retries with it.
+                    oldComdEvent = System.Threading.Interlocked.CompareExchange(ref commResultHandler, comdEvent, prevComdEvent);
                 }
                 while ((object)oldComdEvent != (object)prevComdEvent);
             }
@@ -83,13 +83,13 @@ namespace Main.Program
             {
                 // This is the same compare-and-retry pattern as add, but it removes the handler.
                 GetCommResult comdEvent;
-                GetCommResult oldComdEvent = ap;
+                GetCommResult oldComdEvent = commResultHandler;
                 GetCommResult prevComdEvent;
                 do
                 {
                     prevComdEvent = oldComdEvent;
                     comdEvent = prevComdEvent - value;
-                    oldComdEvent = System.Threading.Interlocked.CompareExchange(ref ap, comdEvent, prevComdEvent);
+                    oldComdEvent = System.Threading.Interlocked.CompareExchange(ref commResultHandler, comdEvent, prevComdEvent);
                 }
                 while ((object)oldComdEvent != (object)prevComdEvent);
             }
@@ -448,7 +448,7 @@ namespace Main.Program
 
         /// <summary>
         /// This runs on its own thread, one per checked register. It reports exactly one line
-        /// through ap: success, or the message of the first exception.
+        /// through commResultHandler: success, or the message of the first exception.
         /// </summary>
         public void CommTask(int _regid, ConstDefine.CommDirection _direct)
         {
@@ -549,13 +549,13 @@ namespace Main.Program
                     }
                 }
 
-                this.ap(regInfo.RegDesc + " " + DescList.SUCCESS);
+                this.commResultHandler(regInfo.RegDesc + " " + DescList.SUCCESS);
             }
             catch (Exception ex)
             {
                 // The first failing set ends the loop, so the later checked sets are not sent to
                 // this register.
-                this.ap(regInfo.RegDesc + " " + ex.Message);
+                this.commResultHandler(regInfo.RegDesc + " " + ex.Message);
             }
             finally
             {
