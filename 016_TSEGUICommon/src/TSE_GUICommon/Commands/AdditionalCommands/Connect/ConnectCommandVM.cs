@@ -37,7 +37,7 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.Connect
             {
                 Model = new ConnectCommand();
             }
-            ((ACommand)Model).Parameter = TSE_GUICommon.Commands.General.ParameterFactory.ToModel(Parameter);
+            Model.Parameter = TSE_GUICommon.Commands.General.ParameterFactory.ToModel(Parameter);
             return Model;
         }
     }
