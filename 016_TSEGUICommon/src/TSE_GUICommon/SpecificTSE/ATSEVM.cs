@@ -321,9 +321,7 @@ namespace TSE_GUICommon.SpecificTSE
         {
             ACommand command = CommandVMFactory.ToModel(pCommand);
 
-            pCommand = CommandVMFactory.ToVM(RunCommand(command));
-
-            return pCommand;
+            return CommandVMFactory.ToVM(RunCommand(command));
         }
 
         /// <summary>
