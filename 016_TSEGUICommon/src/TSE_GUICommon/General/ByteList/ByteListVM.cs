@@ -117,9 +117,9 @@ namespace TSE_GUICommon.General.ByteList
     {
       if (this.Items != null && this.ViewStyle != null)
       {
-        foreach (ByteVM tmp in this.Items)
+        foreach (ByteVM byteVM in this.Items)
         {
-          tmp.SetVisibilityByViewStyle(this.ViewStyle.GetEnum());  
+          byteVM.SetVisibilityByViewStyle(this.ViewStyle.GetEnum());  
         }
       }
     }
@@ -181,9 +181,9 @@ namespace TSE_GUICommon.General.ByteList
       long index = 0;
       foreach (byte b in this.Model)
       {
-        ByteVM tmp = new ByteVM(b) { Index = index++ };
+        ByteVM byteVM = new ByteVM(b) { Index = index++ };
 
-        this.Add(tmp);
+        this.Add(byteVM);
       }
     }
     public ByteList ToDataTransferObject()

@@ -59,10 +59,10 @@ namespace TSE_GUICommon.General.ByteList
         // yet built, and the setter replaces the kept text.
         if (string.IsNullOrEmpty(this.mAsAscii))
         {
-          byte[] tmp = new byte[] { this.Byte };
+          byte[] bytes = new byte[] { this.Byte };
           // ASCIIEncoding turns bytes above 0x7F into "?", so only 0x00 to 0x7F show their own
           // character.
-          string asciiStr = new System.Text.ASCIIEncoding().GetString(tmp);
+          string asciiStr = new System.Text.ASCIIEncoding().GetString(bytes);
           for (int i = 0; i < asciiStr.Length; i++)
           {
             char tmpChar = asciiStr[i];
@@ -96,10 +96,10 @@ namespace TSE_GUICommon.General.ByteList
       {
         if (string.IsNullOrEmpty(this.mAsHex))
         {
-          byte[] tmp = new byte[] { this.Byte };
+          byte[] bytes = new byte[] { this.Byte };
           // For a single byte this gives two uppercase hex digits with no dash, for example 0x0F
           // gives "0F".
-          this.mAsHex = BitConverter.ToString(tmp);
+          this.mAsHex = BitConverter.ToString(bytes);
         }
         return this.mAsHex;
       }
@@ -221,12 +221,12 @@ namespace TSE_GUICommon.General.ByteList
           // byte never exceeds 255, so the text never runs longer than 3.
           if (this.mNumeric.Length < 3)
           {
-            string tmp = "";
+            string padding = "";
             for (int i = this.mNumeric.Length; i < 3; i++)
             {
-              tmp += " ";
+              padding += " ";
             }
-            this.mNumeric = tmp + this.mNumeric;
+            this.mNumeric = padding + this.mNumeric;
           }
         }
         return mNumeric;
@@ -260,10 +260,10 @@ namespace TSE_GUICommon.General.ByteList
       {
         if (string.IsNullOrEmpty(this.mAsUtf8))
         {
-          byte[] tmp = new byte[] { this.Byte };
+          byte[] bytes = new byte[] { this.Byte };
           // A lone byte above 0x7F is not a complete UTF-8 sequence and decodes to the replacement
           // character U+FFFD. That character is not a control character, so it is shown as is.
-          string utf8Str = new System.Text.UTF8Encoding().GetString(tmp);
+          string utf8Str = new System.Text.UTF8Encoding().GetString(bytes);
           for (int i = 0; i < utf8Str.Length; i++)
           {
             char tmpChar = utf8Str[i];
