@@ -111,9 +111,7 @@ namespace TSE_GUICommon.FirmwareUpdate
           {
             return null;
           }
-          TSEFirmwareList tmp = Owner.Model.GetAvailableFirmwares();
-
-          mAvailableTSEFirmware = new TSEFirmwareListVM(tmp);
+          mAvailableTSEFirmware = new TSEFirmwareListVM(Owner.Model.GetAvailableFirmwares());
           ATSE atse = Owner.Model;
 
           // The installed version is read only from Swissbit devices. Other TSE kinds get the list
