@@ -245,13 +245,10 @@ namespace TSE_GUICommon.State
 
 			result = result + pValue1.ToString() + " / " + pValue2.ToString() + " ";
 
-			var v1 = pValue1;
-			var v2 = pValue2;
-
 			result = result + "(";
-			if (v2 != 0)
+			if (pValue2 != 0)
 			{
-				result = result + (((double) v1)/((double) v2)*100).ToString() + "%";
+				result = result + (((double) pValue1)/((double) pValue2)*100).ToString() + "%";
 			}
 			result = result + ")";
 
