@@ -25,10 +25,10 @@ namespace TSE_GUICommon.LogMessages.TLVList
             {
                 if (mSubTlv == null)
                 {
-                    // The cast selects the sequence constructor, so the nested entries are
-                    // rewrapped into a new list model; an entry without children gives an empty
-                    // list that hides itself.
-                    mSubTlv = new TLVDataListVM((IEnumerable<TlvData>)Model.SubTlv);
+                    // SubTlv is typed as a plain list, so the sequence constructor is used and the
+                    // nested entries are rewrapped into a new list model; an entry without children
+                    // gives an empty list that hides itself.
+                    mSubTlv = new TLVDataListVM(Model.SubTlv);
                 }
                 return mSubTlv;
             }
