@@ -1,4 +1,4 @@
-// Namespaces that using lines of the first commit name but that hold no type of this assembly
+// Namespaces that using lines in this project's files name but that hold no type of this assembly
 // (left over from other versions); declared empty here so those using lines compile unchanged.
 namespace Common_Journal.BaseClasses.Extensions { }
 namespace Common_Journal.Connect_To_Cloud { }
