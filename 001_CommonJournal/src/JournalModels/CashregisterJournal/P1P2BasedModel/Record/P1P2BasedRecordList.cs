@@ -515,7 +515,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Record
 					long llngPosition = nrdObj.Content.GetContentAsLong(1);
 					LogMessageLink llmlObj = new LogMessageLink(lbldObj, llngPosition);
 
-					((List<LogMessageLink>)llmlRetValue).Add(llmlObj);
+					llmlRetValue.Add(llmlObj);
 				}
 			}
 

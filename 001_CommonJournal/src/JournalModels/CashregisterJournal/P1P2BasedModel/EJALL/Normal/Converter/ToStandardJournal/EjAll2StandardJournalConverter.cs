@@ -107,9 +107,9 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
 
                         pEjAll.ConvertWorker.ReportProgress((int)x, progressText);
 
-                        var header1 = recordPair.Key as P1P2BasedRecord;
+                        var header1 = recordPair.Key;
 
-                        // Groups whose key is not a P1P2BasedRecord, or that have no
+                        // Groups whose key is null, or that have no
                         // classification, cannot be dispatched and are skipped without a receipt.
                         if (header1?.Classification == null)
                             continue;

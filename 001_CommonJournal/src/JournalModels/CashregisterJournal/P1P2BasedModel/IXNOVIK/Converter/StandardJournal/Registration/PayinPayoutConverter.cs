@@ -186,7 +186,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                                             (ret.Security as BsiLog).LogMessageLinkList = new LogMessageLinkList();
                                         }
 
-                                        ((ret.Security as BsiLog).LogMessageLinkList as LogMessageLinkList).Add(item);
+                                        (ret.Security as BsiLog).LogMessageLinkList.Add(item);
                                     }
                                     break;
                                 }
@@ -247,7 +247,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                                             (ret.Security as BsiLog).LogMessageLinkList = new LogMessageLinkList();
                                         }
 
-                                        ((ret.Security as BsiLog).LogMessageLinkList as LogMessageLinkList).Add(item);
+                                        (ret.Security as BsiLog).LogMessageLinkList.Add(item);
                                     }
                                     break;
                                 }
