@@ -124,7 +124,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 			if (BribeLix.Helper.SwissbitTSEDetector.IsSwissbitTSE(driveInfo))
 			{
 				BribeLix.BribelixTSE tse = new BribeLix.BribelixTSE(driveInfo.RootDirectory.FullName);
-				CytaNex.Commands.BaseCommands.Export.ExportResult? ret = tse.Export(exportParameter) as CytaNex.Commands.BaseCommands.Export.ExportResult;
+				CytaNex.Commands.BaseCommands.Export.ExportResult? ret = tse.Export(exportParameter);
 
 				if (ret != null)
 					return ret.TarFile;
