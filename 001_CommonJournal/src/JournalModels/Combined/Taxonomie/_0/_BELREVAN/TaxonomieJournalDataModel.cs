@@ -141,7 +141,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN
         }
 
         /// <summary>
-        /// CSV comes from the JSON files: they are written into pDir, and part 015's script turns
+        /// CSV comes from the JSON files: they are written into pDir, and the taxonomie_to_csv script turns
         /// them into CSV tables there (the folder is refilled with the tables).
         /// </summary>
         public override List<FileInfo> SerializeCSV(string pDir)
