@@ -134,8 +134,7 @@ namespace Common_Journal.Converter.Sam4POS
 
         private FinancialReport ReportEntry2FinancialReport(ReportEntry reportEntry)
         {
-            var retVal = new FinancialReport {Measures = Sam4POSMeasure2ReportMeasures(reportEntry.Measures)};
-            return retVal;
+            return new FinancialReport {Measures = Sam4POSMeasure2ReportMeasures(reportEntry.Measures)};
         }
 
         /// <summary>
@@ -355,8 +354,7 @@ namespace Common_Journal.Converter.Sam4POS
         {
             // Clerk IDs must be numeric text within the long range; an empty, null or non-numeric
             // ID throws and aborts the conversion.
-            var retVal = new Clerk {ClerkID = long.Parse(clerk.ID), ClerkName = clerk.Name};
-            return retVal;
+            return new Clerk {ClerkID = long.Parse(clerk.ID), ClerkName = clerk.Name};
         }
     }
 }

@@ -435,8 +435,7 @@ namespace Common_Journal.Converter.StandardJournal.Insika
                 return null;
             }
             decimal p = pRate.GrossAmount;
-            string ret = FormatValueToInsikaXmlValue(p, false);
-            return ret;
+            return FormatValueToInsikaXmlValue(p, false);
         }
 
         /// <summary>
