@@ -201,8 +201,7 @@ namespace Common_Journal.General.ISO {
 			// Fallback when the code is not in the catalogue. It carries only the code and its
 			// enum name as Name, with no units, no symbol and default flags, so callers always get
 			// a non-null result from this overload.
-			var c = new Currency {CurrencyCode = pCode, Name = pCode.ToString()};
-			return c;
+			return new Currency {CurrencyCode = pCode, Name = pCode.ToString()};
 		}
 
 		public static Currency GetByCode(string pCodeAsString) {
