@@ -396,8 +396,7 @@ namespace Common_Journal.Helper.Converter
         {
             // Integer halves, e.g. length 5 in width 20 gives 10 - 2 = 8 leading spaces.
             var lHalfStr = pString.Length / 2;
-            var lTargetSize = pTargetSize / 2 - lHalfStr;
-            return lTargetSize;
+            return pTargetSize / 2 - lHalfStr;
         }
 
         public static bool StringIsCentered(string pString, int pTargetSize)
@@ -620,8 +619,7 @@ namespace Common_Journal.Helper.Converter
         public static string CharacterToHexadecimal(char pCharacter)
         {
             var lTemp = Convert.ToInt32(pCharacter);
-            var lRes = lTemp.ToString("X");
-            return lRes;
+            return lTemp.ToString("X");
         }
 
 
@@ -834,8 +832,7 @@ namespace Common_Journal.Helper.Converter
             // "1500".
             var temp = StringToSize(pAsDouble.ToString(), 2, "0", true).Replace(",", "").Replace(".", "");
             temp = StringToSize(temp, pDecimalPlaces, "0");
-            var lRes = (int)StringToDecimal(temp);
-            return lRes;
+            return (int)StringToDecimal(temp);
         }
 
 
@@ -869,9 +866,7 @@ namespace Common_Journal.Helper.Converter
             pAsDecimal = pAsDecimal * lDecimalIncrease;
 
             var lStringValue = pAsDecimal.ToString(CultureInfo.InvariantCulture).Replace(",", "").Replace(".", "");
-            var lRes = (int)StringToDecimal(lStringValue);
-
-            return lRes;
+            return (int)StringToDecimal(lStringValue);
         }
 
         private static int CountDecimalPlaces(decimal pDecimal)
