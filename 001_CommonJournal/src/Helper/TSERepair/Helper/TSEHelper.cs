@@ -22,8 +22,7 @@ namespace Common_Journal.Helper.TSERepair.Helper
 
             // pDriveLetter is concatenated directly, so it must already end with a separator, e.g.
             // "E:\\".
-            TSEInfoContent tRet = TSEInfoFileInterpreter.Interprete(new System.IO.FileInfo(pDriveLetter + "TSE_INFO.DAT"));
-            return tRet;
+            return TSEInfoFileInterpreter.Interprete(new System.IO.FileInfo(pDriveLetter + "TSE_INFO.DAT"));
             
         }
 

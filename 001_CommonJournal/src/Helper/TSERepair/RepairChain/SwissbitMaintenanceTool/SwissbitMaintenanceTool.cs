@@ -87,8 +87,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.SwissbitMaintenanceTool
 
         public static string GetLanBaseReportPath()
         {
-            string path = @"\\fileserver.example\daten\info\12__TSE_Prüfung";
-            return path;
+            return @"\\fileserver.example\daten\info\12__TSE_Prüfung";
         }
     }
 }

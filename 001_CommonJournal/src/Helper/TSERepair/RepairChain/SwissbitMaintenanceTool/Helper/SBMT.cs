@@ -46,8 +46,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.SwissbitMaintenanceTool.He
         /// </summary>
         protected override object ToolCompletedActions()
         {
-            var reports = GetAllReports();
-            return reports;
+            return GetAllReports();
         }
     }
 }
