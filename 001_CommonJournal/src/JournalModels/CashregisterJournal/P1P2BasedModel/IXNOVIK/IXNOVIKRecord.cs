@@ -38,8 +38,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
             {
                 string dateString = Content.GetContentAsString(2);
                 string timeString = Content.GetContentAsString(5);
-                DateTime date = DateTime.Parse(dateString + " " + timeString);
-                return date;
+                return DateTime.Parse(dateString + " " + timeString);
             }
             catch (Exception)
             { }

@@ -196,8 +196,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Search
                 {
                     if ((record != null) && (record.Classification != null) && (record.Content != null) && (record.Classification.ContentType == P2ContentType.TableNumber))
                     {
-                        var tableID = record.Content.GetContentAsLong(0);
-                        return tableID;
+                        return record.Content.GetContentAsLong(0);
                     }
                 }
             }

@@ -101,8 +101,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
 
             try
             {
-                int result = int.Parse(pHexString, System.Globalization.NumberStyles.HexNumber);
-                return result;
+                return int.Parse(pHexString, System.Globalization.NumberStyles.HexNumber);
             }
             catch (Exception)
             {

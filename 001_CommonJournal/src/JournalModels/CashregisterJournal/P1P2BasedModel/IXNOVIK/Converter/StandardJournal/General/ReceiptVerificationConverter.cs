@@ -18,9 +18,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
       }
 
       string transferString = pContent.Content.GetContentAsString(0);
-      DirectlyVerifyableSecurityData decodedString = VerifyableData2StringConverter.Convert(transferString);
-
-      return decodedString;
+      return VerifyableData2StringConverter.Convert(transferString);
     }
   }
 }

@@ -705,9 +705,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                 P1P2BasedRecord pContent
             )
         {
-            TakeOutPosition lReturn = new TakeOutPosition();
-
-            return lReturn;
+            return new TakeOutPosition();
         }
 
         /// <summary>
@@ -1604,9 +1602,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                 }
             }
 
-            decimal lMultiplier = ConvertHelper.MultiplierCaptionToDecimal(lTemp);
-         
-            return lMultiplier;
+            return ConvertHelper.MultiplierCaptionToDecimal(lTemp);
         }
         #endregion
 

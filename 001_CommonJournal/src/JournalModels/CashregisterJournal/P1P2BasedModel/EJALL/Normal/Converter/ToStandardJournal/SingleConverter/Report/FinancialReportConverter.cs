@@ -734,8 +734,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
 
             // The counter is read as a decimal and truncated toward zero by the cast. For example,
             // 12.9 becomes 12.
-            WasteMeasure measure = new WasteMeasure((int) counterReceiptLevel, value);
-            return measure;
+            return new WasteMeasure((int) counterReceiptLevel, value);
         }
 
         /// <summary>

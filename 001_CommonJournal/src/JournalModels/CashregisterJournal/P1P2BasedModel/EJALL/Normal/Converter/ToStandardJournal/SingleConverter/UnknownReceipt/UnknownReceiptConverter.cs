@@ -12,8 +12,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
     {
         public static Combined.StandardJournal.Current.Receipt.Special.UnknownReceipt Convert(KeyValuePair<P1P2BasedRecord, P1P2BasedRecordList> pHeaderContent)
         {
-            var mUnknownReceipt = new Combined.StandardJournal.Current.Receipt.Special.UnknownReceipt();
-            return mUnknownReceipt;
+            return new Combined.StandardJournal.Current.Receipt.Special.UnknownReceipt();
         }
     }
 }
