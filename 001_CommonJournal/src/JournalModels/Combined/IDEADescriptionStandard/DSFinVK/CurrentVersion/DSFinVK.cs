@@ -426,8 +426,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 
 			if (!string.IsNullOrEmpty(path))
 			{
-				DirectoryInfo baseFolder = new DirectoryInfo(path);
-				return baseFolder;
+				return new DirectoryInfo(path);
 			}
 
 			return null;

@@ -57,8 +57,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
             objInvocationSerializer.Serialize(objStreamWriter, this);
             objStreamWriter.Close();
             // Returned only after Close, so the file already holds the full XML.
-            var xmlFile = new FileInfo(strFileName);
-            return xmlFile;
+            return new FileInfo(strFileName);
         }
     }
 }

@@ -30,8 +30,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 
         public override List<PropertyInfo> GetAllExportableColumns()
         {
-            List<PropertyInfo> rResult = AIDEADescriptionTable.GetAllPropertiesByType(typeof(BonPosRow), true);
-            return rResult;
+            return AIDEADescriptionTable.GetAllPropertiesByType(typeof(BonPosRow), true);
         }
 
         #endregion //Implementation of Abstract

@@ -39,8 +39,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 
         public override List<PropertyInfo> GetAllExportableColumns()
         {
-            List<PropertyInfo> rResult = AIDEADescriptionTable.GetAllPropertiesByType(typeof(BonPosUstRow), true);
-            return rResult;
+            return AIDEADescriptionTable.GetAllPropertiesByType(typeof(BonPosUstRow), true);
         }
 
         public override DateTime GetEndDate()
