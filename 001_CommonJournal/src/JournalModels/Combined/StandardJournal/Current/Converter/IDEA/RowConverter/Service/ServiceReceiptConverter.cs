@@ -37,8 +37,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
 
             // The text is left empty here; sales-clear positions get their own per-rate text
             // later.
-            var res = new ReceiptRow(pHeader.DateTime, "", pHeader.ClerkInfo) { ReceiptNumber = pHeader.ReceiptNumber };
-            return res;
+            return new ReceiptRow(pHeader.DateTime, "", pHeader.ClerkInfo) { ReceiptNumber = pHeader.ReceiptNumber };
         }
 
         #endregion
