@@ -11,9 +11,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Schema
         /// </summary>
         public static string Get()
         {
-            var retVal = File.ReadAllText(@"JournalModels\Taxonomie\0.9 TIM\Schema\taxonomie-schema.json");
-
-            return retVal;
+            return File.ReadAllText(@"JournalModels\Taxonomie\0.9 TIM\Schema\taxonomie-schema.json");
         }
 
     }

@@ -66,9 +66,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Transacti
         {
             get
             {
-                var retVal = TaxonomieDateFormatter.DateToString(TimeStampStartAsDateTime);
-
-                return retVal;
+                return TaxonomieDateFormatter.DateToString(TimeStampStartAsDateTime);
             }
         }
 
@@ -82,9 +80,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Transacti
         {
             get
             {
-                var retVal = TaxonomieDateFormatter.DateToString(TimeStampEndAsDateTime);
-
-                return retVal;
+                return TaxonomieDateFormatter.DateToString(TimeStampEndAsDateTime);
             }
         }
         public List<string> external_delivery_numbers { get; set; }
