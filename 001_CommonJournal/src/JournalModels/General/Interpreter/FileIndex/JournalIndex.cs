@@ -515,8 +515,7 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
             var index = IndexOf(pEntry);
             if (index > 0)
             {
-                var rtn = this[index - 1];
-                return rtn;
+                return this[index - 1];
             }
             return null;
         }
