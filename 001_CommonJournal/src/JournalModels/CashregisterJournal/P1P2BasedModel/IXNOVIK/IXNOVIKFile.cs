@@ -212,12 +212,12 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                         ReportProgress(i, byteList.Count);
 
 
-                        var x1 = record[0];
-                        var x2 = record[1];
+                        var p1 = record[0];
+                        var p2 = record[1];
 
                         IndexEntry entry = null;
                         //begin znummer
-                        if (x2 == 0x99)
+                        if (p2 == 0x99)
                         {
                             entry = CreateIndexFromHeader(record);
                             if (entry != null)
@@ -228,7 +228,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                         }
 
                         //model
-                        else if (x1 == 0xF2 && x2 == 0x02)
+                        else if (p1 == 0xF2 && p2 == 0x02)
                         {
                             var content1 = record.Split(0x09); //(byte)'\t'
 
@@ -253,7 +253,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                         }
 
                         //serial
-                        else if (x1 == 0xF2 && x2 == 0x01)
+                        else if (p1 == 0xF2 && p2 == 0x01)
                         {
                             var content1 = record.Split(0x09); //(byte)'\t'
 
@@ -275,7 +275,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                         }
 
                         //fw
-                        else if (x1 == 0xF2 && x2 == 0x03)
+                        else if (p1 == 0xF2 && p2 == 0x03)
                         {
                             var firmwareContent = record.Split(0x09); //(byte)'\t'
 
@@ -298,7 +298,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                         }
 
                         //keyboard
-                        else if (x1 == 0xF2 && x2 == 0x04)
+                        else if (p1 == 0xF2 && p2 == 0x04)
                         {
                             var keyboardContent = record.Split(0x09); //(byte)'\t'
 

@@ -96,22 +96,22 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                         // Progress is the share of groups already started, taken before current is
                         // incremented. Example: group 3 of 4 reports 50 percent. The decimal casts
                         // avoid integer division, which would give 0 until the end.
-                        var x = ((decimal)current++ / (decimal)elementCount) * 100;
+                        var progressPercent = ((decimal)current++ / (decimal)elementCount) * 100;
 
                         var progressText = "receipt " + current + " / " + elementCount;
 
                         // The fraction is never negative for a non-negative count, so this branch
                         // only guards the value passed to ReportProgress.
-                        if (x < 0)
-                            x = 1;
+                        if (progressPercent < 0)
+                            progressPercent = 1;
 
-                        pEjAll.ConvertWorker.ReportProgress((int)x, progressText);
+                        pEjAll.ConvertWorker.ReportProgress((int)progressPercent, progressText);
 
-                        var header1 = recordPair.Key;
+                        var headerRecord = recordPair.Key;
 
                         // Groups whose key is null, or that have no
                         // classification, cannot be dispatched and are skipped without a receipt.
-                        if (header1?.Classification == null)
+                        if (headerRecord?.Classification == null)
                             continue;
 
                         // A header that throws is logged and its group dropped.
