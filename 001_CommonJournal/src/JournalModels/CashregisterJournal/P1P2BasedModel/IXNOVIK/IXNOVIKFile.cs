@@ -189,7 +189,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
 
             var content = new ByteList(File.ReadAllBytes(FileInfo.FullName));
 
-            var byteList = content.Split(0x00);
+            var byteList = content.Split(SEPERATOR_RECORDS);
 
             if (byteList != null)
             {
@@ -230,7 +230,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                         //model
                         else if (p1 == 0xF2 && p2 == 0x02)
                         {
-                            var content1 = record.Split(0x09); //(byte)'\t'
+                            var content1 = record.Split(SEPERATOR_FIELDS); //(byte)'\t'
 
                             // Only the form identifier-tab-value is accepted. A value that
                             // contains its own tab is skipped.
@@ -255,7 +255,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                         //serial
                         else if (p1 == 0xF2 && p2 == 0x01)
                         {
-                            var content1 = record.Split(0x09); //(byte)'\t'
+                            var content1 = record.Split(SEPERATOR_FIELDS); //(byte)'\t'
 
                             if (content1 != null && content1.Count == 2)
                             {
@@ -277,7 +277,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                         //fw
                         else if (p1 == 0xF2 && p2 == 0x03)
                         {
-                            var firmwareContent = record.Split(0x09); //(byte)'\t'
+                            var firmwareContent = record.Split(SEPERATOR_FIELDS); //(byte)'\t'
 
                             if (firmwareContent != null && firmwareContent.Count == 2)
                             {
@@ -300,7 +300,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                         //keyboard
                         else if (p1 == 0xF2 && p2 == 0x04)
                         {
-                            var keyboardContent = record.Split(0x09); //(byte)'\t'
+                            var keyboardContent = record.Split(SEPERATOR_FIELDS); //(byte)'\t'
 
                             if (keyboardContent != null && keyboardContent.Count == 2)
                             {
@@ -377,7 +377,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                 return entry;
             }
 
-            var header = pRecord.Split(0x09); //(byte)'\t'
+            var header = pRecord.Split(SEPERATOR_FIELDS); //(byte)'\t'
 
             if (header != null && header.Count == 6)
             {

@@ -53,7 +53,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
             var bytes = new ByteList(File.ReadAllBytes(FileInfo.FullName));
             
             // Splitting on 0 yields one list per record, each ending with its 0 terminator.
-            var records = bytes.Split(0);
+            var records = bytes.Split(SEPERATOR_RECORDS);
             if (records != null)
             {
                 int progressMax = records.Count;
@@ -295,7 +295,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
             }
             // Header fields are tab separated (9): date, time, receipt number, plus one or two
             // further fields. Any other count gives no entry.
-            var contents = pRecord.Split(9);
+            var contents = pRecord.Split(SEPERATOR_FIELDS);
             if (contents != null)
             {
                 if (contents.Count == 4 || contents.Count == 5)
