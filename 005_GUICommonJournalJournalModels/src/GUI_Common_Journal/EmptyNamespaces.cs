@@ -1,4 +1,4 @@
-// Namespaces that using lines of the first commit name but that hold no type of this assembly
+// Namespaces that using lines in this project name but that hold no type of this assembly
 // (left over from other versions); declared empty here so those using lines compile unchanged.
 namespace GUI_Common_Journal.Behaviors.UI { }
 namespace GUI_Common_Journal.Common.Dispatcher { }
