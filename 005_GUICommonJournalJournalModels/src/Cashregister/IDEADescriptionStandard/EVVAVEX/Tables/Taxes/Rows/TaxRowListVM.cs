@@ -142,9 +142,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.
             }
 
             // The reference names the receipt table and carries the receipt ID as the row to find.
-            TableOriginInfo receiptReference = new TableOriginInfo(receiptTable.Name, receiptID, 0);
-
-            return receiptReference;
+            return new TableOriginInfo(receiptTable.Name, receiptID, 0);
         }
 
         /// <summary>
