@@ -155,8 +155,7 @@ namespace GUI_Common_Journal.JournalModels.General.Analysis.Result
 
         public DataPointList<A, B> ToDataTransferObject()
         {
-            DataPointList<A, B> dptrDataPointList = Model;
-            return dptrDataPointList;
+            return Model;
         }
     }
 }
