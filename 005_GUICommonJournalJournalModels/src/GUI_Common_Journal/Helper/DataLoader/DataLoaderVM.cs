@@ -271,8 +271,7 @@ namespace GUI_Common_Journal.Helper.DataLoader
         {
             var appDataDict = System.Environment.GetFolderPath(
                 System.Environment.SpecialFolder.ApplicationData);
-            var dir = appDataDict + "\\DALNETEC3";
-            return dir;
+            return appDataDict + "\\DALNETEC3";
         }
 
         private static string ChooseDirectory()

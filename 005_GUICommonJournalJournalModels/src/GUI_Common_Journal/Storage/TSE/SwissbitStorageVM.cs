@@ -181,9 +181,7 @@ namespace GUI_Common_Journal.Storage.TSE
             var sbTar = new BsiTar();
             
             sbTar.SetFiles(exportResult.TarFile, true);
-            var sbTarVM = new BSITarVM(sbTar);
-
-            return sbTarVM;
+            return new BSITarVM(sbTar);
         }
 
         #endregion
