@@ -269,9 +269,9 @@ namespace GUI_Common_Journal.Helper.DataLoader
 
         private string GetDALNETEC3Dir()
         {
-            var appDataDict = System.Environment.GetFolderPath(
+            var appDataDir = System.Environment.GetFolderPath(
                 System.Environment.SpecialFolder.ApplicationData);
-            return appDataDict + "\\DALNETEC3";
+            return appDataDir + "\\DALNETEC3";
         }
 
         private static string ChooseDirectory()
