@@ -32,7 +32,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             }
             Model = pModel;
             // Items are added and never cleared, so calling this again appends duplicates.
-            foreach(var lPosition in (SideDishPositionList)pModel)
+            foreach(var lPosition in pModel)
             {
                 SideDishPositionVM lListItem = new SideDishPositionVM(lPosition, Owner);
                 Add(lListItem);
