@@ -1,7 +1,7 @@
 namespace DALNETEC_Core.Service
 {
     /// <summary>
-    /// The service ServiceFactory holds as FeedBackService; no job of the program calls it yet.
+    /// The service ServiceFactory holds as FeedBackService; nothing in the program calls it yet.
     /// </summary>
     public class FeedbackService : AService
     {
