@@ -56,9 +56,7 @@ namespace DALNETEC_Core.Service {
 
     public int GetECRComportNumber()
     {
-      var comport = ComDriverFactory.Instance.FindActualComPort();
-
-      return comport;
+      return ComDriverFactory.Instance.FindActualComPort();
     }
 
     public List<CommunicationMedium> GetMediums() {

@@ -146,8 +146,7 @@ namespace DALNETEC_Core.Service.SpecificExporter.ExcelHelper
             var sheetName = mSelectedSheet.Name;
             if (mSheetCurrentColumn.ContainsKey(sheetName))
             {
-                int col = mSheetCurrentColumn[sheetName];
-                return col;
+                return mSheetCurrentColumn[sheetName];
             }
 
             SetColumn(1);
@@ -159,8 +158,7 @@ namespace DALNETEC_Core.Service.SpecificExporter.ExcelHelper
             var sheetName = mSelectedSheet.Name;
             if (mSheetCurrentRow.ContainsKey(sheetName))
             {
-                int row = mSheetCurrentRow[sheetName];
-                return row;
+                return mSheetCurrentRow[sheetName];
             }
 
             SetRow(1);
