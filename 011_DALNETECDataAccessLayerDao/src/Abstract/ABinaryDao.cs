@@ -67,8 +67,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Abstract
       var lFs = new FileStream (pFullFilename, FileMode.Open);
       try
       {
-        var lRetVal = (T) Serializer.Deserialize (lFs);
-        return lRetVal;
+        return (T) Serializer.Deserialize (lFs);
       }
       catch (SerializationException e)
       {

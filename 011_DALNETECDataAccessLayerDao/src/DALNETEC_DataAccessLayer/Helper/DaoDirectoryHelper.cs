@@ -108,8 +108,7 @@ namespace DALNETEC_DataAccessLayer.Helper
             catch (Exception)
             {
                 var lDirProvider = AppConfigHelper.ReadDirectory(DirectoryType.AppRoot);
-                var lNewPath = pPath.Replace(lDirProvider, "");
-                return lNewPath;
+                return pPath.Replace(lDirProvider, "");
             }
         }
 
