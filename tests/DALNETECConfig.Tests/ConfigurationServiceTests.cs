@@ -29,11 +29,11 @@ using Xunit;
 namespace DALNETECConfig.Tests
 {
     /// <summary>
-    /// The configuration jobs of part 010, run through ServiceFactory in one working folder per test run
+    /// The configuration services, run through ServiceFactory in one working folder per test run
     /// (the relative folders of App.config, Executeables/1880/EcrCom.exe and the export templates are found
     /// from it, as from the program's start folder).
     /// </summary>
-    public class ConfigurationJobTests
+    public class ConfigurationServiceTests
     {
         private static readonly string Root = MakeRoot();
 
