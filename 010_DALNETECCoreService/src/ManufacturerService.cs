@@ -108,13 +108,13 @@ namespace DALNETEC_Core.Service
         }
 
         /// <summary>
-        /// When pB is true, only models with a serial interface are kept, in their original order.
+        /// When pOnlyWithSerialInterface is true, only models with a serial interface are kept, in their original order.
         /// When it is false, the unfiltered list is returned as it is.
         /// </summary>
-        public List<CashregisterModelMetadata> GetPossibleModels(CashregisterModelMetadata pModel, bool pB)
+        public List<CashregisterModelMetadata> GetPossibleModels(CashregisterModelMetadata pModel, bool pOnlyWithSerialInterface)
         {
             var tmp = GetPossibleModels(pModel);
-            if (pB)
+            if (pOnlyWithSerialInterface)
             {
                 var res = new List<CashregisterModelMetadata>();
                 foreach (var m in tmp)
