@@ -137,9 +137,7 @@ namespace DALNETEC_CommandLine
                     //load journal and create index to get timeranch for the journal
                     var exportlayer = ServiceFactory.Instance.CashregisterJournalService.LoadJournalByCashregister(cashregisterDTO, null);
                     
-                    // The cast assumes the loaded journal is an AJournalDataModel; any other type
-                    // throws InvalidCastException and ends the run as a failed result.
-                    var baseData = ((AJournalDataModel)exportlayer).BaseData;
+                    var baseData = exportlayer.BaseData;
                     // The index has to be built before JournalIndex is read, since the date range
                     // below comes from it.
                     baseData.CreateIndex_Sync();
