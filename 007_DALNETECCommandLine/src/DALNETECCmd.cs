@@ -135,22 +135,22 @@ namespace DALNETEC_CommandLine
                     };
 
                     //load journal and create index to get timeranch for the journal
-                    var exportlayer = ServiceFactory.Instance.CashregisterJournalService.LoadJournalByCashregister(cashregisterDTO, null);
+                    var journal = ServiceFactory.Instance.CashregisterJournalService.LoadJournalByCashregister(cashregisterDTO, null);
                     
-                    var baseData = exportlayer.BaseData;
+                    var baseData = journal.BaseData;
                     // The index has to be built before JournalIndex is read, since the date range
                     // below comes from it.
                     baseData.CreateIndex_Sync();
 
                     JournalIndex journalIndex = baseData.JournalIndex;
-                    DateTime h = journalIndex.GetHeighestDate();
-                    DateTime l = journalIndex.GetLowestDate();
+                    DateTime highestDate = journalIndex.GetHeighestDate();
+                    DateTime lowestDate = journalIndex.GetLowestDate();
 
                     // The filter spans from the lowest to the highest journal date, so the whole
                     // journal is exported rather than a single day.
                     exportPara.JournalExportParameter.InterpretationParameter = new Common_Journal.JournalModels.General.InterpretationParameter()
                     {
-                        DateFilter = new TimeRange() { Start = l, End = h }
+                        DateFilter = new TimeRange() { Start = lowestDate, End = highestDate }
                     };
 
                     ExportResult export =  ServiceFactory.Instance.CashregisterJournalService.ExportJournal(exportPara);
