@@ -192,9 +192,7 @@ namespace DALNETEC_DataAccessLayer.Dao.MemoryBased
                 throw new ArgumentNullException("pRegisterInfo");
             }
 
-            // The firmware version is read through the ADataProducerInfo base, so a register info
-            // must also be of that type or the cast throws.
-            return GetModel(pRegisterInfo.CashregisterModel, ((ADataProducerInfo)pRegisterInfo).SoftwareVersion);
+            return GetModel(pRegisterInfo.CashregisterModel, pRegisterInfo.SoftwareVersion);
         }
     }
 }
