@@ -16,7 +16,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
         /// directory has no effect here.
         /// </summary>
         private static readonly string Directory = AppConfigHelper.ReadDirectory(DirectoryType.APPCONFIG) + "/Config/";
-        private static readonly string FullFilename = Directory + "Config.cfg";
+        private static readonly string FullFilename = Directory + FILENAME;
 
         public SoftwareConfigurationDTO Create(SoftwareConfigurationDTO pObject)
         {
