@@ -6,7 +6,7 @@ namespace MiriRex.Helper
     public class ECRBinaryConfigurationFile : ECRBinaryFile
     {
         public ECRBinaryConfigurationFile() : base() { }
-        public ECRBinaryConfigurationFile(string pFileName, bool pB = false) : base(pFileName, pB) { }
+        public ECRBinaryConfigurationFile(string pFileName, bool pOverwrite = false) : base(pFileName, pOverwrite) { }
 
         public ECRConfigurationFileType Type { get; set; }
         public ECRBinaryConfigurationFileValidation Validation { get; set; }
@@ -34,10 +34,10 @@ namespace MiriRex.Helper
             Validation.Validate(ElementCount, File);
         }
 
-        public void SetInterpretationResult(bool pP0)
+        public void SetInterpretationResult(bool pSuccess)
         {
             // FileInterpreted becomes true whether interpretation succeeded or failed.
-            Validation.InterpetationSuccess = pP0;
+            Validation.InterpetationSuccess = pSuccess;
             Validation.FileInterpreted = true;
         }
 

@@ -65,8 +65,8 @@ namespace MiriRex.Helper {
             BytePointer = pPointerPosition;
         }
 
-        public ECRBinaryFile(FileInfo pSMode)
-            : this(pSMode.FullName) {
+        public ECRBinaryFile(FileInfo pFile)
+            : this(pFile.FullName) {
             
         }
 
@@ -282,13 +282,13 @@ namespace MiriRex.Helper {
         /// <param name="pNumberBytes">Number of bytes to read</param>
         /// <param name="pFormat">Format of value</param>
         /// <returns>value in decimal</returns>
-        public long ReadBytesAsNumber(int pNumberBytes, DataFormat pFormat = DataFormat.Plain, bool pBla = true) {
-            // With pBla true the range is inclusive, covering exactly pNumberBytes bytes. With
+        public long ReadBytesAsNumber(int pNumberBytes, DataFormat pFormat = DataFormat.Plain, bool pExactLength = true) {
+            // With pExactLength true the range is inclusive, covering exactly pNumberBytes bytes. With
             // false it also takes one extra byte, although the cursor still advances by only
             // pNumberBytes.
             int startOfBytes = BytePointer;            
             int endOfBytes ;
-            if (pBla)
+            if (pExactLength)
                 endOfBytes = BytePointer + (pNumberBytes - 1);
             else
                 endOfBytes = BytePointer + (pNumberBytes );
@@ -324,8 +324,8 @@ namespace MiriRex.Helper {
             return ReadBytesAsNumber(1, DataFormat.Number, true);
         }
         
-        public string ReadByteAsCharacter(int pNumberOfBytes, bool pBla = true, bool pStrip = true) {
-            string charValue = pBla ? BinaryHelper.GetByteRangeAsAscii(Content.ToArray(), BytePointer, BytePointer + (pNumberOfBytes - 1),pStrip) : BinaryHelper.GetByteRangeAsAscii(Content.ToArray(), BytePointer, BytePointer + (pNumberOfBytes),pStrip);
+        public string ReadByteAsCharacter(int pNumberOfBytes, bool pExactLength = true, bool pStrip = true) {
+            string charValue = pExactLength ? BinaryHelper.GetByteRangeAsAscii(Content.ToArray(), BytePointer, BytePointer + (pNumberOfBytes - 1),pStrip) : BinaryHelper.GetByteRangeAsAscii(Content.ToArray(), BytePointer, BytePointer + (pNumberOfBytes),pStrip);
             BytePointer += pNumberOfBytes;
             return charValue;
         }
@@ -515,8 +515,8 @@ namespace MiriRex.Helper {
             for (int i = 0; i < counter; i ++) Add((byte)0);
         }
 
-        public void AddEmptyBit(int pI) {
-            for (int i = 0; i < pI; i ++) {
+        public void AddEmptyBit(int pNumberOfBits) {
+            for (int i = 0; i < pNumberOfBits; i ++) {
                 AddEmptyBit();
             }
         }
@@ -603,8 +603,8 @@ namespace MiriRex.Helper {
             return lResultByteArray;
         }
 
-        public void AddToBytePointer(int pI) {
-            BytePointer += pI;
+        public void AddToBytePointer(int pAmount) {
+            BytePointer += pAmount;
         }
     }
 
