@@ -46,7 +46,7 @@ namespace DALNETEC_ECRWrapper.Driver
       // given configuration, looked up by ID; a missing ID can leave the key's PLU null.
       if (pluKeys != null)
       {
-        foreach (KeyboardKey keyboardKey in (List<KeyboardKey>) pluKeys)
+        foreach (KeyboardKey keyboardKey in pluKeys)
         {
           if (keyboardKey.Plu != null)
             keyboardKey.Plu = pPluConfig.GetPluByID(keyboardKey.Plu.PluID);
@@ -61,7 +61,7 @@ namespace DALNETEC_ECRWrapper.Driver
       // same way; null keys are skipped.
       if (departmentKeys != null)
       {
-        foreach (KeyboardKey keyboardKey in (List<KeyboardKey>) departmentKeys)
+        foreach (KeyboardKey keyboardKey in departmentKeys)
         {
           if (keyboardKey != null && keyboardKey.Department != null)
             keyboardKey.Department = pDepartmentConfig.GetByDepartmentID(keyboardKey.Department.DepartmentID);
@@ -150,7 +150,7 @@ namespace DALNETEC_ECRWrapper.Driver
       }
       catch (Exception ex)
       {
-        AECRWrapper.Log.Warn((object) "Ram allocation could not be read: ", ex);
+        AECRWrapper.Log.Warn("Ram allocation could not be read: ", ex);
       }
       programmingMetadata.PluClerkReportsAllowed = false;
       programmingMetadata.NumberOfAllowedChainingPlus = 0;
