@@ -748,11 +748,10 @@ namespace DALNETEC_ECRWrapper.Driver
                 throw;
             }
             pluFile.WriteFile();
-            List<ECRBinaryConfigurationFile> fileList = new List<ECRBinaryConfigurationFile>
+            return new List<ECRBinaryConfigurationFile>
             {
                 pluFile
             };
-            return fileList;
         }
 
         private const int SIZE__PLU_SYMBOLS = 16;

@@ -69,8 +69,7 @@ namespace DALNETEC_ECRWrapper.Driver
       }
       // PLU and department keys are merged into the key definitions only after their references
       // have been resolved.
-      KeyMap keyMap = this.AddToDefinitions(layoutConfiguration.KeyMap, pluKeys, departmentKeys);
-      layoutConfiguration.KeyMap = keyMap;
+      layoutConfiguration.KeyMap = this.AddToDefinitions(layoutConfiguration.KeyMap, pluKeys, departmentKeys);
       return layoutConfiguration;
     }
 
@@ -98,8 +97,7 @@ namespace DALNETEC_ECRWrapper.Driver
         };
         for (int j = 0; j < programmingMetadata.MaxFunctionsPerPopUpList; ++j)
         {
-          FunctionDTO functionByInternalCode = GetFunctionByInternalCode((int) Afile.ReadBytesAsNumber(1, DataFormat.Bytes, true));
-          functionList.Functions.Add(functionByInternalCode);
+          functionList.Functions.Add(GetFunctionByInternalCode((int) Afile.ReadBytesAsNumber(1, DataFormat.Bytes, true)));
         }
         andMacroConfiguration.PopUpFunctionLists.Add(functionList);
       }
@@ -128,8 +126,7 @@ namespace DALNETEC_ECRWrapper.Driver
               Name = "leer",
               PluID = 0L
             };
-          PluDTO pluByMmsAndGroup = pluDto;
-          popUpPluListDto.Plus.Add(pluByMmsAndGroup);
+          popUpPluListDto.Plus.Add(pluDto);
         }
         andMacroConfiguration.PopUpPluLists.Add(popUpPluListDto);
       }
@@ -183,8 +180,7 @@ namespace DALNETEC_ECRWrapper.Driver
     /// </summary>
     private ECRRamAllocationDTO GetRamAllocation()
     {
-      ECRBinaryFile binaryFile = this.GetBinaryFile(ECRConfigurationFileType.FunctionTable, true);
-      return this.GetRamAllocationFromFile(binaryFile);
+      return this.GetRamAllocationFromFile(this.GetBinaryFile(ECRConfigurationFileType.FunctionTable, true));
     }
 
     /// <summary>

@@ -81,8 +81,7 @@ namespace DALNETEC_ECRWrapper.Driver
       // The clerk count is stored as BCD, not as a plain binary number.
       file.Add(pConfig.Clerks.Count, DataFormat.BCD);
       file.NextByte();
-      byte clerkSystemSettings = ClerkSystemConfigurationToByte(pConfig.ClerkSystemSettings);
-      file.Add(clerkSystemSettings);
+      file.Add(ClerkSystemConfigurationToByte(pConfig.ClerkSystemSettings));
       // The header is fixed at 4 bytes, whatever the header fields above wrote.
       file.SetBytePointerPosition(4); //Jump to End of Config Header
       foreach (var clerk in pConfig.Clerks)
@@ -192,8 +191,7 @@ namespace DALNETEC_ECRWrapper.Driver
             {
               key.Function.InternalFunctionCode = ExternalToInternalFunctionCode(key.Function.ExternalFunctionCode);
             }
-            var internalFunctionCodeOfKey = key.Function.InternalFunctionCode;
-            file.Add(internalFunctionCodeOfKey, DataFormat.BCD);
+            file.Add(key.Function.InternalFunctionCode, DataFormat.BCD);
           }
           if (IsDepartmentKey(key))
           {

@@ -355,13 +355,12 @@ namespace DALNETEC_ECRWrapper.Driver
         {
             // Only the PLU file type is requested here, and its contents are handed to ReadPlus.
             var plu = GetBinaryFile(ECRConfigurationFileType.PLU, true);
-            var cfg = new CashregisterPluConfiguration()
+            // Only Plus is filled in, so any other members of the configuration keep their default
+            // values.
+            return new CashregisterPluConfiguration()
             {
                 Plus = ReadPlus(plu)
             };
-            // Only Plus is filled in, so any other members of the configuration keep their default
-            // values.
-            return cfg;
         }
     }
 }
