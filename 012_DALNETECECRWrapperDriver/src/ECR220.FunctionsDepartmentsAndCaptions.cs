@@ -436,11 +436,11 @@ namespace DALNETEC_ECRWrapper.Driver
         /// </summary>
         private TextConfigurationDTO ReadTextConfiguration(ECRBinaryFile pFile)
         {            
-            TextConfigurationDTO configurationList = new TextConfigurationDTO() { Captions = new List<ECRCaptionDTO>() };
+            TextConfigurationDTO textConfiguration = new TextConfigurationDTO() { Captions = new List<ECRCaptionDTO>() };
 
             if (pFile == null)
             {
-                return configurationList;
+                return textConfiguration;
             }
             pFile.SetBytePointerPosition(3524);
 
@@ -471,13 +471,13 @@ namespace DALNETEC_ECRWrapper.Driver
                     captionDTO.Type = GetCaptionByOrderNumber(counter);
                     captionDTO.ID = counter;
 
-                    configurationList.Captions.Add(captionDTO);
+                    textConfiguration.Captions.Add(captionDTO);
                     
 
                     counter++;
                 }                
             }
-            return configurationList;
+            return textConfiguration;
         }
 
         /// <summary>

@@ -40,20 +40,20 @@ namespace DALNETEC_ECRWrapper.Driver
             for (int i = 0; i < 64; i++)
             {
                 // Read hardware key number
-                var department = new KeyboardKey();
+                var departmentKey = new KeyboardKey();
                 keyFile.SetBytePointerPosition(288 + i);
                 var hardwareKeyNumber = (int)keyFile.ReadBytesAsNumber(1, DataFormat.Hexadecimal);
 
-                department.CoordX = HardwareKeyNumberToCoordinateX(hardwareKeyNumber);
-                department.CoordY = HardwareKeyNumberToCoordinateY(hardwareKeyNumber);
+                departmentKey.CoordX = HardwareKeyNumberToCoordinateX(hardwareKeyNumber);
+                departmentKey.CoordY = HardwareKeyNumberToCoordinateY(hardwareKeyNumber);
 
                 // Read department ID
                 keyFile.SetBytePointerPosition(352 + i);
                 long departmentID = keyFile.ReadBytesAsNumber();
-                department.Department = new Department { DepartmentID = departmentID };
+                departmentKey.Department = new Department { DepartmentID = departmentID };
 
                 // Add department
-                departmentKeys.Add(department);
+                departmentKeys.Add(departmentKey);
             }
 
             return departmentKeys;
@@ -162,7 +162,7 @@ namespace DALNETEC_ECRWrapper.Driver
 
             KeyMap keyboardKeys = new KeyMap();
             int countKey = 0;
-            for (int counterRows = 0; counterRows < 77; counterRows++)
+            for (int keyIndex = 0; keyIndex < 77; keyIndex++)
             {
                 int internalFunctionCode = (int)keyFile.ReadBytesAsNumber(1, DataFormat.Hexadecimal);
 

@@ -75,19 +75,19 @@ namespace DALNETEC_ECRWrapper.Driver
 
     public override PopUpAndMacroListConfigurationDTO ReadPopUpAndMacroConfiguration(CashRegister pRegister, CashregisterPluConfiguration pPluConfig)
     {
-      PopUpAndMacroListConfigurationDTO andMacroConfiguration = new PopUpAndMacroListConfigurationDTO();
-      andMacroConfiguration.PopUpFunctionLists = new List<PopUpFunctionListDTO>();
-      ECRBinaryFile Afile = this.GetBinaryFile(ECRConfigurationFileType.FunctionTable, true);
+      PopUpAndMacroListConfigurationDTO popUpAndMacroConfiguration = new PopUpAndMacroListConfigurationDTO();
+      popUpAndMacroConfiguration.PopUpFunctionLists = new List<PopUpFunctionListDTO>();
+      ECRBinaryFile functionTableFile = this.GetBinaryFile(ECRConfigurationFileType.FunctionTable, true);
       // With no function table file, both list collections stay empty; the PLU list collection
       // stays null.
-      if (Afile == null)
-        return andMacroConfiguration;
+      if (functionTableFile == null)
+        return popUpAndMacroConfiguration;
       CashregisterProgrammingMetadata programmingMetadata = this.GetProgrammingMetadata(pRegister);
       if (programmingMetadata == null)
-        return andMacroConfiguration;
+        return popUpAndMacroConfiguration;
       // Function pop-up lists start at byte 3424 of the function table: 5 lists of 10 one-byte
       // function codes, 50 bytes in all.
-      Afile.SetBytePointerPosition(3424);
+      functionTableFile.SetBytePointerPosition(3424);
       for (int i = 0; i < programmingMetadata.MaxFunctionPopUpLists; ++i)
       {
         PopUpFunctionListDTO functionList = new PopUpFunctionListDTO()
@@ -97,15 +97,15 @@ namespace DALNETEC_ECRWrapper.Driver
         };
         for (int j = 0; j < programmingMetadata.MaxFunctionsPerPopUpList; ++j)
         {
-          functionList.Functions.Add(GetFunctionByInternalCode((int) Afile.ReadBytesAsNumber(1, DataFormat.Bytes, true)));
+          functionList.Functions.Add(GetFunctionByInternalCode((int) functionTableFile.ReadBytesAsNumber(1, DataFormat.Bytes, true)));
         }
-        andMacroConfiguration.PopUpFunctionLists.Add(functionList);
+        popUpAndMacroConfiguration.PopUpFunctionLists.Add(functionList);
       }
-      andMacroConfiguration.PopUpPluLists = new List<PopUpPluListDTO>();
+      popUpAndMacroConfiguration.PopUpPluLists = new List<PopUpPluListDTO>();
       // PLU pop-up lists start at byte 1504 of the same file: 10 lists of 24 entries, each an
       // 8-byte number, 1920 bytes in all. These counts come from the metadata, so changing them
       // moves the bytes read.
-      Afile.SetBytePointerPosition(1504);
+      functionTableFile.SetBytePointerPosition(1504);
       for (int i = 0; i < programmingMetadata.MaxPluPopUpLists; ++i)
       {
         PopUpPluListDTO popUpPluListDto = new PopUpPluListDTO()
@@ -115,7 +115,7 @@ namespace DALNETEC_ECRWrapper.Driver
         };
         for (int index = 0; index < programmingMetadata.MaxNumberPluOnPluList; ++index)
         {
-          int num = (int) Afile.ReadBytesAsNumber(8, DataFormat.Numeric, true);
+          int num = (int) functionTableFile.ReadBytesAsNumber(8, DataFormat.Numeric, true);
           PluDTO pluDto = pPluConfig.GetPluByID((long) num);
           // A PLU number with no matching PLU, including 0, is kept as a placeholder entry with ID
           // 0, so each list always holds exactly MaxNumberPluOnPluList entries and the positions
@@ -128,9 +128,9 @@ namespace DALNETEC_ECRWrapper.Driver
             };
           popUpPluListDto.Plus.Add(pluDto);
         }
-        andMacroConfiguration.PopUpPluLists.Add(popUpPluListDto);
+        popUpAndMacroConfiguration.PopUpPluLists.Add(popUpPluListDto);
       }
-      return andMacroConfiguration;
+      return popUpAndMacroConfiguration;
     }
 
     /// <summary>

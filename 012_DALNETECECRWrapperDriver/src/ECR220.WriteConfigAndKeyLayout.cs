@@ -164,7 +164,7 @@ namespace DALNETEC_ECRWrapper.Driver
 
       const int depKeysOffset = 288;
       const int pluKeysOffset = 416;
-      const int secondLevelPluKeysOffset = 480;
+      const int pluIDsOffset = 480;
 
       var positionDepKeys = 0;
       var positionPluKeys = 0;
@@ -222,7 +222,7 @@ namespace DALNETEC_ECRWrapper.Driver
 
               // Each PLU key has 16 bytes: 8 for level 1 and 8 for level 2. PluLevel3 is not
               // written.
-              int pluLevelOffset = secondLevelPluKeysOffset + (positionPluKeys * 16);
+              int pluLevelOffset = pluIDsOffset + (positionPluKeys * 16);
               if (key.Plu != null)
               {
                 file.SetBytePointerPosition(pluLevelOffset);

@@ -354,12 +354,12 @@ namespace DALNETEC_ECRWrapper.Driver
         public override CashregisterPluConfiguration ReadPluConfig(CashRegister pRegister)
         {
             // Only the PLU file type is requested here, and its contents are handed to ReadPlus.
-            var plu = GetBinaryFile(ECRConfigurationFileType.PLU, true);
+            var pluFile = GetBinaryFile(ECRConfigurationFileType.PLU, true);
             // Only Plus is filled in, so any other members of the configuration keep their default
             // values.
             return new CashregisterPluConfiguration()
             {
-                Plus = ReadPlus(plu)
+                Plus = ReadPlus(pluFile)
             };
         }
     }
