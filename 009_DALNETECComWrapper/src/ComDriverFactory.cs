@@ -173,9 +173,8 @@ namespace DALNETEC_ComWrapper
             List<FileInfo> tFiles = new List<FileInfo>();
             try
             {
-                // Each entry must be an ECRBinaryFile, because the cast throws for any other type
-                // and nothing gets uploaded.
-                foreach (ECRBinaryConfigurationFile tFile in pFileList) tFiles.Add(((ECRBinaryFile)tFile).File);
+                // A null entry throws here, so nothing gets uploaded.
+                foreach (ECRBinaryConfigurationFile tFile in pFileList) tFiles.Add(tFile.File);
             }
             catch (System.Exception exc)
             {
