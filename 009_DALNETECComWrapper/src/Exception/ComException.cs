@@ -10,9 +10,9 @@ namespace DALNETEC_ComWrapper.Exception
         /// <summary>
         /// Constructor
         /// </summary>
-        /// <param name="pS">Error message.</param>
+        /// <param name="pMessage">Error message.</param>
         /// <param name="pExitCodeAsHex">Exit code as hex string.</param>
-        public ComException(string pS, string pExitCodeAsHex) : base(pS)
+        public ComException(string pMessage, string pExitCodeAsHex) : base(pMessage)
         {
             // Keeps the exit code as the hex string it was given, with no parsing.
             ErrorCode = pExitCodeAsHex;
