@@ -194,9 +194,7 @@ namespace DALNETEC_ComWrapper
             DirectoryInfo tTmpDirectory = pFile.Directory;
             if (tTmpDirectory == null) throw new ArgumentException("Directory cannot be null");
 
-            string tpFolder = tTmpDirectory.FullName;
-
-            Wrapper.Upload(pFile, tpFolder + Path.DirectorySeparatorChar, Port, BaudRate);
+            Wrapper.Upload(pFile, tTmpDirectory.FullName + Path.DirectorySeparatorChar, Port, BaudRate);
         }
 
         /// <summary>
