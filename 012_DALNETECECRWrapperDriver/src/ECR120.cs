@@ -908,11 +908,11 @@ namespace DALNETEC_ECRWrapper.Driver
 
                     // Halo fills the high nibble and Lalo the low nibble of one byte. For example,
                     // Halo 3 and Lalo 5 give the bit list 0011 0101, which is 0x35.
-                    var hald1 = Int2BitArray(department.HaloAsInt, 4);
+                    var halo1 = Int2BitArray(department.HaloAsInt, 4);
                     var halo2 = Int2BitArray(department.LaloAsInt, 4);
 
                     List<bool> lst = new List<bool>();
-                    lst.AddRange(hald1);
+                    lst.AddRange(halo1);
                     lst.AddRange(halo2);
 
                     var halos = Bits2Byte(lst);
