@@ -407,11 +407,11 @@ namespace DALNETEC_ECRWrapper.Driver
             // At most twenty cooking messages are written, and every line of each message is
             // written at 20 bytes. The space used therefore grows with the number of lines in each
             // message.
-            foreach (var cookings in pSystemConfiguration.CookingMessages)
+            foreach (var cookingMessage in pSystemConfiguration.CookingMessages)
             {
-                foreach (var cookingsline in cookings.Lines)
+                foreach (var cookingMessageLine in cookingMessage.Lines)
                 {
-                    config.Add(cookingsline, 20);
+                    config.Add(cookingMessageLine, 20);
                 }
                 if (loopcounter == loopmax)
                 {
