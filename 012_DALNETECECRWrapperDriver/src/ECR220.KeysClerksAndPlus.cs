@@ -86,7 +86,7 @@ namespace DALNETEC_ECRWrapper.Driver
             {
                 // Each key has a 16-byte slot from byte 480. The first 8 ASCII bytes are the level
                 // 1 PLU ID, and the next 8 are level 2. For example, key 2 reads from 496 and 504.
-                int startOffset = 480 + SIZE__PLU_SYMBOLS * pluCounter;
+                int startOffset = 480 + SIZE_PLU_SYMBOLS * pluCounter;
                 keyboardFile.SetBytePointerPosition(startOffset);
                 for (int innerCounter = 0; innerCounter < 2; innerCounter++)
                 {
@@ -754,6 +754,6 @@ namespace DALNETEC_ECRWrapper.Driver
             };
         }
 
-        private const int SIZE__PLU_SYMBOLS = 16;
+        private const int SIZE_PLU_SYMBOLS = 16;
     }
 }

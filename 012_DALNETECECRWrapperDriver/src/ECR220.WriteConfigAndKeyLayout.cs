@@ -222,7 +222,7 @@ namespace DALNETEC_ECRWrapper.Driver
 
               // Each PLU key has 16 bytes: 8 for level 1 and 8 for level 2. PluLevel3 is not
               // written.
-              int pluLevelOffset = pluIDsOffset + (positionPluKeys * SIZE__PLU_SYMBOLS);
+              int pluLevelOffset = pluIDsOffset + (positionPluKeys * SIZE_PLU_SYMBOLS);
               if (key.Plu != null)
               {
                 file.SetBytePointerPosition(pluLevelOffset);
