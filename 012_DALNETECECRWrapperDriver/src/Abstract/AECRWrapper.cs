@@ -79,7 +79,7 @@ namespace DALNETEC_ECRWrapper.Driver.Abstract
         public double CurrentFirmwareVersion { get; set; } = 0;
 
 
-        protected string StandardConfigurtionDirectory = "PRGMODE";
+        protected string StandardConfigurationDirectory = "PRGMODE";
         private string DirectoryName { get; set; }
         public WrapperInfo WrapperInfo { get; set; }
         private List<ECRBinaryConfigurationFile> ConfigurationFiles { get; set; }
@@ -571,9 +571,9 @@ namespace DALNETEC_ECRWrapper.Driver.Abstract
         /// Changes the working directory of this instance as well, so later reads and writes use
         /// the new folder.
         /// </summary>
-        public virtual ProgrammingConsistencyCheckResultDTO CheckConsistency(string pDirectory, bool pRelativPath)
+        public virtual ProgrammingConsistencyCheckResultDTO CheckConsistency(string pDirectory, bool pRelativePath)
         {
-            this.SetWorkingDirectory(pDirectory, pRelativPath);
+            this.SetWorkingDirectory(pDirectory, pRelativePath);
             return CheckConsistency();
         }
 
