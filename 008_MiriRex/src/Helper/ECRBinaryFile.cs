@@ -492,8 +492,8 @@ namespace MiriRex.Helper {
             Add((int)pDepartmentID, DataFormat.Number);
         }
 
-        public void Add(List<long> pPluiDs, int pLengthPerElementInByte, DataFormat pFormat) {
-            foreach (long id in pPluiDs) {
+        public void Add(List<long> pPluIds, int pLengthPerElementInByte, DataFormat pFormat) {
+            foreach (long id in pPluIds) {
                 Add(id, pLengthPerElementInByte, pFormat);
             }
         }
@@ -531,8 +531,8 @@ namespace MiriRex.Helper {
 
         public void Add(string pValue, int pLengthPerElementInByte, bool pAsNumber) {
             if (pAsNumber) {
-                long introValueAsNumber = ConvertHelper.StringToDecimal(pValue);
-                Add(introValueAsNumber, pLengthPerElementInByte);
+                long valueAsNumber = ConvertHelper.StringToDecimal(pValue);
+                Add(valueAsNumber, pLengthPerElementInByte);
                 return;
             }
             throw new NotImplementedException();
