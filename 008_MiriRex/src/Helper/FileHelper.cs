@@ -93,12 +93,12 @@ namespace MiriRex.Helper
 
 			return buff;
 		}
-		public static StreamReader ReadFileAsStream(string pFilenanme)
+		public static StreamReader ReadFileAsStream(string pFilename)
 		{
 			try
 			{
 				Log.Info( "trying to read file as stream");
-				return (new StreamReader(pFilenanme));
+				return (new StreamReader(pFilename));
 			}
 			catch (Exception ex)
 			{
