@@ -25,7 +25,7 @@ namespace DALNETEC_Core.Service.Transfer
         #endregion
 
 
-        #region Impleemntation of IConfigurationTransferService
+        #region Implementation of IConfigurationTransferService
 
 
         /// <summary>
@@ -138,11 +138,11 @@ namespace DALNETEC_Core.Service.Transfer
                         throw new System.Exception("SD-Device not found");
                     }
                     ReportMainProgress();
-                    List<MiriRex.Helper.ECRBinaryConfigurationFile> pffiles = DriverFactory.Instance.WriteConfig(cashRegister, config, blockDevice);
-                    Log.Info("Binaries generated: " + pffiles.Count + " files ready to be transfered");
+                    List<MiriRex.Helper.ECRBinaryConfigurationFile> files = DriverFactory.Instance.WriteConfig(cashRegister, config, blockDevice);
+                    Log.Info("Binaries generated: " + files.Count + " files ready to be transfered");
                     // Writing to the card is the transfer itself, so zero generated files means
                     // nothing reached the register.
-                    if (pffiles.Count < 1)
+                    if (files.Count < 1)
                     {
                         throw new System.Exception("no files to send");
                     }
