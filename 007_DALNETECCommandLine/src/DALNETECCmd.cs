@@ -67,8 +67,8 @@ namespace DALNETEC_CommandLine
                 {
                     // Runs only when security data came back; a null or empty list skips
                     // extraction without an error.
-                    CashregisterDataResultList securityDataCasregisterJournal = ExtractCashregisterData(securityData, pPara.WorkingDirectory);
-                    cashregisterDatafromSecurityData.AddRange(securityDataCasregisterJournal);
+                    CashregisterDataResultList securityDataCashregisterJournal = ExtractCashregisterData(securityData, pPara.WorkingDirectory);
+                    cashregisterDatafromSecurityData.AddRange(securityDataCashregisterJournal);
                 }              
 
                 //load cashregisterdata (the extraction above already read the whole working directory)
