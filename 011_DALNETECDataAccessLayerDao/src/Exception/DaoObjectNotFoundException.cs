@@ -2,12 +2,12 @@ namespace DALNETEC_DataAccessLayer.Exceptions
 {
     using System;
 
-    internal class DaoObjectNotFoundExcpeption : System.Exception
+    internal class DaoObjectNotFoundException : System.Exception
     {
         /// <summary>
         /// Fixed message that does not say which object was missing.
         /// </summary>
-        public DaoObjectNotFoundExcpeption()
+        public DaoObjectNotFoundException()
             : base("DaoObject was not found")
         {
         }
