@@ -453,7 +453,7 @@ namespace Main.Program
 			try
 			{
 				ulong num = Convert.ToUInt64(this.View.dgvOption[1, 0].Value);
-				Plu unit = PluM.CreateDefalutPlu(Convert.ToUInt64(num), this.SelectedEcr.Model);
+				Plu unit = PluM.CreateDefaultPlu(Convert.ToUInt64(num), this.SelectedEcr.Model);
 				this.rowarry.Add(num);
                 this.TempBuf.AddUnit(unit);
 				this.UpdateDgvList();

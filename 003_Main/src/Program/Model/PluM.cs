@@ -46,7 +46,7 @@ namespace Main.Program
         /// A new item as the model's template (plu.pgm) defines its first item, with the given code;
         /// without a template: group 1, printed on receipt and journal.
         /// </summary>
-        public static Plu CreateDefalutPlu(ulong _code, string _model)
+        public static Plu CreateDefaultPlu(ulong _code, string _model)
         {
             Plu unit;
             try
