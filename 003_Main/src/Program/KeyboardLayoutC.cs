@@ -431,7 +431,7 @@ namespace Main.Program
         /// Resets every cell to the theme font, 9 pt bold, black on white, centred, without
         /// touching captions.
         /// </summary>
-        public static void SetDgvDefalutOption(System.Windows.Forms.DataGridView _dgv)
+        public static void SetDgvDefaultOption(System.Windows.Forms.DataGridView _dgv)
         {
             for (int i = 0; i < _dgv.RowCount; i++)
             {
