@@ -724,7 +724,7 @@ namespace BribeLix
 
 
             BribelixConnectionHelper.Debug_DoNotFullyInitialze = DebugDoNotFullyInitialize;
-            BribelixConnectionHelper.Debug_AllowCloseingTransactions = pPara.AllowCloseTransactions;
+            BribelixConnectionHelper.Debug_AllowClosingTransactions = pPara.AllowCloseTransactions;
             BribelixConnectionHelper.Debug_DeregisterOtherClientsActive = pPara.AllowDeregisterClients;
 
 

@@ -35,7 +35,7 @@ namespace BribeLix.Helper
         /// closing open transactions is off.
         /// </summary>
         public static bool Debug_DeregisterOtherClientsActive = true;
-        public static bool Debug_AllowCloseingTransactions = false;
+        public static bool Debug_AllowClosingTransactions = false;
 
         /// <summary>
         /// When set, the full setup path stops right after the credentials are changed, without
@@ -379,7 +379,7 @@ namespace BribeLix.Helper
             }
 
             // Off by default, so an empty list is returned and no transaction is touched.
-            if (!Debug_AllowCloseingTransactions)
+            if (!Debug_AllowClosingTransactions)
                 return new List<long>();
 
             var tParameter = new CytaNex.Commands.ComposedCommands.CloseOpenTransactions.CloseOpenTransactionsParameter
