@@ -723,7 +723,7 @@ namespace BribeLix
 
 
 
-            BribelixConnectionHelper.Debug_DoNotFullyInitialze = DebugDoNotFullyInitialize;
+            BribelixConnectionHelper.Debug_DoNotFullyInitialize = DebugDoNotFullyInitialize;
             BribelixConnectionHelper.Debug_AllowClosingTransactions = pPara.AllowCloseTransactions;
             BribelixConnectionHelper.Debug_DeregisterOtherClientsActive = pPara.AllowDeregisterClients;
 

@@ -41,7 +41,7 @@ namespace BribeLix.Helper
         /// When set, the full setup path stops right after the credentials are changed, without
         /// logging in or setting the time.
         /// </summary>
-        public static bool Debug_DoNotFullyInitialze = false;
+        public static bool Debug_DoNotFullyInitialize = false;
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         public static ConnectCommandResult Connect(SwissbitTSE pTse, DateTime pHostTime, String pClientID, CytaNex.Helper.ByteList.ByteList pLastknownSerial, String pAdminPin, String pPUK, Boolean pAcceptNewTSE, bool pForceValidTime)
@@ -168,7 +168,7 @@ namespace BribeLix.Helper
                 // result.
                 ChangeCredentialsIfNecessary(tInfoContent.InitialPasswordState, pAdminPin, pPUK, pTse);
 
-                if (Debug_DoNotFullyInitialze)
+                if (Debug_DoNotFullyInitialize)
                 {
                     return tempConnectionResult;
                 }
