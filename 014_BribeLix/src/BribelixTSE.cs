@@ -1064,7 +1064,7 @@ namespace BribeLix
             result.CustomInfos.Add("InitialPasswordState", infoFileContent.InitialPasswordState.ToString());
             result.CustomInfos.Add("CertificateExpirationDate", infoFileContent.CertificateExpirationDate.ToString());
             result.CustomInfos.Add("tarExportSize", infoFileContent.TarExportSize.ToString());
-            result.CustomInfos.Add("MaxTimeSyncDelay", infoFileContent.MaxTimeSyncronizationDelay.ToString());
+            result.CustomInfos.Add("MaxTimeSyncDelay", infoFileContent.MaxTimeSynchronizationDelay.ToString());
             result.CustomInfos.Add("MaxUpdateDelay", infoFileContent.MaxUpdateDelay.ToString());
             result.CustomInfos.Add("RegisteredClients", infoFileContent.RegisteredClients.ToString());
             result.CustomInfos.Add("MaxRegisteredClients", infoFileContent.MaxRegisteredClients.ToString());

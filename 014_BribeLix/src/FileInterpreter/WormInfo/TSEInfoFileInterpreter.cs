@@ -247,7 +247,7 @@ namespace BribeLix.FileInterpreter.WormInfo
 
             try
             {
-                tRet.MaxTimeSyncronizationDelay = tPlainContent.GetRangeAsInt32(94);
+                tRet.MaxTimeSynchronizationDelay = tPlainContent.GetRangeAsInt32(94);
             }
             catch
             {

@@ -28,7 +28,7 @@ namespace BribeLix.FileInterpreter.WormInfo.Data
         public int StartedTransactions { get; set; }
         public int MaxStartedTransactions { get; set; }
         public int MaxUpdateDelay { get; set; }
-        public int MaxTimeSyncronizationDelay { get; set; }
+        public int MaxTimeSynchronizationDelay { get; set; }
         public int CreatedSignatures { get; set; }
         public int MaxSignatures { get; set; }
         public ByteList PublicKey { get; set; }
