@@ -342,8 +342,8 @@ namespace BribeLix.FileInterpreter.WormInfo
                 throw new Exception("Could not fetch version from TSE-Info");
             }
 
-            ByteList tHardwarVersion = pPlainContent.GetRangeAsPlainBytes(80, 4);
-            tRet.Hardware = Bytes2SoftwareVersionNumber(tHardwarVersion);
+            ByteList tHardwareVersion = pPlainContent.GetRangeAsPlainBytes(80, 4);
+            tRet.Hardware = Bytes2SoftwareVersionNumber(tHardwareVersion);
 
             ByteList tFirmwareVersion = pPlainContent.GetRangeAsPlainBytes(84, 4);
             tRet.Firmware = Bytes2SoftwareVersionNumber(tFirmwareVersion);
