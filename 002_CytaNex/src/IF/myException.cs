@@ -96,10 +96,10 @@ namespace CytaNex.IF
     }
 
 ///<inheritdoc cref="TSEException"/>
-    public class ErrorRetrieveLogMessageFaild : TSEException
+    public class ErrorRetrieveLogMessageFailed : TSEException
     {
         /// <inheritdoc />
-        public ErrorRetrieveLogMessageFaild(string pMessage)
+        public ErrorRetrieveLogMessageFailed(string pMessage)
             : base(pMessage)
         {
         }
