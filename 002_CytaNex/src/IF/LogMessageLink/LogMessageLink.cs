@@ -102,7 +102,7 @@ namespace CytaNex.IF.LogMessageLink
         ///     Joins the errors of all entries, each followed by a blank.
         /// </summary>
         /// <returns>The joined errors</returns>
-        public string GetErrrorsAsString()
+        public string GetErrorsAsString()
         {
             var aString = "";
             foreach (var lle in this)
