@@ -378,7 +378,7 @@ namespace CytaNex.LogMessages
         /// <summary>
         /// Does not skip null entries; a null entry throws.
         /// </summary>
-        public LogMessage GetFirstSTartTransactionMessage()
+        public LogMessage GetFirstStartTransactionMessage()
         {
             foreach (var logMessage in this)
             {

@@ -500,7 +500,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                 {
                     var transactionMessages = keyValuePair.Value;
                     var finishTransaction = transactionMessages.GetFirstFinishTransactionMessage();
-                    var startTransaction = transactionMessages.GetFirstSTartTransactionMessage();
+                    var startTransaction = transactionMessages.GetFirstStartTransactionMessage();
                     // The TSE row is found from the finish message when there is one, else from
                     // the start message.
                     var logMessage = finishTransaction ?? startTransaction;
