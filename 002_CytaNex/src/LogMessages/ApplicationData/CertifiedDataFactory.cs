@@ -411,8 +411,8 @@ namespace CytaNex.LogMessages.ApplicationData
                 foreach (Tlv element in tlvList)
                 {
                     ByteList content = new ByteList(element.Value);
-                    String descritpion = content.ReadAsString(0);
-                    initData.Description += descritpion;
+                    String description = content.ReadAsString(0);
+                    initData.Description += description;
                 }
             }
 
