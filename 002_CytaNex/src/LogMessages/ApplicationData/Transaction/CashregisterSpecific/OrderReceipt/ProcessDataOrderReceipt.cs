@@ -24,9 +24,9 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.O
             string lPositions = base.ToString();
             if (Positions !=null && Positions!=null && Positions.Count >0)
             {
-                foreach (Position lPoinsition in Positions)
+                foreach (Position lPosition in Positions)
                 {
-                    lPositions = lPositions + "\n" + lPoinsition;
+                    lPositions = lPositions + "\n" + lPosition;
                 }
             }
             return lPositions;
