@@ -193,14 +193,14 @@ namespace GUI_Common_Journal.Helper.DataLoader.General.Result {
             get {
                 if (mSelectDataCommand == null) {
                     mSelectDataCommand =
-                                        new RelayCommand(SelectDataCommandExcute,
+                                        new RelayCommand(SelectDataCommandExecute,
                                                                         SelectDataCanExecute);
                 }
                 return mSelectDataCommand;
             }
         }
 
-        private void SelectDataCommandExcute(object pObj) {
+        private void SelectDataCommandExecute(object pObj) {
             if (SelectedItem == null) {
                 return;
             }
