@@ -383,7 +383,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
                 {
                     this.mSortingWorker = new BackgroundWorker();
                     this.mSortingWorker.DoWork += new DoWorkEventHandler(SortingDoWork);
-                    this.mSortingWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(SortingCompeted);
+                    this.mSortingWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(SortingCompleted);
                 }
 
                 return this.mSortingWorker;
@@ -395,7 +395,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
         {
         }
 
-        private void SortingCompeted(Object pSender, RunWorkerCompletedEventArgs pE)
+        private void SortingCompleted(Object pSender, RunWorkerCompletedEventArgs pE)
         {
             // SortingDoWork never sets pE.Result, so Result is null here and Items stays unchanged
             // unless a ReceiptListVM is placed there.
