@@ -255,7 +255,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.
             }
         }
    
-        private bool TableExsists(string pTableName)
+        private bool TableExists(string pTableName)
         {
             return GetTableByName(pTableName) != null;
         }
