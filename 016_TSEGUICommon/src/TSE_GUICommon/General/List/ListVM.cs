@@ -26,19 +26,19 @@ namespace TSE_GUICommon.General.List {
 
 		public ListVM() : base() {
 			PreventChangeEvent = false;
-			SetVisibilites();
+			SetVisibilities();
 			ItemCountChanged += ItemCountChangedHandler;
 			ItemSelectedVisibility = Visibility.Collapsed;
 		}
 
 
 		private void ItemCountChangedHandler(object pSender, ItemCountChangedEventArgs pArgs) {
-			SetVisibilites();
+			SetVisibilities();
 		}
 
 		/// <summary>
 		/// Does not chain to the parameterless constructor, so ItemCountChanged is not wired to
-		/// SetVisibilites and the visibility properties keep their defaults.
+		/// SetVisibilities and the visibility properties keep their defaults.
 		/// </summary>
 		public ListVM(List<T> pModel) {
 			SetValues(pModel);
@@ -48,7 +48,7 @@ namespace TSE_GUICommon.General.List {
 			ListCaption = pCaption; 
 		}
 
-		private void SetVisibilites() {
+		private void SetVisibilities() {
 			if (Items != null && Items.Count > 0) {
 				NoItemsTextVisibility = Visibility.Collapsed;
 				ItemsVisibility = Visibility.Visible;
