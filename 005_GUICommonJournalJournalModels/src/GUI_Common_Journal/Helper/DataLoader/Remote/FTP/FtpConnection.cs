@@ -21,11 +21,11 @@ namespace GUI_Common_Journal.Helper.DataLoader.Remote.FTP
     /// </summary>
     public class FtpConnection
     {
-        public FtpConnection(string pAdress, string pUser, string pAssword)
+        public FtpConnection(string pAdress, string pUser, string pPassword)
         {
             Adress = pAdress;
             User = pUser;
-            Password = pAssword;
+            Password = pPassword;
         }
 
         public string Adress { get; set; }
@@ -109,18 +109,18 @@ namespace GUI_Common_Journal.Helper.DataLoader.Remote.FTP
             var tmpRequest = CreateWebrequest(pRemoteFolder, pFileInfo.Name);
             tmpRequest.Method = WebRequestMethods.Ftp.UploadFile;
             Stream tmpRequestStream = tmpRequest.GetRequestStream();
-            FileStream tmpFileStrem = File.OpenRead(pFileInfo.FullName);
+            FileStream tmpFileStream = File.OpenRead(pFileInfo.FullName);
             byte[] tmpbuffer = new byte[64];
             int tmpBytesRead;
             do
             {
                 // Copies in 64-byte chunks until Read returns 0; the final Write with a count of 0
                 // does nothing.
-                tmpBytesRead = tmpFileStrem.Read(tmpbuffer, 0, 64);
+                tmpBytesRead = tmpFileStream.Read(tmpbuffer, 0, 64);
                 tmpRequestStream.Write(tmpbuffer, 0, tmpBytesRead);
 
             } while (tmpBytesRead != 0);
-            tmpFileStrem.Close();
+            tmpFileStream.Close();
             // Closing the request stream finishes the upload; GetResponse is never called, so a
             // server error is not read here.
             tmpRequestStream.Close();
