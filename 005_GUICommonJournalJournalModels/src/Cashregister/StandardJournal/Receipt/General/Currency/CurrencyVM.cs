@@ -140,14 +140,14 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
     /// <param name="pValue"></param>
     public void SetDomesticValue(decimal pValue) {
       DomesticCurrencyValue = pValue;
-      decimal lValueOfForgeinCurrency;
+      decimal lValueOfForeignCurrency;
       decimal lConvertfactor = ConversionFactor;
       decimal lConversionValue = DomesticCurrencyValue;
       if ( lConvertfactor <= 0M ) {
         return;
       }
-      lValueOfForgeinCurrency = lConversionValue / lConvertfactor;
-      ForeignCurrencyValue = lValueOfForgeinCurrency;
+      lValueOfForeignCurrency = lConversionValue / lConvertfactor;
+      ForeignCurrencyValue = lValueOfForeignCurrency;
     }
 
     /// <summary>
@@ -156,14 +156,14 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
     /// </summary>
     public void SetForeignValue(decimal pValue) {
       ForeignCurrencyValue = pValue;
-      decimal lValueOfDomecticCurrency;
+      decimal lValueOfDomesticCurrency;
       decimal lConvertfactor = ConversionFactor;
       decimal lConversionValue = ForeignCurrencyValue;
       if ( lConvertfactor <= 0M ) {
         return;
       }
-      lValueOfDomecticCurrency = lConversionValue * lConvertfactor;
-      DomesticCurrencyValue = lValueOfDomecticCurrency;
+      lValueOfDomesticCurrency = lConversionValue * lConvertfactor;
+      DomesticCurrencyValue = lValueOfDomesticCurrency;
     }
 
     private bool IsDomesticCurrency() {
