@@ -109,11 +109,11 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.P1P2Based.Element.Record
 
                     mByteList = new ByteListVM(fByteList);
 
-                    var fColorIndixes = new List<int>
+                    var fColorIndexes = new List<int>
                         { 0, 1 };
                     // Bytes 0 and 1 are highlighted by position; after that, byte values 0x00 and
                     // 0x09 are highlighted wherever they occur.
-                    mByteList.SetColorByIndexes(fColorIndixes, Colors.OrangeRed);
+                    mByteList.SetColorByIndexes(fColorIndexes, Colors.OrangeRed);
 
                     var fColorValues = new ByteList { 0x00 };
                     mByteList.SetColorByValues(fColorValues, Colors.CornflowerBlue);
