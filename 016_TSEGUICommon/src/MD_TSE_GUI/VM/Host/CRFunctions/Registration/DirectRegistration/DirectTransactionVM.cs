@@ -232,12 +232,12 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Registration.DirectRegistration
         private void FinishReceiptCommandExecute(object pObj)
         {
             // Defaults to "cash" when the button gives no parameter.
-            string lPayMentType = "cash";
+            string lPaymentType = "cash";
             if (pObj != null)
             {
-                lPayMentType = pObj.ToString();
+                lPaymentType = pObj.ToString();
             }
-            FinishInvoiceByPayment(lPayMentType);
+            FinishInvoiceByPayment(lPaymentType);
 
             // Unlocks mode switching after payment; the receipt itself stays shown until the next
             // transaction.
@@ -292,10 +292,10 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Registration.DirectRegistration
         {
             // The charge or discount is tied to the last position; a null result means nothing is
             // added.
-            PositionVM lChareDisocunt = PositionCreator.CreateChargeDiscountByPosition(GetLastPosition(), pAmount);
-            if (lChareDisocunt != null)
+            PositionVM lChargeDiscount = PositionCreator.CreateChargeDiscountByPosition(GetLastPosition(), pAmount);
+            if (lChargeDiscount != null)
             {
-                AddPosition(lChareDisocunt);
+                AddPosition(lChargeDiscount);
             }
         }
 
