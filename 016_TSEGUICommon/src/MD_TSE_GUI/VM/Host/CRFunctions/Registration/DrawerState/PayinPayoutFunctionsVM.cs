@@ -63,10 +63,10 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Registration.DrawerState
         {
             // The command parameter must read "function:payment"; with no colon, index 1 throws.
             // The payment part is passed on but not used by DoPayInPayout.
-            string[] lArchveItemInfo = pObj.ToString().Split(':');
+            string[] lParameterParts = pObj.ToString().Split(':');
 
-            string functionType = lArchveItemInfo[0];
-            string paymentType = lArchveItemInfo[1];
+            string functionType = lParameterParts[0];
+            string paymentType = lParameterParts[1];
 
             DoPayInPayout(paymentType, functionType, Amount);
         }
