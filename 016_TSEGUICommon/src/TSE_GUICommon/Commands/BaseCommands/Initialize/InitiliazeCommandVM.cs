@@ -26,9 +26,9 @@ namespace TSE_GUICommon.Commands.BaseCommands.Initialize
         {
             // Only an InitializeParameterVM is converted; any other Parameter leaves the model's
             // existing parameter as it is.
-            if( Parameter is InitializeParameterVM apara)
+            if( Parameter is InitializeParameterVM lParameter)
             {
-                Model.Parameter = apara.ToDataTransferObject();
+                Model.Parameter = lParameter.ToDataTransferObject();
             }
 
             return Model;
