@@ -155,7 +155,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
         /// Hides the cooking messages of every PLU position in both the aggregated and the normal
         /// list.
         /// </summary>
-        public void HideCookiongMessages()
+        public void HideCookingMessages()
         {
             if (Items != null)
             {

@@ -21,7 +21,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             // SetValues runs before the caption is set, so Model is filled before anything else
             // reads it.
             SetValues(pModel);
-            Positions.HideCookiongMessages();
+            Positions.HideCookingMessages();
             SetReceiptCaption("Tischrechnung");
         }
 
