@@ -84,7 +84,7 @@ namespace GUI_Common_Journal.JournalModels.General.Model.Metadata
     /// auf den übergebenen Wert
     /// </summary>
     /// <param name="collapsed">Sichtbarkeit</param>
-    public void SetFileFirmatSelectionVisibility(Visibility collapsed)
+    public void SetFileFormatSelectionVisibility(Visibility collapsed)
     {
       // Every item gets the same value, whether it hides or shows the choice, despite the
       // parameter name.
