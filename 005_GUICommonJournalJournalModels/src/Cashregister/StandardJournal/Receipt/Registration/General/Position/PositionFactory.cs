@@ -97,7 +97,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
             if (pPosition is ChargeDiscountPosition)
             {
-                return new  ChargeDiscount.ChargeDiscountPositonVM(pPosition as ChargeDiscountPosition, pBelongsToList);
+                return new  ChargeDiscount.ChargeDiscountPositionVM(pPosition as ChargeDiscountPosition, pBelongsToList);
             }
 
             if (pPosition is PartialReceiptTotalPosition)

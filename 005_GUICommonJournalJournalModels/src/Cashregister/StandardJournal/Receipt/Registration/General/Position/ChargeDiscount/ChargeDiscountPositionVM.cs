@@ -8,7 +8,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
     /// <summary>
     /// Surcharge or discount line; its display text is taken from the record, or generated when the record has none.
     /// </summary>
-    public class ChargeDiscountPositonVM : TaxablePositionVM, IConvertableViewModel<ChargeDiscountPosition>
+    public class ChargeDiscountPositionVM : TaxablePositionVM, IConvertableViewModel<ChargeDiscountPosition>
     {
         /// <summary>
         /// 
@@ -45,7 +45,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
         /// 
         /// </summary>
         /// <param name="pDTO"></param>
-        public ChargeDiscountPositonVM(ChargeDiscountPosition pDTO, ReceiptPositionListVM pOwner) : base(pDTO, pOwner)
+        public ChargeDiscountPositionVM(ChargeDiscountPosition pDTO, ReceiptPositionListVM pOwner) : base(pDTO, pOwner)
         {
             SetValues(pDTO);
         }
