@@ -567,8 +567,8 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
             // tax, payment and no-sale measures together.
             if (pReceipt is TaxableReceipt)
             {
-                IEnumerable<AMeasure> AmeasureMeasures = GetMeasuresFromTaxableReceipt(pReceipt as TaxableReceipt);
-                result.AddRange(AmeasureMeasures);
+                IEnumerable<AMeasure> taxableMeasures = GetMeasuresFromTaxableReceipt(pReceipt as TaxableReceipt);
+                result.AddRange(taxableMeasures);
             }
 
             // Pay-in/pay-out receipts get a pay-in/pay-out measure plus drawer figures, but no
