@@ -26,12 +26,12 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
             // Note the capitalised default here differs from the lowercase one returned by
             // TryGetBrandByOriginalFile, so the brand text depends on whether a data origin
             // exists.
-            var borandName = "Unbekannt";
+            var brandName = "Unbekannt";
             if (pKeyValuePair.Key.DataOrigin != null) {
-                borandName = TryGetBrandByOriginalFile(pKeyValuePair.Key.DataOrigin);
+                brandName = TryGetBrandByOriginalFile(pKeyValuePair.Key.DataOrigin);
             }
             
-            resultCashregisterInfoReceipt.Brand = borandName;
+            resultCashregisterInfoReceipt.Brand = brandName;
             // Placeholder values, replaced only when a matching sub-record is present. A firmware
             // record replaces both the software name and the version.
             resultCashregisterInfoReceipt.SoftwareName = "Manufacturer firmware";
