@@ -52,11 +52,11 @@ namespace Common_Journal.Helper
         {
             string retString = "";
 
-            foreach (char chararacter in value)
+            foreach (char character in value)
             {
-                if (Char.IsNumber(chararacter))
+                if (Char.IsNumber(character))
                 {
-                    retString += chararacter;
+                    retString += character;
                 }
             }
 
