@@ -722,7 +722,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                 //additionally check for right precision
                 if (pMetadata?.Numeric != null)
                 {
-                    int accurary = pMetadata.Numeric.Accuracy;
+                    int accuracy = pMetadata.Numeric.Accuracy;
                     //check for correct formats
                     char wantedDecimal = ' ';
                     char wantedDigitGrouping = ' ';
@@ -797,7 +797,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                     if (!hadDecimalFlag)
                         counter = 0;
 
-                    details.AddExpectedAndCurrentValue(accurary, counter);
+                    details.AddExpectedAndCurrentValue(accuracy, counter);
                     if (details.HasValueMissmatch())
                     {
                         AddValidationWarning("Precision defined in metadata does not match number in "
