@@ -194,13 +194,13 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Filesystem
 
 
                 //Try get all file properties
-                foreach (var fileIngo in files)
+                foreach (var filePath in files)
                 {
-                    if (string.IsNullOrEmpty(fileIngo)) continue;
+                    if (string.IsNullOrEmpty(filePath)) continue;
 
                     // Reading FileInfo.Length inside the try is what shows whether each file is
                     // readable.
-                    string tempString = FileInfoToString(new FileInfo(fileIngo));
+                    string tempString = FileInfoToString(new FileInfo(filePath));
                     Log(tempString + " can be retrieved", LogEntryType.Info);
                     
                 }
