@@ -234,8 +234,8 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
             // go flat into the target folder.
             if (journalManufacturer == Manufacturer.Sampos)
             {
-              var folderModle = Path.Combine(GetModelFromSerial(journalSerial), journalFilename);
-              var dirAndFileInfo = new FileInfo(Path.Combine(dataTempDir, folderModle));
+              var folderModel = Path.Combine(GetModelFromSerial(journalSerial), journalFilename);
+              var dirAndFileInfo = new FileInfo(Path.Combine(dataTempDir, folderModel));
               if (dirAndFileInfo.Directory == null)
               {
                 throw new Exception("internal exception");
