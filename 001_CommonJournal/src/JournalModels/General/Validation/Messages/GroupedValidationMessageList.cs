@@ -248,9 +248,9 @@ namespace Common_Journal.JournalModels.General.Validation.Messages
         {
             int errorCount = this.GetCountByType(ValidationMessageClass.Error);
             int warningCount = this.GetCountByType(ValidationMessageClass.Warning);
-            int inforCount = this.GetCountByType(ValidationMessageClass.Info);
+            int infoCount = this.GetCountByType(ValidationMessageClass.Info);
 
-            return "Error: " + errorCount + " warninigs: " + warningCount + " info: " + inforCount;
+            return "Error: " + errorCount + " warninigs: " + warningCount + " info: " + infoCount;
         }
 
     }
