@@ -324,8 +324,8 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.General
             
             // Besides top-level files, only the FOUND.000 subdirectory is copied back; its target
             // directory is created first.
-            string jornalDir = pSourceDir + "\\" + "FOUND.000";
-            files = System.IO.Directory.Exists(jornalDir) ? System.IO.Directory.GetFiles(jornalDir) : new string[0];
+            string journalDir = pSourceDir + "\\" + "FOUND.000";
+            files = System.IO.Directory.Exists(journalDir) ? System.IO.Directory.GetFiles(journalDir) : new string[0];
             foreach (string sourcePath in files)
             {
                 string tmpPath = sourcePath.Replace(pSourceDir, "");
