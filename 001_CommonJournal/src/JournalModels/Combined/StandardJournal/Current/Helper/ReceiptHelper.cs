@@ -326,11 +326,11 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Helper
                 {
                     return lTableReceipt.TableNumber;
                 }
-                ATablePositionTransferReceipt lTablePositionTransfereReceipt = pAReceiptDTO as ATablePositionTransferReceipt;
+                ATablePositionTransferReceipt lTablePositionTransferReceipt = pAReceiptDTO as ATablePositionTransferReceipt;
 
-                if (lTablePositionTransfereReceipt != null)
+                if (lTablePositionTransferReceipt != null)
                 {
-                    return lTablePositionTransfereReceipt.TargetTable;
+                    return lTablePositionTransferReceipt.TargetTable;
                 }
             }
             return 0;
