@@ -162,13 +162,13 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
             decimal adjustedTotalValue = s2.Value;
             // The sum is negated, so negative turnover stored as negative values adds back to the
             // adjusted total.
-            decimal naegtiveTurnOverValues = GetSumOfMeasures(l3) * -1;
+            decimal negativeTurnOverValues = GetSumOfMeasures(l3) * -1;
 
             DataOriginInfo origin = CreateDataOriginInfo(Model.Receipts.IndexOf(pReport), pReport.Header.DateTime, pReport.Header.ReceiptNumber);
 
             ValidationDetails details = new ValidationDetails();
 
-            details.AddExpectedAndCurrentValue(expectedGrossValue, naegtiveTurnOverValues + adjustedTotalValue);
+            details.AddExpectedAndCurrentValue(expectedGrossValue, negativeTurnOverValues + adjustedTotalValue);
 
             if (details.HasValueMissmatch())
             {
