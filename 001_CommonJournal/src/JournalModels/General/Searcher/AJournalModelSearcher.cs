@@ -65,10 +65,10 @@ namespace Common_Journal.JournalModels.General.Searcher
 
     public class SearchResult
     {
-        public SearchResult(DataOriginInfo pOrigin,string pDesciption)
+        public SearchResult(DataOriginInfo pOrigin,string pDescription)
         {
             DataOriginInfo = pOrigin;
-            Description = pDesciption;
+            Description = pDescription;
         }
 
         public string Description { get; set; }
