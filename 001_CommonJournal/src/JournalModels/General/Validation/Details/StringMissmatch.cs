@@ -7,10 +7,10 @@ namespace Common_Journal.JournalModels.General.Validation.Details
     {
         #region Constructors
 
-        public StringMissmatch(string pExected, string pActual)
+        public StringMissmatch(string pExpected, string pActual)
         {
             this.Actual = pActual;
-            this.Expected = pExected;
+            this.Expected = pExpected;
         }
 
         #endregion
