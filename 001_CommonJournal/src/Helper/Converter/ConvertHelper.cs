@@ -661,11 +661,11 @@ namespace Common_Journal.Helper.Converter
         /// <summary>
         /// HexadecimalToDecimal never throws, so this always returns true.
         /// </summary>
-        public static bool IsHexValue(string pHexVaqlue)
+        public static bool IsHexValue(string pHexValue)
         {
             try
             {
-                HexadecimalToDecimal(pHexVaqlue);
+                HexadecimalToDecimal(pHexValue);
             }
             catch (Exception)
             {
