@@ -56,11 +56,11 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
         {
             decimal sum = 0.0M;
 
-            foreach (PaymentElement paymenEl in this)
+            foreach (PaymentElement paymentEl in this)
             {
-                if (paymenEl.IndividualPaymentTypeName == pName)
+                if (paymentEl.IndividualPaymentTypeName == pName)
                 {
-                    sum += paymenEl.Amount;
+                    sum += paymentEl.Amount;
                 }
             }
 
