@@ -752,7 +752,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard
                 return;
             }
             var cashflowTable = this.Cashflow;
-            var recieptTable = this.ReceiptTable;
+            var receiptTable = this.ReceiptTable;
             if (cashflowTable.Rows != null)
             {
                 foreach (CashflowRow cashRow in cashflowTable.Rows)
@@ -761,7 +761,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard
                     {
                         continue;
                     }
-                    var receipt = recieptTable.GetRowByPrimaryKey(cashRow.FkReceiptID);
+                    var receipt = receiptTable.GetRowByPrimaryKey(cashRow.FkReceiptID);
                     if (receipt != null)
                     {
                         // Only cash flows of report receipts act as anchors. Rows of receipts that
@@ -773,7 +773,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard
                     }
                     else { continue; }
 
-                    var receiptsAssigned = recieptTable.GetByBelongsToZ(receipt.PkID);
+                    var receiptsAssigned = receiptTable.GetByBelongsToZ(receipt.PkID);
 
                     if (receiptsAssigned != null)
                     {
