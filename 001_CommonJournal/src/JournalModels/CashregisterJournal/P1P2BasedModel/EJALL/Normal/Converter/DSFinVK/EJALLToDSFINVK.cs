@@ -26,13 +26,13 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
         /// </summary>
         public override ConversionResult Convert(ConversionParameter pPara)
         {
-            var resultConverstion = new ConversionResult(pPara);
+            var resultConversion = new ConversionResult(pPara);
 
             var standardJournalDataResult = RunPreConverterChain(pPara);
             SetAfterConversionData(standardJournalDataResult, pPara.SourceModel);
-            resultConverstion.ConvertedData = standardJournalDataResult;
+            resultConversion.ConvertedData = standardJournalDataResult;
 
-            return resultConverstion;
+            return resultConversion;
         }
     }
 }
