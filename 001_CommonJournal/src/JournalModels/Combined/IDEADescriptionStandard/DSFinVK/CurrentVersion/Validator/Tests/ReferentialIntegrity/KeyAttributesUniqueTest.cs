@@ -460,15 +460,15 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                 pAttributeCache = new List<string>();
             }
 
-            var rowAttribut = pRow.GetKeyAttributesValuesAsString();
+            var rowAttribute = pRow.GetKeyAttributesValuesAsString();
 
             // List.Contains scans the whole cache, so each check costs time in proportion to the
             // number of keys seen so far.
-            if (!pAttributeCache.Contains(rowAttribut))
+            if (!pAttributeCache.Contains(rowAttribute))
             {
                 // Only the first occurrence of a key is stored. The cache therefore ends up
                 // holding exactly the distinct keys, in the order they first appear.
-                pAttributeCache.Add(rowAttribut);
+                pAttributeCache.Add(rowAttribute);
                 return true;
             }
 
