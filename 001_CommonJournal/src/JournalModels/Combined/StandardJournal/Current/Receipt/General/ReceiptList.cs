@@ -812,8 +812,8 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                         }
                         else if (item is SalesClearReceipt)
                         {
-                            SalesClearReceipt salesCLearReceipt = item as SalesClearReceipt;
-                            foreach (AReceipt clearedReceipt in salesCLearReceipt.ClearedReceipts)
+                            SalesClearReceipt salesClearReceipt = item as SalesClearReceipt;
+                            foreach (AReceipt clearedReceipt in salesClearReceipt.ClearedReceipts)
                             {
                                 if (clearedReceipt is PayableReceipt
                                     && (clearedReceipt.Header == null
