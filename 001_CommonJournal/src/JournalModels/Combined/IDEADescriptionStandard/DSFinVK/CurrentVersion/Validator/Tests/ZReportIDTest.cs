@@ -46,7 +46,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             }
 
             InitMainProcess(AppliedTestName, tStammAbschlussTable.Rows.Count);
-            foreach (StammabschlussRow stammzAbschlussRow in tStammAbschlussTable.Rows)
+            foreach (StammabschlussRow stammAbschlussRow in tStammAbschlussTable.Rows)
             {
                 ReportMainProgress();
                 //get the expected id
@@ -58,13 +58,13 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                     TableReference = new TableOriginInfo
                     {
                         Name = tStammAbschlussTable.TableMetadata.Name,
-                        Row = tStammAbschlussTable.Rows.IndexOf(stammzAbschlussRow) + 1
+                        Row = tStammAbschlussTable.Rows.IndexOf(stammAbschlussRow) + 1
                     }
                 };
 
 
 
-                string tCurrentReportIDString = stammzAbschlussRow.Z_NR;
+                string tCurrentReportIDString = stammAbschlussRow.Z_NR;
                 // A Z_NR that does not parse as a long skips the row and leaves the previous
                 // number in place, so the next row is still compared against it.
                 long tCurrentReportID;
