@@ -52,14 +52,14 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData.Helper
             {
                 byte[] tBuffer = new byte[this.BufferSize];
 
-                int tPacketCaunt = 0;
+                int tPacketCount = 0;
 
                 // Only the bytes actually read are written, so a short last read appends just
                 // its own bytes.
                 int tBytesRead;
                 while ((tBytesRead = stream.Read(tBuffer, 0, tBuffer.Length)) > 0)
                 {
-                    tPacketCaunt++;
+                    tPacketCount++;
 
                     using (FileStream outputStream = System.IO.File.Open(pOutputFile.FullName, FileMode.Append))
                     {
