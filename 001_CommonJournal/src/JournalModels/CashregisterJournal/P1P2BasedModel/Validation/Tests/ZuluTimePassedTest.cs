@@ -91,7 +91,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                         // expected UTC hour is 12.
                         var timeOffset = hereTimeZoneInfo.GetUtcOffset(receiptDate);
 
-                        var timenNameShort = GetTimeNameByOffset(timeOffset);
+                        var timeNameShort = GetTimeNameByOffset(timeOffset);
 
                         var receiptStartZuluTime = transactionStartLogMessage.ProtocolData.LogTime;
 
