@@ -96,14 +96,14 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                             }
                             else if (vReceipt is ATablePositionTransferReceipt)
                             {
-                                var vTablePositionTranfer = vReceipt as ATablePositionTransferReceipt;
+                                var vTablePositionTransfer = vReceipt as ATablePositionTransferReceipt;
                                 vTransaction.head.TransactionTypeAsEnum = TransactionType.AndereVorgänge;
                                 // A transfer adds two more allocation groups after the "Table# n"
                                 // entry: a lowercase "table# n" and " -> table#m" for the target
                                 // table. Example: table 4 moved to table 7 gives "Table# 4",
                                 // "table# 4" and " -> table#7".
-                                vTableName = "table# " + vTablePositionTranfer.TableNumber;
-                                string vTransferToTableName = " -> table#" + vTablePositionTranfer.TargetTable;
+                                vTableName = "table# " + vTablePositionTransfer.TableNumber;
+                                string vTransferToTableName = " -> table#" + vTablePositionTransfer.TargetTable;
                                 vTransaction.head.allocation_groups.Add(vTableName);
                                 vTransaction.head.allocation_groups.Add(vTransferToTableName);
                             }
