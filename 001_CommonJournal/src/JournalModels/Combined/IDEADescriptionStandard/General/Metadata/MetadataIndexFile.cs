@@ -346,7 +346,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.
             // The DTD is copied first so that its file name can be referenced in the DOCTYPE of
             // index.xml. pDirectory has already been checked for null or empty, so WriteDTDFile
             // does not return null on this path.
-            var writtenddFile = WriteDTDFile(pDirectory);
+            var writtenDtdFile = WriteDTDFile(pDirectory);
 
             // The serializer is created from the runtime type of DataSet, so a subclass assigned
             // to the property is serialized with its own members.
@@ -364,7 +364,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.
             // XmlWriter accepts a document type only ahead of the first element. The system
             // identifier is just the DTD's file name, so it resolves relative to index.xml, and
             // WriteDTDFile copies the DTD into that same directory.
-            writer.WriteDocType("DataSet", null, writtenddFile.Name, null);
+            writer.WriteDocType("DataSet", null, writtenDtdFile.Name, null);
 
             XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
             // Mapping the empty prefix to the empty namespace stops XmlSerializer from adding its
