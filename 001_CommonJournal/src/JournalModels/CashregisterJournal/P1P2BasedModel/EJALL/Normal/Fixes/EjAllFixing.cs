@@ -354,7 +354,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
 
         static void DoPositionTaxFixing(P1P2BasedRecordList pSuspect)
         {
-            var ILLEGAL_ENGATIVE_TAX_ID = new List<long>();
+            var ILLEGAL_NEGATIVE_TAX_ID = new List<long>();
             var TAXID_OF_SAME_PLU = new Dictionary<long, int>();
 
             if (pSuspect != null)
@@ -374,7 +374,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                         {
                             int itemId = (int)pluItem.Content.GetContentAsLong(Plu.PluId);
 
-                            if (!ILLEGAL_ENGATIVE_TAX_ID.Contains(itemId))
+                            if (!ILLEGAL_NEGATIVE_TAX_ID.Contains(itemId))
                             {
                                 //Plu has not its taxId set
 
@@ -406,7 +406,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                                     }
                                     else
                                     {
-                                        ILLEGAL_ENGATIVE_TAX_ID.Add(itemId);
+                                        ILLEGAL_NEGATIVE_TAX_ID.Add(itemId);
                                     }
                                 }
                             }
