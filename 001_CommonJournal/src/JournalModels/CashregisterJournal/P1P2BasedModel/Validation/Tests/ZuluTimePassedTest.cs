@@ -96,7 +96,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                         var receiptStartZuluTime = transactionStartLogMessage.ProtocolData.LogTime;
 
                         // apply hourly offset to daily offset
-                        var receiptDateWithOffsetApplied = AppyHourlyOffsetToDate(receiptDate, timeOffset.Hours * -1);
+                        var receiptDateWithOffsetApplied = ApplyHourlyOffsetToDate(receiptDate, timeOffset.Hours * -1);
                        
                         var mssmatchValues = new ValidationDetails
                         {
@@ -128,7 +128,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                                     correctOffset = 2;
                                 }
 
-                                receiptDateWithOffsetApplied = AppyHourlyOffsetToDate(receiptDate, correctOffset * -1);
+                                receiptDateWithOffsetApplied = ApplyHourlyOffsetToDate(receiptDate, correctOffset * -1);
 
                                 if (CompareDates(receiptStartZuluTime, receiptDateWithOffsetApplied))
                                 {
@@ -173,7 +173,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
         }
 
 
-        private static DateTime AppyHourlyOffsetToDate(DateTime pReceiptDate, int pOffsetHours)
+        private static DateTime ApplyHourlyOffsetToDate(DateTime pReceiptDate, int pOffsetHours)
         {
             return pReceiptDate.AddHours(pOffsetHours);
         }
