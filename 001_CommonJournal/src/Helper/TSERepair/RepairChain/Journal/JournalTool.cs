@@ -75,7 +75,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Journal
                     ReportNegativeResult("Die Dateinamen des Journals sind unerwartet -> Ignored");
                 }
 
-                if (MultupleEJFilesExistForOneSerial(pPara))
+                if (MultipleEJFilesExistForOneSerial(pPara))
                 {
                     ReportNegativeResult("Das Journal geht unerwartet über mehrere Dateien-> Ignored");
                 }
@@ -157,7 +157,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Journal
 
                 // 6. doppelte Journal-Dateien des gleichen Registers zu einer.
                 // wird nur probiert, wenn auch wirklich mehrere drauf sind
-                if (MultupleEJFilesExistForOneSerial(pPara))
+                if (MultipleEJFilesExistForOneSerial(pPara))
                 {
                     CombineMultipleEJALLFilesOfOneSerial(pPara);
                 }
@@ -701,7 +701,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Journal
         }
 
         //max 1 Dateien pro Serial unter ejall
-        private bool MultupleEJFilesExistForOneSerial(RepairParameter pPara)
+        private bool MultipleEJFilesExistForOneSerial(RepairParameter pPara)
         {
             if (pPara == null) throw new ArgumentNullException();
             // IXNOVIK journals are not checked for split files.
