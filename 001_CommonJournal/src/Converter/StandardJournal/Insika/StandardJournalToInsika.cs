@@ -221,7 +221,7 @@ namespace Common_Journal.Converter.StandardJournal.Insika
 
                     // A security element of another type is cast to null, so empty parameters are
                     // returned and the search stops.
-                    return InsikaTransactionSecurityElement2TimPArams(sec);
+                    return InsikaTransactionSecurityElement2TimParams(sec);
                 }
 
                 if (receipt is FinancialReport)
@@ -232,7 +232,7 @@ namespace Common_Journal.Converter.StandardJournal.Insika
             return ret;
         }
 
-        private static timParams InsikaTransactionSecurityElement2TimPArams(InsikaTransactionSecurityElement pSec)
+        private static timParams InsikaTransactionSecurityElement2TimParams(InsikaTransactionSecurityElement pSec)
         {
             timParams ret = new timParams();
             if (pSec == null)
