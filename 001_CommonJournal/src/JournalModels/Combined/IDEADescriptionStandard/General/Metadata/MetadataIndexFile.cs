@@ -1053,7 +1053,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.
         /// Gets the recei table columns.
         /// </summary>
         /// <returns>The recei table columns.</returns>
-        private static List<VariableColumn> GetReceipTableColumns()
+        private static List<VariableColumn> GetReceiptTableColumns()
         {
             return new List<VariableColumn>
             {
