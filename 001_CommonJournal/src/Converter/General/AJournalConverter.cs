@@ -125,7 +125,7 @@ namespace Common_Journal.Converter.General
         /// <summary>
         /// Each entry is converted on its own. An entry that is not BsiTar adds null to the result.
         /// </summary>
-        protected SecurityDataModelList ConvertSecurityToStandardJournsl(SecurityDataModelList pSecurity)
+        protected SecurityDataModelList ConvertSecurityToStandardJournal(SecurityDataModelList pSecurity)
         {
             var result = new SecurityDataModelList();
 
@@ -133,7 +133,7 @@ namespace Common_Journal.Converter.General
             {
                 foreach (ASecurityDataModel model in pSecurity)
                 {
-                    SecurityStandardJournal securityStandardJournal = ConvertSecurityToStandardJournsl(model);
+                    SecurityStandardJournal securityStandardJournal = ConvertSecurityToStandardJournal(model);
                     result.Add(securityStandardJournal);
                 }
             }
@@ -144,7 +144,7 @@ namespace Common_Journal.Converter.General
         /// <summary>
         /// Only BsiTar is handled. Every other type gives null.
         /// </summary>
-        protected SecurityStandardJournal ConvertSecurityToStandardJournsl(ASecurityDataModel pSecurity)
+        protected SecurityStandardJournal ConvertSecurityToStandardJournal(ASecurityDataModel pSecurity)
         {
             if (pSecurity is BsiTar)
             {
