@@ -870,7 +870,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Journal
                             this.ValidationResults = new ValidationResults();
                         }
                         ValidationResults.AddTimeRange(serial, timerange);
-                        ValidationResults.AddReceiptNumbeRange(serial, receiptNumberRange);
+                        ValidationResults.AddReceiptNumberRange(serial, receiptNumberRange);
                     }
                 }
             return true;

@@ -73,7 +73,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.Journal
         /// Like the other Add methods, this overwrites the previous range for the serial rather
         /// than combining them.
         /// </summary>
-        public void AddReceiptNumbeRange(string pSerial, NumberRanges pReceiptNumberRange)
+        public void AddReceiptNumberRange(string pSerial, NumberRanges pReceiptNumberRange)
         {
             var element = GetBySerial(pSerial);
 
