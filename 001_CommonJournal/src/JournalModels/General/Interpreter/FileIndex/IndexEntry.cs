@@ -36,7 +36,7 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
         /// <summary>
         /// Both bounds are inclusive; a null filter matches nothing.
         /// </summary>
-        public bool ContainesDateRange(TimeRange pParaDateFilter)
+        public bool ContainsDateRange(TimeRange pParaDateFilter)
         {
             if (pParaDateFilter == null) return false;
             return (Date >= pParaDateFilter.Start) && (Date <= pParaDateFilter.End);

@@ -423,7 +423,7 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
             var startIndexSet = false;
             foreach (var entry in filterdOnFile)
             {
-                if (entry.ContainesDateRange(pParaDateFilter))
+                if (entry.ContainsDateRange(pParaDateFilter))
                 {
                     if (!hasValidEntry)
                     {
