@@ -78,7 +78,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.R
         /// The new row is returned but not added to the table, and its id is Count + 1. Two calls
         /// before an Add therefore get the same PkID.
         /// </summary>
-        public ReceiptRow CreateOrGetRegistrationrReceipt(long pID, DateTime pDate, string pDataOrigin)
+        public ReceiptRow CreateOrGetRegistrationReceipt(long pID, DateTime pDate, string pDataOrigin)
         {
             var found = this.GetRowByIdentifier(pID, pDate);
             if (found != null)
