@@ -146,7 +146,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.R
         /// </summary>
         /// <param name="pReceiptID"></param>
         /// <returns></returns>
-        public bool ReceiptNumberExsists(long pReceiptID)
+        public bool ReceiptNumberExists(long pReceiptID)
         {
             return (this.GetReceiptsByReceiptNumber(pReceiptID).Count > 0);
         }
