@@ -15,7 +15,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
         /// A file counts as metadata only if its name holds one of the two fixed markers; the match
         /// is case-sensitive and works on a substring, so full paths also match.
         /// </summary>
-        public static bool IsMetadaFile(string pFilename)
+        public static bool IsMetadataFile(string pFilename)
         {
             return IsVersionFile(pFilename) || IsSerialFile(pFilename);
         }
