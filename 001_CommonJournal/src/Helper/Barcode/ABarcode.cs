@@ -5,7 +5,7 @@ namespace Common_Journal.Helper.Barcode
     /// </summary>
     public abstract class ABarcode
     {
-        public int BelongtToPluID { get; set; }
+        public int BelongsToPluID { get; set; }
 
         public int CheckDigit { get; set; }
 
