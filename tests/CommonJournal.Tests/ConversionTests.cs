@@ -257,7 +257,7 @@ namespace CommonJournal.Tests
             var positions = new RegistrationReceiptPositionList { plu, returned, second };
 
             positions.GetPositionsByType(typeof(PluPosition), true);
-            positions.GetSumOfPostionsByType(typeof(PluPosition));
+            positions.GetSumOfPositionsByType(typeof(PluPosition));
             Assert.Equal(new long[] { 1, 2, 3 }, positions.Select(p => (long)p.PositionNumber).ToArray());
             Assert.Same(returned, positions.GetByPositionNumber(2));
 

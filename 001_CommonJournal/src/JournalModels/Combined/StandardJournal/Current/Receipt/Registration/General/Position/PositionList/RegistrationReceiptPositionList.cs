@@ -339,7 +339,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
         /// <summary>
         /// Matches the exact type only, since derived types are not included.
         /// </summary>
-        public decimal GetSumOfPostionsByType(Type pType)
+        public decimal GetSumOfPositionsByType(Type pType)
         {
             decimal lRet;
 
