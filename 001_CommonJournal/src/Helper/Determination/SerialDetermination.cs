@@ -5,7 +5,7 @@ using Common_Journal.JournalModels.General.Interpreter.JournalMetadata.Producer;
 
 namespace Common_Journal.Helper.Determination
 {
-    public static class SerialDeterminiation
+    public static class SerialDetermination
     {
         /// <summary>
         /// The serial of the last TSE info wins; the journal file name, then the files' ID, are
