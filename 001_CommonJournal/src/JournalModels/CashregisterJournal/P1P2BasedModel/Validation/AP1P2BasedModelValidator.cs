@@ -49,7 +49,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
             TestList.Add(new ReceiptSumTest(p1P2BasedModel));
             TestList.Add(new ReceiptPaymentValidation(p1P2BasedModel));
             TestList.Add(new TaxrateClassificationTest(p1P2BasedModel));
-            TestList.Add(new AccouningItemPropertyTest(p1P2BasedModel));
+            TestList.Add(new AccountingItemPropertyTest(p1P2BasedModel));
             TestList.Add(new SecurityReferenceTest(p1P2BasedModel));
             TestList.Add(new LogMessageLinkStructureTest(p1P2BasedModel));
             TestList.Add(new LogMessagePositionTest(p1P2BasedModel));

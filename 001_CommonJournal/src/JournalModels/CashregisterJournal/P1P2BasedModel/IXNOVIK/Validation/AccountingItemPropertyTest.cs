@@ -14,9 +14,9 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
     /// <summary>
     /// Checks that the item-type field of PLU and department records names a PluType value.
     /// </summary>
-    public class AccouningItemPropertyTest : AP1P2BasedModelTest
+    public class AccountingItemPropertyTest : AP1P2BasedModelTest
     {
-        public AccouningItemPropertyTest(P1P2BasedModel pP1P2BasedModel) : base(pP1P2BasedModel, "AccouningItemPropertyTest", "Checks, if properties of accountingItems (PLU, departments) are set and have valid values") { }
+        public AccountingItemPropertyTest(P1P2BasedModel pP1P2BasedModel) : base(pP1P2BasedModel, "AccouningItemPropertyTest", "Checks, if properties of accountingItems (PLU, departments) are set and have valid values") { }
 
         public override void DoValidation()
         {
