@@ -1468,13 +1468,13 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
             decimal lAmount = lContent.GetContentAsDecimal(4);
 
             int lTaxID = lContent.GetContentAsInt(5);
-            decimal lMultipiler = ResolveMultiplicatorAsString(lMultiplier);
+            decimal lMultiplierValue = ResolveMultiplicatorAsString(lMultiplier);
 
             lResult.Item = new Department(lID, lMNemonic);
             lResult.UnitPrice = lUnitPrice;
             lResult.MultiplierCaption = lMultiplier;
 
-            lResult.Multiplier = lMultipiler;
+            lResult.Multiplier = lMultiplierValue;
             lResult.Amount = lAmount;
             lResult.Taxrates = new TaxrateList();
             lResult.Taxrates.AddOrAggregateByTaxID(lAmount, lTaxID);
