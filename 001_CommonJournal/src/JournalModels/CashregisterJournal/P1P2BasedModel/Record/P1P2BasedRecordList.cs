@@ -498,11 +498,11 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Record
 		{
 			LogMessageLinkList llmlRetValue = new LogMessageLinkList();
 
-			P1P2BasedRecordList lsrdObj = this.GetRecordsByContentType(P2ContentType.LogMessageLink);
+			P1P2BasedRecordList lLinkRecords = this.GetRecordsByContentType(P2ContentType.LogMessageLink);
 
-			if (lsrdObj != null)
+			if (lLinkRecords != null)
 			{
-				foreach (P1P2BasedRecord nrdObj in lsrdObj)
+				foreach (P1P2BasedRecord nrdObj in lLinkRecords)
 				{
 					if (nrdObj == null)
 						continue;
