@@ -7,7 +7,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
     /// </summary>
     public class ReferencesExistsTest : AStandardJournalValidationTest
     {
-        #region Contructors
+        #region Constructors
 
         public ReferencesExistsTest(StandardJournal pModel) : base(
             pModel,"Security reference integrity",

@@ -11,7 +11,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Head
 {
     public class Cashregister
     {
-        #region Contructors
+        #region Constructors
         /// <summary>
         /// Text fields start as "not set" and the currency starts as EUR.
         /// </summary>

@@ -10,7 +10,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Transacti
     [Serializable]
     public class TransactionData
     {
-        #region Contructors
+        #region Constructors
 
         public TransactionData()
         {
