@@ -52,7 +52,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Validator.Test
             ReportProcessEnded();
         }
 
-        #region HeadInfoValidatation
+        #region HeadInfoValidation
 
         private void ValidateCashpointClosingHead(Head.Head pHead, DataOriginInfo pNfo)
         {
