@@ -94,7 +94,7 @@ namespace Common_Journal.JournalModels.General.DataModel.Metadata
         private bool mWriteable;
         private bool mTransformable;
 
-        #region capabilites
+        #region capabilities
 
         /// <summary>
         /// Derived from ConvertableTo being non-empty. The setter's value is stored but never read
