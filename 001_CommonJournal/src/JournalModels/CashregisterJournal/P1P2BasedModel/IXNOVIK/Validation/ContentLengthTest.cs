@@ -13,7 +13,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
     /// </summary>
     public class ContentLengthTest : AP1P2BasedModelTest
     {
-        #region properties and construcot
+        #region properties and constructor
         public IXNOVIK IXNOVIKModel { get; set; }
         public ContentLengthTest(IXNOVIK pIXNOVIK) : base(pIXNOVIK, "Content-Length-Test", "Test if the content length of each record is as expected") { IXNOVIKModel = pIXNOVIK; }
         #endregion
