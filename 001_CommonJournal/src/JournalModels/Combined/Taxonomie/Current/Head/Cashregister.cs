@@ -52,7 +52,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Head
 
         #endregion
 
-        #region puchaser-agencies
+        #region purchaser-agencies
 
         /// <summary>
         /// Links specific receipt merchandize lines with lower sales-tax with the agency
