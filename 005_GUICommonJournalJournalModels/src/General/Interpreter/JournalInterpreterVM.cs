@@ -32,7 +32,7 @@ namespace GUI_Common_Journal.JournalModels.General.Interpreter
         private General.Interpreter.InterpretationParameter.InterpretationParameterVM mInterpretationParameter;
         private BackgroundWorker mIndexWorker;
         private JournalMetadataVM mJournalMetadata;
-        private System.Windows.Visibility mAnyDataInterpretedVisibililty;
+        private System.Windows.Visibility mAnyDataInterpretedVisibility;
         #endregion
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace GUI_Common_Journal.JournalModels.General.Interpreter
                     += BackgroundWorkerStatusHandler;
             }
 
-            AnyDataInterpretedVisibililty = System.Windows.Visibility.Collapsed;
+            AnyDataInterpretedVisibility = System.Windows.Visibility.Collapsed;
         }
 
         #region bindable commands
@@ -258,7 +258,7 @@ namespace GUI_Common_Journal.JournalModels.General.Interpreter
 
             LoadingComplete();
             // Stays collapsed from construction until the first interpretation completes.
-            AnyDataInterpretedVisibililty = System.Windows.Visibility.Visible;
+            AnyDataInterpretedVisibility = System.Windows.Visibility.Visible;
         }
 
 
@@ -310,10 +310,10 @@ namespace GUI_Common_Journal.JournalModels.General.Interpreter
         }
 
         #region Properties
-        public System.Windows.Visibility AnyDataInterpretedVisibililty
+        public System.Windows.Visibility AnyDataInterpretedVisibility
         {
-            get { return mAnyDataInterpretedVisibililty; }
-            set { mAnyDataInterpretedVisibililty = value; ThrowPropertyChangedEvent("AnyDataInterpretedVisibililty"); }
+            get { return mAnyDataInterpretedVisibility; }
+            set { mAnyDataInterpretedVisibility = value; ThrowPropertyChangedEvent("AnyDataInterpretedVisibility"); }
         }
                     
         /// <summary>
