@@ -29,7 +29,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
         {
             // Both visibilities start as Collapsed, so exactly one of them ends up Visible.
             CoinVisibility = Visibility.Collapsed;
-            NoteVisibilty = Visibility.Collapsed;
+            NoteVisibility = Visibility.Collapsed;
 
             switch (Model.UnitType)
             {
@@ -38,7 +38,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
                     break;
 
                 case CashUnitType.Note:
-                    NoteVisibilty = Visibility.Visible;
+                    NoteVisibility = Visibility.Visible;
                     break;
                 default:
                     // Any UnitType other than Coin or Note throws here, which makes the
@@ -131,20 +131,20 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             }
         }
 
-        Visibility mNote_visibilty;
+        Visibility mNote_visibility;
 
         /// <summary>
         ///     A Property which represents the visibility of this
-        ///     when the <see cref="UnitType"/> is <see cref="NoteVisibilty"/>.
+        ///     when the <see cref="UnitType"/> is <see cref="NoteVisibility"/>.
         /// </summary>
-        public Visibility NoteVisibilty
+        public Visibility NoteVisibility
         {
             get {
-                return mNote_visibilty;
+                return mNote_visibility;
             }
             set {
-                mNote_visibilty = value;
-                ThrowPropertyChangedEvent("NoteVisibilty");
+                mNote_visibility = value;
+                ThrowPropertyChangedEvent("NoteVisibility");
             }
         }
 
