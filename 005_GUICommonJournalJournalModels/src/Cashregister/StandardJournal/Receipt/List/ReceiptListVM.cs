@@ -77,9 +77,9 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
         private void SelectedItemChangedHandler(object pPsender, SelectedItemChangedEventArgs pPargs)
         {
             if (this.SelectedItemHasReferencingReceipts())
-                this.SelectedReceiptReferencVisbility = Visibility.Visible;
+                this.SelectedReceiptReferenceVisibility = Visibility.Visible;
             else
-                this.SelectedReceiptReferencVisbility = Visibility.Collapsed;
+                this.SelectedReceiptReferenceVisibility = Visibility.Collapsed;
         }
 
         private bool SelectedItemHasReferencingReceipts()
@@ -121,7 +121,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
         private RelayCommand mPrintTaxableReceiptsCommand = null;        
         private string mDateRegionAsString = null;
         private string mReceiptNumberRegionAsString = null;
-        private Visibility mSelectedReceiptReferencVisbility = Visibility.Collapsed;
+        private Visibility mSelectedReceiptReferenceVisibility = Visibility.Collapsed;
         private RelayCommand mCopySelectedReceiptToClipboardCommand = null;
         private TaxrateListVM mContainingTaxes = null;
         private PaymentElementListVM mPaymentTypes = null;
@@ -265,15 +265,15 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
 
         /// <summary>
-        /// Gets or sets the visbility of the group box that shows reference information.
+        /// Gets or sets the visibility of the group box that shows reference information.
         /// </summary>
-        public Visibility SelectedReceiptReferencVisbility
+        public Visibility SelectedReceiptReferenceVisibility
         {
-            get { return this.mSelectedReceiptReferencVisbility; }
+            get { return this.mSelectedReceiptReferenceVisibility; }
             set 
             { 
-                this.mSelectedReceiptReferencVisbility = value;
-                ThrowPropertyChangedEvent("SelectedReceiptReferencVisbility");
+                this.mSelectedReceiptReferenceVisibility = value;
+                ThrowPropertyChangedEvent("SelectedReceiptReferenceVisibility");
             }
         }
 
