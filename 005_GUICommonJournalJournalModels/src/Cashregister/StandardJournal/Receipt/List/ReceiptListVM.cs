@@ -84,17 +84,17 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
         private bool SelectedItemHasReferencingReceipts()
         {
-            var selecedItem = this.SelectedItem;
+            var selectedItem = this.SelectedItem;
 
-            if (selecedItem == null)            
+            if (selectedItem == null)            
                 return false;
             
 
             // Reports and table invoices are the only types whose referenced receipts open the
             // reference box; any other selection hides it.
-            if (selecedItem is AReportVM)
+            if (selectedItem is AReportVM)
             {
-                var vm = selecedItem as AReportVM;
+                var vm = selectedItem as AReportVM;
                 if (vm.ContainingReceipts != null)
                 {
                     if (vm.ContainingReceipts.AnyItemsExist == true)
@@ -102,9 +102,9 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
                 }
             }
 
-            if(selecedItem is TableInvoiceVM)
+            if(selectedItem is TableInvoiceVM)
             {
-                var invoice = selecedItem as TableInvoiceVM;
+                var invoice = selectedItem as TableInvoiceVM;
                 return (invoice.ContainingReceipts != null) && (invoice.ContainingReceipts.AnyItemsExist);
             }
 
