@@ -450,7 +450,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
         }
 
         /// <summary>
-        /// Sets all <see cref="AReceiptVM"/>s visibilty to <see cref="Visibility.Visible"/>
+        /// Sets all <see cref="AReceiptVM"/>s visibility to <see cref="Visibility.Visible"/>
         /// </summary>
         public void SetAllVisible()
         {
