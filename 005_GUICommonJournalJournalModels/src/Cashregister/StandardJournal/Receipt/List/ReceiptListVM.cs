@@ -809,7 +809,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
                 {
                     if(lItem != null && lItem.ReceiptHeader != null)
                     {
-                        lItem.ReceiptHeader.SetNotesVisiblity(pVisible);
+                        lItem.ReceiptHeader.SetNotesVisibility(pVisible);
                     }
                 }
             }

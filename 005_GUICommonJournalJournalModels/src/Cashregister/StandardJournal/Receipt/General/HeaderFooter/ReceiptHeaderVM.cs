@@ -171,7 +171,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
       return Model;
     }
 
-    public void SetNotesVisiblity(bool pVisible) {
+    public void SetNotesVisibility(bool pVisible) {
       if ( Notes != null ) {
         if ( pVisible && Notes.AnyItemsExist ) {
           Notes.SetVisible(true);
