@@ -181,13 +181,13 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             {
                 foreach (General.AReceiptVM receipt in Owner.Owner.GetVisibleItems())
                 {
-                    long fromRceiptNumber = From;
+                    long fromReceiptNumber = From;
                     long untilReceiptNumber = Until;
 
                     // Both bounds are inclusive. With From 120 and Until 180, receipt 180 stays
                     // visible and 181 is hidden. If From is greater than Until, every visible
                     // receipt is hidden.
-                    if (receipt.Model.Header.ReceiptNumber > untilReceiptNumber || receipt.Model.Header.ReceiptNumber < fromRceiptNumber)
+                    if (receipt.Model.Header.ReceiptNumber > untilReceiptNumber || receipt.Model.Header.ReceiptNumber < fromReceiptNumber)
                     {
                         receipt.VMVisibility = Visibility.Collapsed;
                     }
