@@ -330,13 +330,13 @@ namespace GUI_Common_Journal.Helper.DataLoader
 
         public delegate void SingleResultAvailableEvent(object pSender, SingleResultAvailableEventArgs pArgs);
 
-        public event SingleResultAvailableEvent SingleResuiltAvailable;
+        public event SingleResultAvailableEvent SingleResultAvailable;
 
-        protected virtual void OnSingleResuiltAvailable(object pPsender, SingleResultAvailableEventArgs pPargs)
+        protected virtual void OnSingleResultAvailable(object pPsender, SingleResultAvailableEventArgs pPargs)
         {
             // Copying the delegate to a local first avoids a race with a handler unsubscribing
             // between the null check and the call.
-            var tmpEvent = this.SingleResuiltAvailable;
+            var tmpEvent = this.SingleResultAvailable;
             if (tmpEvent != null)
             {
                 tmpEvent(pPsender, pPargs);
@@ -388,14 +388,14 @@ namespace GUI_Common_Journal.Helper.DataLoader
         private void SingleResultAvailableHandler(object pSender, StorageListVM.SingleResultAvailableEventArgs pArgs)
         {
             // Each item of the storage result becomes its own result entry and raises its own
-            // SingleResuiltAvailable event.
+            // SingleResultAvailable event.
             if (pArgs != null && pArgs.Data != null && pArgs.Data.Items != null)
             {
                 foreach (AJournalDataModelVM tmpData in pArgs.Data.Items)
                 {
                     LoaderResultVM tmpResult = new LoaderResultVM(tmpData, pArgs.Storage);
                     this.Results.Add(tmpResult);
-                    this.OnSingleResuiltAvailable(this, new SingleResultAvailableEventArgs(tmpResult.Data));
+                    this.OnSingleResultAvailable(this, new SingleResultAvailableEventArgs(tmpResult.Data));
                 }
             }
         }
