@@ -164,7 +164,7 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.
 
                 // Listeners are told only when a result list exists; a null result just clears the
                 // tables.
-                OnRowReferencesBuilded(this, new RowReferencedsBuildedEventArgs(references));
+                OnRowReferencesBuilt(this, new RowReferencesBuiltEventArgs(references));
             }
 
             // The indicator is hidden here whether or not references were found.
@@ -233,13 +233,13 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.
             return descModel.GetRowReferences(pRow);
         }
 
-        public delegate void RowReferencedsBuildedEvent(object pSender, RowReferencedsBuildedEventArgs pArgs);
+        public delegate void RowReferencesBuiltEvent(object pSender, RowReferencesBuiltEventArgs pArgs);
 
-        public event RowReferencedsBuildedEvent RowReferencesBuilded;
+        public event RowReferencesBuiltEvent RowReferencesBuilt;
 
-        protected virtual void OnRowReferencesBuilded(object pSender, RowReferencedsBuildedEventArgs pArgs)
+        protected virtual void OnRowReferencesBuilt(object pSender, RowReferencesBuiltEventArgs pArgs)
         {
-            var handler = RowReferencesBuilded;
+            var handler = RowReferencesBuilt;
 
             if(handler != null)
             {
@@ -247,11 +247,11 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.IDEADescriptionStandard.
             }
         }
 
-        #region RowReferencesBuildedArgs
+        #region RowReferencesBuiltArgs
 
-        public class RowReferencedsBuildedEventArgs
+        public class RowReferencesBuiltEventArgs
         {
-            public RowReferencedsBuildedEventArgs(List<ADSFinVKRow> pRowReferences)
+            public RowReferencesBuiltEventArgs(List<ADSFinVKRow> pRowReferences)
             {
                 References = pRowReferences;
             }
