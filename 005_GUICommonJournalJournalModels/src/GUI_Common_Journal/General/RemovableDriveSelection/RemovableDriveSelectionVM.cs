@@ -7,8 +7,8 @@ namespace GUI_Common_Journal.General.RemovableDriveSelection {
     /// <summary>
     /// Lists the drive names, such as "E:\", of removable drives only.
     /// </summary>
-    public class RemoveableDriveSelectionVM : ListVM<String> {
-        public RemoveableDriveSelectionVM() {
+    public class RemovableDriveSelectionVM : ListVM<String> {
+        public RemovableDriveSelectionVM() {
             InitRemoveableDrives();
         }
 
