@@ -9,14 +9,14 @@ namespace GUI_Common_Journal.General.RemovableDriveSelection {
     /// </summary>
     public class RemovableDriveSelectionVM : ListVM<String> {
         public RemovableDriveSelectionVM() {
-            InitRemoveableDrives();
+            InitRemovableDrives();
         }
 
         /// <summary>
         /// Rebuilds the list from scratch on every refresh and selects the first drive, if there is
         /// one.
         /// </summary>
-        private void InitRemoveableDrives() {
+        private void InitRemovableDrives() {
             if (Items == null) {
                 Items = new System.Collections.ObjectModel.ObservableCollection<String>();
             }
@@ -49,7 +49,7 @@ namespace GUI_Common_Journal.General.RemovableDriveSelection {
         }
 
         private void RefreshCommandExecute(object pObj) {
-            InitRemoveableDrives();
+            InitRemovableDrives();
         }
 
         private bool RefreshCommandCanExecute(object pObj) {
