@@ -16,7 +16,7 @@ namespace TSE_GUICommon.IF.LogMessageLink
         #endregion
 
 
-        #region Constructer
+        #region Constructor
 
         public LogMessageLinkListVM(LogMessageLinkList pModel)
         {

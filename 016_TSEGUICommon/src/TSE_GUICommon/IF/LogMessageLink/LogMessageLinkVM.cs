@@ -24,7 +24,7 @@ namespace TSE_GUICommon.IF.LogMessageLink
         #endregion
 
 
-        #region Constructer
+        #region Constructor
 
         public LogMessageLinkVM(CytaNex.IF.LogMessageLink.LogMessageLink pElement)
         {

@@ -15,7 +15,7 @@ namespace TSE_GUICommon.IF.LogMessageLink
         #endregion
 
 
-        #region Constructer
+        #region Constructor
 
         public LogMessageRangeListVM(CytaNex.IF.LogMessageLink.LogMessageRangeList pModel)
         {

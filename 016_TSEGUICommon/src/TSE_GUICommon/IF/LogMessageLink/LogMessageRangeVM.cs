@@ -8,7 +8,7 @@ namespace TSE_GUICommon.IF.LogMessageLink
     /// </summary>
     public class LogMessageRangeVM : ABaseVM, IConvertableViewModel<CytaNex.IF.LogMessageLink.LogMessageRange>
     {
-        #region Constructer
+        #region Constructor
 
         public LogMessageRangeVM(CytaNex.IF.LogMessageLink.LogMessageRange pModel)
         {
