@@ -83,7 +83,7 @@ namespace TSE_GUICommon.IF.LogMessageLink
         }
 
         // LogMessage mit höchstem Zähler wird bestimmt
-        public LogMessageLinkVM GetLogMessageWithHeighestSigCounter()
+        public LogMessageLinkVM GetLogMessageWithHighestSigCounter()
         {
             LogMessageLinkVM max = null;
             if (Items != null)

@@ -119,7 +119,7 @@ namespace TSE_GUICommon.IF.LogMessageLink
 
             TSEError = Model.Error;
 
-            // The counter is held as a long, and GetLogMessageWithHeighestSigCounter compares this
+            // The counter is held as a long, and GetLogMessageWithHighestSigCounter compares this
             // copy rather than the model.
             LogMessageCounter = Model.SignatureCounter;
 
