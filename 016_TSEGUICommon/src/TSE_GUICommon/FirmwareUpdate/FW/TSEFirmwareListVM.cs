@@ -61,10 +61,10 @@ namespace TSE_GUICommon.FirmwareUpdate.FW
           }
         }
       }
-      this.MarkHeighestVersion();
+      this.MarkHighestVersion();
     }
 
-    private void MarkHeighestVersion()
+    private void MarkHighestVersion()
     {
     }
 
