@@ -605,7 +605,7 @@ namespace MD_TSE_GUI.VM.Host.PersistentJournal
                 ReceiptList = new ReceiptListVM();
             }
 
-            return ReceiptList.GetHeighestReceiptID() + 1;
+            return ReceiptList.GetHighestReceiptID() + 1;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes
     public class ReceiptListVM : TSE_GUICommon.General.List.ListVM<AReceiptVM>
     {
         /// <summary>
-        /// The first match is returned. Unlike GetHeighestReceiptID, this assumes no item or head
+        /// The first match is returned. Unlike GetHighestReceiptID, this assumes no item or head
         /// is null.
         /// </summary>
         public AReceiptVM GetByReceiptID(long internalID)
@@ -33,7 +33,7 @@ namespace MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes
         /// <summary>
         /// Items or heads that are null are skipped. Returns 0 when no receipt has a positive ID.
         /// </summary>
-        public long GetHeighestReceiptID()
+        public long GetHighestReceiptID()
         {
             long heighestReceiptID = 0;
 
