@@ -35,20 +35,20 @@ namespace MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes
         /// </summary>
         public long GetHighestReceiptID()
         {
-            long heighestReceiptID = 0;
+            long highestReceiptID = 0;
 
             foreach(var item in Items)
             {
                 if(item != null && item.Head != null)
                 {
-                    if(item.Head.ReceiptID > heighestReceiptID)
+                    if(item.Head.ReceiptID > highestReceiptID)
                     {
-                        heighestReceiptID = item.Head.ReceiptID;
+                        highestReceiptID = item.Head.ReceiptID;
                     }
                 }
             }
             
-            return heighestReceiptID;
+            return highestReceiptID;
         }
     }
 }
