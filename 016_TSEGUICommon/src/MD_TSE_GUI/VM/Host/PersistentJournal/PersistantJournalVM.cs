@@ -267,13 +267,13 @@ namespace MD_TSE_GUI.VM.Host.PersistentJournal
         /// Copies each payment line one to one. Amounts are passed on unchanged and are not summed
         /// or checked.
         /// </summary>
-        private static PaymentAmounts Payment2PaymentAmounts(PaymentElementListVM pAymentElementList)
+        private static PaymentAmounts Payment2PaymentAmounts(PaymentElementListVM pPaymentElementList)
         {
             PaymentAmounts paymentAmounts = new PaymentAmounts();
 
-            if (pAymentElementList != null && pAymentElementList.Items != null)
+            if (pPaymentElementList != null && pPaymentElementList.Items != null)
             {
-                foreach (var com in pAymentElementList.Items)
+                foreach (var com in pPaymentElementList.Items)
                 {
                     PaymentAmount pAmount = new PaymentAmount()
                     {
