@@ -34,9 +34,9 @@ namespace TSE_GUICommon.General
         #region ICommand Members
 
         [System.Diagnostics.DebuggerStepThrough]
-        public Boolean CanExecute(Object pArameter)
+        public Boolean CanExecute(Object pParameter)
         {
-            return mCanExecute == null ? true : mCanExecute(pArameter);
+            return mCanExecute == null ? true : mCanExecute(pParameter);
         }
 
         /// <summary>
@@ -52,9 +52,9 @@ namespace TSE_GUICommon.General
         /// <summary>
         /// Runs the action without checking CanExecute first.
         /// </summary>
-        public void Execute(Object pArameter)
+        public void Execute(Object pParameter)
         {
-            mExecute(pArameter);
+            mExecute(pParameter);
         }
         #endregion // ICommand Members 
     }
