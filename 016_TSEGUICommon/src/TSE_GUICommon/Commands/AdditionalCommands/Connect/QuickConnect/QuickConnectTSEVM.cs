@@ -78,7 +78,7 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.Connect.QuickConnect
         private ConnectCommandResultVM mConnectionResult;
         private BackgroundWorker mConnectionWorker;
         private string mConnectAttemptMessage;
-        private Visibility mLoginAttempptVisiblity;
+        private Visibility mLoginAttemptVisibility;
         private SolidColorBrush mMessageColor;
         private Visibility mHeaderVisibility;
 
@@ -99,7 +99,7 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.Connect.QuickConnect
         {
             MessageColor = new SolidColorBrush(Colors.Black);
             HeaderVisibility = Visibility.Visible;
-            LoginAttempptVisiblity = Visibility.Collapsed;
+            LoginAttemptVisibility = Visibility.Collapsed;
             // Without a parameter view model no view can be shown, so the method stops after the
             // reset.
             if (ConnectionParameter != null)
@@ -142,7 +142,7 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.Connect.QuickConnect
                 case ViewType.LoginAttempt:
 
                     Message = msgConnectionAttempt;
-                    LoginAttempptVisiblity = Visibility.Visible;
+                    LoginAttemptVisibility = Visibility.Visible;
                     break;
 
                 case ViewType.AuthenticationException:
@@ -257,13 +257,13 @@ namespace TSE_GUICommon.Commands.AdditionalCommands.Connect.QuickConnect
 
         #region Login workflow
 
-        public Visibility LoginAttempptVisiblity
+        public Visibility LoginAttemptVisibility
         {
-            get { return mLoginAttempptVisiblity; }
+            get { return mLoginAttemptVisibility; }
             set
             {
-                mLoginAttempptVisiblity = value;
-                ThrowPropertyChangedEvent("LoginAttempptVisiblity");
+                mLoginAttemptVisibility = value;
+                ThrowPropertyChangedEvent("LoginAttemptVisibility");
             }
         }
 
