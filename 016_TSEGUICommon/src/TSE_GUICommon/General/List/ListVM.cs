@@ -449,7 +449,7 @@ namespace TSE_GUICommon.General.List {
 		private void ItemsChangedHandler(object pSender, NotifyCollectionChangedEventArgs pE) {
 			OnItemCountChanged(this, new ItemCountChangedEventArgs());
 			SetListCaption();
-			SetNoItemsTextVisiblity(); 
+			SetNoItemsTextVisibility(); 
 			ItemCount = GetItemCount(); 
 		}
 
@@ -461,7 +461,7 @@ namespace TSE_GUICommon.General.List {
 		}
 
 
-		private void SetNoItemsTextVisiblity() {
+		private void SetNoItemsTextVisibility() {
 			if (Items != null && Items.Count > 0) {
 				NoItemsTextVisibility = Visibility.Collapsed;
 			} else {
