@@ -44,11 +44,11 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Service.ChangeTaxID
         /// </summary>
         private void ChangeTaxIDCommandExecute(object obj)
         {
-            PersistantJournalVM journal = GetPersistantJournal();
+            PersistantJournalVM journal = GetPersistentJournal();
             journal.CreateTaxIDChangedReceipt(NewTaxID);
         }
 
-        private PersistantJournalVM GetPersistantJournal()
+        private PersistantJournalVM GetPersistentJournal()
         {
             return Owner.Owner.Journal;
         }
