@@ -22,7 +22,7 @@ namespace MD_TSE_GUI.VM.Host {
         private RelayCommand mPowerDownCommand;
         private RelayCommand mCrashCommand;
         private InitializationFunctionVM mInitializationFunction;
-        private PersistantJournalVM mJournal;
+        private PersistentJournalVM mJournal;
         private RelayCommand mFactoryDefaultCommand;
         private RegistrationModeVM mRegistrationMode;
         private ServiceModeVM mServiceMode;
@@ -66,10 +66,10 @@ namespace MD_TSE_GUI.VM.Host {
         /// <summary>
         /// Actual tse-journal (persistent journal)
         /// </summary>
-        public PersistantJournalVM Journal {
+        public PersistentJournalVM Journal {
             get {
                 if (mJournal == null) {
-                    mJournal = new PersistantJournalVM(this);
+                    mJournal = new PersistentJournalVM(this);
                 }
                 return mJournal;
             }

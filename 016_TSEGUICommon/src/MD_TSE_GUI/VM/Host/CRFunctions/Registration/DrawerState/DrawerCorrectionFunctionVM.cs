@@ -87,7 +87,7 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Registration.DrawerState
 
         public void DoCorrection()
         {
-            PersistantJournalVM lCashregisterJournal = GetCashregisterJournal();
+            PersistentJournalVM lCashregisterJournal = GetCashregisterJournal();
 
             // The receipt type is "Invoice" and training is always false here, whatever
             // registration mode is active.
@@ -176,7 +176,7 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Registration.DrawerState
             }
         }
 
-        private PersistantJournalVM GetCashregisterJournal()
+        private PersistentJournalVM GetCashregisterJournal()
         {
             return Owner.Owner.Owner.Journal;
         }

@@ -77,7 +77,7 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Registration.DrawerState
             // is a general pay-in or payout.
             string lGeneralType = pFunctionType == "Transfer" ? "cash-transfer in" : "general pay-in";
             string lGeneralPayOutType = pFunctionType == "Transfer" ? "cash-transfer out" : "general payout";
-            PersistantJournalVM lCashregisterJournal = GetCashregisterJournal();
+            PersistentJournalVM lCashregisterJournal = GetCashregisterJournal();
 
             // Silently does nothing when the owner chain is incomplete.
             if (lCashregisterJournal == null)
@@ -146,7 +146,7 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Registration.DrawerState
             return Amount != 0;
         }
 
-        private PersistantJournalVM GetCashregisterJournal()
+        private PersistentJournalVM GetCashregisterJournal()
         {
             DirectDrawerStateChangesVM lOwner = Owner;
             if (lOwner == null)

@@ -44,11 +44,11 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Service.ChangeTaxID
         /// </summary>
         private void ChangeTaxIDCommandExecute(object obj)
         {
-            PersistantJournalVM journal = GetPersistentJournal();
+            PersistentJournalVM journal = GetPersistentJournal();
             journal.CreateTaxIDChangedReceipt(NewTaxID);
         }
 
-        private PersistantJournalVM GetPersistentJournal()
+        private PersistentJournalVM GetPersistentJournal()
         {
             return Owner.Owner.Journal;
         }

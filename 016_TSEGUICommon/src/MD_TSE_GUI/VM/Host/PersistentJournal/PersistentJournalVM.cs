@@ -38,7 +38,7 @@ namespace MD_TSE_GUI.VM.Host.PersistentJournal
     /// opened on the fiscal module when added and finished when their ReceiptFinished event fires.
     /// Other receipt types are only listed.
     /// </summary>
-    public class PersistantJournalVM : ABaseVM
+    public class PersistentJournalVM : ABaseVM
     {
         private ReceiptListVM mReceiptList;
         private CashregisterTSEWrapperVM mCashregisterTSEWrapper;
@@ -73,7 +73,7 @@ namespace MD_TSE_GUI.VM.Host.PersistentJournal
 
         public HostVM Owner { get; set; }
 
-        public PersistantJournalVM(HostVM pOwner)
+        public PersistentJournalVM(HostVM pOwner)
 		{
             Owner = pOwner;
             CashregisterTSEWrapper = new CashregisterTSEWrapperVM(Owner);
