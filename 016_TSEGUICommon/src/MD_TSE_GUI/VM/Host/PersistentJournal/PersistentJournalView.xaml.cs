@@ -2,12 +2,12 @@ using System.Windows.Controls;
 
 namespace MD_TSE_GUI.VM.Host.PersistentJournal
 {
-    public partial class PersistantJournalView : UserControl
+    public partial class PersistentJournalView : UserControl
     {
         /// <summary>
         /// Code-behind only loads the markup; the view has no logic of its own.
         /// </summary>
-        public PersistantJournalView()
+        public PersistentJournalView()
         {
             InitializeComponent();
         }
