@@ -53,9 +53,9 @@ namespace MiriRex.Helper {
         /// Verschiebt Komma nach Links - Entspricht DevideByXNullen
         /// z.B. 10000 -> 100.0
         /// </summary>
-        public static double ShiftDecimalPointLeft(double pAsDouble,int pPricision) {
+        public static double ShiftDecimalPointLeft(double pAsDouble,int pPrecision) {
             // Precision 2 gives factor 100, so 10000 becomes 100.0.
-            int lFactor = GetFactorFromPrecision(pPricision);
+            int lFactor = GetFactorFromPrecision(pPrecision);
             return (pAsDouble)/lFactor;
         }
 
@@ -63,8 +63,8 @@ namespace MiriRex.Helper {
         /// Verschiebt Komma nach Rechts - entspricht MultiplyWithXNullen
         /// 100.0 -> 10000
         /// </summary>
-        public static int ShiftDecimalPointRight(double pAsDouble,int pPricision) {
-            int lFactor = GetFactorFromPrecision(pPricision);
+        public static int ShiftDecimalPointRight(double pAsDouble,int pPrecision) {
+            int lFactor = GetFactorFromPrecision(pPrecision);
             return ConvertHelper.DoubleToInteger(pAsDouble*lFactor);
         }
 
@@ -72,10 +72,10 @@ namespace MiriRex.Helper {
         /// Gibt Potenz des angefragten Precisionwertes zurück
         /// ob Precision + oder - wird nicht geprüft
         /// </summary>
-        private static int GetFactorFromPrecision(int pPricision) {
+        private static int GetFactorFromPrecision(int pPrecision) {
             // A negative precision gives a fraction below 1 that casts to 0, which makes the
             // division by lFactor yield infinity or NaN.
-            return (int)Math.Pow(10,pPricision);
+            return (int)Math.Pow(10,pPrecision);
         }
 
         /// <summary>
