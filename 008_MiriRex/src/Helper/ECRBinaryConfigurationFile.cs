@@ -37,7 +37,7 @@ namespace MiriRex.Helper
         public void SetInterpretationResult(bool pSuccess)
         {
             // FileInterpreted becomes true whether interpretation succeeded or failed.
-            Validation.InterpetationSuccess = pSuccess;
+            Validation.InterpretationSuccess = pSuccess;
             Validation.FileInterpreted = true;
         }
 

@@ -29,7 +29,7 @@ namespace MiriRex.Helper {
         public int SizeDifferenceToTargetSize { get; set; }
 
         public bool FileInterpreted { get; set; }
-        public bool InterpetationSuccess { get; set; }
+        public bool InterpretationSuccess { get; set; }
 
         public bool FileExistChecked { get; set; }
         public bool FileExistCheckedSuccess { get; set; }
@@ -40,7 +40,7 @@ namespace MiriRex.Helper {
         /// </summary>
         public bool AllSuccess {
             get {
-                if (FileInterpreted && InterpetationSuccess == false)
+                if (FileInterpreted && InterpretationSuccess == false)
                     return false;
                 if (SizeValidated && SizeMatch == false)
                     return false;
@@ -71,7 +71,7 @@ namespace MiriRex.Helper {
         }
 
         public void SetInterpetationResult(bool pSuccess) {
-            InterpetationSuccess = pSuccess;
+            InterpretationSuccess = pSuccess;
             FileInterpreted = true;
         }
 
