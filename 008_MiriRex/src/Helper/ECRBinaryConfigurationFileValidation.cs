@@ -70,7 +70,7 @@ namespace MiriRex.Helper {
             TestSize(pElementCount, pFile);
         }
 
-        public void SetInterpetationResult(bool pSuccess) {
+        public void SetInterpretationResult(bool pSuccess) {
             InterpretationSuccess = pSuccess;
             FileInterpreted = true;
         }
