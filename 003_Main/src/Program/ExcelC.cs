@@ -136,12 +136,12 @@ namespace Main.Program
             // Printer must contain at least one comma, because element 1 is read. For "X,1ST" the
             // second part is "1ST". A value without a comma throws IndexOutOfRangeException, which
             // LoadTable catches.
-            string[] splitedPrinter = SelectedEcr.Printer.Split(',');
+            string[] splitPrinter = SelectedEcr.Printer.Split(',');
 
             // With a "1ST" second printer, columns 38 and 39 are hidden. savePluWorker_DoWork
             // reads the AUTO_TARE and MIX_AND_MATCH cells only for "2ST", so the visible layout
             // and the save order must agree on this.
-            if (splitedPrinter[1] == "1ST")
+            if (splitPrinter[1] == "1ST")
             {
                 View.dgvTable.Columns[38].Visible = false;
                 View.dgvTable.Columns[39].Visible = false;
@@ -505,9 +505,9 @@ namespace Main.Program
 
             uint priceLevel = memoryAlloc.PriceLevel == 0 ? 1 : memoryAlloc.PriceLevel;
 
-            string[] splitedPrinter = SelectedEcr.Printer.Split(',');
+            string[] splitPrinter = SelectedEcr.Printer.Split(',');
 
-            string secondPrintType = splitedPrinter[1];
+            string secondPrintType = splitPrinter[1];
 
             for (int i = 0; i < View.dgvTable.RowCount; i++)
             {
