@@ -120,11 +120,11 @@ namespace DALNETEC_Core.Service.Dataloader
                    throw new NotImplementedException("only removeableStorage implemented yet");
                 }
 
-                var removeable = storage as GenericLocalStorage;
+                var removable = storage as GenericLocalStorage;
 
-                if (string.IsNullOrEmpty(removeable.Path)) { throw new ArgumentException(); }
+                if (string.IsNullOrEmpty(removable.Path)) { throw new ArgumentException(); }
 
-                var res = LoadFromDirectory(removeable.Path);
+                var res = LoadFromDirectory(removable.Path);
 
                 // A medium with no usable journals is skipped without touching the working folder.
                 if (res == null || res.Count <= 0)
