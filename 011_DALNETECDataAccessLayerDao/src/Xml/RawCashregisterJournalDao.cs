@@ -427,11 +427,11 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
 		}
 
         /// <summary>
-        /// checks whether the applyed directory is a removeable drive or not
+        /// checks whether the applyed directory is a removable drive or not
         /// </summary>
         /// <param name="pSourceRoot"></param>
         /// <returns></returns>
-        private static bool IsRemoveableDrive(DirectoryInfo pSourceRoot)
+        private static bool IsRemovableDrive(DirectoryInfo pSourceRoot)
         {
 	        if (pSourceRoot == null)
 	        {
