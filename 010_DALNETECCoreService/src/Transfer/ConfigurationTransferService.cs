@@ -188,7 +188,7 @@ namespace DALNETEC_Core.Service.Transfer
                 ComDriverFactory.Instance.SetComport(devCfg.SerialPort);
             }
             List<FileInfo> files = ComDriverFactory.Instance.DownloadAllFiles();
-            DALNETEC_ECRWrapper.Driver.Inferface.IECRWrapper drvInterface = DriverFactory.Instance.GetDriver(pPara.Cashregister);
+            DALNETEC_ECRWrapper.Driver.Interface.IECRWrapper drvInterface = DriverFactory.Instance.GetDriver(pPara.Cashregister);
             var file = files.FirstOrDefault();
             drvInterface.SetWorkingDirectory(file.DirectoryName, false);
             var config = drvInterface.Read(pPara.Cashregister);

@@ -25,7 +25,7 @@ namespace DALNETEC_ECRWrapper.Driver.Abstract
     /// supported models and firmware; this class owns the working folders, the list of binary files
     /// (one per file type) and the overall read, write and check flow.
     /// </summary>
-    public abstract class AECRWrapper : Inferface.IECRWrapper
+    public abstract class AECRWrapper : Interface.IECRWrapper
     {
         public abstract CashregisterDepartmerntConfiguration ReadDepartmentConfig(CashRegister pRegister, TaxrateList pTaxes);
         public abstract CashregisterPluConfiguration ReadPluConfig(CashRegister pRegister);

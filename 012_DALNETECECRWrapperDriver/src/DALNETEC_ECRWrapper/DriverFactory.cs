@@ -6,7 +6,7 @@ using MiriRex.DTO.Configuration.Metadata;
 using MiriRex.DTO.SoftwareConfiguration;
 using MiriRex.Helper;
 using DALNETEC_ECRWrapper.Driver;
-using DALNETEC_ECRWrapper.Driver.Inferface;
+using DALNETEC_ECRWrapper.Driver.Interface;
 using System;
 using System.Collections.Generic;
 

@@ -5,7 +5,7 @@ using MiriRex.DTO.Configuration.Metadata;
 using MiriRex.DTO.SoftwareConfiguration;
 using MiriRex.Helper;
 
-namespace DALNETEC_ECRWrapper.Driver.Inferface
+namespace DALNETEC_ECRWrapper.Driver.Interface
 {
     /// <summary>
     /// Operations shared by all register drivers. SetWorkingDirectory must be called before Read,
