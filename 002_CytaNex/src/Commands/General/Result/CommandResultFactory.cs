@@ -18,7 +18,7 @@ using CytaNex.Commands.BaseCommands.LoginLogOut.Logout;
 using CytaNex.Commands.BaseCommands.LoginLogOut.UnblockUser;
 using CytaNex.Commands.BaseCommands.Service.ExportSerials;
 using CytaNex.Commands.BaseCommands.Service.NumberClients;
-using CytaNex.Commands.BaseCommands.Service.NumberTransactiokns;
+using CytaNex.Commands.BaseCommands.Service.NumberTransactions;
 using CytaNex.Commands.BaseCommands.SetTime;
 using CytaNex.Commands.BaseCommands.Transaction.Finish;
 using CytaNex.Commands.BaseCommands.Transaction.Start;

@@ -1,4 +1,4 @@
-using CytaNex.Commands.BaseCommands.Service.NumberTransactiokns;
+using CytaNex.Commands.BaseCommands.Service.NumberTransactions;
 using TSE_GUICommon.Commands.General;
 using TSE_GUICommon.General;
 

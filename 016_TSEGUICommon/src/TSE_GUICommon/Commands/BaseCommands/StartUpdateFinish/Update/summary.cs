@@ -367,12 +367,12 @@ namespace TSE_GUICommon.Commands.BaseCommands.Service.GetMaxNumberTransactions {
     /// Only forwards the command to the base class and keeps no Model of its own.
     /// </summary>
     public class GetMaxNumberTransactionsCommandVM : TSE_GUICommon.Commands.General.ACommandVM {
-        public GetMaxNumberTransactionsCommandVM(CytaNex.Commands.BaseCommands.Service.NumberTransactiokns.GetMaxNumberTransactionsCommand pCommandVM) : base(pCommandVM) { }
+        public GetMaxNumberTransactionsCommandVM(CytaNex.Commands.BaseCommands.Service.NumberTransactions.GetMaxNumberTransactionsCommand pCommandVM) : base(pCommandVM) { }
     }
     
     public class GetMaxNumberTransactionsResultVM : TSE_GUICommon.Commands.General.Response.AResultVM {
         public long MaxNumberTransactions { get; set; }
-        public GetMaxNumberTransactionsResultVM(CytaNex.Commands.BaseCommands.Service.NumberTransactiokns.MaxNumberTransactionResult pModel) : base(pModel) {
+        public GetMaxNumberTransactionsResultVM(CytaNex.Commands.BaseCommands.Service.NumberTransactions.MaxNumberTransactionResult pModel) : base(pModel) {
             // The result must not be null here, because the value is read without a check.
             MaxNumberTransactions = pModel.MaxNumberTransactions;
         }

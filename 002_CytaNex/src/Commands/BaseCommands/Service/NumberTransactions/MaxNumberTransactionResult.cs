@@ -1,6 +1,6 @@
 using CytaNex.Commands.General.Result;
 
-namespace CytaNex.Commands.BaseCommands.Service.NumberTransactiokns
+namespace CytaNex.Commands.BaseCommands.Service.NumberTransactions
 {
     /// <summary>
     /// Upper limit of open transactions reported by the TSE.

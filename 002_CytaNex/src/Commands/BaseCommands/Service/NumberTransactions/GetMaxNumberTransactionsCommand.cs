@@ -1,6 +1,6 @@
 using CytaNex.Commands.General;
 
-namespace CytaNex.Commands.BaseCommands.Service.NumberTransactiokns
+namespace CytaNex.Commands.BaseCommands.Service.NumberTransactions
 {
     /// <summary>
     /// Queries how many transactions can be open at once. The answer is a

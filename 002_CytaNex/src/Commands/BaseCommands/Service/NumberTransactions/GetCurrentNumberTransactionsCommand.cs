@@ -1,6 +1,6 @@
 using CytaNex.Commands.General;
 
-namespace CytaNex.Commands.BaseCommands.Service.NumberTransactiokns
+namespace CytaNex.Commands.BaseCommands.Service.NumberTransactions
 {
     /// <summary>
     /// Queries the number of currently open transactions. The answer is a
