@@ -17,7 +17,7 @@ namespace DALNETEC_CommandLine.Para
         public IntegrationParameter.IntegrationParameter IntegrationParameter { get; set; }
 
         /// <summary>
-        /// This directory is used by every proccess-step for storaging temporary data
+        /// This directory is used by every process-step for storaging temporary data
         /// If this directory is not specified, the default windows users temp directory wiil be used.
         /// </summary>
         public DirectoryInfo WorkingDirectory { get; set; }
