@@ -43,7 +43,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
 
             // This step throws when either table is missing, so it is the only step that aborts
             // the whole validation instead of skipping quietly.
-            DoProgessionTest();
+            DoProgressionTest();
             ReportMainProgress();
 
             RecalculateSums();
@@ -243,7 +243,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
             }
         }
 
-        private void DoProgessionTest()
+        private void DoProgressionTest()
         {
             if (CashflowTable == null)
             {
