@@ -156,12 +156,12 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
             List<AMeasure> localresult = new List<AMeasure>();
             // The measure starts with a count of 1 and the position amount; scope is the key used
             // when grouping discounts.
-            ChargeDiscountMeasure chargeDiscuntMeasure = new ChargeDiscountMeasure(1, pChargeDiscountPosition.Amount);
-            chargeDiscuntMeasure.Scope = pChargeDiscountPosition.Scope;
-            chargeDiscuntMeasure.ValueType = pChargeDiscountPosition.ChargeDiscountValueType;
-            chargeDiscuntMeasure.ChargeDiscountValue = pChargeDiscountPosition.ChargeDiscountValue;
+            ChargeDiscountMeasure chargeDiscountMeasure = new ChargeDiscountMeasure(1, pChargeDiscountPosition.Amount);
+            chargeDiscountMeasure.Scope = pChargeDiscountPosition.Scope;
+            chargeDiscountMeasure.ValueType = pChargeDiscountPosition.ChargeDiscountValueType;
+            chargeDiscountMeasure.ChargeDiscountValue = pChargeDiscountPosition.ChargeDiscountValue;
 
-            localresult.Add(chargeDiscuntMeasure);
+            localresult.Add(chargeDiscountMeasure);
             return localresult;
         }
 
@@ -207,7 +207,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
             return localresult;
         }
 
-        private static List<AMeasure> GetChargeDiscuntMeasures(AReceipt pReceipt)
+        private static List<AMeasure> GetChargeDiscountMeasures(AReceipt pReceipt)
         {
             List<AMeasure> localresult = new List<AMeasure>();
             if (pReceipt is RegistrationReceiptWithPositions)
@@ -589,7 +589,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                 MeasureList paymentMeasures = GetPaymentTypeMeasures(payableReceipt);
 
                 MeasureList drawerStateMeasures = GetDrawerStateMeasures(payableReceipt);
-                List<AMeasure> chargeDiscountMeasures = GetChargeDiscuntMeasures(payableReceipt);
+                List<AMeasure> chargeDiscountMeasures = GetChargeDiscountMeasures(payableReceipt);
                 List<AMeasure> cancelMeasures = GetCancelMeasures(payableReceipt);
                 result.AddRange(cancelMeasures);
                 IEnumerable<AMeasure> returnMeasures = GetReturnMeasures(payableReceipt);
