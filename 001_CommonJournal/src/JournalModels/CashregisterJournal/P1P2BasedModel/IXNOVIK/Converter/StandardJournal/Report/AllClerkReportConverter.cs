@@ -122,7 +122,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
 			if (pRecord.Classification == null)
 				return null;
 
-			var classifcation = pRecord.Classification.ContentType;
+			var classification = pRecord.Classification.ContentType;
 
 			var content1Str = pRecord.Content.GetContentAsString(0);
 			var content2Dec = pRecord.Content.GetContentAsDecimal(1);
@@ -142,16 +142,16 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
 
 			// Cash sales and total turnover pass their two numbers to the factory in the reverse
 			// order from all other types.
-			switch (classifcation) {
+			switch (classification) {
 				case Enum.P2ContentType.CashSalesMeasure:
 				case Enum.P2ContentType.TotalTurnoverMeasure:
-					return IXNOVIKMeasureFactory.CreateMeasureByType(classifcation, content3Dec, content2Dec, content1Str);
+					return IXNOVIKMeasureFactory.CreateMeasureByType(classification, content3Dec, content2Dec, content1Str);
 				case Enum.P2ContentType.Unknown:
 					// Unknown types are resolved from the text label, and only the first number is
 					// passed on.
 					return IXNOVIKMeasureFactory.CreateMeasureByString(content1Str, content2Dec, 0);
 				default:
-					return IXNOVIKMeasureFactory.CreateMeasureByType(classifcation, content2Dec, content3Dec, content1Str);
+					return IXNOVIKMeasureFactory.CreateMeasureByType(classification, content2Dec, content3Dec, content1Str);
 			}
 		}
 
