@@ -50,28 +50,28 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                             if (record.Classification != null)
                             {
                                 var details = new ValidationDetails();
-                                int exepectedLength;
+                                int expectedLength;
 
                                 if (record.Classification.ContentType == P2ContentType.Header)
                                 {
-                                    exepectedLength = 6;
+                                    expectedLength = 6;
                                 }
                                 else if (record.Classification.ContentType == P2ContentType.TaxRate)
                                 {
-                                    exepectedLength = 5;
+                                    expectedLength = 5;
 
                                     if (tse)
                                     {
-                                        exepectedLength = 6;
+                                        expectedLength = 6;
                                     }
                                 }
                                 else if (record.Classification.ContentType == P2ContentType.Plu)
                                 {
-                                    exepectedLength = 6;
+                                    expectedLength = 6;
 
                                     if (tse)
                                     {
-                                        exepectedLength = 9;
+                                        expectedLength = 9;
                                     }
                                 }
                                 else
@@ -84,7 +84,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
 
 
                                 // Replaces the empty details created above.
-                                details = CheckContentLength(exepectedLength, record);
+                                details = CheckContentLength(expectedLength, record);
 
                                 if (details != null && details.HasValueMissmatch())
                                 {
