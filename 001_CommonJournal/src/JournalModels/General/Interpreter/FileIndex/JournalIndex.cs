@@ -415,13 +415,13 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
 
             // Start/end-of-file tests below run on this filtered copy, so neighbours are judged
             // only among entries of the same file.
-            var filterdOnFile = FilterByFile(pFileInfo);
+            var filteredOnFile = FilterByFile(pFileInfo);
 
             var ranges = new IndexRanges();
             IndexRange curEntry = null;
             var hasValidEntry = false;
             var startIndexSet = false;
-            foreach (var entry in filterdOnFile)
+            foreach (var entry in filteredOnFile)
             {
                 if (entry.ContainsDateRange(pParaDateFilter))
                 {
@@ -431,7 +431,7 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
                         startIndexSet = false;
                     }
 
-                    if (filterdOnFile.IsEndOfFile(entry))
+                    if (filteredOnFile.IsEndOfFile(entry))
                     {
                         var index = GetMaxIndex(pFileInfo, pUseFileAsMax);
                         curEntry.EndIndex = index;
@@ -447,7 +447,7 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
                             }
                         }
                     }
-                    else if (filterdOnFile.IsStartOfFile(entry))
+                    else if (filteredOnFile.IsStartOfFile(entry))
                     {
                         curEntry.StartIndex = 0;
                         startIndexSet = true;
