@@ -21,9 +21,9 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             // Model and Model.Tables are dereferenced here without a null check, unlike the other
             // sum tests.
             StammAbschlussTable lStammAbschlussTable = Model.Tables.GetByTableType(typeof(StammAbschlussTable)) as StammAbschlussTable;
-            Tables.BonKopf_Zahlarten.BonKopf_ZahlartenTable lReciptPaymentTable = Model.Tables.GetByTableType(typeof(Tables.BonKopf_Zahlarten.BonKopf_ZahlartenTable)) as Tables.BonKopf_Zahlarten.BonKopf_ZahlartenTable;
+            Tables.BonKopf_Zahlarten.BonKopf_ZahlartenTable lReceiptPaymentTable = Model.Tables.GetByTableType(typeof(Tables.BonKopf_Zahlarten.BonKopf_ZahlartenTable)) as Tables.BonKopf_Zahlarten.BonKopf_ZahlartenTable;
 
-            if(lReciptPaymentTable == null || lReciptPaymentTable.Rows == null)
+            if(lReceiptPaymentTable == null || lReceiptPaymentTable.Rows == null)
             {
                 return;
             }
@@ -52,7 +52,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                     }
                 }
                 //look up sum of the transactions..
-                decimal lSumOfTransaction = lReciptPaymentTable.SumUpByCashpointClosingAndPaymentTypeName(lStammAbschlussRow.Z_NR, lStammAbschlussRow.Z_ERSTELLUNG, lStammAbschlussRow.Z_KASSE_ID, null, null );
+                decimal lSumOfTransaction = lReceiptPaymentTable.SumUpByCashpointClosingAndPaymentTypeName(lStammAbschlussRow.Z_NR, lStammAbschlussRow.Z_ERSTELLUNG, lStammAbschlussRow.Z_KASSE_ID, null, null );
 
 
                 var originInfo = new Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.DataOriginInfo(this)

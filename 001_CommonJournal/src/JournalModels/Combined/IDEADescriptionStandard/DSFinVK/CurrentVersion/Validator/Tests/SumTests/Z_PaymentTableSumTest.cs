@@ -25,9 +25,9 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                 return;
             }
             Z_ZahlartTable lZParymentTable = Model.Tables.GetByTableType(typeof(Z_ZahlartTable)) as Z_ZahlartTable;
-            BonKopf_ZahlartenTable lReciptPaymentTable = Model.Tables.GetByTableType(typeof(BonKopf_ZahlartenTable)) as BonKopf_ZahlartenTable;
+            BonKopf_ZahlartenTable lReceiptPaymentTable = Model.Tables.GetByTableType(typeof(BonKopf_ZahlartenTable)) as BonKopf_ZahlartenTable;
 
-            if(lReciptPaymentTable == null || lReciptPaymentTable.Rows == null)
+            if(lReceiptPaymentTable == null || lReceiptPaymentTable.Rows == null)
             {
                 return;
             }
@@ -60,7 +60,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                 }
                 //look up sum of the transactions.. 
 
-                decimal lSumOfTransaction = lReciptPaymentTable.SumUpByCashpointClosingAndPaymentTypeName(lZParymentRow.Z_NR, lZParymentRow.Z_ERSTELLUNG, lZParymentRow.Z_KASSE_ID, lZParymentRow.ZAHLART_TYP, lZParymentRow.ZAHLART_NAME);
+                decimal lSumOfTransaction = lReceiptPaymentTable.SumUpByCashpointClosingAndPaymentTypeName(lZParymentRow.Z_NR, lZParymentRow.Z_ERSTELLUNG, lZParymentRow.Z_KASSE_ID, lZParymentRow.ZAHLART_TYP, lZParymentRow.ZAHLART_NAME);
 
 
                 // The reported row number is one-based, so the first data row is reported as row 1
