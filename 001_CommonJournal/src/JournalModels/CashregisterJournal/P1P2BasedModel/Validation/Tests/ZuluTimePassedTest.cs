@@ -98,7 +98,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                         // apply hourly offset to daily offset
                         var receiptDateWithOffsetApplied = ApplyHourlyOffsetToDate(receiptDate, timeOffset.Hours * -1);
                        
-                        var mssmatchValues = new ValidationDetails
+                        var mismatchValues = new ValidationDetails
                         {
                             Missmatch = new StringMissmatch(receiptDateWithOffsetApplied.ToString(), receiptStartZuluTime.ToString())
                         };
@@ -113,7 +113,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                             {
                                 AddValidationWarning(
                                     "Maybe the zulu time is not transmitted to TSE (special case for ram clear -> warning)",
-                                    mssmatchValues, dataOrigin);
+                                    mismatchValues, dataOrigin);
                             }
                             else
                             {
@@ -134,12 +134,12 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                                 {
                                     AddValidationWarning(
                                         "Zulu time is set, but the offset is set wrong (e. g. receipt was in wintertime, but summertime was set)",
-                                       mssmatchValues, dataOrigin);
+                                       mismatchValues, dataOrigin);
                                 }
                                 else
                                 {
                                     AddValidationError("Maybe the zulu time is not transmitted to TSE",
-                                        mssmatchValues, dataOrigin);
+                                        mismatchValues, dataOrigin);
                                 }
                             }
                         }
