@@ -123,9 +123,9 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel
                         {
                             string tseSerial = currentRecord.Content.GetContentAsString(0);
 
-                            long rceiptNumber = currentRecord.Content.GetContentAsLong(1);
+                            long receiptNumber = currentRecord.Content.GetContentAsLong(1);
 
-                            LogMessageLink newLink = new LogMessageLink {TSESerial = new ByteList(tseSerial), SignatureCounter = rceiptNumber};
+                            LogMessageLink newLink = new LogMessageLink {TSESerial = new ByteList(tseSerial), SignatureCounter = receiptNumber};
 
                             returnValue.Add(newLink);
                         }
