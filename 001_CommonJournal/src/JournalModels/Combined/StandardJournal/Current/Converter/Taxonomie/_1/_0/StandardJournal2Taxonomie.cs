@@ -85,17 +85,17 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
             {
                 return null;
             }
-            Current.StandardJournal sTandardJournal = pParameter.SourceModel as Current.StandardJournal;
-            if (sTandardJournal == null)
+            Current.StandardJournal standardJournal = pParameter.SourceModel as Current.StandardJournal;
+            if (standardJournal == null)
             {
                 throw new ArgumentException("Source model cannot be null");
             }
             
             TaxpayerInfo taxpayer = null;
-            if(sTandardJournal.TaxpayerInfo != null)
+            if(standardJournal.TaxpayerInfo != null)
             {
                 
-                taxpayer = sTandardJournal.TaxpayerInfo;
+                taxpayer = standardJournal.TaxpayerInfo;
             }
 
             if (taxpayer == null)
@@ -106,12 +106,12 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
             }
             // The data producer must be a RegisterInfo because register and location data are
             // built from it.
-            RegisterInfo registerInfo = sTandardJournal.GetDataProducer() as RegisterInfo;
+            RegisterInfo registerInfo = standardJournal.GetDataProducer() as RegisterInfo;
             if (registerInfo == null)
             {
                 throw new ArgumentException("registerInfo is not set");
             }
-            var list = sTandardJournal.Receipts;
+            var list = standardJournal.Receipts;
 
             // list.Count is read here before the null check below, so a null receipt list fails on
             // this line instead.
@@ -130,7 +130,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
             {
                 ConversionTime = Duration,
                 ConvertedData = taxonomieJournal,
-                SourceModel = sTandardJournal
+                SourceModel = standardJournal
             };
             // Post-processing runs after the result object is created; the result holds the same
             // object reference, so the result sees the changes.
