@@ -92,7 +92,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
                 else if (pP1 == (byte)6)
                     return KeyMappingP2(pP2);
                 else if (pP1 == (byte)20)
-                    return MemmoryAllocationP2(pP2);
+                    return MemoryAllocationP2(pP2);
                 return ProgrammingP2(pP2);
             }
             if ((pP1 == 175))
@@ -270,7 +270,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.
         /// Every P2 gives the same content kind; the byte is accepted only to match the other table
         /// signatures.
         /// </summary>
-        private static P2ContentType MemmoryAllocationP2(byte pP2)
+        private static P2ContentType MemoryAllocationP2(byte pP2)
         {
             return P2ContentType.GeneralMemmoryAllocation;
         }
