@@ -60,7 +60,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
                             ByteList msgData = certifiedDataTransaction.ProcessData.PlainContent;
                             if (msgData.Count > 0)
                             {
-                                Common_Journal.General.Enumerals.Manufacturer manufactor = GetManufactorerByPrefix(msgData);
+                                Common_Journal.General.Enumerals.Manufacturer manufactor = GetManufacturerByPrefix(msgData);
 
                                 if (manufactor != Common_Journal.General.Enumerals.Manufacturer.Unknown)
                                 {
@@ -132,7 +132,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
                     {
                         // The key starts with the manufacturer name, so the manufacturer can be
                         // read back from the file name.
-                        Common_Journal.General.Enumerals.Manufacturer manufactor = GetManufactorerByPrefix(filename);
+                        Common_Journal.General.Enumerals.Manufacturer manufactor = GetManufacturerByPrefix(filename);
                         filename = GetFilenameBySerial(manufactor, filename);
                         if(manufactor == Common_Journal.General.Enumerals.Manufacturer.Sampos)
                         {
@@ -222,7 +222,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
         /// </summary>
         /// <param name="pSerial"></param>
         /// <returns></returns>
-        private static Common_Journal.General.Enumerals.Manufacturer GetManufactorerByPrefix(String pSerial)
+        private static Common_Journal.General.Enumerals.Manufacturer GetManufacturerByPrefix(String pSerial)
         {
             if (!String.IsNullOrEmpty(pSerial))
             {
@@ -246,7 +246,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
         /// The prefixes are searched anywhere in the data, not only at the start; IXNOVIK_ wins if
         /// both are there.
         /// </summary>
-        private static Common_Journal.General.Enumerals.Manufacturer GetManufactorerByPrefix(ByteList pBytes)
+        private static Common_Journal.General.Enumerals.Manufacturer GetManufacturerByPrefix(ByteList pBytes)
         {
             if (pBytes != null)
             {
@@ -361,7 +361,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
             return filename;
         }
 
-        private static Common_Journal.General.Enumerals.Manufacturer GetManufactorerBySerial(String pSerial)
+        private static Common_Journal.General.Enumerals.Manufacturer GetManufacturerBySerial(String pSerial)
         {
             if (pSerial.Contains("ECR120"))
             {
