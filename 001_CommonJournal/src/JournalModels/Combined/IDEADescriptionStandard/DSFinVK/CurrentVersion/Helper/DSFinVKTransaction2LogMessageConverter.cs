@@ -470,25 +470,25 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             }
         }
 
-        private static AoProcessDataType ProcessTypeString2ProcessType(string pProccessType)
+        private static AoProcessDataType ProcessTypeString2ProcessType(string pProcessType)
         {
             // Invoice.Transaction.ProccessData
-            if (pProccessType == "Kassenbeleg-V1")
+            if (pProcessType == "Kassenbeleg-V1")
             {
                 return AoProcessDataType.Kassenbeleg;
             }
-            else if (pProccessType == "Bestellung")
+            else if (pProcessType == "Bestellung")
             {
                 return AoProcessDataType.Bestellung;
             }
-            else if (pProccessType == "SonstigerVorgang")
+            else if (pProcessType == "SonstigerVorgang")
             {
                 return AoProcessDataType.SonstigerVorgang;
             }
 
             // Only these three exact, case-sensitive strings are accepted. Any other non-empty
             // value aborts the conversion.
-            throw new ArgumentOutOfRangeException(nameof(pProccessType), pProccessType, "Unknown process type");
+            throw new ArgumentOutOfRangeException(nameof(pProcessType), pProcessType, "Unknown process type");
         }
     }
 }
