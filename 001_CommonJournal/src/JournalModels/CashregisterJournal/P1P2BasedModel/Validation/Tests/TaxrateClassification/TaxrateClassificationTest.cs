@@ -27,11 +27,11 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
         /// </summary>
         public override void DoValidation()
         {
-            P1P2BasedModel pmodel = P1P2BasedModel;
-            if (pmodel == null) return;
-            if (pmodel.RecordList == null) return;
+            P1P2BasedModel model = P1P2BasedModel;
+            if (model == null) return;
+            if (model.RecordList == null) return;
 
-            P1P2BasedRecordList taxRateRecords = pmodel.RecordList.GetRecordsByContentType(P2ContentType.TaxRate);
+            P1P2BasedRecordList taxRateRecords = model.RecordList.GetRecordsByContentType(P2ContentType.TaxRate);
             if (taxRateRecords == null) return;
 
 
@@ -85,7 +85,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                 // The class name is always read from index 5, in every query mode.
                 var taxClass = taxRateRecord.Content.GetContentAsString(5);
 
-                var dataOrigin = GetDataOrigin(taxRateRecord, pmodel.RecordList);
+                var dataOrigin = GetDataOrigin(taxRateRecord, model.RecordList);
 
                 try
                 {
