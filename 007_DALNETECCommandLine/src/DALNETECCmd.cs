@@ -143,7 +143,7 @@ namespace DALNETEC_CommandLine
                     baseData.CreateIndex_Sync();
 
                     JournalIndex journalIndex = baseData.JournalIndex;
-                    DateTime highestDate = journalIndex.GetHeighestDate();
+                    DateTime highestDate = journalIndex.GetHighestDate();
                     DateTime lowestDate = journalIndex.GetLowestDate();
 
                     // The filter spans from the lowest to the highest journal date, so the whole

@@ -74,7 +74,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel
             if (RecordList != null)
             {
                 DateTime lowerDate = RecordList.GetLowestDate();
-                DateTime higherDate = RecordList.GetHeighestDate();
+                DateTime higherDate = RecordList.GetHighestDate();
 
                 return pTimeRange.Contains(lowerDate) && pTimeRange.Contains(higherDate);
             }

@@ -481,7 +481,7 @@ namespace Common_Journal.JournalModels.General.DataModel
                 {
                     return JournalIndex.GetHeighestTransactionDate();
                 }
-                return JournalIndex.GetHeighestDate();
+                return JournalIndex.GetHighestDate();
             }
             // DateTime.MinValue stands for "no index available".
             return DateTime.MinValue;

@@ -471,7 +471,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Record
 		/// <summary>
 		/// Returns DateTime.MinValue when there is no header.
 		/// </summary>
-		public DateTime GetHeighestDate()
+		public DateTime GetHighestDate()
 		{
 			DateTime ldtMax = DateTime.MinValue;
 			Dictionary<P1P2BasedRecord, P1P2BasedRecordList> ldicObj = this.GroupByHeader();

@@ -169,7 +169,7 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
             return max;
         }
 
-        public DateTime GetHeighestDate()
+        public DateTime GetHighestDate()
         {
             var max = DateTime.MinValue;
             foreach (var indexEntry in this)
@@ -619,7 +619,7 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
 
         private TimeRange GetTimeRange()
         {
-            return new TimeRange { Start = GetLowestDate(), End = GetHeighestDate() };
+            return new TimeRange { Start = GetLowestDate(), End = GetHighestDate() };
         }
 
         /// <summary>

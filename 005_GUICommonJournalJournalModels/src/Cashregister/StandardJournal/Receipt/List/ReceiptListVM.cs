@@ -233,10 +233,10 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
                     if (this.Model != null)
                     {
-                        // The range is from GetLowestDate to GetHeighestDate in the default
+                        // The range is from GetLowestDate to GetHighestDate in the default
                         // DateTime format of the current culture.
                         this.mDateRegionAsString += this.Model.GetLowestDate().ToString() + "-";
-                        this.mDateRegionAsString += this.Model.GetHeighestDate().ToString();
+                        this.mDateRegionAsString += this.Model.GetHighestDate().ToString();
                     }
                     else
                     {

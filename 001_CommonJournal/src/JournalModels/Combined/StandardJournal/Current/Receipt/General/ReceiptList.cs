@@ -42,7 +42,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
 
         public Int64 ReceiptNumberFrom => GetLowestReceiptNumber(true);
 
-        public DateTime DateUntil => GetHeighestDate();
+        public DateTime DateUntil => GetHighestDate();
 
         public DateTime DateFrom => GetLowestDate();
 
@@ -255,7 +255,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
         /// <summary>
         /// Returns default(DateTime) when no receipt has a header.
         /// </summary>
-        public DateTime GetHeighestDate()
+        public DateTime GetHighestDate()
         {
             var allDates = GetAllDates();
             if (allDates != null
@@ -1146,7 +1146,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                 return false;
             }
             var analysisStart = GetLowestDate();
-            var analysisEnd = GetHeighestDate();
+            var analysisEnd = GetHighestDate();
             var rangeStart = pTimeRange.Start;
             var rangeEnd = pTimeRange.End;
             Boolean startOk = analysisStart >= rangeStart;
