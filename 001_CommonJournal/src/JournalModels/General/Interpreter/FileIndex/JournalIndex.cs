@@ -155,7 +155,7 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
             return this.Count > 0;
         }
 
-        public long GetHeighestReceiptNumber()
+        public long GetHighestReceiptNumber()
         {
             // Starts at zero, so an empty index or one with only negative numbers returns 0.
             var max = (long)0;

@@ -538,7 +538,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
 
             Tables.CashpointClosing.Rows.CashpointClosingRow result = new Tables.CashpointClosing.Rows.CashpointClosingRow(null)
             {
-                ENDE_SEQUENZNUMMER = pFinancialReport.ContainingReceipts.GetHeighestReceiptNumber(),
+                ENDE_SEQUENZNUMMER = pFinancialReport.ContainingReceipts.GetHighestReceiptNumber(),
                 START_SEQUENZNUMMER = pFinancialReport.ContainingReceipts.GetLowestReceiptNumber(false),
                 DateTime = pFinancialReport.Header.DateTime,
                 Z_NR = pFinancialReport.ReportID,

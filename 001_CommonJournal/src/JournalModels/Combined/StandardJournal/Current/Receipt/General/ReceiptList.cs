@@ -38,7 +38,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
     [Serializable]
     public class ReceiptList : List<AReceipt>
     {
-        public Int64 ReceiptNumberUntil => GetHeighestReceiptNumber();
+        public Int64 ReceiptNumberUntil => GetHighestReceiptNumber();
 
         public Int64 ReceiptNumberFrom => GetLowestReceiptNumber(true);
 
@@ -173,7 +173,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
         /// <summary>
         /// Returns 0 when no receipt has a header.
         /// </summary>
-        public Int64 GetHeighestReceiptNumber()
+        public Int64 GetHighestReceiptNumber()
         {
             var receiptNumbers = GetAllReceiptNumbers();
             if (receiptNumbers != null
