@@ -479,7 +479,7 @@ namespace Common_Journal.JournalModels.General.DataModel
             {
                 if (this is ASecurityDataModel)
                 {
-                    return JournalIndex.GetHeighestTransactionDate();
+                    return JournalIndex.GetHighestTransactionDate();
                 }
                 return JournalIndex.GetHighestDate();
             }

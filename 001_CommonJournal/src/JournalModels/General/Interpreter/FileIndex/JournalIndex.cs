@@ -186,7 +186,7 @@ namespace Common_Journal.JournalModels.General.Interpreter.FileIndex
         /// Only entries with a nonzero transaction number count; returns DateTime.MinValue if there
         /// are none.
         /// </summary>
-        public DateTime GetHeighestTransactionDate()
+        public DateTime GetHighestTransactionDate()
         {
             var max = DateTime.MinValue;
             foreach (var indexEntry in this)
