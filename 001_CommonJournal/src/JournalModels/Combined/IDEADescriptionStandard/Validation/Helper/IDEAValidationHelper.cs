@@ -156,12 +156,12 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
             if(pAggregatedNumbers == null)
                 return ret;
             //
-            // get the heighest and lowest number
+            // get the highest and lowest number
             long lowestNumber = GetLowestNumber(pAggregatedNumbers.Keys.ToList());
-            long heighestNumber = GetHeighestNumber(pAggregatedNumbers.Keys.ToList());
+            long highestNumber = GetHighestNumber(pAggregatedNumbers.Keys.ToList());
             //
             // fill the gaps
-            for (long currentNumber = lowestNumber; currentNumber <= heighestNumber; currentNumber++)
+            for (long currentNumber = lowestNumber; currentNumber <= highestNumber; currentNumber++)
             {
                 // if the current number isn't in the dictionary, add it with a fresh counter
                 if (!pAggregatedNumbers.ContainsKey(currentNumber))
@@ -228,11 +228,11 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Validati
             return ret;
         }
         /// <summary>
-        /// Gets the heighest number.
+        /// Gets the highest number.
         /// </summary>
         /// <param name="pAllIDs">list of all IDs</param>
-        /// <returns>the id that is the heighest</returns>
-        public static long GetHeighestNumber(List<long> pAllIDs)
+        /// <returns>the id that is the highest</returns>
+        public static long GetHighestNumber(List<long> pAllIDs)
         {
             long ret = 0;
             //
