@@ -243,7 +243,7 @@ namespace Common_Journal.Helper.TSERepair
                         {
                             fullReportTSEAccount = stageResult.Message;
                         }
-                        if (stageResult.SenderAsElement is RepairChain.InitializationState.InitializatzionStateTool)
+                        if (stageResult.SenderAsElement is RepairChain.InitializationState.InitializationStateTool)
                         {
                             fullReportInitState = stageResult.Message;
                         }

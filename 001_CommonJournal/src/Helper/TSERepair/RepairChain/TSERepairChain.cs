@@ -53,7 +53,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain
 
             Add(new TSESelfTestElement(pOwner));
 
-            Add(new InitializatzionStateTool(pOwner));
+            Add(new InitializationStateTool(pOwner));
 
             Add(new TSEAccountTool(pOwner));
 

@@ -12,9 +12,9 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.InitializationState
     /// Repair chain element that requires the module to be initialised and all default credentials
     /// changed; when fixing, credentials are changed before initialisation is attempted.
     /// </summary>
-    public class InitializatzionStateTool : ARepairChainElement
+    public class InitializationStateTool : ARepairChainElement
     {
-        public InitializatzionStateTool(RepairTool pOwner) :
+        public InitializationStateTool(RepairTool pOwner) :
             base(pOwner, "TSE-Init-State", RepairElementDevState.Stable)
         {
         }
