@@ -50,7 +50,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
             
             // Tests are added in this order and share one model, so a note written on a receipt by
             // an earlier test is already present for a later one.
-            TestList.Add(new Tests.UnkownReceiptTest(c));
+            TestList.Add(new Tests.UnknownReceiptTest(c));
             TestList.Add(new Tests.ReceiptNumberProgressionTest(c));
             TestList.Add(new Tests.ReportNumberProgressionTest(c));
             TestList.Add(new Tests.PositionValidationTest(c));

@@ -8,9 +8,9 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
     /// <summary>
     /// Reports every receipt the journal interpreter could not classify, each as an error.
     /// </summary>
-    public class UnkownReceiptTest : AStandardJournalValidationTest
+    public class UnknownReceiptTest : AStandardJournalValidationTest
     {
-        public UnkownReceiptTest(StandardJournal pStandardJournal)
+        public UnknownReceiptTest(StandardJournal pStandardJournal)
             : base(pStandardJournal, "Unknown-receipt-test",
                 "Checks, if there are any receipts in the journal, that could not be identified")
         {
