@@ -713,7 +713,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Analys
             // Completeness is judged only by gaps in the receipt and report number sequences.
             List<Type> tests = new List<Type>()
             {
-                typeof(ReceiptNumberProgessionTest), typeof(ReportNumberProgressionTest)
+                typeof(ReceiptNumberProgressionTest), typeof(ReportNumberProgressionTest)
             };
 
             return RunValidationTestList(tests, pPara);

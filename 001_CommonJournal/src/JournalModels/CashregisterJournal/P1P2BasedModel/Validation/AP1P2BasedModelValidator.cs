@@ -43,7 +43,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
             // Tests are added in a fixed order, and results will appear in that order if the base
             // validator runs them as listed. All share the same model instance.
             TestList.Add(new DataClassificationTest(p1P2BasedModel));
-            TestList.Add(new ReceiptNumberProgessionTest(p1P2BasedModel));
+            TestList.Add(new ReceiptNumberProgressionTest(p1P2BasedModel));
             TestList.Add(new ReportNumberProgressionTest(p1P2BasedModel));
             TestList.Add(new DataOriginTest(p1P2BasedModel));
             TestList.Add(new ReceiptSumTest(p1P2BasedModel));

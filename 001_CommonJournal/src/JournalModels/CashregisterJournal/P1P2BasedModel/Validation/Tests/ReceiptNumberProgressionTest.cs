@@ -12,11 +12,11 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
     /// Checks that receipt numbers on header records run on by one. Training receipts share the
     /// normal sequence unless trainingIsSeperated is set, and nothing shown sets it.
     /// </summary>
-    public class ReceiptNumberProgessionTest : AP1P2BasedModelTest
+    public class ReceiptNumberProgressionTest : AP1P2BasedModelTest
     {
         public P1P2BasedModel Model { get; set; }
 
-        public ReceiptNumberProgessionTest(P1P2BasedModel pModel) : base(pModel, "Receiptnumber-progression-test", "checks if the receipt number is progressive")
+        public ReceiptNumberProgressionTest(P1P2BasedModel pModel) : base(pModel, "Receiptnumber-progression-test", "checks if the receipt number is progressive")
         {
             Model = pModel;
         }
