@@ -472,7 +472,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 
         private static AoProcessDataType ProcessTypeString2ProcessType(string pProcessType)
         {
-            // Invoice.Transaction.ProccessData
+            // Invoice.Transaction.ProcessData
             if (pProcessType == "Kassenbeleg-V1")
             {
                 return AoProcessDataType.Kassenbeleg;
