@@ -24,7 +24,7 @@ using Common_Journal.JournalModels.General.Security.InsikaSpecific;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific.Debug;
 using Common_Journal.JournalModels.General.Validation.Messages;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion;
-using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Transactons.Rows;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Transactions.Rows;
 using Xunit;
 
 namespace CommonJournal.Tests

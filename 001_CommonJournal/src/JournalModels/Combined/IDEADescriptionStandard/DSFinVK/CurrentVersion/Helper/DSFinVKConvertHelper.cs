@@ -1,7 +1,7 @@
 namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Helper
 {
     using Audicon.CurrentVersion.Tables.Payment.Rows;
-    using Audicon.CurrentVersion.Tables.Transactons.Rows;
+    using Audicon.CurrentVersion.Tables.Transactions.Rows;
     using Common_Journal.JournalModels.General.OriginInfo;
     using CytaNex.LogMessages.Meta;
     using System;
@@ -157,11 +157,11 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                 pReceipt is Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Order.OrderReceipt ||
                 pReceipt is Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.Table.Invoice.TableInvoice)
             {
-                return Audicon.CurrentVersion.Tables.Transactons.Rows.BuyerType.Kunde;
+                return Audicon.CurrentVersion.Tables.Transactions.Rows.BuyerType.Kunde;
             }
             else
             {
-                return Audicon.CurrentVersion.Tables.Transactons.Rows.BuyerType.Keiner;
+                return Audicon.CurrentVersion.Tables.Transactions.Rows.BuyerType.Keiner;
             }
         }
 

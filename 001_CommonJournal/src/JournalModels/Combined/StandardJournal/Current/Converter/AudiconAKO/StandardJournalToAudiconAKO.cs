@@ -8,7 +8,7 @@ using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.Curr
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Lines.Rows;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.LinesVat.Rows;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Payment.Rows;
-using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Transactons.Rows;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Transactions.Rows;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Cashflow;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Enums;

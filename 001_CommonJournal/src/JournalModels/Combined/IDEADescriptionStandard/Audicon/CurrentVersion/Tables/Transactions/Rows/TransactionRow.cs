@@ -7,7 +7,7 @@ using Common_Journal.General.TORREVAN;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.Lines.Rows;
 
-namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Transactons.Rows
+namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Transactions.Rows
 {
     /// <summary>
     /// One row of the transactions table, identifying a receipt by Z_KASSE_ID, Z_NR and BON_NR. The

@@ -1,12 +1,12 @@
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.General;
-using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Transactons.Rows;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Transactions.Rows;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using ServiceStack.Text;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 
-namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Transactons
+namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.Transactions
 {
     /// <summary>
     /// Header table with one row per transaction.
