@@ -119,7 +119,7 @@ namespace DALNETEC_Core.Service {
                 fullDownloadUrl = GetFullDownloadUrl(SoftwareRelease.ReleaseStadium.Release);
             }
 
-            FileInfo download = DALNETEC_Core.Service.Helper.WebHelper.DownloadFile(fullDownloadUrl, SETUP_ROUTINE_NAME);
+            FileInfo download = DALNETEC_Core.Service.Helper.WebHelper.DownloadFile(fullDownloadUrl.Replace("http://", "https://"), SETUP_ROUTINE_NAME);
 
             if (download != null && download.Name.ToLower() == SETUP_ROUTINE_NAME) {
                 return download;
