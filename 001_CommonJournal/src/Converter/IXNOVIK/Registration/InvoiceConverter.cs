@@ -625,6 +625,7 @@ namespace Common_Journal.Converter.IXNOVIK.Registration
 		{
 			var result = new DirectRegistrationReceipt
 			{
+				Header = pHeader,
 				Positions = new RegistrationReceiptPositionList(),
 				Taxes = new TaxrateList(),
 				ReceiptPayment = new ReceiptPayment
