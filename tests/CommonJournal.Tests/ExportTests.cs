@@ -150,6 +150,16 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void ReceiptSignedWithoutDebugInformation_IsStillAnInsikaTransaction()
+        {
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(Journals.NewFolder()));
+            journal.Receipts.OfType<DirectRegistrationReceipt>().Single().Security = new InsikaTransactionSecurityElement { SequenceNumber = 17 };
+
+            var insika = Assert.IsType<Common_Journal.JournalModels.Insika.Xml.InsikaDataModel>(Export(journal, FiscalDataModel.Insika));
+            Assert.Equal("17", Assert.IsType<Common_Journal.JournalModels.Insika.Xml.DataModel.transaction.transaction>(Assert.Single(insika.Data.InsikaNodeList)).seqNoTransaction);
+        }
+
+        [Fact]
         public void StandardJournal_ExportsToDSFinVK_AndTheExportValidates()
         {
             var folder = Journals.NewFolder();

@@ -94,11 +94,10 @@ namespace Common_Journal.Converter.StandardJournal.Insika
                     if (tr.Security != null && tr.Security is InsikaTransactionSecurityElement)
                     {
                         InsikaTransactionSecurityElement sec = tr.Security as InsikaTransactionSecurityElement;
-                        // InsikaDebugInformation is used here before the null check further down,
-                        // so a missing debug block throws at this point.
+                        // Without debug information, operatorId and the position hash stay unset.
                         transaction newTrans = new transaction()
                                                                    {
-                                                                       operatorId = sec.InsikaDebugInformation.GetInfoByType(InsikaDebugInfoType.OperatorID)
+                                                                       operatorId = sec.InsikaDebugInformation?.GetInfoByType(InsikaDebugInfoType.OperatorID)
                                                                    };
                         // Without a header, date and time stay unset.
                         if (tr.Header != null)
@@ -137,7 +136,7 @@ namespace Common_Journal.Converter.StandardJournal.Insika
                         newTrans.itemList = PositionsToItemList(tr.Positions);
                         // The position hash is read from the debug data and not computed from the
                         // item list built above.
-                        newTrans.hashTransactionItems = sec.InsikaDebugInformation.GetInfoByType(InsikaDebugInfoType.PositionHash);
+                        newTrans.hashTransactionItems = sec.InsikaDebugInformation?.GetInfoByType(InsikaDebugInfoType.PositionHash);
                         // The currency is always written as the fixed code "978", whatever
                         // currency the receipt uses.
                         newTrans.currency = "978";
