@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
@@ -25,6 +26,7 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Regi
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.FinancialReport;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.ClerkReportDTO;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Record;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.ActualDrawerStateReport;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.DepartmentReport;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.OpenTableReport;
@@ -210,6 +212,17 @@ namespace CommonJournal.Tests
             var report = Assert.Single(Journals.ToStandardJournal(new IXNOVIK(), file).Receipts.OfType<AllClerkReport>());
             Assert.Equal(ReportMode.Z, report.ReportMode);
             Assert.Equal(1, report.ReportInterval);
+        }
+
+        [Fact]
+        public void IxnovikPluMaintenanceReport_KeepsItsModeAndInterval()
+        {
+            var records = new KeyValuePair<P1P2BasedRecord, P1P2BasedRecordList>(null, new P1P2BasedRecordList(null));
+
+            var report = Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK.Converter.StandardJournal.Report.PluMaintananceReportConverter.Convert(records, ReportMode.Z, 2);
+
+            Assert.Equal(ReportMode.Z, report.ReportMode);
+            Assert.Equal(2, report.ReportInterval);
         }
 
         static DirectRegistrationReceipt CashReceipt(decimal pPaid, decimal pDrawback, bool pTraining = false)

@@ -24,6 +24,8 @@ namespace Common_Journal.Converter.IXNOVIK.Report
         {
             PluMaintananceReport retVal = new PluMaintananceReport
             {
+                ReportMode = pReportMode,
+                ReportInterval = pI,
                 DeletedPlus = new List<MaintenanceDeletedPlu>(),
                 StockPlus = new List<MaintananceStockPluDTO>()
             };

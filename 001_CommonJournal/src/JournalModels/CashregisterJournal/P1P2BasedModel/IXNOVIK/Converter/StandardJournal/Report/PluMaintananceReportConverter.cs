@@ -24,6 +24,8 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                 (
                 )
             {
+                ReportMode = pReportMode,
+                ReportInterval = pI,
                 DeletedPlus = new List<MaintenanceDeletedPlu>(),
                 StockPlus = new List<MaintananceStockPluDTO>()
             };
