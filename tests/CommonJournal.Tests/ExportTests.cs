@@ -160,6 +160,18 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void IndexFileTableWithoutColumnDelimiter_IsLoaded()
+        {
+            var index = Path.Combine(Journals.NewFolder().FullName, "index.xml");
+            File.WriteAllText(index, "<DataSet><Version>1.0</Version><Media><Name>M</Name><Table><URL>cash.csv</URL><Name>Cash</Name>"
+                + "<VariableLength><VariableColumn><Name>Amount</Name><Numeric/></VariableColumn></VariableLength></Table></Media></DataSet>");
+
+            var file = new Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.Metadata.MetadataIndexFile(new FileInfo(index));
+
+            Assert.Equal("Cash", Assert.Single(file.DataSet.Media.Tables).Name);
+        }
+
+        [Fact]
         public void StandardJournal_ExportsToDSFinVK_AndTheExportValidates()
         {
             var folder = Journals.NewFolder();

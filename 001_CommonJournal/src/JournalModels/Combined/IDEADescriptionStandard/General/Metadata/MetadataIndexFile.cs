@@ -202,11 +202,10 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.
                             {
                                 table.VariableLength = new VariableLength();
                                 var columnDelimiterNode = variableLengthNode.SelectSingleNode("ColumnDelimiter");
-                                if (columnDelimiterNode == null) continue;
 
                                 var recordDelimiter = variableLengthNode.SelectSingleNode("RecordDelimiter");
                                 table.VariableLength.RecordDelimiter = recordDelimiter != null ? recordDelimiter.InnerText : "\n";
-                                table.VariableLength.ColumnDelimiter = columnDelimiterNode.InnerText;
+                                table.VariableLength.ColumnDelimiter = columnDelimiterNode != null ? columnDelimiterNode.InnerText : ";";
                                 // Every VariableColumn child is read in document order, and the
                                 // list order becomes the column order of the described CSV file.
                                 var variableColumnNode = variableLengthNode.SelectNodes("VariableColumn");
