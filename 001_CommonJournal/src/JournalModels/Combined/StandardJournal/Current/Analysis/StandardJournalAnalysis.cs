@@ -178,15 +178,11 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Analysis
             if (model != null && model.Receipts != null)
             {
                 var dateFilter = pPara.InterpretationParameter.DateFilter;
-                // A missing filter makes this method return an empty result, while the other
-                // methods treat a missing filter as "all dates". Keep this difference in mind
-                // before unifying the filter handling.
-                if(dateFilter == null) { return result; }
                 foreach (var receipt in model.Receipts)
                 {
                     // A null receipt, a null header and a non-matching date are all skipped
-                    // without being counted.
-                    if (receipt != null && receipt.Header != null && dateFilter.Contains(receipt.Header.DateTime))
+                    // without being counted. A missing filter means all dates.
+                    if (receipt != null && receipt.Header != null && (dateFilter == null || dateFilter.Contains(receipt.Header.DateTime)))
                     {
                         // Cancellation is tested before the receipt type, so a canceled table
                         // invoice is counted as AVBelegabbruch, not as Kassenbeleg.
