@@ -15,6 +15,9 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Regi
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.Return;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Tax;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.Turnover.Negative.Return;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.Turnover.Negative;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.ChargeDiscount;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.List;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service.SalesClear;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service.SoftwareUpdate;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
@@ -290,6 +293,14 @@ namespace CommonJournal.Tests
             var report = (FinancialReport)new ReceiptList { receipt }.ToReport(ReportType.Financial);
 
             Assert.Equal(-3.00m, Assert.Single(report.Measures.OfType<ReturnMeasure>()).Value);
+        }
+
+        [Fact]
+        public void ReportMeasureSum_IsTheSumOfTheAskedType()
+        {
+            var report = new FinancialReport { Measures = new MeasureList { new ReturnMeasure(1, -3.00m), new ChargeDiscountMeasure(1, -1.00m) } };
+
+            Assert.Equal(-3.00m, report.GetValueSumByAbstractType(typeof(ANegativeTurnoverMeasure)));
         }
 
         [Fact]

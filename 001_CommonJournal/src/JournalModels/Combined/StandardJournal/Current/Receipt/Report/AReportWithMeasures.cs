@@ -54,8 +54,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                 }
 
         /// <summary>
-        /// The pType argument is not read, and the sum always covers ChargeDiscountMeasure entries.
-        /// A null list or no matches gives 0.
+        /// Sums the measures of the given type and its subtypes. A null list or no matches gives 0.
         /// </summary>
         public decimal GetValueSumByAbstractType(Type pType)
     {
@@ -64,7 +63,7 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
             {
                 return returnValue;
             }
-        var lMeasures=Measures.GetMeasuresByType(typeof (ChargeDiscountMeasure));
+        var lMeasures=Measures.GetMeasuresByType(pType);
             if (lMeasures != null)
             {
                 foreach (var lMeasure in lMeasures)
