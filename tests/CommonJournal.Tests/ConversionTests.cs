@@ -18,6 +18,8 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Repo
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.Turnover.Negative;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.ChargeDiscount;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.List;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.Payment;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Helper;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service.SalesClear;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Service.SoftwareUpdate;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
@@ -301,6 +303,14 @@ namespace CommonJournal.Tests
             var report = new FinancialReport { Measures = new MeasureList { new ReturnMeasure(1, -3.00m), new ChargeDiscountMeasure(1, -1.00m) } };
 
             Assert.Equal(-3.00m, report.GetValueSumByAbstractType(typeof(ANegativeTurnoverMeasure)));
+        }
+
+        [Fact]
+        public void CashOfAFinancialReport_IsItsCashPaymentMeasure()
+        {
+            var report = new FinancialReport { Measures = new MeasureList { new GenericPaymentTypeMeasure("Karte", CashFlowType.ElectronicCash, 1, 20.00m), new GenericPaymentTypeMeasure("Bar", CashFlowType.Cash, 1, 30.00m) } };
+
+            Assert.Equal(30.00m.ToString("F2"), ReceiptHelper.GetCashPaymentAmount(report));
         }
 
         [Fact]

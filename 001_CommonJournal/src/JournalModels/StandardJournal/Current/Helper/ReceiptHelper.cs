@@ -351,7 +351,7 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Helper {
 			if (pAReceiptDTO is FinancialReport) {
 				var report = pAReceiptDTO as FinancialReport;
 				foreach (AMeasure m in report.Measures) {
-					if (m is GenericPaymentTypeMeasure) {
+					if (m is GenericPaymentTypeMeasure && ((GenericPaymentTypeMeasure)m).CashflowType == CashFlowType.Cash) {
 						return m.Value.ToString("F2");
 					}
 				}

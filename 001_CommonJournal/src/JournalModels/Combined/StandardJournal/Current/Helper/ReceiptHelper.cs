@@ -411,10 +411,10 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Helper
             if (pAReceiptDTO is FinancialReport)
             {
                 // Measures must be non-null for a financial report, otherwise the loop throws. The
-                // first GenericPaymentTypeMeasure found is returned, whatever its payment type.
+                // first GenericPaymentTypeMeasure for cash is returned.
                 foreach (AMeasure lMeasures in ((FinancialReport)pAReceiptDTO).Measures)
                 {
-                    if (lMeasures is GenericPaymentTypeMeasure)
+                    if (lMeasures is GenericPaymentTypeMeasure && ((GenericPaymentTypeMeasure)lMeasures).CashflowType == IDEADescriptionStandard.Tables.Cashflow.CashFlowType.Cash)
                     {
                         decimal lvalue = lMeasures.Value;
                         return lvalue.ToString("F2");
