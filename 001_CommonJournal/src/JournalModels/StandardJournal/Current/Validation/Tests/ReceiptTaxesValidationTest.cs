@@ -206,13 +206,11 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Validation.Tests
 							}
 
 						}
-
-						// Called inside the loop once per receipt that has a header, not once
-						// after the loop.
-						this.ReportProcessEnded();
 					}
 				}
 			}
+
+			this.ReportProcessEnded();
 		}
 
 

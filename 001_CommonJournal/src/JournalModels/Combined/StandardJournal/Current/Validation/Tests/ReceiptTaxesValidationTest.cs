@@ -39,8 +39,8 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
 
                 foreach (AReceipt receipt in Model.Receipts)
                 {
-                    // Progress is never reported here. The process end is reported once per
-                    // receipt with a header, inside the loop.
+                    // Progress is never reported here. The process end is reported once, after
+                    // the loop.
                     IncreaseValidatedElementCount(1);
 
                     if (receipt != null && receipt.Header != null)
@@ -177,13 +177,13 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Validati
                             }
                             
                         }
-
-                        ReportProcessEnded();
                     }
                 }
 
                 
             }
+
+            ReportProcessEnded();
         }
 
         /// <summary>
