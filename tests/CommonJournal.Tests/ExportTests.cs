@@ -18,6 +18,15 @@ using Common_Journal.JournalModels.General;
 using Common_Journal.JournalModels.General.Export;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment.Elements;
+using Common_Journal.General.ISO;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.General.Currency;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Converter.Taxonomie._1._0.CashStatement;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.General;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.HeaderFooter.Header;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Payment;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.FinancialReport;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Report.Measures.List;
+using Common_Journal.JournalModels.Combined.Taxonomie.Current.Head.VatDefinition;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Tax;
 using Common_Journal.JournalModels.General.Security.InsikaSpecific;
@@ -103,6 +112,20 @@ namespace CommonJournal.Tests
 
             // the payments come to the receipt's 3.00
             Assert.Empty(tests.GetAllMessages(ValidationMessageClass.Error));
+        }
+
+        [Fact]
+        public void ForeignPaymentsInTwoCurrencies_StayApart_InTheTaxonomieCashStatement()
+        {
+            var receipt = new DirectRegistrationReceipt { Header = new ReceiptHeader(), ReceiptPayment = new ReceiptPayment { Elements = new PaymentElementList {
+                new ForeignCurrencyPaymentElement { Amount = 9.00m, ValueForeignCurrency = 10.00m, IndividualPaymentTypeName = "Fremdwaehrung", Currency = new ForeignCurrency { CurrencyCode = CurrencyCode.USD } },
+                new ForeignCurrencyPaymentElement { Amount = 8.00m, ValueForeignCurrency = 8.00m, IndividualPaymentTypeName = "Fremdwaehrung", Currency = new ForeignCurrency { CurrencyCode = CurrencyCode.CHF } } } } };
+            var report = new FinancialReport { Measures = new MeasureList(), ContainingReceipts = new ReceiptList { receipt } };
+
+            var payments = FinancialReport2Cashstatement.Convert(report, new VatDefinitions()).payment.payment_types;
+
+            Assert.Equal(new[] { "USD", "CHF" }, payments.Select(p => p.currency_code));
+            Assert.Equal(new[] { 10.00m, 8.00m }, payments.Select(p => p.foreign_amount));
         }
 
         [Fact]

@@ -12,8 +12,8 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.General.PaymentType
     {
         /// <summary>
         /// Null input is ignored. A new type is stored as a copy, so the caller's object is never
-        /// changed later. Matching is by type only, so lines in different currencies with the same
-        /// type are summed together.
+        /// changed later. Matching is by type and currency, so lines in different currencies with
+        /// the same type stay apart.
         /// </summary>
         public void AddOrAggregate(PaymentType pType)
         {
@@ -22,7 +22,7 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.General.PaymentType
                 return;
             }
 
-            var existingType = GetPaymentType(pType.TypeAsEnum);
+            var existingType = GetPaymentType(pType);
             if (existingType == null)
             {
                 var newElement = new PaymentType(pType);
@@ -35,13 +35,13 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.General.PaymentType
         }
 
         /// <summary>
-        /// Same lookup as GetByType.
+        /// Same lookup as GetByType, but also by currency.
         /// </summary>
-        private PaymentType GetPaymentType(PaymentTypeEnum pType)
+        private PaymentType GetPaymentType(PaymentType pType)
         {
             foreach (var paymentType in this)
             {
-                if (paymentType != null && paymentType.TypeAsEnum == pType)
+                if (paymentType != null && paymentType.TypeAsEnum == pType.TypeAsEnum && paymentType.CurrencyCodeEnum == pType.CurrencyCodeEnum)
                 {
                     return paymentType;
                 }

@@ -67,13 +67,13 @@ namespace Common_Journal.Converter.StandardJournal.Taxonomie._0._9_Insika.CashSt
                                       CurrencyCodeEnum = CurrencyCode.EUR
                                     };
                 // A foreign-currency element overrides the EUR default: the foreign value goes to
-                // foreign_amount, the currency becomes Unknown, and amount stays the element's
-                // Amount.
+                // foreign_amount, the currency becomes its currency's code (Unknown without a
+                // currency), and amount stays the element's Amount.
                 if (paymentElement is ForeignCurrencyPaymentElement)
                 {
                   var fPayment = paymentElement as ForeignCurrencyPaymentElement;
                   paymentType.foreign_amount = fPayment.ValueForeignCurrency;
-                  paymentType.CurrencyCodeEnum = CurrencyCode.Unknown;
+                  paymentType.CurrencyCodeEnum = fPayment.Currency != null ? fPayment.Currency.CurrencyCode : CurrencyCode.Unknown;
                   paymentType.amount = fPayment.Amount;
                 }
 

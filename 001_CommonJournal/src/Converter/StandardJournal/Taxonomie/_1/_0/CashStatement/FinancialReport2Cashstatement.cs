@@ -72,13 +72,14 @@ namespace Common_Journal.Converter.StandardJournal.Taxonomie._1._0.CashStatement
                                 };
 
                                 // For a foreign-currency element, the foreign value goes into
-                                // foreign_amount and the currency is set to Unknown. amount still
-                                // holds the element's Amount, so the euro total stays in amount.
+                                // foreign_amount and the currency is its currency's code (Unknown
+                                // without a currency). amount still holds the element's Amount, so
+                                // the euro total stays in amount.
                                 if (element is ForeignCurrencyPaymentElement)
                                 {
                                     var foreignCurrencyPaymentElement = element as ForeignCurrencyPaymentElement;
                                     current.foreign_amount = foreignCurrencyPaymentElement.ValueForeignCurrency;
-                                    current.CurrencyCodeEnum = CurrencyCode.Unknown;
+                                    current.CurrencyCodeEnum = foreignCurrencyPaymentElement.Currency != null ? foreignCurrencyPaymentElement.Currency.CurrencyCode : CurrencyCode.Unknown;
                                     current.amount = foreignCurrencyPaymentElement.Amount;
                                 }
 

@@ -10,8 +10,8 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.General.Paymen
     public class PaymentTypes : List<PaymentType>
     {
         /// <summary>
-        /// Merges by TypeAsEnum only, so two payments of the same type in different currencies end
-        /// up in one entry.
+        /// Merges by TypeAsEnum and currency, so two payments of the same type in different
+        /// currencies stay apart.
         /// </summary>
         public void AddOrAggregate(PaymentType pType)
         {
@@ -20,7 +20,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.General.Paymen
                 return;
             }
 
-            var foundPaymentType = GetPaymentType(pType.TypeAsEnum);
+            var foundPaymentType = GetPaymentType(pType);
             if (foundPaymentType == null)
             {
                 // Adds a copy, so the caller's object is never changed by later merging.
@@ -32,11 +32,11 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.General.Paymen
             foundPaymentType.Add(pType);
         }
 
-        private PaymentType GetPaymentType(PaymentTypeEnum pType)
+        private PaymentType GetPaymentType(PaymentType pType)
         {
             foreach (var item in this)
             {
-                if ((item != null) && (item.TypeAsEnum == pType))
+                if ((item != null) && (item.TypeAsEnum == pType.TypeAsEnum) && (item.CurrencyCodeEnum == pType.CurrencyCodeEnum))
                 {
                     return item;
                 }

@@ -65,13 +65,13 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
 
                                 // A foreign currency element keeps both values: amount stays the
                                 // booked value and foreign_amount holds the value in the foreign
-                                // currency. Its currency code is set to Unknown, so it is not
-                                // counted as euro.
+                                // currency. Its currency code is its currency's code (Unknown
+                                // without a currency), so it is not counted as euro.
                                 if(payEl is ForeignCurrencyPaymentElement)
                                 {
                                     var foreignCurrPayEl = payEl as ForeignCurrencyPaymentElement;
                                     paymentType.foreign_amount = foreignCurrPayEl.ValueForeignCurrency;
-                                    paymentType.CurrencyCodeEnum = Common_Journal.General.ISO.CurrencyCode.Unknown;
+                                    paymentType.CurrencyCodeEnum = foreignCurrPayEl.Currency != null ? foreignCurrPayEl.Currency.CurrencyCode : Common_Journal.General.ISO.CurrencyCode.Unknown;
                                     paymentType.amount = foreignCurrPayEl.Amount;
                                 }
 

@@ -80,13 +80,14 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Converte
                                     };
 
                                 // A foreign currency payment keeps its EUR amount and adds the
-                                // foreign value. The currency code becomes Unknown, so it is kept
-                                // apart from the EUR entries when aggregating.
+                                // foreign value. The currency code becomes its currency's code (Unknown
+                                // without a currency), so it is kept apart from other currencies when
+                                // aggregating.
                                 if (paymentElement is ForeignCurrencyPaymentElement)
                                 {
                                     ForeignCurrencyPaymentElement element = paymentElement as ForeignCurrencyPaymentElement;
                                     retValue.foreign_amount = element.ValueForeignCurrency;
-                                    retValue.CurrencyCodeEnum = CurrencyCode.Unknown;
+                                    retValue.CurrencyCodeEnum = element.Currency != null ? element.Currency.CurrencyCode : CurrencyCode.Unknown;
                                     retValue.amount = element.Amount;
                                 }
 
