@@ -392,5 +392,14 @@ namespace CommonJournal.Tests
                 Assert.Equal(CashFlowType.Check, Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General.Name2PaymentTypeConverter.Name2CashflowType(name));
             }
         }
+
+        [Fact]
+        public void ByteListReadAsString_ReadsOnlyTheRequestedBytes()
+        {
+            var bytes = System.Text.Encoding.ASCII.GetBytes("ABCDEF");
+
+            Assert.Equal("BCD", new Common_Journal.JournalModels.General.OriginInfo.ByteList(bytes).ReadAsString(1, 3));
+            Assert.Equal("BCD", new CytaNex.Helper.ByteList.ByteList(bytes).ReadAsString(1, 3));
+        }
     }
 }

@@ -333,9 +333,8 @@ namespace CytaNex.Helper.ByteList
                 }
 
                 lC++;
-                // Reads up to pBytesToRead + 1 bytes, since the check runs after the increment.
-                // NUL is shown as a space.
-                if (lC > pBytesToRead)
+                // Reads up to pBytesToRead bytes. NUL is shown as a space.
+                if (lC >= pBytesToRead)
                 {
                     break;
                 }

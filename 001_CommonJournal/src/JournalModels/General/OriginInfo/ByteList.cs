@@ -113,8 +113,7 @@ namespace Common_Journal.JournalModels.General.OriginInfo
         }
 
         /// <summary>
-        /// Reads one byte more than pBytesToRead: the check comes after the increment, so asking
-        /// for 3 returns 4 characters.
+        /// Reads at most pBytesToRead bytes from pIndex, fewer at the end of the list.
         /// </summary>
         public string ReadAsString(int pIndex, int pBytesToRead)
         {
@@ -125,7 +124,7 @@ namespace Common_Journal.JournalModels.General.OriginInfo
                 var b = this[j];
                 str += ByteToAsciiChar(b);
                 i++;
-                if (i > pBytesToRead)
+                if (i >= pBytesToRead)
                     break;
             }
 
