@@ -50,6 +50,18 @@ namespace CommonJournalData.Tests
         }
 
         [Fact]
+        public void ExtractingJournals_LeavesTheLogMessagesDataAsItIs()
+        {
+            var message = TestData.JournalTransaction(1, 1, "K1", "EJALL_", new byte[] { 0x10, 0x11 });
+            var processData = ((CytaNex.LogMessages.ApplicationData.Transaction.CertifiedDataTransaction)message.ApplicationData.CertifiedData).ProcessData;
+
+            Common_Journal.JournalModels.SecurityData.BSITar.Helper.CashregisterJournalExtractor.Extract(new CytaNex.LogMessages.LogMessages { message }, TestData.NewFolder().FullName);
+
+            // the marker is taken out of the journal file only, not out of the log message
+            Assert.StartsWith("EJALL_", System.Text.Encoding.ASCII.GetString(processData.PlainContent.ToArray()));
+        }
+
+        [Fact]
         public void Validation_FindsOneErrorPerSignatureCounterGap_AndOnlyWarnsAtARestart()
         {
             var dir = TestData.NewFolder();

@@ -57,7 +57,7 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
                                 && certifiedDataTransaction.OperationType != CytaNex.LogMessages.Helper.OperationType.StartTransaction
                             )
                         {
-                            ByteList msgData = certifiedDataTransaction.ProcessData.PlainContent;
+                            ByteList msgData = new ByteList(certifiedDataTransaction.ProcessData.PlainContent);
                             if (msgData.Count > 0)
                             {
                                 Common_Journal.General.Enumerals.Manufacturer manufactor = GetManufacturerByPrefix(msgData);
@@ -83,8 +83,8 @@ namespace Common_Journal.JournalModels.SecurityData.BSITar.Helper
                                         datalist = new ByteList();
                                     }
 
-                                    // The prefix is removed from the message content itself, so
-                                    // the stored ProcessData changes as well.
+                                    // The prefix is removed from a copy, so the stored
+                                    // ProcessData stays as it is.
                                     RemoveManufacturerPrefix(msgData);
                                     datalist.Add(msgData);
 
