@@ -66,6 +66,15 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void CashAmountPerCurrency_IsWrittenAsLowerCaseAmount()
+        {
+            var read = Newtonsoft.Json.JsonConvert.DeserializeObject<Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.CashStatement.Payment.CashamountByCurrency.CurrencyAmount>("{\"amount\":5}");
+            var json = Newtonsoft.Json.JsonConvert.SerializeObject(read);
+
+            Assert.Contains("\"amount\":5", json);
+        }
+
+        [Fact]
         public void StandardJournal_ExportsToTaxonomie_WithMatchingSums_AsCsvTables()
         {
             var folder = Journals.NewFolder();

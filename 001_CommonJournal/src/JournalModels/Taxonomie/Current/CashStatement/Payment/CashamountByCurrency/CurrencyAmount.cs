@@ -24,6 +24,6 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.CashStatement.Payment.C
             }
         }
 
-        public decimal Amount { get; set; }
+        public decimal amount { get; set; }
     }
 }

@@ -29,7 +29,7 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.CashStatement.Paym
             get { return CurrencyCode.ToString(); }
         }
 
-        public decimal Amount { get; set; }
+        public decimal amount { get; set; }
     }
 }
 

@@ -5,8 +5,7 @@ using Common_Journal.General.ISO;
 namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.CashStatement.Payment.CashamountByCurrency
 {
     /// <summary>
-    /// A separate CurrencyAmount type with Amount in Pascal case; it is not the same class as
-    /// Payment.CurrencyAmount.
+    /// A separate CurrencyAmount type; it is not the same class as Payment.CurrencyAmount.
     /// </summary>
     public class CashAmountsByCurrency : List<CurrencyAmount>
     {
@@ -20,7 +19,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.CashState
         [IgnoreDataMember]
         public  CurrencyCode CurrencyCode { get; set; }
         public string currency_code => CurrencyCode.ToString();
-        public decimal Amount { get; set; }
+        public decimal amount { get; set; }
     }
 
 }
