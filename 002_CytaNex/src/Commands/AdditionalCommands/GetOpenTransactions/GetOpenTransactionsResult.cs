@@ -8,7 +8,7 @@ namespace CytaNex.Commands.AdditionalCommands.GetOpenTransactions
         /// <summary>
         /// A non-null source always yields a non-null list, even when the source list was null.
         /// </summary>
-        public GetOpenTransactionsResult(GetOpenTransactionsResult pOther)
+        public GetOpenTransactionsResult(GetOpenTransactionsResult pOther) : base(pOther)
         {
             if(pOther == null) { return; }
             this.TransactionIDs = new List<long>();

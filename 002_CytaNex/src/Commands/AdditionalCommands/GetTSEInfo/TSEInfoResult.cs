@@ -9,12 +9,17 @@ namespace CytaNex.Commands.AdditionalCommands.GetTSEInfo
     public class TSEInfoResult : AResult
     {
         /// <summary>
-        /// Only TSEState is copied; CustomInfos, PublicKey and SignatureAlgorithm stay unset. A
-        /// null argument throws.
+        /// CustomInfos is rebuilt; PublicKey is shared with the source. A null argument throws.
         /// </summary>
-        public TSEInfoResult(TSEInfoResult tseInfoResult)
+        public TSEInfoResult(TSEInfoResult tseInfoResult) : base(tseInfoResult)
         {
             this.TSEState = new TSEState(tseInfoResult.TSEState);
+            if (tseInfoResult.CustomInfos != null)
+            {
+                this.CustomInfos = new Dictionary<string, string>(tseInfoResult.CustomInfos);
+            }
+            this.PublicKey = tseInfoResult.PublicKey;
+            this.SignatureAlgorithm = tseInfoResult.SignatureAlgorithm;
         }
         public TSEInfoResult()
         {

@@ -6,10 +6,10 @@ namespace CytaNex.Commands.AdditionalCommands.ListRegisteredClients
     public class ListRegisteredClientsResult : AResult
     {
         /// <summary>
-        /// Does not chain to the base copy constructor. The ID list is copied item by item, so the
-        /// copy is independent; a null source list stays null.
+        /// The ID list is copied item by item, so the copy is independent; a null source list stays
+        /// null.
         /// </summary>
-        public ListRegisteredClientsResult(ListRegisteredClientsResult pOther)
+        public ListRegisteredClientsResult(ListRegisteredClientsResult pOther) : base(pOther)
         {
             if(pOther == null) { return; }
             if(pOther.ClientIDs != null)

@@ -11,7 +11,7 @@ namespace CytaNex.Commands.BaseCommands.Export
         /// <summary>
         /// A null source leaves TarFile null. The FileInfo object is shared, not duplicated.
         /// </summary>
-        public ExportResult(ExportResult pOther)
+        public ExportResult(ExportResult pOther) : base(pOther)
         {
             if(pOther == null)
             {

@@ -13,7 +13,7 @@ namespace CytaNex.Commands.BaseCommands.GetCertForLogMessage
         /// The source must not be null. The list is rebuilt, but the certificate objects are
         /// shared.
         /// </summary>
-        public ExportCertificatesResult(ExportCertificatesResult exportCertificatesResult) : base()
+        public ExportCertificatesResult(ExportCertificatesResult exportCertificatesResult) : base(exportCertificatesResult)
         {
             if (exportCertificatesResult.Certificates != null)
             {

@@ -45,7 +45,7 @@ namespace CytaNex.Commands.BaseCommands.Transaction
         /// This copy constructor is used when a command is cloned. pOther must not be null, because
         /// every field is read without a check.
         /// </summary>
-        protected ATransactionResult(ATransactionResult pOther) : base()
+        protected ATransactionResult(ATransactionResult pOther) : base(pOther)
         {
             LogTime = pOther.LogTime;
             SignatureCounter = pOther.SignatureCounter;

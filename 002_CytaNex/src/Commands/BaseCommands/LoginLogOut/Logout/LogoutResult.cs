@@ -10,7 +10,7 @@ namespace CytaNex.Commands.BaseCommands.LoginLogOut.Logout
         /// <summary>
         /// A null source leaves Success false.
         /// </summary>
-        public LogoutResult(LogoutResult pLogoutResult) : base()
+        public LogoutResult(LogoutResult pLogoutResult) : base(pLogoutResult)
         {
             if(pLogoutResult == null)
             {

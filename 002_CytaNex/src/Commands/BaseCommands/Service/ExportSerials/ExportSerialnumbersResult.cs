@@ -13,7 +13,7 @@ namespace CytaNex.Commands.BaseCommands.Service.ExportSerials
         /// Always creates a new list, even when the source is null. The entries themselves are
         /// shared, not duplicated.
         /// </summary>
-        public ExportSerialnumbersResult(ExportSerialnumbersResult pOther) : base()
+        public ExportSerialnumbersResult(ExportSerialnumbersResult pOther) : base(pOther)
         {
             Serialnumbers = new List<ByteList>();
             if (pOther != null && pOther.Serialnumbers != null)

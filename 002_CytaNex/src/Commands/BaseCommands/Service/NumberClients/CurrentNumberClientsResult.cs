@@ -10,7 +10,7 @@ namespace CytaNex.Commands.BaseCommands.Service.NumberClients
         /// <summary>
         /// A null source is accepted and leaves the count at 0.
         /// </summary>
-        public CurrentNumberClientsResult(CurrentNumberClientsResult pOther) : base()
+        public CurrentNumberClientsResult(CurrentNumberClientsResult pOther) : base(pOther)
         {
             if(pOther != null)
             {

@@ -10,7 +10,7 @@ namespace CytaNex.Commands.BaseCommands.Service.NumberClients
         /// <summary>
         /// A null model is accepted and leaves the count at 0.
         /// </summary>
-        public MaxNumberClientsResult(MaxNumberClientsResult pModel) : this()
+        public MaxNumberClientsResult(MaxNumberClientsResult pModel) : base(pModel)
         {
             if(pModel == null)
             {
