@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using CytaNex.Commands.AdditionalCommands.GetTSEInfo;
+using CytaNex.Commands.BaseCommands.Initiliaze;
 using CytaNex.Commands.BaseCommands.Transaction.Finish;
 using CytaNex.Helper.ByteList;
 using CytaNex.State;
+using Helper_Versioning.DataTypes;
 using SignatureAlgorithm = CytaNex.LogMessages.Meta.SignatureAlgorithm;
 using Xunit;
 
@@ -26,6 +28,18 @@ namespace CytaNex.Tests
             Assert.Same(error, copy.Exception);
             Assert.Same(serial, copy.SerialTSE);
             Assert.Same(error, new FinishTransactionResult(new FinishTransactionResult { Exception = error }).Exception);
+        }
+
+        [Fact]
+        public void CopiedInitializeParameter_KeepsDescriptionManufacturerAndVersion()
+        {
+            var version = new SoftwareVersionNumber(1, 2, 3);
+
+            var copy = new InitializeParameter(new InitializeParameter { AsString = "s", Description = "d", Manufacturer = "m", Version = version });
+
+            Assert.Equal("d", copy.Description);
+            Assert.Equal("m", copy.Manufacturer);
+            Assert.Same(version, copy.Version);
         }
     }
 }

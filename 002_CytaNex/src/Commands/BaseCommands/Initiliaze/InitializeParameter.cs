@@ -5,8 +5,7 @@ using System;
 namespace CytaNex.Commands.BaseCommands.Initiliaze
 {
     /// <summary>
-    /// Input for initialisation. Only AsString is copied; Description, Manufacturer and Version are
-    /// not.
+    /// Input for initialisation. The copy shares Version with the source.
     /// </summary>
     public class InitializeParameter : AParameter
     {
@@ -18,6 +17,9 @@ namespace CytaNex.Commands.BaseCommands.Initiliaze
                 return;
             }
             AsString = pOther.AsString;
+            Description = pOther.Description;
+            Manufacturer = pOther.Manufacturer;
+            Version = pOther.Version;
         }
 
         public InitializeParameter() : base()
