@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using CytaNex.Commands.AdditionalCommands.GetTSEInfo;
 using CytaNex.Commands.BaseCommands.Initiliaze;
 using CytaNex.Commands.BaseCommands.Transaction.Finish;
+using CytaNex.Commands.ComposedCommands.CloseOpenTransactions;
+using CytaNex.Commands.ComposedCommands.DeRegisterOtherClients;
 using CytaNex.Helper.ByteList;
 using CytaNex.State;
 using Helper_Versioning.DataTypes;
@@ -40,6 +42,16 @@ namespace CytaNex.Tests
             Assert.Equal("d", copy.Description);
             Assert.Equal("m", copy.Manufacturer);
             Assert.Same(version, copy.Version);
+        }
+
+        [Fact]
+        public void CopiedComposedCommands_KeepTheirParameter()
+        {
+            var deregister = new DeregisterOtherClientsCommand(new DeregisterOtherClientsCommand { Parameter = new DeregisterOtherClientsParameter { ClientID = "K1" } });
+            var close = new CloseOpenTransactionsCommand(new CloseOpenTransactionsCommand { Parameter = new CloseOpenTransactionsParameter { ClientID = "K2" } });
+
+            Assert.Equal("K1", ((DeregisterOtherClientsParameter)deregister.Parameter).ClientID);
+            Assert.Equal("K2", ((CloseOpenTransactionsParameter)close.Parameter).ClientID);
         }
     }
 }

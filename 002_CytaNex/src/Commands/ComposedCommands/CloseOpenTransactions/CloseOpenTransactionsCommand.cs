@@ -6,8 +6,7 @@ using CytaNex.IF.LogMessageLink;
 
 namespace CytaNex.Commands.ComposedCommands.CloseOpenTransactions {
     /// <summary>
-    /// The parameter is set here; CommandParameterFactory has no branch for it, so the copy
-    /// constructor throws once it is set.
+    /// The parameter is set here and copied through CommandParameterFactory.
     /// </summary>
     public class CloseOpenTransactionsCommand : AComposedCommand {
         public CloseOpenTransactionsCommand() : base(CommandNames.CloseOpenTransactions, "Closes all open transactions") {
@@ -19,6 +18,15 @@ namespace CytaNex.Commands.ComposedCommands.CloseOpenTransactions {
 
     public class CloseOpenTransactionsParameter : AParameter {
         public string ClientID { get; set; }
+
+        public CloseOpenTransactionsParameter(CloseOpenTransactionsParameter pOther) {
+            if (pOther == null) {
+                return;
+            }
+            ClientID = pOther.ClientID;
+        }
+
+        public CloseOpenTransactionsParameter() { }
     }
 
     /// <summary>

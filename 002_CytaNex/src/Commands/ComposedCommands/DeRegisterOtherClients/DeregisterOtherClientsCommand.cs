@@ -18,8 +18,8 @@ namespace CytaNex.Commands.ComposedCommands.DeRegisterOtherClients {
         }
         
         /// <summary>
-        /// Copying a command that holds a DeregisterOtherClientsParameter or result throws, because
-        /// the copy factories have no branch for those types.
+        /// Copying a command that holds a DeRegisterOtherClientsResult throws, because the result
+        /// copy factory has no branch for that type.
         /// </summary>
         public DeregisterOtherClientsCommand(ACommand pOther) : 
                 base(pOther) {
@@ -28,6 +28,15 @@ namespace CytaNex.Commands.ComposedCommands.DeRegisterOtherClients {
 
     public class DeregisterOtherClientsParameter : AParameter {
         public string ClientID { get; set; }
+
+        public DeregisterOtherClientsParameter(DeregisterOtherClientsParameter pOther) {
+            if (pOther == null) {
+                return;
+            }
+            ClientID = pOther.ClientID;
+        }
+
+        public DeregisterOtherClientsParameter() { }
     }
 
     public class DeRegisterOtherClientsResult : AResult {

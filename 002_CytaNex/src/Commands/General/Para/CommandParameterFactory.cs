@@ -16,7 +16,9 @@ using CytaNex.Commands.BaseCommands.SetTime;
 using CytaNex.Commands.BaseCommands.Transaction.Finish;
 using CytaNex.Commands.BaseCommands.Transaction.Start;
 using CytaNex.Commands.BaseCommands.Transaction.Update;
+using CytaNex.Commands.ComposedCommands.CloseOpenTransactions;
 using CytaNex.Commands.ComposedCommands.Connect;
+using CytaNex.Commands.ComposedCommands.DeRegisterOtherClients;
 
 namespace CytaNex.Commands.General.Para {
     /// <summary>
@@ -85,9 +87,14 @@ namespace CytaNex.Commands.General.Para {
             else if (pPara is ConnectCommandParameter) {
                 return new ConnectCommandParameter(pPara as ConnectCommandParameter);
             }
-            // Reached for parameter types without a branch, such as CloseOpenTransactionsParameter
-            // and DeregisterOtherClientsParameter, so copying a command holding one of them
-            // throws.
+            else if (pPara is CloseOpenTransactionsParameter) {
+                return new CloseOpenTransactionsParameter(pPara as CloseOpenTransactionsParameter);
+            }
+            else if (pPara is DeregisterOtherClientsParameter) {
+                return new DeregisterOtherClientsParameter(pPara as DeregisterOtherClientsParameter);
+            }
+            // Reached for parameter types without a branch, so copying a command holding one of
+            // them throws.
             throw new NotImplementedException();
         }
     }
