@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using CytaNex.Commands;
 using CytaNex.Commands.AdditionalCommands.GetTSEInfo;
 using CytaNex.Commands.BaseCommands.Initiliaze;
+using CytaNex.Commands.BaseCommands.RestoreFromBackup;
 using CytaNex.Commands.BaseCommands.Transaction.Finish;
 using CytaNex.Commands.ComposedCommands.CloseOpenTransactions;
 using CytaNex.Commands.ComposedCommands.DeRegisterOtherClients;
@@ -52,6 +54,12 @@ namespace CytaNex.Tests
 
             Assert.Equal("K1", ((DeregisterOtherClientsParameter)deregister.Parameter).ClientID);
             Assert.Equal("K2", ((CloseOpenTransactionsParameter)close.Parameter).ClientID);
+        }
+
+        [Fact]
+        public void CopyCommand_CopiesARestoreFromBackupCommand()
+        {
+            Assert.IsType<RestoreFromBackupCommand>(TSECommandFactory.CopyCommand(new RestoreFromBackupCommand()));
         }
     }
 }

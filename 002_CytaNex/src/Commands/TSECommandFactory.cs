@@ -334,6 +334,10 @@ namespace CytaNex.Commands
             {
                 return new GetOpenTransactionsCommand(result as GetOpenTransactionsCommand);
             }
+            else if (result is RestoreFromBackupCommand)
+            {
+                return new RestoreFromBackupCommand(result as RestoreFromBackupCommand);
+            }
 
             // This is reached for a null argument and for every command type without a branch
             // above, for example ConnectCommand, PowerCycleCommand, CloseOpenTransactionsCommand
