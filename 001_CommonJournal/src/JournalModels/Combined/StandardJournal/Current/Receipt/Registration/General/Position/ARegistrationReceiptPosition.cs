@@ -98,8 +98,8 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
         #endregion
 
         /// <summary>
-        /// Any non-null position counts as equal, whatever its content; list comparisons built on
-        /// this only tell null apart from non-null.
+        /// Positions are equal when their number, text and clerk (ID and name) are equal; null is
+        /// never equal.
         /// </summary>
         public bool Equals(ARegistrationReceiptPosition pOther)
         {
