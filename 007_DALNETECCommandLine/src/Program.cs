@@ -23,12 +23,10 @@ namespace DALNETEC_CommandLine
             Console.WriteLine("Data available at " + para.WorkingDirectory.FullName);
             Console.WriteLine("Result: \n" + result);
 
-            // Success returns 1 and failure returns 0, which is the opposite of the usual process
-            // exit-code convention.
             if (result.Success)
-                return 1;
-            else
                 return 0;
+            else
+                return 1;
         }
 
         /// <summary>

@@ -111,6 +111,8 @@ namespace DALNETEC.Tests
                 Assert.True(Directory.Exists(Path.Combine(register, "Integrations", "2")));
                 var same = new DALNETECCmd().RunByParameter(Parameter(Path.Combine(TestEnvironment.Root, "grown3"), false));
                 Assert.Equal("No files to integrate", same.Exception?.Message);
+                // the program's exit code tells a calling script that this run failed
+                Assert.Equal(1, typeof(DALNETECCmd).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "directory", Path.Combine(TestEnvironment.Root, "grown4") } }));
             }
             finally
             {
