@@ -10,6 +10,7 @@ using CytaNex.Commands.AdditionalCommands.DeRegisterClient;
 using CytaNex.Commands.AdditionalCommands.FirmwareUpdate;
 using CytaNex.Commands.AdditionalCommands.GetOpenTransactions;
 using CytaNex.Commands.BaseCommands.SetTime;
+using CytaNex.Commands.BaseCommands.Transaction.Finish;
 using CytaNex.Commands.BaseCommands.Transaction.Start;
 using CytaNex.Commands.BaseCommands.Transaction.Update;
 using CytaNex.Commands.ComposedCommands.CloseOpenTransactions;
@@ -28,6 +29,7 @@ using TSE_GUICommon.Commands.AdditionalCommands.Connect.Para;
 using TSE_GUICommon.Commands.AdditionalCommands.Connect.QuickConnect;
 using TSE_GUICommon.Commands.AdditionalCommands.GetTSEInfo;
 using TSE_GUICommon.Commands.BaseCommands.Export.Filter.DateFilter;
+using TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.Finish;
 using TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.General;
 using TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.Update;
 using TSE_GUICommon.Commands.BaseCommands.UpdateTime;
@@ -267,6 +269,18 @@ namespace TSEGUI.Tests
             var timePara = (UpdateTimeParameter)time.ToDataTransferObject().Parameter;
             Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 0), timePara.NewTime);
             Assert.False(timePara.UseTimeSync);
+        }
+
+        [Fact]
+        public void ClearedTransactionParametersKeepTheirType()
+        {
+            var update = new UpdateTransactionParameterVM(new UpdateTransactionParameter { TransactionID = 7 });
+            update.Clear();
+            Assert.Equal(7, ((UpdateTransactionParameter)ParameterFactory.ToModel(update)).TransactionID);
+
+            ATransactionCommandParameterVM finish = new FinishParameterVM(new FinishTransactionParameter());
+            finish.Clear();
+            Assert.IsType<FinishTransactionParameter>(finish.ToDataTransferObject());
         }
 
         [Fact]

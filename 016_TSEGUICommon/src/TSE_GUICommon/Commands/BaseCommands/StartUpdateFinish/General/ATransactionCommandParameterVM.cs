@@ -95,9 +95,9 @@ namespace TSE_GUICommon.Commands.BaseCommands.StartUpdateFinish.General
             this.AdditionalData = "";
             // Reading ProcessType here can create the selection and run its handler first.
             this.ProcessData = ProcessDataVMFactory.BuildByProcessDataType(ProcessType.GetEnum());
-            // Clear always leaves a start-transaction parameter as the model, whatever type it
-            // held before.
-            this.Model = new TransactionStartParameter();
+            // Clear leaves a new parameter of the type the model held before (a start-transaction
+            // parameter when there was none).
+            this.Model = (ATransactionParameter)System.Activator.CreateInstance(Model?.GetType() ?? typeof(TransactionStartParameter));
         }
 
         protected ATransactionCommandParameterVM(ATransactionParameter pModel) : base(pModel)
