@@ -9,6 +9,9 @@ using BribeLix;
 using CytaNex.Commands.AdditionalCommands.DeRegisterClient;
 using CytaNex.Commands.AdditionalCommands.FirmwareUpdate;
 using CytaNex.Commands.AdditionalCommands.GetOpenTransactions;
+using CytaNex.Commands.BaseCommands.Export;
+using CytaNex.Commands.BaseCommands.Export.Filter;
+using CytaNex.Commands.BaseCommands.Export.Filter.Client;
 using CytaNex.Commands.BaseCommands.SetTime;
 using CytaNex.Commands.BaseCommands.Transaction.Finish;
 using CytaNex.Commands.BaseCommands.Transaction.Start;
@@ -189,6 +192,10 @@ namespace TSEGUI.Tests
             Assert.Equal("KASSE1", ((GetOpenTransactionsParameter)roundTrip(new GetOpenTransactionsParameter { ClientID = "KASSE1" })).ClientID);
             Assert.Equal("KASSE1", ((DeRegisterClientParameter)roundTrip(new DeRegisterClientParameter { ClientID = "KASSE1" })).ClientID);
             Assert.Equal("KASSE1", ((CloseOpenTransactionsParameter)roundTrip(new CloseOpenTransactionsParameter { ClientID = "KASSE1" })).ClientID);
+            var saved = new ExportParameter { Filter = new ExportFilterList { new ClientIDFilter { ClientID = "KASSE1", IsEnabled = true } } };
+            var clientFilter = (ClientIDFilter)((ExportParameter)roundTrip(saved)).Filter.GetFilterByType(typeof(ClientIDFilter));
+            Assert.Equal("KASSE1", clientFilter.ClientID);
+            Assert.True(clientFilter.IsEnabled);
 
             ACommandParameterVM firmware = ParameterFactory.ToVM(new FirmwareUpdateParameter());
             firmware.GetType().GetProperty("SelectedFile").SetValue(firmware, mFolder);

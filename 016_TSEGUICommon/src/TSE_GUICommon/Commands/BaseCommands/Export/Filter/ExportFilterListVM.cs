@@ -1,4 +1,7 @@
 using CytaNex.Commands.BaseCommands.Export.Filter;
+using CytaNex.Commands.BaseCommands.Export.Filter.Client;
+using CytaNex.Commands.BaseCommands.Export.Filter.MaxResults;
+using CytaNex.Commands.BaseCommands.Export.Filter.TID;
 using TSE_GUICommon.Commands.BaseCommands.Export.Filter.DateFilter;
 using TSE_GUICommon.Commands.BaseCommands.Export.Filter.General;
 using TSE_GUICommon.Commands.BaseCommands.Export.Filter.MaxRecords;
@@ -7,6 +10,8 @@ using TSE_GUICommon.Commands.BaseCommands.Export.Filter.TransactionID;
 using TSE_GUICommon.Commands.BaseCommands.Export.Filter.TypeFilter;
 using TSE_GUICommon.General;
 using TSE_GUICommon.General.List;
+using DateFilterModel = CytaNex.Commands.BaseCommands.Export.Filter.Date.DateFilter;
+using TypeFilterModel = CytaNex.Commands.BaseCommands.Export.Filter.LogMessageType.TypeFilter;
 
 namespace TSE_GUICommon.Commands.BaseCommands.Export.Filter
 {
@@ -30,13 +35,13 @@ namespace TSE_GUICommon.Commands.BaseCommands.Export.Filter
         private void InitFilter() 
         {
             // The order here is the order in which the filters are listed and exported. Each
-            // filter is built with a null model and gets a fresh default model, so none of the
-            // values in pModel carry over.
-            Add(new DateFilterVM(null));
-            Add(new TransactionIDFilterVM(null));
-            Add(new TypeFilterVM(null));
-            Add(new ClientIDFilterVM(null));
-            Add(new MaxNumberRecordsFilterVM(null));
+            // filter is built from the model's filter of its type, or gets a fresh default model
+            // when the list holds none.
+            Add(new DateFilterVM(Model.GetFilterByType(typeof(DateFilterModel)) as DateFilterModel));
+            Add(new TransactionIDFilterVM(Model.GetFilterByType(typeof(TransactionIDFilter)) as TransactionIDFilter));
+            Add(new TypeFilterVM(Model.GetFilterByType(typeof(TypeFilterModel)) as TypeFilterModel));
+            Add(new ClientIDFilterVM(Model.GetFilterByType(typeof(ClientIDFilter)) as ClientIDFilter));
+            Add(new MaxNumberRecordsFilterVM(Model.GetFilterByType(typeof(NaxNumberRecordsFilter)) as NaxNumberRecordsFilter));
         
         }
 
