@@ -15,6 +15,7 @@ using CytaNex.Commands.BaseCommands.Export.Filter.Client;
 using CytaNex.Commands.BaseCommands.SetTime;
 using CytaNex.Commands.BaseCommands.Transaction.Finish;
 using CytaNex.Commands.BaseCommands.Transaction.Start;
+using CytaNex.LogMessages.Meta;
 using CytaNex.Commands.BaseCommands.Transaction.Update;
 using CytaNex.Commands.ComposedCommands.CloseOpenTransactions;
 using CytaNex.Commands.ComposedCommands.Connect;
@@ -196,6 +197,8 @@ namespace TSEGUI.Tests
             var clientFilter = (ClientIDFilter)((ExportParameter)roundTrip(saved)).Filter.GetFilterByType(typeof(ClientIDFilter));
             Assert.Equal("KASSE1", clientFilter.ClientID);
             Assert.True(clientFilter.IsEnabled);
+            var typeSaved = new ExportParameter { Filter = new ExportFilterList { new CytaNex.Commands.BaseCommands.Export.Filter.LogMessageType.TypeFilter { CertifiedDataType = CertifiedDataType.LogTra, IsEnabled = true } } };
+            Assert.Equal(CertifiedDataType.LogTra, ((CytaNex.Commands.BaseCommands.Export.Filter.LogMessageType.TypeFilter)((ExportParameter)roundTrip(typeSaved)).Filter.GetFilterByType(typeof(CytaNex.Commands.BaseCommands.Export.Filter.LogMessageType.TypeFilter))).CertifiedDataType);
 
             ACommandParameterVM firmware = ParameterFactory.ToVM(new FirmwareUpdateParameter());
             firmware.GetType().GetProperty("SelectedFile").SetValue(firmware, mFolder);

@@ -60,13 +60,12 @@ namespace TSE_GUICommon.Commands.BaseCommands.Export.Filter.TypeFilter
         /// </summary>
         public void SetValues(TypeFilter pModel)
         {
-            // SetValues only stores the model; the enum selection is not loaded from it and starts
-            // in its default state.
             if (pModel == null)
             {
                 pModel = new TypeFilter();
             }
             Model = pModel;
+            CertifiedDataType.SelectItem(pModel.CertifiedDataType);
         }
 
         /// <summary>
