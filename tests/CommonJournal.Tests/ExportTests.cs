@@ -272,6 +272,19 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void AkoExport_UnderAnotherCulture_WritesItsDatesAndTimesWithSeconds_InOneFormat()
+        {
+            var folder = Journals.NewFolder();
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(folder));
+            var ako = Path.Combine(folder.FullName, "ako");
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            ((AIDEADescriptionModel)Export(journal, FiscalDataModel.AKO)).SerializeCSV(ako);
+            // the receipt of 09:30 and the Z report of 22:00 on 1 December 2026
+            Assert.Contains(";01.12.2026;09:30:00;", File.ReadAllText(Path.Combine(ako, "transactions.csv")));
+            Assert.Contains(";01.12.2026;22:00:00;", File.ReadAllText(Path.Combine(ako, "CashpointClosing.csv")));
+        }
+
+        [Fact]
         public void Ako_WritesTheTransactionsVatTable_AndFlagsASequenceGapOnce()
         {
             var folder = Journals.NewFolder();

@@ -1,6 +1,7 @@
 using Common_Journal.General.ISO;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
 using System;
+using System.Globalization;
 using System.Runtime.Serialization;
 
 namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.CurrentVersion.Tables.CashpointClosing.Rows
@@ -30,10 +31,9 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
             set
             {
                 mDateTime = value;
-                // Short date and time formats depend on the current culture, so the exported text
-                // varies with the machine's settings.
-                Z_ERSTELLUNG = value.ToShortDateString();
-                ERSTELLUNG_ZEIT = value.ToShortTimeString();
+                // Fixed formats, so the exported text is the same whatever the machine's culture.
+                Z_ERSTELLUNG = value.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
+                ERSTELLUNG_ZEIT = value.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
             }
         }
 
@@ -43,8 +43,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
         /// </summary>
         public void SetByDateTime(DateTime pDate)
         {
-            Z_ERSTELLUNG = pDate.ToShortDateString();
-            ERSTELLUNG_ZEIT = pDate.ToShortTimeString();
+            Z_ERSTELLUNG = pDate.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
+            ERSTELLUNG_ZEIT = pDate.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         public string Z_ERSTELLUNG { get; private set; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Common_Journal.General.ISO;
@@ -69,10 +70,10 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
                 // are kept, so resetting to default never clears them.
                 if (value != new DateTime())
                 {
-                    // The formatting follows the current thread culture. The same DateTime can
-                    // give "05.03.2024" on one machine and "3/5/2024" on another.
-                    this.BON_START_DATUM = value.ToShortDateString();
-                    this.BON_START_ZEIT = value.ToShortTimeString();
+                    // Fixed formats, so the same DateTime gives "05.03.2024" and "14:05:59" on
+                    // every machine, whatever its culture.
+                    this.BON_START_DATUM = value.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
+                    this.BON_START_ZEIT = value.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -111,10 +112,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Audicon.
                 // BON_ENDE_ZEIT unchanged.
                 if (value != new DateTime())
                 {
-                    this.BON_ENDE_DATUM = value.ToShortDateString();
-                    // The short time pattern often drops the seconds, so 14:05:59 may be exported
-                    // as "14:05".
-                    this.BON_ENDE_ZEIT = value.ToShortTimeString();
+                    this.BON_ENDE_DATUM = value.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
+                    this.BON_ENDE_ZEIT = value.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
                 }
             }
         }
