@@ -285,6 +285,15 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void AkoTables_DeclareACommaForDigitGroups_ApartFromTheDecimalDot()
+        {
+            // the CSV writes 3.00; the shipped DSFinV-K index.xml declares the same two symbols
+            var metadata = new AudiconAKODK().Transactions.TableMetadata;
+            Assert.Equal(".", metadata.DecimalSymbol);
+            Assert.Equal(",", metadata.DigitGroupingSymbol);
+        }
+
+        [Fact]
         public void Ako_WritesTheTransactionsVatTable_AndFlagsASequenceGapOnce()
         {
             var folder = Journals.NewFolder();

@@ -314,7 +314,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General
 
             //Extra - especially for the email. We should not get these properties through an index file in a later version as they are fixed
             TableMetadata.DecimalSymbol = ".";
-            TableMetadata.DigitGroupingSymbol = ".";
+            TableMetadata.DigitGroupingSymbol = ",";
             TableMetadata.VariableLength = pColumnDescriptions;
         }
 

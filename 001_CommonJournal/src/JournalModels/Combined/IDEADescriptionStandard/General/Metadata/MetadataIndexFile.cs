@@ -1264,7 +1264,7 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.
             validity.Range = range;
             tableName.Validity = validity;
             tableName.DecimalSymbol = ".";
-            tableName.DigitGroupingSymbol = ".";
+            tableName.DigitGroupingSymbol = ",";
             return tableName;
         }
     }
