@@ -28,6 +28,7 @@ using Common_Journal.JournalModels.StandardJournal.Current.Receipt.Report.Financ
 using Common_Journal.JournalModels.Tables.Cashflow;
 using Common_Journal.JournalModels.Tables.Clerk;
 using System;
+using System.Globalization;
 
 namespace Common_Journal.Converter.StandardJournal.AudiconAKO
 {
@@ -366,17 +367,16 @@ namespace Common_Journal.Converter.StandardJournal.AudiconAKO
 
         private static Common_Journal.JournalModels.IDEADesctiptionStandard.Audicon.CurrentVersion.Tables.Transactons.TransactionRow Receipt2TransactionRow(AReceipt transaction, FinancialReport pBelongsToReport)
         {
-            // Start time uses the long time format and end time the short one. Both follow the
-            // current culture, so the output depends on the machine's settings.
+            // Dates and times in fixed formats, with seconds, whatever the machine's culture.
             var result = new TransactionRow()
             {
                 AKO_BONTYP = "0",
                 BON_NR = transaction.Header.ReceiptNumber,
                 Z_NR = pBelongsToReport.ReportID,
-                BON_START_DATUM = transaction.Header.StartDateTime.ToShortDateString(),
-                BON_ENDE_DATUM = transaction.Header.EndDateTime.ToShortDateString(),
-                BON_START_ZEIT = transaction.Header.StartDateTime.ToLongTimeString(),
-                BON_ENDE_ZEIT = transaction.Header.EndDateTime.ToShortTimeString(),
+                BON_START_DATUM = transaction.Header.StartDateTime.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture),
+                BON_ENDE_DATUM = transaction.Header.EndDateTime.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture),
+                BON_START_ZEIT = transaction.Header.StartDateTime.ToString("HH:mm:ss", CultureInfo.InvariantCulture),
+                BON_ENDE_ZEIT = transaction.Header.EndDateTime.ToString("HH:mm:ss", CultureInfo.InvariantCulture),
             };
 
             if (transaction is CancelableReceipt)
@@ -441,10 +441,9 @@ namespace Common_Journal.Converter.StandardJournal.AudiconAKO
 
         private Common_Journal.JournalModels.IDEADesctiptionStandard.Audicon.CurrentVersion.Tables.CashpointClosing.CashpointClosingRow FinancialReport2CashpointClosingRow(FinancialReport financialReport, Common_Journal.General.TaxpayerInfo.TaxpayerInfo pTInfo, Common_Journal.JournalModels.General.RegisterInfo pRegisterInfo)
         {
-            // Closing date and time come from the report's end time, formatted by the current
-            // culture.
-            var tWhenClosingCreated = financialReport.Header.EndDateTime.ToLongTimeString();
-            var dWhenCreated = financialReport.Header.EndDateTime.ToShortDateString();
+            // Closing date and time come from the report's end time, in fixed formats.
+            var tWhenClosingCreated = financialReport.Header.EndDateTime.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
+            var dWhenCreated = financialReport.Header.EndDateTime.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
             // kasseID is read but the row uses the fixed register ID "1" so that it matches the
             // other tables.
             var kasseID = pRegisterInfo.Serial;
