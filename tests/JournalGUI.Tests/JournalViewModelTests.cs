@@ -21,6 +21,7 @@ using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.Gene
 using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.General.Currency.Countable;
 using GUI_Common_Journal.JournalModels.Cashregister.P1P2Based.Search.Para;
 using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.List.Filter.WeekdayFilter;
+using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.Registration.General.Position.General;
 using GUI_Common_Journal.JournalModels.Cashregister.Taxonomie;
 using GUI_Common_Journal.JournalModels.Cashregister.Taxonomie.CashpointClosing.Head.Company.Adress;
 using GUI_Common_Journal.JournalModels.NoneVisualization;
@@ -120,6 +121,15 @@ namespace JournalGUI.Tests
             Assert.Equal("1234", limited.ValueAsString);
             limited.ValueAsString = "12,5";
             Assert.Equal(12.5m, limited.ToDataTransferObject().Value);
+        }
+
+        [Fact]
+        public void ItemValue_ReadsATypedAmountWithoutOrWithOneDecimal()
+        {
+            var value = new ValueVM(0m) { ValueAsString = "5" };
+            Assert.Equal(5m, value.Value);
+            value.ValueAsString = "12,5";
+            Assert.Equal(12.5m, value.Value);
         }
 
         [Fact]

@@ -118,11 +118,9 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.Registration.
 
         private decimal StringToValue(string pValue)
         {
-            // Separators and the minus are removed, so "-12,34" becomes "1234". A typed sign is
-            // dropped here.
-            string normalized = pValue.Replace(".", "").Replace(",", "").Replace("-", "");
-            long testLong = ConvertHelper.StringToDecimal(normalized);
-            decimal dec = ConvertHelper.UnsignedBCDToDecimal((int) testLong, 2);
+            // The minus is removed and a dot or comma is read as the decimal separator, so "-12,5"
+            // becomes 12.5. A typed sign is dropped here.
+            decimal dec = ConvertHelper.StringToDecimal2(pValue.Replace("-", ""));
             // Only IsNegative decides the sign: a positive result is negated, a negative one made
             // positive.
             if (IsNegative)

@@ -169,9 +169,9 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
         /// <returns></returns>
         private decimal StringToValue(string pValue)
         {
-            // Dots, commas and minus signs are removed first, so "-12,34" is reduced to the digits
-            // "1234" and the sign comes only from IsNegative.
-            decimal retVal = ConvertHelper.UnsignedBCDToDecimal((int)ConvertHelper.StringToDecimal(pValue.Replace(".", "").Replace(",", "").Replace("-", "")), 2);
+            // The minus sign is removed and a dot or comma is read as the decimal separator, so
+            // "-12,5" gives 12.5 and "5" gives 5; the sign comes only from IsNegative.
+            decimal retVal = ConvertHelper.StringToDecimal2(pValue.Replace("-", ""));
 
             // The sign of the result is forced to match IsNegative, whatever the typed text held.
             if (IsNegative)
