@@ -23,6 +23,7 @@ using GUI_Common_Journal.JournalModels.Cashregister.P1P2Based.Search.Para;
 using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.List.Filter.WeekdayFilter;
 using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.Registration.General.Position.General;
 using GUI_Common_Journal.JournalModels.Cashregister.Taxonomie;
+using GUI_Common_Journal.JournalModels.Cashregister.Taxonomie.CashpointClosing;
 using GUI_Common_Journal.JournalModels.Cashregister.Taxonomie.CashpointClosing.Head.Company.Adress;
 using GUI_Common_Journal.JournalModels.NoneVisualization;
 using Xunit;
@@ -109,6 +110,13 @@ namespace JournalGUI.Tests
             Assert.Equal(2, vm.CashpointClosings.Items.Count);
             vm.SetValues(new TaxonomieJournalDataModel { CashPointClosings = new List<CashPointClosing> { new CashPointClosing() } });
             Assert.Single(vm.CashpointClosings.Items);
+        }
+
+        [Fact]
+        public void CashpointClosing_WithoutCashStatement_ShowsAnEmptyOne()
+        {
+            var closing = new CashpointClosingVM(new CashPointClosing());
+            Assert.Equal(0m, closing.Cashstatement.Payment.GetFullAmount());
         }
 
         [Fact]

@@ -77,7 +77,9 @@ namespace GUI_Common_Journal.JournalModels.Taxonomie.CashpointClosing.Cashstatem
         public void SetValues(Common_Journal.JournalModels.Taxonomie.Current.CashStatement.CashStatement pModel)
         {
             // Model must be set first because the Payment and BusinessCases getters read it when
-            // they build their view models.
+            // they build their view models; a null model is replaced by an empty one.
+            if (pModel == null)
+                pModel = new Common_Journal.JournalModels.Taxonomie.Current.CashStatement.CashStatement();
             Model = pModel;
             ShortDescription = "CashStatement: ";
             decimal sumPayment = 0;

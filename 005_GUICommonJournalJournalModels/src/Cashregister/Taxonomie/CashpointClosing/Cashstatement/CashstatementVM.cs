@@ -78,11 +78,14 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.Taxonomie.CashpointClosi
         public Common_Journal.JournalModels.Combined.Taxonomie.Current.CashStatement.CashStatement Model { get; set; }
 
         /// <summary>
-        /// Model is not null-checked here; a null model makes the Payment and BusinessCases getters
-        /// throw when they dereference it.
+        /// A null model is replaced by an empty one, so the Payment and BusinessCases getters can
+        /// always read it.
         /// </summary>
         public void SetValues(Common_Journal.JournalModels.Combined.Taxonomie.Current.CashStatement.CashStatement pModel)
         {
+            if (pModel == null)
+                pModel = new Common_Journal.JournalModels.Combined.Taxonomie.Current.CashStatement.CashStatement();
+
             Model = pModel;
 
             ShortDescription = "CashStatement: ";
