@@ -11,7 +11,9 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current;
 using Common_Journal.JournalModels.General;
 using Common_Journal.Storage;
 using Common_Journal.Storage.General;
+using Common_Journal.Storage.GenericStorages.LocalStorage;
 using GUI_Common_Journal.Helper.DataLoader;
+using GUI_Common_Journal.Storage;
 using GUI_Common_Journal.JournalModels;
 using GUI_Common_Journal.Storage.LocalFileSystem.RemovableDrive;
 using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal;
@@ -150,6 +152,16 @@ namespace JournalGUI.Tests
             validator.RunSelectedTestsCommand.Execute(null);
             Assert.True(done.Wait(60000));
             Assert.Equal(validator.Owner.Model.ValidationTestsRun, validator.Tests.Items.Select(t => t.Model));
+        }
+
+        [Fact]
+        public void StorageList_ConvertedBack_KeepsItsLocalAndRemovableMedia()
+        {
+            // the WPF application registers pack: URIs (the storage icons) at start
+            if (!UriParser.IsKnownScheme("pack"))
+                UriParser.Register(new GenericUriParser(GenericUriParserOptions.GenericAuthority), "pack", -1);
+            var media = new StorageList { new GenericLocalStorage(), new RemovableLocalStorage() };
+            Assert.Equal(media, new StorageListVM(media).ToDataTransferObject());
         }
 
         [Fact]

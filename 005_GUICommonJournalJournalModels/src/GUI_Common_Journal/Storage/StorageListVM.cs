@@ -93,8 +93,7 @@ namespace GUI_Common_Journal.Storage
 
             foreach (AStorageVM item in Items)
             {
-                // ToModel supports only GoogleDriveStorageVM and throws for every other kind. A
-                // list holding any other medium therefore cannot be converted.
+                // ToModel throws for a kind of medium that ToVM does not build.
                 AStorage storage = StorageVMFactory.Instance.ToModel(item);
                 storageList.Add(storage);
             }

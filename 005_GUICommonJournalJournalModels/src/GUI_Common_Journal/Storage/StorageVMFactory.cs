@@ -41,14 +41,26 @@ namespace GUI_Common_Journal.Storage
         }
 
         /// <summary>
-        /// Only Google Drive view models convert back. Every other medium throws
-        /// NotSupportedException.
+        /// Converts back each view model that ToVM builds, in the same order. Any other view model
+        /// throws NotSupportedException.
         /// </summary>
         public AStorage ToModel(AStorageVM pVM)
         {
             if (pVM is GoogleDriveStorageVM)
             {
                 return (pVM as GoogleDriveStorageVM).ToDataTransferObject();
+            }
+            if (pVM is SwissbitStorageVM)
+            {
+                return (pVM as SwissbitStorageVM).ToDataTransferObject();
+            }
+            if (pVM is RemovableDriveStorageVM)
+            {
+                return (pVM as RemovableDriveStorageVM).ToDataTransferObject();
+            }
+            if (pVM is GenericLocalStorageVM)
+            {
+                return (pVM as GenericLocalStorageVM).ToDataTransferObject();
             }
             throw new NotSupportedException();
         }
