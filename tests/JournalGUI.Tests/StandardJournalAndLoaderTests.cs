@@ -8,6 +8,8 @@ using Common_Journal.General.Enumerals;
 using Common_Journal.JournalModels;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting;
+using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.PartialReceipt;
 using Common_Journal.JournalModels.General;
 using Common_Journal.Storage;
 using Common_Journal.Storage.General;
@@ -17,6 +19,7 @@ using GUI_Common_Journal.Storage;
 using GUI_Common_Journal.JournalModels;
 using GUI_Common_Journal.Storage.LocalFileSystem.RemovableDrive;
 using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal;
+using GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.Registration.DirectAccounting;
 using Xunit;
 
 namespace JournalGUI.Tests
@@ -141,6 +144,14 @@ namespace JournalGUI.Tests
             var vm = Journal(Enumerable.Range(42, 101).ToArray());
             Assert.Equal(101, vm.Receipts.Model.Count);
             Assert.Equal(101, vm.Receipts.ToDataTransferObject().Count);
+        }
+
+        [Fact]
+        public void CancelledDirectAndPartialReceipts_SayCancelledInTheirCaption()
+        {
+            var journal = new StandardJournalVM(new StandardJournal());
+            Assert.Equal("Registrierbon storniert", new DirectRegistrationReceiptVM(new DirectRegistrationReceipt { Canceled = true }, journal).ReceiptHeader.ReceiptCaption);
+            Assert.Equal("Teilbon storniert", new PartialReceiptVM(new PartialReceipt { Canceled = true }, journal).ReceiptHeader.ReceiptCaption);
         }
 
         [Fact]

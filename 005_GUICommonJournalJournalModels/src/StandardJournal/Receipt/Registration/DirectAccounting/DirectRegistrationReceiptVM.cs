@@ -15,6 +15,9 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.Registration.
 			this.SetValues(pDTO);
 			// Set after SetValues. A derived constructor runs later and can replace this caption.
 			this.SetReceiptCaption("Registrierbon", false);
+			// The new caption replaced the one the base added the cancelled suffix to.
+			if (this.Model.Canceled)
+				this.AddToReceiptCaption(" storniert");
 		}
 		public DirectRegistrationReceipt Model { get; set; }
 		public void SetValues(DirectRegistrationReceipt pModel)

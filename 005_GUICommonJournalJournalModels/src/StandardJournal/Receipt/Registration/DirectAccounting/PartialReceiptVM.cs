@@ -18,6 +18,8 @@ namespace GUI_Common_Journal.JournalModels.StandardJournal.Receipt.Registration.
 			this.SetValues(pDTO);
 			// Runs after the base constructor's caption, so this one is shown.
 			this.SetReceiptCaption("Teilbon", false);
+			if (this.Model.Canceled)
+				this.AddToReceiptCaption(" storniert");
 		}
 		public string PartAsString
 		{

@@ -18,6 +18,9 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
             SetValues(pDTO);
 
             SetReceiptCaption("Registrierbon", false);
+            // The new caption replaced the one the base added the cancelled suffix to.
+            if (Model.Canceled)
+                AddToReceiptCaption(" storniert");
         }
 
         #region Model Part

@@ -56,6 +56,8 @@ namespace GUI_Common_Journal.JournalModels.Cashregister.StandardJournal.Receipt.
 
             // Replaces the "Registrierbon" caption the base constructor set just before.
             SetReceiptCaption("Teilbon", false);
+            if (Model.Canceled)
+                AddToReceiptCaption(" storniert");
         }
     }
 }
