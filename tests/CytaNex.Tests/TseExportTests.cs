@@ -199,5 +199,23 @@ namespace CytaNex.Tests
             Assert.True(filter.IsFilteredOut(Entry(9)));
             Assert.True(filter.IsFilteredOut(Entry(21)));
         }
+
+        [Fact]
+        public void LogMessageFile_GivesEachRecordWhole_WhateverItsLength()
+        {
+            var messages = new[] { FinishTransaction(42), FinishTransaction(43), FinishTransaction(44) };
+            foreach (var message in messages)
+            {
+                Tse.Sign(message);
+            }
+            var file = new FileInfo(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".log"));
+            File.WriteAllBytes(file.FullName, messages.SelectMany(pMessage => pMessage.ToByteArray()).ToArray());
+
+            var read = new LogMessages.LogMessages(file);
+            file.Delete();
+
+            Assert.Equal(new long[] { 42, 43, 44 }, read.Select(pMessage => pMessage.ProtocolData.SignatureCounter));
+            Assert.True(read[2].Verify(Tse.Certificate));
+        }
     }
 }

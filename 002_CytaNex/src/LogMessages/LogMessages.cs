@@ -30,10 +30,9 @@ namespace CytaNex.LogMessages
             {
                 return;
             }
-            // Cuts the input into fixed 512-byte chunks and parses each chunk as one message. A
-            // record that does not line up with those boundaries becomes a message built from only
-            // part of its bytes, and the failure is not reported.
-            var buffSubResults = SplitByteList(pAsBytes, 512);
+            // Cuts the input into its records, each as long as the length in its own header (bytes
+            // 0x00 or 0xFF between records are skipped), and parses each record as one message.
+            var buffSubResults = BerTlv.Tlv.ParseTlv(pAsBytes.ToArray())?.Select(pRecord => pRecord.Data);
             if (buffSubResults != null)
             {
                 foreach (var buffSubResult in buffSubResults)
