@@ -12,6 +12,7 @@ using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoi
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.MiscData;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.OrderReceipt;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific;
+using CytaNex.LogMessages.TLV.Plain;
 using Xunit;
 
 namespace CytaNex.Tests
@@ -100,6 +101,22 @@ namespace CytaNex.Tests
             Assert.True(list.Contains(new ByteList(new byte[] { 2, 3 })));
             list.TrimToSize(5);
             Assert.Equal(new byte[] { 1, 2, 3, 0, 0 }, list.ToArray());
+        }
+
+        [Fact]
+        public void PlainTlv_ReadsATwoByteFirstLengthAbove255()
+        {
+            var bytes = new ByteList(new byte[] { 0x30, 0x01, 0x32 });
+            for (int i = 0; i < 3; i++)
+            {
+                bytes.Add(0x04);
+                bytes.Add(100);
+                bytes.AddRange(Enumerable.Repeat((byte)0x41, 100));
+            }
+
+            var read = ByteList2PlainTLVConverter.Convert(bytes, 2);
+
+            Assert.Equal(new[] { 306, 100, 100, 100 }, read.Select(pTlv => (int)pTlv.Length));
         }
     }
 }

@@ -28,14 +28,13 @@ namespace CytaNex.LogMessages.TLV.Plain
                 }
                 else if (k % 3 == 1)
                 {
-                    // Only the first element may use a two-byte length. The result is cast to
-                    // byte, so lengths above 255 wrap. Any width other than 1 or 2 leaves the
-                    // length at 0.
+                    // Only the first element may use a two-byte length, read unsigned, so up to
+                    // 65535. Any width other than 1 or 2 leaves the length at 0.
                     if (lFirst && lengthBytesFirstElement != 1)
                     {
                         if(lengthBytesFirstElement == 2)
                         {
-                            lCurrent.Length = (byte)pList.GetRangeAsInt16(i);
+                            lCurrent.Length = (ushort)pList.GetRangeAsInt16(i);
                         }                        
                     }
                     else

@@ -11,7 +11,7 @@ namespace CytaNex.LogMessages.TLV.Plain
     public class PlainTLV
     {
         public byte Tag { get; set; }
-        public byte Length { get; set; }
+        public int Length { get; set; }
         public ByteList Value { get; set; }
         public ByteList PlainBytes { get; set; }
 
