@@ -561,7 +561,19 @@ namespace Main.Report
             if (!PluC.IsThereData(SelectedEcr.StoreId, SelectedEcr.RegId))
             {
                 string resourcePath = AppLib_UI.GetResourcePath(SelectedEcr.Model);
-                PluM.PgmUpDown(new CommC(resourcePath + "/plu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
+                PluM.PgmUpDown(commC = new CommC(resourcePath + "/plu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
+
+                try
+                {
+                    if (SelectedEcr.CommType == ConstDefine.CommInterface.SERIAL.ToString())
+                    {
+                        commC.Dispose();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
             }
             DataTable pluCode = ClerkReportM.SelectClkRepPluCode(SelectedEcr.StoreId, SelectedEcr.RegId, cbIndex, rptInfo);
             int j = 0;
