@@ -104,6 +104,7 @@ namespace DALNETEC.Tests
                 var result = DaoFactory.Instance.SecurityDataDao.Integrate(new FileInfoList { tar }, new TSEInfo("Swissbit", "1.0.2") { Serial = serial });
 
                 Assert.True(File.Exists(Path.Combine(DaoDirectoryHelper.GetSecurityDataDir(serial), "TSE_TAR.tar")));
+                Assert.Single(result.TouchedFileList[JournalFileUpdateAction.NewFile]);
                 Assert.NotNull(DaoFactory.Instance.SecurityDataDao.GetBySerial(serial));
                 Assert.True(ServiceFactory.Instance.SecurityDataLoaderService.LoadSecurityData(new SecurityDataLoaderParameter
                 {

@@ -269,7 +269,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
         /// Copies the given files into the directory for the TSE serial. An existing file is
         /// overwritten only when the incoming file is larger and is then listed as a new version;
         /// otherwise it is listed as already integrated. Files that did not exist yet are copied
-        /// but not added to the touched list.
+        /// and listed as new files.
         /// </summary>
         public IntegrationResult Integrate(FileInfoList pFilesToIntegrate, TSEInfo pInfo)
         {
@@ -336,6 +336,7 @@ namespace DALNETEC_DataAccessLayer.Dao.Xml
                 else
                 {
                     file.CopyTo(tsefile, true);
+                    result.TouchedFileList.Add(JournalFileUpdateAction.NewFile, file);
                 }
 
             }
