@@ -1072,8 +1072,8 @@ namespace DALNETEC_ECRWrapper.Driver
 
             systemFile.Add(pConfig.JournalActivity == ConfSwitches.JournalActivity.Activ);
             systemFile.Add(pConfig.ElectronicJournalInputMode == ConfSwitches.ElectronicJournalInputMode.ActiveCheck);
-            systemFile.Add(pConfig.WarningBeepFullElectronicJournalAtStart == ConfSwitches.ActiveInactive.Inactive);
             systemFile.Add(pConfig.WarningBeepFullElectronicJournalAtEnd == ConfSwitches.ActiveInactive.Inactive);
+            systemFile.Add(pConfig.WarningBeepFullElectronicJournalAtStart == ConfSwitches.ActiveInactive.Inactive);
 
             // The three bit positions between the journal flags and the zero-price flag are
             // written as false to keep the following bits in position. WriteClerkSystemSettings

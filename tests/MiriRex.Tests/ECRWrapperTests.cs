@@ -130,10 +130,14 @@ namespace MiriRex.Tests
 
                 config.PLUConfiguration.Plus[0].Name = "KAKAO";
                 config.ClerkConfiguration.Clerks = new List<ClerkDTO> { new ClerkDTO { Name = "ANNA", Pin = "123" }, new ClerkDTO { Name = "BEN", Pin = "456" } };
+                config.SystemConfiguration.WarningBeepFullElectronicJournalAtStart = MiriRex.Enum.ECRConfigurationSwitches.ActiveInactive.Active;
+                config.SystemConfiguration.WarningBeepFullElectronicJournalAtEnd = MiriRex.Enum.ECRConfigurationSwitches.ActiveInactive.Inactive;
                 DriverFactory.Instance.WriteConfig(ecr120, config, dir);
                 var again = DriverFactory.Instance.Read(ecr120, dir);
                 Assert.Equal("KAKAO", again.PLUConfiguration.Plus[0].Name);
                 Assert.Equal(new[] { "123", "456" }, again.ClerkConfiguration.Clerks.Select(c => c.Pin));
+                Assert.Equal(new[] { MiriRex.Enum.ECRConfigurationSwitches.ActiveInactive.Active, MiriRex.Enum.ECRConfigurationSwitches.ActiveInactive.Inactive },
+                    new[] { again.SystemConfiguration.WarningBeepFullElectronicJournalAtStart, again.SystemConfiguration.WarningBeepFullElectronicJournalAtEnd });
             }
             finally { Directory.Delete(dir, true); }
         }
