@@ -66,6 +66,18 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void ExportOfAJournalWithoutReceipts_FailsWithItsReason_AndKeepsTheSource()
+        {
+            var journal = new StandardJournal();
+            var para = new ConversionParameter { SourceModel = journal, TargetModel = DatamodelFactory.GetMetadataByType(FiscalDataModel.IDEA) };
+
+            var error = Assert.ThrowsAny<Exception>(() => journal.Convert(para));
+
+            Assert.Equal("there are no receipts to export", error.Message);
+            Assert.Same(journal, para.SourceModel);
+        }
+
+        [Fact]
         public void CashAmountPerCurrency_IsWrittenAsLowerCaseAmount()
         {
             var read = Newtonsoft.Json.JsonConvert.DeserializeObject<Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.CashStatement.Payment.CashamountByCurrency.CurrencyAmount>("{\"amount\":5}");

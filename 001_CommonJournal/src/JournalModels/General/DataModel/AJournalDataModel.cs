@@ -621,9 +621,8 @@ namespace Common_Journal.JournalModels.General.DataModel
                 throw new Exception("Converter not found");
             }
 
-            // Conversion exceptions are swallowed; this pre-built result is then returned without
-            // converted data, so callers must check ConvertedData instead of expecting an
-            // exception.
+            // Conversion exceptions are passed on to the caller, as GeneralJournalConverter does,
+            // so the parameter's SourceModel is left as it was.
             ConversionResult result = new ConversionResult(pParameter);
             try
             {
@@ -635,7 +634,7 @@ namespace Common_Journal.JournalModels.General.DataModel
             }
             catch (Exception)
             {
-
+                throw;
             }
             if (result == null)
             {
