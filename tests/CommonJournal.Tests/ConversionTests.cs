@@ -39,6 +39,7 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current.General;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.ChargeDiscount;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.SubTotal;
 using PayinPayout = Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.General.Position.PayinPayoutPosition;
+using Common_Journal.JournalModels.General.Interpreter.FileIndex;
 using Xunit;
 
 namespace CommonJournal.Tests
@@ -171,6 +172,18 @@ namespace CommonJournal.Tests
             Assert.Equal(-10.00m, cancel.Amount);
             Assert.DoesNotContain(cancel, cancel.CanceledPositions);
             Assert.Single(cancel.CanceledPositions);
+        }
+
+        [Fact]
+        public void IxnovikFile_WhoseModelNameIsUnknown_IsNotCutOffSilently()
+        {
+            var file = Journals.Write(Journals.NewFolder(), "JOURNAL1.ej",
+                Journals.Record(0xF2, 0x99, "3", "Anna", "01.12.2026", "41", "1", "10:00"),
+                Journals.Record(0xF2, 0x02, "", "XY-100"),
+                Journals.Record(0x01, 0x99, "3", "Anna", "01.12.2026", "42", "1", "10:15"));
+
+            // the caller, P1P2BasedModel.Interpret, logs the failure and skips the range
+            Assert.ThrowsAny<System.ArgumentException>(() => new IXNOVIKFile(new IXNOVIK(), file).Interpret(new IndexRange(0, file.Length - 1)));
         }
 
         [Fact]

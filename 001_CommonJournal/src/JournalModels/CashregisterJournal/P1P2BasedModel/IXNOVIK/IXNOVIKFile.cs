@@ -119,8 +119,8 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                         startIndex = -1;
 
                         // An ECR model record changes how all following records are classified.
-                        // Enum.Parse throws on a name that is not an ECRModel member, and this
-                        // ends parsing through the catch below.
+                        // Enum.Parse throws on a name that is not an ECRModel member; the catch
+                        // below passes this on to the caller, which logs it and skips the range.
                         if ((recordParser.Classification != null) && (recordParser.Classification.ContentType == Enum.P2ContentType.ECRModel))
                         {
                             var content = recordParser.Content.GetContentAsString(1);
@@ -155,7 +155,7 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
             }
             catch (System.Exception e)
             {
-
+                throw;
             }
 
 
