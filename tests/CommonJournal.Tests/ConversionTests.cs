@@ -175,6 +175,27 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void IxnovikReceiptThatCannotBeConverted_IsLogged()
+        {
+            // the receipt's free number is no number
+            var file = Journals.Write(Journals.NewFolder(), "JOURNAL1.ej",
+                Journals.Record(0x01, 0x99, "3", "Anna", "01.12.2026", "42", "1", "10:15"),
+                Journals.Record(0x01, 0x18, "#12A"),
+                Journals.Record(0x01, 0x06, "CASH", "4.00"));
+            var log = new log4net.Appender.MemoryAppender();
+            log4net.Config.BasicConfigurator.Configure(log);
+            try
+            {
+                Assert.Empty(Journals.ToStandardJournal(new IXNOVIK(), file).Receipts.OfType<DirectRegistrationReceipt>());
+                Assert.Contains(log.GetEvents(), e => e.Level == log4net.Core.Level.Error && e.MessageObject is System.FormatException);
+            }
+            finally
+            {
+                log4net.LogManager.ResetConfiguration();
+            }
+        }
+
+        [Fact]
         public void IxnovikFile_WhoseModelNameIsUnknown_IsNotCutOffSilently()
         {
             var file = Journals.Write(Journals.NewFolder(), "JOURNAL1.ej",

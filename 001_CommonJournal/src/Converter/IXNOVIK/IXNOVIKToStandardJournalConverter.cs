@@ -723,18 +723,18 @@ namespace Common_Journal.Converter.IXNOVIK
                   break;
 															
 								default:
-									// This throw is caught by the handler below, so an enum value
-									// with no case is skipped silently instead of failing the
+									// This throw is caught and logged by the handler below, so an
+									// enum value with no case is skipped instead of failing the
 									// conversion.
 									throw new ArgumentOutOfRangeException();
 							}
 							}
-							catch (Exception)
+							catch (Exception e)
 							{
-								// Any exception from a group converter drops only that group: the
-								// loop moves on to the next group, so one malformed receipt never
-								// aborts the whole journal, and nothing records that it was
-								// skipped.
+								// Any exception from a group converter is logged and drops only
+								// that group: the loop moves on to the next group, so one
+								// malformed receipt never aborts the whole journal.
+								Log.Error(e);
 								continue;
 							}
 

@@ -108,15 +108,15 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                     var receiptHeader = HeaderConverter.Convert(headerContentPair.Key, false, false);
                     AReceipt receipt;
                     // Any exception from a single receipt converter, including the
-                    // ArgumentOutOfRangeException for an unmapped record type, skips only that
-                    // receipt. The rest of the journal is still converted, and the failing receipt
-                    // leaves no trace in the result.
+                    // ArgumentOutOfRangeException for an unmapped record type, is logged and skips
+                    // only that receipt. The rest of the journal is still converted.
                     try
                     {
                         receipt = Convert2ConcreteReceipt(classification, headerContentPair, receiptHeader);
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
+                        Log.Error(e);
                         continue;
                     }
                     if (receipt == null)
@@ -576,8 +576,8 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                 case P1ContentType.CheckSum:
                     break;
                 default:
-                    // Record types without a case throw here. Convert catches this and skips the
-                    // receipt, so an unmapped type is dropped silently instead of stopping the
+                    // Record types without a case throw here. Convert catches this, logs it and
+                    // skips the receipt, so an unmapped type is dropped instead of stopping the
                     // conversion.
                     throw new ArgumentOutOfRangeException();
             }
