@@ -2,6 +2,17 @@ using Common_Journal.JournalModels.Combined.StandardJournal.Current;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.HeaderFooter.Header;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.Registration.DirectAccounting;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current.Validation.Tests;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Enum;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Validation.Tests.SecurityContentTest;
+using Common_Journal.JournalModels.General;
+using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice;
+using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment;
+using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes;
 using Xunit;
 
 namespace CommonJournal.Tests
@@ -26,6 +37,31 @@ namespace CommonJournal.Tests
 
             // one end of the process sends two status reports (end time, then 100 %)
             Assert.Equal(2, ended);
+        }
+
+        [Fact]
+        public void CashDeclarationWithTwoUnbarDifferences_AddsThemUp()
+        {
+            var file = Journals.EjAllFile(Journals.NewFolder(),
+                Journals.Record(0xCF, 0xFF, "20261201", "1400", "21", "1", "3"),
+                Journals.Record(0xCF, 0xFE, "1", "EC", "20.00"),
+                Journals.Record(0xCF, 0x03, "1", "1.50"),
+                Journals.Record(0xCF, 0xFE, "2", "Scheck", "10.00"),
+                Journals.Record(0xCF, 0x03, "2", "2.50"));
+            var model = new EJAll();
+            model.SetFiles(new List<FileInfo> { file });
+            model.CreateIndex_Sync();
+            model.Interpret(new InterpretationParameter());
+            var drawerReport = model.RecordList.GroupByHeader().Single(g => g.Key.Classification.RecordType == P1ContentType.DrawerReport).Value;
+            // the TSE holds the inverted differences, 1.50 + 2.50, as unbar
+            var tse = new InvoiceProcessData();
+            tse.AddPaymentSum(-4.00m, DSFinVKPaymentType.Unbar);
+            tse.AddTaxSum(-4.00m, TaxClassification.Unknown);
+            var test = new SecurityContentTest(model);
+
+            typeof(SecurityContentTest).GetMethod("CheckCashDeclaration", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(test, new object[] { tse, drawerReport, null });
+
+            Assert.Equal(0, test.ErrorCount);
         }
     }
 }

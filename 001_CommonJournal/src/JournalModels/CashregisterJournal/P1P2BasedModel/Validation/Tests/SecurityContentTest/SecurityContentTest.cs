@@ -327,10 +327,14 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
                     decimal tDifference = new decimal();
                     // An empty difference counts as zero.
                     if (!String.IsNullOrEmpty(tDifferenceAsString))
-                        tDifference = Decimal.Parse(tDifferenceAsString);
+                        tDifference = tRecord.Content.GetContentAsDecimal(1);
                     // The journal difference is stored with its sign inverted, so a drawer
-                    // difference of 5.00 is compared as -5.00.
-                    tContent.Add(tType.ToString(), (tDifference * Decimal.MinusOne));
+                    // difference of 5.00 is compared as -5.00. Differences of the same type, such
+                    // as two unbar payment types, are added up.
+                    if (tContent.ContainsKey(tType.ToString()))
+                        tContent[tType.ToString()] += (tDifference * Decimal.MinusOne);
+                    else
+                        tContent.Add(tType.ToString(), (tDifference * Decimal.MinusOne));
                 }
             }
 
