@@ -8,6 +8,8 @@ using System.Linq;
 using System.Reflection;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.EJALL.Normal;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Enum;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
+using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK.Validation;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Validation.Tests.SecurityContentTest;
 using Common_Journal.JournalModels.General;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice;
@@ -37,6 +39,20 @@ namespace CommonJournal.Tests
 
             // one end of the process sends two status reports (end time, then 100 %)
             Assert.Equal(2, ended);
+        }
+
+        [Fact]
+        public void IxnovikStructureTest_PassesOverAnUnclassifiedAndAMissingRecord()
+        {
+            var model = new IXNOVIK();
+            model.SetFiles(new List<FileInfo> { Journals.IxnovikFile(Journals.NewFolder()) });
+            model.CreateIndex_Sync();
+            model.Interpret(new InterpretationParameter());
+            model.RecordList.Insert(1, null);
+            model.RecordList.Insert(3, new IXNOVIKRecord(model.RecordList));
+            var test = new IXNOVIKStructureTest(model);
+
+            Assert.Null(Record.Exception(() => test.DoValidation()));
         }
 
         [Fact]

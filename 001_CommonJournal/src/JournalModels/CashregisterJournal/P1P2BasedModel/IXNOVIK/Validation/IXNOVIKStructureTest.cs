@@ -49,14 +49,15 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVI
                     var record = recordList[i];
                     var lastRecord = recordList[i - 1];
 
-                    if (record != null)
+                    if (record != null && record.Classification != null &&
+                        lastRecord != null && lastRecord.Classification != null)
                     {
 
                         DataOriginInfo origin = GetDataOrigin(record, recordList);
 
                         var curRecordType = record.Classification.RecordType;
-                        // Every record from index 1 on, and the one before it, must have a
-                        // non-null Classification.
+                        // A pair where either record or its Classification is missing is skipped
+                        // above, as there is nothing to compare.
                         var lastRecordType = lastRecord.Classification.RecordType;
 
                         
