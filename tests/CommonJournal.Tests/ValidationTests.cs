@@ -12,6 +12,7 @@ using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK.Validation;
 using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Validation.Tests.SecurityContentTest;
 using Common_Journal.JournalModels.General;
+using Common_Journal.JournalModels.General.Validation.Messages;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Payment;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.Taxes;
@@ -78,6 +79,21 @@ namespace CommonJournal.Tests
             typeof(SecurityContentTest).GetMethod("CheckCashDeclaration", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(test, new object[] { tse, drawerReport, null });
 
             Assert.Equal(0, test.ErrorCount);
+        }
+
+        [Fact]
+        public void WarningsWithARow_KeepTheirOwnRow_AlsoWithoutADataSource()
+        {
+            var noSource = new GroupedValidationMessageList();
+            noSource.AddWarning("no source", 5);
+            Assert.Equal(5, noSource.GetAllMessages().Single().DataOrigin.TableReference.Row);
+
+            var source = new Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.DataOriginInfo { OriginalFile = new FileInfo("journal.ej") };
+            var messages = new GroupedValidationMessageList(source);
+            messages.AddWarning("first", 3);
+            messages.AddWarning("second", 7);
+            Assert.Equal(new long[] { 3, 7 }, messages.GetAllMessages().Select(m => m.DataOrigin.TableReference.Row).ToArray());
+            Assert.Equal("journal.ej", messages.GetAllMessages()[0].DataOrigin.OriginalFileAsString);
         }
     }
 }

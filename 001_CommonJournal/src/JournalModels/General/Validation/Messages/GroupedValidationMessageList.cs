@@ -32,8 +32,7 @@ namespace Common_Journal.JournalModels.General.Validation.Messages
         }
 
         /// <summary>
-        /// Requires the data origin to be non-null. With no DataSource this line throws
-        /// NullReferenceException.
+        /// The message gets its own origin: the DataSource's file and the given row.
         /// </summary>
         public void AddWarning(string pMessage, int pRow)
         {
@@ -41,7 +40,7 @@ namespace Common_Journal.JournalModels.General.Validation.Messages
 
             TableOriginInfo messageorigin = new TableOriginInfo("", pRow, 0);
 
-            msg.DataOrigin.TableReference = messageorigin;
+            msg.DataOrigin = new DataOriginInfo { OriginalFile = msg.DataOrigin?.OriginalFile, TableReference = messageorigin };
 
             this.AddMessage(msg);
         }
