@@ -89,10 +89,8 @@ namespace Common_Journal.JournalModels.StandardJournal.Current.Analysis
                                 {
                                     string y = taxRate.Rate + " (" + taxRate.TaxID + ")";
                                  
-                                    // Adds the whole receipt's gross total once per tax rate
-                                    // present, not that rate's own share; a receipt with two rates
-                                    // counts its total in both rows.
-                                    pTable.AddValue(y, xVal, taxReceipt.Taxes.GetTotalGrossAmount());
+                                    // Adds this rate's own gross share to its row.
+                                    pTable.AddValue(y, xVal, taxRate.GrossAmount);
                                 }
                             }
                         }
