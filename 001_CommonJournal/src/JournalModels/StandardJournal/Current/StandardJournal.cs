@@ -89,15 +89,15 @@ namespace Common_Journal.JournalModels.StandardJournal.Current
         #endregion
         #region SetFiles
         /// <summary>
-        /// Sales-clear and report grouping depend on list order, and they run on the receipts in
-        /// load order. Sorting by date happens only afterwards.
+        /// Sales-clear and report grouping depend on list order, so the receipts are sorted by
+        /// date first.
         /// </summary>
         public override void DoPostProcessing()
         {
+            this.Receipts.OrderByDate();
             CalculateSalesClear();
             SetContainingReceiptsOfFinaincialReports();
             ReferenceTableReceipts();
-            this.Receipts.OrderByDate();
         }
 
         public override void SetFiles(List<FileInfo> pFiles)
