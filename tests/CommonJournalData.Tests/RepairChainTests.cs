@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Common_Journal.Helper.TSERepair;
 using Common_Journal.Helper.TSERepair.Helper;
 using Common_Journal.Helper.TSERepair.Log;
+using Common_Journal.Helper.TSERepair.RepairChain.Filesystem;
 using Common_Journal.Helper.TSERepair.RepairChain.General;
 using TSEDrive;
 using Xunit;
@@ -106,6 +108,24 @@ namespace CommonJournalData.Tests
             para.ExperimentalMode_Fix = true;
             Run(para);
             Assert.True(File.Exists(mDriveLetter + LicenceName));
+        }
+
+        [Fact]
+        public void RestoringTheLatestBackup_LeavesTheCleanJournalOnTheTse()
+        {
+            // the backup holds the journal as it was, the clean journal the same file without its bad sectors
+            var backup = TestData.NewFolder();
+            var clean = TestData.NewFolder();
+            TestData.Write(backup, "EJALL_123.dat", new byte[] { 0xFF, 0xFF });
+            TestData.Write(clean, "EJALL_123.dat", new byte[] { 0x01, 0x02 });
+            var element = new FileSystemTools(new RepairTool { WriteLogFile = false });
+            var copy = typeof(ARepairChainElement).GetMethod("CopyDirectoryToTSE", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            // in the order of ApplyLatestBackupToTSE: the latest backup, then the clean journal
+            copy.Invoke(element, new object[] { mDriveLetter, backup.FullName });
+            copy.Invoke(element, new object[] { mDriveLetter, clean.FullName });
+
+            Assert.Equal(new byte[] { 0x01, 0x02 }, File.ReadAllBytes(mDriveLetter + "EJALL_123.dat"));
         }
 
         [Fact]

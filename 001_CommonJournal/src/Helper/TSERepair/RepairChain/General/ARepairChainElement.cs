@@ -311,9 +311,9 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.General
                 string targetPath = pDriveLetter + tmpPath;
                 try
                 {
-                    // Copy does not overwrite, so a file already on the module fails and is
-                    // logged; failures do not stop the loop.
-                    System.IO.File.Copy(sourcePath, targetPath);
+                    // Copy overwrites, so a later source (the clean journal) replaces a file of
+                    // the same name; failures are logged and do not stop the loop.
+                    System.IO.File.Copy(sourcePath, targetPath, true);
                     Log("copied " + sourcePath + " to " + targetPath, LogEntryType.Positive);
                 }
                 catch (Exception)
@@ -364,8 +364,7 @@ namespace Common_Journal.Helper.TSERepair.RepairChain.General
                     Console.WriteLine();
                 }
                 // The latest backup is copied first, then the clean journal, so a clean journal
-                // file of the same name already written by the backup fails to copy instead of
-                // replacing it.
+                // file of the same name replaces the one written by the backup.
                 this.CopyDirectoryToTSE( pDriveLetter, latestBackupDirectory);
                 string cleanUpDir = DirectoryHelper.GetAppdataDir_TSE_CleanJournal(serial);
                 if (System.IO.Directory.Exists(cleanUpDir))
