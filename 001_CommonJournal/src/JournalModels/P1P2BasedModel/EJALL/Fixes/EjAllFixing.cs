@@ -420,8 +420,9 @@ namespace Common_Journal.JournalModels.P1P2BasedModel.EJALL.Fixes
 			if (pHeaderElement.Classification.RecordType == P1ContentType.AdditionalInfoReceipt)
 				return true;
 
-			// Assumes at least one content record; an empty list throws here.
-			P1ContentType contentType = pContent[0].Classification.RecordType;
+			// Assumes at least one content record; an empty list throws here. An unclassified
+			// first record reads as Unknown, so the header's type is applied to the others.
+			P1ContentType contentType = pContent[0].Classification?.RecordType ?? P1ContentType.Unknown;
 			RecordClassification classification = pContent[0].Classification;
 			
 			if (contentType == P1ContentType.MemoryAllocation)
