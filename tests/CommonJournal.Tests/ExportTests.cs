@@ -11,6 +11,8 @@ using Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.IXNOVIK;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.Bonkopf_Ust;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.Stamm_Abschluss;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.Stamm_Abschluss.Rows;
+using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.CurrentVersion.Tables.Z_Währung;
 using Common_Journal.JournalModels.Combined.StandardJournal.Current;
 using Common_Journal.JournalModels.General.DataModel;
 using Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General;
@@ -262,6 +264,20 @@ namespace CommonJournal.Tests
             var errors = reread.RunValidationTests().GetAllMessages(ValidationMessageClass.Error);
             Assert.DoesNotContain(errors, m => m.ToString().Contains("do not match with the single transactions"));
             Assert.DoesNotContain(errors, m => m.ToString().Contains("Zahlungssumme entspricht nicht"));
+        }
+
+        [Fact]
+        public void CurrencyTotalOfAnotherRegistersClosing_KeepsItsRegisterAndCreationTime_InDSFinVK()
+        {
+            var table = (Z_WahrungTable)new DSFinVK().Tables.GetByTableType(typeof(Z_WahrungTable));
+            var closing = new StammabschlussRow(null) { Z_KASSE_ID = "4711", Z_ERSTELLUNG = "2026-12-01T22:00:00", Z_NR = "1" };
+
+            table.Add("USD", 10.00m, closing);
+            table.Add("USD", 5.50m, closing);
+
+            var row = Assert.Single(table.Rows);
+            Assert.True(row.ContainsKeys(closing));
+            Assert.Equal(15.50m, row.GetAmountAsDecimal());
         }
 
         [Fact]

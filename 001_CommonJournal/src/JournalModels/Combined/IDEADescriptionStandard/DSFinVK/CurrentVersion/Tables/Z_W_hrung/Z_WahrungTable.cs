@@ -72,9 +72,9 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
         /// </summary>
         /// <param name="pCurrencyCode"></param>
         /// <param name="pCurrencyAmount"></param>
-        public void Add(string pCurrencyCode, decimal pCurrencyAmount, string pZID)
+        public void Add(string pCurrencyCode, decimal pCurrencyAmount, StammabschlussRow pCPC)
         {
-            Z_WahrungRow? existingRow = GetByCurrencyCode(pCurrencyCode, pZID);
+            Z_WahrungRow? existingRow = GetByCurrencyCode(pCurrencyCode, pCPC);
             if (existingRow == null)
             {
                 // New row
@@ -82,8 +82,9 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
                 {
                     ZAHLART_BETRAG_WAEH = pCurrencyAmount.ToString("F2"),
                     ZAHLART_WAEH = pCurrencyCode,
-                    Z_KASSE_ID = "1",
-                    Z_NR = pZID
+                    Z_KASSE_ID = pCPC.Z_KASSE_ID,
+                    Z_ERSTELLUNG = pCPC.Z_ERSTELLUNG,
+                    Z_NR = pCPC.Z_NR
                 };
                 Add(newRow);
             }
@@ -94,13 +95,13 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
             }
         }
 
-        private Z_WahrungRow? GetByCurrencyCode(string pCode, string pZid)
+        private Z_WahrungRow? GetByCurrencyCode(string pCode, StammabschlussRow pCPC)
         {
             if (Rows != null)
             {
                 foreach (Z_WahrungRow row in Rows)
                 {
-                    if (row.ZAHLART_WAEH == pCode && row.Z_NR == pZid)
+                    if (row.ZAHLART_WAEH == pCode && row.ContainsKeys(pCPC))
                     {
                         return row;
                     }
