@@ -40,6 +40,14 @@ namespace MiriRex.Tests
         }
 
         [Fact]
+        public void ECRBinaryFileWritesAnOddCountOfHexDigitsInWholeBytes()
+        {
+            var file = new ECRBinaryFile { Content = new System.Collections.Generic.List<byte>() };
+            file.Add(0x10000, DataFormat.HexNumber);
+            Assert.Equal(new byte[] { 0x00, 0x00, 0x01 }, file.Content);
+        }
+
+        [Fact]
         public void CopyDirectoryRecursiveKeepsNestedFoldersInPlace()
         {
             string root = Path.Combine(Path.GetTempPath(), "dircopy_" + Guid.NewGuid().ToString("N"));

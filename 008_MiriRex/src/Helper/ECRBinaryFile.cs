@@ -148,9 +148,9 @@ namespace MiriRex.Helper {
 
         public void Add(int pInteger, DataFormat pNumberFormat = DataFormat.Number) {
             if (pNumberFormat == DataFormat.HexNumber) {
-                // The byte count is half the number of hex digits, rounded. For example, 255 is
-                // "FF", which gives 1 byte.
-                int expectedLength = (int)Math.Round(ConvertHelper.DecimalToHexadecimal(pInteger).Length / (double)2);
+                // The byte count is half the number of hex digits, rounded up. For example, 255 is
+                // "FF", which gives 1 byte, and 65536 is "10000", which gives 3.
+                int expectedLength = (int)Math.Ceiling(ConvertHelper.DecimalToHexadecimal(pInteger).Length / (double)2);
                 Add(pInteger, expectedLength, pNumberFormat);
             }
             else {
