@@ -200,8 +200,8 @@ namespace DALNETEC_ECRWrapper.Driver
                 throw new Exception();
             }
 
-            // MaxNumberPlu comes from byte 10 of the system settings file. A value of 0 there
-            // yields 0 slots and an empty PLU list. Any value outside 0 to 3 throws an exception.
+            // MaxNumberPlu comes from byte 10 of the system settings file. Any value outside 0 to
+            // 3 throws an exception.
             var ram = GetRamAllocation();
             if (ram == null)
             {
@@ -406,8 +406,8 @@ namespace DALNETEC_ECRWrapper.Driver
             }
 
             // Memory sharing values 0 to 3 are mapped to the PLU_ enum here. The PLU count that
-            // ReadPluConfig uses comes from MemorySharingValueToPluCount instead, which maps the
-            // same byte to 0, 200, 500 or 1000.
+            // ReadPluConfig uses comes from MemorySharingValueToPluCount, which maps the same byte
+            // to 200, 500, 800 or 1000.
             var memorySharingMode = BinaryHelper.GetByteAsInteger(fileAsBytes, 10);
             if (memorySharingMode == 0)
             {
@@ -1372,16 +1372,16 @@ namespace DALNETEC_ECRWrapper.Driver
         }
 
         /// <summary>
-        /// Maps the memory sharing byte to a PLU count: 0 → 0, 1 → 200, 2 → 500, 3 → 1000. Any
+        /// Maps the memory sharing byte to a PLU count: 0 → 200, 1 → 500, 2 → 800, 3 → 1000. Any
         /// other value throws an exception.
         /// </summary>
         private static int MemorySharingValueToPluCount(int pMemorySharingValue)
         {
             switch (pMemorySharingValue)
             {
-                case 0: return 0;
-                case 1: return 200;
-                case 2: return 500;
+                case 0: return 200;
+                case 1: return 500;
+                case 2: return 800;
                 case 3: return 1000;
                 default:
                     throw new ArgumentOutOfRangeException();

@@ -112,7 +112,7 @@ namespace MiriRex.Tests
             try
             {
                 var prg = new byte[403];
-                prg[10] = 1; // memory sharing: 200 PLUs
+                prg[10] = 0; // memory sharing: 200 PLUs
                 prg[44] = 0x34; prg[45] = 0x12; // calculation mode password 1234
                 File.WriteAllBytes(Path.Combine(dir, "PRG_MODE.BIN"), prg);
                 var plu = new byte[18];
@@ -123,6 +123,7 @@ namespace MiriRex.Tests
                 var ecr120 = new CashRegister { CashregisterModel = new CashregisterModel { ModelName = ECRModel.ECR120, SoftwareVersionNumber = new SoftwareVersionNumber("02.16") } };
                 var config = DriverFactory.Instance.Read(ecr120, dir);
                 Assert.Equal("1234", config.SystemConfiguration.SystemSecurityOptions.CalculationModePassword);
+                Assert.Equal(MiriRex.Enum.ECRConfigurationSwitches.MemorySharing.PLU_200, config.SystemConfiguration.MemorySharing);
                 Assert.Equal(200, config.PLUConfiguration.Plus.Count);
                 Assert.Equal("COFFEE", config.PLUConfiguration.Plus[0].Name);
                 Assert.Equal(3, config.PLUConfiguration.Plus[0].DepartmentID);

@@ -1,7 +1,7 @@
 namespace MiriRex.Enum { public static partial class ECRConfigurationSwitches
 {
     /// <summary>
-    /// PLU memory share: 0, 200, 500 or 1000 entries.
+    /// PLU memory share; the drivers read the four values as 200, 500, 800 or 1000 entries.
     /// </summary>
     public enum MemorySharing
     {
