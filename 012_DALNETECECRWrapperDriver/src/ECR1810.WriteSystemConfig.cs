@@ -58,8 +58,7 @@ namespace DALNETEC_ECRWrapper.Driver {
             ECRBinaryConfigurationFile pFile = GetBinaryFile(ECRConfigurationFileType.ParameterSetting, false);
             #region HalfpintRate
             // Each half-pint entry takes 12 bytes: a 6-byte name, 1 level byte, 1 empty byte and a
-            // 4-byte rate. Six entries end at offset 72. That runs past the barcode block at 60,
-            // which is written afterwards and overwrites anything beyond 60.
+            // 4-byte rate. Five entries end at offset 60, where the barcode block starts.
             pFile.SetBytePointerPosition(0);
             int lCount = 1;
             foreach (HalfPintSettingDTO lPint in lConfig.HalfPintSettings) {
@@ -68,9 +67,9 @@ namespace DALNETEC_ECRWrapper.Driver {
                 pFile.AddEmptyByte();
                 pFile.Add(lPint.Rate, 4, DataFormat.Binary);
                 lCount++;
-                // lCount is incremented before this check, so the loop stops after the sixth
-                // entry; for example, the seventh item never runs.
-                if (lCount > 6) { break; }
+                // lCount is incremented before this check, so the loop stops after the fifth
+                // entry; for example, the sixth item never runs.
+                if (lCount > 5) { break; }
             }
             #endregion
             #region BarcodeType
