@@ -72,22 +72,22 @@ namespace DALNETEC_ECRWrapper.Driver
             configsInformation.SetBytePointerPosition(0);
 
 
-            // count starts at 1 and is checked after increment, so at most six half-pint entries
+            // count starts at 1 and is checked after increment, so at most five half-pint entries
             // are written.
             int count = 1;
             foreach (var halfpintSetting in config.HalfPintSettings)
             {
-                // Each entry is 6 name bytes, 1 level, 1 empty, 4 rate = 12 bytes; six entries
-                // fill offsets 0-71.
+                // Each entry is 6 name bytes, 1 level, 1 empty, 4 rate = 12 bytes; five entries
+                // fill offsets 0-59.
                 configsInformation.Add(halfpintSetting.Name, 6);
                 configsInformation.Add((int)halfpintSetting.Level, 1, DataFormat.AsciiToHex);
                 configsInformation.AddEmptyByte();
                 configsInformation.Add(halfpintSetting.Rate, 4, DataFormat.AsciiToHex);
 
                 count++;
-                // Offset 72 is set next anyway, so entries past the limit would be overwritten
+                // Offset 60 is set next anyway, so entries past the limit would be overwritten
                 // rather than stop the pointer.
-                if (count > 6)
+                if (count > 5)
                     break;
             }
 
