@@ -159,6 +159,22 @@ namespace TSEGUI.Tests
         }
 
         [Fact]
+        public void ADrawerCorrectionInTrainingModeIsATrainingReceipt()
+        {
+            HostVM host = CreateHost();
+            host.PowerUp();
+            host.ServiceMode.TSEUtilityMenu.TSEConnectFunctionVM.Parameter.PUK = "123456";
+            host.ServiceMode.TSEUtilityMenu.TSEConnectFunctionVM.Parameter.AllowNewTSE = true;
+            host.CashregisterInitFunction.InitCommand.Execute(null);
+            host.RegistrationMode.RegistrationModeMode.SelectedItem = RegistrationModeMode.Training;
+
+            var correction = host.RegistrationMode.DirectDrawerStateChanges.DrawerCorrection;
+            correction.CountedAmount = 90m;
+            correction.DoCorrection();
+            Assert.True(correction.Receipt.Head.IsTraining);
+        }
+
+        [Fact]
         public void AFailedTestConnectEndsQuietlyAndFreesTheView()
         {
             TestHelperVM helper = new TestHelperVM(TSEVMFactory.ToVM(new FailingConnectTSE(mFolder + Path.DirectorySeparatorChar)));

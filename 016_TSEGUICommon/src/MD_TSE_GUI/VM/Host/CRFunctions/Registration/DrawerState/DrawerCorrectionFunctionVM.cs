@@ -89,9 +89,9 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Registration.DrawerState
         {
             PersistentJournalVM lCashregisterJournal = GetCashregisterJournal();
 
-            // The receipt type is "Invoice" and training is always false here, whatever
-            // registration mode is active.
-            this.Receipt = lCashregisterJournal.CreateNewDirectRegistrationReceipt(GetTSEConnectParameter(), "Invoice", false);
+            // The receipt type is "Invoice"; it is a training receipt when the registration mode
+            // is Training, as for a pay-in or payout.
+            this.Receipt = lCashregisterJournal.CreateNewDirectRegistrationReceipt(GetTSEConnectParameter(), "Invoice", Owner?.Owner?.RegistrationModeMode?.GetEnum() == RegistrationModeMode.Training);
             Receipt.Head.TypeCaption = "Drawer-Correction";
             Receipt.AddPosition(CalculatedAmount * -1, "Calculated cash-value EUR", 7, 0.0M);
             Receipt.AddPosition(CountedAmount, "Counted cash-value EUR", 7, 0.0M);
