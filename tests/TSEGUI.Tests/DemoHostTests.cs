@@ -116,6 +116,7 @@ namespace TSEGUI.Tests
             Assert.True(tables.SendAPositionToOtherTableCommand.CanExecute(null));
             tables.SendAPositionToOtherTableCommand.Execute(null);
             Assert.Single(target.Positions.Items);
+            Assert.Equal(new[] { false, true }, source.Positions.Items.Take(2).Select(p => p.Canceled));
             Assert.Equal(source.Positions.GetTotalSum() + target.Positions.GetTotalSum(),
                 source.Positions.Items.Take(2).Sum(p => p.Taxes.GetTotalSum()));
 

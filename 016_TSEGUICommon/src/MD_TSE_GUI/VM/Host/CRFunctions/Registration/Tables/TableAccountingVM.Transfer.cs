@@ -23,7 +23,7 @@ namespace MD_TSE_GUI.VM.Host.CRFunctions.Registration.Tables
         }
 
         /// <summary>
-        /// Moves the first uncanceled position of the source table: the source books its reversal,
+        /// Moves the last uncanceled position of the source table: the source books its reversal,
         /// as a single cancel does, and the target gets a copy.
         /// </summary>
         private void SendAPositionToOtherTableCommandExecute(object pObj)

@@ -41,15 +41,16 @@ namespace MD_TSE_GUI.VM.Host.PersistentJournal.ReceiptTypes.ReceiptComponents.Po
       }
 
       /// <summary>
-      /// Returns the first position in list order that is not canceled and whose tax total is above
+      /// Returns the last position in list order that is not canceled and whose tax total is above
       /// zero; null if there is none.
       /// </summary>
       public PositionVM GetLastUncanceledPosition()
       {
          if (Items != null)
          {
-            foreach (PositionVM lPosVM in Items)
+            for (int i = Items.Count - 1; i >= 0; i--)
             {
+               PositionVM lPosVM = Items[i];
                if (!lPosVM.Canceled && lPosVM.Taxes.GetTotalSum() > 0)
                {
                   return lPosVM;
