@@ -219,6 +219,18 @@ namespace TSEGUI.Tests
         }
 
         [Fact]
+        public void CancelAllOfAnInvoiceLeavesItsAmountsAsTheyWere()
+        {
+            var invoice = new TSE_GUICommon.CertifiedData.Transaction.ProcessData.AEAO146a.Invoice.InvoiceProcessDataVM(
+                new CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.Invoice.InvoiceProcessData());
+            invoice.PaymentList.Add(10m, DSFinVKPaymentType.Bar);
+            invoice.TaxAmounts.Add(19m, 10m);
+            var cancel = invoice.CancelAll();
+            Assert.Equal(new[] { 10m, 10m }, new[] { invoice.PaymentList.Items.Single().Amount, invoice.TaxAmounts.Items.Single().Amount });
+            Assert.Equal(new[] { -10m, -10m }, new[] { cancel.PaymentList.Items.Single().Amount, cancel.TaxAmounts.Items.Single().Amount });
+        }
+
+        [Fact]
         public void QuickConnectShowsAChangedTSEAsAProblem()
         {
             var quick = new QuickConnectTSEVM(mTse.Model, new ConnectCommandParameter

@@ -131,16 +131,16 @@ namespace TSE_GUICommon.CertifiedData.Transaction.ProcessData.AEAO146a.Invoice {
         }
 
         /// <summary>
-        /// Builds a new invoice that holds only the negated amounts.
+        /// Builds a new invoice that holds only the negated amounts; this invoice keeps its own.
         /// </summary>
         public InvoiceProcessDataVM CancelAll() {
             var result = new InvoiceProcessDataVM(new InvoiceProcessData());
             if (TaxAmounts != null) {
-                TaxAmountsVM cancelTaxes = TaxAmounts.CancelAll();
+                TaxAmountsVM cancelTaxes = new TaxAmountsVM(TaxAmounts.ToDataTransferObject()).CancelAll();
                 result.TaxAmounts.AddRange(cancelTaxes);
             }
             if (PaymentList != null) {
-                PaymentListVM cancelPaymentList = PaymentList.CancelAll();
+                PaymentListVM cancelPaymentList = new PaymentListVM(PaymentList.ToDataTransferObject()).CancelAll();
                 result.PaymentList.AddRange(cancelPaymentList);
             }
             return result;
