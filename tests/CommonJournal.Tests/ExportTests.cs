@@ -206,6 +206,17 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void Z1ReportSignedWithoutTimInformation_IsStillAnInsikaReport()
+        {
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(Journals.NewFolder()));
+            journal.Receipts.OfType<FinancialReport>().Single(r => r.IsZ1Report()).Security = new InsikaReportData(null, new Common_Journal.JournalModels.General.Security.InsikaSpecific.Signature.InsikaSignature { SignatureAsHexadecimalString = "AB" })
+                { ReportSequenceNumber = 5, Vats = new Common_Journal.JournalModels.General.Security.InsikaSpecific.Container.VatContainer.VatContainerList() };
+
+            var insika = Assert.IsType<Common_Journal.JournalModels.Insika.Xml.InsikaDataModel>(Export(journal, FiscalDataModel.Insika));
+            Assert.Equal(5, Assert.IsType<Common_Journal.JournalModels.Insika.Xml.DataModel.report.report>(Assert.Single(insika.Data.InsikaNodeList)).seqNoReport);
+        }
+
+        [Fact]
         public void IndexFileTableWithoutColumnDelimiter_IsLoaded()
         {
             var index = Path.Combine(Journals.NewFolder().FullName, "index.xml");

@@ -160,9 +160,8 @@ namespace Common_Journal.Converter.StandardJournal.Insika
                     {
                         report newRep = new report();
 
-                        // TIMInformation is dereferenced here before the null check below, so that
-                        // check never protects this line.
-                        string lifeCycle = repData.TIMInformation.LifeCycleAsString;
+                        // Without TIM information, the lifecycle stays unset.
+                        string lifeCycle = repData.TIMInformation?.LifeCycleAsString;
 
 
                         newRep.lifecycle = lifeCycle;
