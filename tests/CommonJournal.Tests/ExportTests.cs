@@ -206,13 +206,21 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
-        public void Z1ReportSignedWithoutTimInformation_IsStillAnInsikaReport()
+        public void Z1ReportWithoutTimInformation_SignatureOrHeader_IsStillAnInsikaReport()
         {
             var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(Journals.NewFolder()));
-            journal.Receipts.OfType<FinancialReport>().Single(r => r.IsZ1Report()).Security = new InsikaReportData(null, new Common_Journal.JournalModels.General.Security.InsikaSpecific.Signature.InsikaSignature { SignatureAsHexadecimalString = "AB" })
+            var z1 = journal.Receipts.OfType<FinancialReport>().Single(r => r.IsZ1Report());
+            var security = new InsikaReportData(null, new Common_Journal.JournalModels.General.Security.InsikaSpecific.Signature.InsikaSignature { SignatureAsHexadecimalString = "AB" })
                 { ReportSequenceNumber = 5, Vats = new Common_Journal.JournalModels.General.Security.InsikaSpecific.Container.VatContainer.VatContainerList() };
+            z1.Security = security;
 
             var insika = Assert.IsType<Common_Journal.JournalModels.Insika.Xml.InsikaDataModel>(Export(journal, FiscalDataModel.Insika));
+            Assert.Equal(5, Assert.IsType<Common_Journal.JournalModels.Insika.Xml.DataModel.report.report>(Assert.Single(insika.Data.InsikaNodeList)).seqNoReport);
+
+            // nor without a signature and a header
+            security.Signature = null;
+            z1.Header = null;
+            insika = Assert.IsType<Common_Journal.JournalModels.Insika.Xml.InsikaDataModel>(Export(journal, FiscalDataModel.Insika));
             Assert.Equal(5, Assert.IsType<Common_Journal.JournalModels.Insika.Xml.DataModel.report.report>(Assert.Single(insika.Data.InsikaNodeList)).seqNoReport);
         }
 

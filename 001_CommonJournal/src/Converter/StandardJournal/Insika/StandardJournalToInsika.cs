@@ -168,11 +168,17 @@ namespace Common_Journal.Converter.StandardJournal.Insika
                         newRep.seqNoReport = repData.ReportSequenceNumber;
                         newRep.seqNoTransactionFirst = repData.StartTransactionNumber;
                         newRep.seqNoTransactionLast = repData.EndTransactionNumber;
-                        // Signature and Header are used without null checks, unlike in the
-                        // transaction branch.
-                        newRep.sig = repData.Signature.SignatureAsHexadecimalString;
-                        newRep.date = DateTimeToInsikaDate(reportRec.Header.DateTime);
-                        newRep.time = DateTimeToInsikaTime(reportRec.Header.DateTime);
+                        // As in the transaction branch, without a signature or a header the
+                        // signature or date and time stay unset.
+                        if (repData.Signature != null)
+                        {
+                            newRep.sig = repData.Signature.SignatureAsHexadecimalString;
+                        }
+                        if (reportRec.Header != null)
+                        {
+                            newRep.date = DateTimeToInsikaDate(reportRec.Header.DateTime);
+                            newRep.time = DateTimeToInsikaTime(reportRec.Header.DateTime);
+                        }
 
                         if (repData.TIMInformation != null)
                         {
