@@ -208,6 +208,29 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void Sam4PosRecordThatCannotBeRead_IsLoggedAndSkipped_AndTheOtherRecordsStay()
+        {
+            // the second transaction has no items
+            var records = Newtonsoft.Json.Linq.JArray.Parse("[{'transactions':{'head':{'time':'2026-12-01T10:15:00','receiptNumber':42},'data':{'items':[],'fullAmountInclVat':4.0}}},"
+                + "{'transactions':{'head':{'time':'2026-12-01T10:20:00','receiptNumber':43},'data':{'fullAmountInclVat':1.0}}}]");
+            var log = new log4net.Appender.MemoryAppender();
+            log4net.Config.BasicConfigurator.Configure(log);
+            try
+            {
+                // SetFiles reads a journal file with it
+                var entries = (Common_Journal.JournalModels.Sam4POS.Entries.Sam4POSJournalEntries)typeof(Common_Journal.JournalModels.Sam4POS.Sam4POSJournal)
+                    .GetMethod("Interprete", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(new Common_Journal.JournalModels.Sam4POS.Sam4POSJournal(null), new object[] { records });
+                Assert.Equal(42, Assert.Single(entries).Head.ReceiptNumber);
+                Assert.Contains(log.GetEvents(), e => e.Level == log4net.Core.Level.Error);
+            }
+            finally
+            {
+                log4net.LogManager.ResetConfiguration();
+            }
+        }
+
+        [Fact]
         public void IxnovikAmounts_AreReadAlike_WhereTheDotIsTheDecimalSeparator()
         {
             var file = Journals.IxnovikFile(Journals.NewFolder());

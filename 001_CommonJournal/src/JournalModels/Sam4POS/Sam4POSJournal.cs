@@ -45,8 +45,8 @@ namespace Common_Journal.JournalModels.Sam4POS
 
         /// <summary>
         /// Only files recognised as Sam4POS journals are recorded in FileInfo; a file that fails to
-        /// read or parse stays recorded but adds no entries, and the error is only written to the
-        /// console.
+        /// read stays recorded but adds no entries, and the error is logged. A record that fails to
+        /// parse is logged and skipped by Interprete.
         /// </summary>
         public override void SetFiles(List<FileInfo> pFiles, bool pFilterFiles = true)
         {
@@ -62,7 +62,7 @@ namespace Common_Journal.JournalModels.Sam4POS
                     }
                     catch (Exception e)
                     {
-                        Console.WriteLine(e.Message);
+                        Log.Error(e);
                     }
                 }
         }
@@ -85,33 +85,41 @@ namespace Common_Journal.JournalModels.Sam4POS
         /// <summary>
         /// Each record should carry one mode key. If several are present, the last one checked
         /// wins, in the order action, program, transactions, report. Records with none are dropped.
+        /// A record that fails to parse is logged and skipped, so the file's other records stay.
         /// </summary>
         private Sam4POSJournalEntries Interprete(JArray plain)
         {
             var entries = new Sam4POSJournalEntries();
             foreach (var o in plain)
             {
-                ASam4POSJournalEntry entry =null;
-                var actionMode = o.Value<JObject>("actionMode");
-                if(actionMode!=null)
-                    entry = new Entries.ActionMode.ActionModeEntry(actionMode);
-                var programMode = o.Value<JObject>("programMode");
-                if(programMode!= null)
-                    entry = new Entries.ProgramMode.ProgramModeEntry(programMode);
-                var transactions = o.Value<JObject>("transactions");
-                if(transactions!=null)
-                    entry = new Entries.Transaction.TransactionEntry(transactions);
-
-                var report = o.Value<JObject>("report");
-                if(report!=null)
-                    entry = new Entries.Report.ReportEntry(report);
-
-                if (entry != null)
+                try
                 {
-                    // The hash chain comes from the outer record, not from the mode object, so it
-                    // is set after the entry is built.
-                    entry.HashChain = o.Value<string>("hashChain"); 
-                    entries.Add(entry);
+                    ASam4POSJournalEntry entry =null;
+                    var actionMode = o.Value<JObject>("actionMode");
+                    if(actionMode!=null)
+                        entry = new Entries.ActionMode.ActionModeEntry(actionMode);
+                    var programMode = o.Value<JObject>("programMode");
+                    if(programMode!= null)
+                        entry = new Entries.ProgramMode.ProgramModeEntry(programMode);
+                    var transactions = o.Value<JObject>("transactions");
+                    if(transactions!=null)
+                        entry = new Entries.Transaction.TransactionEntry(transactions);
+
+                    var report = o.Value<JObject>("report");
+                    if(report!=null)
+                        entry = new Entries.Report.ReportEntry(report);
+
+                    if (entry != null)
+                    {
+                        // The hash chain comes from the outer record, not from the mode object,
+                        // so it is set after the entry is built.
+                        entry.HashChain = o.Value<string>("hashChain"); 
+                        entries.Add(entry);
+                    }
+                }
+                catch (Exception e)
+                {
+                    Log.Error(e);
                 }
             }
 
