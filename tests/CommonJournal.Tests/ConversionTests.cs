@@ -210,9 +210,10 @@ namespace CommonJournal.Tests
         [Fact]
         public void Sam4PosRecordThatCannotBeRead_IsLoggedAndSkipped_AndTheOtherRecordsStay()
         {
-            // the second transaction has no items
+            // the second transaction has no items, the third an item of an unknown type
             var records = Newtonsoft.Json.Linq.JArray.Parse("[{'transactions':{'head':{'time':'2026-12-01T10:15:00','receiptNumber':42},'data':{'items':[],'fullAmountInclVat':4.0}}},"
-                + "{'transactions':{'head':{'time':'2026-12-01T10:20:00','receiptNumber':43},'data':{'fullAmountInclVat':1.0}}}]");
+                + "{'transactions':{'head':{'time':'2026-12-01T10:20:00','receiptNumber':43},'data':{'fullAmountInclVat':1.0}}},"
+                + "{'transactions':{'head':{'time':'2026-12-01T10:25:00','receiptNumber':44},'data':{'items':[{'itemType':'XYZ','number':7}],'fullAmountInclVat':2.0}}}]");
             var log = new log4net.Appender.MemoryAppender();
             log4net.Config.BasicConfigurator.Configure(log);
             try

@@ -15,8 +15,8 @@ namespace Common_Journal.JournalModels.Sam4POS.Entries.Transaction.Items
             GroupID = it.Value<long>("groupId");
             GroupName = it.Value<string>("groupName");
             string itemType = it.Value<string>("itemType");
-            // Enum.Parse is case-sensitive here and throws on null or an unknown name; Items drops
-            // such items.
+            // Enum.Parse is case-sensitive here and throws on null or an unknown name; Items passes
+            // that on.
             ItemType = (ItemType)System.Enum.Parse(typeof (ItemType), itemType);
 
             Number = it.Value<long>("number");

@@ -7,22 +7,15 @@ namespace Common_Journal.JournalModels.Sam4POS.Entries.Transaction.Items
     public class Items : List<Item>
     {
         /// <summary>
-        /// A null array throws here, so "items" must be present.
+        /// A null array throws here, so "items" must be present. One failing item aborts the whole
+        /// list, since no exception is caught here.
         /// </summary>
         public Items(JArray pJObject)
         {
             foreach (JToken o in pJObject)
             {
-                // An item that fails to parse is skipped silently, so Count can be lower than the
-                // array length.
-                try
-                {
-                    var item = new Item(o);
-                    Add(item);
-                }
-                catch (Exception)
-                {
-                }
+                var item = new Item(o);
+                Add(item);
             }
         }
 
