@@ -108,18 +108,10 @@ namespace BribeLix.Tests
         {
             Connect();
             Assert.True(mTse.GetBribelixInfo(true).TSESecurity.InterfaceActive);
-            ATSE.LoggingEnabled = false; // the command log cannot copy a DisableAPIResult
-            try
-            {
-                Assert.False(mTse.DisableAPI().APIActive);
-                Assert.True(mTse.EnableAPI().APIActive);
-                mTse.LogoutAllUser();
-                Assert.IsType<GeneralTSEException>(mTse.DisableAPI().Exception);
-            }
-            finally
-            {
-                ATSE.LoggingEnabled = true;
-            }
+            Assert.False(mTse.DisableAPI().APIActive);
+            Assert.True(mTse.EnableAPI().APIActive);
+            mTse.LogoutAllUser();
+            Assert.IsType<GeneralTSEException>(mTse.DisableAPI().Exception);
         }
 
         [Fact]

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using CytaNex.Commands;
+using CytaNex.Commands.AdditionalCommands.DisableAPI;
 using CytaNex.Commands.AdditionalCommands.GetTSEInfo;
 using CytaNex.Commands.BaseCommands.Initiliaze;
 using CytaNex.Commands.BaseCommands.RestoreFromBackup;
 using CytaNex.Commands.BaseCommands.Transaction.Finish;
 using CytaNex.Commands.ComposedCommands.CloseOpenTransactions;
+using CytaNex.Commands.ComposedCommands.Connect;
 using CytaNex.Commands.ComposedCommands.DeRegisterOtherClients;
 using CytaNex.Helper.ByteList;
 using CytaNex.State;
@@ -54,6 +56,20 @@ namespace CytaNex.Tests
 
             Assert.Equal("K1", ((DeregisterOtherClientsParameter)deregister.Parameter).ClientID);
             Assert.Equal("K2", ((CloseOpenTransactionsParameter)close.Parameter).ClientID);
+        }
+
+        [Fact]
+        public void CopiedCommands_KeepTheirResult()
+        {
+            var connect = new ConnectCommand(new ConnectCommand { Result = new ConnectCommandResult { ConnectionState = ConnectionState.Connected } });
+            var deregister = new DeregisterOtherClientsCommand(new DeregisterOtherClientsCommand { Result = new DeRegisterOtherClientsResult { ClientsDeregistered = new List<string> { "K3" } } });
+            var close = new CloseOpenTransactionsCommand(new CloseOpenTransactionsCommand { Result = new CloseOpenTransactionsResult { ClosedTransactionIDs = new List<long> { 7 } } });
+            var disable = TSECommandFactory.CopyCommand(new DisableAPICommand { Result = new DisableAPIResult { APIActive = true } });
+
+            Assert.Equal(ConnectionState.Connected, ((ConnectCommandResult)connect.Result).ConnectionState);
+            Assert.Equal(new List<string> { "K3" }, ((DeRegisterOtherClientsResult)deregister.Result).ClientsDeregistered);
+            Assert.Equal(new List<long> { 7 }, ((CloseOpenTransactionsResult)close.Result).ClosedTransactionIDs);
+            Assert.True(((DisableAPIResult)disable.Result).APIActive);
         }
 
         [Fact]

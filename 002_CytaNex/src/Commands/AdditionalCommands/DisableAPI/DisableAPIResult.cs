@@ -2,11 +2,17 @@ using CytaNex.Commands.General.Result;
 
 namespace CytaNex.Commands.AdditionalCommands.DisableAPI
 {
-    /// <summary>
-    /// Has no copy constructor, unlike EnableAPIResult.
-    /// </summary>
     public class DisableAPIResult : AResult
     {
+        public DisableAPIResult(DisableAPIResult pOther) : base(pOther)
+        {
+            APIActive = pOther.APIActive;
+        }
+
+        public DisableAPIResult()
+        {
+        }
+
         public bool APIActive { get; set; }
     }
 }

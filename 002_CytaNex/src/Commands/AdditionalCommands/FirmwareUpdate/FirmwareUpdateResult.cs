@@ -8,6 +8,16 @@ namespace CytaNex.Commands.AdditionalCommands.FirmwareUpdate
     /// </summary>
     public class FirmwareUpdateResult : AResult
     {
+        public FirmwareUpdateResult(FirmwareUpdateResult pOther) : base(pOther)
+        {
+            OldVersion = pOther.OldVersion;
+            NewVersion = pOther.NewVersion;
+        }
+
+        public FirmwareUpdateResult()
+        {
+        }
+
         public SoftwareVersionNumber OldVersion { get; set; }
         public SoftwareVersionNumber NewVersion { get; set; }
     }

@@ -34,6 +34,17 @@ namespace CytaNex.Commands.ComposedCommands.CloseOpenTransactions {
     /// transactions by number.
     /// </summary>
     public class CloseOpenTransactionsResult : AResult {
+        public CloseOpenTransactionsResult(CloseOpenTransactionsResult pOther) : base(pOther) {
+            if (pOther == null) {
+                return;
+            }
+            LinkStart = pOther.LinkStart;
+            LinkEnd = pOther.LinkEnd;
+            ClosedTransactionIDs = pOther.ClosedTransactionIDs == null ? null : new List<long>(pOther.ClosedTransactionIDs);
+        }
+
+        public CloseOpenTransactionsResult() { }
+
         public LogMessageLink LinkStart { get; set; }
 
         public LogMessageLink LinkEnd { get; set; }

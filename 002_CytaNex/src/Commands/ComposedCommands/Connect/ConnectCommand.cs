@@ -85,6 +85,22 @@ namespace CytaNex.Commands.ComposedCommands.Connect {
     }
 
     public class ConnectCommandResult : AResult {
+        /// <summary>
+        /// The lists are rebuilt; CurrentCredentials is shared with the source.
+        /// </summary>
+        public ConnectCommandResult(ConnectCommandResult pOther) : base(pOther) {
+            if (pOther == null) {
+                return;
+            }
+            ConnectionState = pOther.ConnectionState;
+            ClosedOpenTransactions = pOther.ClosedOpenTransactions == null ? null : new System.Collections.Generic.List<long>(pOther.ClosedOpenTransactions);
+            DeRegisteredClients = pOther.DeRegisteredClients == null ? null : new System.Collections.Generic.List<string>(pOther.DeRegisteredClients);
+            CurrentCredentials = pOther.CurrentCredentials;
+            CustomFields = pOther.CustomFields == null ? null : new System.Collections.Generic.List<string>(pOther.CustomFields);
+        }
+
+        public ConnectCommandResult() { }
+
         public ConnectionState ConnectionState { get; set; }
 
         public System.Collections.Generic.List<long> ClosedOpenTransactions { get; set; }

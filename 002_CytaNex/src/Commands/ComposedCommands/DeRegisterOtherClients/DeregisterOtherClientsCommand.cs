@@ -17,10 +17,6 @@ namespace CytaNex.Commands.ComposedCommands.DeRegisterOtherClients {
                 "usefull in a 1:1 relation (cashregister : TSE) where no other clients are expected") {
         }
         
-        /// <summary>
-        /// Copying a command that holds a DeRegisterOtherClientsResult throws, because the result
-        /// copy factory has no branch for that type.
-        /// </summary>
         public DeregisterOtherClientsCommand(ACommand pOther) : 
                 base(pOther) {
         }
@@ -40,6 +36,15 @@ namespace CytaNex.Commands.ComposedCommands.DeRegisterOtherClients {
     }
 
     public class DeRegisterOtherClientsResult : AResult {
+        public DeRegisterOtherClientsResult(DeRegisterOtherClientsResult pOther) : base(pOther) {
+            if (pOther == null) {
+                return;
+            }
+            ClientsDeregistered = pOther.ClientsDeregistered == null ? null : new List<string>(pOther.ClientsDeregistered);
+        }
+
+        public DeRegisterOtherClientsResult() { }
+
         public List<string> ClientsDeregistered { get; set; }
     }
 }

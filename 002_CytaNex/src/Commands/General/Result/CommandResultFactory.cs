@@ -1,6 +1,8 @@
 using System;
 using CytaNex.Commands.AdditionalCommands.DeRegisterClient;
+using CytaNex.Commands.AdditionalCommands.DisableAPI;
 using CytaNex.Commands.AdditionalCommands.EnableAPI;
+using CytaNex.Commands.AdditionalCommands.FirmwareUpdate;
 using CytaNex.Commands.AdditionalCommands.GetOpenTransactions;
 using CytaNex.Commands.AdditionalCommands.GetTSEInfo;
 using CytaNex.Commands.AdditionalCommands.ListRegisteredClients;
@@ -19,10 +21,14 @@ using CytaNex.Commands.BaseCommands.LoginLogOut.UnblockUser;
 using CytaNex.Commands.BaseCommands.Service.ExportSerials;
 using CytaNex.Commands.BaseCommands.Service.NumberClients;
 using CytaNex.Commands.BaseCommands.Service.NumberTransactions;
+using CytaNex.Commands.BaseCommands.Service.UpdateVariants;
 using CytaNex.Commands.BaseCommands.SetTime;
 using CytaNex.Commands.BaseCommands.Transaction.Finish;
 using CytaNex.Commands.BaseCommands.Transaction.Start;
 using CytaNex.Commands.BaseCommands.Transaction.Update;
+using CytaNex.Commands.ComposedCommands.CloseOpenTransactions;
+using CytaNex.Commands.ComposedCommands.Connect;
+using CytaNex.Commands.ComposedCommands.DeRegisterOtherClients;
 using CytaNex.Commands.DevCommands.FactoryReset;
 
 namespace CytaNex.Commands.General.Result {
@@ -118,9 +124,32 @@ namespace CytaNex.Commands.General.Result {
             else if (pResult is DisableSecureElementResult) {
                 return new DisableSecureElementResult(pResult as DisableSecureElementResult);
             }
-            // Reached for any result type without a branch here, including
-            // DeRegisterOtherClientsResult, ConnectCommandResult and CloseOpenTransactionsResult;
-            // adding a result type means adding a branch.
+            else if (pResult is ConnectCommandResult) {
+                return new ConnectCommandResult(pResult as ConnectCommandResult);
+            }
+            else if (pResult is DeRegisterOtherClientsResult) {
+                return new DeRegisterOtherClientsResult(pResult as DeRegisterOtherClientsResult);
+            }
+            else if (pResult is CloseOpenTransactionsResult) {
+                return new CloseOpenTransactionsResult(pResult as CloseOpenTransactionsResult);
+            }
+            else if (pResult is MaxNumberClientsResult) {
+                return new MaxNumberClientsResult(pResult as MaxNumberClientsResult);
+            }
+            else if (pResult is MaxNumberTransactionResult) {
+                return new MaxNumberTransactionResult(pResult as MaxNumberTransactionResult);
+            }
+            else if (pResult is SupportedTransactionUpdateVariantsResult) {
+                return new SupportedTransactionUpdateVariantsResult(pResult as SupportedTransactionUpdateVariantsResult);
+            }
+            else if (pResult is DisableAPIResult) {
+                return new DisableAPIResult(pResult as DisableAPIResult);
+            }
+            else if (pResult is FirmwareUpdateResult) {
+                return new FirmwareUpdateResult(pResult as FirmwareUpdateResult);
+            }
+            // Reached for any result type without a branch here; adding a result type means
+            // adding a branch.
             throw new NotImplementedException();
         }
     }

@@ -7,6 +7,11 @@ namespace CytaNex.Commands.BaseCommands.Service.NumberTransactions
     /// </summary>
     public class MaxNumberTransactionResult : AResult
     {
+        public MaxNumberTransactionResult(MaxNumberTransactionResult pOther) : base(pOther)
+        {
+            MaxNumberTransactions = pOther.MaxNumberTransactions;
+        }
+
         public long MaxNumberTransactions
         {
             get;
