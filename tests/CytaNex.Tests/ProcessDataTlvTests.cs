@@ -104,6 +104,12 @@ namespace CytaNex.Tests
         }
 
         [Fact]
+        public void ByteList_ReadsAFourByteIntAtTheOffset()
+        {
+            Assert.Equal(258, new ByteList(new byte[] { 9, 0, 0, 1, 2, 0, 0, 0 }).GetRangeAsInt4(1));
+        }
+
+        [Fact]
         public void PlainTlv_ReadsATwoByteFirstLengthAbove255()
         {
             var bytes = new ByteList(new byte[] { 0x30, 0x01, 0x32 });

@@ -138,7 +138,9 @@ namespace CytaNex.Helper.ByteList
 
         public int GetRangeAsInt4(int pOffset)
         {
-            return BitConverter.ToInt16(value: ToArray(), startIndex: pOffset + 4);
+            var lTmp = GetBytesByOffset(pOffset: pOffset, pBytesToRead: 4);
+            lTmp.Reverse();
+            return BitConverter.ToInt32(value: lTmp.ToArray(), startIndex: 0);
         }
 
         public int GetRangeAsInt8(int i)
