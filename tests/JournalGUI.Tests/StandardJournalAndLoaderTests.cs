@@ -193,5 +193,20 @@ namespace JournalGUI.Tests
             }
             Assert.IsType<IXNOVIK>(Assert.Single(loader.Results.Items).Data.Model);
         }
+
+        [Fact]
+        public void DataLoader_KeepsItsSupportedModels_WhenTheStorageListIsRefreshed()
+        {
+            Directory.CreateDirectory(System.Configuration.ConfigurationManager.AppSettings[StorageFactory.RemovableVolumeFolderKey]);
+            if (!UriParser.IsKnownScheme("pack"))
+                UriParser.Register(new GenericUriParser(GenericUriParserOptions.GenericAuthority), "pack", -1);
+            var models = new List<FiscalDataModel> { FiscalDataModel.StandardJournal };
+            var loader = new DataLoaderVM(StorageType.RemoveableVolume, models);
+
+            loader.RefreshStorageListCommand.Execute(null);
+
+            Assert.NotEmpty(loader.StorageList.Items);
+            Assert.All(loader.StorageList.Items, s => Assert.Same(models, s.Filter));
+        }
     }
 }

@@ -63,6 +63,8 @@ namespace GUI_Common_Journal.Helper.DataLoader
 
         private StorageType StorageTypeFilter { get; set; }
 
+        private List<FiscalDataModel> ModelsSupported { get; set; }
+
         public DataLoaderVM(StorageType pType)
         {
             this.StorageTypeFilter = pType;
@@ -74,7 +76,8 @@ namespace GUI_Common_Journal.Helper.DataLoader
             : this(pType)
         {
             // Restricts the storage list to the given models, which creates the list through the
-            // StorageList getter.
+            // StorageList getter; each rebuilt list gets the same restriction.
+            this.ModelsSupported = pModelsSupported;
             this.SetDataModelsExclusive(pModelsSupported);
         }
 
@@ -104,6 +107,7 @@ namespace GUI_Common_Journal.Helper.DataLoader
 
                     if (this.mStorageList != null)
                     {
+                        this.mStorageList.SetDataModelsExclusive(this.ModelsSupported);
                         if (this.mStorageList.Items == null || this.mStorageList.Items.Count < 1)
                         {
                             // An empty list is hidden and gets no event subscription.
