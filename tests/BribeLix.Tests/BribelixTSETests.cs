@@ -171,5 +171,17 @@ namespace BribeLix.Tests
             Assert.False(SwissbitTSEDetector.IsSwissbitTSE(mFolder));
             Directory.Delete(volume, true);
         }
+
+        [Fact]
+        public void FileListReadsEachStorageFileFromTheOffset()
+        {
+            var files = Directory.CreateDirectory(Path.Combine(mFolder, "files")).FullName;
+            File.WriteAllBytes(Path.Combine(files, "TSE_TAR.001"), new byte[] { 1, 2, 3, 4 });
+            File.WriteAllBytes(Path.Combine(files, "TSE_TAR.002"), new byte[] { 5, 6, 7, 8 });
+
+            var read = new BribeLix.Files.SBFileList(files + Path.DirectorySeparatorChar).ReadFileContent(BribeLix.Files.SBFileType.TSEStorage, 1, 2);
+
+            Assert.Equal(new byte[] { 2, 3, 6, 7 }, read.ToArray());
+        }
     }
 }

@@ -98,5 +98,18 @@ namespace CommonJournalData.Tests
             Assert.Empty(model.FileInfo);
             Assert.Empty(model.ExtractCashregisterJournal(dir.FullName));
         }
+
+        [Fact]
+        public void SwissbitFileList_ReadsEachStorageFileFromTheOffset()
+        {
+            var dir = TestData.NewFolder();
+            TestData.Write(dir, "TSE_TAR.001", new byte[] { 1, 2, 3, 4 });
+            TestData.Write(dir, "TSE_TAR.002", new byte[] { 5, 6, 7, 8 });
+
+            var read = new Common_Journal.JournalModels.SecurityData.SwissbitTSEData.Helper.SwissbitTSEFileList(dir.FullName + Path.DirectorySeparatorChar)
+                .ReadFileContent(BribeLix.Files.SBFileType.TSEStorage, 1, 2);
+
+            Assert.Equal(new byte[] { 2, 3, 6, 7 }, read.ToArray());
+        }
     }
 }

@@ -119,8 +119,8 @@ namespace BribeLix.Files
         }
 
         /// <summary>
-        /// reads the content of all files of pFileType. On each of them, pBytesToRead is taken.
-        /// 
+        /// reads the content of all files of pFileType. On each of them, pBytesToRead is taken
+        /// from pOffset on.
         /// </summary>
         public ByteList ReadFileContent(SBFileType pFileType, long pOffset, int pBytesToRead)
         {
@@ -132,9 +132,9 @@ namespace BribeLix.Files
                 {
                     if (iFile != null)
                     {
-                        // With pBytesToRead 0 each whole file is read; results are concatenated in
-                        // list order, so storage files come out 001 to 007.
-                        var read = iFile.ReadFromFile(pBytesToRead);
+                        // With pBytesToRead 0 each file is read from pOffset to its end; results are
+                        // concatenated in list order, so storage files come out 001 to 007.
+                        var read = iFile.ReadFromFile(pBytesToRead > 0 ? (int)pOffset + pBytesToRead : 0)?.GetBytesByOffset((int)pOffset, pBytesToRead);
                         if (read != null)
                         {
                             ret.AddRange(read);

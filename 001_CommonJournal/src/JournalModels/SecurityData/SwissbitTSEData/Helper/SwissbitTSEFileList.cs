@@ -307,8 +307,7 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData.Helper
         }
 
         /// <summary>
-        /// Reads each file of the type from its start and concatenates the results; pOffset is not
-        /// used.
+        /// Reads each file of the type from pOffset on and concatenates the results.
         /// </summary>
         public ByteList ReadFileContent(SBFileType pFileType, long pOffset, int pBytesToRead)
         {
@@ -323,7 +322,7 @@ namespace Common_Journal.JournalModels.SecurityData.SwissbitTSEData.Helper
                         continue;
                     }
 
-                    ByteList tContent = tFile.ReadFromFile(pBytesToRead);
+                    ByteList tContent = tFile.ReadFromFile(pBytesToRead > 0 ? (int)pOffset + pBytesToRead : 0)?.GetBytesByOffset((int)pOffset, pBytesToRead);
                     if (tContent != null)
                     {
                         tResultList.AddRange(tContent);
