@@ -7,15 +7,22 @@ namespace Common_Journal.JournalModels.Sam4POS.Entries.Transaction.Items
     public class Items : List<Item>
     {
         /// <summary>
-        /// A null array throws here, so "items" must be present. One failing item aborts the whole
-        /// list, since no exception is caught here.
+        /// A null array throws here, so "items" must be present.
         /// </summary>
         public Items(JArray pJObject)
         {
             foreach (JToken o in pJObject)
             {
-                var item = new Item(o);
-                Add(item);
+                // An item that fails to parse is passed on, so the whole transaction fails.
+                try
+                {
+                    var item = new Item(o);
+                    Add(item);
+                }
+                catch (Exception)
+                {
+                    throw;
+                }
             }
         }
 
