@@ -138,9 +138,7 @@ namespace CytaNex.Helper.ByteList
 
         public int GetRangeAsInt4(int pOffset)
         {
-            var lTmp = GetBytesByOffset(pOffset: pOffset, pBytesToRead: 4);
-            lTmp.Reverse();
-            return BitConverter.ToInt32(value: lTmp.ToArray(), startIndex: 0);
+            return GetRangeAsInt32(pOffset);
         }
 
         public int GetRangeAsInt8(int i)
