@@ -13,6 +13,7 @@ using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.MiscD
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.OrderReceipt;
 using CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific;
 using CytaNex.LogMessages.TLV.Plain;
+using CytaNex.LogMessages.TLV.Rich;
 using Xunit;
 
 namespace CytaNex.Tests
@@ -90,6 +91,14 @@ namespace CytaNex.Tests
         {
             Assert.Equal(new byte[] { 0x01, 0x00 }, ConvertHelper.IntToUnsigendBCD(100).ToArray());
             Assert.Equal(new byte[] { 0x01, 0x23, 0x45 }, ConvertHelper.IntToUnsigendBCD(12345).ToArray());
+        }
+
+        [Fact]
+        public void SignedBcd_PacksTheDigitsAndTheSignNibble_AsItsReaderReadsThem()
+        {
+            Assert.Equal(new byte[] { 0x04, 0x2D }, ConvertHelper.IntToSignedBCD(-42).ToArray());
+            Assert.Equal(new byte[] { 0x12, 0x3C }, ConvertHelper.IntToSignedBCD(123).ToArray());
+            Assert.Equal("-0.42", ConvertHelper.RawDataToString(ConvertHelper.IntToSignedBCD(-42), TLVDataType.SignedBcd));
         }
 
         [Fact]

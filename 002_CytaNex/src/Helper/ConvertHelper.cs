@@ -146,8 +146,8 @@ namespace CytaNex.Helper
         }
 
         /// <summary>
-        /// Despite its name it returns the ASCII text of the digits plus the "C" or "D" sign,
-        /// padded to even length, not packed nibbles: -42 gives "042D" as four bytes.
+        /// Packs the digits plus the "C" or "D" sign nibble, padded to even length, two nibbles a
+        /// byte: -42 gives the bytes 0x04 0x2D.
         /// </summary>
         public static ByteList.ByteList IntToSignedBCD(int pInput, bool pUnsigned = false)
         {
@@ -174,7 +174,7 @@ namespace CytaNex.Helper
                 numStr = numStr.Insert(0, "0");
             }
 
-            return new ByteList.ByteList(StringToByteArrayNative(numStr));
+            return HexStringToByteList(numStr);
         }
 
 

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using BerTlv;
+using CytaNex.Helper;
 using CytaNex.Helper.ByteList;
 using CytaNex.LogMessages.General;
 using CytaNex.LogMessages.TLV.Rich;
@@ -50,7 +51,7 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.O
 
         /// <summary>
         /// Reads a single position container (0x30) or its entries: amount (0x81), caption (0x82),
-        /// price per unit (0x83); the numbers as their digit text with the sign letter C or D.
+        /// price per unit (0x83); the numbers as packed BCD digits with the sign nibble C or D.
         /// </summary>
         public override void FromTLV(List<Tlv> pTLVData)
         {
@@ -66,7 +67,7 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.O
 
         private static decimal SignedTextToDecimal(byte[] pValue)
         {
-            string lText = Encoding.ASCII.GetString(pValue);
+            string lText = ConvertHelper.ByteListToHexadecimalString(pValue.ToList());
             decimal lResult = decimal.Parse(lText.TrimEnd('C', 'D'), CultureInfo.InvariantCulture);
             return lText.EndsWith("D") ? -lResult : lResult;
         }
