@@ -101,6 +101,32 @@ namespace CytaNex.Tests
             Assert.Equal("-0.42", ConvertHelper.RawDataToString(ConvertHelper.IntToSignedBCD(-42), TLVDataType.SignedBcd));
         }
 
+        [Theory]
+        [InlineData("en-US")]
+        [InlineData("de-DE")]
+        public void DecimalTlv_IsWrittenInHundredths_AndOrderPricesReadBack(string pCulture)
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(pCulture);
+            try
+            {
+                var tlv = new TlvDataList { { 0x81, "Amount", 12.5m } };
+                Assert.Equal(new byte[] { 0x01, 0x25, 0x0C }, tlv.Single().RawData.ToArray());
+                Assert.Equal("12.5", tlv.Single().ValueAsString);
+
+                var converter = new ProcessProcessDataTlvConverter();
+                var order = new ProcessDataOrderReceipt { Positions = new PositionList { new Position { Quantity = 2, Caption = "Tea", PricePerUnit = 1.50m } } };
+                var read = Assert.IsType<ProcessDataOrderReceipt>(converter.Convert(converter.Convert(order), new ProcessDataDataType(AoProcessDataType.Bestellung)));
+
+                Assert.Equal(2m, read.Positions.Single().Quantity);
+                Assert.Equal(1.50m, read.Positions.Single().PricePerUnit);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         [Fact]
         public void ByteList_FindsAPatternAtAnyOffset_AndTrimToSizePadsWithZeros()
         {

@@ -68,9 +68,9 @@ namespace CytaNex.LogMessages.TLV.Rich
                         mRawData = ConvertHelper.IntToUnsigendBCD((int)PlainValue);
                     }else if(PlainValue is Decimal)
                     {
-                        // Decimal is parsed after commas are removed. A decimal point or a value
-                        // outside the Int32 range makes Parse throw.
-                        Int32 lValue = Int32.Parse(PlainValue.ToString().Replace(",", ""));
+                        // Decimal is written in hundredths, as RawDataToString reads it back:
+                        // 12.34 gives 1234. A value outside the Int32 range after that throws.
+                        Int32 lValue = (Int32)((Decimal)PlainValue * 100);
                         mRawData = ConvertHelper.IntToSignedBCD(lValue, false);
                     }else if (PlainValue is String)
                     {

@@ -51,7 +51,8 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.O
 
         /// <summary>
         /// Reads a single position container (0x30) or its entries: amount (0x81), caption (0x82),
-        /// price per unit (0x83); the numbers as packed BCD digits with the sign nibble C or D.
+        /// price per unit (0x83); the numbers in hundredths as packed BCD digits with the sign
+        /// nibble C or D.
         /// </summary>
         public override void FromTLV(List<Tlv> pTLVData)
         {
@@ -69,7 +70,7 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.O
         {
             string lText = ConvertHelper.ByteListToHexadecimalString(pValue.ToList());
             decimal lResult = decimal.Parse(lText.TrimEnd('C', 'D'), CultureInfo.InvariantCulture);
-            return lText.EndsWith("D") ? -lResult : lResult;
+            return (lText.EndsWith("D") ? -lResult : lResult) / 100;
         }
 
         public override string ToString()
