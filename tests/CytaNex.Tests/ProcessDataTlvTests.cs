@@ -75,6 +75,19 @@ namespace CytaNex.Tests
         }
 
         [Fact]
+        public void CopiedPaymentAmounts_AggregateWithoutChangingTheOriginal()
+        {
+            var original = new PaymentAmounts { new PaymentAmount { Amount = 10m, PaymentType = DSFinVKPaymentType.Bar, CurrencyCode = CurrencyCodes.USD } };
+
+            var copy = new PaymentAmounts(original);
+            copy.AddOrAggregateByType(5m, DSFinVKPaymentType.Bar, CurrencyCodes.USD);
+
+            Assert.Equal(15m, copy.Single().Amount);
+            Assert.Equal(CurrencyCodes.USD, copy.Single().CurrencyCode);
+            Assert.Equal(10m, original.Single().Amount);
+        }
+
+        [Fact]
         public void CopiedPlainAndMiscProcessData_KeepTheirBytes()
         {
             var bytes = new ByteList(new byte[] { 1, 2, 3 });

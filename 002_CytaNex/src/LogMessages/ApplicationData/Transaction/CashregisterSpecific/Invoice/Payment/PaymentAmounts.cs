@@ -12,7 +12,12 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.I
             {
                 return;
             }
-            AddRange(pOther);
+            AddRange(pOther.Select(pAmount => pAmount == null ? null : new PaymentAmount
+            {
+                Amount = pAmount.Amount,
+                PaymentType = pAmount.PaymentType,
+                CurrencyCode = pAmount.CurrencyCode
+            }));
         }
 
         public PaymentAmounts()
