@@ -219,6 +219,17 @@ namespace TSEGUI.Tests
         }
 
         [Fact]
+        public void PlainProcessDataConvertsBackToItsModel()
+        {
+            var plain = new PlainProcessData { PlainContent = new ByteList(new byte[] { 1, 2, 3 }) };
+
+            var model = TSE_GUICommon.CertifiedData.Transaction.ProcessData.ProcessDataVMFactory.ToModel(
+                TSE_GUICommon.CertifiedData.Transaction.ProcessData.ProcessDataVMFactory.BuildVM(plain));
+
+            Assert.Same(plain, model);
+        }
+
+        [Fact]
         public void CancelAllOfAnInvoiceLeavesItsAmountsAsTheyWere()
         {
             var invoice = new TSE_GUICommon.CertifiedData.Transaction.ProcessData.AEAO146a.Invoice.InvoiceProcessDataVM(

@@ -79,9 +79,13 @@ namespace TSE_GUICommon.CertifiedData.Transaction.ProcessData
             {
                 return (processData as InvoiceProcessDataVM).ToDataTransferObject();
             }
+            else if (processData is PlainProcessDataVM)
+            {
+                return (processData as PlainProcessDataVM).ToDataTransferObject();
+            }
 
-            // Plain process data and any unlisted type convert to null rather than to their model,
-            // so a round trip through this method drops them.
+            // Any unlisted type converts to null rather than to its model, so a round trip
+            // through this method drops it.
             return null;
         }
         #endregion ToModel(AProcessDataVM processData)
