@@ -48,6 +48,16 @@ namespace MiriRex.Tests
         }
 
         [Fact]
+        public void ECRBinaryFileWritesANumberAsBitsInItsWidth()
+        {
+            // 2 in two bits (0, 1), then a set flag in bit 2.
+            var file = new ECRBinaryFile { Content = new System.Collections.Generic.List<byte>() };
+            file.Add(2, 2, true);
+            file.Add(true);
+            Assert.Equal(new byte[] { 0x06 }, file.Content);
+        }
+
+        [Fact]
         public void CopyDirectoryRecursiveKeepsNestedFoldersInPlace()
         {
             string root = Path.Combine(Path.GetTempPath(), "dircopy_" + Guid.NewGuid().ToString("N"));

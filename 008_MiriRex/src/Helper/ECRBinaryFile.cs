@@ -132,13 +132,13 @@ namespace MiriRex.Helper {
                 return;
             }
             var bits = ConvertHelper.DecimalToBitArray(pNumber);
-            // Pads with pLengthInBits - 1 false bits. The loop below writes until counter reaches
-            // pLengthInBits, which is pLengthInBits + 1 bits in total.
+            // Pads with pLengthInBits - 1 false bits. The loop below stops once counter, the number
+            // of bits written, reaches pLengthInBits, so exactly pLengthInBits bits are written.
             for (int i = 1; i < pLengthInBits; i++) {
                 bits.Add(false);
             }
 
-            int counter = 0;
+            int counter = 1;
             foreach (var m in bits) {
                 Add(m);
                 if (counter == pLengthInBits) return;
