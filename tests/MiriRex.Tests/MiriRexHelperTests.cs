@@ -100,6 +100,19 @@ namespace MiriRex.Tests
         }
 
         [Fact]
+        public void CustomerDataWithALocationBinarySerializes()
+        {
+            var customer = new DTO.Cashregister.Customer.CustomerData { Name = "Shop", Location = new DTO.Cashregister.Customer.LocationDTO { Street = "Main St", StreetNumber = 5 } };
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            using (var stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, customer);
+                stream.Position = 0;
+                Assert.Equal("Main St", ((DTO.Cashregister.Customer.CustomerData)formatter.Deserialize(stream)).Location.Street);
+            }
+        }
+
+        [Fact]
         public void ValueConverterScalesTaxRatesByModel()
         {
             Assert.Equal(19.0, ValueConverter.ECRIntegerPercentToPercent(19000, ECRModel.ECR120));

@@ -2,6 +2,7 @@ using System.ComponentModel;
 
 namespace MiriRex.DTO
 {
+    [global::System.Serializable]
     public abstract class ADTO : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
