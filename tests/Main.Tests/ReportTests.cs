@@ -130,6 +130,33 @@ namespace Main.Tests
         }
 
         [Fact]
+        public void FinancialReportsAverageSaleHasTheRegistersDecimalPlaces()
+        {
+            using (new Register("--report \"Financial:NET SALES:4:900\""))
+            using (MainFormV main = new MainFormV())
+            {
+                main.Show();
+                Register.AddAndConnect(main, "Decimal shop", "Till D");
+                main.ShowChildForm(MainFormV.FormList.ReportUp);
+                Upload(main, "X", Common.Define.ConstDefine.RptCmdList.FINANCIAL);
+                main.ShowChildForm(MainFormV.FormList.ReportSearch);
+                ReportSearchV search = (ReportSearchV)main.childForm;
+                search.cmbRptList.SelectedIndex = (int)Common.Define.ConstDefine.RptCmdList.FINANCIAL;
+                ReportViewV view = search.OpenReport(0);
+                Application.DoEvents();
+                ReportViewC controller = (ReportViewC)typeof(ReportViewV).GetField("Controller", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                // A register with 3, then 0 decimal places: the average of 900 / 4 is 225 minor units,
+                // shown with the same places as the net sales.
+                foreach (string[] expected in new[] { new[] { "3", "0.900", "0.225" }, new[] { "0", "900", "225" } })
+                {
+                    controller.DecimalPlace = int.Parse(expected[0]);
+                    controller.UpdateDgvList();
+                    Assert.Equal(new object[] { expected[1], expected[2] }, new[] { view.dgvList[2, 21].Value, view.dgvList[2, view.dgvList.RowCount - 2].Value });
+                }
+            }
+        }
+
+        [Fact]
         public void UploadWithNoRegisterTickedWarns()
         {
             using (MainFormV main = new MainFormV())

@@ -277,7 +277,7 @@ namespace Main.Report
         }
         /// <summary>
         /// Average sale = net-sale total / net-sale count, truncated to a whole number of minor
-        /// units. For example, 1000 / 3 gives 333 before ConvDecimalTtl formats it with two places.
+        /// units. For example, 1000 / 3 gives 333 before ConvDecimalTtl formats it with DecimalPlace places.
         /// </summary>
         public string GetAverageTotalFinRpt(string _netsaleTtl, string _netsaleCount)
         {
@@ -298,7 +298,7 @@ namespace Main.Report
                 return "0";
             }
             dTempTotal = Math.Truncate((double)lNetsaleTtl / (double)lNetsaleCount);
-            return AppLib_UI.ConvDecimalTtl(dTempTotal.ToString(), 2);
+            return AppLib_UI.ConvDecimalTtl(dTempTotal.ToString(), DecimalPlace);
         }
         /// <summary>
         /// Training-mode twin of UpdateFinancialReport. It uses the same row layout, so any change
