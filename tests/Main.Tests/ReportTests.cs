@@ -157,6 +157,29 @@ namespace Main.Tests
         }
 
         [Fact]
+        public void FinancialReportsAveragesReadAmountsAndCountsOfAThousandAndMore()
+        {
+            using (new Register("--report \"Financial:ADJUSTED TOTAL:1000:100000\" --report \"Financial:NET SALES:4:100000\""))
+            using (MainFormV main = new MainFormV())
+            {
+                main.Show();
+                Register.AddAndConnect(main, "Thousands shop", "Till T");
+                main.ShowChildForm(MainFormV.FormList.ReportUp);
+                Upload(main, "X", Common.Define.ConstDefine.RptCmdList.FINANCIAL);
+                main.ShowChildForm(MainFormV.FormList.ReportSearch);
+                ReportSearchV search = (ReportSearchV)main.childForm;
+                search.cmbRptList.SelectedIndex = (int)Common.Define.ConstDefine.RptCmdList.FINANCIAL;
+                int before = AppFixture.Messages.Count;
+                ReportViewV view = search.OpenReport(0);
+                Application.DoEvents();
+                // The adjusted count "1,000" and the net sales "1,000.00" are shown with separators.
+                Assert.Empty(AppFixture.Messages.Skip(before));
+                int average = view.dgvList.RowCount - 2;
+                Assert.Equal(new object[] { "1,000.00", "250", "250.00" }, new[] { view.dgvList[2, 21].Value, view.dgvList[1, average].Value, view.dgvList[2, average].Value });
+            }
+        }
+
+        [Fact]
         public void UploadWithNoRegisterTickedWarns()
         {
             using (MainFormV main = new MainFormV())

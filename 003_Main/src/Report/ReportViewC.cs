@@ -246,9 +246,9 @@ namespace Main.Report
         {
             double dTemp1 = 0;
             string result = "";
-            // Inputs may already be formatted with a "." separator. Removing it gives back the raw
-            // integer, e.g. "1.234" becomes 1234.
-            string adjstTtlCount = _adjstTtlCount.Contains(".") ? _adjstTtlCount.Replace(".", "") : _adjstTtlCount;
+            // Inputs may already be formatted with a "." separator, and the adjusted count with a
+            // "," one. Removing them gives back the raw integer, e.g. "1.234" or "1,234" becomes 1234.
+            string adjstTtlCount = _adjstTtlCount.Replace(".", "").Replace(",", "");
             string netsaleCount = _netsaleCount.Contains(".") ? _netsaleCount.Replace(".", "") : _netsaleCount;
             long lAdjstTtlCount = Convert.ToInt64(adjstTtlCount);
             long lNetsaleCount = Convert.ToInt64(netsaleCount);
@@ -282,7 +282,8 @@ namespace Main.Report
         public string GetAverageTotalFinRpt(string _netsaleTtl, string _netsaleCount)
         {
             double dTempTotal = 0;
-            string netsaleTtl = _netsaleTtl.Contains(".") ? _netsaleTtl.Replace(".", "") : _netsaleTtl;
+            // The formatted total loses its "." and "," separators, e.g. "1,000.00" becomes 100000.
+            string netsaleTtl = _netsaleTtl.Replace(".", "").Replace(",", "");
             string netsaleCount = _netsaleCount.Contains(".") ? _netsaleCount.Replace(".", "") : _netsaleCount;
             // The currency symbol typed in the view may already be part of the formatted text, so
             // it is removed before the text is parsed as Int64.
