@@ -75,7 +75,7 @@ namespace CytaNex.Tests
         }
 
         [Fact]
-        public void CopiedPaymentAmounts_AggregateWithoutChangingTheOriginal()
+        public void CopiedPaymentAmountsAndTaxes_AggregateWithoutChangingTheOriginal()
         {
             var original = new PaymentAmounts { new PaymentAmount { Amount = 10m, PaymentType = DSFinVKPaymentType.Bar, CurrencyCode = CurrencyCodes.USD } };
 
@@ -85,6 +85,13 @@ namespace CytaNex.Tests
             Assert.Equal(15m, copy.Single().Amount);
             Assert.Equal(CurrencyCodes.USD, copy.Single().CurrencyCode);
             Assert.Equal(10m, original.Single().Amount);
+
+            var originalTaxes = new TaxesList { new TaxAmount(TaxClassification.Standard, 1) { GrossAmount = 10m } };
+            var copiedTaxes = new TaxesList(originalTaxes);
+            copiedTaxes.AddOrAggregateByID(5m, 1);
+
+            Assert.Equal(15m, copiedTaxes.Single().GrossAmount);
+            Assert.Equal(10m, originalTaxes.Single().GrossAmount);
         }
 
         [Fact]

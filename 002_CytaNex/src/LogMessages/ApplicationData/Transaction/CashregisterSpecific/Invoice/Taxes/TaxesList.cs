@@ -16,7 +16,11 @@ namespace CytaNex.LogMessages.ApplicationData.Transaction.CashregisterSpecific.I
             {
                 foreach (TaxAmount lTaxAmount in pTaxes)
                 {
-                    Add(lTaxAmount);
+                    Add(lTaxAmount == null ? null : new TaxAmount(lTaxAmount.TaxClassification, lTaxAmount.TaxID)
+                    {
+                        GrossAmount = lTaxAmount.GrossAmount,
+                        Rate = lTaxAmount.Rate
+                    });
                 }
             }
         }
