@@ -225,6 +225,24 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void Z1ReportWithTimInformationButNoTaxpayer_IsStillAnInsikaReport()
+        {
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(Journals.NewFolder()));
+            var tim = new Common_Journal.JournalModels.General.Security.InsikaSpecific.Info.TIMInformation
+            {
+                Certificate = new Common_Journal.JournalModels.General.Security.InsikaSpecific.Certificate.TIMCertificate { AsBase64String = "QUI=" },
+                TIMVersionNumber = new Helper_Versioning.DataTypes.SoftwareVersionNumber("1.0.0")
+            };
+            journal.Receipts.OfType<FinancialReport>().Single(r => r.IsZ1Report()).Security = new InsikaReportData(tim, null)
+                { ReportSequenceNumber = 5, Vats = new Common_Journal.JournalModels.General.Security.InsikaSpecific.Container.VatContainer.VatContainerList() };
+
+            var insika = Assert.IsType<Common_Journal.JournalModels.Insika.Xml.InsikaDataModel>(Export(journal, FiscalDataModel.Insika));
+            var report = Assert.IsType<Common_Journal.JournalModels.Insika.Xml.DataModel.report.report>(Assert.Single(insika.Data.InsikaNodeList));
+            Assert.Equal(5, report.seqNoReport);
+            Assert.Null(report.tpId);
+        }
+
+        [Fact]
         public void IndexFileTableWithoutColumnDelimiter_IsLoaded()
         {
             var index = Path.Combine(Journals.NewFolder().FullName, "index.xml");

@@ -180,7 +180,7 @@ namespace Common_Journal.Converter.StandardJournal.Insika
                             newRep.time = DateTimeToInsikaTime(reportRec.Header.DateTime);
                         }
 
-                        if (repData.TIMInformation != null)
+                        if (repData.TIMInformation != null && repData.TIMInformation.TaxpayerInformation != null)
                         {
                             newRep.tpId = repData.TIMInformation.TaxpayerInformation.TIMTpID;
                             newRep.tpIdNo = repData.TIMInformation.TaxpayerInformation.TIMIdentificationNumber.ToString(CultureInfo.InvariantCulture);
