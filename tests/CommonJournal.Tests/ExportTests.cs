@@ -243,6 +243,23 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void Z1ReportWithTimInformationButNoCertificateOrVersion_StillGivesTheTaxpayerParameters()
+        {
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(Journals.NewFolder()));
+            var tim = new Common_Journal.JournalModels.General.Security.InsikaSpecific.Info.TIMInformation
+            {
+                TaxpayerInformation = new Common_Journal.JournalModels.General.Security.InsikaSpecific.Info.Taxpayer.TimTaxpayerInformation { TIMTpID = "DE123456789", TIMIdentificationNumber = 7 }
+            };
+            journal.Receipts.OfType<FinancialReport>().Single(r => r.IsZ1Report()).Security = new InsikaReportData(tim, null)
+                { ReportSequenceNumber = 5, Vats = new Common_Journal.JournalModels.General.Security.InsikaSpecific.Container.VatContainer.VatContainerList() };
+
+            var insika = Assert.IsType<Common_Journal.JournalModels.Insika.Xml.InsikaDataModel>(Export(journal, FiscalDataModel.Insika));
+            Assert.Equal("DE123456789", insika.Data.timParams.tpId);
+            Assert.Null(insika.Data.timParams.certificate);
+            Assert.Equal(5, Assert.IsType<Common_Journal.JournalModels.Insika.Xml.DataModel.report.report>(Assert.Single(insika.Data.InsikaNodeList)).seqNoReport);
+        }
+
+        [Fact]
         public void IndexFileTableWithoutColumnDelimiter_IsLoaded()
         {
             var index = Path.Combine(Journals.NewFolder().FullName, "index.xml");

@@ -362,16 +362,23 @@ namespace Common_Journal.Converter.StandardJournal.Insika
         }
 
         /// <summary>
-        /// Certificate and TIMVersionNumber are not null-checked here, unlike the transaction path.
+        /// As in the transaction path, a missing certificate or TIMVersionNumber leaves its
+        /// parameter unset.
         /// </summary>
         private static timParams ReportSecurity2Params(InsikaReportData reportSecurity)
         {
             timParams ret = new timParams();
             if (reportSecurity != null && reportSecurity.TIMInformation != null)
             {
-                ret.certificate = reportSecurity.TIMInformation.Certificate.AsBase64String;
+                if (reportSecurity.TIMInformation.Certificate != null)
+                {
+                    ret.certificate = reportSecurity.TIMInformation.Certificate.AsBase64String;
+                }
                 ret.itemProfile = "1";
-                ret.timVersion = reportSecurity.TIMInformation.TIMVersionNumber.ToString();
+                if (reportSecurity.TIMInformation.TIMVersionNumber != null)
+                {
+                    ret.timVersion = reportSecurity.TIMInformation.TIMVersionNumber.ToString();
+                }
                 if (reportSecurity.TIMInformation.TaxpayerInformation != null)
                 {
                     TimTaxpayerInformation tpInfo = reportSecurity.TIMInformation.TaxpayerInformation;
