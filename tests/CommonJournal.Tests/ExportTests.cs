@@ -260,6 +260,23 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void JournalStartingWithAnUnsignedReport_TakesTheTimParametersFromALaterReceipt()
+        {
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(Journals.NewFolder()));
+            journal.Receipts.Insert(0, new FinancialReport { ReportMode = Common_Journal.JournalModels.Combined.IDEADescriptionStandard.Tables.Report.General.ReportMode.X, ReportInterval = 1 });
+            var tim = new Common_Journal.JournalModels.General.Security.InsikaSpecific.Info.TIMInformation
+            {
+                Certificate = new Common_Journal.JournalModels.General.Security.InsikaSpecific.Certificate.TIMCertificate { AsBase64String = "QUI=" },
+                TaxpayerInformation = new Common_Journal.JournalModels.General.Security.InsikaSpecific.Info.Taxpayer.TimTaxpayerInformation { TIMTpID = "DE123456789", TIMIdentificationNumber = 7 }
+            };
+            journal.Receipts.OfType<DirectRegistrationReceipt>().Single().Security = new InsikaTransactionSecurityElement { SequenceNumber = 17, TIMInformation = tim };
+
+            var insika = Assert.IsType<Common_Journal.JournalModels.Insika.Xml.InsikaDataModel>(Export(journal, FiscalDataModel.Insika));
+            Assert.Equal("QUI=", insika.Data.timParams.certificate);
+            Assert.Equal("DE123456789", insika.Data.timParams.tpId);
+        }
+
+        [Fact]
         public void IndexFileTableWithoutColumnDelimiter_IsLoaded()
         {
             var index = Path.Combine(Journals.NewFolder().FullName, "index.xml");

@@ -205,9 +205,9 @@ namespace Common_Journal.Converter.StandardJournal.Insika
         }
 
         /// <summary>
-        /// Only the first taxable receipt with any security, or the first financial report of any
-        /// kind, decides the result; later receipts are not examined. A report with no report
-        /// security gives empty parameters.
+        /// Only the first taxable receipt or financial report with any security decides the
+        /// result; receipts and reports without security are passed over, and later receipts are
+        /// not examined. A report with security of another type gives empty parameters.
         /// </summary>
         private static timParams GetTimParamsFromReceipts(ReceiptList receipts)
         {
@@ -230,6 +230,10 @@ namespace Common_Journal.Converter.StandardJournal.Insika
 
                 if (receipt is FinancialReport)
                 {
+                    if (receipt.Security == null)
+                    {
+                        continue;
+                    }
                     return ReportSecurity2Params(receipt.Security as InsikaReportData);
                 }
             }
