@@ -356,6 +356,18 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void DepartmentReportFromReceipts_PassesOverTheReturnOfADepartmentItem()
+        {
+            var receipt = CashReceipt(1.00m, 0m);
+            receipt.Positions.Add(new PluPosition { Item = new Plu { ID = 7, Name = "Cola", BelongsToGroupID = 2, BelongsToGroupName = "Getraenke" }, Amount = 4.00m, Multiplier = 2 });
+            receipt.Positions.Add(new ReturnPosition { Item = new Common_Journal.JournalModels.Combined.StandardJournal.Current.General.AccountableItems.Department.Department(3, "Kuchen"), Amount = -3.00m, Multiplier = 1 });
+
+            var report = (DepartmentReport)new ReceiptList { receipt }.ToReport(ReportType.Department);
+
+            Assert.Equal(4.00m, Assert.Single(report.Items).Amount);
+        }
+
+        [Fact]
         public void ReportMeasureSum_IsTheSumOfTheAskedType()
         {
             var report = new FinancialReport { Measures = new MeasureList { new ReturnMeasure(1, -3.00m), new ChargeDiscountMeasure(1, -1.00m) } };

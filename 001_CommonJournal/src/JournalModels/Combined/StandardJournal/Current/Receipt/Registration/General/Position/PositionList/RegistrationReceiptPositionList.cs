@@ -568,9 +568,13 @@ namespace Common_Journal.JournalModels.Combined.StandardJournal.Current.Receipt.
                 else if (lRegistrationReceiptPosition is ReturnPosition)
                 {
                     var lReturn = lRegistrationReceiptPosition as ReturnPosition;
-                    // Throws if the returned item is not a Plu.
-                    var lDepartment = GetDepartmentFromPlu(lReturn.Item as Plu);
-                    lRet.AddOrAggregate(lDepartment, lReturn.Amount, lReturn.Multiplier);
+                    // A returned item that is not a Plu, such as a department, is left out, as a
+                    // department sale is.
+                    if (lReturn.Item is Plu)
+                    {
+                        var lDepartment = GetDepartmentFromPlu(lReturn.Item as Plu);
+                        lRet.AddOrAggregate(lDepartment, lReturn.Amount, lReturn.Multiplier);
+                    }
                 }
                 else if (lRegistrationReceiptPosition is ChargeDiscountPosition)
                 {
