@@ -95,5 +95,27 @@ namespace CommonJournal.Tests
             Assert.Equal(new long[] { 3, 7 }, messages.GetAllMessages().Select(m => m.DataOrigin.TableReference.Row).ToArray());
             Assert.Equal("journal.ej", messages.GetAllMessages()[0].DataOrigin.OriginalFileAsString);
         }
+
+        [Fact]
+        public void PayInWithCashInTheJournal_ButNoPaymentAmountsInTheTse_IsReportedAsAnError()
+        {
+            var file = Journals.EjAllFile(Journals.NewFolder(),
+                Journals.Record(0x50, 0xFF, "20261201", "1000", "19", "1", "3"),
+                Journals.Record(0x50, 0x12, "1", "Einlage", "20.00"),
+                Journals.Record(0x50, 0x0F, "322", "BAR", "20.00"));
+            var model = new EJAll();
+            model.SetFiles(new List<FileInfo> { file });
+            model.CreateIndex_Sync();
+            model.Interpret(new InterpretationParameter());
+            var payIn = model.RecordList.GroupByHeader().Single(g => g.Value.ContainsContentType(P2ContentType.PayinPayOut)).Value;
+            // the TSE holds the pay-in's taxes but no payment amounts
+            var tse = new InvoiceProcessData { PaymentAmounts = null };
+            tse.AddTaxSum(20.00m, TaxClassification.Unknown);
+            var test = new SecurityContentTest(model);
+
+            typeof(SecurityContentTest).GetMethod("CheckPayInPayout", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(test, new object[] { tse, payIn, null });
+
+            Assert.Equal(1, test.ErrorCount);
+        }
     }
 }

@@ -511,7 +511,15 @@ namespace Common_Journal.JournalModels.CashregisterJournal.P1P2BasedModel.Valida
             }
 
             Dictionary<string, decimal> tPaymentTypes = pContent.GetPaymentSumAggregatedByPaymentType();
-            if (tPaymentTypes != null)
+            // Journal payments with no payment amounts in the TSE data are reported as in
+            // CheckPaymentValues; the taxes are still checked below.
+            if (tPaymentTypes != null &&
+                tPaymentTypes.Count > 0 &&
+                pInvoiceData.PaymentAmounts == null)
+            {
+                AddValidationError("Payments are in the journal that were not transmitted to TSE", null, pNfo);
+            }
+            else if (tPaymentTypes != null)
             {
                 foreach (KeyValuePair<string, decimal> tKVP in tPaymentTypes)
                 {
