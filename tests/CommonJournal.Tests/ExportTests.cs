@@ -152,6 +152,20 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void LocalAndForeignCashInTwoCurrencies_StayApart_WhenPaymentTypesOfTheOlderTaxonomieAreAggregated()
+        {
+            var payments = new Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General.PaymentType.PaymentTypes();
+            foreach (var (code, amount, foreign) in new[] { (CurrencyCode.EUR, 5.00m, 0.00m), (CurrencyCode.USD, 9.00m, 10.00m), (CurrencyCode.CHF, 8.00m, 8.00m), (CurrencyCode.USD, 4.50m, 5.00m) })
+            {
+                payments.AddOrAggregate(new Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General.PaymentType.PaymentType { TypeAsEnum = Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General.PaymentType.PaymentTypeEnum.Bar, CurrencyCodeEnum = code, amount = amount, foreign_amount = foreign });
+            }
+
+            Assert.Equal(new[] { "EUR", "USD", "CHF" }, payments.Select(p => p.currency_code));
+            Assert.Equal(new[] { 0.00m, 15.00m, 8.00m }, payments.Select(p => p.foreign_amount));
+            Assert.Equal(26.50m, payments.GetSumByType(Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General.PaymentType.PaymentTypeEnum.Bar));
+        }
+
+        [Fact]
         public void ItemSplitOverTwoTaxRates_IsExportedToIdea_WithRowsThatAddUpToItsValue_PastAnEmptyReceiptEntry()
         {
             var folder = Journals.NewFolder();

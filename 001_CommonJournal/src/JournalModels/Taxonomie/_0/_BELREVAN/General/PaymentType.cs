@@ -191,7 +191,7 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.General.PaymentTyp
     public class PaymentTypes : List<PaymentType>
     {
         /// <summary>
-        /// bei Übereinstimmung von Typen wird Eintrag erweitert, ansonsten wird er hinzugefügt
+        /// bei Übereinstimmung von Typ und Währung wird Eintrag erweitert, ansonsten wird er hinzugefügt
         /// </summary>
         public void AddOrAggregate(PaymentType pType)
         {
@@ -200,7 +200,7 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.General.PaymentTyp
                 return;
             }
 
-            var lPayment = GetPaymentType(pType.TypeAsEnum);
+            var lPayment = GetPaymentType(pType);
 
             if (lPayment == null)
             {
@@ -214,12 +214,12 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.General.PaymentTyp
             }
         }
 
-        private PaymentType GetPaymentType(PaymentTypeEnum pType)
+        private PaymentType GetPaymentType(PaymentType pType)
         {
             // ReSharper disable once LoopCanBeConvertedToQuery
             foreach (var lPaymentType in this)
             {
-                if (lPaymentType != null && lPaymentType.TypeAsEnum == pType)
+                if (lPaymentType != null && lPaymentType.TypeAsEnum == pType.TypeAsEnum && lPaymentType.CurrencyCodeEnum == pType.CurrencyCodeEnum)
                 {
                     return lPaymentType;
                 }

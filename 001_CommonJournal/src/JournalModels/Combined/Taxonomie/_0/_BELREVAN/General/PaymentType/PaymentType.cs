@@ -95,15 +95,14 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General.P
     }
 
     /// <summary>
-    /// A list of payment types, merged by TypeAsEnum.
+    /// A list of payment types, merged by TypeAsEnum and currency.
     /// </summary>
     [Serializable]
     public class PaymentTypes : List<PaymentType>
     {
         /// <summary>
-        /// Keys only on TypeAsEnum, so two currencies with the same type merge into one entry and
-        /// keep the first currency. New entries are copies, so the caller's object is never
-        /// changed.
+        /// Keys on TypeAsEnum and currency, so two currencies with the same type stay apart. New
+        /// entries are copies, so the caller's object is never changed.
         /// </summary>
         public void AddOrAggregate(PaymentType pType)
         {
@@ -112,7 +111,7 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General.P
                 return;
             }
 
-            PaymentType lExisting = GetPaymentType(pType.TypeAsEnum);
+            PaymentType lExisting = GetPaymentType(pType);
             if (lExisting == null)
             {
                 PaymentType lAsNew = new PaymentType(pType);
@@ -123,13 +122,13 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.General.P
             lExisting.Add(pType);
         }
 
-        private PaymentType GetPaymentType(PaymentTypeEnum pType)
+        private PaymentType GetPaymentType(PaymentType pType)
         {
             foreach (var paymentType in this)
             {
                 if (paymentType != null)
                 {
-                    if (paymentType.TypeAsEnum == pType)
+                    if (paymentType.TypeAsEnum == pType.TypeAsEnum && paymentType.CurrencyCodeEnum == pType.CurrencyCodeEnum)
                     {
                         return paymentType;
                     }
