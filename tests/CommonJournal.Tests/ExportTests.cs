@@ -325,6 +325,28 @@ namespace CommonJournal.Tests
             Assert.DoesNotContain(errors, m => m.ToString().Contains("Boolean"));
         }
 
+        [Fact]
+        public void StandardJournal_ExportsToDSFinVK_AndTaxonomieValidates_WhenStartedFromAnotherFolder()
+        {
+            var folder = Journals.NewFolder();
+            var journal = Journals.ToStandardJournal(new EJAll(), Journals.EjAllFile(folder));
+            var old = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = folder.FullName;
+            try
+            {
+                var files = ((DSFinVK)Export(journal, FiscalDataModel.DSFinVK)).SerializeCSV(Path.Combine(folder.FullName, "dsfinvk"));
+                var tests = Export(journal, FiscalDataModel.Taxonomie).RunValidationTests();
+
+                Assert.Contains(files, f => f != null && f.Name == "index.xml");
+                Assert.True(File.Exists(Path.Combine(folder.FullName, "dsfinvk", "gdpdu-01-09-2004.dtd")));
+                Assert.Contains(tests.GetAllMessages(), m => m.ToString().Contains("Schema valid"));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = old;
+            }
+        }
+
         [Theory]
         [InlineData("de-DE", "en-US")]
         [InlineData("en-US", "de-DE")]

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 
 namespace Common_Journal.JournalModels.Taxonomie.Current.Schema
@@ -9,9 +10,9 @@ namespace Common_Journal.JournalModels.Taxonomie.Current.Schema
     {
         public static string Get()
         {
-            // The relative path resolves against the process working directory, and a missing file
-            // throws.
-            var returnVal = File.ReadAllText(@"JournalModels\Taxonomie\Current\Schema\taxonomie-schema.json");
+            // The path resolves against the program's folder, not the process working directory,
+            // and a missing file throws.
+            var returnVal = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"JournalModels\Taxonomie\Current\Schema\taxonomie-schema.json"));
             return returnVal;
         }
     }

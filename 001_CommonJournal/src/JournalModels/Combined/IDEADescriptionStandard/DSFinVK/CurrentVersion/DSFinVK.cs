@@ -394,8 +394,8 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.DSFinVK.
 		/// </summary>
 		private static MetadataIndexFile GetStandardIndexFile()
 		{
-			// This is a relative path, so it is resolved against the process working directory.
-			string indexFileContent = @"JournalModels\Combined\IDEADescriptionStandard\DSFinVK\CurrentVersion\Metadata\index.xml";
+			// The path is resolved against the program's folder, not the process working directory.
+			string indexFileContent = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"JournalModels\Combined\IDEADescriptionStandard\DSFinVK\CurrentVersion\Metadata\index.xml");
 			return new MetadataIndexFile(new FileInfo(indexFileContent));
 		}
 

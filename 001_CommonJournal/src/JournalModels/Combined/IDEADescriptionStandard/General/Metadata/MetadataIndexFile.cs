@@ -321,10 +321,10 @@ namespace Common_Journal.JournalModels.Combined.IDEADescriptionStandard.General.
         {
             if (string.IsNullOrEmpty(pFullName)) return null;
 
-            // This relative path resolves against the process's current working directory, not
-            // against the assembly location. CopyTo throws FileNotFoundException when the source
-            // DTD is not there.
-            var dtdFile = new FileInfo("JournalModels\\Combined\\IDEADescriptionStandard\\DSFinVK\\CurrentVersion\\Metadata\\gdpdu-01-09-2004.dtd");
+            // This path resolves against the program's folder, where the build puts the DTD, not
+            // against the process's current working directory. CopyTo throws
+            // FileNotFoundException when the source DTD is not there.
+            var dtdFile = new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "JournalModels\\Combined\\IDEADescriptionStandard\\DSFinVK\\CurrentVersion\\Metadata\\gdpdu-01-09-2004.dtd"));
 
             // The overwrite flag is true, so repeated exports into the same directory replace an
             // existing DTD instead of failing. The method returns the source FileInfo, not the

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 
 namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Schema
@@ -10,9 +11,9 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie.Current.Schema
         /// <returns></returns>
         public static string Get()
         {
-            // This is a relative path, so it is resolved against the current working directory.
+            // The path is resolved against the program's folder, not the current working directory.
             // Reading throws if the file is not there.
-            string lFileName = @"JournalModels\Taxonomie\Current\Schema\taxonomie-schema.json";
+            string lFileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"JournalModels\Taxonomie\Current\Schema\taxonomie-schema.json");
             return File.ReadAllText(lFileName);
 
 

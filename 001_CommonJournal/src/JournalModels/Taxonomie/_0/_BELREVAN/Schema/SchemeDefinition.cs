@@ -4,8 +4,8 @@ using System.IO;
 namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.Schema
 {
     /// <summary>
-    /// Schema text is read from a path relative to the current working directory, so the call
-    /// depends on where the process was started.
+    /// Schema text is read from a path relative to the program's folder, so the call does not
+    /// depend on where the process was started.
     /// </summary>
     public static class SchemeDefinition
     {
@@ -15,7 +15,7 @@ namespace Common_Journal.JournalModels.Taxonomie._0._BELREVAN.Schema
         /// <returns></returns>
         public static String Get()
         {
-            string tmpResult = File.ReadAllText(@"JournalModels\Taxonomie\0.9 TIM\Schema\taxonomie-schema.json");
+            string tmpResult = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"JournalModels\Taxonomie\0.9 TIM\Schema\taxonomie-schema.json"));
             return tmpResult;
         }
     }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Common_Journal.SimpleSerializer.Validator;
 
@@ -6,12 +7,11 @@ namespace Common_Journal.JournalModels.Combined.Taxonomie._0._BELREVAN.Schema
     public static class SchemeDefinition
     {
         /// <summary>
-        /// Reads the schema from a path relative to the current working directory. A missing file
-        /// throws.
+        /// Reads the schema from a path relative to the program's folder. A missing file throws.
         /// </summary>
         public static string Get()
         {
-            return File.ReadAllText(@"JournalModels\Taxonomie\0.9 TIM\Schema\taxonomie-schema.json");
+            return File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"JournalModels\Taxonomie\0.9 TIM\Schema\taxonomie-schema.json"));
         }
 
     }
