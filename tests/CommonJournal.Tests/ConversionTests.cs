@@ -249,6 +249,13 @@ namespace CommonJournal.Tests
         }
 
         [Fact]
+        public void NegativeNumericText_IsReadAsANegativeNumber_AlsoByTheBcdConverter()
+        {
+            Assert.Equal(-5L, Common_Journal.Helper.Converter.ConvertHelper.StringToDecimal("-5"));
+            Assert.Equal(-150, Common_Journal.Helper.Converter.ConvertHelper.DecimalToUnsignedBCD(-1.5m));
+        }
+
+        [Fact]
         public void IxnovikLineCancel_OfOneOfTwoItems_TakesBackTheTaxesOfOneItem()
         {
             // 2 x Kuchen at 4.00 at 7 %, one of them canceled by reference: the receipt keeps 4.00

@@ -580,16 +580,16 @@ namespace Common_Journal.Helper.Converter
 
         public static long StringToDecimal(string pValue)
         {
-            // Only the first run of digits is kept; a '-' anywhere subtracts one from it rather
-            // than negating. Input without digits makes long.Parse throw.
-            bool lDecrement = pValue.Contains("-");
+            // Only the first run of digits is kept; a '-' anywhere negates it. Input without
+            // digits makes long.Parse throw.
+            bool lNegative = pValue.Contains("-");
 
             pValue = Regex.Match(pValue, @"\d+").Value;
 
             var res = long.Parse(pValue);
 
-            if (lDecrement)
-                res += -1;
+            if (lNegative)
+                res *= -1;
             return res;
         }
 
