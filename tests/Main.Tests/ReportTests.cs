@@ -129,6 +129,20 @@ namespace Main.Tests
             }
         }
 
+        /// <summary>
+        /// Connects a new register, uploads its financial X report and opens the search on it.
+        /// </summary>
+        private static ReportSearchV SearchFinancialReports(MainFormV main, string store, string register)
+        {
+            Register.AddAndConnect(main, store, register);
+            main.ShowChildForm(MainFormV.FormList.ReportUp);
+            Upload(main, "X", Common.Define.ConstDefine.RptCmdList.FINANCIAL);
+            main.ShowChildForm(MainFormV.FormList.ReportSearch);
+            ReportSearchV search = (ReportSearchV)main.childForm;
+            search.cmbRptList.SelectedIndex = (int)Common.Define.ConstDefine.RptCmdList.FINANCIAL;
+            return search;
+        }
+
         [Fact]
         public void FinancialReportsAverageSaleHasTheRegistersDecimalPlaces()
         {
@@ -136,12 +150,7 @@ namespace Main.Tests
             using (MainFormV main = new MainFormV())
             {
                 main.Show();
-                Register.AddAndConnect(main, "Decimal shop", "Till D");
-                main.ShowChildForm(MainFormV.FormList.ReportUp);
-                Upload(main, "X", Common.Define.ConstDefine.RptCmdList.FINANCIAL);
-                main.ShowChildForm(MainFormV.FormList.ReportSearch);
-                ReportSearchV search = (ReportSearchV)main.childForm;
-                search.cmbRptList.SelectedIndex = (int)Common.Define.ConstDefine.RptCmdList.FINANCIAL;
+                ReportSearchV search = SearchFinancialReports(main, "Decimal shop", "Till D");
                 ReportViewV view = search.OpenReport(0);
                 Application.DoEvents();
                 ReportViewC controller = (ReportViewC)typeof(ReportViewV).GetField("Controller", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
@@ -163,12 +172,7 @@ namespace Main.Tests
             using (MainFormV main = new MainFormV())
             {
                 main.Show();
-                Register.AddAndConnect(main, "Thousands shop", "Till T");
-                main.ShowChildForm(MainFormV.FormList.ReportUp);
-                Upload(main, "X", Common.Define.ConstDefine.RptCmdList.FINANCIAL);
-                main.ShowChildForm(MainFormV.FormList.ReportSearch);
-                ReportSearchV search = (ReportSearchV)main.childForm;
-                search.cmbRptList.SelectedIndex = (int)Common.Define.ConstDefine.RptCmdList.FINANCIAL;
+                ReportSearchV search = SearchFinancialReports(main, "Thousands shop", "Till T");
                 int before = AppFixture.Messages.Count;
                 ReportViewV view = search.OpenReport(0);
                 Application.DoEvents();

@@ -57,6 +57,19 @@ namespace TSEGUI.Tests
             return host;
         }
 
+        /// <summary>
+        /// A host powered up and initialized with a new TSE.
+        /// </summary>
+        private HostVM CreateInitializedHost()
+        {
+            HostVM host = CreateHost();
+            host.PowerUp();
+            host.ServiceMode.TSEUtilityMenu.TSEConnectFunctionVM.Parameter.PUK = "123456";
+            host.ServiceMode.TSEUtilityMenu.TSEConnectFunctionVM.Parameter.AllowNewTSE = true;
+            host.CashregisterInitFunction.InitCommand.Execute(null);
+            return host;
+        }
+
         [Fact]
         public void PowerUpInitializeAndARegistrationSignedByTheTse()
         {
@@ -128,11 +141,7 @@ namespace TSEGUI.Tests
         [Fact]
         public void AVoidReceiptTakesItsDiscountReversedAndItsCancelBringsItToZeroAndTheHostToIdle()
         {
-            HostVM host = CreateHost();
-            host.PowerUp();
-            host.ServiceMode.TSEUtilityMenu.TSEConnectFunctionVM.Parameter.PUK = "123456";
-            host.ServiceMode.TSEUtilityMenu.TSEConnectFunctionVM.Parameter.AllowNewTSE = true;
-            host.CashregisterInitFunction.InitCommand.Execute(null);
+            HostVM host = CreateInitializedHost();
             host.RegistrationMode.RegistrationModeMode.SelectedItem = RegistrationModeMode.Void;
 
             var registration = host.RegistrationMode.DirectTransaction;
@@ -162,11 +171,7 @@ namespace TSEGUI.Tests
         [Fact]
         public void ADrawerCorrectionInTrainingModeIsATrainingReceipt()
         {
-            HostVM host = CreateHost();
-            host.PowerUp();
-            host.ServiceMode.TSEUtilityMenu.TSEConnectFunctionVM.Parameter.PUK = "123456";
-            host.ServiceMode.TSEUtilityMenu.TSEConnectFunctionVM.Parameter.AllowNewTSE = true;
-            host.CashregisterInitFunction.InitCommand.Execute(null);
+            HostVM host = CreateInitializedHost();
             host.RegistrationMode.RegistrationModeMode.SelectedItem = RegistrationModeMode.Training;
 
             var correction = host.RegistrationMode.DirectDrawerStateChanges.DrawerCorrection;
